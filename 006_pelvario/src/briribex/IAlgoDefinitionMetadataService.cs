@@ -1,0 +1,39 @@
+using briribex.api.orderman;
+using briribex.ext;
+using briribex.mdsim;
+using pelvario.datetime;
+using pelvario.spark;
+using pelvario.ui;
+using pelvario.wpf;
+using NLog;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.Reactive.Linq;
+using System.Threading.Tasks;
+using System.Windows;
+using spark_api;
+using pelvario.spark.url;
+using pelvario.protobuf;
+using pelvario.algo_service;
+using briribex.core;
+
+namespace briribex
+{
+    /// <summary>
+    /// Source of algo definition metadata keyed by AlgoKey, offered both as a whole map and per
+    /// key.
+    /// </summary>
+    internal interface IAlgoDefinitionMetadataService
+    {
+        IObservable<IReadOnlyDictionary<AlgoKey, AlgoDefinitionMetadata>> subscribe_metadata();
+
+        IObservable<AlgoDefinitionMetadata> subscribe_metadata(AlgoKey definition_key);
+
+        /// <summary>
+        /// The update function maps the current metadata to a replacement; the returned task
+        /// completes when the update is done.
+        /// </summary>
+        Task update_metadata(AlgoKey definition, Func<AlgoDefinitionMetadata, AlgoDefinitionMetadata> update);
+    }
+}

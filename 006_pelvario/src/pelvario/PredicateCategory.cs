@@ -1,0 +1,11 @@
+namespace pelvario
+{
+	public enum PredicateCategory
+	{
+		Normal,
+		/// <summary>
+		/// Event predicates are listed apart from Normal ones.
+		/// </summary>
+		Event
+	}
+}

@@ -1,0 +1,189 @@
+namespace pelvario{
+    /// <summary>
+    /// Oneof over four conditions on a long quantity, kept in protobuf members 1 to 4. At most one
+    /// is non-null, enforced by _set.
+    /// </summary>
+    [ProtoBuf.ProtoContract()]
+    internal class QtyPredicate : System.IEquatable<QtyPredicate>
+    {
+        private long? _greater_than;
+        [ProtoBuf.ProtoMember(1)]
+        public long? greater_than
+        {
+            get { return _greater_than; }
+            // Assigning a value clears the other three cases. Assigning null clears only this one.
+            set { _set(ref _greater_than, value); }
+        }
+        private long? _less_than;
+        [ProtoBuf.ProtoMember(2)]
+        public long? less_than
+        {
+            get { return _less_than; }
+            set { _set(ref _less_than, value); }
+        }
+        private briribex.proto.QtyRange? _inside_range;
+        [ProtoBuf.ProtoMember(3)]
+        public briribex.proto.QtyRange? inside_range
+        {
+            get { return _inside_range; }
+            set { _set(ref _inside_range, value); }
+        }
+        private briribex.proto.QtyRange? _outside_range;
+        [ProtoBuf.ProtoMember(4)]
+        public briribex.proto.QtyRange? outside_range
+        {
+            get { return _outside_range; }
+            set { _set(ref _outside_range, value); }
+        }
+
+        public enum PredicateTypeOneofCase
+        {
+            None = 0,
+            [System.ComponentModel.Description("is greater than")]
+            GreaterThan = 1,
+            [System.ComponentModel.Description("is less than")]
+            LessThan = 2,
+            [System.ComponentModel.Description("is between")]
+            InsideRange = 3,
+            [System.ComponentModel.Description("is not between")]
+            OutsideRange = 4
+        }
+        /// <summary>
+        /// If more than one field were somehow non-null, the first in this order would decide the
+        /// case.
+        /// </summary>
+        public PredicateTypeOneofCase predicate_type_case
+        {
+            get
+            {
+                if (_greater_than != null)
+                {
+                    return PredicateTypeOneofCase.GreaterThan;
+                }
+                else if (_less_than != null)
+                {
+                    return PredicateTypeOneofCase.LessThan;
+                }
+                else if (_inside_range != null)
+                {
+                    return PredicateTypeOneofCase.InsideRange;
+                }
+                else if (_outside_range != null)
+                {
+                    return PredicateTypeOneofCase.OutsideRange;
+                }
+                else
+                {
+                    return PredicateTypeOneofCase.None;
+                }
+            }
+        }
+
+
+        /// <summary>
+        /// Returns null for None. The range bounds are passed in their stored order, and nothing
+        /// here checks that minimum is no larger than maximum.
+        /// </summary>
+        public IPredicate<long> create()
+        {
+            switch (predicate_type_case)
+            {
+                case PredicateTypeOneofCase.GreaterThan:
+                    return PredicateBuilder.greater_than((_greater_than.Value));
+                case PredicateTypeOneofCase.LessThan:
+                    return PredicateBuilder.less_than((_less_than.Value));
+                case PredicateTypeOneofCase.InsideRange:
+                    return PredicateBuilder.inside_range((_inside_range.Value.minimum),
+                                                         (_inside_range.Value.maximum));
+                case PredicateTypeOneofCase.OutsideRange:
+                    return PredicateBuilder.outside_range((_outside_range.Value.minimum),
+                                                          (_outside_range.Value.maximum));
+                default:
+                    return null;
+            }
+        }
+
+        /// <summary>
+        /// Compares only the active case. A different case on the other side falls through to
+        /// false.
+        /// </summary>
+        public bool Equals(QtyPredicate other)
+        {
+            if (other == null)
+                return false;
+
+            switch (predicate_type_case)
+            {
+                case PredicateTypeOneofCase.GreaterThan:
+                    if (other._greater_than != null)
+                        return _greater_than.Value.Equals(other._greater_than.Value);
+                    break;
+                case PredicateTypeOneofCase.LessThan:
+                    if (other._less_than != null)
+                        return _less_than.Value.Equals(other._less_than.Value);
+                    break;
+                case PredicateTypeOneofCase.InsideRange:
+                    if (other._inside_range != null)
+                        return _inside_range.Value.Equals(other._inside_range.Value);
+                    break;
+                case PredicateTypeOneofCase.OutsideRange:
+                    if (other._outside_range != null)
+                        return _outside_range.Value.Equals(other._outside_range.Value);
+                    break;
+                case PredicateTypeOneofCase.None:
+                    // Two empty predicates are equal.
+                    return other.predicate_type_case == PredicateTypeOneofCase.None;
+                default:
+                    throw System.ExceptionHelper.unexpected_oneof_case(predicate_type_case);
+            }
+            return false;
+
+        }
+        public override bool Equals(object obj)
+        {
+            return Equals(obj as QtyPredicate);
+        }
+
+        /// <summary>
+        /// Each case uses its own modulus so equal bounds under different cases tend to hash apart.
+        /// For example, with a bound of 100000, greater_than gives 100000 % 17191 = 13045 and
+        /// less_than gives 100000 % 83987 = 16013.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            switch (predicate_type_case)
+            {
+                case PredicateTypeOneofCase.GreaterThan:
+                    return _greater_than.Value.GetHashCode() % 17191;
+                case PredicateTypeOneofCase.LessThan:
+                    return _less_than.Value.GetHashCode() % 83987;
+                case PredicateTypeOneofCase.InsideRange:
+                    return _inside_range.Value.GetHashCode() % 356219;
+                case PredicateTypeOneofCase.OutsideRange:
+                    return _outside_range.Value.GetHashCode() % 919223;
+                default:
+                    // None hashes to -1 here and to 0 in the sibling classes. Any constant stays
+                    // consistent with Equals, because all None predicates are equal.
+                    return -1;
+            }
+        }
+
+        /// <summary>
+        /// The clearing runs before the assignment so the new value survives. A null value leaves
+        /// the other fields untouched.
+        /// </summary>
+        private void _set<T>(ref T? field,
+                             T? value) where T : struct
+        {
+            if (value != null)
+            {
+                _greater_than = null;
+                _less_than = null;
+                _inside_range = null;
+                _outside_range = null;
+            }
+            field = value;
+        }
+
+    }
+}

@@ -1,0 +1,11 @@
+namespace pelvario.ui
+{
+    public interface IShellMenu
+    {
+        /// <summary>
+        /// opening and closing bracket each display of the menu.
+        /// </summary>
+        void opening();
+        void closing();
+    }
+}

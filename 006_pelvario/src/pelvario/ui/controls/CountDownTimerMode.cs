@@ -1,0 +1,11 @@
+namespace pelvario.ui.controls
+{
+    /// <summary>
+    /// default(CountDownTimerMode) is Rectangle.
+    /// </summary>
+    public enum CountDownTimerMode
+    {
+        Rectangle,
+        Pie
+    }
+}

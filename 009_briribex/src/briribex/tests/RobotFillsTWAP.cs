@@ -1,0 +1,29 @@
+using System;
+
+namespace briribex.tests
+{
+	using CsvHelper.Configuration;
+    
+    public class RobotFillsTWAP : RobotFillsResultsBase
+	{
+		/// <summary>
+		/// Same layout as the base fills map, including the gap at columns 6 and 7; TWAP results
+		/// add no columns of their own.
+		/// </summary>
+		public class RobotFillsTWAPMap : ClassMap<RobotFillsTWAP>
+		{
+			public RobotFillsTWAPMap()
+			{
+				Map(m => m.GUID).Index(0).Name("GUID");
+				Map(m => m.Timestamp).Index(1).Name("DateTime");
+                Map(m => m.SecurityName).Index(2).Name("Security");
+                Map(m => m.Side).Index(3).Name("Buy-Sell");
+                Map(m => m.Quantity).Index(4).Name("Quantity");
+                Map(m => m.AlgoType).Index(5).Name("AlgoType");
+                Map(m => m.QUAREVIASymbol).Index(8).Name("QUAREVIASymbol");
+                Map(m => m.FillsArray).Index(9).Name("FillsArray");
+                Map(m => m.AlgoDiagnosticsString).Index(10).Name("AlgoDiagnostics");
+            }
+		}
+	}
+}

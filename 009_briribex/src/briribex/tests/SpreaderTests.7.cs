@@ -1,0 +1,160 @@
+using briribex;
+using briribex.api;
+using briribex.api.core;
+using briribex.api.orderman;
+using briribex.tests.orderman_tests;
+using briribex.tests.utils;
+using briribex.test;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using static briribex.api.ServiceRegistry.Service;
+using System.Reactive.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace briribex.tests
+{
+    public partial class SpreaderTests : SystemTestBase
+    {
+        async Task do_test()
+        {
+            setup_spreader_tests();
+            // The (5u, 7u) pair is passed to the common setup. Item1 and Item2 become leg 1 and
+            // leg 2.
+            var securities = await SpreaderUtilities.GetSecuritiesForCommonSetup(_md_service, test_symbols.Item2, (5u, 7u));
+            var legsjs = new List<(ContractLeg, JObject)>()
+            {
+                // Leg 1 is bought and leg 2 sold with a ratio of 1, so the spread price is leg 1
+                // minus leg 2.
+                SpreaderUtilities.create_leg(securities.Item1, 1, 1),
+                SpreaderUtilities.create_leg(securities.Item2, -1, -1)
+            };
+
+            var synthetic = await SpreaderUtilities.create_synthetic(_synthetic_service, legsjs);
+            
+            var leg_1_def = OrderDefinitionUtilities.create_limit_order_def(
+                securities.Item1.Id,  
+                Side.Ask,  
+                _test_account, 
+                _test_user);
+            var askOrderResponse = await OrderUtilities.send_order(_order_service, leg_1_def, 20.5, 20);
+            Assert.IsTrue(askOrderResponse.success, "Failed to send ask order request.");
+
+            // The order is sent for 20 but checked with 10 as the expected argument, so this
+            // verifies price, not full size.
+            Assert.IsTrue(await verify_order_price(askOrderResponse.value.OrderKey, 20.5, 10),
+                "Ask order is not working at expected price.");
+
+            var leg_2_def = OrderDefinitionUtilities.create_limit_order_def(
+                securities.Item2.Id,  
+                Side.Bid,  
+                _test_account, 
+                _test_user);
+            var orderResponse = await OrderUtilities.send_order(_order_service, leg_2_def, 19.5, 20);
+            Assert.IsTrue(orderResponse.success, "Failed to send bid order request");
+
+            Assert.IsTrue(await verify_order_price(orderResponse.value.OrderKey, 19.5, 10));
+            Assert.IsTrue((await verify_order_status(orderResponse.value.OrderKey, OrderStatus.WORKING)).Item1, "Bid is not working.");
+
+            //create spreader
+            var spreader_def = OrderDefinitionUtilities.create_spreader_order_def(
+                synthetic.Item1, Side.Bid, synthetic.Item2,
+                _test_account, _test_user);
+
+            // A bid spread at 0.7 on legs +1/-1 should quote leg 1 bid at 19.5 + 0.7 = 20.2 and
+            // leg 2 ask at 20.5 - 0.7 = 19.8. The child price checks below depend on these
+            // numbers.
+            var spreaderOrderResponse = await OrderUtilities.send_order(_order_service, spreader_def, 0.7, 5);
+            Assert.IsTrue(spreaderOrderResponse.success, "Failed to send spreader order request.");
+            Assert.IsTrue((await verify_order_status(spreaderOrderResponse.value.OrderKey, OrderStatus.WORKING)).Item1, "Spreader is not working.");
+
+            //spreader child quotes should be adjusted
+            Assert.IsTrue(await verify_child_order_price(spreaderOrderResponse.value.OrderKey, 20.2, 10));
+            Assert.IsTrue(await verify_child_order_price(spreaderOrderResponse.value.OrderKey, 19.8, 10));
+
+            //hedging trades (lift offer, hit bid) for one and two volume respectively
+            var resp = await OrderUtilities.send_order(_order_service, leg_2_def, 19.8, 1);
+            Assert.IsTrue(resp.success, "Failed to send order");
+            var complete_hedging_orders = await OrderUtilities.wait_for_filtered_orders(_order_service,
+                o => o.Count() == 1 && o.First().Status == OrderStatus.COMPLETED,
+                o => o.Where(od => od.OrderKey == spreaderOrderResponse.value.OrderKey));
+            // `result` is null when the wait times out. Coalescing it to empty turns a timeout
+            // into a failed count check instead of a null reference.
+            Assert.IsTrue((complete_hedging_orders.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Order should be completed.");
+            var complete_hedging_orders_2 = await OrderUtilities.wait_for_filtered_orders(_order_service,
+                o => o.Count() == 1 && o.First().Status == OrderStatus.COMPLETED,
+                o => o.Where(od => od.OrderKey == resp.value.OrderKey));
+            Assert.IsTrue((complete_hedging_orders_2.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Hedging should be completed.");
+            
+            // A leg 1 ask at 20.2 for 2 lots trades against the 20.2 child bid, adding 2 fills to
+            // the spreader.
+            resp = await OrderUtilities.send_order(_order_service, leg_1_def, 20.2, 2);
+            Assert.IsTrue(resp.success, "Failed to send order");
+            var complete_hedging_orders_3 = await OrderUtilities.wait_for_filtered_orders(_order_service,
+                o => o.Count() == 1 && o.First().Status == OrderStatus.COMPLETED,
+                o => o.Where(od => od.OrderKey == spreaderOrderResponse.value.OrderKey));
+            Assert.IsTrue((complete_hedging_orders_3.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Order should be completed.");
+            var complete_hedging_orders_4 = await OrderUtilities.wait_for_filtered_orders(_order_service,
+                o => o.Count() == 1 && o.First().Status == OrderStatus.COMPLETED,
+                o => o.Where(od => od.OrderKey == askOrderResponse.value.OrderKey));
+            Assert.IsTrue((complete_hedging_orders_4.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Hedging should be completed.");
+
+            // 5 - 3 = 2 lots left unfilled, so exactly one working child should quote 2. A second
+            // working child or any other size means the hedging accounting is off.
+            var quoting_orders = await OrderUtilities.wait_for_filtered_orders(_order_service,
+                o => o.Count() == 1 && o.First().WorkingQuantity == 2,
+                o => o.Where(od => od.ParentOrderKey == spreaderOrderResponse.value.OrderKey && od.Status == OrderStatus.WORKING));
+            Assert.IsTrue((quoting_orders.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Quoting order should have 2 qty.");
+
+            // The 1 lot from the leg 2 bid plus the 2 lots from the leg 1 ask give 3 filled out of
+            // the original 5. The later quantity cut is taken from this record.
+            var spreader_orders = (await OrderUtilities.wait_for_filtered_orders(_order_service,
+                o => o.Count() == 1 && o.First().FilledQuantity == 3 && o.First().Quantity == 5,
+                o => o.Where(od => od.OrderKey == spreaderOrderResponse.value.OrderKey))).result ?? Enumerable.Empty<OrderRecordImmutable>();
+            Assert.IsTrue(spreader_orders.Count() == 1, "spreader order should have 3/5 filled qty/qty.");
+            
+            //replace ask order, will cause a partial fill for spreader order as 2 qty orders has hit
+            Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, new List<OrderRecordImmutable>(), askOrderResponse.value.OrderKey));
+         
+            var x9 = await OrderUtilities.wait_for_filtered_orders(_order_service,
+                o => o.Count() == 1 && o.First().Status == OrderStatus.CANCELLED,
+                o => o.Where(od => od.OrderKey == askOrderResponse.value.OrderKey));
+            Assert.IsTrue((x9.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Ask order should be canceled.");
+
+            //should cancel child order ask order as well because of the cancellation
+            var x10 = await OrderUtilities.wait_for_filtered_orders(_order_service,
+                o => o.Count() == 1 && o.First().Status == OrderStatus.CANCELLED,
+                o => o.Where(od => od.OrderKey == spreaderOrderResponse.value.ChildOrders.Last().OrderKey));
+            Assert.IsTrue((x10.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "spreader child order should be canceled.");
+            
+            //put ask order on again
+            askOrderResponse = await OrderUtilities.send_order(_order_service, leg_1_def, 20.5, 20);
+            Assert.IsTrue(askOrderResponse.success, "Failed to send ask order request.");
+            Assert.IsTrue(await verify_order_price(askOrderResponse.value.OrderKey, 20.5, 10),
+                "Ask order is not working at expected price.");
+
+            // Child should be working with no exposure
+            var x2 = await OrderUtilities.wait_for_filtered_orders(_order_service, 
+                o => o.Count() == 1 && o.First().Status == OrderStatus.WORKING,
+                o => o.Where(od => od.ParentOrderKey == spreaderOrderResponse.value.OrderKey));
+            Assert.IsTrue((x2.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "spreader child order should be working.");
+            
+            // Reduce the spreader quantity below its filled quantity, it should complete.
+            var modify_response = await OrderUtilities.modify_order(_order_service, spreader_orders.First(), 1);
+            Assert.IsTrue(modify_response.success, "Failed to modify spreader order.");
+            // This waits a fixed time for the modify to take effect before polling. The checks
+            // below still poll, so this delay only adds slack.
+            Thread.Sleep(3000);
+            spreader_orders = (await OrderUtilities.wait_for_filtered_orders(_order_service, 
+                o => o.Count() == 1 && o.First().Quantity == 1,
+                o => o.Where(od => od.OrderKey == spreaderOrderResponse.value.OrderKey))).result ?? Enumerable.Empty<OrderRecordImmutable>();
+            
+            var x4 = await OrderUtilities.wait_for_filtered_orders(_order_service,
+                o => o.Count() == 1 && o.First().Status == OrderStatus.COMPLETED,
+                o => o.Where(od => od.OrderKey == spreaderOrderResponse.value.OrderKey));
+            Assert.IsTrue((x4.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Spreader should be completed.");
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+
+namespace spark_test.System.Tsys.OrderRouter.Common
+{
+    /// <summary>
+    /// Counts every order both in its own global book and in a per-strategy book keyed by
+    /// StrategyName.
+    /// </summary>
+    internal class OrderBook : StrategyOrderBook, IOrderBook
+    {
+        private readonly ConcurrentDictionary<string, IStrategyOrderBook> _orderBookByStrategy = new ConcurrentDictionary<string,IStrategyOrderBook>();
+
+        public OrderBook(briribex.Logger logger) 
+            : base(logger, "$global$") // Hardcoded the global key here
+        {
+        }
+
+        public void CountOrder(IOrder order)
+        {
+            base.CountOrder(order);
+
+            // The global count happens first, so an order is visible globally even before its
+            // strategy book exists.
+            AllocateStrategyOrderBook(order.StrategyName).CountOrder(order);
+        }
+
+        public IStrategyOrderBook AllocateStrategyOrderBook(string strategyName)
+        {
+            // The check and insert are separate steps, so two threads adding a new strategy at
+            // once can each create a book and one replaces the other.
+            if (!_orderBookByStrategy.TryGetValue(strategyName, out IStrategyOrderBook ret))
+            {
+                ret = new StrategyOrderBook(_logger, strategyName);
+                _orderBookByStrategy[strategyName] = ret;
+            }
+
+            return ret;
+        }
+
+        public IReadOnlyDictionary<string, IStrategyOrderBook> OrderBookByStrategy => _orderBookByStrategy;
+    }
+}
