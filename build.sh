@@ -1,0 +1,7 @@
+#!/usr/bin/env bash
+# Builds everything (the C stand-in, then the .NET solution) and runs the tests.
+set -euo pipefail
+cd "$(dirname "$0")"
+make -s -C stubs/libspark
+dotnet build briribex.slnx -nologo -v:q -clp:NoSummary
+dotnet test tests/tests.csproj --no-build -nologo
