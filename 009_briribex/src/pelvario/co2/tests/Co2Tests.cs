@@ -35,7 +35,7 @@ namespace pelvario.co2.tests
             // These inputs are overwritten by the native call, which must produce the NO_MARKET
             // form with a NaN price, size 0 and the same exponent.
             pricesize = new NativePriceSize(100, 100, 100);
-            Co2NativeTestMethods.co2_get_nan_price_size(ref pricesize);
+            Co2NativeTestMethods.co2_get_nan_price_size(out pricesize);
 
             Assert.IsTrue(double.IsNaN(pricesize.price));
             Assert.AreEqual(pricesize.size, 0);
