@@ -91,6 +91,20 @@ int sp_pb_next(const uint8_t **p, const uint8_t *end, uint32_t *field, int *wt, 
     }
     return -1;
 }
+int sp_pb_find(const uint8_t *p, const uint8_t *end, uint32_t field, uint64_t *v, const uint8_t **d)
+{
+    uint32_t f; int wt, found = 0; uint64_t v1; const uint8_t *d1;
+    while (p && sp_pb_next(&p, end, &f, &wt, &v1, &d1) > 0)
+        if (f == field) { *v = v1; *d = d1; found = 1; }
+    return found;
+}
+void sp_pb_uint(buf_t *b, uint32_t field, uint64_t v) { sp_varint(b, (uint64_t)field << 3); sp_varint(b, v); }
+void sp_pb_double(buf_t *b, uint32_t field, double v) { sp_varint(b, (uint64_t)field << 3 | 1); sp_put(b, &v, 8); }
+void sp_pb_bytes(buf_t *b, uint32_t field, const void *d, size_t n)
+{
+    sp_varint(b, (uint64_t)field << 3 | 2); sp_varint(b, n); sp_put(b, d, n);
+}
+void sp_pb_string(buf_t *b, uint32_t field, const char *s) { sp_pb_bytes(b, field, s ? s : "", s ? strlen(s) : 0); }
 
 /* ---- the text format ---- */
 typedef struct { const char *s, *e; int line; char err[300]; } cp_t;

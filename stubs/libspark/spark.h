@@ -20,6 +20,13 @@ HIDDEN void sp_bytes(buf_t *b, const void *d, uint32_t n);   /* u32 length + byt
 /* one protobuf field from [*p, end): returns 0 at the end, -1 on bad data; wt 0: *v holds the value,
    wt 2: *d and *v hold the bytes and their length, wt 1/5: *v holds the raw bits */
 HIDDEN int sp_pb_next(const uint8_t **p, const uint8_t *end, uint32_t *field, int *wt, uint64_t *v, const uint8_t **d);
+/* the last occurrence of `field` in [p, end) as sp_pb_next gives it (1 found, 0 not) */
+HIDDEN int sp_pb_find(const uint8_t *p, const uint8_t *end, uint32_t field, uint64_t *v, const uint8_t **d);
+/* one protobuf field: varint (wt 0), double (wt 1), bytes/string/sub-message (wt 2) */
+HIDDEN void sp_pb_uint(buf_t *b, uint32_t field, uint64_t v);
+HIDDEN void sp_pb_double(buf_t *b, uint32_t field, double v);
+HIDDEN void sp_pb_bytes(buf_t *b, uint32_t field, const void *d, size_t n);
+HIDDEN void sp_pb_string(buf_t *b, uint32_t field, const char *s);
 
 /* config (config.c): protobuf bytes of a section (NULL and *len 0 when none) */
 HIDDEN const uint8_t *sp_config_section(const char *key, int *len);   /* config lock held */
