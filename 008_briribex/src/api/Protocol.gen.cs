@@ -171,7 +171,6 @@ namespace briribex.api
         Google.Protobuf.Reflection.MessageDescriptor IImmutableMessage.Descriptor => Descriptor;
         public ResultMessageImmutable immutable() => new ResultMessageImmutable(this);
 
-        [System.Diagnostics.DebuggerNonUserCode]
         private static readonly Google.Protobuf.MessageParser<ResultMessage> _parser = new Google.Protobuf.MessageParser<ResultMessage>(() => new ResultMessage());
     }
     public readonly struct PingPongImmutable : IImmutableMessage

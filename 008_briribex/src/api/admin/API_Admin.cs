@@ -10,7 +10,7 @@ namespace briribex.api.admin {
   #region Immutable Messages
 
   /// <summary>Holder for immutable messages.</summary>
-  public readonly struct ICEUserDataImmutable : pb::IImmutableMessage {
+  public readonly struct ICEUserDataImmutable : global::briribex.api.IImmutableMessage {
     /// <summary>
     /// default(ICEUserDataImmutable) leaves this null, and every member that reads it then throws
     /// NullReferenceException.
@@ -26,7 +26,7 @@ namespace briribex.api.admin {
     /// The interface member and the static property return the same descriptor, so callers holding
     /// either the struct type or the interface see one description.
     /// </summary>
-    pbr::MessageDescriptor pb::IImmutableMessage.Descriptor {
+    pbr::MessageDescriptor global::briribex.api.IImmutableMessage.Descriptor {
       get { return ICEUserData.Descriptor; }
     }
 
@@ -245,7 +245,7 @@ namespace briribex.api.admin {
   /// Same wrapper pattern as ICEUserDataImmutable: the public constructor clones, the implicit
   /// conversion does not, and default instances throw on use.
   /// </summary>
-  public readonly struct SIMUserDataImmutable : pb::IImmutableMessage {
+  public readonly struct SIMUserDataImmutable : global::briribex.api.IImmutableMessage {
     private readonly SIMUserData _impl;
 
     /// <summary>Description of the message. True only in the main immutable type.</summary>
@@ -253,7 +253,7 @@ namespace briribex.api.admin {
       get { return SIMUserData.Descriptor; }
     }
 
-    pbr::MessageDescriptor pb::IImmutableMessage.Descriptor {
+    pbr::MessageDescriptor global::briribex.api.IImmutableMessage.Descriptor {
       get { return SIMUserData.Descriptor; }
     }
 
@@ -367,7 +367,7 @@ namespace briribex.api.admin {
   /// Same wrapper pattern as ICEUserDataImmutable: the public constructor clones, the implicit
   /// conversion does not, and default instances throw on use.
   /// </summary>
-  public readonly struct QUAREVIAUserDataImmutable : pb::IImmutableMessage {
+  public readonly struct QUAREVIAUserDataImmutable : global::briribex.api.IImmutableMessage {
     private readonly QUAREVIAUserData _impl;
 
     /// <summary>Description of the message. True only in the main immutable type.</summary>
@@ -375,7 +375,7 @@ namespace briribex.api.admin {
       get { return QUAREVIAUserData.Descriptor; }
     }
 
-    pbr::MessageDescriptor pb::IImmutableMessage.Descriptor {
+    pbr::MessageDescriptor global::briribex.api.IImmutableMessage.Descriptor {
       get { return QUAREVIAUserData.Descriptor; }
     }
 
@@ -488,7 +488,7 @@ namespace briribex.api.admin {
   /// <summary>
   /// Same wrapper pattern as ICEUserDataImmutable, holding one Mic and its Enabled flag.
   /// </summary>
-  public readonly struct CMEMicDataImmutable : pb::IImmutableMessage {
+  public readonly struct CMEMicDataImmutable : global::briribex.api.IImmutableMessage {
     private readonly CMEMicData _impl;
 
     /// <summary>Description of the message. True only in the main immutable type.</summary>
@@ -496,7 +496,7 @@ namespace briribex.api.admin {
       get { return CMEMicData.Descriptor; }
     }
 
-    pbr::MessageDescriptor pb::IImmutableMessage.Descriptor {
+    pbr::MessageDescriptor global::briribex.api.IImmutableMessage.Descriptor {
       get { return CMEMicData.Descriptor; }
     }
 
@@ -611,7 +611,7 @@ namespace briribex.api.admin {
   /// Same wrapper pattern as ICEUserDataImmutable; MdPermissions on ICEUserDataImmutable yields
   /// these.
   /// </summary>
-  public readonly struct ICEMicDataImmutable : pb::IImmutableMessage {
+  public readonly struct ICEMicDataImmutable : global::briribex.api.IImmutableMessage {
     private readonly ICEMicData _impl;
 
     /// <summary>Description of the message. True only in the main immutable type.</summary>
@@ -619,7 +619,7 @@ namespace briribex.api.admin {
       get { return ICEMicData.Descriptor; }
     }
 
-    pbr::MessageDescriptor pb::IImmutableMessage.Descriptor {
+    pbr::MessageDescriptor global::briribex.api.IImmutableMessage.Descriptor {
       get { return ICEMicData.Descriptor; }
     }
 

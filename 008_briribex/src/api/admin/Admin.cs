@@ -17,7 +17,7 @@ namespace briribex.api.admin
     /// Read-only value wrapper over a MarginLimit message. Every read, comparison and serialisation
     /// goes to the wrapped message.
     /// </summary>
-    public readonly struct MarginLimitImmutable : Google.Protobuf.IImmutableMessage
+    public readonly struct MarginLimitImmutable : briribex.api.IImmutableMessage
     {
         private readonly MarginLimit  _impl;
 
@@ -151,7 +151,7 @@ namespace briribex.api.admin
     /// <summary>
     /// Read-only wrapper over ClipLimits: an overall limit plus per-product entries.
     /// </summary>
-    public readonly struct ClipLimitsImmutable : Google.Protobuf.IImmutableMessage
+    public readonly struct ClipLimitsImmutable : briribex.api.IImmutableMessage
     {
         private readonly ClipLimits  _impl;
 
@@ -252,7 +252,7 @@ namespace briribex.api.admin
     /// <summary>
     /// Read-only wrapper over a single per-product ClipLimit.
     /// </summary>
-    public readonly struct ClipLimitImmutable : Google.Protobuf.IImmutableMessage
+    public readonly struct ClipLimitImmutable : briribex.api.IImmutableMessage
     {
         private readonly ClipLimit  _impl;
 
@@ -350,7 +350,7 @@ namespace briribex.api.admin
     /// <summary>
     /// Read-only wrapper over LossLimit.
     /// </summary>
-    public readonly struct LossLimitImmutable : Google.Protobuf.IImmutableMessage
+    public readonly struct LossLimitImmutable : briribex.api.IImmutableMessage
     {
         private readonly LossLimit  _impl;
 
@@ -445,7 +445,7 @@ namespace briribex.api.admin
     /// <summary>
     /// Read-only wrapper over AuthorizedRoutes: an all-routes flag plus named routes.
     /// </summary>
-    public readonly struct AuthorizedRoutesImmutable : Google.Protobuf.IImmutableMessage
+    public readonly struct AuthorizedRoutesImmutable : briribex.api.IImmutableMessage
     {
         private readonly AuthorizedRoutes  _impl;
 
@@ -543,7 +543,7 @@ namespace briribex.api.admin
     /// Read-only wrapper over per-exchange account data. Each exchange has its own optional
     /// sub-message.
     /// </summary>
-    public readonly struct ExchangeAccountDataImmutable : Google.Protobuf.IImmutableMessage
+    public readonly struct ExchangeAccountDataImmutable : briribex.api.IImmutableMessage
     {
         private readonly ExchangeAccountData  _impl;
 
@@ -651,7 +651,7 @@ namespace briribex.api.admin
     /// <summary>
     /// Read-only wrapper over CMEAccountData, including a string tag map.
     /// </summary>
-    public readonly struct CMEAccountDataImmutable : Google.Protobuf.IImmutableMessage
+    public readonly struct CMEAccountDataImmutable : briribex.api.IImmutableMessage
     {
         private readonly CMEAccountData  _impl;
 
@@ -754,7 +754,7 @@ namespace briribex.api.admin
     /// Read-only wrapper over SIMAccountData. It has the same fields as the CME wrapper, without
     /// the tag map.
     /// </summary>
-    public readonly struct SIMAccountDataImmutable : Google.Protobuf.IImmutableMessage
+    public readonly struct SIMAccountDataImmutable : briribex.api.IImmutableMessage
     {
         private readonly SIMAccountData  _impl;
 

@@ -7,12 +7,12 @@ using scg = global::System.Collections.Generic;
 namespace briribex.api.admin {
 
   #region Immutable structs
-  public readonly struct LicenseEntitlementsImmutable : global::Google.Protobuf.IImmutableMessage
+  public readonly struct LicenseEntitlementsImmutable : global::briribex.api.IImmutableMessage
       {
     private readonly briribex.api.admin.LicenseEntitlements _impl;
 
     public static Google.Protobuf.Reflection.MessageDescriptor Descriptor => LicenseEntitlements.Descriptor;
-    Google.Protobuf.Reflection.MessageDescriptor pb::IImmutableMessage.Descriptor => LicenseEntitlements.Descriptor;
+    Google.Protobuf.Reflection.MessageDescriptor global::briribex.api.IImmutableMessage.Descriptor => LicenseEntitlements.Descriptor;
 
     public int CalculateSize() {
         return _impl.CalculateSize();
@@ -89,12 +89,12 @@ namespace briribex.api.admin {
     }
   }
 
-  public readonly struct TradingPermissionUnitImmutable : global::Google.Protobuf.IImmutableMessage
+  public readonly struct TradingPermissionUnitImmutable : global::briribex.api.IImmutableMessage
       {
     private readonly briribex.api.admin.TradingPermissionUnit _impl;
 
     public static Google.Protobuf.Reflection.MessageDescriptor Descriptor => TradingPermissionUnit.Descriptor;
-    Google.Protobuf.Reflection.MessageDescriptor pb::IImmutableMessage.Descriptor => TradingPermissionUnit.Descriptor;
+    Google.Protobuf.Reflection.MessageDescriptor global::briribex.api.IImmutableMessage.Descriptor => TradingPermissionUnit.Descriptor;
 
     public int CalculateSize() {
         return _impl.CalculateSize();
@@ -165,12 +165,12 @@ namespace briribex.api.admin {
     }
   }
 
-  public readonly struct AdminPermissionUnitImmutable : global::Google.Protobuf.IImmutableMessage
+  public readonly struct AdminPermissionUnitImmutable : global::briribex.api.IImmutableMessage
       {
     private readonly briribex.api.admin.AdminPermissionUnit _impl;
 
     public static Google.Protobuf.Reflection.MessageDescriptor Descriptor => AdminPermissionUnit.Descriptor;
-    Google.Protobuf.Reflection.MessageDescriptor pb::IImmutableMessage.Descriptor => AdminPermissionUnit.Descriptor;
+    Google.Protobuf.Reflection.MessageDescriptor global::briribex.api.IImmutableMessage.Descriptor => AdminPermissionUnit.Descriptor;
 
     public int CalculateSize() {
         return _impl.CalculateSize();
@@ -244,12 +244,12 @@ namespace briribex.api.admin {
     }
   }
 
-  public readonly struct UserAccountPermissionUnitImmutable : global::Google.Protobuf.IImmutableMessage
+  public readonly struct UserAccountPermissionUnitImmutable : global::briribex.api.IImmutableMessage
       {
     private readonly briribex.api.admin.UserAccountPermissionUnit _impl;
 
     public static Google.Protobuf.Reflection.MessageDescriptor Descriptor => UserAccountPermissionUnit.Descriptor;
-    Google.Protobuf.Reflection.MessageDescriptor pb::IImmutableMessage.Descriptor => UserAccountPermissionUnit.Descriptor;
+    Google.Protobuf.Reflection.MessageDescriptor global::briribex.api.IImmutableMessage.Descriptor => UserAccountPermissionUnit.Descriptor;
 
     public int CalculateSize() {
         return _impl.CalculateSize();
@@ -344,12 +344,12 @@ namespace briribex.api.admin {
     }
   }
 
-  public readonly struct UserAccountPermissionsImmutable : global::Google.Protobuf.IImmutableMessage
+  public readonly struct UserAccountPermissionsImmutable : global::briribex.api.IImmutableMessage
       {
     private readonly briribex.api.admin.UserAccountPermissions _impl;
 
     public static Google.Protobuf.Reflection.MessageDescriptor Descriptor => UserAccountPermissions.Descriptor;
-    Google.Protobuf.Reflection.MessageDescriptor pb::IImmutableMessage.Descriptor => UserAccountPermissions.Descriptor;
+    Google.Protobuf.Reflection.MessageDescriptor global::briribex.api.IImmutableMessage.Descriptor => UserAccountPermissions.Descriptor;
 
     public int CalculateSize() {
         return _impl.CalculateSize();
@@ -430,12 +430,12 @@ namespace briribex.api.admin {
     }
   }
 
-  public readonly struct ExchangeUserDataImmutable : global::Google.Protobuf.IImmutableMessage
+  public readonly struct ExchangeUserDataImmutable : global::briribex.api.IImmutableMessage
       {
     private readonly briribex.api.admin.ExchangeUserData _impl;
 
     public static Google.Protobuf.Reflection.MessageDescriptor Descriptor => ExchangeUserData.Descriptor;
-    Google.Protobuf.Reflection.MessageDescriptor pb::IImmutableMessage.Descriptor => ExchangeUserData.Descriptor;
+    Google.Protobuf.Reflection.MessageDescriptor global::briribex.api.IImmutableMessage.Descriptor => ExchangeUserData.Descriptor;
 
     public int CalculateSize() {
         return _impl.CalculateSize();

@@ -23,7 +23,7 @@ namespace briribex.api.analytics
 public sealed class VolTermStructure : pb::IMessage<VolTermStructure>, pb::IMessage
     , IEquatable<VolTermStructure>
     , pb::IDeepCloneable<VolTermStructure>
-    , briribex.api.analytics.IImmutableMessage
+    , briribex.api.IImmutableMessage
 {
   private static readonly pb::MessageParser<VolTermStructure> _parser = new pb::MessageParser<VolTermStructure>(() => new VolTermStructure());
   private pb::UnknownFieldSet _unknownFields;
@@ -216,7 +216,7 @@ public sealed class VolTermStructure : pb::IMessage<VolTermStructure>, pb::IMess
     }
   }
 
-  pbr::MessageDescriptor briribex.api.analytics.IImmutableMessage.Descriptor {
+  pbr::MessageDescriptor briribex.api.IImmutableMessage.Descriptor {
     get { return Descriptor; }
   }
 

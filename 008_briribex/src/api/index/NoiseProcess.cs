@@ -19,7 +19,7 @@ namespace briribex.api.index {
       , pb::IMessage
       , global::System.IEquatable<NoiseProcess>,
       pb::IDeepCloneable<NoiseProcess>,
-      global::briribex.api.index.IImmutableMessage {
+      global::briribex.api.IImmutableMessage {
     private static readonly pb::MessageParser<NoiseProcess> _parser = new pb::MessageParser<NoiseProcess>(() => new NoiseProcess());
     private pb::UnknownFieldSet _unknownFields;
 

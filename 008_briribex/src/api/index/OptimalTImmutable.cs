@@ -8,7 +8,7 @@ using scg = global::System.Collections.Generic;
 #region Messages
 namespace briribex.api.index {
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-  public readonly struct OptimalTImmutable : pb::IImmutableMessage {
+  public readonly struct OptimalTImmutable : global::briribex.api.IImmutableMessage {
     /// <summary>
     /// Wrapped message. A default instance leaves this null, so every member of such an instance
     /// throws NullReferenceException.
@@ -20,7 +20,7 @@ namespace briribex.api.index {
     /// </summary>
     public static pbr::MessageDescriptor Descriptor { get { return global::briribex.api.index.OptimalT.Descriptor; } }
 
-    pbr::MessageDescriptor pb::IImmutableMessage.Descriptor { get { return global::briribex.api.index.OptimalT.Descriptor; } }
+    pbr::MessageDescriptor global::briribex.api.IImmutableMessage.Descriptor { get { return global::briribex.api.index.OptimalT.Descriptor; } }
     
     public int CalculateSize() {
       return _impl.CalculateSize();

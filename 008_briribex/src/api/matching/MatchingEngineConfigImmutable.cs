@@ -12,7 +12,7 @@ using global::System.Linq;
 namespace briribex.api.matching {
 
   public readonly struct StaticSecurityWrapperImmutable
-      : pb::IImmutableMessage {
+      : global::briribex.api.IImmutableMessage {
     
     private readonly StaticSecurityWrapper _impl;
 
@@ -20,7 +20,7 @@ namespace briribex.api.matching {
       get { return StaticSecurityWrapper.Descriptor; }
     }
 
-    pbr::MessageDescriptor pb::IImmutableMessage.Descriptor {
+    pbr::MessageDescriptor global::briribex.api.IImmutableMessage.Descriptor {
       get { return StaticSecurityWrapper.Descriptor; }
     }
 
@@ -98,7 +98,7 @@ namespace briribex.api.matching {
   }
 
   public readonly struct MatchingEngineConfigImmutable
-      : pb::IImmutableMessage {
+      : global::briribex.api.IImmutableMessage {
     
     private readonly MatchingEngineConfig _impl;
 
@@ -106,7 +106,7 @@ namespace briribex.api.matching {
       get { return MatchingEngineConfig.Descriptor; }
     }
 
-    pbr::MessageDescriptor pb::IImmutableMessage.Descriptor {
+    pbr::MessageDescriptor global::briribex.api.IImmutableMessage.Descriptor {
       get { return MatchingEngineConfig.Descriptor; }
     }
 

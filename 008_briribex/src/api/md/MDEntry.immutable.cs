@@ -12,14 +12,14 @@ namespace briribex.api.md {
   /// A default(MDEntryImmutable) holds no message and throws on use.
   /// </summary>
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-  public readonly struct MDEntryImmutable: global::Google.Protobuf.IImmutableMessage {
+  public readonly struct MDEntryImmutable: global::briribex.api.IImmutableMessage {
     private readonly briribex.api.md.MDEntry _impl;
 
     public static pbd::MessageDescriptor Descriptor {
       get { return global::briribex.api.md.MDEntry.Descriptor; }
     }
 
-    pbd::MessageDescriptor pbr::IImmutableMessage.Descriptor {
+    pbd::MessageDescriptor global::briribex.api.IImmutableMessage.Descriptor {
       get { return global::briribex.api.md.MDEntry.Descriptor; }
     }
 

@@ -11,14 +11,14 @@ namespace briribex.api.md {
   /// Wrapper over an MDEntryID. A default(MDEntryIDImmutable) holds no message and throws on use.
   /// </summary>
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-  public readonly struct MDEntryIDImmutable: global::Google.Protobuf.IImmutableMessage {
+  public readonly struct MDEntryIDImmutable: global::briribex.api.IImmutableMessage {
     private readonly briribex.api.md.MDEntryID _impl;
 
     public static pbd::MessageDescriptor Descriptor {
       get { return global::briribex.api.md.MDEntryID.Descriptor; }
     }
 
-    pbd::MessageDescriptor pbr::IImmutableMessage.Descriptor {
+    pbd::MessageDescriptor global::briribex.api.IImmutableMessage.Descriptor {
       get { return global::briribex.api.md.MDEntryID.Descriptor; }
     }
 

@@ -11,14 +11,14 @@ namespace briribex.api.md {
   /// Wrapper over an MDRequest. A default(MDRequestImmutable) holds no message and throws on use.
   /// </summary>
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-  public readonly struct MDRequestImmutable: global::Google.Protobuf.IImmutableMessage {
+  public readonly struct MDRequestImmutable: global::briribex.api.IImmutableMessage {
     private readonly briribex.api.md.MDRequest _impl;
 
     public static pbd::MessageDescriptor Descriptor {
       get { return global::briribex.api.md.MDRequest.Descriptor; }
     }
 
-    pbd::MessageDescriptor pbr::IImmutableMessage.Descriptor {
+    pbd::MessageDescriptor global::briribex.api.IImmutableMessage.Descriptor {
       get { return global::briribex.api.md.MDRequest.Descriptor; }
     }
 

@@ -13,14 +13,14 @@ namespace briribex.api.md {
   /// NullReferenceException.
   /// </summary>
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-  public readonly struct ProductsRequestImmutable: global::Google.Protobuf.IImmutableMessage {
+  public readonly struct ProductsRequestImmutable: global::briribex.api.IImmutableMessage {
     private readonly briribex.api.md.ProductsRequest _impl;
 
     public static pbd::MessageDescriptor Descriptor {
       get { return global::briribex.api.md.ProductsRequest.Descriptor; }
     }
 
-    pbd::MessageDescriptor pbr::IImmutableMessage.Descriptor {
+    pbd::MessageDescriptor global::briribex.api.IImmutableMessage.Descriptor {
       get { return global::briribex.api.md.ProductsRequest.Descriptor; }
     }
 

@@ -12,14 +12,14 @@ namespace briribex.api.md {
   /// throws on use.
   /// </summary>
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-  public readonly struct SecuritiesRequestImmutable: global::Google.Protobuf.IImmutableMessage {
+  public readonly struct SecuritiesRequestImmutable: global::briribex.api.IImmutableMessage {
     private readonly briribex.api.md.SecuritiesRequest _impl;
 
     public static pbd::MessageDescriptor Descriptor {
       get { return global::briribex.api.md.SecuritiesRequest.Descriptor; }
     }
 
-    pbd::MessageDescriptor pbr::IImmutableMessage.Descriptor {
+    pbd::MessageDescriptor global::briribex.api.IImmutableMessage.Descriptor {
       get { return global::briribex.api.md.SecuritiesRequest.Descriptor; }
     }
 

@@ -12,14 +12,14 @@ namespace briribex.api.md {
   /// throws on use.
   /// </summary>
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-  public readonly struct SecuritiesResponseImmutable: global::Google.Protobuf.IImmutableMessage {
+  public readonly struct SecuritiesResponseImmutable: global::briribex.api.IImmutableMessage {
     private readonly briribex.api.md.SecuritiesResponse _impl;
 
     public static pbd::MessageDescriptor Descriptor {
       get { return global::briribex.api.md.SecuritiesResponse.Descriptor; }
     }
 
-    pbd::MessageDescriptor pbr::IImmutableMessage.Descriptor {
+    pbd::MessageDescriptor global::briribex.api.IImmutableMessage.Descriptor {
       get { return global::briribex.api.md.SecuritiesResponse.Descriptor; }
     }
 

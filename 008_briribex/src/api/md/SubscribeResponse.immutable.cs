@@ -12,14 +12,14 @@ namespace briribex.api.md {
   /// message, so any member that reads it throws NullReferenceException.
   /// </summary>
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-  public readonly struct SubscribeResponseImmutable: global::Google.Protobuf.IImmutableMessage {
+  public readonly struct SubscribeResponseImmutable: global::briribex.api.IImmutableMessage {
     private readonly briribex.api.md.SubscribeResponse _impl;
 
     public static pbd::MessageDescriptor Descriptor {
       get { return global::briribex.api.md.SubscribeResponse.Descriptor; }
     }
 
-    pbd::MessageDescriptor pbr::IImmutableMessage.Descriptor {
+    pbd::MessageDescriptor global::briribex.api.IImmutableMessage.Descriptor {
       get { return global::briribex.api.md.SubscribeResponse.Descriptor; }
     }
 

@@ -8,7 +8,7 @@ using scg = global::System.Collections.Generic;
 namespace briribex.api.md {
 
   #region Messages
-  public sealed class ProductEntry : pb::IMessage<ProductEntry>, pb::IMessage, briribex.api.md.IImmutableMessage
+  public sealed class ProductEntry : pb::IMessage<ProductEntry>, pb::IMessage, briribex.api.IImmutableMessage
       {
     private static readonly pb::MessageParser<ProductEntry> _parser = new pb::MessageParser<ProductEntry>(() => new ProductEntry());
     private pb::UnknownFieldSet _unknownFields;
@@ -57,9 +57,9 @@ namespace briribex.api.md {
 
     /// <summary>Field number for the "product" field.</summary>
     public const int ProductFieldNumber = 10;
-    private global::briribex.api.md.Product product_;
+    private global::briribex.api.Product product_;
     [global::System.Diagnostics.DebuggerNonUserCode]
-    public global::briribex.api.md.Product Product {
+    public global::briribex.api.Product Product {
       get { return product_; }
       set {
         product_ = value;
@@ -149,7 +149,7 @@ namespace briribex.api.md {
       }
       if (other.product_ != null) {
         if (product_ == null) {
-          Product = new global::briribex.api.md.Product();
+          Product = new global::briribex.api.Product();
         }
         Product.MergeFrom(other.Product);
       }
@@ -173,7 +173,7 @@ namespace briribex.api.md {
           // repeated field 1 keeps the last value read.
           case 82: {
             if (product_ == null) {
-              product_ = new global::briribex.api.md.Product();
+              product_ = new global::briribex.api.Product();
             }
             input.ReadMessage(product_);
             break;
@@ -182,7 +182,7 @@ namespace briribex.api.md {
       }
     }
 
-    pbr::MessageDescriptor briribex.api.md.IImmutableMessage.Descriptor {
+    pbr::MessageDescriptor briribex.api.IImmutableMessage.Descriptor {
       get { return Descriptor; }
     }
 

@@ -178,7 +178,7 @@ public sealed class FoundationalMLData : pb::IMessage<FoundationalMLData>
     }
   }
 
-  pbr::MessageDescriptor briribex.api.ml.IImmutableMessage.Descriptor {
+  pbr::MessageDescriptor briribex.api.IImmutableMessage.Descriptor {
     get {
       return Descriptor;
     }
@@ -189,14 +189,14 @@ public sealed class FoundationalMLData : pb::IMessage<FoundationalMLData>
 
 }
 
-public readonly struct CentroidImmutable : briribex.api.ml.IImmutableMessage {
+public readonly struct CentroidImmutable : briribex.api.IImmutableMessage {
   readonly Centroid _impl;
   public static pbr::MessageDescriptor Descriptor {
     get {
       return global::briribex.api.ml.Centroid.Descriptor;
     }
   }
-  pbr::MessageDescriptor briribex.api.ml.IImmutableMessage.Descriptor {
+  pbr::MessageDescriptor briribex.api.IImmutableMessage.Descriptor {
     get {
       return global::briribex.api.ml.Centroid.Descriptor;
     }

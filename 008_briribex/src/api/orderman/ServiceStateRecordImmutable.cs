@@ -8,7 +8,7 @@ using scg = global::System.Collections.Generic;
 
 namespace briribex.api.orderman {
     [global::System.Runtime.CompilerServices.CompilerGenerated]
-    public readonly struct ServiceStateRecordImmutable : global::Google.Protobuf.IImmutableMessage {
+    public readonly struct ServiceStateRecordImmutable : global::briribex.api.IImmutableMessage {
         /// <summary>
         /// Both constructors reject null before assigning, so every constructed value holds a
         /// record.
@@ -24,7 +24,7 @@ namespace briribex.api.orderman {
         /// <summary>
         /// Container for reflection information.
         /// </summary>
-        pbr::MessageDescriptor pb::IImmutableMessage.Descriptor {
+        pbr::MessageDescriptor global::briribex.api.IImmutableMessage.Descriptor {
             get { return global::briribex.api.orderman.ServiceStateRecord.Descriptor; }
         }
 

@@ -4,7 +4,7 @@ using pbr = global::Google.Protobuf.Reflection;
 
 namespace briribex.api.test {
   #region Messages
-  public readonly struct ComplexQualifierImmutable : pb::IImmutableMessage
+  public readonly struct ComplexQualifierImmutable : global::briribex.api.IImmutableMessage
   {
     private readonly global::briribex.api.test.ComplexQualifier _impl;
 
@@ -13,7 +13,7 @@ namespace briribex.api.test {
         return global::briribex.api.test.ComplexQualifier.Descriptor;
       }
     }
-    pbr::MessageDescriptor pb::IImmutableMessage.Descriptor {
+    pbr::MessageDescriptor global::briribex.api.IImmutableMessage.Descriptor {
       get {
         return global::briribex.api.test.ComplexQualifier.Descriptor;
       }
@@ -148,7 +148,7 @@ namespace briribex.api.test {
     }
   }
 
-  public readonly struct QualifierArgumentImmutable : pb::IImmutableMessage
+  public readonly struct QualifierArgumentImmutable : global::briribex.api.IImmutableMessage
   {
     private readonly global::briribex.api.test.QualifierArgument _impl;
 
@@ -157,7 +157,7 @@ namespace briribex.api.test {
         return global::briribex.api.test.QualifierArgument.Descriptor;
       }
     }
-    pbr::MessageDescriptor pb::IImmutableMessage.Descriptor {
+    pbr::MessageDescriptor global::briribex.api.IImmutableMessage.Descriptor {
       get {
         return global::briribex.api.test.QualifierArgument.Descriptor;
       }

@@ -6,13 +6,13 @@ namespace briribex.api.cmd {
 /// message, and its members throw.
 /// </summary>
 public readonly struct UdsComboImmutable
-      : Google.Protobuf.IImmutableMessage {
+      : briribex.api.IImmutableMessage {
     private readonly UdsCombo _impl;
 
     public static Google.Protobuf.Reflection.MessageDescriptor Descriptor {
       get { return UdsCombo.Descriptor; }
     }
-    Google.Protobuf.Reflection.MessageDescriptor Google.Protobuf.IImmutableMessage.Descriptor {
+    Google.Protobuf.Reflection.MessageDescriptor briribex.api.IImmutableMessage.Descriptor {
       get { return UdsCombo.Descriptor; }
     }
     public int CalculateSize() { return _impl.CalculateSize(); }
@@ -101,13 +101,13 @@ public readonly struct UdsComboImmutable
 /// Read-only view of a UdsCoveredLeg, with the same copy and equality rules as UdsComboImmutable.
 /// </summary>
 public readonly struct UdsCoveredLegImmutable
-      : Google.Protobuf.IImmutableMessage {
+      : briribex.api.IImmutableMessage {
     private readonly UdsCoveredLeg _impl;
 
     public static Google.Protobuf.Reflection.MessageDescriptor Descriptor {
       get { return UdsCoveredLeg.Descriptor; }
     }
-    Google.Protobuf.Reflection.MessageDescriptor Google.Protobuf.IImmutableMessage.Descriptor {
+    Google.Protobuf.Reflection.MessageDescriptor briribex.api.IImmutableMessage.Descriptor {
       get { return UdsCoveredLeg.Descriptor; }
     }
     public int CalculateSize() { return _impl.CalculateSize(); }
@@ -182,13 +182,13 @@ public readonly struct UdsCoveredLegImmutable
 /// Read-only view of a UdsCovered, with the same copy and equality rules as UdsComboImmutable.
 /// </summary>
 public readonly struct UdsCoveredImmutable
-      : Google.Protobuf.IImmutableMessage {
+      : briribex.api.IImmutableMessage {
     private readonly UdsCovered _impl;
 
     public static Google.Protobuf.Reflection.MessageDescriptor Descriptor {
       get { return UdsCovered.Descriptor; }
     }
-    Google.Protobuf.Reflection.MessageDescriptor Google.Protobuf.IImmutableMessage.Descriptor {
+    Google.Protobuf.Reflection.MessageDescriptor briribex.api.IImmutableMessage.Descriptor {
       get { return UdsCovered.Descriptor; }
     }
     public int CalculateSize() { return _impl.CalculateSize(); }
@@ -260,13 +260,13 @@ public readonly struct UdsCoveredImmutable
 /// Read-only view of a UdsTest, with the same copy and equality rules as UdsComboImmutable.
 /// </summary>
 public readonly struct UdsTestImmutable
-      : Google.Protobuf.IImmutableMessage {
+      : briribex.api.IImmutableMessage {
     private readonly UdsTest _impl;
 
     public static Google.Protobuf.Reflection.MessageDescriptor Descriptor {
       get { return UdsTest.Descriptor; }
     }
-    Google.Protobuf.Reflection.MessageDescriptor Google.Protobuf.IImmutableMessage.Descriptor {
+    Google.Protobuf.Reflection.MessageDescriptor briribex.api.IImmutableMessage.Descriptor {
       get { return UdsTest.Descriptor; }
     }
     public int CalculateSize() { return _impl.CalculateSize(); }
