@@ -44,6 +44,16 @@ namespace briribex
         {
             Logger_log(Level.Fatal, _sys, message, file, line);
         }
+
+        // The NLog-style names the shell calls, onto the same native logger.
+        public void Trace(string message, [System.Runtime.CompilerServices.CallerFilePath] string file = "", [System.Runtime.CompilerServices.CallerLineNumber] int line = 0) => Logger_log(Level.Diag, _sys, message, file, line);
+        public void Info(string message, [System.Runtime.CompilerServices.CallerFilePath] string file = "", [System.Runtime.CompilerServices.CallerLineNumber] int line = 0) => Logger_log(Level.Info, _sys, message, file, line);
+        public void Warn(string message, [System.Runtime.CompilerServices.CallerFilePath] string file = "", [System.Runtime.CompilerServices.CallerLineNumber] int line = 0) => Logger_log(Level.Warn, _sys, message, file, line);
+        public void Error(string message, [System.Runtime.CompilerServices.CallerFilePath] string file = "", [System.Runtime.CompilerServices.CallerLineNumber] int line = 0) => Logger_log(Level.Error, _sys, message, file, line);
+
+        /// <summary>NLog's Trace and Debug log as Diag; Info to Fatal share their numbers with Level.</summary>
+        public void Log(NLog.LogLevel level, string message, [System.Runtime.CompilerServices.CallerFilePath] string file = "", [System.Runtime.CompilerServices.CallerLineNumber] int line = 0) =>
+            Logger_log((Level)Math.Max(level.Ordinal, (int)Level.Diag), _sys, message, file, line);
     }
 
     /// <summary>
@@ -106,7 +116,11 @@ namespace briribex
         }
     }
 
-    public static class Log
+    /// <summary>
+    /// The one Log: these loggers and asserts go to the native logger; 007 Log.cs adds init,
+    /// shutdown and the NLog setup for the shell's own NLog loggers.
+    /// </summary>
+    public static partial class Log
     {
         /// <summary>
         /// Each access builds a new Logger that holds only the subsystem, so no state is shared
@@ -236,5 +250,54 @@ namespace briribex
         private delegate void on_crash_callback(
             [MarshalAs(UnmanagedType.LPStr)] string msg,
             [MarshalAs(UnmanagedType.LPStr)] string details);
+    }
+}
+namespace briribex {
+  internal enum Level:int {
+    NoLog = 0, 
+    Diag = 1, 
+    Info = 2, 
+    Warn = 3, 
+    Error = 4, 
+    Fatal = 5, 
+    Sys = 6
+  }
+}
+namespace briribex
+{
+    /// <summary>
+    /// Each member's numeric value identifies the subsystem, so keep existing numbers fixed and
+    /// give new entries the next unused value.
+    /// </summary>
+    internal enum Subsystem
+    {
+        gen = 0,
+        Config = 1,
+        ZalsaTor = 2,
+        Log = 3,
+        Jetfix = 4,
+        md = 5,
+        Api = 6,
+        Persist = 7,
+        User = 8,
+        OrderMan = 9,
+        Assert = 10,
+        Engine = 11,
+        Ui = 12,
+        ExSim = 13,
+        Mercury = 14,
+        Testing = 15,
+        Latency = 16,
+        DataFlow = 17,
+        Plugin = 18,
+        Sdk = 19,
+        Http = 20,
+        Fix = 21,
+        iLink3 = 22,
+        ADBridge = 23,
+        Metric = 24,
+        Sync = 25,
+        ML = 26,
+        WebApiData = 27,
     }
 }

@@ -1,41 +1,3 @@
-namespace briribex
-{
-	/// <summary>
-	/// Each member's numeric value identifies the subsystem, so keep existing numbers fixed and
-	/// give new entries the next unused value.
-	/// </summary>
-	internal enum Subsystem
-	{
-		gen = 0,
-		Config = 1,
-		ZalsaTor = 2,
-		Log = 3,
-		Jetfix = 4,
-		md = 5,
-		Api = 6,
-		Persist = 7,
-		User = 8,
-		OrderMan = 9,
-		Assert = 10,
-		Engine = 11,
-		Ui = 12,
-		ExSim = 13,
-		Mercury = 14,
-		Testing = 15,
-		Latency = 16,
-		DataFlow = 17,
-		Plugin = 18,
-		Sdk = 19,
-		Http = 20,
-		Fix = 21,
-		iLink3 = 22,
-		ADBridge = 23,
-		Metric = 24,
-		Sync = 25,
-		ML = 26,
-		WebApiData = 27,
-	}
-}
 namespace briribex.api
 {
 	/// <summary>
@@ -433,6 +395,9 @@ namespace briribex.api.core
 			REMOVE = 0,
 			REPLACE = 1,
 			CREATE = 2,
+			// Names the generated server bases use, always as `is_change ? <replace> : <create>`.
+			ADD = CREATE, ADDITION = CREATE, APPEND = CREATE, INSERT = CREATE, SNAPSHOT = CREATE,
+			CHANGE = REPLACE, ADD_OR_CHANGE = REPLACE, ADDCHANGE = REPLACE, UPDATE = REPLACE, UPSERT = REPLACE, PSET = REPLACE, REFRESH = REPLACE,
 		}
 		/// <summary>
 		/// Passed by value from native code into raw_subscription_callback, so the numbering must
@@ -450,6 +415,11 @@ namespace briribex.api.core
 			/// After this event the table sends nothing further for that subscription.
 			/// </summary>
 			TABLE_DESTROYED = 2,
+			/// <summary>
+			/// The table starts over: native sends it before replaying the rows as CREATE changes, to
+			/// a new subscriber and whenever a table is (re)created.
+			/// </summary>
+			TABLE_RESET = TABLE_CREATED,
 		}
 		/// <summary>
 		/// Same layout as Change, but with IntPtr in place of byte* so it can be built without

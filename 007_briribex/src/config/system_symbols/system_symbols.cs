@@ -39,19 +39,19 @@ public class SecurityExchangeList : ProtoBuf.IExtensible
   ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
     => ProtoBuf.Extensible.GetExtensionObject(ref __pbn__extensionData, createIfMissing);
 
-  private readonly System.Collections.Generic.List<string> _future = new System.Collections.Generic.List<string>();
+  private readonly global::System.Collections.Generic.List<string> _future = new global::System.Collections.Generic.List<string>();
   [ProtoMember(11)]
-  public System.Collections.Generic.List<string> future
+  public global::System.Collections.Generic.List<string> future
     => _future;
 
-  private readonly System.Collections.Generic.List<string> _option = new System.Collections.Generic.List<string>();
+  private readonly global::System.Collections.Generic.List<string> _option = new global::System.Collections.Generic.List<string>();
   [ProtoMember(12)]
-  public System.Collections.Generic.List<string> option
+  public global::System.Collections.Generic.List<string> option
     => _option;
 
-  private readonly System.Collections.Generic.List<string> _spread = new System.Collections.Generic.List<string>();
+  private readonly global::System.Collections.Generic.List<string> _spread = new global::System.Collections.Generic.List<string>();
   [ProtoMember(13)]
-  public System.Collections.Generic.List<string> spread
+  public global::System.Collections.Generic.List<string> spread
     => _spread;
 
 }
@@ -77,9 +77,9 @@ public class SymbolList : ProtoBuf.IExtensible
   public bool ShouldSerializekey() => __pbn__key != null;
   public void Resetkey() => __pbn__key = null;
 
-  private readonly System.Collections.Generic.List<string> _symbol = new System.Collections.Generic.List<string>();
+  private readonly global::System.Collections.Generic.List<string> _symbol = new global::System.Collections.Generic.List<string>();
   [ProtoMember(2)]
-  public System.Collections.Generic.List<string> symbol
+  public global::System.Collections.Generic.List<string> symbol
     => _symbol;
 
 }
@@ -94,9 +94,9 @@ public class SymbolLists : ProtoBuf.IExtensible
   /// <summary>
   /// Entries keep the order they had on the wire.
   /// </summary>
-  private readonly System.Collections.Generic.List<SymbolList> _list = new System.Collections.Generic.List<SymbolList>();
+  private readonly global::System.Collections.Generic.List<SymbolList> _list = new global::System.Collections.Generic.List<SymbolList>();
   [ProtoMember(1)]
-  public System.Collections.Generic.List<SymbolList> list
+  public global::System.Collections.Generic.List<SymbolList> list
     => _list;
 
 }
@@ -128,14 +128,14 @@ public class OptionDriverMap : ProtoBuf.IExtensible
     /// </summary>
     [ProtoMember(2)]
     [ProtoBuf.CompatibilityLevel(ProtoBuf.CompatibilityLevel.Level300)]
-    public System.DateTime? option_expiration { get; set; }
+    public global::System.DateTime? option_expiration { get; set; }
 
     [ProtoMember(3, IsRequired = true)]
     public string driver_sym { get; set; }
 
     [ProtoMember(4)]
     [ProtoBuf.CompatibilityLevel(ProtoBuf.CompatibilityLevel.Level300)]
-    public System.DateTime? driver_expiration { get; set; }
+    public global::System.DateTime? driver_expiration { get; set; }
 
     /// <summary>
     /// An unset roll reads as 0 and is not written. ShouldSerializeroll tells it apart from an
@@ -152,9 +152,9 @@ public class OptionDriverMap : ProtoBuf.IExtensible
     public void Resetroll() => __pbn__roll = null;
   }
 
-  private readonly System.Collections.Generic.List<OptionDriverMap.DriverMap> _option_driver = new System.Collections.Generic.List<OptionDriverMap.DriverMap>();
+  private readonly global::System.Collections.Generic.List<OptionDriverMap.DriverMap> _option_driver = new global::System.Collections.Generic.List<OptionDriverMap.DriverMap>();
   [ProtoMember(10)]
-  public System.Collections.Generic.List<OptionDriverMap.DriverMap> option_driver
+  public global::System.Collections.Generic.List<OptionDriverMap.DriverMap> option_driver
     => _option_driver;
 
 }
@@ -223,9 +223,9 @@ public class VolDriverMap : ProtoBuf.IExtensible
     public bool ShouldSerializeuse_default_always() => __pbn__use_default_always != null;
     public void Resetuse_default_always() => __pbn__use_default_always = null;
 
-    private readonly System.Collections.Generic.List<string> _symbol = new System.Collections.Generic.List<string>();
+    private readonly global::System.Collections.Generic.List<string> _symbol = new global::System.Collections.Generic.List<string>();
     [ProtoMember(5)]
-    public System.Collections.Generic.List<string> symbol
+    public global::System.Collections.Generic.List<string> symbol
       => _symbol;
 
   }
@@ -234,9 +234,9 @@ public class VolDriverMap : ProtoBuf.IExtensible
   /// Serialization keeps entry order, so the order in which entries are stored is the order read
   /// back.
   /// </summary>
-  private readonly System.Collections.Generic.List<VolDriverMap.VolMapEntry> _ordered_vol_map = new System.Collections.Generic.List<VolDriverMap.VolMapEntry>();
+  private readonly global::System.Collections.Generic.List<VolDriverMap.VolMapEntry> _ordered_vol_map = new global::System.Collections.Generic.List<VolDriverMap.VolMapEntry>();
   [ProtoMember(10)]
-  public System.Collections.Generic.List<VolDriverMap.VolMapEntry> ordered_vol_map
+  public global::System.Collections.Generic.List<VolDriverMap.VolMapEntry> ordered_vol_map
     => _ordered_vol_map;
 
 }
@@ -269,9 +269,9 @@ public class MLWarmupSymbols : ProtoBuf.IExtensible
 
   }
 
-  private readonly System.Collections.Generic.List<MLWarmupSymbols.MLSymbolMap> _ml_warmup = new System.Collections.Generic.List<MLWarmupSymbols.MLSymbolMap>();
+  private readonly global::System.Collections.Generic.List<MLWarmupSymbols.MLSymbolMap> _ml_warmup = new global::System.Collections.Generic.List<MLWarmupSymbols.MLSymbolMap>();
   [ProtoMember(10)]
-  public System.Collections.Generic.List<MLWarmupSymbols.MLSymbolMap> ml_warmup
+  public global::System.Collections.Generic.List<MLWarmupSymbols.MLSymbolMap> ml_warmup
     => _ml_warmup;
 
 }

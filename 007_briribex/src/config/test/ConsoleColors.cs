@@ -27,9 +27,9 @@ public class ConsoleColors : ProtoBuf.IExtensible
   /// <summary>
   /// The list is get-only, so deserializing appends to it. It is never null, only empty.
   /// </summary>
-  private readonly System.Collections.Generic.List<ConsoleColor.Colors> _colors = new System.Collections.Generic.List<ConsoleColor.Colors>();
+  private readonly global::System.Collections.Generic.List<ConsoleColor.Colors> _colors = new global::System.Collections.Generic.List<ConsoleColor.Colors>();
   [ProtoMember(2)]
-  public System.Collections.Generic.List<ConsoleColor.Colors> colors
+  public global::System.Collections.Generic.List<ConsoleColor.Colors> colors
     => _colors;
 
 }

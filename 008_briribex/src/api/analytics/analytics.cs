@@ -423,7 +423,7 @@ internal abstract class AuthenticatedVolServiceBase: ApiServer, IDisposable
       var data = GCHandle.Alloc(bytes, GCHandleType.Pinned);
       pinned_buffers.Add(data);
       return new ApiNativeMethods.StreamUpdate {
-        type = is_change ? ApiNativeMethods.ChangeType.ADD : ApiNativeMethods.ChangeType.REFRESH,
+        type = is_change ? ApiNativeMethods.ChangeType.REFRESH : ApiNativeMethods.ChangeType.ADD,
         buffer_len = bytes.Length,
         buffer = data.AddrOfPinnedObject()
       };
@@ -498,7 +498,7 @@ internal abstract class AuthenticatedVolServiceBase: ApiServer, IDisposable
       var data = GCHandle.Alloc(bytes, GCHandleType.Pinned);
       pinned_buffers.Add(data);
       return new ApiNativeMethods.StreamUpdate {
-        type = is_change ? ApiNativeMethods.ChangeType.ADD : ApiNativeMethods.ChangeType.REFRESH,
+        type = is_change ? ApiNativeMethods.ChangeType.REFRESH : ApiNativeMethods.ChangeType.ADD,
         key = hash_key(vol_term_structure_key(item)),
         buffer_len = bytes.Length,
         buffer = data.AddrOfPinnedObject()
@@ -522,8 +522,8 @@ internal abstract class AuthenticatedVolServiceBase: ApiServer, IDisposable
         if(added != null) {
           foreach(var item in added) {
             var key = vol_term_structure_key(item);
-            // is_change true is sent as ChangeType.ADD, false as ChangeType.REFRESH; rows in
-            // changed are always sent as ADD.
+            // is_change true is sent as ChangeType.REFRESH, false as ChangeType.ADD; rows in
+            // changed are always sent as REFRESH.
             var is_change=removed!=null && removed.Contains(key);
             if(is_change) {
               removed.Remove(key);

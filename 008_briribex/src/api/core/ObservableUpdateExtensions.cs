@@ -110,7 +110,7 @@ namespace briribex.api.core
 				// The state list is a fresh copy, because the dictionary is mutated again on the
 				// next raw update.
 				return new Update<T, TKey>(
-					state: state.Values.ToList(),
+					all: state.Values.ToList(),
 					added: raw.added_items.ToList(),
 					changes: ch,
 					removed: del,

@@ -74,6 +74,15 @@ namespace briribex.api.core
         }
 
         /// <summary>
+        /// Serves a service on this context's bus under its type name and qualifier; each request
+        /// goes to server.dispatch. The server keeps the channel to open tables and to unpublish.
+        /// </summary>
+        internal ServerChannel publish(IApiServer server, string type_name, string qualifier)
+        {
+            return new ServerChannel(this, type_name, qualifier) { on_request = server.dispatch };
+        }
+
+        /// <summary>
         /// Authentication token after successful login
         /// </summary>
         protected AuthToken _token;

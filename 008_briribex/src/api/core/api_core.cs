@@ -561,14 +561,3 @@ public override T locate<T>(string qualifier = "")
 	}
 }
 }
-namespace briribex {
-  internal enum Level:int {
-    NoLog = 0, 
-    Diag = 1, 
-    Info = 2, 
-    Warn = 3, 
-    Error = 4, 
-    Fatal = 5, 
-    Sys = 6
-  }
-}

@@ -285,7 +285,7 @@ namespace briribex.api.matching
                 pinned_buffers.Add(handle);
 
                 var change_type = is_change ? core.ApiNativeMethods.ChangeType.CHANGE :
-                    core.ApiNativeMethods.ChangeType.UPDATE;
+                    core.ApiNativeMethods.ChangeType.ADD;
                 return new briribex.api.core.ApiNativeMethods.StreamUpdate
                 {
                     type = change_type,
@@ -396,7 +396,7 @@ namespace briribex.api.matching
                 pinned_buffers.Add(handle);
 
                 var change_type = is_change ? core.ApiNativeMethods.ChangeType.CHANGE :
-                    core.ApiNativeMethods.ChangeType.UPDATE;
+                    core.ApiNativeMethods.ChangeType.ADD;
                 return new briribex.api.core.ApiNativeMethods.StreamUpdate
                 {
                     type = change_type,

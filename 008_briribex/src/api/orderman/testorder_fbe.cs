@@ -311,7 +311,7 @@ namespace briribex.api.orderman
         #endregion
 
         public override void dispatch(
-            briribex.api.core.RequestHeader header,
+            briribex.api.RequestHeader header,
             System.IO.Stream request_stream,
             System.Action<byte[]> on_response)
         {
