@@ -29,11 +29,11 @@ namespace briribex.utils
             where TKey : IEquatable<TKey>
         {
             return TableUpdate<T, TKey>.update(
-                other: table,
+                table: table,
                 added: Enumerable.Empty<T>(),
-                changes: changed.Select(v => new Change<T>(table.state[table.key_extractor(v)], v)),
+                changed: changed.Select(v => new Change<T>(table.state[table.key_extractor(v)], v)),
                 removed: Enumerable.Empty<T>(),
-                other_key_extractor: table.key_extractor);
+                key: table.key_extractor);
         }
 
         public static TableUpdate<T, TKey> with_changes<T, TKey>(this TableUpdate<T, TKey> table, IEnumerable<Change<T>> changes)

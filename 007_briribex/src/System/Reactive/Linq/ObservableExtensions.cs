@@ -230,7 +230,7 @@ namespace System.Reactive.Linq
 				// The observer subscribes to the subject before the source is connected, so values
 				// the source emits synchronously on connect are not missed.
 				var sub = replay.Subscribe(o);
-				if (Threading.Interlocked.Increment(ref num_subscribers) == 1)
+				if (System.Threading.Interlocked.Increment(ref num_subscribers) == 1)
 				{
 					source_sub = source.Subscribe(replay);
 				}
@@ -239,7 +239,7 @@ namespace System.Reactive.Linq
 					sub.Dispose();
 					// When the last subscriber leaves, the source subscription is disposed, but
 					// the subject keeps its buffer and replays old values to later subscribers.
-					if (Threading.Interlocked.Decrement(ref num_subscribers) == 0)
+					if (System.Threading.Interlocked.Decrement(ref num_subscribers) == 0)
 					{
 						source_sub.Dispose();
 					}
