@@ -100,16 +100,69 @@ namespace briribex.fix
         }
 
 
+        // Option numbers of lib/api Apioptions.proto (ApioptionsReflection.FieldOptions / EnumValueOptions).
+        const int FIX_TAG = 8507, FIX_VALUE = 8508, FIX_TAG_IS_HEADER = 8509, SKIP_FIX_TAG = 8510;
+
+        /// <summary>
+        /// The FIX tag of a field: its fix_tag option, else its field number (the schemas number
+        /// most fields by their FIX tag). A field marked skip_fix_tag is not in FIX messages.
+        /// </summary>
         public static int get_tag(Google.Protobuf.Reflection.MessageDescriptor msg_desc, Google.Protobuf.Reflection.FieldDescriptor fd, int tag_addend, out bool is_header)
         {
-            is_header = false;
-            throw new FieldNotFoundException(fd.FieldNumber);
+            var options = custom_options(fd, fd.GetOptions());
+            is_header = options.TryGetValue(FIX_TAG_IS_HEADER, out var header) && (long)header != 0;
+            if (options.TryGetValue(SKIP_FIX_TAG, out var skip) && (long)skip != 0)
+                throw new FieldNotFoundException(fd.FieldNumber);
+            return (options.TryGetValue(FIX_TAG, out var tag) ? (int)(long)tag : fd.FieldNumber) + tag_addend;
         }
 
         public static int get_tag(IMessage msg, Google.Protobuf.Reflection.FieldDescriptor fd, out bool is_header)
         {
-            is_header = false;
-            throw new FieldNotFoundException(fd.FieldNumber);
+            return get_tag(msg.Descriptor, fd, 0, out is_header);
+        }
+
+        private static readonly System.Collections.Concurrent.ConcurrentDictionary<object, Dictionary<int, object>> _options_cache =
+            new System.Collections.Concurrent.ConcurrentDictionary<object, Dictionary<int, object>>();
+
+        /// <summary>
+        /// The custom options of a descriptor by number: varints as long, strings as string. No
+        /// extension registry knows them, so they are read back from the options' wire bytes.
+        /// </summary>
+        private static Dictionary<int, object> custom_options(object descriptor, IMessage options)
+        {
+            return _options_cache.GetOrAdd(descriptor, _ =>
+            {
+                var result = new Dictionary<int, object>();
+                if (options == null) return result;
+                var input = new CodedInputStream(options.ToByteArray());
+                for (uint tag; (tag = input.ReadTag()) != 0;)
+                {
+                    switch (WireFormat.GetTagWireType(tag))
+                    {
+                        case WireFormat.WireType.Varint: result[WireFormat.GetTagFieldNumber(tag)] = input.ReadInt64(); break;
+                        case WireFormat.WireType.LengthDelimited: result[WireFormat.GetTagFieldNumber(tag)] = input.ReadString(); break;
+                        default: input.SkipLastField(); break;
+                    }
+                }
+                return result;
+            });
+        }
+
+        /// <summary>
+        /// A FIX UTCTimestamp (YYYYMMDD-HH:MM:SS[.fraction]), the digits-only form CME history
+        /// uses (YYYYMMDDHHMMSS then up to 9 fraction digits), or a bare date YYYYMMDD, all UTC.
+        /// </summary>
+        public static Google.Protobuf.WellKnownTypes.Timestamp parse_timestamp(this string text)
+        {
+            var digits = new string(text.Where(char.IsDigit).ToArray());
+            var date = DateTime.ParseExact(digits.Substring(0, 8), "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal);
+            if (digits.Length >= 14)
+                date = date.Add(new TimeSpan(int.Parse(digits.Substring(8, 2)), int.Parse(digits.Substring(10, 2)), int.Parse(digits.Substring(12, 2))));
+            var fraction = digits.Length > 14 ? digits.Substring(14) : "";
+            var nanos = fraction.Length == 0 ? 0 : int.Parse(fraction.PadRight(9, '0').Substring(0, 9));
+            var ts = Google.Protobuf.WellKnownTypes.Timestamp.FromDateTime(date);
+            ts.Nanos = nanos;
+            return ts;
         }
 
         private static void set_field(IMessage msg, Google.Protobuf.Reflection.FieldDescriptor fd, FieldMap fix)
@@ -221,16 +274,10 @@ namespace briribex.fix
         {
             int fieldTag = get_tag(msg, fd, out bool is_header);
 
-            if (!is_header)
-            {
-                var enum_str = fix.GetString(fieldTag);
-            }
-            else
-            {
-                var enum_str = ((QuickFix.Message)fix).Header.GetString(fieldTag);
-            }
+            var enum_str = is_header ? ((QuickFix.Message)fix).Header.GetString(fieldTag) : fix.GetString(fieldTag);
 
-            return null;
+            // The value whose fix_value option is the FIX text; null when no value declares one.
+            return fd.EnumType.Values.FirstOrDefault(v => custom_options(v, v.GetOptions()).TryGetValue(FIX_VALUE, out var s) && (string)s == enum_str);
         }
 
         private static void handle_timestamp(IMessage msg, Google.Protobuf.Reflection.FieldDescriptor fd, FieldMap fix)
