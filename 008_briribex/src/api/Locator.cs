@@ -29,4 +29,14 @@ namespace briribex.api
 
         private static readonly Lazy<ServiceContext> _context = new Lazy<ServiceContext>(() => new ServiceContext());
     }
+
+    /// <summary>
+    /// One client per qualifier, located once through Locator and then reused.
+    /// </summary>
+    public static class LocatorCache<T> where T : class, IApiClient
+    {
+        private static readonly ConcurrentDictionary<string, T> _clients = new ConcurrentDictionary<string, T>();
+
+        public static T locate_cached(string qualifier) => _clients.GetOrAdd(qualifier ?? "", _ => Locator.locate<T>(qualifier));
+    }
 }

@@ -269,4 +269,40 @@ namespace pelvario.co2
             return !a.Equals(b);
         }
     }
+
+    /// <summary>
+    /// A price as mantissa times a power of ten, packed into 8 bytes the native way: the low 56
+    /// bits hold the signed mantissa, the high byte the exponent (127 means no price).
+    /// </summary>
+    public readonly struct IntPrice
+    {
+        private readonly long _packed;
+
+        public IntPrice(long mantissa, sbyte exponent)
+        {
+            _packed = (mantissa & 0x00FFFFFFFFFFFFFFL) | ((long)(byte)exponent << 56);
+        }
+
+        public static readonly IntPrice NaN = new IntPrice(0, NativePriceHelpers.COCONUT_NAN_EXPONENT);
+
+        public long mantissa => NativePriceHelpers.decode(_packed);
+        public sbyte exponent => (sbyte)(_packed >> 56);
+        public bool is_nan => exponent == NativePriceHelpers.COCONUT_NAN_EXPONENT;
+        public double price() => NativePriceHelpers.to_double(mantissa, exponent);
+
+        /// <summary>The value rounded to max_decimals places, with trailing zeros taken into the exponent.</summary>
+        public static IntPrice from_double(double value, int max_decimals = 9)
+        {
+            if (double.IsNaN(value)) return NaN;
+            long m = (long)Math.Round(value * NativePriceHelpers.pow10(max_decimals));
+            int e = -max_decimals;
+            while (e < 0 && m % 10 == 0) { m /= 10; ++e; }
+            return new IntPrice(m, (sbyte)e);
+        }
+
+        public static bool operator <(IntPrice a, IntPrice b) => a.price() < b.price();
+        public static bool operator >(IntPrice a, IntPrice b) => a.price() > b.price();
+
+        public override string ToString() => price().ToString();
+    }
 }
