@@ -86,7 +86,7 @@ public double Quantity {
 }
 
 public const int SideFieldNumber = 30;
-private global::briribex.api.Side side_ = global::briribex.api.Side.None;
+private global::briribex.api.Side side_ = global::briribex.api.Side.Undefined;
 /// <summary>
 /// Side of trading unit
 /// </summary>
@@ -208,7 +208,7 @@ public override int GetHashCode() {
   if (Quantity != 0D) {
     hash ^= pbc::ProtobufEqualityComparers.BitwiseDoubleEqualityComparer.GetHashCode(Quantity);
   }
-  if (Side != global::briribex.api.Side.None) {
+  if (Side != global::briribex.api.Side.Undefined) {
     hash ^= Side.GetHashCode();
   }
   if (priceCase_ == PriceOneofCase.PriceMultiplier) {
@@ -252,7 +252,7 @@ public void WriteTo(pb::CodedOutputStream output) {
     output.WriteRawTag(161, 1);
     output.WriteDouble(Quantity);
   }
-  if (Side != global::briribex.api.Side.None) {
+  if (Side != global::briribex.api.Side.Undefined) {
     output.WriteRawTag(240, 1);
     output.WriteEnum((int) Side);
   }
@@ -291,7 +291,7 @@ public int CalculateSize() {
     // in WriteTo.
     size += 2 + 8;
   }
-  if (Side != global::briribex.api.Side.None) {
+  if (Side != global::briribex.api.Side.Undefined) {
     size += 2 + pb::CodedOutputStream.ComputeEnumSize((int) Side);
   }
   if (priceCase_ == PriceOneofCase.PriceMultiplier) {
@@ -328,7 +328,7 @@ public void MergeFrom(ContractLeg other) {
   if (other.Quantity != 0D) {
     Quantity = other.Quantity;
   }
-  if (other.Side != global::briribex.api.Side.None) {
+  if (other.Side != global::briribex.api.Side.Undefined) {
     Side = other.Side;
   }
   if (other.LegDelta != 0D) {

@@ -2,7 +2,6 @@ using System;
 using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Subjects;
-using pelvario = Brivefen.Util;
 using nrx = System.Reactive;
 
 namespace briribex.api

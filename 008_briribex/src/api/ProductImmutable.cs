@@ -1,4 +1,3 @@
-using Contract;
 using System;
 using Google.Protobuf;
 
@@ -124,7 +123,7 @@ namespace briribex.api
          get { return _impl.Exchange; }
       }
 
-      public Contract.SecurityType Type
+      public SecurityType Type
       {
          get { return _impl.Type; }
       }
@@ -136,7 +135,7 @@ namespace briribex.api
 
       public ProductImmutable with( 
       Venue? exchange = null, 
-      Contract.SecurityType ? type = null, 
+      SecurityType ? type = null, 
       String symbol = null
       
       )

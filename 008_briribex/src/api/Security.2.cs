@@ -1,4 +1,3 @@
-using Brivefen.Util;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

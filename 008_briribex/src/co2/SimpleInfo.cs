@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Google.Protobuf;
-using Google.Protobuf.Buffers;
 using Google.Protobuf.Collections;
-using Google.Protobuf.Extensions;
-using Google.Protobuf.IO;
 using briribex.api;
 namespace briribex.co2 {
   /// <summary>

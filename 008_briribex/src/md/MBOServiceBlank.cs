@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using briribex.api;
 using System.Threading.Tasks;
-using Contracts.Risk;
 using briribex.zalsator;
 using briribex.api.core;
 using Google.Protobuf;

@@ -53,9 +53,9 @@ namespace briribex.api.admin {
 
     /// <summary>Field number for the "mic" field.</summary>
     public const int MicFieldNumber = 10;
-    private global::briribex.api.admin.CMEMics mic_;
+    private global::briribex.api.CMEMics mic_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    public global::briribex.api.admin.CMEMics Mic {
+    public global::briribex.api.CMEMics Mic {
       get { return mic_; }
       set {
         mic_ = value;
@@ -184,7 +184,7 @@ namespace briribex.api.admin {
           case 80: {
             // The raw int is cast without range checking, so numbers outside CMEMics survive a
             // round trip unchanged.
-            mic_ = (global::briribex.api.admin.CMEMics) input.ReadEnum();
+            mic_ = (global::briribex.api.CMEMics) input.ReadEnum();
             break;
           }
           // ReadTag yields the decoded tag value, so this is 160 and not the two raw bytes written
@@ -250,9 +250,9 @@ namespace briribex.api.admin {
 
     /// <summary>Field number for the "mic" field.</summary>
     public const int MicFieldNumber = 10;
-    private global::briribex.api.admin.ICEMics mic_;
+    private global::briribex.api.ICEMics mic_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    public global::briribex.api.admin.ICEMics Mic {
+    public global::briribex.api.ICEMics Mic {
       get { return mic_; }
       set {
         mic_ = value;
@@ -364,7 +364,7 @@ namespace briribex.api.admin {
             break;
           case 80: {
             // The enum is cast unchecked, so unknown numbers are kept as they are.
-            mic_ = (global::briribex.api.admin.ICEMics) input.ReadEnum();
+            mic_ = (global::briribex.api.ICEMics) input.ReadEnum();
             break;
           }
           case 160: {

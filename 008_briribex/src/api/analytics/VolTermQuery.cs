@@ -41,9 +41,9 @@ namespace briribex.api.analytics {
 
     /// <summary>Field number for the "product" field.</summary>
     public const int ProductFieldNumber = 1;
-    private global::briribex.api.analytics.Product product_;
+    private global::briribex.api.Product product_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    public global::briribex.api.analytics.Product Product {
+    public global::briribex.api.Product Product {
       get { return product_; }
       set {
         product_ = value;
@@ -117,7 +117,7 @@ namespace briribex.api.analytics {
       if (other.product_ != null) {
         // Merges field by field into the existing product rather than replacing it.
         if (product_ == null) {
-          product_ = new global::briribex.api.analytics.Product();
+          product_ = new global::briribex.api.Product();
         }
         Product.MergeFrom(other.Product);
       }
@@ -139,7 +139,7 @@ namespace briribex.api.analytics {
           // it, as MergeFrom(VolTermQuery) does.
           case 10: {
             if (product_ == null) {
-              product_ = new global::briribex.api.analytics.Product();
+              product_ = new global::briribex.api.Product();
             }
             input.ReadMessage(product_);
             break;

@@ -238,13 +238,13 @@ public sealed class VolService: IApiClient, IDisposable
   /// <summary>
   /// Method id 0 must match ServiceMethods.SHIFT_VOL on the server.
   /// </summary>
-  public Task<Result<briribex.api.analytics.ResultMessage>> shift_vol_async(briribex.api.analytics.VolShiftQuery request) =>
-      _channel.send<briribex.api.analytics.VolShiftQuery, briribex.api.analytics.ResultMessage>(0, request);
+  public Task<Result<briribex.api.ResultMessage>> shift_vol_async(briribex.api.analytics.VolShiftQuery request) =>
+      _channel.send<briribex.api.analytics.VolShiftQuery, briribex.api.ResultMessage>(0, request);
 
-  internal Task<Result<briribex.api.analytics.ResultMessage>> shift_vol_async(briribex.api.analytics.VolShiftQueryImmutable request) =>
-      _channel.send<briribex.api.analytics.VolShiftQueryImmutable, briribex.api.analytics.ResultMessage>(0, request);
+  internal Task<Result<briribex.api.ResultMessage>> shift_vol_async(briribex.api.analytics.VolShiftQueryImmutable request) =>
+      _channel.send<briribex.api.analytics.VolShiftQueryImmutable, briribex.api.ResultMessage>(0, request);
 
-  public briribex.api.analytics.ResultMessage shift_vol(briribex.api.analytics.VolShiftQuery request)
+  public briribex.api.ResultMessage shift_vol(briribex.api.analytics.VolShiftQuery request)
   {
     // Blocks on .Result only when the channel allows it; otherwise throws instead of blocking. A
     // faulted task surfaces as an AggregateException from .Result.
@@ -254,7 +254,7 @@ public sealed class VolService: IApiClient, IDisposable
     throw new ApiException("API blocking call cannot be made on this thread. Please use shift_vol_async instead.");
   }
 
-  internal briribex.api.analytics.ResultMessage shift_vol(briribex.api.analytics.VolShiftQueryImmutable request)
+  internal briribex.api.ResultMessage shift_vol(briribex.api.analytics.VolShiftQueryImmutable request)
   {
     if (_channel.is_sync_call_ok()) {
       return shift_vol_async(request).Result.value;
@@ -294,13 +294,13 @@ public sealed class VolService: IApiClient, IDisposable
   /// <summary>
   /// Method id 2 must match ServiceMethods.GLOBAL_SHIFT on the server.
   /// </summary>
-  public Task<Result<briribex.api.analytics.ResultMessage>> global_shift_async(briribex.api.analytics.VolShiftQuery request) =>
-      _channel.send<briribex.api.analytics.VolShiftQuery, briribex.api.analytics.ResultMessage>(2, request);
+  public Task<Result<briribex.api.ResultMessage>> global_shift_async(briribex.api.analytics.VolShiftQuery request) =>
+      _channel.send<briribex.api.analytics.VolShiftQuery, briribex.api.ResultMessage>(2, request);
 
-  internal Task<Result<briribex.api.analytics.ResultMessage>> global_shift_async(briribex.api.analytics.VolShiftQueryImmutable request) =>
-      _channel.send<briribex.api.analytics.VolShiftQueryImmutable, briribex.api.analytics.ResultMessage>(2, request);
+  internal Task<Result<briribex.api.ResultMessage>> global_shift_async(briribex.api.analytics.VolShiftQueryImmutable request) =>
+      _channel.send<briribex.api.analytics.VolShiftQueryImmutable, briribex.api.ResultMessage>(2, request);
 
-  public briribex.api.analytics.ResultMessage global_shift(briribex.api.analytics.VolShiftQuery request)
+  public briribex.api.ResultMessage global_shift(briribex.api.analytics.VolShiftQuery request)
   {
     if (_channel.is_sync_call_ok()) {
       return global_shift_async(request).Result.value;
@@ -308,7 +308,7 @@ public sealed class VolService: IApiClient, IDisposable
     throw new ApiException("API blocking call cannot be made on this thread. Please use global_shift_async instead.");
   }
 
-  internal briribex.api.analytics.ResultMessage global_shift(briribex.api.analytics.VolShiftQueryImmutable request)
+  internal briribex.api.ResultMessage global_shift(briribex.api.analytics.VolShiftQueryImmutable request)
   {
     if (_channel.is_sync_call_ok()) {
       return global_shift_async(request).Result.value;
@@ -349,8 +349,8 @@ internal abstract class AuthenticatedVolServiceBase: ApiServer, IDisposable
 {
   readonly ServerChannel _channel;
 
-  public abstract Task<global::briribex.api.analytics.ResultMessage> shift_vol(AuthTokenImmutable? token, global::briribex.api.analytics.VolShiftQuery request);
-  public abstract Task<global::briribex.api.analytics.ResultMessage> global_shift(AuthTokenImmutable? token, global::briribex.api.analytics.VolShiftQuery request);
+  public abstract Task<global::briribex.api.ResultMessage> shift_vol(AuthTokenImmutable? token, global::briribex.api.analytics.VolShiftQuery request);
+  public abstract Task<global::briribex.api.ResultMessage> global_shift(AuthTokenImmutable? token, global::briribex.api.analytics.VolShiftQuery request);
   public AuthenticatedVolServiceBase(ServiceContext context, string qualifier="") {
     _channel = context.publish(this, "VolService", qualifier);
   }
@@ -575,14 +575,14 @@ internal abstract class AuthenticatedVolServiceBase: ApiServer, IDisposable
 //DERIVED ABSTRACT RPC SERVICE
 internal abstract class VolServiceBase: AuthenticatedVolServiceBase, IDisposable
 {
-  public abstract Task<global::briribex.api.analytics.ResultMessage> shift_vol(global::briribex.api.analytics.VolShiftQuery request);
-  public abstract Task<global::briribex.api.analytics.ResultMessage> global_shift(global::briribex.api.analytics.VolShiftQuery request);
+  public abstract Task<global::briribex.api.ResultMessage> shift_vol(global::briribex.api.analytics.VolShiftQuery request);
+  public abstract Task<global::briribex.api.ResultMessage> global_shift(global::briribex.api.analytics.VolShiftQuery request);
   public VolServiceBase(ServiceContext context, string qualifier=""): base(context, qualifier) {}
   /// <summary>
   /// The token is dropped here, so implementations derived from this class never see the caller.
   /// </summary>
-  public override Task<global::briribex.api.analytics.ResultMessage> shift_vol(AuthTokenImmutable? token, global::briribex.api.analytics.VolShiftQuery request) => shift_vol(request);
-  public override Task<global::briribex.api.analytics.ResultMessage> global_shift(AuthTokenImmutable? token, global::briribex.api.analytics.VolShiftQuery request) => global_shift(request);
+  public override Task<global::briribex.api.ResultMessage> shift_vol(AuthTokenImmutable? token, global::briribex.api.analytics.VolShiftQuery request) => shift_vol(request);
+  public override Task<global::briribex.api.ResultMessage> global_shift(AuthTokenImmutable? token, global::briribex.api.analytics.VolShiftQuery request) => global_shift(request);
 }
 
 /// <summary>

@@ -155,7 +155,7 @@ namespace briribex.api.gateway {
     public string Reason { get { return _impl.Reason; } }
 
     /// <summary>message field accessors</summary>
-    public briribex.api.gateway.AuthTokenImmutable Token { get { if (_impl.Token == null) throw new System.NullReferenceException(nameof(Token)); return ((briribex.api.gateway.AuthTokenImmutable?)_impl.Token).Value; } }
+    public briribex.api.AuthTokenImmutable Token { get { if (_impl.Token == null) throw new System.NullReferenceException(nameof(Token)); return ((briribex.api.AuthTokenImmutable?)_impl.Token).Value; } }
     /// <summary>
     /// Check HasToken before reading Token, which throws when the token is absent instead of
     /// returning null.
@@ -166,7 +166,7 @@ namespace briribex.api.gateway {
     public bool IsWheel { get { return _impl.IsWheel; } }
 
     /// <summary> Immutable metafactory method returning a copy with the specified fields replaced. </summary>
-    public GatewayLoginResultImmutable with(bool? is_valid = default, string reason = default, briribex.api.gateway.AuthToken token = default, bool? is_wheel = default) { return new GatewayLoginResultImmutable(new briribex.api.gateway.GatewayLoginResult //
+    public GatewayLoginResultImmutable with(bool? is_valid = default, string reason = default, briribex.api.AuthToken token = default, bool? is_wheel = default) { return new GatewayLoginResultImmutable(new briribex.api.gateway.GatewayLoginResult //
     {
       IsValid = is_valid ?? _impl.IsValid,
       Reason = reason ?? _impl.Reason,
@@ -237,7 +237,7 @@ namespace briribex.api.gateway {
     public int Method { get { return _impl.Method; } }
 
     /// <summary>message field accessors</summary>
-    public briribex.api.gateway.AuthTokenImmutable Token { get { if (_impl.Token == null) throw new System.NullReferenceException(nameof(Token)); return ((briribex.api.gateway.AuthTokenImmutable?)_impl.Token).Value; } }
+    public briribex.api.AuthTokenImmutable Token { get { if (_impl.Token == null) throw new System.NullReferenceException(nameof(Token)); return ((briribex.api.AuthTokenImmutable?)_impl.Token).Value; } }
     /// <summary>
     /// Check HasToken before reading Token, which throws when the token is absent.
     /// </summary>
@@ -250,7 +250,7 @@ namespace briribex.api.gateway {
     public string ServiceQualifier { get { return _impl.ServiceQualifier; } }
 
     /// <summary> Immutable metafactory method returning a copy with the specified fields replaced. </summary>
-    public GatewayCallHeaderImmutable with(int? request_id = default, int? method = default, briribex.api.gateway.AuthToken token = default, string service_type = default, string service_qualifier = default) { return new GatewayCallHeaderImmutable(new briribex.api.gateway.GatewayCallHeader //
+    public GatewayCallHeaderImmutable with(int? request_id = default, int? method = default, briribex.api.AuthToken token = default, string service_type = default, string service_qualifier = default) { return new GatewayCallHeaderImmutable(new briribex.api.gateway.GatewayCallHeader //
     {
       RequestId = request_id ?? _impl.RequestId,
       Method = method ?? _impl.Method,
@@ -322,7 +322,7 @@ namespace briribex.api.gateway {
     public int Method { get { return _impl.Method; } }
 
     /// <summary>message field accessors</summary>
-    public briribex.api.gateway.AuthTokenImmutable Token { get { if (_impl.Token == null) throw new System.NullReferenceException(nameof(Token)); return ((briribex.api.gateway.AuthTokenImmutable?)_impl.Token).Value; } }
+    public briribex.api.AuthTokenImmutable Token { get { if (_impl.Token == null) throw new System.NullReferenceException(nameof(Token)); return ((briribex.api.AuthTokenImmutable?)_impl.Token).Value; } }
     /// <summary>
     /// Check HasToken before reading Token, which throws when the token is absent.
     /// </summary>
@@ -341,7 +341,7 @@ namespace briribex.api.gateway {
     public string MethodName { get { return _impl.MethodName; } }
 
     /// <summary> Immutable metafactory method returning a copy with the specified fields replaced. </summary>
-    public GatewaySubscribeImmutable with(int? request_id = default, int? method = default, briribex.api.gateway.AuthToken token = default, string service_type = default, string service_qualifier = default, string stream_qualifier = default, string method_name = default) { return new GatewaySubscribeImmutable(new briribex.api.gateway.GatewaySubscribe //
+    public GatewaySubscribeImmutable with(int? request_id = default, int? method = default, briribex.api.AuthToken token = default, string service_type = default, string service_qualifier = default, string stream_qualifier = default, string method_name = default) { return new GatewaySubscribeImmutable(new briribex.api.gateway.GatewaySubscribe //
     {
       RequestId = request_id ?? _impl.RequestId,
       Method = method ?? _impl.Method,

@@ -371,9 +371,9 @@ public sealed class OptimalT : pb::IMessage<OptimalT>
 
   /// <summary>Field number for the "security" field.</summary>
   public const int SecurityFieldNumber = 20;
-  private global::briribex.api.index.Security security_;
+  private global::briribex.api.Security security_;
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-  public global::briribex.api.index.Security Security {
+  public global::briribex.api.Security Security {
     get { return security_; }
     set {
       security_ = value;
@@ -635,7 +635,7 @@ public sealed class OptimalT : pb::IMessage<OptimalT>
     // replacing it.
     if (other.security_ != null) {
       if (security_ == null) {
-        Security = new global::briribex.api.index.Security();
+        Security = new global::briribex.api.Security();
       }
       Security.MergeFrom(other.Security);
     }
@@ -683,7 +683,7 @@ public sealed class OptimalT : pb::IMessage<OptimalT>
         // merge into the same instance rather than replacing it.
         case 162: {
           if (security_ == null) {
-            Security = new global::briribex.api.index.Security();
+            Security = new global::briribex.api.Security();
           }
           input.ReadMessage(Security);
           break;

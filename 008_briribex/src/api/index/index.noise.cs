@@ -3,7 +3,6 @@ using Google.Protobuf.Reflection;
 using Google.Protobuf.Collections;
 using System;
 using System.Collections.Generic;
-using briribex.proto;
 
 namespace briribex.api.index {
         /// <summary>

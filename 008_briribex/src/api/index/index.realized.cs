@@ -4,7 +4,6 @@ using Google.Protobuf.Collections;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using briribex.proto;
 using Google.Protobuf.WellKnownTypes;
 
 namespace briribex.api.index {

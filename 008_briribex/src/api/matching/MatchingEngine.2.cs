@@ -484,13 +484,13 @@ namespace briribex.api.matching {
     /// The sequence is lazy and reads the live list on each enumeration.
     /// </summary>
     public System.Collections.Generic.IEnumerable<string> Ppids => _impl.Ppids.Select(t=>t);
-    public System.Collections.Generic.IEnumerable<global::briribex.api.matching.Venue> Venues => _impl.Venues.Select(t=>t);
+    public System.Collections.Generic.IEnumerable<global::briribex.api.Venue> Venues => _impl.Venues.Select(t=>t);
     public System.Collections.Generic.IEnumerable<double> Weights => _impl.Weights.Select(t=>t);
     /// <summary>
     /// Null keeps the current list, while an empty sequence replaces it with an empty one. Example:
     /// with(weights: new double[0]) keeps ppids and venues and clears weights.
     /// </summary>
-    public IndexInfoImmutable with(System.Collections.Generic.IEnumerable<string> ppids = null, System.Collections.Generic.IEnumerable<global::briribex.api.matching.Venue> venues = null, System.Collections.Generic.IEnumerable<double> weights = null){
+    public IndexInfoImmutable with(System.Collections.Generic.IEnumerable<string> ppids = null, System.Collections.Generic.IEnumerable<global::briribex.api.Venue> venues = null, System.Collections.Generic.IEnumerable<double> weights = null){
       var res = new IndexInfo();
       res.Ppids.AddRange(ppids ?? _impl.Ppids);
       res.Venues.AddRange(venues ?? _impl.Venues);
@@ -573,7 +573,7 @@ namespace briribex.api.matching {
       return !(left == right);
     }
     public string Name => _impl.Name;
-    public global::briribex.api.matching.Venue Venue => _impl.Venue;
+    public global::briribex.api.Venue Venue => _impl.Venue;
     public global::briribex.api.matching.FillModel FillModel => _impl.FillModel;
     public global::briribex.api.matching.FillOptions FillOptions => _impl.FillOptions;
     public uint IncomingLatencyUs => _impl.IncomingLatencyUs;
@@ -587,7 +587,7 @@ namespace briribex.api.matching {
     /// Each null argument keeps the current value. For the map, privileged_accounts wins over
     /// privileged_accounts_mut when both are given, and the other is ignored.
     /// </summary>
-    public MatchingEngineDefinitionImmutable with(string name = null, global::briribex.api.matching.Venue? venue = null, global::briribex.api.matching.FillModel? fill_model = null, global::briribex.api.matching.FillOptions? fill_options = null, uint? incoming_latency_us = null, uint? outgoing_latency_us = null, bool? enable_market_data_loop = null, bool? correct_direct_book = null, bool? use_collateral_manager = null, bool? enable_audit_persistence = null, System.Collections.Generic.IReadOnlyDictionary<string, global::briribex.api.matching.PrivilegedAccountInfo> privileged_accounts = null, System.Collections.Generic.IDictionary<string, global::briribex.api.matching.PrivilegedAccountInfo> privileged_accounts_mut = null){
+    public MatchingEngineDefinitionImmutable with(string name = null, global::briribex.api.Venue? venue = null, global::briribex.api.matching.FillModel? fill_model = null, global::briribex.api.matching.FillOptions? fill_options = null, uint? incoming_latency_us = null, uint? outgoing_latency_us = null, bool? enable_market_data_loop = null, bool? correct_direct_book = null, bool? use_collateral_manager = null, bool? enable_audit_persistence = null, System.Collections.Generic.IReadOnlyDictionary<string, global::briribex.api.matching.PrivilegedAccountInfo> privileged_accounts = null, System.Collections.Generic.IDictionary<string, global::briribex.api.matching.PrivilegedAccountInfo> privileged_accounts_mut = null){
       var res = new MatchingEngineDefinition();
       res.Name = name ?? _impl.Name;
       res.Venue = venue ?? _impl.Venue;

@@ -57,14 +57,14 @@ namespace briribex.api.matching
         public static bool operator != (UpdateMatchingEngineRequestImmutable left, UpdateMatchingEngineRequestImmutable right) =>
             !(left == right);
 
-        public global::briribex.api.matching.Venue Venue => _impl.Venue;
+        public global::briribex.api.Venue Venue => _impl.Venue;
         public global::System.Collections.Generic.IReadOnlyDictionary<string, global::briribex.api.matching.PrivilegedAccountInfo> PrivilegedAccounts => _impl.PrivilegedAccounts;
 
         /// <summary>
         /// Construct a copy of this message, replacing it with the given field values
         /// </summary>
         public UpdateMatchingEngineRequestImmutable with(
-            global::briribex.api.matching.Venue? venue = null,
+            global::briribex.api.Venue? venue = null,
             IReadOnlyDictionary<string, PrivilegedAccountInfo> privileged_accounts = null,
             IDictionary<string, PrivilegedAccountInfo> privileged_accounts_mut = null)
         {

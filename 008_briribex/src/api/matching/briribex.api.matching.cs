@@ -84,14 +84,14 @@ namespace briribex.api.matching {
 
         public static bool operator !=(RemoveMatchingEngineRequestImmutable left, RemoveMatchingEngineRequestImmutable right) => !(left == right);
 
-        public global::briribex.api.matching.Venue Venue => _impl.Venue;
+        public global::briribex.api.Venue Venue => _impl.Venue;
 
         /// <summary>
         /// Passing null keeps the current venue. To choose the enum's zero value, pass it
         /// explicitly. The fresh message is handed over without a second clone because nothing else
         /// references it.
         /// </summary>
-        public RemoveMatchingEngineRequestImmutable with(global::briribex.api.matching.Venue? venue = null) {
+        public RemoveMatchingEngineRequestImmutable with(global::briribex.api.Venue? venue = null) {
             global::briribex.api.matching.RemoveMatchingEngineRequest _obj = new global::briribex.api.matching.RemoveMatchingEngineRequest();
             _obj.Venue = venue ?? _impl.Venue;
             return new RemoveMatchingEngineRequestImmutable(_obj, false);
@@ -153,7 +153,7 @@ namespace briribex.api.matching {
 
         public static bool operator !=(TradeAdjustRequestImmutable left, TradeAdjustRequestImmutable right) => !(left == right);
 
-        public global::briribex.api.matching.Venue Venue => _impl.Venue;
+        public global::briribex.api.Venue Venue => _impl.Venue;
 
         public string SecurityDesc => _impl.SecurityDesc;
 
@@ -183,7 +183,7 @@ namespace briribex.api.matching {
         /// string or unset through this method. For example, with(new_price: 10.5) keeps the venue,
         /// ids, timestamp and quantity and changes only the price.
         /// </summary>
-        public TradeAdjustRequestImmutable with(global::briribex.api.matching.Venue? venue = null, string security_desc = null, string original_order_id = null, global::Google.Protobuf.WellKnownTypes.Timestamp timestamp = null, double? new_price = null, uint? quantity = null) {
+        public TradeAdjustRequestImmutable with(global::briribex.api.Venue? venue = null, string security_desc = null, string original_order_id = null, global::Google.Protobuf.WellKnownTypes.Timestamp timestamp = null, double? new_price = null, uint? quantity = null) {
             global::briribex.api.matching.TradeAdjustRequest _obj = new global::briribex.api.matching.TradeAdjustRequest();
             _obj.Venue = venue ?? _impl.Venue;
             _obj.SecurityDesc = security_desc ?? _impl.SecurityDesc;
@@ -254,7 +254,7 @@ namespace briribex.api.matching {
 
         public string InstrumentName => _impl.InstrumentName;
 
-        public global::briribex.api.matching.Side Side => _impl.Side;
+        public global::briribex.api.Side Side => _impl.Side;
 
         public uint Amount => _impl.Amount;
 
@@ -264,7 +264,7 @@ namespace briribex.api.matching {
         /// A null argument keeps the current field. Side, amount and price can still be set to
         /// their zero values by passing them explicitly.
         /// </summary>
-        public BlockTradeEntryImmutable with(string instrument_name = null, global::briribex.api.matching.Side? side = null, uint? amount = null, double? price = null) {
+        public BlockTradeEntryImmutable with(string instrument_name = null, global::briribex.api.Side? side = null, uint? amount = null, double? price = null) {
             global::briribex.api.matching.BlockTradeEntry _obj = new global::briribex.api.matching.BlockTradeEntry();
             _obj.InstrumentName = instrument_name ?? _impl.InstrumentName;
             _obj.Side = side ?? _impl.Side;

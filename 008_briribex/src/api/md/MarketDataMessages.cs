@@ -131,7 +131,7 @@ namespace briribex.api.md {
     /// <summary>
     ///  represents a tradeable product
     /// </summary>
-    public scg::IEnumerable<briribex.api.md.ProductImmutable> Product {
+    public scg::IEnumerable<briribex.api.ProductImmutable> Product {
       get {
         // The conversion is deferred, so each enumeration wraps the products present in _impl at
         // that moment and builds new wrappers each time.
@@ -142,7 +142,7 @@ namespace briribex.api.md {
     /// <summary>
     /// Builds a new response rather than changing this one, so existing copies keep their products.
     /// </summary>
-    public QUAREVIAFungibleComodityResponseImmutable @with(scg::IEnumerable<briribex.api.md.Product> product = null) {
+    public QUAREVIAFungibleComodityResponseImmutable @with(scg::IEnumerable<briribex.api.Product> product = null) {
       QUAREVIAFungibleComodityResponse impl = new QUAREVIAFungibleComodityResponse();
       // A null argument keeps the current product list, but an empty sequence yields an empty
       // list. The two cases are not interchangeable.

@@ -98,9 +98,9 @@ namespace briribex.api.md {
     /// This is lazy: each enumeration walks _impl.Product again and wraps each element without
     /// copying it.
     /// </summary>
-    public scg::IEnumerable<global::briribex.api.md.ProductImmutable> Product { get {
+    public scg::IEnumerable<global::briribex.api.ProductImmutable> Product { get {
       return System.Linq.Enumerable.Select(_impl.Product, t =>  {
-        return ((global::briribex.api.md.ProductImmutable?)t).Value;
+        return ((global::briribex.api.ProductImmutable?)t).Value;
       });
     } }
 
@@ -109,7 +109,7 @@ namespace briribex.api.md {
     /// products. Unknown fields are dropped.
     /// </summary>
     public global::briribex.api.md.ProductsResponseImmutable with(
-        scg::IEnumerable<global::briribex.api.md.Product> product = null) {
+        scg::IEnumerable<global::briribex.api.Product> product = null) {
       var lhs = new global::briribex.api.md.ProductsResponse();
       // AddRange copies the element references into the new list. A null element throws
       // ArgumentNullException.

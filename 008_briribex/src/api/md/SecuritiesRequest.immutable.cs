@@ -97,11 +97,11 @@ namespace briribex.api.md {
       return !(left == right);
     }
 
-    public global::briribex.api.md.Venue Exchange { get {
+    public global::briribex.api.Venue Exchange { get {
       return _impl.Exchange;
     } }
 
-    public global::briribex.api.md.SecurityType Type { get {
+    public global::briribex.api.SecurityType Type { get {
       return _impl.Type;
     } }
 
@@ -115,8 +115,8 @@ namespace briribex.api.md {
     /// Symbol. Unknown fields are not copied.
     /// </summary>
     public global::briribex.api.md.SecuritiesRequestImmutable with(
-        global::briribex.api.md.Venue? exchange = null,
-        global::briribex.api.md.SecurityType? type = null,
+        global::briribex.api.Venue? exchange = null,
+        global::briribex.api.SecurityType? type = null,
         string symbol = null) {
       var lhs = new global::briribex.api.md.SecuritiesRequest();
       // HasValue decides, not the value itself, so an explicit zero Venue still overrides.

@@ -98,9 +98,9 @@ namespace briribex.api.md {
     /// This is lazy: each pass over the sequence re-reads _impl.Security and wraps each element as
     /// is, without copying.
     /// </summary>
-    public scg::IEnumerable<global::briribex.api.md.SecurityImmutable> Security { get {
+    public scg::IEnumerable<global::briribex.api.SecurityImmutable> Security { get {
       return System.Linq.Enumerable.Select(_impl.Security, t =>  {
-        return ((global::briribex.api.md.SecurityImmutable?)t).Value;
+        return ((global::briribex.api.SecurityImmutable?)t).Value;
       });
     } }
 
@@ -109,7 +109,7 @@ namespace briribex.api.md {
     /// fields are not carried over.
     /// </summary>
     public global::briribex.api.md.SecuritiesResponseImmutable with(
-        scg::IEnumerable<global::briribex.api.md.Security> security = null) {
+        scg::IEnumerable<global::briribex.api.Security> security = null) {
       var lhs = new global::briribex.api.md.SecuritiesResponse();
       // The element references are copied into the new list, not the elements themselves. A null
       // element throws ArgumentNullException.

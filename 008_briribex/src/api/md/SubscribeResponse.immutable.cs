@@ -104,12 +104,12 @@ namespace briribex.api.md {
     /// <summary>
     /// Throws when the field is unset, so test HasSecurity first.
     /// </summary>
-    public global::briribex.api.md.SecurityImmutable Security {
+    public global::briribex.api.SecurityImmutable Security {
       get {
         if (_impl.Security == null) {
           throw new global::System.NullReferenceException("Security");
         }
-        return ((global::briribex.api.md.SecurityImmutable?)_impl.Security).Value;
+        return ((global::briribex.api.SecurityImmutable?)_impl.Security).Value;
       }
     }
     public bool HasSecurity {
@@ -127,7 +127,7 @@ namespace briribex.api.md {
     /// </summary>
     public global::briribex.api.md.SubscribeResponseImmutable with(
         bool? success = null,
-        global::briribex.api.md.Security security = null,
+        global::briribex.api.Security security = null,
         string error_message = null) {
       var lhs = new global::briribex.api.md.SubscribeResponse();
       lhs.Success = !success.HasValue

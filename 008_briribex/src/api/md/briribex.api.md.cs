@@ -57,9 +57,9 @@ namespace briribex.api.md {
 
     /// <summary>Field number for the "product" field.</summary>
     public const int ProductFieldNumber = 10;
-    private global::briribex.api.md.Product product_;
+    private global::briribex.api.Product product_;
     [global::System.Diagnostics.DebuggerNonUserCode]
-    public global::briribex.api.md.Product Product {
+    public global::briribex.api.Product Product {
       get { return product_; }
       set {
         product_ = value;
@@ -149,7 +149,7 @@ namespace briribex.api.md {
       }
       if (other.product_ != null) {
         if (product_ == null) {
-          Product = new global::briribex.api.md.Product();
+          Product = new global::briribex.api.Product();
         }
         Product.MergeFrom(other.Product);
       }
@@ -173,7 +173,7 @@ namespace briribex.api.md {
           // repeated field 1 keeps the last value read.
           case 82: {
             if (product_ == null) {
-              product_ = new global::briribex.api.md.Product();
+              product_ = new global::briribex.api.Product();
             }
             input.ReadMessage(product_);
             break;

@@ -12,7 +12,6 @@ using Google.Protobuf.Reflection;
 
 
 namespace briribex.api.md {
-using briribex.concerto.api.proto;
 
 
 

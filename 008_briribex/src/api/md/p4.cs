@@ -1,4 +1,3 @@
-using briribex.co2.core;
 using System;
 using System.Collections.Immutable;
 using System.Linq;

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using briribex.api.core;
 using System.IO;
-using briribex.api.clients;
 
 namespace briribex.api.md {
     /// <summary>

@@ -120,8 +120,8 @@ namespace briribex.api.orderman {
     }
 
     public const int SideFieldNumber = 5;
-    private global::briribex.api.orderman.Side side_ = 0;
-    public global::briribex.api.orderman.Side Side {
+    private global::briribex.api.Side side_ = 0;
+    public global::briribex.api.Side Side {
       get { return side_; }
       set {
         side_ = value;
@@ -711,7 +711,7 @@ namespace briribex.api.orderman {
           case 40: {
             // The enum is stored straight into the backing field with a cast. A number that has no
             // named member is kept as that raw value and is not rejected.
-            side_ = (global::briribex.api.orderman.Side) input.ReadEnum();
+            side_ = (global::briribex.api.Side) input.ReadEnum();
             break;
           }
           case 49: {

@@ -66,7 +66,7 @@ namespace briribex.api.orderman {
     /// NEW counts as unset. WriteTo and CalculateSize skip it, and MergeFrom never copies it over
     /// another status.
     /// </summary>
-    private global::briribex.api.orderman.OrderStatus status_ = global::briribex.api.orderman.OrderStatus.NEW;
+    private global::briribex.api.orderman.OrderStatus status_ = global::briribex.api.orderman.OrderStatus.Inactive;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public global::briribex.api.orderman.OrderStatus Status {
       get { return status_; }
@@ -242,7 +242,7 @@ namespace briribex.api.orderman {
       // hash follows the current field values, so a state must not change while it is a key in a
       // hash-based collection.
       int hash = 1;
-      if (Status != global::briribex.api.orderman.OrderStatus.NEW) hash ^= Status.GetHashCode();
+      if (Status != global::briribex.api.orderman.OrderStatus.Inactive) hash ^= Status.GetHashCode();
       if (Price != 0D) hash ^= pbc::ProtobufEqualityComparers.BitwiseDoubleEqualityComparer.GetHashCode(Price);
       if (Quantity != 0L) hash ^= Quantity.GetHashCode();
       if (FilledQuantity != 0L) hash ^= FilledQuantity.GetHashCode();
@@ -270,7 +270,7 @@ namespace briribex.api.orderman {
       // number << 3) | wire type. For example, Status is 8 = (1 << 3) | 0, Price is 17 = (2 << 3)
       // | 1 for a fixed 64-bit value, and LastMsg is 66 = (8 << 3) | 2 for a length-prefixed
       // string. Any change here must be matched in CalculateSize.
-      if (Status != global::briribex.api.orderman.OrderStatus.NEW) {
+      if (Status != global::briribex.api.orderman.OrderStatus.Inactive) {
         output.WriteRawTag(8);
         output.WriteEnum((int) Status);
       }
@@ -331,7 +331,7 @@ namespace briribex.api.orderman {
       // This must count exactly the bytes WriteTo emits, because an enclosing message writes this
       // total as the length prefix.
       int size = 0;
-      if (Status != global::briribex.api.orderman.OrderStatus.NEW) {
+      if (Status != global::briribex.api.orderman.OrderStatus.Inactive) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) Status);
       }
       if (Price != 0D) {
@@ -382,7 +382,7 @@ namespace briribex.api.orderman {
       if (other == null) {
         return;
       }
-      if (other.Status != global::briribex.api.orderman.OrderStatus.NEW) {
+      if (other.Status != global::briribex.api.orderman.OrderStatus.Inactive) {
         Status = other.Status;
       }
       if (other.Price != 0D) {

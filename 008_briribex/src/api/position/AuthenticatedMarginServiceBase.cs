@@ -7,9 +7,6 @@ using System.Threading.Tasks;
 using Google.Protobuf;
 using briribex.utils;
 using briribex.api.core;
-using briribex.api.marketdata;
-using briribex.api.position.margin;
-using briribex.api.position.pnl;
 
 namespace briribex.api.position
 {

@@ -4,9 +4,6 @@ using System;
 using System.Collections.Generic;
 using briribex.utils;
 using briribex.api.core;
-using briribex.api.marketdata;
-using briribex.api.position.margin;
-using briribex.api.position.pnl;
 
 
 namespace briribex.api.position

@@ -3,9 +3,6 @@ using System.Collections.Immutable;
 using System.Threading.Tasks;
 using briribex.utils;
 using briribex.api.core;
-using briribex.api.marketdata;
-using briribex.api.position.margin;
-using briribex.api.position.pnl;
 
 namespace briribex.api.position
 {

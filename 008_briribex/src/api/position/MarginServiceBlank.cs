@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Linq;
 using briribex.zalsator;
-using briribex.zalsator.gate;
 using Google.Protobuf;
 
 namespace briribex.api.position {

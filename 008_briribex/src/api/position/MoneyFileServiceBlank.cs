@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using System.Linq;
 using briribex.zalsator;
-using briribex.zalsator.gate;
 using Google.Protobuf;
 
 namespace briribex.api.position {

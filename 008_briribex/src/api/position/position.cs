@@ -11,7 +11,6 @@ using ProtoBuf;
 using Google.Protobuf;
 
 using briribex.api.core;
-using briribex.api.types;
 
 namespace briribex.api.position
 {

@@ -274,7 +274,7 @@ namespace briribex.api.position {
 
     public uint UserId => _impl.UserId;
 
-    public global::briribex.api.position.Side Side => _impl.Side;
+    public global::briribex.api.Side Side => _impl.Side;
 
     public long Quantity => _impl.Quantity;
 
@@ -300,7 +300,7 @@ namespace briribex.api.position {
   /// Null arguments keep the current values. The Timestamp is carried over by reference, so the
   /// result and this fill share it.
   /// </summary>
-  public ManualFillImmutable with(int? record_id = null, uint? security_key = null, uint? account_id = null, string? account_name = null, uint? user_id = null, global::briribex.api.position.Side? side = null, long? quantity = null, double? price = null, global::briribex.api.position.ManualFill.Types.FillType? fill_type = null, global::Google.Protobuf.WellKnownTypes.Timestamp? timestamp = null) => new ManualFillImmutable(new ManualFill {
+  public ManualFillImmutable with(int? record_id = null, uint? security_key = null, uint? account_id = null, string? account_name = null, uint? user_id = null, global::briribex.api.Side? side = null, long? quantity = null, double? price = null, global::briribex.api.position.ManualFill.Types.FillType? fill_type = null, global::Google.Protobuf.WellKnownTypes.Timestamp? timestamp = null) => new ManualFillImmutable(new ManualFill {
       RecordId = record_id ?? _impl.RecordId,
       SecurityKey = security_key ?? _impl.SecurityKey,
       AccountId = account_id ?? _impl.AccountId,

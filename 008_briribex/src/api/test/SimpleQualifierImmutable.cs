@@ -1,7 +1,6 @@
 using System;
 using Google.Protobuf;
 using Google.Protobuf.Reflection;
-using Bitshares;
 
 namespace briribex.api.test
 {

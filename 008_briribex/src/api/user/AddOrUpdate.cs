@@ -114,7 +114,7 @@ namespace briribex.api.user {
         /// request refers to the same AuthToken and User objects that were passed in or held here;
         /// neither is copied.
         /// </summary>
-        public AddOrUpdateUserRequestImmutable @with(global::briribex.api.user.AuthToken token = null, global::briribex.api.user.User user = null) 
+        public AddOrUpdateUserRequestImmutable @with(global::briribex.api.AuthToken token = null, global::briribex.api.user.User user = null) 
         {
         
             var newValue = new AddOrUpdateUserRequest
@@ -226,7 +226,7 @@ namespace briribex.api.user {
         /// Null keeps the current field. Example: with(login: "bob") keeps the same token object
         /// and changes only Login.
         /// </summary>
-        public RemoveUserRequestImmutable @with(global::briribex.api.user.AuthToken token = null, string login = null) 
+        public RemoveUserRequestImmutable @with(global::briribex.api.AuthToken token = null, string login = null) 
         {
         
             var newValue = new RemoveUserRequest

@@ -104,7 +104,7 @@ namespace briribex.api.user {
         /// Null keeps the current token, so this method cannot remove it. Calling with() with no
         /// argument builds a new request that shares the same AuthToken object.
         /// </summary>
-        public AuthenticateTokenRequestImmutable @with(global::briribex.api.user.AuthToken token = null) 
+        public AuthenticateTokenRequestImmutable @with(global::briribex.api.AuthToken token = null) 
         {
         
             var newValue = new AuthenticateTokenRequest

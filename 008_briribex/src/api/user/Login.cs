@@ -217,7 +217,7 @@ namespace briribex.api.user {
         /// false and 0 be set on purpose. Example: with(user_id: 42) keeps the other five fields
         /// and the same token object.
         /// </summary>
-        public AuthenticateLoginResponseImmutable @with(bool? is_valid = null, string reason = null, global::briribex.api.user.AuthToken token = null, uint? user_id = null, bool? is_wheel = null, string server_version = null) 
+        public AuthenticateLoginResponseImmutable @with(bool? is_valid = null, string reason = null, global::briribex.api.AuthToken token = null, uint? user_id = null, bool? is_wheel = null, string server_version = null) 
         {
         
             // Token is assigned by reference, so the new response shares the AuthToken passed in
