@@ -345,7 +345,7 @@ namespace briribex.fix
                 // copy is placed first so the first entry gets its value; the remaining
                 // occurrences follow from RepeatedTags.
                 var repeated_unique_tags = fix.RepeatedTags.Select(x => x.Tag).Distinct();
-                var fix_fields = fix.ToDictionary();
+                var fix_fields = EnumerableExtensions.ToDictionary(fix);
 
                 foreach (var tag in repeated_unique_tags)
                     if (fix_fields.TryGetValue(tag, out var x))

@@ -117,13 +117,13 @@ namespace strategy_2
     public enum OverfillMode
     {
 
-      [global::ProtoBuf.ProtoEnum(Name = @"OVERFILL_MODE_MANUAL", Value = 1)]
+      [global::ProtoBuf.ProtoEnum(Name = @"OVERFILL_MODE_MANUAL")]
       OVERFILL_MODE_MANUAL = 1,
             
-      [global::ProtoBuf.ProtoEnum(Name = @"OVERFILL_MODE_AUTOMATIC_HEDGING", Value = 2)]
+      [global::ProtoBuf.ProtoEnum(Name = @"OVERFILL_MODE_AUTOMATIC_HEDGING")]
       OVERFILL_MODE_AUTOMATIC_HEDGING = 2,
             
-      [global::ProtoBuf.ProtoEnum(Name = @"OVERFILL_MODE_AVOID_OVERFILLS", Value = 3)]
+      [global::ProtoBuf.ProtoEnum(Name = @"OVERFILL_MODE_AVOID_OVERFILLS")]
       OVERFILL_MODE_AVOID_OVERFILLS = 3
     }
       
@@ -131,13 +131,13 @@ namespace strategy_2
     public enum AlignToStrategyLots
     {
 
-      [global::ProtoBuf.ProtoEnum(Name = @"ALIGN_TO_STRATEGY_LOTS_NONE", Value = 1)]
+      [global::ProtoBuf.ProtoEnum(Name = @"ALIGN_TO_STRATEGY_LOTS_NONE")]
       ALIGN_TO_STRATEGY_LOTS_NONE = 1,
             
-      [global::ProtoBuf.ProtoEnum(Name = @"ALIGN_TO_STRATEGY_LOTS_SECONDARY_ONLY", Value = 2)]
+      [global::ProtoBuf.ProtoEnum(Name = @"ALIGN_TO_STRATEGY_LOTS_SECONDARY_ONLY")]
       ALIGN_TO_STRATEGY_LOTS_SECONDARY_ONLY = 2,
             
-      [global::ProtoBuf.ProtoEnum(Name = @"ALIGN_TO_STRATEGY_LOTS_ALL", Value = 3)]
+      [global::ProtoBuf.ProtoEnum(Name = @"ALIGN_TO_STRATEGY_LOTS_ALL")]
       ALIGN_TO_STRATEGY_LOTS_ALL = 3
     }
       
@@ -145,10 +145,10 @@ namespace strategy_2
     public enum PricingMethod
     {
 
-      [global::ProtoBuf.ProtoEnum(Name = @"PRICING_METHOD_INDEPENDENT_LOT_PRICE", Value = 1)]
+      [global::ProtoBuf.ProtoEnum(Name = @"PRICING_METHOD_INDEPENDENT_LOT_PRICE")]
       PRICING_METHOD_INDEPENDENT_LOT_PRICE = 1,
             
-      [global::ProtoBuf.ProtoEnum(Name = @"PRICING_METHOD_AVERAGE_ORDER_PRICE", Value = 2)]
+      [global::ProtoBuf.ProtoEnum(Name = @"PRICING_METHOD_AVERAGE_ORDER_PRICE")]
       PRICING_METHOD_AVERAGE_ORDER_PRICE = 2
     }
       
@@ -190,10 +190,10 @@ namespace strategy_2
     public enum StopSide
     {
 
-      [global::ProtoBuf.ProtoEnum(Name = @"STOP_SIDE_BID", Value = 1)]
+      [global::ProtoBuf.ProtoEnum(Name = @"STOP_SIDE_BID")]
       STOP_SIDE_BID = 1,
             
-      [global::ProtoBuf.ProtoEnum(Name = @"STOP_SIDE_ASK", Value = 2)]
+      [global::ProtoBuf.ProtoEnum(Name = @"STOP_SIDE_ASK")]
       STOP_SIDE_ASK = 2
     }
       
@@ -237,13 +237,13 @@ namespace strategy_2
     public enum AggrOverfillMode
     {
 
-      [global::ProtoBuf.ProtoEnum(Name = @"AGGR_OVERFILL_MODE_AVOID_OVERFILLS", Value = 1)]
+      [global::ProtoBuf.ProtoEnum(Name = @"AGGR_OVERFILL_MODE_AVOID_OVERFILLS")]
       AGGR_OVERFILL_MODE_AVOID_OVERFILLS = 1,
             
-      [global::ProtoBuf.ProtoEnum(Name = @"AGGR_OVERFILL_MODE_ACCEPT_OVERFILL", Value = 2)]
+      [global::ProtoBuf.ProtoEnum(Name = @"AGGR_OVERFILL_MODE_ACCEPT_OVERFILL")]
       AGGR_OVERFILL_MODE_ACCEPT_OVERFILL = 2,
             
-      [global::ProtoBuf.ProtoEnum(Name = @"AGGR_OVERFILL_MODE_PRESERVE_QUEUE_POSITION", Value = 3)]
+      [global::ProtoBuf.ProtoEnum(Name = @"AGGR_OVERFILL_MODE_PRESERVE_QUEUE_POSITION")]
       AGGR_OVERFILL_MODE_PRESERVE_QUEUE_POSITION = 3
     }
       
@@ -622,13 +622,13 @@ namespace strategy_2
     public enum FarFromMarketMode
     {
 
-      [global::ProtoBuf.ProtoEnum(Name = @"FAR_FROM_MARKET_MODE_NO_ORDERS", Value = 1)]
+      [global::ProtoBuf.ProtoEnum(Name = @"FAR_FROM_MARKET_MODE_NO_ORDERS")]
       FAR_FROM_MARKET_MODE_NO_ORDERS = 1,
             
-      [global::ProtoBuf.ProtoEnum(Name = @"FAR_FROM_MARKET_MODE_MOVE_AWAY_ONLY", Value = 2)]
+      [global::ProtoBuf.ProtoEnum(Name = @"FAR_FROM_MARKET_MODE_MOVE_AWAY_ONLY")]
       FAR_FROM_MARKET_MODE_MOVE_AWAY_ONLY = 2,
             
-      [global::ProtoBuf.ProtoEnum(Name = @"FAR_FROM_MARKET_MODE_DONT_MOVE", Value = 3)]
+      [global::ProtoBuf.ProtoEnum(Name = @"FAR_FROM_MARKET_MODE_DONT_MOVE")]
       FAR_FROM_MARKET_MODE_DONT_MOVE = 3
     }
       
@@ -636,16 +636,16 @@ namespace strategy_2
     public enum DOMUsageMode
     {
 
-      [global::ProtoBuf.ProtoEnum(Name = @"DOM_USAGE_MODE_TOP_ONLY", Value = 1)]
+      [global::ProtoBuf.ProtoEnum(Name = @"DOM_USAGE_MODE_TOP_ONLY")]
       DOM_USAGE_MODE_TOP_ONLY = 1,
             
-      [global::ProtoBuf.ProtoEnum(Name = @"DOM_USAGE_MODE_MULTILEVELS", Value = 2)]
+      [global::ProtoBuf.ProtoEnum(Name = @"DOM_USAGE_MODE_MULTILEVELS")]
       DOM_USAGE_MODE_MULTILEVELS = 2,
             
-      [global::ProtoBuf.ProtoEnum(Name = @"DOM_USAGE_MODE_FULL_SIZE_WORST_PRICE", Value = 3)]
+      [global::ProtoBuf.ProtoEnum(Name = @"DOM_USAGE_MODE_FULL_SIZE_WORST_PRICE")]
       DOM_USAGE_MODE_FULL_SIZE_WORST_PRICE = 3,
             
-      [global::ProtoBuf.ProtoEnum(Name = @"DOM_USAGE_MODE_FULL_SIZE_AVERAGE_PRICE", Value = 4)]
+      [global::ProtoBuf.ProtoEnum(Name = @"DOM_USAGE_MODE_FULL_SIZE_AVERAGE_PRICE")]
       DOM_USAGE_MODE_FULL_SIZE_AVERAGE_PRICE = 4
     }
       
@@ -670,13 +670,13 @@ namespace strategy_2
     public enum LegDuration
     {
 
-      [global::ProtoBuf.ProtoEnum(Name = @"LEG_DURATION_DAY", Value = 1)]
+      [global::ProtoBuf.ProtoEnum(Name = @"LEG_DURATION_DAY")]
       LEG_DURATION_DAY = 1,
             
-      [global::ProtoBuf.ProtoEnum(Name = @"LEG_DURATION_FAK", Value = 2)]
+      [global::ProtoBuf.ProtoEnum(Name = @"LEG_DURATION_FAK")]
       LEG_DURATION_FAK = 2,
             
-      [global::ProtoBuf.ProtoEnum(Name = @"LEG_DURATION_FOK", Value = 3)]
+      [global::ProtoBuf.ProtoEnum(Name = @"LEG_DURATION_FOK")]
       LEG_DURATION_FOK = 3
     }
       

@@ -12,6 +12,8 @@ using pbr = global::Google.Protobuf.Reflection;
 
 namespace briribex.api.orderman {
   #region Messages
+  // These two repeat the Immutables of dynamic_order_types.cs (the copies that match the messages and are built).
+#if DYNAMIC_ORDERS_MODEL_PARAMS_SHAPE
   /// <summary>
   /// Read-only view of a DynamicOrderTypeDescriptor. Equality, hash, text and wire form all come
   /// from the held message.
@@ -271,6 +273,7 @@ namespace briribex.api.orderman {
       return new DynamicOrderDescriptorImmutable(result, false);
     }
   }
+#endif
 
   /// <summary>
   /// Read-only view of the list of registered order descriptors.
