@@ -72,8 +72,10 @@ namespace briribex.excel
       return meth.GetParameters().FirstOrDefault()?.ParameterType;
     }
 
-    public static IMessage generate_imessage(Type type, string json, bool null_for_empty = false)
+    public static IMessage generate_imessage(Type type, string json, bool null_for_empty = false, bool exact_match = true)
     {
+      // Without exact_match, JSON members the message does not have are skipped.
+      var parser = exact_match ? JsonParser.Default : new JsonParser(JsonParser.Settings.Default.WithIgnoreUnknownFields(true));
       IMessage request = null; 
       var info = type?.get_static_field_or_property(descriptor_property_name);
       if (info != null)
@@ -86,7 +88,7 @@ namespace briribex.excel
           if (!string.IsNullOrEmpty(json) &&
               json != "{ }" && json != "{}")
           {
-            request = JsonParser.Default.Parse(json, descriptor);
+            request = parser.Parse(json, descriptor);
           }
           else
           {
@@ -98,7 +100,7 @@ namespace briribex.excel
           if (string.IsNullOrEmpty(json)) json = "{}";
           try
           {
-            request = JsonParser.Default.Parse(json, descriptor);
+            request = parser.Parse(json, descriptor);
           }
           catch (InvalidProtocolBufferException)
           {

@@ -7,8 +7,6 @@ using System.Reactive.Linq;
 using briribex.api.core;
 using briribex.excel.extensions;
 using ExcelDna.Registration;
-using calc = briribex.analytics.calc;
-using briribex.historical;
 using System.Dynamic;
 using Newtonsoft.Json;
 using System.Reflection;
@@ -16,7 +14,7 @@ using System.Text.RegularExpressions;
 
 namespace briribex.excel
 {
-  public class DataParser
+  public static class DataParser
   {
 
     /// <summary>
@@ -55,7 +53,7 @@ namespace briribex.excel
     /// Protobuf plumbing members and explicitly implemented members, whose names contain a dot, are
     /// kept out of the column layout.
     /// </summary>
-    public static bool excluded_member(MemberInfo s)
+    public static bool excluded_member(this MemberInfo s)
     {
       return s.Name.ToLower() == "extensionobject" || s.Name.ToLower() == "proto" ||
         s.Name.ToLower() == "descriptor" || s.Name.Contains(".");
@@ -265,6 +263,41 @@ namespace briribex.excel
       return val;
     }
        
+
+    /// <summary>
+    /// Lays data out as gather_data reads it back: values go through write_data; a primitive, or a sequence of them,
+    /// fills one column; other objects give a column of their flattened member names (see analyze_fields) and one
+    /// column of values per object. Not vertical: the same transposed, names across the first row.
+    /// </summary>
+    public static object[,] scatter_data(object data, bool verticalArray = true)
+    {
+      var items = data is System.Collections.IEnumerable e && !(data is string) ? e.Cast<object>().ToArray() : new[] { data };
+      var type = items.FirstOrDefault(x => x != null)?.GetType();
+      object[,] ret;
+      if (type == null || supported_primitive(type))
+      {
+        ret = new object[items.Length, 1];
+        for (int r = 0; r < items.Length; r++)
+          write_data(out ret[r, 0], items[r]);
+      }
+      else
+      {
+        analyze_fields(type, out var superduperfields, out var superfields, out var fields, out _, out _, out _, out var combined);
+        ret = new object[combined.Count, items.Length + 1];
+        for (int c = 0; c < combined.Count; c++)
+        {
+          ret[c, 0] = combined[c];
+          var dot_count = combined[c].Count(x => x == '.');
+          for (int r = 0; r < items.Length; r++)
+          {
+            object value = dot_count > 0 ? superduperfields[c].get_value(items[r]) : items[r];
+            if (dot_count == 2 && value != null) value = superfields[c].get_value(value);
+            write_data(out ret[c, r + 1], value == null ? null : fields[c].get_value(value));
+          }
+        }
+      }
+      return verticalArray ? ret : ret.transpose_keep_dimension();
+    }
 
     public static Tuple<object[], object[]> key_value_tuple<T,TKey>(briribex.api.core.TableUpdate<T,TKey> source) where TKey : IEquatable<TKey>
     {

@@ -86,7 +86,7 @@ namespace briribex.excel
         public static double calc_bach_price_spread(double f1, double f2, double k, double r,
             double sigma1, double sigma2, double rho, double biz_t, double cal_t, bool is_call)
         {
-            return briribex.analytics.AnalyticsInterop.bach_price_spread(f1, f2, k, r, sigma1, sigma2, biz_t, rho, cal_t,
+            return briribex.analytics.AnalyticsInterop.bach_price_spread(f1, f2, k, r, sigma1, sigma2, rho, biz_t, cal_t,
                 is_call);
         }
 
@@ -110,7 +110,7 @@ namespace briribex.excel
         public static double calc_bach_delta_spread(double f1, double f2, double k, double r,
             double sigma1, double sigma2, double rho, double biz_t, double cal_t, bool is_call)
         {
-            return briribex.analytics.AnalyticsInterop.bach_delta_spread(f1, f2, k, r, sigma1, sigma2, biz_t, rho, cal_t,
+            return briribex.analytics.AnalyticsInterop.bach_delta_spread(f1, f2, k, r, sigma1, sigma2, rho, biz_t, cal_t,
                 is_call);
         }
 
@@ -126,7 +126,7 @@ namespace briribex.excel
         public static double calc_bach_gamma_spread(double f1, double f2, double k, double r,
             double sigma1, double sigma2, double rho, double biz_t, double cal_t, bool is_call)
         {
-            return briribex.analytics.AnalyticsInterop.bach_gamma_spread(f1, f2, k, r, sigma1, sigma2, biz_t, rho, cal_t,
+            return briribex.analytics.AnalyticsInterop.bach_gamma_spread(f1, f2, k, r, sigma1, sigma2, rho, biz_t, cal_t,
                 is_call);
         }
 
@@ -142,7 +142,7 @@ namespace briribex.excel
         public static double calc_bach_vega_spread(double f1, double f2, double k, double r,
             double sigma1, double sigma2, double rho, double biz_t, double cal_t, bool is_call)
         {
-            return briribex.analytics.AnalyticsInterop.bach_vega_spread(f1, f2, k, r, sigma1, sigma2, biz_t, rho, cal_t,
+            return briribex.analytics.AnalyticsInterop.bach_vega_spread(f1, f2, k, r, sigma1, sigma2, rho, biz_t, cal_t,
                 is_call);
         }
 
@@ -311,7 +311,7 @@ namespace briribex.excel
         [ExcelFunction]
         public static double calc_day_vol_estimate(double settle, double high, double low, double open)
         {
-            return briribex.analytics.AnalyticsInterop.day_vol_estimate(settle, high, low, open);
+            return briribex.analytics.AnalyticsInterop.day_vol_estimate(open, high, low, settle);
         }
 
         [ExcelFunction]

@@ -13,10 +13,12 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Reactive;
 using System.Text.RegularExpressions;
+using Type = System.Type;
+using Enum = System.Enum;
 
 namespace briribex.excel
 {
-    public class Utilities
+    public static class Utilities
     {
         #region json
 
@@ -291,7 +293,7 @@ namespace briribex.excel
             return lt;
         }
 
-        public static T[,] transpose_keep_dimension<T>(T[,] array)
+        public static T[,] transpose_keep_dimension<T>(this T[,] array)
         {
             // Output is columns by rows. A 2x3 input becomes 3x2 with cols[j,i] = array[i,j].
             T[,] cols = new T[array.GetLength(1), array.GetLength(0)];
@@ -358,7 +360,7 @@ namespace briribex.excel
             return result;
         }
 
-        public static List<T[]> twoD_array_to_list<T>(T[,] result)
+        public static List<T[]> twoD_array_to_list<T>(this T[,] result)
         {
             List<T[]> ret = new List<T[]>();
             for (int i = 0; i < result.GetLength(0); i++)
@@ -395,7 +397,7 @@ namespace briribex.excel
             return cols;
         }
 
-        public static T[,] make_column_vector<T>(T[] row_array)
+        public static T[,] make_column_vector<T>(this T[] row_array)
         {
             return transpose<T>(row_array);
         }

@@ -1,4 +1,4 @@
-using briribex.history.Display;
+using static briribex.history.Display;
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -17,7 +17,6 @@ using Newtonsoft.Json.Linq;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using ExcelDna.Registration;
-using calc = briribex.analytics.calc;
 
 namespace briribex.excel
 {
@@ -284,7 +283,7 @@ namespace briribex.excel
       var ret = false; 
       if(_replay_driver != null)
       {
-        _replay_driver.time = time2;
+        _replay_driver.set_time(time2);
         ret = true; 
       }
       return ret; 

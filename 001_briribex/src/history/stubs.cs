@@ -6,7 +6,6 @@ using ExcelDna.Integration;
 using Google.Protobuf;
 using briribex.api;
 using briribex.api.core;
-using briribex.excel.sets;
 using briribex.excel;
 using briribex.excel.extensions;
 using System.Diagnostics;

@@ -5,7 +5,6 @@ using System.Linq.Dynamic;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using briribex.api;
-using briribex.api.account;
 using briribex.excel;
 using briribex.excel.extensions;
 using briribex.excel.rtd;

@@ -24,7 +24,7 @@ namespace briribex.md
     /// <summary>
     /// Static, so every client in the process shares one source and one auth token.
     /// </summary>
-    private static readonly MDSource _subscription = new MDSource(naggle_ms, MDSourceOptions.RawSubscribe);
+    private static readonly MDSource _subscription = new MDSource(naggle_ms, MDSourceOptions.NoRelay);
     private readonly uint _default_pump_ms;
     private class Slot<T> where T : IMDData, IMDUpdate, new()
     {
@@ -73,7 +73,7 @@ namespace briribex.md
     public void set_auth_token(AuthTokenImmutable? toke)
     {
       // A null token leaves the current one unchanged.
-      if (toke != null) _subscription.token = (AuthTokenImmutable)toke;
+      if (toke != null) _subscription.set_token((AuthTokenImmutable)toke);
     }
 
     public IObservable<IEnumerable<IMDBook>> subscribe_book(Func<SecurityImmutable, bool> filter, TimeSpan? update_interval = null, IScheduler scheduler = null) { return _subscribe<MDBook>(filter, update_interval, scheduler); }

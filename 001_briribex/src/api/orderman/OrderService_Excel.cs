@@ -1,8 +1,8 @@
 using briribex.api;
 using briribex.api.admin;
 using briribex.api.orderman;
-using briribex.api.util;
 using briribex.api.user;
+using briribex.excel;
 using briribex.excel.extensions;
 using ExcelDna.Integration;
 using ExcelDna.Integration.Rtd;

@@ -9,7 +9,6 @@ using ExcelDna.Registration.Utils;
 using System.Linq.Dynamic;
 using briribex.api;
 using briribex.api.core;
-using briribex.api.core.mds;
 using briribex.api.orderman;
 using briribex.excel;
 using briribex.excel.rtd;

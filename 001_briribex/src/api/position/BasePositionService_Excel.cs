@@ -15,7 +15,6 @@ using briribex.excel.extensions;
 using core = briribex.api.core;
 using analytics = briribex.api.analytics;
 using excel = briribex.excel;
-using spark_excel;
 using Google.Protobuf;
 using briribex.api.position;
 namespace briribex.api.position

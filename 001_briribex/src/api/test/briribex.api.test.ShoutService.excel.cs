@@ -13,7 +13,6 @@ using ExcelDna.Logging;
 using briribex.api;
 using briribex.api.core;
 using briribex.excel.rtd;
-using briribex.excel.Registration.BaseExcelService;
 using Google.Protobuf;
 
 namespace briribex.api.test

@@ -12,6 +12,7 @@ using briribex.md;
 
 using ExcelDna.Integration;
 using ExcelDna.Registration;
+using ExcelDna.Registration.Utils;
 
 namespace briribex.excel.rtd
 {
@@ -146,7 +147,7 @@ namespace briribex.excel.rtd
         static IObservable<IEnumerable<object>> md_observable(string contract, string symbol, string security_type, string exchange)
         {
             // An empty type defaults to FUTURE and an empty exchange to Glbx, before parsing.
-            security_type = (string.IsNullOrEmpty(security_type)) ? SecurityType.FUTURE.ToString() : security_type;
+            security_type = (string.IsNullOrEmpty(security_type)) ? SecurityType.Future.ToString() : security_type;
             exchange = (string.IsNullOrEmpty(exchange)) ? Security.ExchangeDataOneofCase.Glbx.ToString() : exchange;
 
             // With no symbol, the first two characters of the contract are used, e.g. "GCZ8" gives
@@ -171,11 +172,10 @@ namespace briribex.excel.rtd
             // listed match every contract for the symbol.
             switch (ven)
             {
-                case Venue.GLBX:
-                case Venue.NYM:
+                case Venue.Glbx:
                     desc = x => x.Glbx.SecurityDesc == contract;
                     break;
-                case Venue.ICUS:
+                case Venue.Ice:
                     desc = x => x.Ice.SecurityDesc == contract;
                     break;
                 default:

@@ -15,6 +15,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reactive.Linq;
 using System.Runtime.InteropServices;
+using Type = System.Type;
 
 namespace briribex.excel.rtd
 {

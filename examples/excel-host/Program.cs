@@ -1,0 +1,120 @@
+// The example host: plays Excel's part for the add-in and no more. It opens the add-in (AutoOpen of its IExcelAddIn
+// classes), calls one worksheet function by name as a cell formula would, prints what the cell would show, and
+// closes the add-in (AutoClose).
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using ExcelDna.Integration;
+
+static class Program
+{
+    const string Usage = @"usage: excel-host [--wait SECONDS] [--addin ASSEMBLY] FUNCTION [ARG...]
+
+Opens the add-in ASSEMBLY (default briribex.excel), calls the worksheet function FUNCTION
+with the ARGs, prints the result and closes the add-in.
+Each ARG is read as Excel would pass it:
+  1.5  -2  1e3          a number
+  TRUE  FALSE           a boolean (any case)
+  """"                    (empty) an argument left out
+  #N/A  #VALUE!  #NAME?  that error value
+  @a,b;1,2              a range: ',' separates cells, ';' rows (here 2 rows of 2 cells);
+                        each cell read as above, an empty cell is empty
+  'text                 text as written after the ' (e.g. '1,5 or 'TRUE)
+  anything else         text
+A result is printed as one value, a range as rows with tab-separated cells.
+--wait SECONDS: real-time, stream and async functions show #N/A until their data comes;
+  Excel recalculates the cell when it does. The host waits SECONDS, calls the function
+  again and prints that value instead.
+";
+
+    static int Main(string[] argv)
+    {
+        var args = argv.ToList();
+        double wait = 0;
+        string addin = "briribex.excel";
+        while (args.Count > 1 && (args[0] == "--wait" || args[0] == "--addin"))
+        {
+            if (args[0] == "--wait") wait = double.Parse(args[1], CultureInfo.InvariantCulture);
+            else addin = args[1];
+            args.RemoveRange(0, 2);
+        }
+        if (args.Count == 0 || args[0].StartsWith("-"))
+        {
+            Console.Error.Write(Usage);
+            return 1;
+        }
+        var addins = Assembly.Load(addin).GetExportedTypes()
+            .Where(t => typeof(IExcelAddIn).IsAssignableFrom(t) && !t.IsAbstract)
+            .Select(t => (IExcelAddIn)Activator.CreateInstance(t)).ToList();
+        foreach (var a in addins)
+        {
+            // Excel reports a failed AutoOpen and keeps the add-in loaded.
+            try { a.AutoOpen(); }
+            catch (Exception ex) { Console.Error.WriteLine($"{a.GetType().FullName}.AutoOpen failed: {ex}"); }
+        }
+
+        var values = args.Skip(1).Select(Argument).ToArray();
+        var result = ExcelIntegration.Call(args[0], values);
+        if (wait > 0)
+        {
+            Thread.Sleep(TimeSpan.FromSeconds(wait));
+            result = ExcelIntegration.Call(args[0], values);
+        }
+        Print(result);
+
+        foreach (var a in addins) a.AutoClose();
+        return 0;
+    }
+
+    static object Argument(string s)
+    {
+        if (s.Length == 0) return ExcelMissing.Value;
+        if (s[0] == '@')
+        {
+            var rows = s.Substring(1).Split(';').Select(r => r.Split(',')).ToArray();
+            var range = new object[rows.Length, rows.Max(r => r.Length)];
+            for (int i = 0; i < rows.Length; i++)
+                for (int j = 0; j < range.GetLength(1); j++)
+                    range[i, j] = j < rows[i].Length && rows[i][j].Length > 0 ? Cell(rows[i][j]) : ExcelEmpty.Value;
+            return range;
+        }
+        return Cell(s);
+    }
+
+    static object Cell(string s)
+    {
+        if (s[0] == '\'') return s.Substring(1);
+        if (double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out var d)) return d;
+        if (bool.TryParse(s, out var b)) return b;
+        switch (s)
+        {
+            case "#N/A": return ExcelError.ExcelErrorNA;
+            case "#VALUE!": return ExcelError.ExcelErrorValue;
+            case "#NAME?": return ExcelError.ExcelErrorName;
+            default: return s;
+        }
+    }
+
+    static void Print(object result)
+    {
+        if (result is object[,] range)
+            for (int i = 0; i < range.GetLength(0); i++)
+                Console.WriteLine(string.Join("\t", Enumerable.Range(0, range.GetLength(1)).Select(j => Show(range[i, j]))));
+        else
+            Console.WriteLine(Show(result));
+    }
+
+    static string Show(object v)
+    {
+        switch (v)
+        {
+            case double d: return d.ToString("G15", CultureInfo.InvariantCulture);
+            case bool b: return b ? "TRUE" : "FALSE";
+            case ExcelError e: return e == ExcelError.ExcelErrorNA ? "#N/A" : e == ExcelError.ExcelErrorName ? "#NAME?" : "#VALUE!";
+            case ExcelEmpty _: case ExcelMissing _: return "";
+            default: return v?.ToString() ?? "";
+        }
+    }
+}
