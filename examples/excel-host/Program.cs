@@ -10,10 +10,11 @@ using ExcelDna.Integration;
 
 static class Program
 {
-    const string Usage = @"usage: excel-host [--wait SECONDS] [--addin ASSEMBLY] FUNCTION [ARG...]
+    const string Usage = @"usage: excel-host [--wait SECONDS] [--addin ASSEMBLY] FUNCTION [ARG...] [-- FUNCTION [ARG...]]...
 
 Opens the add-in ASSEMBLY (default briribex.excel), calls the worksheet function FUNCTION
-with the ARGs, prints the result and closes the add-in.
+with the ARGs, prints the result and closes the add-in. Calls separated by -- run in turn
+in the same session (e.g. a login, then a function that needs it), each result printed.
 Each ARG is read as Excel would pass it:
   1.5  -2  1e3          a number
   TRUE  FALSE           a boolean (any case)
@@ -26,7 +27,7 @@ Each ARG is read as Excel would pass it:
 A result is printed as one value, a range as rows with tab-separated cells.
 --wait SECONDS: real-time, stream and async functions show #N/A until their data comes;
   Excel recalculates the cell when it does. The host waits SECONDS, calls the function
-  again and prints that value instead.
+  again and prints that value instead (per call).
 ";
 
     static int Main(string[] argv)
@@ -55,14 +56,20 @@ A result is printed as one value, a range as rows with tab-separated cells.
             catch (Exception ex) { Console.Error.WriteLine($"{a.GetType().FullName}.AutoOpen failed: {ex}"); }
         }
 
-        var values = args.Skip(1).Select(Argument).ToArray();
-        var result = ExcelIntegration.Call(args[0], values);
-        if (wait > 0)
+        while (args.Count > 0)
         {
-            Thread.Sleep(TimeSpan.FromSeconds(wait));
-            result = ExcelIntegration.Call(args[0], values);
+            var call = args.TakeWhile(a => a != "--").ToList();
+            args = args.Skip(call.Count + 1).ToList();
+            if (call.Count == 0) continue;
+            var values = call.Skip(1).Select(Argument).ToArray();
+            var result = ExcelIntegration.Call(call[0], values);
+            if (wait > 0)
+            {
+                Thread.Sleep(TimeSpan.FromSeconds(wait));
+                result = ExcelIntegration.Call(call[0], values);
+            }
+            Print(result);
         }
-        Print(result);
 
         foreach (var a in addins) a.AutoClose();
         return 0;

@@ -9,6 +9,7 @@ using System.Globalization;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using ExcelDna.Integration;
 
@@ -251,7 +252,7 @@ namespace ExcelDna.Registration
             var columns = Columns(item);
             for (int i = 0; i < items.Length; i++)
             {
-                var o = Activator.CreateInstance(item);
+                var o = item.IsValueType || item.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(item) : RuntimeHelpers.GetUninitializedObject(item);
                 for (int j = 0; j < table.GetLength(1); j++)
                 {
                     var m = columns.FirstOrDefault(c => string.Equals(c.Name, table[0, j]?.ToString(), StringComparison.OrdinalIgnoreCase));

@@ -7,6 +7,7 @@ using briribex.api;
 using briribex.excel;
 using briribex.excel.extensions;
 using briribex.excel.rtd;
+using JsonFormatter = briribex.excel.rtd.JsonFormatter;
 using System.Threading.Tasks;
 using Google.Protobuf;
 using System.Diagnostics;

@@ -8,6 +8,7 @@ using briribex.api;
 using briribex.excel;
 using briribex.excel.extensions;
 using briribex.excel.rtd;
+using JsonFormatter = briribex.excel.rtd.JsonFormatter;
 using briribex.md;
 using ExcelDna.Integration;
 using ExcelDna.Registration.Utils;

@@ -7,6 +7,7 @@ using Google.Protobuf;
 using ExcelDna.Integration;
 using ExcelDna.Registration.Utils;
 using System.Linq.Dynamic;
+using DynamicExpression = System.Linq.Dynamic.DynamicExpression;
 using System.Threading.Tasks;
 using System.Linq.Expressions;
 using briribex.excel;

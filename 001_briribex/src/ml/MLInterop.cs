@@ -135,11 +135,11 @@ namespace briribex.ml
             return (int)a.count;
         }
 
-        static Dictionary<string, double> base_values(MBOPacketRecord p, Featurizer f)
+        static Dictionary<string, double> base_values(MBOPacketRecord p, Featurizer f, long origin)
         {
             var v = packet_fields.ToDictionary(x => x.Name, x => (double)x.GetValue(p));
             var size = p.bs0q + p.as0q;
-            v["td"] = p.transact_time / 1e9;
+            v["td"] = (p.transact_time - origin) / 1e9;
             v["vw"] = f?.include_price == false ? 0 : size > 0 ? (p.bid_price * p.as0q + p.ask_price * p.bs0q) / size : (p.bid_price + p.ask_price) / 2;
             v["ltbr"] = p.bs0q > 0 ? p.ltsq / p.bs0q : 0;
             v["ltar"] = p.as0q > 0 ? p.ltsq / p.as0q : 0;
@@ -153,7 +153,8 @@ namespace briribex.ml
         {
             var held = get<Accumulator>(m.accumulator)?.packets ?? new List<MBOPacketRecord>();
             var f = get<Featurizer>(m.featurizer);
-            return (held.Concat(packets.Take(n)).Select(p => base_values(p, f)).ToArray(), held.Count);
+            var all = held.Concat(packets.Take(n)).ToList();
+            return (all.Select(p => base_values(p, f, all[0].transact_time)).ToArray(), held.Count);
         }
 
         static int lags(Model m) => get<Accumulator>(m.accumulator)?.num_lags ?? 1;

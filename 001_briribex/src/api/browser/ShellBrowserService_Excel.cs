@@ -4,6 +4,7 @@ using Generic=System.Collections.Generic;
 using briribex.excel;
 using briribex.excel.extensions;
 using briribex.excel.rtd;
+using JsonFormatter = briribex.excel.rtd.JsonFormatter;
 using Ser=briribex.api.browser;
 using System;
 using System.Linq;

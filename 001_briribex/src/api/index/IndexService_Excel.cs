@@ -4,6 +4,7 @@ using System.Collections.Concurrent;
 using System.Reactive.Linq;
 using System.ComponentModel;
 using System.Linq.Dynamic;
+using DynamicExpression = System.Linq.Dynamic.DynamicExpression;
 using System.Linq.Expressions;
 
 using Google.Protobuf;
@@ -23,6 +24,7 @@ using briribex.api.index;
 using briribex.api.md;
 using briribex.excel;
 using briribex.excel.rtd;
+using JsonFormatter = briribex.excel.rtd.JsonFormatter;
 using briribex.excel.extensions;
 
 namespace briribex.api.index

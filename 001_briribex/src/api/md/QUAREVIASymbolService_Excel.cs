@@ -25,6 +25,7 @@ using briribex.api;
 using briribex.api.md;
 using briribex.excel;
 using briribex.excel.rtd;
+using JsonFormatter = briribex.excel.rtd.JsonFormatter;
 using briribex.excel.extensions;
 
 namespace briribex.api.md

@@ -9,6 +9,7 @@ using briribex.api.core;
 using briribex.excel;
 using briribex.excel.extensions;
 using briribex.excel.rtd;
+using JsonFormatter = briribex.excel.rtd.JsonFormatter;
 using Ser=briribex.api.ml;
 using System;
 using System.Reactive.Linq;

@@ -13,11 +13,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Dynamic;
+using DynamicExpression = System.Linq.Dynamic.DynamicExpression;
 using System.Linq.Expressions;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using briribex.api.core;
 using briribex.excel.rtd;
+using JsonFormatter = briribex.excel.rtd.JsonFormatter;
 
 using Trace = System.Diagnostics.Trace;
 

@@ -13,6 +13,7 @@ using briribex.excel.extensions;
 using briribex.api.core;
 using briribex.excel;
 using briribex.excel.rtd;
+using JsonFormatter = briribex.excel.rtd.JsonFormatter;
 
 
 using ExcelDna.Registration;

@@ -5,6 +5,7 @@ using System.Reactive.Subjects;
 using System.Reactive.Threading.Tasks;
 using System.Linq.Expressions;
 using System.Linq.Dynamic;
+using DynamicExpression = System.Linq.Dynamic.DynamicExpression;
 using System.Threading.Tasks;
 using System.Collections.Generic;
 using briribex.excel;
@@ -14,6 +15,7 @@ using ExcelDna.Logging;
 using briribex.api;
 using briribex.api.core;
 using briribex.excel.rtd;
+using JsonFormatter = briribex.excel.rtd.JsonFormatter;
 using Google.Protobuf;
 
 namespace briribex.api.test

@@ -13,6 +13,7 @@ using ExcelDna.Logging;
 using briribex.api;
 using briribex.api.core;
 using briribex.excel.rtd;
+using JsonFormatter = briribex.excel.rtd.JsonFormatter;
 using Google.Protobuf;
 
 namespace briribex.api.test
