@@ -139,7 +139,7 @@ public double LegDelta {
 }
 
 public const int MarketDataTypeFieldNumber = 60;
-private global::briribex.api.MarketDataType marketDataType_ = global::briribex.api.MarketDataType.None;
+private global::briribex.api.MarketDataType marketDataType_ = global::briribex.api.MarketDataType.MarketDataMerged;
 /// <summary>
 /// how to stream market data
 /// </summary>
@@ -220,7 +220,7 @@ public override int GetHashCode() {
   if (LegDelta != 0D) {
     hash ^= pbc::ProtobufEqualityComparers.BitwiseDoubleEqualityComparer.GetHashCode(LegDelta);
   }
-  if (MarketDataType != global::briribex.api.MarketDataType.None) {
+  if (MarketDataType != global::briribex.api.MarketDataType.MarketDataMerged) {
     hash ^= MarketDataType.GetHashCode();
   }
   // The case number is mixed in so that an explicit zero price hashes differently from no price.
@@ -270,7 +270,7 @@ public void WriteTo(pb::CodedOutputStream output) {
     output.WriteRawTag(145, 3);
     output.WriteDouble(LegDelta);
   }
-  if (MarketDataType != global::briribex.api.MarketDataType.None) {
+  if (MarketDataType != global::briribex.api.MarketDataType.MarketDataMerged) {
     output.WriteRawTag(224, 3);
     output.WriteEnum((int) MarketDataType);
   }
@@ -303,7 +303,7 @@ public int CalculateSize() {
   if (LegDelta != 0D) {
     size += 2 + 8;
   }
-  if (MarketDataType != global::briribex.api.MarketDataType.None) {
+  if (MarketDataType != global::briribex.api.MarketDataType.MarketDataMerged) {
     size += 2 + pb::CodedOutputStream.ComputeEnumSize((int) MarketDataType);
   }
   if (_unknownFields != null) {
@@ -334,7 +334,7 @@ public void MergeFrom(ContractLeg other) {
   if (other.LegDelta != 0D) {
     LegDelta = other.LegDelta;
   }
-  if (other.MarketDataType != global::briribex.api.MarketDataType.None) {
+  if (other.MarketDataType != global::briribex.api.MarketDataType.MarketDataMerged) {
     MarketDataType = other.MarketDataType;
   }
   // A set price in the other message replaces either member here; an unset one leaves this price

@@ -713,18 +713,18 @@ namespace briribex.api
         {
             if (leg.Side != Side.Buy)
             {
-                return -leg.Quantity;
+                return -(long)leg.Quantity;
             }
-            return leg.Quantity;
+            return (long)leg.Quantity;
         }
 
         internal static long SignedQuantity(this ContractLeg leg)
         {
             if (leg.Side != Side.Buy)
             {
-                return -leg.Quantity;
+                return -(long)leg.Quantity;
             }
-            return leg.Quantity;
+            return (long)leg.Quantity;
         }
 
         /// <summary>
@@ -789,7 +789,7 @@ namespace briribex.api
         {
             if (security.HasGlbx)
             {
-                return security.Glbx.ExchangeId;
+                return (long)security.Glbx.ExchangeId;
             }
 
             if (security.HasQuarevia)

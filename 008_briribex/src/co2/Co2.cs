@@ -302,7 +302,7 @@ namespace briribex.co2 {
     /// <summary>
     /// Aggressorside is the default. It is never written, and a merge treats it as unset.
     /// </summary>
-    private global::briribex.co2.AggressorSide aggressorSide_ = global::briribex.co2.AggressorSide.Aggressorside;
+    private global::briribex.co2.AggressorSide aggressorSide_ = global::briribex.co2.AggressorSide.None;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public AggressorSide AggressorSide {
       get { return aggressorSide_; }
@@ -372,7 +372,7 @@ namespace briribex.co2 {
       if (Exponent != 0) hash ^= Exponent.GetHashCode();
       if (Size != 0L) hash ^= Size.GetHashCode();
       if (NumberOfOrders != 0) hash ^= NumberOfOrders.GetHashCode();
-      if (AggressorSide != global::briribex.co2.AggressorSide.Aggressorside) hash ^= AggressorSide.GetHashCode();
+      if (AggressorSide != global::briribex.co2.AggressorSide.None) hash ^= AggressorSide.GetHashCode();
       if (TradeEntryId != 0) hash ^= TradeEntryId.GetHashCode();
       // The list hash is always included, even when the list is empty.
       hash ^= orderIds_.GetHashCode();
@@ -407,7 +407,7 @@ namespace briribex.co2 {
         output.WriteRawTag(32);
         output.WriteUInt32(NumberOfOrders);
       }
-      if (AggressorSide != global::briribex.co2.AggressorSide.Aggressorside) {
+      if (AggressorSide != global::briribex.co2.AggressorSide.None) {
         output.WriteRawTag(40);
         // The enum goes out as its integer value in varint form, including values not declared in
         // the enum.
@@ -439,7 +439,7 @@ namespace briribex.co2 {
       if (NumberOfOrders != 0) {
         size += 1 + pb::CodedOutputStream.ComputeUInt32Size(NumberOfOrders);
       }
-      if (AggressorSide != global::briribex.co2.AggressorSide.Aggressorside) {
+      if (AggressorSide != global::briribex.co2.AggressorSide.None) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) AggressorSide);
       }
       if (TradeEntryId != 0) {
@@ -471,7 +471,7 @@ namespace briribex.co2 {
       if (other.NumberOfOrders != 0) {
         NumberOfOrders = other.NumberOfOrders;
       }
-      if (other.AggressorSide != global::briribex.co2.AggressorSide.Aggressorside) {
+      if (other.AggressorSide != global::briribex.co2.AggressorSide.None) {
         AggressorSide = other.AggressorSide;
       }
       if (other.TradeEntryId != 0) {

@@ -7,7 +7,7 @@ using pbr = global::Google.Protobuf.Reflection;
 
 namespace briribex.co2 {
   /// <summary>
-  /// One trade as a proto3 message. A field holding its default (zero, false or AggressorSide.Ask)
+  /// One trade as a proto3 message. A field holding its default (zero, false or AggressorSide.None)
   /// is not written, not hashed and not merged. Such a field cannot be told apart from one that was
   /// never set.
   /// </summary>
@@ -182,7 +182,7 @@ namespace briribex.co2 {
     /// Ask is this field's default. It is never written, hashed or merged, and a message that omits
     /// field 9 reads back as Ask.
     /// </summary>
-    private global::briribex.co2.AggressorSide aggressorSide_ = global::briribex.co2.AggressorSide.Ask;
+    private global::briribex.co2.AggressorSide aggressorSide_ = global::briribex.co2.AggressorSide.None;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     public global::briribex.co2.AggressorSide AggressorSide {
       get { return aggressorSide_; }
@@ -488,7 +488,7 @@ namespace briribex.co2 {
       if (Size != 0L) hash ^= Size.GetHashCode();
       if (TotalVolume != 0L) hash ^= TotalVolume.GetHashCode();
       if (Gap != false) hash ^= Gap.GetHashCode();
-      if (AggressorSide != global::briribex.co2.AggressorSide.Ask) hash ^= AggressorSide.GetHashCode();
+      if (AggressorSide != global::briribex.co2.AggressorSide.None) hash ^= AggressorSide.GetHashCode();
       if (FromSpread != false) hash ^= FromSpread.GetHashCode();
       if (NumberOfOrders != 0) hash ^= NumberOfOrders.GetHashCode();
       if (NumberOfContinuations != 0) hash ^= NumberOfContinuations.GetHashCode();
@@ -559,7 +559,7 @@ namespace briribex.co2 {
         output.WriteRawTag(64);
         output.WriteBool(Gap);
       }
-      if (AggressorSide != global::briribex.co2.AggressorSide.Ask) {
+      if (AggressorSide != global::briribex.co2.AggressorSide.None) {
         output.WriteRawTag(72);
         output.WriteEnum((int) AggressorSide);
       }
@@ -689,7 +689,7 @@ namespace briribex.co2 {
         // A bool is a one-byte varint, so the size is fixed: one tag byte plus one value byte.
         size += 1 + 1;
       }
-      if (AggressorSide != global::briribex.co2.AggressorSide.Ask) {
+      if (AggressorSide != global::briribex.co2.AggressorSide.None) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) AggressorSide);
       }
       if (FromSpread != false) {
@@ -795,7 +795,7 @@ namespace briribex.co2 {
       }
       // Because Ask is the default, a merge can never set AggressorSide back to Ask once it holds
       // another value.
-      if (other.AggressorSide != global::briribex.co2.AggressorSide.Ask) {
+      if (other.AggressorSide != global::briribex.co2.AggressorSide.None) {
         AggressorSide = other.AggressorSide;
       }
       if (other.FromSpread != false) {

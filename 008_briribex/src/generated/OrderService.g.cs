@@ -3826,7 +3826,7 @@ namespace briribex.api.orderman {
 
     /// <summary>Field number for the "type" field.</summary>
     public const int TypeFieldNumber = 1;
-    private global::briribex.api.orderman.MifidAlgoritmIdType type_ = global::briribex.api.orderman.MifidAlgoritmIdType.MifidCqg;
+    private global::briribex.api.orderman.MifidAlgoritmIdType type_ = global::briribex.api.orderman.MifidAlgoritmIdType.MifidQuarevia;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public global::briribex.api.orderman.MifidAlgoritmIdType Type {
@@ -3872,7 +3872,7 @@ namespace briribex.api.orderman {
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public override int GetHashCode() {
       int hash = 1;
-      if (Type != global::briribex.api.orderman.MifidAlgoritmIdType.MifidCqg) hash ^= Type.GetHashCode();
+      if (Type != global::briribex.api.orderman.MifidAlgoritmIdType.MifidQuarevia) hash ^= Type.GetHashCode();
       if (Value.Length != 0) hash ^= Value.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
@@ -3892,7 +3892,7 @@ namespace briribex.api.orderman {
     #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
       output.WriteRawMessage(this);
     #else
-      if (Type != global::briribex.api.orderman.MifidAlgoritmIdType.MifidCqg) {
+      if (Type != global::briribex.api.orderman.MifidAlgoritmIdType.MifidQuarevia) {
         output.WriteRawTag(8);
         output.WriteEnum((int) Type);
       }
@@ -3910,7 +3910,7 @@ namespace briribex.api.orderman {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
-      if (Type != global::briribex.api.orderman.MifidAlgoritmIdType.MifidCqg) {
+      if (Type != global::briribex.api.orderman.MifidAlgoritmIdType.MifidQuarevia) {
         output.WriteRawTag(8);
         output.WriteEnum((int) Type);
       }
@@ -3928,7 +3928,7 @@ namespace briribex.api.orderman {
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public int CalculateSize() {
       int size = 0;
-      if (Type != global::briribex.api.orderman.MifidAlgoritmIdType.MifidCqg) {
+      if (Type != global::briribex.api.orderman.MifidAlgoritmIdType.MifidQuarevia) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) Type);
       }
       if (Value.Length != 0) {
@@ -3946,7 +3946,7 @@ namespace briribex.api.orderman {
       if (other == null) {
         return;
       }
-      if (other.Type != global::briribex.api.orderman.MifidAlgoritmIdType.MifidCqg) {
+      if (other.Type != global::briribex.api.orderman.MifidAlgoritmIdType.MifidQuarevia) {
         Type = other.Type;
       }
       if (other.Value.Length != 0) {

@@ -93,7 +93,7 @@ namespace briribex.history {
     /// Unspecified is the default; WriteTo and CalculateSize skip it, so an unset action never
     /// reaches the wire.
     /// </summary>
-    private MDUpdateAction orderUpdateAction_ = global::briribex.history.MDUpdateAction.Unspecified;
+    private MDUpdateAction orderUpdateAction_ = global::briribex.history.MDUpdateAction.Unset;
     /// <summary>
     /// Tag  37708
     /// </summary>
@@ -157,7 +157,7 @@ namespace briribex.history {
       if (OrderId != 0UL) hash ^= OrderId.GetHashCode();
       if (MdDisplayQty != 0L) hash ^= MdDisplayQty.GetHashCode();
       if (MdOrderPriority != 0UL) hash ^= MdOrderPriority.GetHashCode();
-      if (OrderUpdateAction != global::briribex.history.MDUpdateAction.Unspecified) hash ^= OrderUpdateAction.GetHashCode();
+      if (OrderUpdateAction != global::briribex.history.MDUpdateAction.Unset) hash ^= OrderUpdateAction.GetHashCode();
       if (ReferenceId != 0) hash ^= ReferenceId.GetHashCode();
       if (LastQty != 0L) hash ^= LastQty.GetHashCode();
       if (_unknownFields != null) {
@@ -197,7 +197,7 @@ namespace briribex.history {
         output.WriteRawTag(216, 180, 18);
         output.WriteUInt64(MdOrderPriority);
       }
-      if (OrderUpdateAction != global::briribex.history.MDUpdateAction.Unspecified) {
+      if (OrderUpdateAction != global::briribex.history.MDUpdateAction.Unset) {
         output.WriteRawTag(224, 180, 18);
         output.WriteEnum((int) OrderUpdateAction);
       }
@@ -221,7 +221,7 @@ namespace briribex.history {
       if (MdOrderPriority != 0UL) {
         size += 3 + pb::CodedOutputStream.ComputeUInt64Size(MdOrderPriority);
       }
-      if (OrderUpdateAction != global::briribex.history.MDUpdateAction.Unspecified) {
+      if (OrderUpdateAction != global::briribex.history.MDUpdateAction.Unset) {
         size += 3 + pb::CodedOutputStream.ComputeEnumSize((int) OrderUpdateAction);
       }
       if (ReferenceId != 0) {
@@ -252,7 +252,7 @@ namespace briribex.history {
       if (other.MdOrderPriority != 0UL) {
         MdOrderPriority = other.MdOrderPriority;
       }
-      if (other.OrderUpdateAction != global::briribex.history.MDUpdateAction.Unspecified) {
+      if (other.OrderUpdateAction != global::briribex.history.MDUpdateAction.Unset) {
         OrderUpdateAction = other.OrderUpdateAction;
       }
       if (other.ReferenceId != 0) {

@@ -124,7 +124,7 @@ protected struct ClockPublisher
 
     private unsafe ApiNativeMethods.StreamUpdate pack(Tick item, bool is_change, List<GCHandle> pinned_buffers)
     {
-        var value_buffer = item.ToByteArray();
+        var value_buffer = ((IMessage)item).ToByteArray();
         // Pinned so the address given to the native table stays valid until the native update
         // returns. The handle is freed in publish's finally block.
         var buffer_handle = GCHandle.Alloc(value_buffer, GCHandleType.Pinned);

@@ -188,7 +188,7 @@ namespace briribex.api.admin {
       // they are referenced here. If a dependency is left out, resolving the cross-file type names
       // fails and FromGeneratedCode throws.
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
-          new pbr::FileDescriptor[] { global::briribex.api.ApioptionsReflection.Descriptor, global::briribex.api.ApicoreReflection.Descriptor, global::briribex.api.UserReflection.Descriptor, global::briribex.api.SecurityReflection.Descriptor, global::briribex.api.orderman.OrderServiceReflection.Descriptor, },
+          new pbr::FileDescriptor[] { global::briribex.api.ApioptionsReflection.Descriptor, global::briribex.api.ApicoreReflection.Descriptor, global::briribex.api.admin.UserReflection.Descriptor, global::briribex.api.SecurityReflection.Descriptor, global::briribex.api.orderman.OrderServiceReflection.Descriptor, },
           new pbr::GeneratedClrTypeInfo(null, new pbr::GeneratedClrTypeInfo[] {
             new pbr::GeneratedClrTypeInfo(typeof(global::briribex.api.admin.ProductScope), global::briribex.api.admin.ProductScope.Parser, new[]{ "Exchange", "SecurityType", "SecuritySymbol" }, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::briribex.api.admin.AdminData), global::briribex.api.admin.AdminData.Parser, new[]{ "Id", "UserGroups", "Users", "Accounts" }, null, null, null),

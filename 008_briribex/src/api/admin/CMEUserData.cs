@@ -125,7 +125,7 @@ namespace briribex.api.admin {
     /// The default is never written, so after a round trip an unset value and an explicit default
     /// cannot be told apart.
     /// </summary>
-    private global::briribex.api.admin.ProfessionalDesignation proNonpro_ = global::briribex.api.admin.ProfessionalDesignation.Professional;
+    private global::briribex.api.admin.ProfessionalDesignation proNonpro_ = global::briribex.api.admin.ProfessionalDesignation.Pro;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public global::briribex.api.admin.ProfessionalDesignation ProNonpro {
       get { return proNonpro_; }
@@ -180,7 +180,7 @@ namespace briribex.api.admin {
       hash ^= MiscTags.GetHashCode();
       if (SmpInstruction.Length != 0) hash ^= SmpInstruction.GetHashCode();
       if (Location.Length != 0) hash ^= Location.GetHashCode();
-      if (ProNonpro != global::briribex.api.admin.ProfessionalDesignation.Professional) hash ^= ProNonpro.GetHashCode();
+      if (ProNonpro != global::briribex.api.admin.ProfessionalDesignation.Pro) hash ^= ProNonpro.GetHashCode();
       if (DisplayNondisplay != global::briribex.api.admin.DisplayDesignation.Display) hash ^= DisplayNondisplay.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
@@ -218,7 +218,7 @@ namespace briribex.api.admin {
         output.WriteRawTag(210, 5);
         output.WriteString(Location);
       }
-      if (ProNonpro != global::briribex.api.admin.ProfessionalDesignation.Professional) {
+      if (ProNonpro != global::briribex.api.admin.ProfessionalDesignation.Pro) {
         // An enum uses wire type 0: 100<<3 = 800, written as bytes 160, 6.
         output.WriteRawTag(160, 6);
         output.WriteEnum((int) ProNonpro);
@@ -253,7 +253,7 @@ namespace briribex.api.admin {
       if (Location.Length != 0) {
         size += 2 + pb::CodedOutputStream.ComputeStringSize(Location);
       }
-      if (ProNonpro != global::briribex.api.admin.ProfessionalDesignation.Professional) {
+      if (ProNonpro != global::briribex.api.admin.ProfessionalDesignation.Pro) {
         size += 2 + pb::CodedOutputStream.ComputeEnumSize((int) ProNonpro);
       }
       if (DisplayNondisplay != global::briribex.api.admin.DisplayDesignation.Display) {
@@ -288,7 +288,7 @@ namespace briribex.api.admin {
         Location = other.Location;
       }
       // Only a non-default designation overwrites, so a merge cannot reset it to the default.
-      if (other.ProNonpro != global::briribex.api.admin.ProfessionalDesignation.Professional) {
+      if (other.ProNonpro != global::briribex.api.admin.ProfessionalDesignation.Pro) {
         ProNonpro = other.ProNonpro;
       }
       if (other.DisplayNondisplay != global::briribex.api.admin.DisplayDesignation.Display) {

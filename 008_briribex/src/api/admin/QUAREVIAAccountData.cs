@@ -52,7 +52,7 @@ namespace briribex.api.admin {
 
     /// <summary>Field number for the "cti" field.</summary>
     public const int CtiFieldNumber = 10;
-    private global::briribex.api.orderman.CTICode cti_ = global::briribex.api.orderman.CTICode.NotSet;
+    private global::briribex.api.orderman.CTICode cti_ = global::briribex.api.orderman.CTICode.Undefined;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public global::briribex.api.orderman.CTICode Cti {
       get { return cti_; }
@@ -63,7 +63,7 @@ namespace briribex.api.admin {
 
     /// <summary>Field number for the "origin" field.</summary>
     public const int OriginFieldNumber = 20;
-    private global::briribex.api.orderman.CustomerOrFirm origin_ = global::briribex.api.orderman.CustomerOrFirm.Unknown;
+    private global::briribex.api.orderman.CustomerOrFirm origin_ = global::briribex.api.orderman.CustomerOrFirm.Customer;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public global::briribex.api.orderman.CustomerOrFirm Origin {
       get { return origin_; }
@@ -109,8 +109,8 @@ namespace briribex.api.admin {
       // Default-valued fields are skipped, in line with WriteTo, so equal messages give equal
       // hashes.
       int hash = 1;
-      if (Cti != global::briribex.api.orderman.CTICode.NotSet) hash ^= Cti.GetHashCode();
-      if (Origin != global::briribex.api.orderman.CustomerOrFirm.Unknown) hash ^= Origin.GetHashCode();
+      if (Cti != global::briribex.api.orderman.CTICode.Undefined) hash ^= Cti.GetHashCode();
+      if (Origin != global::briribex.api.orderman.CustomerOrFirm.Customer) hash ^= Origin.GetHashCode();
       if (ClearingAccount.Length != 0) hash ^= ClearingAccount.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
@@ -127,12 +127,12 @@ namespace briribex.api.admin {
     public void WriteTo(pb::CodedOutputStream output) {
       // Fields holding their default value are not written; a reader that finds no tag keeps the
       // same default.
-      if (Cti != global::briribex.api.orderman.CTICode.NotSet) {
+      if (Cti != global::briribex.api.orderman.CTICode.Undefined) {
         // Field 10 as a varint gives tag 10*8+0 = 80, which fits in one byte.
         output.WriteRawTag(80);
         output.WriteEnum((int) Cti);
       }
-      if (Origin != global::briribex.api.orderman.CustomerOrFirm.Unknown) {
+      if (Origin != global::briribex.api.orderman.CustomerOrFirm.Customer) {
         // Field 20 as a varint gives tag 20*8+0 = 160, which takes two varint bytes (160, 1). That
         // is why CalculateSize adds 2 for it.
         output.WriteRawTag(160, 1);
@@ -153,10 +153,10 @@ namespace briribex.api.admin {
     public int CalculateSize() {
       // This must equal the number of bytes WriteTo emits for the same state.
       int size = 0;
-      if (Cti != global::briribex.api.orderman.CTICode.NotSet) {
+      if (Cti != global::briribex.api.orderman.CTICode.Undefined) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) Cti);
       }
-      if (Origin != global::briribex.api.orderman.CustomerOrFirm.Unknown) {
+      if (Origin != global::briribex.api.orderman.CustomerOrFirm.Customer) {
         size += 2 + pb::CodedOutputStream.ComputeEnumSize((int) Origin);
       }
       if (ClearingAccount.Length != 0) {
@@ -176,10 +176,10 @@ namespace briribex.api.admin {
       }
       // Only non-default values overwrite, so a merge can never reset a field back to NotSet,
       // Unknown or empty.
-      if (other.Cti != global::briribex.api.orderman.CTICode.NotSet) {
+      if (other.Cti != global::briribex.api.orderman.CTICode.Undefined) {
         Cti = other.Cti;
       }
-      if (other.Origin != global::briribex.api.orderman.CustomerOrFirm.Unknown) {
+      if (other.Origin != global::briribex.api.orderman.CustomerOrFirm.Customer) {
         Origin = other.Origin;
       }
       if (other.ClearingAccount.Length != 0) {

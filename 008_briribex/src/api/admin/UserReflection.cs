@@ -119,7 +119,7 @@ namespace briribex.api.admin {
       // them are resolved. If an entry is missing or out of order, building the descriptor fails
       // and every later use of this class throws a TypeInitializationException.
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
-          new pbr::FileDescriptor[] { global::briribex.api.admin.ApioptionsReflection.Descriptor, global::briribex.api.admin.SecurityReflection.Descriptor, },
+          new pbr::FileDescriptor[] { global::briribex.api.ApioptionsReflection.Descriptor, global::briribex.api.SecurityReflection.Descriptor, },
           new pbr::GeneratedClrTypeInfo(new[] {typeof(global::briribex.api.admin.ProfessionalDesignation), typeof(global::briribex.api.admin.DisplayDesignation), }, new pbr::GeneratedClrTypeInfo[] {
             new pbr::GeneratedClrTypeInfo(typeof(global::briribex.api.admin.BRIRIBEXUser), global::briribex.api.admin.BRIRIBEXUser.Parser, new[]{ "IsPresent", "Id", "QuareviaUserId", "ParentGroupId", "Name", "EncryptedPassword", "FullName", "Company", "IsActive", "IsWheel", "LicenseData", "LicenseEntitlements", "UserData" }, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::briribex.api.admin.BRIRIBEXUserDerivableData), global::briribex.api.admin.BRIRIBEXUserDerivableData.Parser, new[]{ "AccountPermissions", "ExchangeUserData" }, null, null, null),

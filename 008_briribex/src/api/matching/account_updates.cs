@@ -516,7 +516,7 @@ namespace briribex.api.matching
 		/// immutable row snapshots.
 		/// </summary>
 		public IObservable<core.Update<MatchingEngineDefinitionImmutable, string>> subscribei_matching_engines(string qualifier = null) {
-			return _channel.subscribe<MatchingEngineDefinition, MatchingEngineDefinitionImmutable>(5, "matching_engines", qualifier, MatchingEngineDefinition.Parser, a => a).reconstitute<MatchingEngineDefinitionImmutable, string>(key);
+			return _channel.subscribe<MatchingEngineDefinition, MatchingEngineDefinitionImmutable>(5, "matching_engines", qualifier, MatchingEngineDefinition.Parser, a => (MatchingEngineDefinitionImmutable)a).reconstitute<MatchingEngineDefinitionImmutable, string>(key);
 		}
 
 		/// <summary>
@@ -599,7 +599,7 @@ namespace briribex.api.matching
 			return _channel.subscribe<BlockTradeExecutionResponse, BlockTradeExecutionResponse>(9, "block_trades", qualifier, BlockTradeExecutionResponse.Parser, a => a).reconstitute<BlockTradeExecutionResponse, string>(key);
 		}
 		public IObservable<core.Update<BlockTradeExecutionResponseImmutable, string>> subscribei_block_trades(string qualifier = null) {
-			return _channel.subscribe<BlockTradeExecutionResponse, BlockTradeExecutionResponseImmutable>(9, "block_trades", qualifier, BlockTradeExecutionResponse.Parser, a => a).reconstitute<BlockTradeExecutionResponseImmutable, string>(key);
+			return _channel.subscribe<BlockTradeExecutionResponse, BlockTradeExecutionResponseImmutable>(9, "block_trades", qualifier, BlockTradeExecutionResponse.Parser, a => (BlockTradeExecutionResponseImmutable)a).reconstitute<BlockTradeExecutionResponseImmutable, string>(key);
 		}
 
 		/// <summary>

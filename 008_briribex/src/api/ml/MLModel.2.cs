@@ -74,7 +74,7 @@ public sealed class MLModel : pb::IMessage<MLModel>, IImmutableMessage
 
         /// <summary>Field number for the "modelFramework" field.</summary>
         public const int ModelFrameworkFieldNumber = 5;
-        private global::briribex.api.ml.MLModelFramework modelFramework_ = global::briribex.api.ml.MLModelFramework.Unknown;
+        private global::briribex.api.ml.MLModelFramework modelFramework_ = global::briribex.api.ml.MLModelFramework.LightGbm;
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         public global::briribex.api.ml.MLModelFramework ModelFramework {
             get { return modelFramework_; }
@@ -85,7 +85,7 @@ public sealed class MLModel : pb::IMessage<MLModel>, IImmutableMessage
 
         /// <summary>Field number for the "modelType" field.</summary>
         public const int ModelTypeFieldNumber = 10;
-        private global::briribex.api.ml.MLModelType modelType_ = global::briribex.api.ml.MLModelType.Unknown;
+        private global::briribex.api.ml.MLModelType modelType_ = global::briribex.api.ml.MLModelType.Gbdt;
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         public global::briribex.api.ml.MLModelType ModelType {
             get { return modelType_; }
@@ -217,8 +217,8 @@ public sealed class MLModel : pb::IMessage<MLModel>, IImmutableMessage
             // XOR of non-default fields only, seeded with 1. Equal messages therefore hash
             // equally.
             if (SecurityDesc.Length != 0) hash ^= SecurityDesc.GetHashCode();
-            if (ModelFramework != global::briribex.api.ml.MLModelFramework.Unknown) hash ^= ModelFramework.GetHashCode();
-            if (ModelType != global::briribex.api.ml.MLModelType.Unknown) hash ^= ModelType.GetHashCode();
+            if (ModelFramework != global::briribex.api.ml.MLModelFramework.LightGbm) hash ^= ModelFramework.GetHashCode();
+            if (ModelType != global::briribex.api.ml.MLModelType.Gbdt) hash ^= ModelType.GetHashCode();
             if (ModelName.Length != 0) hash ^= ModelName.GetHashCode();
             if (modelBootstrap_ != null) hash ^= ModelBootstrap.GetHashCode();
             if (ModelData.Length != 0) hash ^= ModelData.GetHashCode();
@@ -247,11 +247,11 @@ public sealed class MLModel : pb::IMessage<MLModel>, IImmutableMessage
                 output.WriteRawTag(10);
                 output.WriteString(SecurityDesc);
             }
-            if (ModelFramework != global::briribex.api.ml.MLModelFramework.Unknown) {
+            if (ModelFramework != global::briribex.api.ml.MLModelFramework.LightGbm) {
                 output.WriteRawTag(40);
                 output.WriteEnum((int) ModelFramework);
             }
-            if (ModelType != global::briribex.api.ml.MLModelType.Unknown) {
+            if (ModelType != global::briribex.api.ml.MLModelType.Gbdt) {
                 output.WriteRawTag(80);
                 output.WriteEnum((int) ModelType);
             }
@@ -298,10 +298,10 @@ public sealed class MLModel : pb::IMessage<MLModel>, IImmutableMessage
             if (SecurityDesc.Length != 0) {
                 size += 1 + pb::CodedOutputStream.ComputeStringSize(SecurityDesc);
             }
-            if (ModelFramework != global::briribex.api.ml.MLModelFramework.Unknown) {
+            if (ModelFramework != global::briribex.api.ml.MLModelFramework.LightGbm) {
                 size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) ModelFramework);
             }
-            if (ModelType != global::briribex.api.ml.MLModelType.Unknown) {
+            if (ModelType != global::briribex.api.ml.MLModelType.Gbdt) {
                 size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) ModelType);
             }
             if (ModelName.Length != 0) {
@@ -342,10 +342,10 @@ public sealed class MLModel : pb::IMessage<MLModel>, IImmutableMessage
             if (other.SecurityDesc.Length != 0) {
                 SecurityDesc = other.SecurityDesc;
             }
-            if (other.ModelFramework != global::briribex.api.ml.MLModelFramework.Unknown) {
+            if (other.ModelFramework != global::briribex.api.ml.MLModelFramework.LightGbm) {
                 ModelFramework = other.ModelFramework;
             }
-            if (other.ModelType != global::briribex.api.ml.MLModelType.Unknown) {
+            if (other.ModelType != global::briribex.api.ml.MLModelType.Gbdt) {
                 ModelType = other.ModelType;
             }
             if (other.ModelName.Length != 0) {

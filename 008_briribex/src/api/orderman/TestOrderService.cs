@@ -306,7 +306,7 @@ namespace briribex.api.orderman
         /// </summary>
         public IObservable<Update<OrderRecordImmutable, uint>> subscribei_test_orders_stream(string qualifier = null)
         {
-            return _channel.subscribe<OrderRecord, OrderRecordImmutable>(9, "test_orders_stream", qualifier, OrderRecord.Parser, (a) => a)
+            return _channel.subscribe<OrderRecord, OrderRecordImmutable>(9, "test_orders_stream", qualifier, OrderRecord.Parser, (a) => (OrderRecordImmutable)a)
                 .reconstitute(key);
         }
         /// <summary>
@@ -331,7 +331,7 @@ private static uint key(OrderRecordImmutable row) => row.Key;
         /// </summary>
         public IObservable<Update<FillImmutable, string>> subscribei_test_fills_stream(string qualifier = null)
         {
-            return _channel.subscribe<Fill, FillImmutable>(10, "test_fills_stream", qualifier, Fill.Parser, (a) => a)
+            return _channel.subscribe<Fill, FillImmutable>(10, "test_fills_stream", qualifier, Fill.Parser, (a) => (FillImmutable)a)
                 .reconstitute(key);
         }
         /// <summary>

@@ -136,7 +136,7 @@ namespace briribex.api.test {
     /// A null argument keeps the current value. An empty sequence replaces the list with no
     /// entries, so it is not the same as passing null.
     /// </summary>
-    public ComplexQualifierImmutable with(string name = null, global::System.Collections.Generic.IEnumerable<double> probability = null, global::System.Collections.Generic.IEnumerable<global::briribex.api.test.ComplexQualifier.Types.SimpleQualifier> symbols = null) {
+    public ComplexQualifierImmutable with(string name = null, global::System.Collections.Generic.IEnumerable<double> probability = null, global::System.Collections.Generic.IEnumerable<global::briribex.api.test.SimpleQualifier> symbols = null) {
       var msg = new global::briribex.api.test.ComplexQualifier {
       Name = name ?? _impl.Name
       };
@@ -270,7 +270,7 @@ namespace briribex.api.test {
     /// Null arguments keep the current values. Simple and Complex are assigned in that order, so if
     /// both end up non-null, the later Complex assignment decides what QualifierCase reports.
     /// </summary>
-    public QualifierArgumentImmutable with(string name = null, global::briribex.api.test.QualifierArgument.Types.SimpleQualifier simple = null, global::briribex.api.test.QualifierArgument.Types.ComplexQualifier complex = null) {
+    public QualifierArgumentImmutable with(string name = null, global::briribex.api.test.SimpleQualifier simple = null, global::briribex.api.test.ComplexQualifier complex = null) {
       return new QualifierArgumentImmutable(new global::briribex.api.test.QualifierArgument {
       Name = name ?? _impl.Name,
       Simple = simple ?? _impl.Simple,

@@ -72,7 +72,7 @@ namespace briribex.api.orderman.algo {
             "dG8gbWFuYWdlIGFsZ28gZGVmaW5pdGlvbnNCGKoCFWJ0cy5hcGkub3JkZXJt",
             "YW4uYWxnb2IGcHJvdG8z"));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
-          new pbr::FileDescriptor[] { global::ApioptionsReflection.Descriptor, global::ApicoreReflection.Descriptor, global::Google.Protobuf.WellKnownTypes.TimestampReflection.Descriptor, },
+          new pbr::FileDescriptor[] { global::briribex.api.ApioptionsReflection.Descriptor, global::briribex.api.ApicoreReflection.Descriptor, global::Google.Protobuf.WellKnownTypes.TimestampReflection.Descriptor, },
           new pbr::GeneratedClrTypeInfo(new[] {typeof(global::briribex.api.orderman.algo.MultiLegAlgoType), }, new pbr::GeneratedClrTypeInfo[] {
             new pbr::GeneratedClrTypeInfo(typeof(global::briribex.api.orderman.algo.AlgoDefinition), global::briribex.api.orderman.algo.AlgoDefinition.Parser, new[]{ "Name", "Description", "Detail", "UiTitle", "MultilegType", "MinLegs", "MaxLegs", "JsonDefinition", "IgnoreAlgo", "IgnoredParam", "HiddenParam" }, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::briribex.api.orderman.algo.AlgoDefinitionRecordMetadata), global::briribex.api.orderman.algo.AlgoDefinitionRecordMetadata.Parser, new[]{ "IsActive", "CreatorUserId", "CreationTime", "LastEditTime", "DeletionTime" }, null, null, null),
