@@ -82,6 +82,8 @@ namespace briribex.api.core
             return new ServerChannel(this, type_name, qualifier) { on_request = server.dispatch };
         }
 
+        internal ServerChannel publish<TBase>(IApiServer server, string type_name, string qualifier) => publish(server, type_name, qualifier);
+
         /// <summary>
         /// Authentication token after successful login
         /// </summary>

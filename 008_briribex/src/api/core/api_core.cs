@@ -422,7 +422,7 @@ public override T locate<T>(string qualifier = "")
 		{
 			if (result.IsValid)
 			{
-				login(new AuthTokenImmutable(result.Token));
+				this.login(new AuthTokenImmutable(result.Token));
 				tcs.TrySetResult(new LoginResult(result.Reason, result.IsValid));
 			}
 			else

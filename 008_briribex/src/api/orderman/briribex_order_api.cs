@@ -58,7 +58,7 @@ namespace briribex.api.orderman{
 	public abstract Task<ExeSlots> get_exe_slots(AuthTokenImmutable? token, VoidMessage request);
 
 	public AuthenticatedOrderServiceBase(ServiceContext context, string qualifier=""){
- 		_channel = context.publish(this, name:"OrderService", qualifier:qualifier);
+ 		_channel = context.publish(this, "OrderService", qualifier:qualifier);
 	}
 	
 	 /// <summary>
