@@ -1,10 +1,6 @@
 using briribex.api.orderman;
-using briribex.ext;
-using briribex.mdsim;
-using pelvario.datetime;
 using pelvario.spark;
 using pelvario.ui;
-using pelvario.wpf;
 using NLog;
 using System;
 using System.Collections.Generic;
@@ -12,11 +8,6 @@ using System.ComponentModel.Composition;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using System.Windows;
-using spark_api;
-using pelvario.spark.url;
-using pelvario.protobuf;
-using pelvario.algo_service;
-using briribex.core;
 
 namespace briribex
 {

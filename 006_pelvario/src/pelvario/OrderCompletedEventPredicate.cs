@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using briribex.api.orderman;
 using briribex.shell;
-using briribex.ui.predicates.edit;
 using briribex.utils;
 using ProtoBuf;
 

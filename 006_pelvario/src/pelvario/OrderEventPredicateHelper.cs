@@ -2,7 +2,6 @@ using System;
 using briribex.api.orderman;
 using briribex.api;
 using briribex.shell;
-using briribex.ui.predicates.edit;
 using briribex.utils;
 using pelvario.spark;
 

@@ -2,8 +2,6 @@ using System;
 using briribex.api;
 using briribex.api.orderman;
 using briribex.shell;
-using briribex.shell.services;
-using briribex.ui.predicates.edit;
 using pelvario.spark;
 using pelvario.utils;
 using NLog;

@@ -4,8 +4,6 @@ using System.ComponentModel;
 using briribex.api;
 using briribex.api.orderman;
 using briribex.shell;
-using briribex.shell.services;
-using briribex.ui.predicates.edit;
 using briribex.utils;
 using pelvario.config;
 using pelvario.spark;

@@ -1,6 +1,5 @@
 using System;
 using briribex.api.orderman;
-using briribex.ui.predicates.edit;
 using pelvario.ui.settings;
 using ProtoBuf;
 using TimeInForce = briribex.api.orderman.TimeInForce;

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Media;
 using ProtoBuf;
 using briribex.api;
-using briribex.protoc;
 using briribex.utils;
 using pelvario.ui;
 using static briribex.api.AlgoTypes;

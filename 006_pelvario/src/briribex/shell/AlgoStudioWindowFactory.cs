@@ -7,20 +7,16 @@ using System.Reactive.Subjects;
 using System.Reactive.Linq;
 using briribex;
 using briribex.api;
-using briribex.data;
 using briribex.ui;
 using briribex.spark;
 using System.Linq.Expressions;
-using briribex.async;
 using briribex.persist;
 using pelvario.persist;
-using pelvario.resource;
 using pelvario.spark;
 using pelvario.ui;
 using pelvario.ui.controls;
 using pelvario.ui.settings;
 using pelvario.ui.spark;
-using pelvario.algo;
 
 namespace briribex.shell
 {

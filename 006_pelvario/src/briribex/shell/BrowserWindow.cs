@@ -15,18 +15,13 @@ using System.Windows.Forms;
 using briribex;
 using briribex.api;
 using pelvario;
-using pelvario.util;
 using pelvario.spark;
 using pelvario.ui;
 using pelvario.persist;
 using briribex.persist;
 using briribex.spark;
-using pelvario.platform;
 using pelvario.ui.shell;
-using pelvario.ui.styles;
 using pelvario.ui.settings;
-using pelvario.display;
-using pelvario.resource;
 using ProtoBuf;
 using Drawing = System.Drawing;
 

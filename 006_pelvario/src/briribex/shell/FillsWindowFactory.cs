@@ -7,17 +7,14 @@ using System.Windows;
 using System.Windows.Controls;
 using briribex;
 using briribex.api;
-using briribex.ui.extensions;
 using briribex.settings;
 using pelvario;
-using pelvario.util;
 using pelvario.spark;
 using pelvario.ui;
 using pelvario.ui.spark;
 using pelvario.ui.settings;
 using pelvario.persist;
 using briribex.shell.fills;
-using briribex.shell.orders;
 using pelvario.ui.shell;
 using briribex.persist;
 

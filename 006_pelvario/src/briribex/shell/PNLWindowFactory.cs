@@ -7,7 +7,7 @@ using briribex.view;
 using pelvario;
 using pelvario.spark;
 using pelvario.ui.controls;
-using pelvario.ui.controls.DIYGrid;
+using static pelvario.ui.controls.DIYGrid;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -1,13 +1,8 @@
 using briribex.api.orderman;
-using briribex.data;
 using briribex.spark;
 using briribex.view;
-using briribex.view.orderbook.tradesheet.rendering;
-using pelvario.monitoring;
 using pelvario.spark;
-using pelvario.spark.data;
 using pelvario.ui;
-using pelvario.ui.orderbook.tradesheet;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -15,7 +15,6 @@ using pelvario.config;
 using pelvario.ui;
 using pelvario.ui.settings;
 using pelvario.persist;
-using pelvario.util;
 using Disposable = pelvario.Disposable;
 
 namespace briribex.shell

@@ -1,5 +1,4 @@
 using briribex.spark;
-using briribex.style.control;
 using pelvario.ui;
 using System;
 using System.Collections.Generic;

@@ -10,11 +10,9 @@ using System.Windows.Input;
 using System.Collections.ObjectModel;
 using pelvario.ui.controls;
 using pelvario.ui.converters;
-using briribex.api.ugs;
 using pelvario.ui;
 using WPFTextBoxAutoComplete;
 using briribex.api;
-using briribex.api.util;
 using briribex.spark;
 
 namespace briribex.view

@@ -7,13 +7,10 @@ using System.Collections.ObjectModel;
 using System.Reactive.Linq;
 using pelvario.ui.shell;
 using pelvario.ui;
-using pelvario.maals;
 using System.Reactive;
 using System.Windows;
 using System.Windows.Threading;
 using briribex.collections;
-using pelvario.ui.appcommand;
-using briribex.tieout;
 using System.Reactive.Subjects;
 
 namespace pelvario.collections

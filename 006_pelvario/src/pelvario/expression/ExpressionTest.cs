@@ -3,9 +3,7 @@ using System.Reactive;
 using System.Reactive.Concurrency;
 using System.Reactive.Linq;
 using pelvario;
-using pelvario.portfolio;
 using NUnit.Framework;
-using dradezo.scheduling;
 
 
 namespace pelvario.expression

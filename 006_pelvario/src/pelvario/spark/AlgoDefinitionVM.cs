@@ -10,7 +10,6 @@ using briribex.collections;
 using briribex.proto;
 using briribex.utils;
 using pelvario.collections;
-using pelvario.ifdm;
 using pelvario.ui;
 using pelvario.ui.controls.color_picker;
 using pelvario.ui.shell;
@@ -20,7 +19,6 @@ using pelvario.utils;
 using pelvario.spark.config;
 using pelvario.spark.utilities;
 using Newtonsoft.Json.Linq;
-using pelvario.ui.format;
 using static pelvario.ui.spark.AlgoStudioView.VisualStateNames;
 using WPFExtensions = pelvario.ui.WPFExtensions;
 

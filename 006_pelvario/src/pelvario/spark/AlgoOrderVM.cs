@@ -14,7 +14,6 @@ using pelvario.spark.utilities;
 using pelvario.ui;
 using pelvario.ui.shell;
 using pelvario.ui.utility;
-using pelvario.ui.utility.converters;
 using pelvario.utils;
 using Newtonsoft.Json.Linq;
 using MessageBox = System.Windows.MessageBox;

@@ -8,7 +8,6 @@ using briribex.utils;
 using pelvario.ui;
 using pelvario.ui.shell;
 using pelvario.ui.utility;
-using pelvario.ui.utility.converters;
 using pelvario.utils;
 using Newtonsoft.Json.Linq;
 using System.Reactive.Linq;

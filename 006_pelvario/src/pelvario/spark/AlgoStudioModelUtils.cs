@@ -4,17 +4,8 @@ using System.Windows;
 using briribex;
 using briribex.api.core;
 using briribex.api.orderman.algo;
-using briribex.client;
-using briribex.client.websocket.channel;
-using briribex.order;
 using briribex.persist.algo;
-using briribex.service;
-using briribex.studio;
-using briribex.studio.code;
-using briribex.studio.ironpython;
-using pelvario.templates;
 using pelvario.ui.controls;
-using pelvario.ui.views;
 using DynamicResourceDictionary = System.Collections.Generic.IReadOnlyDictionary<object, object>;
 
 namespace pelvario.spark

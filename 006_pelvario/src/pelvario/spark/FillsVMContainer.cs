@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 using briribex.api.orderman;
 using pelvario.ui;
 using pelvario.ui.controls;
-using pelvario.ui.controls.DIYGrid;
+using static pelvario.ui.controls.DIYGrid;
 using pelvario.ui.utility;
 
 namespace pelvario.spark

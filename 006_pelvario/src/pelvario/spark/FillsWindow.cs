@@ -16,7 +16,6 @@ using pelvario.config;
 using pelvario.persist;
 using pelvario.spark.config;
 using pelvario.ui;
-using pelvario.ui.expression;
 using pelvario.ui.settings;
 using pelvario.ui.spark;
 using pelvario.ui.utility;

@@ -1,9 +1,5 @@
 using briribex.api.core;
-using briribex.core;
-using briribex.ext;
-using pelvario.algo_service;
 using pelvario.collections;
-using pelvario.protobuf;
 using pelvario.ui;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using briribex.api.extensions;
 using briribex.api.orderman;
 using pelvario.ui;
 

@@ -1,11 +1,9 @@
 using System.ComponentModel.Composition;
 using System.Linq;
 using pelvario.co2;
-using pelvario.results;
 using pelvario.ui;
 using pelvario.ui.extensions;
 using pelvario.ui.spark;
-using pelvario.ui.spark.utility.extensions;
 using pelvario.ui.utility.text;
 using System;
 using System.Collections.Generic;
@@ -23,7 +21,6 @@ using System.Windows.Media.Animation;
 using System.Windows.Threading;
 
 using System.Threading.Tasks;
-using pelvario.ui.spark.utility;
 using pelvario.ui.spark.algo;
 using System.Windows.Controls.Primitives;
 using pelvario.ui.controls;
@@ -32,7 +29,6 @@ using briribex;
 using briribex.api;
 using briribex.api.core;
 using briribex.collections;
-using briribex.enums.sbe;
 using briribex.md;
 using briribex.utils;
 

@@ -14,7 +14,6 @@ using System.Linq;
 using briribex;
 using briribex.api;
 using briribex.collections;
-using briribex.ladder;
 using briribex.api.orderman;
 using briribex.shell.orderbook;
 using System.Windows.Media;

@@ -7,15 +7,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using briribex.api;
-using briribex.api.marketdata;
 using briribex.api.orderman;
 using pelvario.ui;
 using pelvario.ui.controls;
 using pelvario.ui.shell;
 using pelvario.utils;
-using briribex.api.sec;
 using briribex.utils;
-using pelvario.ui.input;
 using SecMD = pelvario.SecurityMD;
 
 namespace pelvario.spark

@@ -9,14 +9,12 @@ using briribex;
 using briribex.api;
 using briribex.api.core;
 using briribex.md;
-using briribex.md.messages;
 using briribex.zalsator;
 using briribex.utils;
 using pelvario.config;
 using pelvario.spark.config;
 using pelvario.ui;
 using pelvario.ui.utility.text;
-using pelvario.utils.briribex;
 using Helper = briribex.utils.briribex.Helper;
 using static briribex.api.Side;
 

@@ -1,5 +1,4 @@
 using briribex.api.orderman;
-using briribex.ui.settings;
 using pelvario.ui;
 using pelvario.ui.shell;
 using System;

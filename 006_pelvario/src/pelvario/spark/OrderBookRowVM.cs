@@ -6,7 +6,7 @@ using System.Reactive.Linq;
 using System.Windows.Input;
 using System.Windows.Media;
 using pelvario.ui;
-using pelvario.ui.controls.DIYGrid;
+using static pelvario.ui.controls.DIYGrid;
 using briribex.api;
 using briribex.api.orderman;
 using briribex.collections;

@@ -14,23 +14,17 @@ using System.Windows.Threading;
 using briribex.api;
 using briribex.api.core;
 using briribex.api.orderman;
-using briribex.api.risk;
-using briribex.api.system;
-using briribex.client;
 using briribex.shell;
-using briribex.shell.coordination;
 using briribex.shell.orderbook;
-using briribex.shell.rfq;
 using briribex.utils;
 using pelvario.spark;
 using pelvario.spark.filters;
 using pelvario.ui;
 using pelvario.ui.controls;
-using pelvario.ui.controls.DIYGrid;
+using static pelvario.ui.controls.DIYGrid;
 using pelvario.ui.shell;
 using pelvario.ui.utility;
 using System.ComponentModel.Composition;
-using pelvario.ui.controls.ChartControl;
 using Microsoft.Win32;
 
 namespace pelvario.spark

@@ -10,7 +10,6 @@ using System.Windows.Media;
 using System.Windows.Shapes;
 using briribex.api;
 using briribex.api.orderman;
-using briribex.spark.persistence;
 using pelvario.ui.utility.text;
 using briribex.utils;
 using pelvario.ui;

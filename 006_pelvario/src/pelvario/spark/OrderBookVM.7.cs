@@ -10,14 +10,13 @@ using briribex;
 using briribex.api;
 using briribex.api.orderman;
 using briribex.shell.orderbook;
-using briribex.shell.orderbook.algo_builder;
 using briribex.utils;
 using pelvario.ui;
 using pelvario.ui.controls;
 using pelvario.ui.shell;
 using pelvario.ui.settings;
 using pelvario.ui.utility;
-using pelvario.ui.controls.DIYGrid;
+using static pelvario.ui.controls.DIYGrid;
 using briribex.api.core;
 
 namespace pelvario.spark

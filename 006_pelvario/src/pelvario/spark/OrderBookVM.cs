@@ -12,7 +12,7 @@ using briribex.api.core;
 using pelvario.persist;
 using pelvario.ui;
 using pelvario.ui.controls;
-using pelvario.ui.controls.DIYGrid;
+using static pelvario.ui.controls.DIYGrid;
 using pelvario.ui.settings;
 using pelvario.ui.shell;
 using pelvario.ui.utility;

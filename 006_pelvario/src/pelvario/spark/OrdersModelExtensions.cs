@@ -7,7 +7,6 @@ using System.Reactive.Subjects;
 using System.Threading.Tasks;
 using briribex.api;
 using briribex.api.core;
-using briribex.api.order_algorithms.algorithms;
 using briribex.api.orderman;
 using briribex.api.position;
 using briribex.collections;

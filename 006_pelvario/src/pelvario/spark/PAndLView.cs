@@ -3,8 +3,6 @@ using pelvario.ui.converters;
 using System.Windows.Controls;
 using pelvario.ui.utility;
 using System.Windows;
-using pelvario.ui.contextmenu;
-using pelvario.ui.popups;
 using WPFTextBoxAutoComplete;
 
 namespace pelvario.spark

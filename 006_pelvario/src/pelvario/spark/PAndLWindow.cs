@@ -1,4 +1,3 @@
-using briribex.api.radar;
 using briribex.shell;
 using briribex.spark;
 using pelvario.spark.config;

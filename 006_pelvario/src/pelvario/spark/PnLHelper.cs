@@ -1,5 +1,4 @@
 using briribex.api;
-using nspl;
 using briribex.api.orderman;
 using briribex.config;
 using pelvario.config;

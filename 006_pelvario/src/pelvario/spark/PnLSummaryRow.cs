@@ -1,5 +1,4 @@
 using pelvario;
-using nspl;
 using briribex.api;
 using briribex.api.orderman;
 using Description = System.ComponentModel.DescriptionAttribute;
@@ -12,7 +11,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.Windows.Media;
-using pelvario.ui.controls.DIYGrid;
+using static pelvario.ui.controls.DIYGrid;
 using pelvario.spark;
 using briribex.api.position;
 

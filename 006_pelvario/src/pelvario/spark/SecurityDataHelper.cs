@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using briribex.api;
 using briribex.collections;
-using nspl;
 using pelvario.co2;
 using briribex.utils;
 

@@ -5,42 +5,24 @@ using System.Collections.Generic;
 using System;
 using briribex.collections;
 using briribex.api.core;
-using briribex.ui.controls;
 using System.Runtime.CompilerServices;
 using System.Linq;
 using briribex.api;
 
-using briribex.ddl;
-using briribex.http;
 using briribex.md;
 using briribex.zalsator;
-using briribex.time;
-using pelvario.md;
-using pelvario.md.recorders;
 using pelvario.config;
 using pelvario.spark.config;
-using pelvario.spark.status;
 using pelvario.ui;
 using pelvario.utils;
-using pelvario.utils.sod;
 using OrderRow = pelvario.spark.SparkOrderGrid.OrderRow;
 using OrderKey = briribex.api.ExchangeOrderKey;
 using pelvario.ui.utility.text;
 using briribex.utils;
-using briribex.simon;
 using NLog;
 using NLog.Conditions;
 using NLog.Layouts;
 using NLog.Targets;
-using pelvario.exec.external;
-using briribex.api.exchange;
-using briribex.md.ddl;
-using Briribex.Interop;
-using Briribex.Interop.Messages;
-using pelvario.preferences;
-using pelvario.preferences.tool;
-using pelvario.tools;
-using briribex.api.bbproxy;
 
 
 namespace pelvario.spark

@@ -8,16 +8,12 @@ using System.Reactive.Linq;
 using System.Threading.Tasks;
 using System.Windows.Media;
 using pelvario.ui;
-using pelvario.messages;
 using briribex;
 using briribex.shell;
 using briribex.shell.pnl;
-using briribex.shell.ui;
-using briribex.asset.fx;
 using briribex.api;
 using briribex.api.core;
 using briribex.api.position;
-using briribex.api.ui;
 
 namespace pelvario.spark
 {

@@ -15,7 +15,7 @@ using pelvario.persist;
 using pelvario.ui;
 using pelvario.ui.settings;
 using pelvario.ui.spark;
-using pelvario.ui.controls.DIYGrid;
+using static pelvario.ui.controls.DIYGrid;
 using pelvario.ui.utility;
 using pelvario.utils;
 using StartupData = briribex.shell.SyntheticManagementWindowFactory.StartupData;

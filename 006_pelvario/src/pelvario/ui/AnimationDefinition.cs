@@ -1,7 +1,7 @@
 using briribex;
 using System;
 
-using pelvario.ui.controls.DIYGrid;
+using static pelvario.ui.controls.DIYGrid;
 
 namespace pelvario.ui
 {

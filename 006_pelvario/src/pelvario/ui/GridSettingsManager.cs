@@ -5,7 +5,7 @@ using briribex.proto;
 using briribex.shell;
 using briribex.utils;
 using pelvario.spark;
-using pelvario.ui.controls.DIYGrid;
+using static pelvario.ui.controls.DIYGrid;
 using pelvario.ui.shell;
 using pelvario.ui.settings;
 using System;

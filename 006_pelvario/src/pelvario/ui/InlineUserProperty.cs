@@ -1,6 +1,5 @@
 using System.Windows;
 using briribex;
-using briribex.api.servicemessage;
 using pelvario.utils;
 
 namespace pelvario.ui

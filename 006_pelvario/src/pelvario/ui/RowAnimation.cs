@@ -1,5 +1,5 @@
 using System;
-using pelvario.ui.controls.DIYGrid;
+using static pelvario.ui.controls.DIYGrid;
 
 namespace pelvario.ui
 {

@@ -9,13 +9,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using briribex;
-using pelvario.api.message;
-using pelvario.api.message.context;
-using pelvario.api.message.display;
-using pelvario.api.message.ownership;
-using pelvario.api.message.state;
 using pelvario.config;
-using pelvario.model;
 using pelvario.spark.config;
 
 namespace pelvario.ui

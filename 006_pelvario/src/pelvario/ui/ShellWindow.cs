@@ -3,7 +3,6 @@ using System.IO;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
-using pelvario.ui.windows;
 
 namespace pelvario.ui {
 	public static class ShellWindow {

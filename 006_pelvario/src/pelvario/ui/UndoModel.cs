@@ -5,7 +5,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
 using briribex;
-using pelvario.api.message.display;
 
 
 namespace pelvario.ui

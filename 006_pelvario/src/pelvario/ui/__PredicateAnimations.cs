@@ -1,9 +1,8 @@
 using System.Collections.Generic;
 using pelvario;
-using pelvario.ui.controls.DIYGrid;
+using static pelvario.ui.controls.DIYGrid;
 using briribex;
 using briribex.collections;
-using briribex.ext.LINQ;
 using briribex.shell;
 using System;
 using pelvario.collections;

@@ -13,11 +13,9 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 
-using pelvario.modes.bt_editor.ui.document_views;
 using pelvario.ui.extensions;
 using pelvario.ui.shell;
 
-using briribex.ui.controls.tree;
 using briribex.utils;
 
 namespace pelvario.ui {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Reactive.Subjects;
 using briribex.api.core;
-using briribex.api.framework;
 
 namespace pelvario.utils {
 	/// <summary>

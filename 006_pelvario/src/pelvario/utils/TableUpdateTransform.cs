@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using briribex.api.core;
-using briribex.api.framework;
 
 
 namespace pelvario.utils {

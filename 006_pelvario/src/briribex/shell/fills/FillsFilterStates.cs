@@ -1,6 +1,4 @@
-using briribex.api.fix.FIXT._1_1.NewOrderSingle.Types;
 using briribex.api.orderman;
-using briribex.persistence;
 using pelvario.spark;
 using pelvario.spark.filters;
 using pelvario.ui;

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Media;
 using briribex.api;
 using briribex.proto;
-using briribex.win;
 using pelvario.spark;
 using pelvario.spark.filters;
 using pelvario.ui;

@@ -5,7 +5,6 @@ using briribex.api;
 using briribex.api.position;
 using briribex.api.user;
 using briribex.collections;
-using briribex.ui.messages;
 using briribex.utils;
 using pelvario.ui.spark;
 using pelvario.ui.utility;

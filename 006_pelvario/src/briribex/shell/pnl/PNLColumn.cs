@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Media;
 using briribex.api;
 using briribex.utils;
-using pelvario.ui.controls.DIYGrid;
+using static pelvario.ui.controls.DIYGrid;
 using pelvario.ui.shell;
 using pelvario.ui.utility.text;
 

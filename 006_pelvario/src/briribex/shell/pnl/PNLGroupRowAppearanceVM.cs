@@ -8,7 +8,6 @@ using System.Windows.Media;
 using briribex.collections;
 using pelvario.spark;
 using pelvario.ui;
-using pelvario.ui.collections;
 using pelvario.ui.controls;
 using pelvario.ui.shell;
 using pelvario.ui.utility.text;

@@ -4,7 +4,6 @@ using System.Windows.Data;
 using briribex.api;
 using pelvario.ui.utility;
 using briribex.utils;
-using pelvario.ui.utility.RC;
 using System.Collections.Immutable;
 using System.Collections.Generic;
 using System.Collections.Specialized;

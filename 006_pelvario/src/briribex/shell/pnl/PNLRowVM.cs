@@ -4,7 +4,6 @@ using System.Linq;
 using System.Collections.Immutable;
 using System.Reactive.Linq;
 using briribex.api;
-using briribex.shell.services.pnl_service;
 using briribex.spark;
 using briribex.utils;
 using pelvario.spark;
@@ -13,7 +12,6 @@ using pelvario.ui.controls;
 using pelvario.ui.shell;
 using pelvario.ui.spark;
 using pelvario.utils;
-using protobuf_net_extensions;
 using static briribex.utils.Strings;
 
 namespace briribex.shell.pnl {

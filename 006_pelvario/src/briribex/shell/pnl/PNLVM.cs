@@ -22,7 +22,7 @@ using pelvario.spark;
 using pelvario.spark.filters;
 using pelvario.ui;
 using pelvario.ui.controls;
-using pelvario.ui.controls.DIYGrid;
+using static pelvario.ui.controls.DIYGrid;
 using pelvario.ui.settings;
 using pelvario.ui.shell;
 using pelvario.ui.utility;

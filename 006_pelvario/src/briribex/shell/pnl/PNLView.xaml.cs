@@ -10,7 +10,6 @@ using pelvario.ui.controls.adorners;
 using pelvario.ui.converters;
 using pelvario.ui.dpi;
 using pelvario.ui.extensions;
-using pelvario.ui.spark.GridAnimation;
 using pelvario.ui.utilities;
 using pelvario.ui.utility;
 using pelvario.utils;

@@ -5,14 +5,12 @@ namespace briribex.shell.time_and_sales
     using briribex.collections;
     using briribex.utils;
     using pelvario;
-    using pelvario.assertions;
     using pelvario.persist;
     using pelvario.ui;
     using pelvario.spark;
     using pelvario.spark.filters;
     using pelvario.ui.controls;
     using pelvario.ui.settings;
-    using pelvario.spark.timeandsales;
     using pelvario.ui.shell;
     using pelvario.utils;
     using NLog;
@@ -29,7 +27,7 @@ namespace briribex.shell.time_and_sales
     using System.Windows.Input;
     using System.Windows.Media;
     using TradeInfos = System.Collections.Immutable.ImmutableList<pelvario.spark.TradeInfo>;
-    using pelvario.ui.controls.DIYGrid;
+    using static pelvario.ui.controls.DIYGrid;
     using pelvario.ui.utility;
 
 

@@ -17,22 +17,16 @@ using pelvario.config;
 using pelvario.persist;
 using pelvario.spark;
 using pelvario.ui;
-using pelvario.ui.controls.DIYGrid;
+using static pelvario.ui.controls.DIYGrid;
 using pelvario.ui.settings;
 using pelvario.ui.spark;
 using pelvario.ui.utility;
-using Symbol.Data.Api;
-using Symbol.Data.Api.Request;
-using Symbol.Data.Xapi;
 using System.Windows.Media;
 using briribex.config;
-using briribex.ui.forms.input_forms;
 using briribex.utils;
 
 using briribex.view;
 using pelvario.spark.config;
-using pelvario.spark.i18n;
-using pelvario.ui.trade_entry;
 using StringUtils = pelvario.utils.StringUtils;
 
 namespace briribex.shell.time_and_sales

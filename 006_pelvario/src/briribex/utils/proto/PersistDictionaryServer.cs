@@ -5,7 +5,6 @@ using System.Reactive.Linq;
 using System.Threading.Tasks;
 using briribex.utils.diagnostics;
 using pelvario.persist;
-using pelvario.proto;
 using pelvario.utils;
 using static briribex.utils.diagnostics.DebugUtils;
 

@@ -1,6 +1,5 @@
 using System.Windows;
 using briribex.api;
-using briribex.api.support;
 using System.Threading.Tasks;
 using Google.Protobuf.WellKnownTypes;
 using Google.Protobuf;
@@ -10,12 +9,10 @@ using briribex.support;
 using pelvario.ui;
 using static pelvario.ui.WindowExtensions;
 using pelvario.ui.shell;
-using pelvario.platform.dev;
 using pelvario.ui.utility;
 using System.Windows.Controls;
 using briribex.api.core;
 using pelvario.ui.controls;
-using briribex.platform.dev.utility;
 
 namespace briribex.view.controls
 {

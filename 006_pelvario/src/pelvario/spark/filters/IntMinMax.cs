@@ -1,7 +1,6 @@
 using System;
 using Google.Protobuf;
 using ProtoBuf;
-using briribex.ORMOne.api;
 using briribex.utils;
 
 namespace pelvario.spark.filters {

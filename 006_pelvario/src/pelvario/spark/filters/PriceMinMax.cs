@@ -1,5 +1,4 @@
 using System;
-using briribex.ORMOne;
 using briribex.utils;
 
 namespace pelvario.spark.filters {

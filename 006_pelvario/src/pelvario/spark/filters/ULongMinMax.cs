@@ -1,7 +1,6 @@
 using System;
 using Google.Protobuf;
 using ProtoBuf;
-using briribex.ORMOne.api;
 
 namespace pelvario.spark.filters {
   internal class ULongMinMax<TRow> : ComparableMinMax<TRow, ulong, ULongMinMaxState> {

@@ -1,7 +1,6 @@
 using System;
 using Google.Protobuf;
 using ProtoBuf;
-using briribex.ORMOne.api;
 
 namespace pelvario.spark.filters {
   internal class UShortMinMax<TRow> : ComparableMinMax<TRow, ushort, UShortMinMaxState> {

@@ -3,7 +3,6 @@ using pelvario.ui.controls.color_picker;
 
 using System.Windows;
 using System.Windows.Media;
-using sim4web;
 using System.Runtime.CompilerServices;
 using briribex.collections;
 using System.Windows.Controls;

@@ -1,12 +1,8 @@
 using briribex.api;
 using briribex.api.core;
-using briribex.api.spark;
 using pelvario.spark;
 using pelvario.ui.converters;
-using pelvario.ui.data;
-using pelvario.ui.drawing;
 using pelvario.ui.spark;
-using pelvario.ui.spark.facets;
 using pelvario.ui.utility;
 using NLog;
 using System;

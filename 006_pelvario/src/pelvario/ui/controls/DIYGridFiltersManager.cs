@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.Reactive.Linq;
 using pelvario.collections;
-using pelvario.utility;
 using pelvario.spark.filters;
 
 namespace pelvario.ui.controls {

@@ -10,7 +10,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Media;
 using briribex.collections;
-using pelvario.ui.logic;
 
 namespace pelvario.ui.controls
 {

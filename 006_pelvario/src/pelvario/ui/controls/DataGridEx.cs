@@ -1,8 +1,5 @@
-using ArT;
-using ArT.ICoRe;
 using pelvario.ui.converters;
 using Microsoft.CSharp.RuntimeBinder;
-using Sea3.WPF.Ext;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using briribex.api.core.containers;
 
 namespace pelvario.ui.controls
 {

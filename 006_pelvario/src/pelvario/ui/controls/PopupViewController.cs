@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Threading;
-using spark.core.wpf;
 
 namespace pelvario.ui.controls {
 	static class PopupViewController{

@@ -7,7 +7,6 @@ using System.Windows;
 using System.Windows.Controls;
 using briribex;
 using pelvario.ui.native;
-using pelvario.ui.zerorpc;
 using System.Security.Principal;
 
 namespace pelvario.ui.shell

@@ -8,7 +8,6 @@ namespace pelvario.ui.shell {
     using System;
     using System.Windows.Input;
     using Newtonsoft.Json;
-    using briribex.api.logging;
     using Microsoft.Win32;
     using System.Windows;
     using System.Windows.Threading;

@@ -1,5 +1,4 @@
 namespace pelvario.ui.shell {
-    using briribex.api.json;
     using briribex.shell;
     using ProtoBuf;
     using System;

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using pelvario.utility;
 using ProtoBuf;
 using System.ComponentModel;
 using System.Windows.Interactivity;

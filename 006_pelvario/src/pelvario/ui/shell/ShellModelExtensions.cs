@@ -5,7 +5,6 @@ using pelvario.ui;
 using System.Diagnostics.CodeAnalysis;
 using ProtoBuf;
 using Newtonsoft.Json.Linq;
-using pelvario.utility;
 
 namespace pelvario.ui.shell
 {

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Controls;
 using System.Reactive.Linq;
-using pelvario.ui.copy;
 using pelvario.ui.controls;
 using pelvario.ui.extensions;
 using pelvario.ui.converters;

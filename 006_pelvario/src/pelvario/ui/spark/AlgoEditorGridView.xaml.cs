@@ -14,7 +14,6 @@ using pelvario.ui.converters;
 using pelvario.spark;
 using NLog;
 using briribex.utils;
-using pelvario.ui.copy;
 using pelvario.ui.utility;
 using briribex.collections;
 

@@ -1,10 +1,8 @@
 using briribex.collections;
 using briribex.utils;
 using pelvario.ui.controls;
-using pelvario.ui.copy;
 using pelvario.ui.converters;
 using pelvario.ui.extensions;
-using pelvario.ui.snap;
 using pelvario.spark;
 using NLog;
 using System.Reactive;

@@ -5,7 +5,6 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Reactive.Linq;
 using System.Reactive.Concurrency;
-using pelvario.ui.snap;
 using pelvario.ui.controls;
 using pelvario.ui.extensions;
 using pelvario.ui.converters;

@@ -2,7 +2,6 @@ namespace pelvario.ui.spark;
 
 using pelvario.spark;
 using pelvario.ui.controls;
-using Spark;
 using System.Diagnostics.CodeAnalysis;
 using System.Reactive.Disposables;
 using System.Windows.Controls;

@@ -1,7 +1,6 @@
 namespace pelvario.ui.spark;
 
 using pelvario.utils;
-using pelvario.windows.data;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Controls;
 using System.Windows.Data;

@@ -1,7 +1,6 @@
 using briribex.api;
 using pelvario.ui.utilities;
 using pelvario.spark;
-using pelvario.spark.extensions;
 using System;
 using System.Windows;
 using System.Windows.Controls;

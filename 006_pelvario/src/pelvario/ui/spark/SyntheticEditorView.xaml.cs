@@ -1,6 +1,5 @@
 using briribex.collections;
 using pelvario.ui.converters;
-using pelvario.ui.copy;
 using pelvario.ui.controls;
 using pelvario.spark;
 using pelvario.ui.extensions;

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using pelvario.ui.copy;
 using pelvario.ui.controls;
 using pelvario.ui.extensions;
 using pelvario.ui.converters;

@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Threading;
 using System.Windows;
 using System.Windows.Threading;
-using briribex.core;
 using pelvario.ui.converters;
 using pelvario.ui.settings;
 using pelvario.ui.shell;

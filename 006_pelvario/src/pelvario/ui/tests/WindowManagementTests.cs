@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using System.Windows;
 using System.Windows.Threading;
-using briribex.core;
 using pelvario.ui.settings;
 using pelvario.ui.shell;
 using NUnit.Framework;

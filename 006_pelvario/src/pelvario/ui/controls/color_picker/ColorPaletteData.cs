@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Media;
 using System.Collections.ObjectModel;
-using pelvario.extensions;
 using pelvario.spark.utilities;
 using pelvario.ui.shell;
 using pelvario.utils;

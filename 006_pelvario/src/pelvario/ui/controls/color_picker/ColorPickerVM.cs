@@ -9,7 +9,6 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Windows;
 using System.Windows.Data;
-using pelvario.ui.entities;
 using ProtoBuf;
 using System.Collections.Specialized;
 using briribex.collections;

@@ -1,0 +1,41 @@
+using System;
+using System.Reactive.Disposables;
+using System.Windows;
+using System.Windows.Input;
+using System.Windows.Media;
+
+namespace pelvario.ui.extensions
+{
+    /// <summary>
+    /// Event subscriptions that return the IDisposable which removes the handler.
+    /// </summary>
+    internal static class UIElementExtensions
+    {
+        public static IDisposable SubscribeMouseEnter(this UIElement e, MouseEventHandler h) { e.MouseEnter += h; return Disposable.Create(() => e.MouseEnter -= h); }
+        public static IDisposable SubscribeMouseLeave(this UIElement e, MouseEventHandler h) { e.MouseLeave += h; return Disposable.Create(() => e.MouseLeave -= h); }
+        public static IDisposable SubscribeMouseMove(this UIElement e, MouseEventHandler h) { e.MouseMove += h; return Disposable.Create(() => e.MouseMove -= h); }
+        public static IDisposable SubscribePreviewMouseMove(this UIElement e, MouseEventHandler h) { e.PreviewMouseMove += h; return Disposable.Create(() => e.PreviewMouseMove -= h); }
+        public static IDisposable SubscribeMouseUp(this UIElement e, MouseButtonEventHandler h) { e.MouseUp += h; return Disposable.Create(() => e.MouseUp -= h); }
+        public static IDisposable SubscribeMouseLeftButtonUp(this UIElement e, MouseButtonEventHandler h) { e.MouseLeftButtonUp += h; return Disposable.Create(() => e.MouseLeftButtonUp -= h); }
+        public static IDisposable SubscribePreviewDragEnter(this UIElement e, DragEventHandler h) { e.PreviewDragEnter += h; return Disposable.Create(() => e.PreviewDragEnter -= h); }
+        public static IDisposable SubscribePreviewDragOver(this UIElement e, DragEventHandler h) { e.PreviewDragOver += h; return Disposable.Create(() => e.PreviewDragOver -= h); }
+        public static IDisposable SubscribePreviewDragLeave(this UIElement e, DragEventHandler h) { e.PreviewDragLeave += h; return Disposable.Create(() => e.PreviewDragLeave -= h); }
+        public static IDisposable SubscribePreviewDrop(this UIElement e, DragEventHandler h) { e.PreviewDrop += h; return Disposable.Create(() => e.PreviewDrop -= h); }
+
+        /// <summary>
+        /// The element of type T under point (in v's coordinates): the hit visual or its nearest
+        /// ancestor of that type; null when there is none.
+        /// </summary>
+        public static T ChildAtPoint<T>(this Visual v, Point point) where T : DependencyObject
+        {
+            for (var d = (v as UIElement)?.InputHitTest(point) as DependencyObject; d != null && d != v; d = VisualTreeHelper.GetParent(d))
+                if (d is T t) return t;
+            return null;
+        }
+
+        /// <summary>
+        /// f(x): lets a null-conditional chain go on through a function.
+        /// </summary>
+        public static TResult pipe_from<T, TResult>(this T x, Func<T, TResult> f) => f(x);
+    }
+}
