@@ -7,7 +7,7 @@ using briribex.shell;
 using briribex.utils;
 using pelvario.config;
 using pelvario.spark;
-using pelvario.spark.config;
+using briribex.config;
 using ProtoBuf;
 using TimeStampedOrder = briribex.shell.TimeStampedData<briribex.api.orderman.OrderSecurity>;
 

@@ -9,7 +9,7 @@ using briribex.api.core;
 using pelvario;
 using pelvario.config;
 using briribex.metrics;
-using pelvario.spark.config;
+using briribex.config;
 using pelvario.ui;
 using Dispose = System.IDisposable;
 

@@ -14,7 +14,7 @@ using pelvario;
 using pelvario.config;
 using pelvario.persist;
 using pelvario.spark;
-using pelvario.spark.config;
+using briribex.config;
 using pelvario.ui;
 using pelvario.ui.shell;
 using pelvario.ui.spark;

@@ -8,7 +8,7 @@ using pelvario;
 using pelvario.config;
 using pelvario.persist;
 using pelvario.spark;
-using pelvario.spark.config;
+using briribex.config;
 using pelvario.ui;
 using Microsoft.Win32;
 using static briribex.spark.SparkCommands.ShowOrders;

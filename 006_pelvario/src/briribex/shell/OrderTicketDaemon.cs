@@ -30,7 +30,7 @@ namespace briribex.shell
 		IDisposable _dispose;
 
 		[ImportingConstructor]
-		public OrderTicketDaemon(IBus bus, OrdersModel model, ErrorReporter error_reporter) : this(bus, model, error_reporter, pelvario.config.Configuration.get<pelvario.spark.config.OrderTicketOptions>().close_on_send)
+		public OrderTicketDaemon(IBus bus, OrdersModel model, ErrorReporter error_reporter) : this(bus, model, error_reporter, pelvario.config.Configuration.get<briribex.config.OrderTicketOptions>().close_on_send)
 		{
 		}
 

@@ -27,7 +27,7 @@ using System.Windows;
 using briribex.api;
 using pelvario.config;
 using pelvario.persist;
-using pelvario.spark.config;
+using briribex.config;
 using pelvario.ui;
 using pelvario.ui.settings;
 using pelvario.ui.spark;

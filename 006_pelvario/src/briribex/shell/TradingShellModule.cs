@@ -22,7 +22,7 @@ using pelvario.collections;
 using pelvario.config;
 using pelvario.persist;
 using pelvario.spark;
-using pelvario.spark.config;
+using briribex.config;
 using pelvario.ui;
 using pelvario.ui.shell;
 using pelvario.utils;

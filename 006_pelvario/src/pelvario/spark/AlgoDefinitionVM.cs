@@ -16,7 +16,7 @@ using pelvario.ui.shell;
 using pelvario.ui.spark;
 using pelvario.ui.utility;
 using pelvario.utils;
-using pelvario.spark.config;
+using briribex.config;
 using pelvario.spark.utilities;
 using Newtonsoft.Json.Linq;
 using static pelvario.ui.spark.AlgoStudioView.VisualStateNames;

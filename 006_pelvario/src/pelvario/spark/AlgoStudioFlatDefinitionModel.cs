@@ -38,7 +38,7 @@ namespace pelvario.spark
         private Dictionary<string, AlgoOrderSchema>    _algo_orders;
         private IReadOnlyDictionary<AlgoKey, AlgoData> _algos = DictionaryHelper.empty<AlgoKey, AlgoData>();
 
-        public pelvario.spark.config.AlgoStudioOptions ui_configuration { get; } = Configuration.get<pelvario.spark.config.AlgoStudioOptions>();
+        public briribex.config.AlgoStudioOptions ui_configuration { get; } = Configuration.get<briribex.config.AlgoStudioOptions>();
 
         [ImportingConstructor]
         public AlgoStudioFlatDefinitionModel(AlgoDefinitionService service, IAlgoDefinitionMetadataService metadata_service, AdminModel admin_model, ErrorReporter error_reporter)

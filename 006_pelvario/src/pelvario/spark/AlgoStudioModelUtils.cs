@@ -16,7 +16,7 @@ namespace pelvario.spark
         /// Rename and save buttons need both the capability flag and the toolbar flag. Revert and
         /// undo/redo depend only on their own toolbar flag.
         /// </summary>
-        public static DynamicResourceDictionary get_dynamic_resources(pelvario.spark.config.AlgoStudioOptions ui_configuration)
+        public static DynamicResourceDictionary get_dynamic_resources(briribex.config.AlgoStudioOptions ui_configuration)
         {
             // These keys are looked up as dynamic resources. Renaming one detaches the binding
             // that reads it.

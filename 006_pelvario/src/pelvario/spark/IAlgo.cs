@@ -75,7 +75,7 @@ namespace pelvario.spark
         /// The result is a bool rather than an exception, so callers must check it.
         /// </summary>
         System.Threading.Tasks.Task<bool>      remove_definition(AlgoKey definition_key);
-        pelvario.spark.config.AlgoStudioOptions ui_configuration { get; }
+        briribex.config.AlgoStudioOptions ui_configuration { get; }
     }
 
     // wraps a source JSON object with algo parameters

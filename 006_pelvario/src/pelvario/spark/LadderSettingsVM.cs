@@ -1,5 +1,4 @@
 using System;
-using System.Windows.Interactivity;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;

@@ -12,7 +12,7 @@ using briribex.md;
 using briribex.zalsator;
 using briribex.utils;
 using pelvario.config;
-using pelvario.spark.config;
+using briribex.config;
 using pelvario.ui;
 using pelvario.ui.utility.text;
 using Helper = briribex.utils.briribex.Helper;

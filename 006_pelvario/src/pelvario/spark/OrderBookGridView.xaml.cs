@@ -5,7 +5,7 @@ using System.Windows.Data;
 using System.Windows.Media;
 using briribex.api.orderman;
 using pelvario.config;
-using pelvario.spark.config;
+using briribex.config;
 using pelvario.ui;
 using pelvario.ui.controls;
 using pelvario.ui.converters;

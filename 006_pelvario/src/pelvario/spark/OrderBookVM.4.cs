@@ -244,7 +244,6 @@ namespace pelvario.spark
                 return order_by;
             }
 
-            private readonly List<ICVOrderBookColumn> _active_comparers = new List<ICVOrderBookColumn>();
 
             /// <summary>
             /// The direction cycles from Ascending to Descending, and from Descending or unsorted
@@ -276,7 +275,6 @@ namespace pelvario.spark
 
             }
 
-            private CompositeDisposable _resources;
 
             /// <summary>
             /// Filters are disposed before Clear. Clear then removes this collection's handlers

@@ -2,7 +2,7 @@ using briribex;
 using briribex.api;
 using briribex.api.orderman;
 using pelvario.config;
-using pelvario.spark.config;
+using briribex.config;
 using pelvario.ui;
 using pelvario.ui.converters;
 using pelvario.ui.controls;
@@ -24,7 +24,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Input;
-using System.Windows.Interactivity;
 using System.Windows.Media;
 
 using Brush = System.Windows.Media.Brush;
@@ -35,9 +34,9 @@ namespace pelvario.spark
 	internal partial class OrderBookVM : DisposableViewModelBase, IHandleRowSelection, IHandleGridSorting, IRequestRowSelection
 	{
  #region Custom row templates
-		public class UpdateColumn : FrameworkElementColumnBase<OrderBookGridView.ColumnKeys>
+		public partial class UpdateColumn : FrameworkElementColumnBase<OrderBookGridView.ColumnKeys>
 		{
-			public override FrameworkElement view_factory()
+			FrameworkElement _make_content()
 			{
 				// The editor's DataContext is the order_mod_vm of the nearest enclosing Popup's
 				// DataContext, so this view only binds when hosted inside a Popup. The algo root

@@ -1,6 +1,7 @@
 using briribex.shell;
 using briribex.spark;
-using pelvario.spark.config;
+using briribex.config;
+using GridSettings = pelvario.ui.settings.GridSettings;
 using pelvario.config;
 using pelvario.persist;
 using pelvario.ui;

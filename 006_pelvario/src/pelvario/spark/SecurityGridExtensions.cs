@@ -12,7 +12,7 @@ using briribex.api;
 using briribex.md;
 using briribex.zalsator;
 using pelvario.config;
-using pelvario.spark.config;
+using briribex.config;
 using pelvario.ui;
 using pelvario.utils;
 using OrderRow = pelvario.spark.SparkOrderGrid.OrderRow;

@@ -19,7 +19,8 @@ using static pelvario.ui.controls.DIYGrid;
 using pelvario.ui.utility;
 using pelvario.utils;
 using StartupData = briribex.shell.SyntheticManagementWindowFactory.StartupData;
-using pelvario.spark.config;
+using briribex.config;
+using GridSettings = pelvario.ui.settings.GridSettings;
 
 namespace pelvario.spark
 {

@@ -4,18 +4,7 @@ namespace pelvario.ui
 {
     using briribex.shell;
 
-    /// <summary>
-    /// The data form of IPredicateAnimations. TPredicateData stands in place of the live
-    /// IPredicate, and the three lists match.
-    /// </summary>
-    internal interface IPredicateAnimationsData<T, TPredicateData>
-    {
-        TPredicateData predicate_data { get; }
-
-        IReadOnlyList<CellAnimation> cell_animations { get; }
-        IReadOnlyList<RowAnimation> row_animations { get; }
-        IReadOnlyList<SoundNotification> sound_notifications { get; }
-    }
+    // IPredicateAnimationsData is declared in __PredicateAnimations.cs.
 
     internal interface IPredicateAnimations<T>
     {

@@ -10,7 +10,7 @@ using System.Reflection;
 using System.Text;
 using briribex;
 using pelvario.config;
-using pelvario.spark.config;
+using briribex.config;
 
 namespace pelvario.ui
 {

@@ -20,7 +20,6 @@ using System.Reactive.Subjects;
 using System.Reactive.Concurrency;
 using System.Windows.Input;
 using System.Windows.Markup;
-using System.Windows.Interactivity;
 using pelvario;
 using pelvario.ui;
 using pelvario.ui.shell;

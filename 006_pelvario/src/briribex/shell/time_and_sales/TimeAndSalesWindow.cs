@@ -26,8 +26,8 @@ using briribex.config;
 using briribex.utils;
 
 using briribex.view;
-using pelvario.spark.config;
 using StringUtils = pelvario.utils.StringUtils;
+using GridSettings = pelvario.ui.settings.GridSettings;
 
 namespace briribex.shell.time_and_sales
 {

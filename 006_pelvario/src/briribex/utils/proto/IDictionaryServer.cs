@@ -20,21 +20,5 @@ namespace briribex.utils.proto
 
 		IObservable<IReadOnlyDictionary<TKey, T>> subscribe();
 	}
-
-	/// <summary>
-	/// Adds an explicit persist step to a dictionary server; changes are kept by that step.
-	/// </summary>
-	internal interface IPersistDictionaryServer<TKey, TValue> : IDictionaryServer<TKey, TValue>
-	{
-		Task persist();
-	}
-
-	/// <summary>
-	/// ERROR_OK is zero, so an unset result reads as success.
-	/// </summary>
-	public enum UpdateError
-	{
-		ERROR_OK,
-		ERROR_ID_NOT_FOUND
-	}
+	// IPersistDictionaryServer is in PersistDictionaryServer.cs, UpdateError in UpdateResult.cs.
 }

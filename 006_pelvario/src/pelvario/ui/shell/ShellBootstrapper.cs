@@ -3,7 +3,7 @@ using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Threading;
 using pelvario.config;
-using pelvario.spark.config;
+using briribex.config;
 using pelvario.ui.utility;
 
 

@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using ProtoBuf;
 using System.ComponentModel;
-using System.Windows.Interactivity;
 
 namespace pelvario.ui.shell
 {

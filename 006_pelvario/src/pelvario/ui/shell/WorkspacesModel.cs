@@ -140,7 +140,7 @@ namespace pelvario.ui.shell
 
         public async void save_workspace_periodically()
         {
-            var interval = TimeSpan.FromSeconds(pelvario.config.Configuration.get<pelvario.spark.config.ShellSettingsConfig>().save_timer);
+            var interval = TimeSpan.FromSeconds(pelvario.config.Configuration.get<briribex.config.ShellSettingsConfig>().save_timer);
 
             await Task.Delay(interval);
 
