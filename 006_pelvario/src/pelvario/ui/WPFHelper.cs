@@ -96,6 +96,49 @@ namespace pelvario.ui
         }
 
         /// <summary>
+        /// Height of a control without content: its border and padding, top and bottom.
+        /// </summary>
+        public static double control_base_height(Thickness border_thickness, Thickness padding) =>
+            border_thickness.Top + border_thickness.Bottom + padding.Top + padding.Bottom;
+
+        static double _size(double explicit_size, double min, double max, bool stretch, double available, double content)
+        {
+            var size = !double.IsNaN(explicit_size) ? explicit_size : stretch && !double.IsInfinity(available) ? available : content;
+            return Math.Max(min, Math.Min(max, size));
+        }
+
+        static double _offset(double outer, double inner, bool end, bool center) => end ? outer - inner : center ? (outer - inner) / 2 : 0;
+
+        /// <summary>
+        /// Lays out content of the given size in a box the way a Control does: the box size from
+        /// the explicit, min and max sizes (or the content plus border and padding, or the whole
+        /// available size when stretched), the content placed inside border and padding by its
+        /// content alignment.
+        /// </summary>
+        public static void measure_visual_content(Thickness border_thickness, Thickness padding,
+            HorizontalAlignment horizontal_alignment, HorizontalAlignment horizontal_content_alignment,
+            VerticalAlignment vertical_alignment, VerticalAlignment vertical_content_alignment,
+            double min_width, double width, double max_width, double min_height, double height, double max_height,
+            double content_width, double content_height, Size available_size,
+            out Rect content_area, out Size layout_size, bool round)
+        {
+            var chrome_w = border_thickness.Left + border_thickness.Right + padding.Left + padding.Right;
+            var chrome_h = control_base_height(border_thickness, padding);
+            var w = _size(width, min_width, max_width, horizontal_alignment == HorizontalAlignment.Stretch, available_size.Width, content_width + chrome_w);
+            var h = _size(height, min_height, max_height, vertical_alignment == VerticalAlignment.Stretch, available_size.Height, content_height + chrome_h);
+            if (round) { w = Math.Ceiling(w); h = Math.Ceiling(h); }
+            layout_size = new Size(w, h);
+            var inner_w = Math.Max(0, w - chrome_w);
+            var inner_h = Math.Max(0, h - chrome_h);
+            var cw = horizontal_content_alignment == HorizontalAlignment.Stretch ? inner_w : Math.Min(content_width, inner_w);
+            var ch = vertical_content_alignment == VerticalAlignment.Stretch ? inner_h : Math.Min(content_height, inner_h);
+            var x = border_thickness.Left + padding.Left + _offset(inner_w, cw, horizontal_content_alignment == HorizontalAlignment.Right, horizontal_content_alignment == HorizontalAlignment.Center);
+            var y = border_thickness.Top + padding.Top + _offset(inner_h, ch, vertical_content_alignment == VerticalAlignment.Bottom, vertical_content_alignment == VerticalAlignment.Center);
+            if (round) { x = Math.Round(x); y = Math.Round(y); }
+            content_area = new Rect(x, y, cw, ch);
+        }
+
+        /// <summary>
         /// SetCurrentValue (keeps bindings) only when the value differs.
         /// </summary>
         public static void set_current_if_changed<T>(DependencyObject d, DependencyProperty property, T value)

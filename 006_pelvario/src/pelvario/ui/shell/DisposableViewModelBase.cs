@@ -37,7 +37,7 @@ namespace pelvario.ui.shell
     /// <summary>
     /// Also created on first use; Dispose releases it through the backing field.
     /// </summary>
-    IPropertyChangedDemuxer _property_changed_demuxer => _property_changed_demuxer_backing??=new PropertyChangedDemuxer(this);
+    PropertyChangedDemuxer _property_changed_demuxer => _property_changed_demuxer_backing??=new PropertyChangedDemuxer(this);
     
     System.IObservable<T> IPropertyChangedDemuxer.subscribe<T>(string property) => _property_changed_demuxer.subscribe<T>(property);
     System.IObservable<object?> IObservableDemuxer<string,System.ComponentModel.PropertyChangedEventArgs?,object?>.subscribe(string property) => ((IObservableDemuxer<string, System.ComponentModel.PropertyChangedEventArgs?, object?>) _property_changed_demuxer).subscribe(property);

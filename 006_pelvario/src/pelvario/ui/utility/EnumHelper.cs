@@ -10,15 +10,17 @@ namespace pelvario.ui.utility
         /// <summary>
         /// Every value of TEnum in declaration order.
         /// </summary>
-        public static IReadOnlyList<TEnum> get_values<TEnum>() where TEnum : struct, Enum => Enum.GetValues<TEnum>();
+        public static IReadOnlyList<TEnum> get_values<TEnum>() where TEnum : struct => (TEnum[])Enum.GetValues(typeof(TEnum));
 
-        public static IEnumerable<TEnum> get_values_except<TEnum>(params TEnum[] except) where TEnum : struct, Enum =>
+        public static Array get_values(Type enum_type) => Enum.GetValues(enum_type);
+
+        public static IEnumerable<TEnum> get_values_except<TEnum>(params TEnum[] except) where TEnum : struct =>
             get_values<TEnum>().Except(except);
 
         /// <summary>
         /// Parses a member name (case-sensitive); throws when name is no member.
         /// </summary>
-        public static TEnum parse<TEnum>(string name) where TEnum : struct, Enum => Enum.Parse<TEnum>(name);
+        public static TEnum parse<TEnum>(string name) where TEnum : struct => (TEnum)Enum.Parse(typeof(TEnum), name);
 
         /// <summary>
         /// The TAttribute on the enum member of value, or null.
