@@ -7,7 +7,6 @@ using System.Reactive.Subjects;
 using System.Reactive.Linq;
 using briribex;
 using briribex.api;
-using briribex.ui;
 using briribex.spark;
 using System.Linq.Expressions;
 using briribex.persist;

@@ -6,7 +6,6 @@ using System.Reactive.Linq;
 using briribex;
 using briribex.api.admin;
 using briribex.api.core;
-using briribex.ui;
 using briribex.utils;
 using C = briribex.api.unified.Constants;
 

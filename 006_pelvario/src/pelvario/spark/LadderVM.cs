@@ -19,7 +19,6 @@ using briribex.shell;
 using briribex.shell.orderbook;
 using briribex.spark;
 using briribex.utils;
-using briribex.ui;
 using pelvario;
 using pelvario.co2;
 using pelvario.ui;

@@ -12,7 +12,6 @@ using briribex.shell.manual_fills;
 using briribex.shell.orderbook;
 using briribex.shell.pnl;
 using briribex.spark;
-using briribex.ui;
 using pelvario.ui;
 
 namespace pelvario.spark

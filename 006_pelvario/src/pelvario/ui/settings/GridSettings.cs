@@ -10,7 +10,6 @@ namespace pelvario.ui.settings
 
   using briribex;
   using briribex.proto;
-  using briribex.ui;
   using briribex.utils;
   using pelvario.ui.controls;
   using pelvario.ui.converters;
