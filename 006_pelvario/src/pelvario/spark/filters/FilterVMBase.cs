@@ -20,9 +20,18 @@ namespace pelvario.spark.filters
         {
             _get_row_val = get_row_val;
             this.prop_name = prop_name;
-            apply = new DelegateCommand(() => { _close(); _raise_filter_changed(); });
-            clear = new DelegateCommand(() => { _clear(); _raise_filter_changed(); });
-            cancel = new DelegateCommand(_close);
+            apply = new ActionCommand(() => { _close(); _raise_filter_changed(); });
+            clear = new ActionCommand(() => { _clear(); _raise_filter_changed(); });
+            cancel = new ActionCommand(_close);
+        }
+
+        sealed class ActionCommand : ICommand
+        {
+            readonly Action _action;
+            public ActionCommand(Action action) => _action = action;
+            public event EventHandler CanExecuteChanged { add { } remove { } }
+            public bool CanExecute(object parameter) => true;
+            public void Execute(object parameter) => _action();
         }
 
         public string prop_name { get; }

@@ -47,8 +47,8 @@ namespace pelvario.ui.spark
 
         public MarketSizeDisplayVM()
         {
-            _selected_format = backing<FormattingVM>(nameof(selected_format), null);
-            _selected_alternate_implied_format = backing<FormattingVM>(nameof(selected_alternate_implied_format), null);
+            _selected_format = backing<FormattingVM>(nameof(selected_format), (FormattingVM)null);
+            _selected_alternate_implied_format = backing<FormattingVM>(nameof(selected_alternate_implied_format), (FormattingVM)null);
             // A null selection or any layout other than plain Merged disables the alternate
             // choice.
             _can_choose_alternate_implied_format = this.backing(nameof(can_choose_alternate_implied_format), () => (_comp.Equals(SizeFormattingElement.merged, selected_format?.value)));

@@ -1,6 +1,6 @@
 using System;
 
-namespace briribex.utils
+namespace pelvario
 {
     internal static class DoubleHelper
     {
