@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace pelvario
 {
@@ -21,6 +22,21 @@ namespace pelvario
         /// Equals that takes nulls: two nulls are equal, a null and a value are not.
         /// </summary>
         public static bool safe_equals<T>(this T a, T b) => EqualityComparer<T>.Default.Equals(a, b);
+
+        /// <summary>
+        /// A getter of the named public property of source.
+        /// </summary>
+        public static Func<T> create_property_getter<T>(this object source, string property)
+        {
+            var info = source.GetType().GetProperty(property) ?? throw new ArgumentException($"Property '{property}' not found on type '{source.GetType()}'.");
+            return () => (T)info.GetValue(source);
+        }
+
+        /// <summary>
+        /// A Func&lt;property type&gt; reading the property of source.
+        /// </summary>
+        public static Delegate create_property_getter(this object source, PropertyInfo property) =>
+            Delegate.CreateDelegate(typeof(Func<>).MakeGenericType(property.PropertyType), source, property.GetGetMethod());
 
         public static bool safe_sequence_equals<T>(this IEnumerable<T> a, IEnumerable<T> b) => a == null ? b == null : b != null && a.SequenceEqual(b);
     }

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using WPFHelper = Utilz.WPFHelper;
+using WPFHelper = pelvario.ui.WPFHelper;
 
 namespace pelvario.ui.controls
 {

@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using pelvario.ui.shell;
-using WPFHelper = Utilz.WPFHelper;
+using WPFHelper = pelvario.ui.WPFHelper;
 using System.Windows.Controls;
 using System.Windows.Media;
 
