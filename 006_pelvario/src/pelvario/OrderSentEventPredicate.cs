@@ -4,12 +4,10 @@ using System.ComponentModel;
 using briribex.api;
 using briribex.api.orderman;
 using briribex.shell;
-using briribex.shell.services;
-using briribex.ui.predicates.edit;
 using briribex.utils;
 using pelvario.config;
 using pelvario.spark;
-using pelvario.spark.config;
+using briribex.config;
 using ProtoBuf;
 using TimeStampedOrder = briribex.shell.TimeStampedData<briribex.api.orderman.OrderSecurity>;
 

@@ -8,14 +8,14 @@ using briribex.api;
 using briribex.shell.time_and_sales;
 using briribex.spark;
 using pelvario.spark;
-using pelvario.spark.config;
+using briribex.config;
+using GridSettings = pelvario.ui.settings.GridSettings;
 using JetBrains.Annotations;
 using pelvario;
 using pelvario.config;
 using pelvario.ui;
 using pelvario.ui.settings;
 using pelvario.persist;
-using pelvario.util;
 using Disposable = pelvario.Disposable;
 
 namespace briribex.shell

@@ -10,17 +10,15 @@ using briribex.collections;
 using briribex.proto;
 using briribex.utils;
 using pelvario.collections;
-using pelvario.ifdm;
 using pelvario.ui;
 using pelvario.ui.controls.color_picker;
 using pelvario.ui.shell;
 using pelvario.ui.spark;
 using pelvario.ui.utility;
 using pelvario.utils;
-using pelvario.spark.config;
+using briribex.config;
 using pelvario.spark.utilities;
 using Newtonsoft.Json.Linq;
-using pelvario.ui.format;
 using static pelvario.ui.spark.AlgoStudioView.VisualStateNames;
 using WPFExtensions = pelvario.ui.WPFExtensions;
 

@@ -4,17 +4,8 @@ using System.Windows;
 using briribex;
 using briribex.api.core;
 using briribex.api.orderman.algo;
-using briribex.client;
-using briribex.client.websocket.channel;
-using briribex.order;
 using briribex.persist.algo;
-using briribex.service;
-using briribex.studio;
-using briribex.studio.code;
-using briribex.studio.ironpython;
-using pelvario.templates;
 using pelvario.ui.controls;
-using pelvario.ui.views;
 using DynamicResourceDictionary = System.Collections.Generic.IReadOnlyDictionary<object, object>;
 
 namespace pelvario.spark
@@ -25,7 +16,7 @@ namespace pelvario.spark
         /// Rename and save buttons need both the capability flag and the toolbar flag. Revert and
         /// undo/redo depend only on their own toolbar flag.
         /// </summary>
-        public static DynamicResourceDictionary get_dynamic_resources(pelvario.spark.config.AlgoStudioOptions ui_configuration)
+        public static DynamicResourceDictionary get_dynamic_resources(briribex.config.AlgoStudioOptions ui_configuration)
         {
             // These keys are looked up as dynamic resources. Renaming one detaches the binding
             // that reads it.

@@ -1,5 +1,4 @@
 using System;
-using System.Windows.Interactivity;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
@@ -14,7 +13,6 @@ using System.Linq;
 using briribex;
 using briribex.api;
 using briribex.collections;
-using briribex.ladder;
 using briribex.api.orderman;
 using briribex.shell.orderbook;
 using System.Windows.Media;

@@ -12,17 +12,12 @@ using System.Windows.Controls;
 using briribex;
 using briribex.api;
 using briribex.api.orderman;
-using briribex.api.security;
-using briribex.logging;
 using briribex.shell.orderbook;
-using briribex.ui.algo_selection;
 using briribex.utils;
 using pelvario.spark.filters;
 using pelvario.ui;
 using pelvario.ui.controls;
-using pelvario.ui.controls.DIYGrid;
-using pelvario.ui.dialogs;
-using pelvario.ui.mvvm;
+using static pelvario.ui.controls.DIYGrid;
 using pelvario.ui.shell;
 using pelvario.ui.utility;
 using pelvario.ui.utility.text;
@@ -249,7 +244,6 @@ namespace pelvario.spark
                 return order_by;
             }
 
-            private readonly List<ICVOrderBookColumn> _active_comparers = new List<ICVOrderBookColumn>();
 
             /// <summary>
             /// The direction cycles from Ascending to Descending, and from Descending or unsorted
@@ -281,7 +275,6 @@ namespace pelvario.spark
 
             }
 
-            private CompositeDisposable _resources;
 
             /// <summary>
             /// Filters are disposed before Clear. Clear then removes this collection's handlers

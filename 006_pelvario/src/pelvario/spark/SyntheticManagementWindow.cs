@@ -15,11 +15,12 @@ using pelvario.persist;
 using pelvario.ui;
 using pelvario.ui.settings;
 using pelvario.ui.spark;
-using pelvario.ui.controls.DIYGrid;
+using static pelvario.ui.controls.DIYGrid;
 using pelvario.ui.utility;
 using pelvario.utils;
 using StartupData = briribex.shell.SyntheticManagementWindowFactory.StartupData;
-using pelvario.spark.config;
+using briribex.config;
+using GridSettings = pelvario.ui.settings.GridSettings;
 
 namespace pelvario.spark
 {

@@ -1,8 +1,6 @@
 using System.Windows.Controls;
-using pelvario.utility;
 using ProtoBuf;
 using System.ComponentModel;
-using System.Windows.Interactivity;
 
 namespace pelvario.ui.shell
 {

@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace pelvario
+{
+    internal static class CollectionExtensions
+    {
+        public static void AddRange<T>(this ICollection<T> collection, IEnumerable<T> items)
+        {
+            foreach (var item in items) collection.Add(item);
+        }
+
+        public static TValue GetOrAdd<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, Func<TKey, TValue> create)
+        {
+            if (!dictionary.TryGetValue(key, out var value)) dictionary.Add(key, value = create(key));
+            return value;
+        }
+
+        /// <summary>
+        /// Equals that takes nulls: two nulls are equal, a null and a value are not.
+        /// </summary>
+        public static bool safe_equals<T>(this T a, T b) => EqualityComparer<T>.Default.Equals(a, b);
+
+        /// <summary>
+        /// A getter of the named public property of source.
+        /// </summary>
+        public static Func<T> create_property_getter<T>(this object source, string property)
+        {
+            var info = source.GetType().GetProperty(property) ?? throw new ArgumentException($"Property '{property}' not found on type '{source.GetType()}'.");
+            return () => (T)info.GetValue(source);
+        }
+
+        /// <summary>
+        /// A Func&lt;property type&gt; reading the property of source.
+        /// </summary>
+        public static Delegate create_property_getter(this object source, PropertyInfo property) =>
+            Delegate.CreateDelegate(typeof(Func<>).MakeGenericType(property.PropertyType), source, property.GetGetMethod());
+
+        public static bool safe_sequence_equals<T>(this IEnumerable<T> a, IEnumerable<T> b) => a == null ? b == null : b != null && a.SequenceEqual(b);
+    }
+}
