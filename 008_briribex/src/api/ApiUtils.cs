@@ -8,7 +8,7 @@ namespace briribex.api
     /// plus the header. For example, a 10-byte header gives a first byte of 11, and the body starts
     /// at offset 11.
     /// </summary>
-    internal static class ApiUtils
+    internal static partial class ApiUtils
     {
         public static byte[] serialize<T>(this RequestHeader header, T body) where T : IImmutableMessage
         {

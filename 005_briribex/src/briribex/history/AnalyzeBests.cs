@@ -287,11 +287,11 @@ namespace briribex.history
             // Equal prices fall into the bid branch.
             if (line.prev_best > line.price)
             {
-                l_type = line.price > line.next_best ? LevelType.Ask_down : LevelType.Ask_up;
+                l_type = line.price > line.next_best ? LevelType.DownDown : LevelType.DownUp;
             }
             else
             {
-                l_type = line.price < line.next_best ? LevelType.Bid_up : LevelType.Bid_down;
+                l_type = line.price < line.next_best ? LevelType.UpUp : LevelType.UpDown;
             }
 
             return l_type;

@@ -30,7 +30,7 @@ namespace briribex.history
 			end = DateTime.SpecifyKind(end, DateTimeKind.Utc);
 			MDQuery query = new MDQuery()
 			{
-				Exchange = Venue.EURONEXT,
+				Exchange = Venue.Glbx,
 				Symbol = symbol,
 				SecurityType = st,
 				Begin = Timestamp.FromDateTime(start),
@@ -47,10 +47,10 @@ namespace briribex.history
 			List<IAnalyzer> anal = new List<IAnalyzer>();
 
 			string secid = o.algo_security ?? String.Empty;
-			var SecFilterType = Type.GetType(o.algo_type);
+			var SecFilterType = System.Type.GetType(o.algo_type);
 			if(SecFilterType == null)
 			{
-				SecFilterType = Type.GetType($"briribex.history.{o.algo_type}");
+				SecFilterType = System.Type.GetType($"briribex.history.{o.algo_type}");
 			}
 			if(SecFilterType != null)
 			{

@@ -16,7 +16,7 @@ namespace briribex.history
 
         public Calculations(List<string> quarevia_symbol_list, string directory_name, int look_back_month, CancellationToken token)
         {
-            _log = new LoggerContext(Log.ADBridge, "Calculations");
+            _log = new LoggerContext(Log.ADBridge, "Calculations", null);
             _directory_name = directory_name;
             _quarevia_symbol_list = quarevia_symbol_list;
             _token = token;

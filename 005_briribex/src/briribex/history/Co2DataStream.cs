@@ -33,7 +33,7 @@ namespace briribex.history
         private readonly SecurityType _type;
         private readonly DateTime _min_time;
 
-        public Co2DataStream(string file, string security_desc, SecurityType type=SecurityType.NULL, DateTime? min_time=null)
+        public Co2DataStream(string file, string security_desc, SecurityType type=SecurityType.Unset, DateTime? min_time=null)
         {
             // Every relative file name is resolved under the configured data path.
             _file = Configuration.get<config.System>().data_path + "//" + file;
@@ -46,7 +46,7 @@ namespace briribex.history
         /// <summary>
         ///  The default file is the 'futures.coconut' file.
         /// </summary>
-        public Co2DataStream(string security_desc, SecurityType type = SecurityType.NULL,
+        public Co2DataStream(string security_desc, SecurityType type = SecurityType.Unset,
             DateTime? min_time = null) : this("futures.coconut", security_desc, type, min_time) { }
 
         // make the data stream also an 'oracle'
@@ -182,7 +182,7 @@ namespace briribex.history
 
                         // Filtered channels still count as read: a skipped snapshot channel does
                         // not end the snapshot phase, and its securities never reach the caches.
-                        if ((_type != SecurityType.NULL && type != _type) || tstamp < _min_time)
+                        if ((_type != SecurityType.Unset && type != _type) || tstamp < _min_time)
                             continue;
 
                         // we always use either the snapshot or the updates, if there is no snapshot since the last one
@@ -248,7 +248,7 @@ namespace briribex.history
                                 {
                                     SecurityId = securityId,
                                     Symbol = desc,
-                                    MdEntryType = MDEntryType._0
+                                    MdEntryType = MDEntryType.Bid
                                 };
                                 row.Md = new MarketDataIncrementalRefresh
                                 {
@@ -278,7 +278,7 @@ namespace briribex.history
                                     {
                                         SecurityId = securityId,
                                         Symbol = desc,
-                                        MdEntryType = MDEntryType._2
+                                        MdEntryType = MDEntryType.Trade
                                     };
                                     row.Md = new MarketDataIncrementalRefresh
                                     {

@@ -5,7 +5,6 @@ using pelvario.config;
 using MathNet.Numerics.LinearAlgebra.Double;
 using MathNet.Numerics.Statistics;
 using System.Xml.Serialization;
-using Spline;
 
 namespace briribex.history
 {

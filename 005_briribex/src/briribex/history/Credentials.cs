@@ -16,7 +16,7 @@ namespace briribex.history
 
         public Credentials()
         {
-            _log = new LoggerContext(Log.ADBridge, "Credentials");
+            _log = new LoggerContext(Log.ADBridge, "Credentials", null);
             var fileName = "WebAPI_credentials.txt";
             var currentDirectory = Environment.CurrentDirectory;
             _log.info($" Working directory: {currentDirectory}");

@@ -1,9 +1,5 @@
-using Api;
 using briribex.api.core;
 using ICSharpCode.SharpZipLib.Zip;
-using VelvaTor.Connector.Server;
-using briribex.api.client;
-using briribex.api.controller;
 using briribex.api.persistence;
 using briribex.config;
 using Google.Protobuf;

@@ -50,7 +50,7 @@ namespace briribex.history
         {
             // The filter looks only at the first entry; once it passes, every entry in the message
             // is queued, whatever its type.
-            if ( md.MdEntries[ 0 ].MdEntryType == _eventtype || _eventtype == MDEntryType.None )
+            if ( md.MdEntries[ 0 ].MdEntryType == _eventtype || _eventtype == MDEntryType.Unset )
             {
                 for ( var i = 0; i < md.MdEntries.Count; i++ )
                 {
@@ -91,7 +91,7 @@ namespace briribex.history
         , IEnumerable< OrderIDEntry > orders
         )
         {
-            if ( _eventtype != MDEntryType.Trade && _eventtype != MDEntryType.None ) return;
+            if ( _eventtype != MDEntryType.Trade && _eventtype != MDEntryType.Unset ) return;
             var symbol =  table_name( entry.security_desc() );
             _books.TryGetValue( entry.security_desc() , out var book );
 

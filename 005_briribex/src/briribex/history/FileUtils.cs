@@ -8,8 +8,6 @@ using System.Text;
 using briribex.co2;
 using briribex.api;
 using briribex.config;
-using Briribex.ExtensionMethods;
-using briribex.log;
 
 namespace briribex.history {
     /// <summary>
@@ -441,7 +439,7 @@ namespace briribex.history {
             foreach (var file_name in file_names)
             {
                 var hs = file_name.Name;
-                var stream = new Co2DataStream(folder+"/"+hs, sec_def ?? "", SecurityType.FUT);
+                var stream = new Co2DataStream(folder+"/"+hs, sec_def ?? "", SecurityType.Future);
 
                 if (rvs == null)
                 {

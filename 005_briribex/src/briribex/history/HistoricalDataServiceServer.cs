@@ -37,7 +37,7 @@ namespace briribex.history
 		public override async Task<MDStream> get_md_stream(MDQuery request)
 		{
 			// Only GLBX data is served; any other exchange throws before any streaming happens.
-			if (request.Exchange != api.ExchangeType.GLBX)
+			if (request.Exchange != api.Venue.Glbx)
 			{
 				throw new NotSupportedException("HistoricalDataService only supports glbx right now");
 			}
@@ -113,7 +113,7 @@ namespace briribex.history
 			{
 				pricem.add(slice.PriceMean);
 				sizem.add(slice.TotalVolume);
-				returnm.@return += slice.PriceMean;
+				returnm.add_return(slice.PriceMean);
 
 				// Each slice is mapped onto the first day by its time of day, so a bucket pools
 				// the same time slot across all days in the range.
@@ -127,7 +127,7 @@ namespace briribex.history
 				}
 				sd.Item2.add(slice.PriceMean);
 				sd.Item3.add(slice.TotalVolume);
-				sd.Item4.@return += slice.PriceMean;
+				sd.Item4.add_return(slice.PriceMean);
 			}
 
 			td.NormalizedDays    = TimeSpan.FromSeconds(24 * 60 * 60).TotalDays;
@@ -188,7 +188,7 @@ namespace briribex.history
 				              SecurityType = request.SecurityType,
 				              Begin        = request.Begin,
 				              End          = request.End,
-				              QueryType    = MDQuery.Types.MDQueryType.TaqTradesOnly
+				              QueryType    = MDQuery.Types.MDQueryType.Tick
 			              };
 
 			double factor;
@@ -271,7 +271,7 @@ namespace briribex.history
 
 						     pricem.add(data.Trade.price * factor);
 						     sizem.add(data.Trade.Size);
-						     returnm.@return += (data.Trade.price * factor);
+						     returnm.add_return(data.Trade.price * factor);
 
 						     sliceidx++;
 						     idx++;

@@ -145,10 +145,10 @@ namespace briribex.history
         /// </summary>
         public static bool state_is_terminal(OrderStatus st)
         {
-            return st == OrderStatus.Filled ||
-                   st == OrderStatus.Cancelled ||
-                   st == OrderStatus.Rejected ||
-                   st == OrderStatus.Done;
+            return st == OrderStatus.Completed ||
+                   st == OrderStatus.Canceled ||
+                   st == OrderStatus.RejectedBySpark ||
+                   st == OrderStatus.Error;
         }
 
         /// <summary>
@@ -225,9 +225,9 @@ namespace briribex.history
             if (_proxy != IntPtr.Zero)
                 destroy_algo_driver(_proxy);
 
-            var secbytes = _sec.ToByteArray();
+            var secbytes = ((IMessage)_sec).ToByteArray();
 
-            var def = _def.ToByteArray();
+            var def = ((IMessage)_def).ToByteArray();
 
             _proxy = create_algo_driver(secbytes, secbytes.Length, def, def.Length, _driver.native_driver);
             // Each new driver is registered with the replay driver.
@@ -484,7 +484,7 @@ namespace briribex.history
 
 
 
-            _sink = AlgoTestNativeMethods.create_order_sink(Venue.XCME, model, incoming_latency_ns, outgoing_latency_ns, _statcb, _fillcb);
+            _sink = AlgoTestNativeMethods.create_order_sink(Venue.Glbx, model, incoming_latency_ns, outgoing_latency_ns, _statcb, _fillcb);
         }
 
         private unsafe void on_native_status(Byte* OrderStatus, UInt64 length)
@@ -539,7 +539,7 @@ namespace briribex.history
 
         public void send(OrderEntry order)
         {
-            var bytes = order.ToByteArray();
+            var bytes = ((IMessage)order).ToByteArray();
             AlgoTestNativeMethods.place_order(_sink, bytes, bytes.Length);
         }
 

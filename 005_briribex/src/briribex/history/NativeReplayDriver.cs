@@ -18,7 +18,7 @@ namespace briribex.history
 		private readonly MessageParser<ChannelUpdate> _parser = new MessageParser<ChannelUpdate>(() => new ChannelUpdate());
 		private readonly AlgoTestNativeMethods.replay_md_reply_callback _seccb;
 		private readonly AlgoTestNativeMethods.replay_md_reply_callback _mdcb;
-		public abstract void run(string sec_desc, SecurityType sectype = SecurityType.NONE, DateTime? min_date = null, DateTime? max_date = null);
+		public abstract void run(string sec_desc, SecurityType sectype = SecurityType.Unset, DateTime? min_date = null, DateTime? max_date = null);
 		private event Action<ulong, ChannelUpdate> _on_md;
 		public event Action<ulong, ChannelUpdate> on_md
 		{
@@ -150,7 +150,7 @@ namespace briribex.history
 			: base(native_sink, threaded)
 		{
 		}
-		public override void run(string secdesc, SecurityType sectype = SecurityType.NONE, DateTime? min_date = null, DateTime? max_date = null)
+		public override void run(string secdesc, SecurityType sectype = SecurityType.Unset, DateTime? min_date = null, DateTime? max_date = null)
 		{
 			if(secdesc == null)
 				secdesc = "";
@@ -161,7 +161,7 @@ namespace briribex.history
 
 		public void push_security(Security sec)
 		{
-			byte[] sec_arr = sec.ToByteArray();
+			byte[] sec_arr = ((IMessage)sec).ToByteArray();
 			AlgoTestNativeMethods.push_security(_driver, sec_arr, sec_arr.Length);
 		}
 
@@ -171,17 +171,17 @@ namespace briribex.history
 		}
 		public void push_book(uint security_id, BookMessage book)
 		{
-			byte[] book_arr = book.ToByteArray();
+			byte[] book_arr = ((IMessage)book).ToByteArray();
 			AlgoTestNativeMethods.push_book(_driver, security_id, book_arr, book_arr.Length);
 		}
 		public void push_ticker(uint security_id, TradeMessage trade)
 		{
-			byte[] trade_arr = trade.ToByteArray();
+			byte[] trade_arr = ((IMessage)trade).ToByteArray();
 			AlgoTestNativeMethods.push_ticker(_driver, security_id, trade_arr, trade_arr.Length);
 		}
 		public void push_mbo(uint security_id, MBOOrderUpdate mbo)
 		{
-			byte[] mbo_arr = mbo.ToByteArray();
+			byte[] mbo_arr = ((IMessage)mbo).ToByteArray();
 			AlgoTestNativeMethods.push_mbo(_driver, security_id, mbo_arr, mbo_arr.Length);
 		}
 	}

@@ -150,7 +150,7 @@ namespace briribex.history
 
             var query = new MDQuery()
             {
-                Exchange = Venue.BTSA,
+                Exchange = Venue.Glbx,
                 Symbol = symbol,
                 SecurityType = st,
                 Begin = Google.Protobuf.WellKnownTypes.Timestamp.FromDateTime(start),

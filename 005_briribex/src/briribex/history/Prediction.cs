@@ -691,7 +691,7 @@ namespace briribex.history
 						}
 						else
 						{
-							side = Side.Unknown;
+							side = Side.Undefined;
 						}
 
 						if (side == Side.Buy)
@@ -906,7 +906,7 @@ namespace briribex.history
 			}
 
 			PredictionType res;
-			if (max_index == LevelType.Ud || max_index == LevelType.Dd)
+			if (max_index == LevelType.UpDown || max_index == LevelType.DownDown)
 				res = PredictionType.Down;
 			else
 				res = PredictionType.Up;
@@ -1011,7 +1011,7 @@ namespace briribex.history
 			PredictionType ret = PredictionType.None;
 
 			var imbalance = level.imbalance_points[level.imbalance_points.Count - 1].imbalance_ratio;
-			if (imbalance > _imbalance_criteria && side != Side.Unknown)
+			if (imbalance > _imbalance_criteria && side != Side.Undefined)
 			{
 				switch (side)
 				{

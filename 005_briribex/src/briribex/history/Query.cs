@@ -1,4 +1,3 @@
-using briribex.time;
 using briribex.co2;
 using static briribex.Log;
 using briribex.utils;
@@ -20,9 +19,8 @@ using briribex.api.orderman;
 using System.Linq.Expressions;
 using Google.Protobuf;
 using System.IO;
-using briribex.position;
-using briribex.security;
 using System.Reactive;
+using MongoDB.Bson.IO;
 
 namespace briribex.history
 {
@@ -215,7 +213,7 @@ namespace briribex.history
                     
                     if (!retval.TryGetValue(secid, out var algopnl)) retval[secid] = algopnl = new AlgoPNL { security_desc = secid };
 
-                    if (ory.fill.Side == briribex.api.Side.Bid)
+                    if (ory.fill.Side == briribex.api.Side.Buy)
                     {
                         if (algopnl.total_short > algopnl.total_long)
                         {
@@ -238,11 +236,11 @@ namespace briribex.history
                             // leaves long 4 with avg_buy_price 98.
                             if (ory.fill.LastShares >= algopnl.total_short)
                             {
-                                algopnl.total_long += ory.fill.LastShares - algopnl.total_short;
+                                algopnl.total_long += (long)ory.fill.LastShares - algopnl.total_short;
                                 algopnl.total_short = 0;
                                 algopnl.avg_buy_price = ory.fill.LastPrice;
                             }
-                            else algopnl.total_short -= ory.fill.LastShares;
+                            else algopnl.total_short -= (long)ory.fill.LastShares;
 
                         }
                         else
@@ -252,11 +250,11 @@ namespace briribex.history
                             // adding, then divided by the new quantity. Example: long 10 at 100
                             // plus 10 at 102 gives 2020 / 20 = 101.
                             algopnl.avg_buy_price = algopnl.avg_buy_price * algopnl.total_long + ory.fill.LastPrice * ory.fill.LastShares;
-                            algopnl.total_long += ory.fill.LastShares;
+                            algopnl.total_long += (long)ory.fill.LastShares;
                             algopnl.avg_buy_price /= algopnl.total_long;
                         }
                         algopnl.num_buys++;
-                        algopnl.total_bought += ory.fill.LastShares;
+                        algopnl.total_bought += (long)ory.fill.LastShares;
                     }
                     else
                     {
@@ -278,22 +276,22 @@ namespace briribex.history
                             // excess priced at this fill.
                             if (ory.fill.LastShares >= algopnl.total_long)
                             {
-                                algopnl.total_short += ory.fill.LastShares - algopnl.total_long;
+                                algopnl.total_short += (long)ory.fill.LastShares - algopnl.total_long;
                                 algopnl.total_long = 0;
                                 algopnl.avg_sell_price = ory.fill.LastPrice;
                             }
-                            else algopnl.total_long -= ory.fill.LastShares;
+                            else algopnl.total_long -= (long)ory.fill.LastShares;
                         }
                         else
                         {
                             // Same in-place weighted average as on the buy side, applied to the
                             // short position.
                             algopnl.avg_sell_price = algopnl.avg_sell_price * algopnl.total_short + ory.fill.LastPrice * ory.fill.LastShares;
-                            algopnl.total_short += ory.fill.LastShares;
+                            algopnl.total_short += (long)ory.fill.LastShares;
                             algopnl.avg_sell_price /= algopnl.total_short;
                         }
                         algopnl.num_sells++;
-                        algopnl.total_sold += ory.fill.LastShares;
+                        algopnl.total_sold += (long)ory.fill.LastShares;
                     }
                     // The value of the open position at entry prices, short notional minus long
                     // notional, scaled by cpp. It is not marked to any current price.
@@ -592,7 +590,7 @@ namespace briribex.history
 
     class SerializationProvider : MongoDB.Bson.Serialization.IBsonSerializationProvider
     {
-        public MongoDB.Bson.Serialization.IBsonSerializer GetSerializer(Type type)
+        public MongoDB.Bson.Serialization.IBsonSerializer GetSerializer(System.Type type)
         {
             // Returning null lets the driver fall back to other providers for every other type.
             if (type == typeof(Google.Protobuf.WellKnownTypes.Timestamp))
@@ -647,31 +645,31 @@ namespace briribex.history
 
         internal static Side same_side(MDEntryType mdval)
         {
-            if (mdval == MDEntryType.Bid) return Side.Bid;
-            else return Side.Ask;
+            if (mdval == MDEntryType.Bid) return Side.Buy;
+            else return Side.Sell;
         }
 
         internal static Side same_side(AggressorSide agg)
         {
-            if (agg == AggressorSide.Buy) return Side.Bid;
-            else if (agg == AggressorSide.Sell) return Side.Ask;
-            else return Side.Unknown;
+            if (agg == AggressorSide.Buy) return Side.Buy;
+            else if (agg == AggressorSide.Sell) return Side.Sell;
+            else return Side.Undefined;
         }
 
         internal static Side opposite_side(MDEntryType mdval)
         {            
-            return same_side(mdval) == Side.Ask ? Side.Bid : Side.Ask;
+            return same_side(mdval) == Side.Sell ? Side.Buy : Side.Sell;
         }
 
         internal static Side opposite_side(Side s) {
-            return s == Side.Ask ? Side.Bid : Side.Ask;
+            return s == Side.Sell ? Side.Buy : Side.Sell;
         }
 
         internal static Side opposide_side(AggressorSide agg)
         {
-            if (agg == AggressorSide.Buy) return Side.Ask;
-            else if (agg == AggressorSide.Sell) return Side.Bid;
-            else return Side.Unknown;
+            if (agg == AggressorSide.Buy) return Side.Sell;
+            else if (agg == AggressorSide.Sell) return Side.Buy;
+            else return Side.Undefined;
         }
 
         internal static void keep_book(BookMessage book, MarketDataIncrementalRefresh md, Func<MDEntry, OrderIDEntry, bool> filter)
@@ -706,7 +704,7 @@ namespace briribex.history
                             book.Bids[i] = book.Bids[i - 1];
                         book.Bids[(int)md.MdPriceLevel - 1] = q;
                         break;
-                    case MDUpdateAction.Delete:
+                    case MDUpdateAction.Del:
                         // Delete shifts deeper levels up and blanks the last level.
                         var i3 = (int)md.MdPriceLevel - 1;
                         for (; i3 < 9; i3++)
@@ -717,7 +715,7 @@ namespace briribex.history
                         break;
                 }
             }
-            else if (md.MdEntryType == MDEntryType.Ask)
+            else if (md.MdEntryType == MDEntryType.Offer)
             {
                 switch (md.MdUpdateAction)
                 {
@@ -729,7 +727,7 @@ namespace briribex.history
                             book.Asks[i] = book.Asks[i - 1];
                         book.Asks[(int)md.MdPriceLevel - 1] = q;
                         break;
-                    case MDUpdateAction.Delete:
+                    case MDUpdateAction.Del:
                         var i3 = (int)md.MdPriceLevel - 1;
                         for (; i3 < 9; i3++)
                             book.Asks[i3] = book.Asks[i3 + 1];

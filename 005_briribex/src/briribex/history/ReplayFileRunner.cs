@@ -21,9 +21,9 @@ namespace briribex.history
 		public IReplayDriver driver => _driver;
 
 		public ReplayFileRunner(IOrderSink order_sink, string sec_desc,
-			SecurityType sectype = SecurityType.NONE, DateTime? min_date = null, DateTime? max_date = null)
+			SecurityType sectype = SecurityType.Unset, DateTime? min_date = null, DateTime? max_date = null)
 		{
-			bool threaded = sectype == SecurityType.NONE || sectype == SecurityType.FUTURE;
+			bool threaded = sectype == SecurityType.Unset || sectype == SecurityType.Future;
 			_driver =  new NativeReplayDriver(order_sink, threaded);
 
 			_secdesc = sec_desc ?? "";

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Api;
 using briribex;
 using briribex.api.core;
 using Google.Protobuf;

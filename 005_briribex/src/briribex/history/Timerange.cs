@@ -1,5 +1,6 @@
 using Google.Protobuf.WellKnownTypes;
 using System;
+using System.Collections.Generic;
 
 namespace briribex.history
 {

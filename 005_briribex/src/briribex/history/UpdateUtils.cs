@@ -8,6 +8,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Google.Protobuf.WellKnownTypes;
 using pelvario.config;
+using briribex.api;
 
 namespace briribex.history
 {
@@ -26,7 +27,7 @@ namespace briribex.history
         public UpdateUtils(List<string> quarevia_symbol_list, string directory_name, CancellationToken token)
         {
             _directory_name = directory_name;
-            _log = new LoggerContext(Log.ADBridge, "UpdateUtils");
+            _log = new LoggerContext(Log.ADBridge, "UpdateUtils", null);
             _quarevia_symbol_list = quarevia_symbol_list;
             _token = token;
         }
@@ -48,8 +49,8 @@ namespace briribex.history
                         var _past_30 = DateTime.UtcNow.AddDays(-35);
 
                         var _from_timestamp = _past_7;
-                        if (b_unit == BarType.Hourly) _from_timestamp = _past_15;
-                        if (b_unit == BarType.Daily) _from_timestamp = _past_30;
+                        if (b_unit == BarType.Hour) _from_timestamp = _past_15;
+                        if (b_unit == BarType.Day) _from_timestamp = _past_30;
 
                         var _from = new DateTimeOffset(_from_timestamp).ToUnixTimeMilliseconds();
                         var _to = new DateTimeOffset(DateTime.UtcNow).ToUnixTimeMilliseconds();
@@ -267,17 +268,17 @@ namespace briribex.history
 
             switch (bar_unit)
             {
-                case BarType.Minutely:
+                case BarType.Min:
                     // Only the component of the span is used, not its total, so minute gaps of an
                     // hour or more and hourly gaps of a day or more are measured wrongly.
                     time_interval = span => span.Minutes;
                     add_periods = (t, p) => t.AddMinutes(p);
                     break;
-                case BarType.Hourly:
+                case BarType.Hour:
                     time_interval = span => span.Hours;
                     add_periods = (t, p) => t.AddHours(p);
                     break;
-                case BarType.Daily:
+                case BarType.Day:
                     time_interval = span => span.Days;
                     add_periods = ((t, p) => t.AddDays(p));
                     break;

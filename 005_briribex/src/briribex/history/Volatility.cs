@@ -4,10 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using briribex.api;
 using briribex.config;
-using Double = briribex.api.Double;
 using pelvario.config;
-using briribex.trader;
-using briribex.settings;
 
 namespace briribex.history
 {
@@ -352,7 +349,7 @@ namespace briribex.history
         {
             switch (bar_unit)
             {
-                case BarType.MIN:
+                case BarType.Min:
                 {
                     var min = time.Minute;
                     var hour_start = new DateTime(time.Year, time.Month, time.Day, time.Hour, 0, 0, 0);
@@ -360,7 +357,7 @@ namespace briribex.history
                     var end = hour_start.AddMinutes(min + (1 + shift) * units_qty);
                     return (begin, end);
                 }
-                case BarType.HOURS:
+                case BarType.Hour:
                 {
                     var hour = time.Hour;
                     var day_start = new DateTime(time.Year, time.Month, time.Day, 0, 0, 0, 0);
@@ -368,7 +365,7 @@ namespace briribex.history
                     var end = day_start.AddHours(hour + (1 + shift) * units_qty);
                     return (begin, end);
                 }
-                case BarType.DAYS:
+                case BarType.Day:
                 {
                     var day = time.Day;
                     var month_start = new DateTime(time.Year, time.Month, 1, 0, 0, 0, 0);

@@ -77,7 +77,7 @@ namespace briribex.history
         /// </summary>
         public Vwap(string file_name="")
         {
-            _log = new LoggerContext(Log.ADBridge, "Vwap");
+            _log = new LoggerContext(Log.ADBridge, "Vwap", null);
             if ( !string.IsNullOrEmpty(file_name) )
             {
                 var path = pelvario.config.Configuration.get<config.System>().data_path;

@@ -8,9 +8,6 @@ using briribex.api;
 using briribex.api.core;
 using briribex.api.md;
 using briribex.api.persistence;
-using briribex.api.strategy;
-using briribex.common.extensions;
-using briribex.common.primitives;
 using briribex.config.system_symbols;
 using pelvario.config;
 
@@ -74,7 +71,7 @@ namespace briribex.history
 
         public WebApiDataBridge()
         {
-            _log = new LoggerContext(Log.ADBridge, "WebApiDataBridge");
+            _log = new LoggerContext(Log.ADBridge, "WebApiDataBridge", null);
             _log_counter = 0;
 
             var symbol_lists = Configuration.get<SymbolLists>();

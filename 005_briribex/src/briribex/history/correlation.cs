@@ -16,11 +16,11 @@ namespace briribex.history
         {
             List<double> volume_of_file_1 =
                 FileUtils.load_volumes_web_api_time_bars(file_1, null)
-                    .Select(x => x.volume)
+                    .Select(x => (double)x.volume)
                     .ToList();
             List<double> volume_of_file_2 =
                 FileUtils.load_volumes_web_api_time_bars(file_2, null)
-                    .Select(x => x.volume)
+                    .Select(x => (double)x.volume)
                     .ToList();
 
             int count1 = volume_of_file_1.Count();

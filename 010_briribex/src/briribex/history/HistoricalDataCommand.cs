@@ -32,7 +32,7 @@ namespace briribex.history {
         DateTime end = DateTime.Parse(o.replayend);
         // Defaults to FUTURE when no security type is given; parsing is case-insensitive and
         // throws on an unknown name.
-        SecurityType type = SecurityType.FUTURE;
+        SecurityType type = SecurityType.Future;
         if(!string.IsNullOrEmpty(o.replaysecuritytype)) {
           type = (SecurityType) Enum.Parse(typeof(SecurityType), o.replaysecuritytype, true);
         }
