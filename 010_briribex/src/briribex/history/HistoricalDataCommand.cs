@@ -4,6 +4,7 @@ using System.Threading;
 using System.Timers;
 using Google.Protobuf;
 using CommandLine;
+using briribex.api;
 
 namespace briribex.history {
   /// <summary>
