@@ -15,6 +15,8 @@ namespace spark_historical_tests
         }
 
         [Test]
+
+        [Explicit("reads the ESH1 quotes of 1 March 2021 (QuotesAndTradesByDates), a recording the project lacks")]
         public void TransitionMatrixTest()
         {
             // The test loads one trading day of ESH1 quotes, and the same list is replayed through
@@ -28,8 +30,8 @@ namespace spark_historical_tests
                         quote.ask_exponent, quote.time);
                 }
 
-                var bid_matrix = transition_x.bid_matrix;
-                var ask_matrix = transition_x.ask_matrix;
+                var bid_matrix = transition_x.get_bid_matrix();
+                var ask_matrix = transition_x.get_ask_matrix();
 
                 // Each row of the 4x4 bid and ask matrices should sum to about 1, since a row
                 // holds transition probabilities; a tolerance of 0.1 allows for sparse rows.

@@ -16,6 +16,8 @@ namespace spark_historical_tests
         }
 
         [Test]
+
+        [Explicit("shows its charts in a browser (XPlot Show); reads the zn_20201119 recording, which the project lacks")]
         public void Predictions()
         {
             var inst = "ZNZ0";
@@ -25,13 +27,13 @@ namespace spark_historical_tests
 
             // The MBO and probability runs are only checked for a non-null result. Their contents
             // are never examined.
-            Assert.IsNotNull(new Prediction(co2, SourceType.MBO,
+            Assert.IsNotNull(new Prediction(co2, SourceType.Mbo,
                 "zn_20201119T133000-20201120T131500.co2", 0.6, 300).run_over_mbo());
 
-            Assert.IsNotNull(new Prediction(co2, SourceType.MBP,
+            Assert.IsNotNull(new Prediction(co2, SourceType.Mbp,
                 "zn_20201119T133000-20201120T131500.co2", 0.6, 300).run_over_mbp_prob());
 
-            var results_list = new Prediction(co2, SourceType.MBP,
+            var results_list = new Prediction(co2, SourceType.Mbp,
                 "zn_20201119T133000-20201120T131500.co2", 0.6, 300).run_over_mbp_time();
 
             var counts = results_list.Count;
@@ -63,6 +65,8 @@ namespace spark_historical_tests
         }
 
         [Test]
+
+        [Explicit("shows its charts in a browser (XPlot Show); reads the hourly es_20201117 recordings, which the project lacks")]
         public void PayupPrediction()
         {
             var inst = "ESZ0";
@@ -72,15 +76,15 @@ namespace spark_historical_tests
             // The same value is passed as loss_mcq and shown in the chart title as the lost
             // percentage.
             double threshold = 50;
-            var results_list = new Prediction(data, SourceType.MBP, "", loss_k: 0.6, loss_mcq: threshold)
+            var results_list = new Prediction(data, SourceType.Mbp, "", drop_threshold: 0.6, lost_ticks_percent: threshold)
                 .run_over_mbp_payup();
 
             var counts = results_list.Count;
-            var buys_cout = results_list.Where(x => x.side == Side.BUY).ToList().Count;
-            var sells_cout = results_list.Where(x => x.side == Side.SELL).ToList().Count;
+            var buys_cout = results_list.Where(x => x.side == Side.Buy).ToList().Count;
+            var sells_cout = results_list.Where(x => x.side == Side.Sell).ToList().Count;
 
-            var buy_correct = results_list.Where(v => v.correct).Where(x => x.side == Side.BUY).ToList();
-            var sell_correct = results_list.Where(v => v.correct).Where(x => x.side == Side.SELL).ToList();
+            var buy_correct = results_list.Where(v => v.correct).Where(x => x.side == Side.Buy).ToList();
+            var sell_correct = results_list.Where(v => v.correct).Where(x => x.side == Side.Sell).ToList();
 
             var c_b = buy_correct.Count;
             var c_s = sell_correct.Count;
@@ -106,11 +110,13 @@ namespace spark_historical_tests
         }
 
         [Test]
+
+        [Explicit("shows its charts in a browser (XPlot Show); reads the hourly es_20201118 recordings, which the project lacks")]
         public void LogisticRegressionTest()
         {
             var inst = "ESZ0";
             var data = FileUtils.hours_to_day("^" + inst + "$", "es_20201118-20201119");
-            var src = SourceType.MBP;
+            var src = SourceType.Mbp;
             var logistic = new LogisticRegression(data, src, "");
             var results = logistic.build_data_set();
             var frames = logistic.couple_levels_frames();

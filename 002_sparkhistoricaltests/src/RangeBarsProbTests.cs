@@ -13,6 +13,8 @@ namespace spark_historical_tests
         }
         
         [Test]
+        
+        [Explicit("reads the EP range bar recording EP_RB13_20211101_20221102.txt, which the project lacks")]
         public void BuildMatrix()
         {
             // k_range runs from 2 to 9 and k_step from 1 to k_range, giving 44 combinations. Each

@@ -2,15 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using briribex.api;
-using briribex.api.matching;
 using briribex.history;
 using NUnit.Framework;
 using Google.Protobuf.WellKnownTypes;
 using Google.Protobuf;
 using SpinWaitSession = System.Int64;
 using XPlot.Plotly;
-using Fills = System.Collections.Generic.IEnumerable<briribex.api.Fill>;
-using Orders = System.Collections.Generic.IEnumerable<briribex.api.Order>;
+using Fills = System.Collections.Generic.IEnumerable<briribex.api.orderman.Fill>;
+using Orders = System.Collections.Generic.IEnumerable<briribex.api.orderman.OrderRecord>;
 
 namespace spark_historical_tests
 {
@@ -103,6 +102,8 @@ namespace spark_historical_tests
         }
 
         [Test]
+
+        [Explicit("shows its charts in a browser (XPlot Show); needs a full ZN session recording (1020 levels and more), which the project lacks")]
         public void Comparer() {
             var filename = "zn_20201026T133000-20201027T131500.co2";
 
@@ -112,17 +113,17 @@ namespace spark_historical_tests
             // trade analysis
             var time_shifts = analyzer.trade_time_shift();
             var dates = analyzer.trade_times();
-            var prepared = new PlotlyChart(Chart.Plot(new List<Histogram>()
+            var prepared = Chart.Plot(new List<Histogram>()
             {
                     new Histogram()
                     {
                         x = time_shifts,
                     },
-            }));
+            });
             prepared.WithTitle("Trades packet time to transact time difference in milliseconds.");
             prepared.Show();
 
-            prepared = new PlotlyChart(Chart.Plot(new List<Scattergl>()
+            prepared = Chart.Plot(new List<Scattergl>()
             {
                     new Scattergl()
                     {
@@ -130,24 +131,24 @@ namespace spark_historical_tests
                         y = time_shifts,
                         mode = "markers",
                     },
-            }));
+            });
             prepared.WithTitle("Trades packet time transact time difference over time in milliseconds.");
             prepared.Show();
  
             // mbo analysis
             var time_shifts_mbo = analyzer.mbo_time_shift();
             var dates_mbo = analyzer.mbo_times();
-            prepared = new PlotlyChart(Chart.Plot(new List<Histogram>()
+            prepared = Chart.Plot(new List<Histogram>()
             {
                     new Histogram()
                     {
                         x = time_shifts_mbo,
                     },
-            }));
+            });
             prepared.WithTitle("MBO packet time to transact time difference in milliseconds.");
             prepared.Show();
 
-            prepared = new PlotlyChart(Chart.Plot(new List<Scattergl>()
+            prepared = Chart.Plot(new List<Scattergl>()
             {
                     new Scattergl()
                     {
@@ -155,24 +156,24 @@ namespace spark_historical_tests
                         y = time_shifts_mbo,
                         mode = "markers",
                     },
-            }));
+            });
             prepared.WithTitle("MBO packet time transact time difference over time in milliseconds.");
             prepared.Show();
 
             // mbp analysis
             var time_shifts_mbp = analyzer.mbp_time_shift();
             var dates_mbp = analyzer.mbp_times();
-            prepared = new PlotlyChart(Chart.Plot(new List<Histogram>()
+            prepared = Chart.Plot(new List<Histogram>()
             {
                     new Histogram()
                     {
                         x = time_shifts_mbp,
                     },
-            }));
+            });
             prepared.WithTitle("MBP packet time to transact time difference in milliseconds.");
             prepared.Show();
 
-            prepared = new PlotlyChart(Chart.Plot(new List<Scattergl>()
+            prepared = Chart.Plot(new List<Scattergl>()
             {
                     new Scattergl()
                     {
@@ -180,7 +181,7 @@ namespace spark_historical_tests
                         y = time_shifts_mbp,
                         mode = "markers",
                     },
-            }));
+            });
             prepared.WithTitle("MBP packet time transact time difference over time in milliseconds.");
             prepared.Show();
 
@@ -195,7 +196,7 @@ namespace spark_historical_tests
             {
                 var curr = info_mbo_mbp[1000 + i];
 
-                prepared = new PlotlyChart(Chart.Plot(new List<Scattergl>()
+                prepared = Chart.Plot(new List<Scattergl>()
                 {
                     new Scattergl()
                     {
@@ -221,7 +222,7 @@ namespace spark_historical_tests
                         }
                     },
 
-                }));
+                });
                 // Only the time of day is shown, so entries from different dates in the session
                 // look alike.
                 prepared.WithTitle(string.Format("Level = {0}. Price = {1}. Time UTC = {2}.", i, curr.price, curr.s_time_mbo.TimeOfDay));

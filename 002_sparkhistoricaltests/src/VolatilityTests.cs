@@ -18,6 +18,8 @@ namespace spark_historical_tests
         }
 
         [Test]
+
+        [Explicit("shows its charts in a browser (XPlot Show); reads the cl_es_zn_all_210430 recordings, which the project lacks")]
         public void RealizedVolatility()
         {
             var look_back = new TimeSpan(0, 0, 3);
@@ -152,6 +154,8 @@ namespace spark_historical_tests
         }
 
         [Test]
+
+        [Explicit("shows its charts in a browser (XPlot Show); reads the VarianceByDates quotes and trades, which the project lacks")]
         public void PredictUpdate()
         {
             var ts = new TimeSpan(1, 0, 0);

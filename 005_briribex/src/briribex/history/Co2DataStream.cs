@@ -136,7 +136,7 @@ namespace briribex.history
             return all.Where(s => !string.IsNullOrWhiteSpace(s)).Distinct().ToList();
         }
 
-        public static string get_nearest_security(string file, string security_desc)
+        public static string get_nearest_security(string file, string security_desc = "")
         {
             var ss = get_all_securities(file, security_desc);
             // Orders by the fourth character of each description alone; the sort is stable, so

@@ -10,7 +10,7 @@ namespace briribex.history
     // Interfaces and enums of briribex.history, written from their callers in this folder.
 
     /// <summary>A sink that takes orders and reports their states and fills.</summary>
-    public interface IOrderSink
+    public interface IOrderSink : IDisposable
     {
         IntPtr native_sink { get; }
         event Action<OrderRecord> on_status;

@@ -24,7 +24,7 @@ using MongoDB.Bson.IO;
 
 namespace briribex.history
 {
-    public class Query
+    public static class Query
     {
         public static IQueryable<H> timeseries<H>(IEnumerable<H> data, DateTime begin, DateTime end, Func<H, DateTime> selector)
         {
@@ -182,7 +182,7 @@ namespace briribex.history
             });
         }
 
-        public static IEnumerable<AlgoPNL> algo_pnl(IEnumerable<OrderOrFill> results, Dictionary<string, double> cpp_mults = null)
+        public static IEnumerable<AlgoPNL> algo_pnl(this IEnumerable<OrderOrFill> results, Dictionary<string, double> cpp_mults = null)
         {
             Dictionary<string, AlgoPNL> retval = new Dictionary<string, AlgoPNL>();
             Dictionary<uint, string> desc_map = new Dictionary<uint, string>();
@@ -320,7 +320,7 @@ namespace briribex.history
             return retlist;
         }
 
-        public static IEnumerable<OrderOrFill> algo_results<AlgoType>(ReplayFileRunner runner, IOrderSink sink, string algo_params, Side side, double price, uint size, string[] security_list, int framelimit = int.MaxValue) where AlgoType : AlgoBase
+        public static IEnumerable<OrderOrFill> algo_results<AlgoType>(this ReplayFileRunner runner, IOrderSink sink, string algo_params, Side side, double price, uint size, string[] security_list, int framelimit = int.MaxValue) where AlgoType : AlgoBase
         {
             var q = new ConcurrentQueue<OrderOrFill>();
 

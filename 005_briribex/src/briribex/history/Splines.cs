@@ -156,7 +156,7 @@ namespace briribex.history
             return points;
         }
 
-        public static List<SplinePoint> get_kalman_spline_points( List<LevelPoint> l_points, int extra_steps, double q_val, double r_val)
+        public static List<SplinePoint> get_kalman_spline_points( List<LevelPoint> l_points, int extra_steps, double q_val, double r_val = 1)
         {
             var points = new List<SplinePoint>();
 
