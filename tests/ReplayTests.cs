@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using briribex.api;
+using briribex.co2;
+using briribex.history;
+using Google.Protobuf;
+using NUnit.Framework;
+using pelvario.config;
+
+namespace tests
+{
+    public class ReplayTests
+    {
+        static readonly DateTime t0 = new DateTime(2020, 9, 1, 13, 30, 0, DateTimeKind.Utc);
+
+        /// <summary>
+        /// futures.coconut of one ES contract: bid 3200.00 / ask 3200.25 (5 each) for 2 ms, then
+        /// bid 3201.00 / ask 3201.25 from t0 + 10 s (that update carries the security again).
+        /// </summary>
+        [OneTimeSetUp]
+        public void write_recording()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "replay_tests_" + Guid.NewGuid().ToString("N")) + "/";
+            Directory.CreateDirectory(dir);
+            var sec = new Security { Id = 7, Symbol = "ES", Exchange = Venue.Glbx, Future = new FutureContract { ExpirationYear = 2020, ExpirationMonth = 9 }, Glbx = new GLBXExchangeData { SecurityDesc = "ESU0" } };
+            using (var s = File.Create(dir + "futures.coconut"))
+            {
+                write(s, new CoconutReplayHeader { Magic = "coconut", Version = 1 });
+                var ms = new[] { 0, 1, 2, 10000, 10001, 10002 };
+                for (int i = 0; i < ms.Length; i++)
+                {
+                    long bid = ms[i] < 10000 ? 320000 : 320100;
+                    var u = new ChannelUpdate { Key = 7, Security = ms[i] % 10000 == 0 ? sec : null, Direct = new BookMessage() };
+                    u.Direct.Bids.Add(new PriceSizeMessage { Mantissa = bid, Exponent = -2, Size = 5 });
+                    u.Direct.Asks.Add(new PriceSizeMessage { Mantissa = bid + 25, Exponent = -2, Size = 5 });
+                    var ns = (ulong)(t0.AddMilliseconds(ms[i]) - DateTime.UnixEpoch).Ticks * 100;
+                    var c = new ChannelReply { Channel = new SecurityChannel { Time = ns, TransactTime = ns, Type = SecurityType.Future, Symbol = "ES" } };
+                    if (i == 0) c.Snapshot = new ChannelSnapshot { Snapshots = { u } };
+                    else c.Updates.Add(u);
+                    write(s, new MDReply { Channels = { c } });
+                }
+            }
+            Configuration.initialize_for_test($"[briribex.config.System]\ndata_path 8 = \"{dir}\"\n");
+        }
+
+        static void write(Stream s, IMessage m)
+        {
+            var b = m.ToByteArray();
+            s.Write(BitConverter.GetBytes(b.Length), 0, 4);
+            s.Write(b, 0, b.Length);
+        }
+
+        [Test]
+        public void ReplayFillsAndPnl()
+        {
+            using (var sink = new NativeOrderSink(50000, 50000, FillModel.Cross))
+            {
+                // a buy of 3 at 3200.50 crosses the ask 3200.25; later a sell of 3 at 3201.00 meets the bid 3201.00
+                // (the sink follows the replay driver made last, so each run is made when it is due)
+                List<OrderOrFill> buys, sells;
+                using (var run = new ReplayFileRunner(sink, "ESU0"))
+                    buys = run.algo_results<LeanPayup>(sink, null, Side.Buy, 3200.50, 3, new[] { "ESU0" }).ToList();
+                using (var run = new ReplayFileRunner(sink, "ESU0", SecurityType.Unset, t0.AddSeconds(5)))
+                    sells = run.algo_results<LeanPayup>(sink, null, Side.Sell, 3201.00, 3, new[] { "ESU0" }).ToList();
+
+                var bought = buys.Where(x => x.fill != null).Single().fill;
+                Assert.AreEqual((3.0, 3200.25, Side.Buy), (bought.LastShares, bought.LastPrice, bought.Side));
+                var sold = sells.Where(x => x.fill != null).Single().fill;
+                Assert.AreEqual((3.0, 3201.00, Side.Sell), (sold.LastShares, sold.LastPrice, sold.Side));
+                Assert.AreEqual(briribex.api.orderman.OrderStatus.Completed, buys.Last(x => x.order != null).order.State.Status);
+
+                // 3 x (3201.00 - 3200.25) x 50 a point = 112.5, flat afterwards
+                var pnl = buys.Concat(sells).algo_pnl(new Dictionary<string, double> { { "ESU0", 50 } }).ToList();
+                var es = pnl.Single(p => p.security_desc == "ESU0");
+                Assert.AreEqual(112.5, es.realized_pnl, 1e-9);
+                Assert.AreEqual((0L, 0L, 1u, 3L, 3L), (es.total_long, es.total_short, es.winners, es.total_bought, es.total_sold));
+                Assert.AreEqual(112.5, pnl.Single(p => p.security_desc == "Total").realized_pnl, 1e-9);
+            }
+        }
+    }
+}
