@@ -44,7 +44,7 @@ namespace briribex.history
             _log = new LoggerContext(Log.ADBridge, "HistoricalData");
             ServerMsg msg = null;
 
-            var webApiParams = Configuration.get<WebApiDataBridge>();
+            var webApiParams = Configuration.get<briribex.config.WebApiDataBridge>();
 
             var credentials = new Credentials();
 
