@@ -15,6 +15,8 @@ namespace tests
     {
         static readonly DateTime t0 = new DateTime(2020, 9, 1, 13, 30, 0, DateTimeKind.Utc);
 
+        string dir;
+
         /// <summary>
         /// futures.coconut of one ES contract: bid 3200.00 / ask 3200.25 (5 each) for 2 ms, then
         /// bid 3201.00 / ask 3201.25 from t0 + 10 s (that update carries the security again).
@@ -22,7 +24,7 @@ namespace tests
         [OneTimeSetUp]
         public void write_recording()
         {
-            var dir = Path.Combine(Path.GetTempPath(), "replay_tests_" + Guid.NewGuid().ToString("N")) + "/";
+            dir = Path.Combine(Path.GetTempPath(), "replay_tests_" + Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(dir);
             var sec = new Security { Id = 7, Symbol = "ES", Exchange = Venue.Glbx, Future = new FutureContract { ExpirationYear = 2020, ExpirationMonth = 9 }, Glbx = new GLBXExchangeData { SecurityDesc = "ESU0" } };
             using (var s = File.Create(dir + "futures.coconut"))
@@ -44,6 +46,9 @@ namespace tests
             }
             Configuration.initialize_for_test($"[briribex.config.System]\ndata_path 8 = \"{dir}\"\n");
         }
+
+        [OneTimeTearDown]
+        public void remove_recordings() => Directory.Delete(dir, true);
 
         static void write(Stream s, IMessage m)
         {

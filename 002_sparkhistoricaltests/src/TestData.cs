@@ -20,10 +20,12 @@ namespace spark_historical_tests
         static readonly string[] files = { "futures.coconut", "esu0_20200726T133000-20200727T131500.co2", "esxx_20200901T133000-20200902T131500.co2" };
         static readonly DateTime start = new DateTime(2020, 7, 27, 13, 30, 0, DateTimeKind.Utc);
 
+        string dir;
+
         [OneTimeSetUp]
         public void write_recordings()
         {
-            var dir = Path.Combine(Path.GetTempPath(), "spark_historical_tests_" + Guid.NewGuid().ToString("N")) + "/";
+            dir = Path.Combine(Path.GetTempPath(), "spark_historical_tests_" + Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(dir);
             foreach (var f in files)
                 using (var s = File.Create(dir + f))
@@ -83,6 +85,9 @@ namespace spark_historical_tests
             else c.Updates.Add(updates);
             return c;
         }
+
+        [OneTimeTearDown]
+        public void remove_recordings() => Directory.Delete(dir, true);
 
         static void write(Stream s, IMessage m)
         {
