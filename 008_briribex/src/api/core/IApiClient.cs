@@ -1,4 +1,4 @@
 namespace briribex.api.core {
     /// <summary>A service client obtained through ServiceContext.locate; the constraint of locate.</summary>
-    public interface IApiClient { }
+    public interface IApiClient : System.IDisposable { }
 }
