@@ -140,6 +140,7 @@ namespace briribex.md
                 return new ApiNativeMethods.StreamUpdate
                 {
                     type = is_change ? ApiNativeMethods.ChangeType.CHANGE : ApiNativeMethods.ChangeType.ADD,
+                    key = (int)piq_key(item),
                     buffer_len = buffer.Length,
                     buffer = buffer_handle.AddrOfPinnedObject()
                 };
@@ -183,6 +184,7 @@ namespace briribex.md
                             updates[j++] = new ApiNativeMethods.StreamUpdate
                             {
                                 type = ApiNativeMethods.ChangeType.REMOVE,
+                                key = (int)item,
                                 buffer_len = 0
                             };
 

@@ -61,6 +61,7 @@ _table = table;
         pinned_buffers.Add(pinned);
         return new ApiNativeMethods.StreamUpdate {
             type = is_change ? ApiNativeMethods.ChangeType.UPDATE : ApiNativeMethods.ChangeType.ADD,
+            key = admin_data_key(item),
             buffer_len = buffer.Length,
             buffer = pinned.AddrOfPinnedObject()
         };
@@ -96,6 +97,7 @@ _table = table;
                 foreach (var v in removed) {
                     nativeAdded[nextPos++] = new ApiNativeMethods.StreamUpdate {
                         type = ApiNativeMethods.ChangeType.REMOVE,
+                        key = v,
                         buffer_len = 0,
                     };
                 }

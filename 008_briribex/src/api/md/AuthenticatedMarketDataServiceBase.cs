@@ -260,6 +260,7 @@ namespace briribex.api.md {
         pinned_buffers.Add(handle);
         return new ApiNativeMethods.StreamUpdate() {
           type = (is_change ? ApiNativeMethods.ChangeType.CHANGE : ApiNativeMethods.ChangeType.ADD),
+          key = (int)products_key(item),
           buffer_len = encoded.Length,
           buffer = handle.AddrOfPinnedObject(),
         };
@@ -303,6 +304,7 @@ namespace briribex.api.md {
             foreach(var item in removed)
               array[count++] = new ApiNativeMethods.StreamUpdate {
                 type = ApiNativeMethods.ChangeType.REMOVE,
+                key = (int)item,
                 buffer_len = 0,
               };
           // The pinned buffers must stay pinned until this call returns, because each StreamUpdate
@@ -333,6 +335,7 @@ namespace briribex.api.md {
         pinned_buffers.Add(handle);
         return new ApiNativeMethods.StreamUpdate() {
           type = (is_change ? ApiNativeMethods.ChangeType.CHANGE : ApiNativeMethods.ChangeType.ADD),
+          key = (int)securities_key(item),
           buffer_len = encoded.Length,
           buffer = handle.AddrOfPinnedObject(),
         };
@@ -360,6 +363,7 @@ namespace briribex.api.md {
             foreach(var item in removed)
               array[count++] = new ApiNativeMethods.StreamUpdate {
                 type = ApiNativeMethods.ChangeType.REMOVE,
+                key = (int)item,
                 buffer_len = 0,
               };
           ApiNativeMethods.api_server_update_table(_table, array, count);
@@ -382,6 +386,7 @@ namespace briribex.api.md {
         pinned_buffers.Add(handle);
         return new ApiNativeMethods.StreamUpdate() {
           type = (is_change ? ApiNativeMethods.ChangeType.CHANGE : ApiNativeMethods.ChangeType.ADD),
+          key = (int)books_key(item),
           buffer_len = encoded.Length,
           buffer = handle.AddrOfPinnedObject(),
         };
@@ -409,6 +414,7 @@ namespace briribex.api.md {
             foreach(var item in removed)
               array[count++] = new ApiNativeMethods.StreamUpdate {
                 type = ApiNativeMethods.ChangeType.REMOVE,
+                key = (int)item,
                 buffer_len = 0,
               };
           ApiNativeMethods.api_server_update_table(_table, array, count);
@@ -431,6 +437,7 @@ namespace briribex.api.md {
         pinned_buffers.Add(handle);
         return new ApiNativeMethods.StreamUpdate() {
           type = (is_change ? ApiNativeMethods.ChangeType.CHANGE : ApiNativeMethods.ChangeType.ADD),
+          key = (int)trades_key(item),
           buffer_len = encoded.Length,
           buffer = handle.AddrOfPinnedObject(),
         };
@@ -458,6 +465,7 @@ namespace briribex.api.md {
             foreach(var item in removed)
               array[count++] = new ApiNativeMethods.StreamUpdate {
                 type = ApiNativeMethods.ChangeType.REMOVE,
+                key = (int)item,
                 buffer_len = 0,
               };
           ApiNativeMethods.api_server_update_table(_table, array, count);
@@ -480,6 +488,7 @@ namespace briribex.api.md {
         pinned_buffers.Add(handle);
         return new ApiNativeMethods.StreamUpdate() {
           type = (is_change ? ApiNativeMethods.ChangeType.CHANGE : ApiNativeMethods.ChangeType.ADD),
+          key = (int)rfqs_key(item),
           buffer_len = encoded.Length,
           buffer = handle.AddrOfPinnedObject(),
         };
@@ -507,6 +516,7 @@ namespace briribex.api.md {
             foreach(var item in removed)
               array[count++] = new ApiNativeMethods.StreamUpdate {
                 type = ApiNativeMethods.ChangeType.REMOVE,
+                key = (int)item,
                 buffer_len = 0,
               };
           ApiNativeMethods.api_server_update_table(_table, array, count);
@@ -529,6 +539,7 @@ namespace briribex.api.md {
         pinned_buffers.Add(handle);
         return new ApiNativeMethods.StreamUpdate() {
           type = (is_change ? ApiNativeMethods.ChangeType.CHANGE : ApiNativeMethods.ChangeType.ADD),
+          key = (int)misc_key(item),
           buffer_len = encoded.Length,
           buffer = handle.AddrOfPinnedObject(),
         };
@@ -556,6 +567,7 @@ namespace briribex.api.md {
             foreach(var item in removed)
               array[count++] = new ApiNativeMethods.StreamUpdate {
                 type = ApiNativeMethods.ChangeType.REMOVE,
+                key = (int)item,
                 buffer_len = 0,
               };
           ApiNativeMethods.api_server_update_table(_table, array, count);

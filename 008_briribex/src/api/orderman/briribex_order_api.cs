@@ -85,6 +85,7 @@ namespace briribex.api.orderman{
 			return new ApiNativeMethods.StreamUpdate
 			{
 				type       = is_change ? ApiNativeMethods.ChangeType.CHANGE : ApiNativeMethods.ChangeType.ADD,
+				key        = (int)orders_key(item),
 				buffer_len = buffer.Length,
 				buffer     = msg_hndl.AddrOfPinnedObject()
 			};
@@ -132,10 +133,10 @@ namespace briribex.api.orderman{
 
 				if (removed!=null){
 					foreach(var k in removed){
-						// Order rows are identified by the uint Key inside the serialized record,
-						// so this REMOVE entry carries no key of its own.
+						// Order rows are identified by their uint Key, the table key of every entry.
 						updates[ndx++] = new ApiNativeMethods.StreamUpdate{
 							type       = ApiNativeMethods.ChangeType.REMOVE,
+							key        = (int)k,
 							buffer_len = 0
 						};
 					}

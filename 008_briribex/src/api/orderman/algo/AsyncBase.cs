@@ -181,6 +181,7 @@ namespace briribex.api.orderman.algo
               updates[i++] = new briribex.api.core.ApiNativeMethods.StreamUpdate()
               {
                 type = ApiNativeMethods.ChangeType.REMOVE, 
+                key = (int)key,
                 buffer_len = 0
               };
             }
@@ -213,6 +214,7 @@ namespace briribex.api.orderman.algo
         return new ApiNativeMethods.StreamUpdate
         {
           type = is_change ? ApiNativeMethods.ChangeType.CHANGE : ApiNativeMethods.ChangeType.ADD,
+          key = (int)AuthenticatedAlgoDefinitionServiceBase.algo_definitions_key(item),
           buffer_len = buffer.Length,
           buffer = handle.AddrOfPinnedObject()
         };

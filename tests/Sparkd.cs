@@ -1,0 +1,84 @@
+// For job tests (not a test itself): runs the back-end stand-in bin/sparkd on a free loopback port for the life of
+// the object. The sparkd conf and the client conf are copies of stubs/sparkd/sparkd.conf and client.conf in a
+// temporary folder with that port; a client joins with `-ConfigServer <client_conf>`. Dispose kills sparkd.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.RegularExpressions;
+using System.Threading;
+
+namespace tests
+{
+    public sealed class Sparkd : IDisposable
+    {
+        public readonly int port;
+        public readonly string client_conf;
+        public readonly string root;
+        readonly string _dir;
+        readonly Process _process;
+        readonly List<string> _output = new List<string>();
+
+        public Sparkd(int timeout_seconds = 30)
+        {
+            root = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "briribex.slnx"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            _dir = Directory.CreateTempSubdirectory("sparkd-").FullName;
+            string conf(string name)
+            {
+                var text = Regex.Replace(File.ReadAllText(Path.Combine(root, "stubs", "sparkd", name)), @"^(\s*(my_port|parent_port)\s+\d+\s*=\s*)\d+", m => m.Groups[1].Value + port, RegexOptions.Multiline);
+                File.WriteAllText(Path.Combine(_dir, name), text);
+                return Path.Combine(_dir, name);
+            }
+            var server_conf = conf("sparkd.conf");
+            client_conf = conf("client.conf");
+
+            var ready = new ManualResetEventSlim();
+            var start = new ProcessStartInfo(Path.Combine(root, "bin", "sparkd"), new[] { "run", "-ConfigServer", server_conf })
+            {
+                RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false, WorkingDirectory = root,
+            };
+            _process = new Process { StartInfo = start };
+            DataReceivedEventHandler keep = (_, e) =>
+            {
+                if (e.Data == null) return;
+                lock (_output) _output.Add(e.Data);
+                if (e.Data.StartsWith("sparkd: ready")) ready.Set();
+            };
+            _process.OutputDataReceived += keep;
+            _process.ErrorDataReceived += keep;
+            _process.Start();
+            _process.BeginOutputReadLine();
+            _process.BeginErrorReadLine();
+            var until = DateTime.UtcNow.AddSeconds(timeout_seconds);
+            while (!ready.Wait(100) && !_process.HasExited && DateTime.UtcNow < until) { }
+            if (!ready.IsSet || !accepts())
+            {
+                Dispose();
+                throw new InvalidOperationException($"bin/sparkd did not come up on port {port}:\n{output}");
+            }
+        }
+
+        bool accepts()
+        {
+            try { using var c = new TcpClient(); c.Connect(IPAddress.Loopback, port); return true; }
+            catch (SocketException) { return false; }
+        }
+
+        /// <summary>What sparkd wrote so far (stdout and stderr).</summary>
+        public string output { get { lock (_output) return string.Join("\n", _output); } }
+
+        public void Dispose()
+        {
+            if (!_process.HasExited) { _process.Kill(); _process.WaitForExit(5000); }
+            _process.Dispose();
+            if (Directory.Exists(_dir)) Directory.Delete(_dir, true);
+        }
+    }
+}
