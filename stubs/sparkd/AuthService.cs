@@ -13,8 +13,12 @@ namespace sparkd
         readonly Store _store;
         public AuthService(ServiceContext context, Store store) : base(context) { _store = store; }
 
-        public override void dispatch(RequestHeader header, System.IO.Stream request, System.Action<byte[]> on_response) =>
+        /// <summary>A login (method 0) needs no token: one left from an earlier session does not block it.</summary>
+        public override void dispatch(RequestHeader header, System.IO.Stream request, System.Action<byte[]> on_response)
+        {
+            if (header.Method == 0) header.Token = null;
             _store.serve(header, request, on_response, base.dispatch);
+        }
 
         public override Task<AuthenticateLoginResponse> authenticate_login(AuthTokenImmutable? token, AuthenticateLoginRequest request)
         {
