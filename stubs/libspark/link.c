@@ -270,12 +270,14 @@ static void *parent_main(void *arg)
                 for (route_t *r = b->routes; r; r = r->next) sp_announce(b, r->type, r->qual);
                 sp_reroute(b, NULL, NULL);
             }
+            b->parent_tried = 1;
             pthread_mutex_unlock(&b->mu);
             if (!p) { close(fd); break; }
             sp_log(L_INFO, "quickbus: linked to the parent %s:%d", b->parent_host, b->parent_port);
             read_loop(p);
             if (!b->stop) sp_log(L_WARN, "quickbus: lost the parent %s:%d", b->parent_host, b->parent_port);
         }
+        b->parent_tried = 1;
         for (int i = 0; i < b->reconnect_secs * 10 && !b->stop; i++) usleep(100000);
     }
     return NULL;
@@ -300,6 +302,8 @@ void sp_link_start(bus_t *b)
     if (b->parent_port) {
         pthread_create(&t, NULL, parent_main, b);
         pthread_detach(t);
+        /* the first calls of a program must not get NO_SERVER only because its link is still coming up */
+        for (int i = 0; i < 50 && !b->parent_tried; i++) usleep(20000);
     }
 }
 

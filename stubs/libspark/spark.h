@@ -70,7 +70,7 @@ struct bus {
     job_t *qh, *qt;
     server_t *servers; sub_t *subs; stream_t *streams; call_t *calls; route_t *routes; peer_t *peers, *parent;
     uint32_t next_id;
-    int listen_fd, my_port, parent_port, reconnect_secs; uint32_t max_msg; char parent_host[256];
+    int listen_fd, my_port, parent_port, reconnect_secs, parent_tried; uint32_t max_msg; char parent_host[256];
 };
 
 /* bus.c, all called with bus->mu held */
