@@ -3,7 +3,6 @@ using briribex.api;
 using System.Collections.Concurrent;
 using System.Reactive.Linq;
 using CommandLine;
-using briribex.api.securities;
 
 /// <summary>
 /// Contains methods and classes to handle data insert into underlying data structure for Web Api clients
@@ -29,5 +28,22 @@ namespace briribex
     /// Log context for the bridge, tagged with the ADBridge category.
     /// </summary>
     static readonly LoggerContext _log = new LoggerContext(Log.ADBridge, "ApiDataBridgeCommand", null);
+
+    /// <summary>
+    /// Runs the bridge until Ctrl+C. The login given goes where the WebAPI login (history.Credentials) reads it when
+    /// no credentials file is found.
+    /// </summary>
+    public static int Run(ApiDataBridgeCommandOptions o)
+    {
+      if (!string.IsNullOrEmpty(o.user_name)) System.Environment.SetEnvironmentVariable("SPARK_WebApiUserName", o.user_name);
+      if (!string.IsNullOrEmpty(o.passwd)) System.Environment.SetEnvironmentVariable("SPARK_WebApiPassword", o.passwd);
+      var quit = new System.Threading.ManualResetEvent(false);
+      System.Console.CancelKeyPress += (sender, e) => { e.Cancel = true; quit.Set(); };
+      var bridge = history.WebApiDataBridgeInstance.instance;
+      _log.info("Web Api data bridge started");
+      quit.WaitOne();
+      _log.info("Web Api data bridge stopped");
+      return 0;
+    }
   }
 }

@@ -43,7 +43,7 @@ namespace briribex
         double pl = 0;
         ConsoleColor o_cc = Console.ForegroundColor;
 
-        if (side == api.Side.SELL || side == (api.Side)0)
+        if (side == api.Side.Sell || side == (api.Side)0)
         {
           Console.ForegroundColor = ConsoleColor.Red;
           // Asks are printed in the reverse of the service's order, followed by the bids.
@@ -57,7 +57,7 @@ namespace briribex
             Console.WriteLine(op);
           }
         }
-        if (side == api.Side.BUY || side == (api.Side)0)
+        if (side == api.Side.Buy || side == (api.Side)0)
         {
           Console.ForegroundColor = ConsoleColor.Blue;
           foreach (var op in view.Bid)

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Collections.Generic;
 using briribex.api;
 using briribex.api.core;
-using briribex.api.log;
 using briribex.api.md;
 using briribex.test;
 using System.Reactive.Linq;

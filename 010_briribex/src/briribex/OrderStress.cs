@@ -14,11 +14,8 @@ using briribex.api.md;
 using briribex.api.orderman;
 using briribex.co2;
 using briribex.config;
-using briribex.core.serialization.json;
-using briribex.graph.orderman;
 using briribex.test;
 
-using pelvario.api.client;
 using pelvario.co2;
 using pelvario.config;
 
@@ -35,8 +32,8 @@ namespace briribex
             var mds        = ctx.locate<MarketDataService>();
             System.Threading.Thread.Sleep(100);
             // Empty symbol with Unset venue and type asks for every security, not a filtered set.
-            var all_secs   = mds.get_securities(new SecuritiesRequest { Symbol = "", Exchange = Venue.Unset, Type = SecurityType.SecuritytypeUnset, });
-            var mdr        = new MDRequest();
+            var all_secs   = mds.get_securities(new SecuritiesRequest { Symbol = "", Exchange = Venue.Unset, Type = SecurityType.Unset, });
+            var mdr        = new briribex.api.md.MDRequest();
             mdr.Subject.AddRange(all_secs.Security.Select(x => new MDEntryID { SecurityId = x.Id, Cursor = 0 }));
             var all_levels = mds.get_md(mdr);
 
@@ -109,8 +106,8 @@ namespace briribex
                     AccountId             = 1,
                     UserId                = 1,
                     Algo                  = "{ \"@type\": \"Limit\" }",
-                    TimeInForce           = TimeInForce.TifDay,
-                    ManualOrderIndicator  = ManualOrderIndicator.Manual,
+                    TimeInForce           = TimeInForce.Day,
+                    ManualOrderIndicator  = ManualOrderIndicator.Yes,
                 },
             };
         }

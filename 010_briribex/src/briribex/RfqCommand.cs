@@ -12,7 +12,6 @@ using briribex.api.core;
 using briribex.api.md;
 using briribex.api.orderman;
 using briribex.config;
-using briribex.core.serialization.json;
 using briribex.test;
 
 using pelvario.config;
@@ -103,7 +102,7 @@ namespace briribex
             }
 
             var sec       = sec_opt.Value;
-            var cride     = o.buy ? RequestForQuote.Types.Side.Buy : o.sell ? RequestForQuote.Types.Side.Sell : o.cross ? RequestForQuote.Types.Side.Cross : RequestForQuote.Types.Side.Unspecified;
+            var cride     = o.buy ? RequestForQuote.Types.Side.Buy : o.sell ? RequestForQuote.Types.Side.Sell : o.cross ? RequestForQuote.Types.Side.Cross : RequestForQuote.Types.Side.Undefined;
 
             Console.WriteLine("\nSending RFQ...");
             var request = new RequestForQuote
@@ -112,7 +111,7 @@ namespace briribex
                 SecurityKey   = sec.Id,
                 Size          = o.quantity,
                 Side          = cride,
-                ManualOrderIndicator = o.is_robot ? ManualOrderIndicator.Robot : ManualOrderIndicator.Manual,
+                ManualOrderIndicator = o.is_robot ? ManualOrderIndicator.No : ManualOrderIndicator.Yes,
             };
             // Memo is set only when given, leaving the message field at its default otherwise.
             if (!string.IsNullOrEmpty(o.memo))

@@ -6,7 +6,6 @@ using System.Reactive.Linq;
 using System.Threading;
 using System.Diagnostics;
 using System.Reactive.Concurrency;
-using briribex.api.security;
 using briribex.api;
 using briribex.md;
 
@@ -105,12 +104,12 @@ namespace briribex
                 var request = new briribex.api.Security
                 {
                     Symbol = "ES",
-                    Exchange = Venue.Cme,
+                    Exchange = Venue.Glbx,
                     Currency = Currency.Usd,
                     Synthetic = new briribex.api.SyntheticContract
                     {
                         Name = "Synthetic1",
-                        PriceCalc = briribex.api.SyntheticContract.Types.PriceCalc.Spread,
+                        PriceCalc = briribex.api.SyntheticContract.Types.PriceCalc.Standard,
                         Legs =
                             {
                                 new briribex.api.ContractLeg

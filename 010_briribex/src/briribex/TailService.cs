@@ -23,7 +23,7 @@ namespace briribex
         /// no arguments, can read them.
         /// </summary>
         static bool _all = false;
-        static PrintFormat _format = PrintFormat.Human;
+        static PrintFormat _format = PrintFormat.ToString;
         static bool _timestamp = false;
 
         public static int Run(TailServiceOptions o)
@@ -125,7 +125,7 @@ namespace briribex
 
                 switch(_format)
                 {
-                    case PrintFormat.Human:
+                    case PrintFormat.ToString:
                         Console.WriteLine(value);
                         break;
                     case PrintFormat.Json:

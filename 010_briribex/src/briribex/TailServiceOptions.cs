@@ -2,7 +2,6 @@ using System.Data.SqlTypes;
 using System.Dynamic;
 using CommandLine;
 using Newtonsoft.Json;
-using briribex.core.serialization.json;
 using briribex.api.core;
 using briribex.api.admin;
 using briribex.test;
@@ -27,7 +26,7 @@ namespace briribex
         public string method_qualifier { get; set; }
         [Option('t', "time", HelpText = "Include timestamp")]
         public bool time { get; set; }
-        [Option('p', "path", HelpText = "Path inside the row to use for display. Ex: 'Id' or 'Name' ")]
+        [Option("path", HelpText = "Path inside the row to use for display. Ex: 'Id' or 'Name' ")]
         public string path { get; set; }
         [Option('a', "all", HelpText = "Include 'all' rows on every print")]
         public bool all { get; set; }

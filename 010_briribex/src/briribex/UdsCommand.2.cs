@@ -66,10 +66,10 @@ namespace briribex
                 sdr.AccountId = acc_id;
                 // Only an is_robot value equal to false marks the request as manual take-over. Any
                 // other value sends it as Automatic.
-                sdr.ManualOrderIndicator = o.is_robot == false ? ManualOrderIndicator.ManualOrderTakeOver : ManualOrderIndicator.Automatic;
+                sdr.ManualOrderIndicator = o.is_robot == false ? ManualOrderIndicator.Yes : ManualOrderIndicator.No;
                 // Combo wins when both flags are set. With neither flag set, SubType stays
                 // Unknown.
-                sdr.SubType = o.combo == true ? SecurityDefinitionRequest.Types.SubType.Combo : o.covered == true ? SecurityDefinitionRequest.Types.SubType.CoveredCall : SecurityDefinitionRequest.Types.SubType.Unknown;
+                sdr.SubType = o.combo == true ? SecurityDefinitionRequest.Types.SubType.Combo : o.covered == true ? SecurityDefinitionRequest.Types.SubType.Covered : SecurityDefinitionRequest.Types.SubType.Undefined;
 
                 if (!string.IsNullOrEmpty(o.memo))
                 {
@@ -278,7 +278,7 @@ namespace briribex
                         var sdr = new SecurityDefinitionRequest();
                         sdr.AccountId = acc_id;
                         // Test requests are always marked as manual take-over.
-                        sdr.ManualOrderIndicator = ManualOrderIndicator.ManualOrderTakeOver;
+                        sdr.ManualOrderIndicator = ManualOrderIndicator.Yes;
 
                         switch (test.UdsCase)
                         {
@@ -319,7 +319,7 @@ namespace briribex
                                 break;
                             case UdsTest.UdsOneofCase.Covered:
                                 {
-                                    sdr.SubType = SecurityDefinitionRequest.Types.SubType.CoveredCall;
+                                    sdr.SubType = SecurityDefinitionRequest.Types.SubType.Covered;
 
                                     if (test.Covered.Legs.Count == 0)
                                     {
@@ -426,8 +426,8 @@ namespace briribex
             foreach (var leg in uds.Legs)
             {
                 // A zero quantity with no side stays NilSide.
-                if (leg.Side == Side.NilSide)
-                    leg.Side = leg.Quantity > 0 ? Side.Buy : (leg.Quantity < 0 ? Side.Sell : Side.NilSide);
+                if (leg.Side == Side.Undefined)
+                    leg.Side = leg.Quantity > 0 ? Side.Buy : (leg.Quantity < 0 ? Side.Sell : Side.Undefined);
                 if (leg.Quantity < 0)
                     leg.Quantity = -leg.Quantity;
             }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using CommandLine;
 using briribex.api.core;
-using briribex.api.uds;
 
 namespace briribex
 {

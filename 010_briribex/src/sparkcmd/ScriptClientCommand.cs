@@ -67,7 +67,7 @@ namespace sparkcmd
           using (var sub = host.subscribei_output().Subscribe((briribex.api.core.Update<briribex.api.diagnostic.ScriptLinesImmutable, Int32> msg) => {
             script_output(msg);
           })) {
-            briribex.api.diagnostic.ScriptResult result = briribex.api.diagnostic.ScriptResult.ok;
+            briribex.api.diagnostic.ScriptResult result = briribex.api.diagnostic.ScriptResult.Complete;
             using (var sr = new StreamReader(stream)) {
               // One line per run call. A result of "more" only changes the prompt, so the host
               // must keep the partial input between calls.
@@ -78,11 +78,11 @@ namespace sparkcmd
                 if (line == "#q") break;
                 var res = host.run(new briribex.api.diagnostic.ScriptLines { Lines = { line } });
                 result = res.Res;
-                if (result == briribex.api.diagnostic.ScriptResult.syntax_error) {
+                if (result == briribex.api.diagnostic.ScriptResult.Invalid) {
                   Console.WriteLine("Syntax error: '" + res.Message + "'");
-                } else if (result == briribex.api.diagnostic.ScriptResult.exception) {
+                } else if (result == briribex.api.diagnostic.ScriptResult.RunError) {
                   Console.WriteLine("Exception: " + res.Message);
-                } else if (result == briribex.api.diagnostic.ScriptResult.ok) {
+                } else if (result == briribex.api.diagnostic.ScriptResult.Complete) {
                   if(!String.IsNullOrEmpty(res.Message))
                     Console.WriteLine(res.Message);
                 }
@@ -97,7 +97,7 @@ namespace sparkcmd
           // Both the remote dispose and the local Dispose are attempted. Failures are swallowed so
           // teardown never masks the earlier error.
           try { 
-            host.dispose(); 
+            host.dispose(new briribex.api.VoidMessage());
             host.Dispose();
           } catch (Exception)
           {
@@ -124,16 +124,16 @@ namespace sparkcmd
     {
       switch(status)
       {
-        case briribex.api.diagnostic.ScriptResult.ok:
+        case briribex.api.diagnostic.ScriptResult.Complete:
           Console.Write(">>> ");
           break;
-        case briribex.api.diagnostic.ScriptResult.more:
+        case briribex.api.diagnostic.ScriptResult.Incomplete:
           Console.Write("... ");
           break;
-        case briribex.api.diagnostic.ScriptResult.syntax_error:
+        case briribex.api.diagnostic.ScriptResult.Invalid:
           Console.Write("?>> ");
           break;
-        case briribex.api.diagnostic.ScriptResult.exception:
+        case briribex.api.diagnostic.ScriptResult.RunError:
           Console.Write("!>> ");
           break;
       }
@@ -150,7 +150,7 @@ namespace sparkcmd
         // So sparkcmd.exe can test shell scripting we start a 
         // ShellDiagnosticsServiceServer in spark.exe and forward the requests.
 
-        var asm = Assembly.Load("spark.exe");
+        var asm = Assembly.Load("spark");
         var type = asm.GetType("briribex.api.diagnostic.ShellDiagnosticsServiceServer");
         // The instance is created for its constructor's side effect of serving on ctx. The
         // reference itself is not used.

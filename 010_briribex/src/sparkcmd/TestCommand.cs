@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using CommandLine;
 using Newtonsoft.Json;
+using briribex;
 
 namespace sparkcmd
 {
@@ -50,7 +51,7 @@ namespace sparkcmd
           return run_tests(o, Enumerator.get_of_type(o.type));
         }
       } catch (Exception e) {
-        briribex.test.ConsoleEx.WriteLine("Unable to run tests: " + e.Message, color: ConsoleColor.Gray); // don't use red
+        briribex.test.ConsoleEx.WriteLine("Unable to run tests: " + e.Message, foreground: ConsoleColor.Gray); // don't use red
         Log.Testing.error("Unable to run tests: " + e.Message);
         // -99 separates a setup failure from -1 (nothing matched) and from the error count
         // returned by run_tests.
@@ -60,7 +61,7 @@ namespace sparkcmd
 
     static int run_tests(TestCommandOptions o, IEnumerable<briribex.test.TestMethod> tests)
     {
-      using (var listener = new briribex.test.TestResultReceiver()) {
+      using (var listener = new briribex.test.TestResultReceiver(false)) {
         Dictionary<string, string> parameters = null;
 
         if (!String.IsNullOrEmpty(o.parameters)) {
@@ -78,15 +79,15 @@ namespace sparkcmd
         }
         
         // parameters stays null when the option is empty.
-        briribex.test.InProcessTestRunner.run_tests_synchronously(tests, listener.reporter, parameters);
+        briribex.test.InProcessTestRunner.run_tests_synchronously(tests, listener.get_reporter(), parameters);
 
         listener.print_summary();
 
         // Zero results is treated as a failure, so an unmatched filter does not exit 0 as if
         // everything passed.
         if (listener.ResultCount == 0) {
-          briribex.test.ConsoleEx.Write("No ", color: ConsoleColor.Red); briribex.test.ConsoleEx.Write(o.type.ToString(), color: ConsoleColor.Yellow);
-          briribex.test.ConsoleEx.WriteLine(" tests matched filter '" + o.tests.FirstOrDefault() + "'", color: ConsoleColor.Red);
+          briribex.test.ConsoleEx.Write("No ", foreground: ConsoleColor.Red); briribex.test.ConsoleEx.Write(o.type.ToString(), foreground: ConsoleColor.Yellow);
+          briribex.test.ConsoleEx.WriteLine(" tests matched filter '" + o.tests.FirstOrDefault() + "'", foreground: ConsoleColor.Red);
           return -1;
         }
 
@@ -100,15 +101,15 @@ namespace sparkcmd
       Console.WriteLine("All tests: ");
 
       foreach (var g in Enumerator.get_groups_of_type(test_type)) {
-        briribex.test.ConsoleEx.WriteLine(g.name, color: ConsoleColor.Green);
+        briribex.test.ConsoleEx.WriteLine(g.name, foreground: ConsoleColor.Green);
 
         foreach (var m in g.methods) {
           Console.Write("  " + m.name);
           if (m.ignored) {
             if (String.IsNullOrEmpty(m.ignored_reason))
-              briribex.test.ConsoleEx.Write(" (ignored)", color: ConsoleColor.Yellow);
+              briribex.test.ConsoleEx.Write(" (ignored)", foreground: ConsoleColor.Yellow);
             else
-              briribex.test.ConsoleEx.Write(" (ignored: '" + m.ignored_reason + "')", color: ConsoleColor.Yellow);
+              briribex.test.ConsoleEx.Write(" (ignored: '" + m.ignored_reason + "')", foreground: ConsoleColor.Yellow);
           }
           Console.WriteLine();
         }

@@ -19,7 +19,7 @@ namespace briribex.settings
 			var from = ConsoleEx.prompt ("From User", user_names);	
 			// First throws if no user has the chosen login, so the prompt's answer must match a
 			// listed login exactly.
-			var daniel = new UserUISettings (user_list.Users.First (u => u.Login == from).Id, persist);
+			var daniel = new UserUISettings (user_list.Users.First (u => u.Login == from).Id, persist, null);
 
 			// Result blocks until the query finishes; any failure surfaces here as an
 			// AggregateException.
@@ -66,7 +66,7 @@ namespace briribex.settings
 					// Only the first record with the chosen key is copied. The source user's copy
 					// stays in place.
 					var ws = workspaces.First (w => w.key == selected_ws).value;
-					var billy = new UserUISettings (user_list.Users.First (u => u.Login == to).Id, persist);
+					var billy = new UserUISettings (user_list.Users.First (u => u.Login == to).Id, persist, null);
 					billy.set ("workspace", new_selected_ws, ws).Wait ();
 					Console.WriteLine ("Done");
 				}
