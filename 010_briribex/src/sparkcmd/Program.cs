@@ -18,8 +18,8 @@ namespace sparkcmd
             settings.CaseInsensitiveEnumValues = true;
             settings.HelpWriter = Console.Out;
           }).ParseArguments<briribex.ConfigcheckOptions, ScriptClientOptions, briribex.TailServiceOptions, briribex.ServiceTestOptions,
-          briribex.SettingsManagerOptions, TestCommandOptions, briribex.OrderStressOptions, briribex.MBOCommandOptions, briribex.history.HistoricalDataOptions,
-          briribex.RfqCommandOptions, briribex.UdsCommandOptions, briribex.UdsCommandOptionsJson, briribex.MdsCommandOptions, briribex.ApiDataBridgeCommandOptions>
+          briribex.SettingsManagerOptions, briribex.OrderStressOptions, briribex.MBOCommandOptions,
+          briribex.RfqCommandOptions, briribex.UdsCommandOptions, briribex.UdsCommandOptionsJson, briribex.MdsCommandOptions>
 
           (briribex.BRIRIBEX.remove_config_arg(args));
 
@@ -31,15 +31,12 @@ namespace sparkcmd
           (briribex.TailServiceOptions opts) => briribex.TailService.Run(opts),
           (briribex.ServiceTestOptions opts) => briribex.ServiceTest.Run(opts),
           (briribex.SettingsManagerOptions opts) => briribex.SettingsManagerCommand.Run(opts),
-          (TestCommandOptions opts) => TestCommand.Run(opts),
           (briribex.OrderStressOptions opts) => briribex.OrderStress.Run(opts),
           (briribex.MBOCommandOptions opts) => briribex.MBOCommand.Run(opts),
-          (briribex.history.HistoricalDataOptions opts) => briribex.history.HistoricalDataCommand.Run(opts),
           (briribex.RfqCommandOptions opts) => briribex.RfqCommand.Run(opts),
           (briribex.UdsCommandOptions opts) => briribex.UdsCommand.Run(opts),
           (briribex.UdsCommandOptionsJson opts) => briribex.UdsCommand.RunJson(opts),
           (briribex.MdsCommandOptions opts) => briribex.MdsCommand.Run(opts),
-          (briribex.ApiDataBridgeCommandOptions opts) => briribex.ApiDataBridgeCommand.Run(opts),
           errs => 1);
     }
   } // class
