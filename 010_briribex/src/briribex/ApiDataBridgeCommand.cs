@@ -40,9 +40,9 @@ namespace briribex
       var quit = new System.Threading.ManualResetEvent(false);
       System.Console.CancelKeyPress += (sender, e) => { e.Cancel = true; quit.Set(); };
       var bridge = history.WebApiDataBridgeInstance.instance;
-      _log.info("Web Api data bridge started");
+      _log.info(" Web Api data bridge started");
       quit.WaitOne();
-      _log.info("Web Api data bridge stopped");
+      _log.info(" Web Api data bridge stopped");
       return 0;
     }
   }
