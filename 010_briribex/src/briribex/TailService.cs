@@ -137,7 +137,7 @@ namespace briribex
                             added = update.added,
                             removed = update.removed,
                             changed = update.changed
-                        });
+                        }, new JsonSerializerSettings { Error = (s, e) => e.ErrorContext.Handled = true }); // an Immutable's absent sub-message throws: left out
                         Console.WriteLine(d);
                         break;
                 }

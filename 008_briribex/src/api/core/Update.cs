@@ -172,6 +172,11 @@ namespace briribex.api.core
         public IEnumerable<T> changed => changes.Select(c => c.New);
         public IEnumerable<T> removed { get; }
 
+        /// <summary>
+        /// For a reader (sparkcmd tail): the rows added, changed ({old=>new}) and removed.
+        /// </summary>
+        public override string ToString() => $"added: [{string.Join(", ", added)}] changed: [{string.Join(", ", changes)}] removed: [{string.Join(", ", removed)}]";
+
         public TKey key(T t)
         {
             return _key(t);
