@@ -424,6 +424,7 @@ internal abstract class AuthenticatedVolServiceBase: ApiServer, IDisposable
       pinned_buffers.Add(data);
       return new ApiNativeMethods.StreamUpdate {
         type = is_change ? ApiNativeMethods.ChangeType.REFRESH : ApiNativeMethods.ChangeType.ADD,
+        key = (int)implied_vol_curve_key(item),
         buffer_len = bytes.Length,
         buffer = data.AddrOfPinnedObject()
       };
@@ -458,6 +459,7 @@ internal abstract class AuthenticatedVolServiceBase: ApiServer, IDisposable
           foreach(var item in removed) {
             updates[i++]=new ApiNativeMethods.StreamUpdate{
               type=ApiNativeMethods.ChangeType.REMOVE,
+              key=(int)item,
               buffer_len=0
             };
           }

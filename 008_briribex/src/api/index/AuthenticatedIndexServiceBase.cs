@@ -175,6 +175,7 @@ namespace briribex.api.index
         return new StreamUpdate()
         {
           type = is_change ? ChangeType.CHANGE : ChangeType.ADDITION,
+          key = (int)optimal_t_key(item),
           buffer_len = buffer.Length,
           buffer = pin.AddrOfPinnedObject()
         };
@@ -234,6 +235,7 @@ namespace briribex.api.index
               updates[index++] = new StreamUpdate()
               {
                 type = ChangeType.REMOVE,
+                key = (int)key,
                 buffer_len = 0
               };
             }
@@ -278,6 +280,7 @@ namespace briribex.api.index
         return new StreamUpdate()
         {
           type = is_change ? ChangeType.CHANGE : ChangeType.ADDITION,
+          key = (int)realized_distribution_key(item),
           buffer_len = buffer.Length,
           buffer = pin.AddrOfPinnedObject()
         };
@@ -337,6 +340,7 @@ namespace briribex.api.index
               updates[index++] = new StreamUpdate()
               {
                 type = ChangeType.REMOVE,
+                key = (int)key,
                 buffer_len = 0
               };
             }
@@ -381,6 +385,7 @@ namespace briribex.api.index
         return new StreamUpdate()
         {
           type = is_change ? ChangeType.CHANGE : ChangeType.ADDITION,
+          key = (int)noise_process_key(item),
           buffer_len = buffer.Length,
           buffer = pin.AddrOfPinnedObject()
         };
@@ -440,6 +445,7 @@ namespace briribex.api.index
               updates[index++] = new StreamUpdate()
               {
                 type = ChangeType.REMOVE,
+                key = (int)key,
                 buffer_len = 0
               };
             }

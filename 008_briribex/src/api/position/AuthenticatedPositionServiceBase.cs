@@ -235,6 +235,7 @@ namespace briribex.api.position {
 					type = is_change
 						? ApiNativeMethods.ChangeType.ADD_OR_CHANGE
 						: ApiNativeMethods.ChangeType.ADD,
+					key = manual_fills_key(item),
 					buffer_len = (int)serialized.Length,
 					buffer = buffer_handle.AddrOfPinnedObject()
 				};
@@ -277,6 +278,7 @@ namespace briribex.api.position {
 						foreach(int key in removed) {
 							updates[i++] = new ApiNativeMethods.StreamUpdate {
 								type = ApiNativeMethods.ChangeType.REMOVE,
+								key = key,
 								buffer_len = 0
 							};
 						}
@@ -316,6 +318,7 @@ namespace briribex.api.position {
 					type = is_change
 						? ApiNativeMethods.ChangeType.ADD_OR_CHANGE
 						: ApiNativeMethods.ChangeType.ADD,
+					key = position_data_key(item),
 					buffer_len = (int)serialized.Length,
 					buffer = buffer_handle.AddrOfPinnedObject()
 				};
@@ -349,6 +352,7 @@ namespace briribex.api.position {
 						foreach(int key in removed) {
 							updates[i++] = new ApiNativeMethods.StreamUpdate {
 								type = ApiNativeMethods.ChangeType.REMOVE,
+								key = key,
 								buffer_len = 0
 							};
 						}
@@ -383,6 +387,7 @@ namespace briribex.api.position {
 					type = is_change
 						? ApiNativeMethods.ChangeType.ADD_OR_CHANGE
 						: ApiNativeMethods.ChangeType.ADD,
+					key = pnl_data_key(item),
 					buffer_len = (int)serialized.Length,
 					buffer = buffer_handle.AddrOfPinnedObject()
 				};
@@ -416,6 +421,7 @@ namespace briribex.api.position {
 						foreach(int key in removed) {
 							updates[i++] = new ApiNativeMethods.StreamUpdate {
 								type = ApiNativeMethods.ChangeType.REMOVE,
+								key = key,
 								buffer_len = 0
 							};
 						}
@@ -450,6 +456,7 @@ namespace briribex.api.position {
 					type = is_change
 						? ApiNativeMethods.ChangeType.ADD_OR_CHANGE
 						: ApiNativeMethods.ChangeType.ADD,
+					key = (int)pnl_account_data_key(item),
 					buffer_len = (int)serialized.Length,
 					buffer = buffer_handle.AddrOfPinnedObject()
 				};
@@ -486,6 +493,7 @@ namespace briribex.api.position {
 						foreach(uint key in removed) {
 							updates[i++] = new ApiNativeMethods.StreamUpdate {
 								type = ApiNativeMethods.ChangeType.REMOVE,
+								key = (int)key,
 								buffer_len = 0
 							};
 						}
