@@ -1,5 +1,5 @@
 // Stand-in for the back end's PersistenceService: a key-value store in memory, records (key, bytes) per namespace,
-// one store per service qualifier ("" and "settings", the qualifiers its callers locate); store, retrieve and remove,
+// one store per service qualifier ("", "settings" and "history", the qualifiers its callers locate); store, retrieve and remove,
 // and each namespace's records on the ns stream (the stream's qualifier is the namespace).
 using System.Collections.Generic;
 using System.Linq;
@@ -80,5 +80,11 @@ namespace sparkd
     class SettingsPersistenceService : PersistenceService
     {
         public SettingsPersistenceService(ServiceContext context, Store store) : base(context, store, "settings") { }
+    }
+
+    /// <summary>The records of the "history" qualifier (005's volume profiles and slice distributions).</summary>
+    class HistoryPersistenceService : PersistenceService
+    {
+        public HistoryPersistenceService(ServiceContext context, Store store) : base(context, store, "history") { }
     }
 }
