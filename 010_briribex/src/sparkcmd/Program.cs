@@ -18,8 +18,8 @@ namespace sparkcmd
             settings.CaseInsensitiveEnumValues = true;
             settings.HelpWriter = Console.Out;
           }).ParseArguments<briribex.ConfigcheckOptions, ScriptClientOptions, briribex.TailServiceOptions, briribex.ServiceTestOptions,
-          briribex.SettingsManagerOptions, briribex.OrderStressOptions, briribex.MBOCommandOptions,
-          briribex.RfqCommandOptions, briribex.UdsCommandOptions, briribex.UdsCommandOptionsJson, briribex.MdsCommandOptions>
+          briribex.SettingsManagerOptions, briribex.OrderStressOptions, briribex.MBOCommandOptions, briribex.history.HistoricalDataOptions,
+          briribex.RfqCommandOptions, briribex.UdsCommandOptions, briribex.UdsCommandOptionsJson, briribex.MdsCommandOptions, briribex.ApiDataBridgeCommandOptions>
 
           (briribex.BRIRIBEX.remove_config_arg(args));
 
@@ -33,10 +33,12 @@ namespace sparkcmd
           (briribex.SettingsManagerOptions opts) => briribex.SettingsManagerCommand.Run(opts),
           (briribex.OrderStressOptions opts) => briribex.OrderStress.Run(opts),
           (briribex.MBOCommandOptions opts) => briribex.MBOCommand.Run(opts),
+          (briribex.history.HistoricalDataOptions opts) => briribex.history.HistoricalDataCommand.Run(opts),
           (briribex.RfqCommandOptions opts) => briribex.RfqCommand.Run(opts),
           (briribex.UdsCommandOptions opts) => briribex.UdsCommand.Run(opts),
           (briribex.UdsCommandOptionsJson opts) => briribex.UdsCommand.RunJson(opts),
           (briribex.MdsCommandOptions opts) => briribex.MdsCommand.Run(opts),
+          (briribex.ApiDataBridgeCommandOptions opts) => briribex.ApiDataBridgeCommand.Run(opts),
           errs => 1);
     }
   } // class
