@@ -78,6 +78,11 @@ namespace briribex.test {
 			}
 		}
 
+		public static void throws<T>(Action action, string msg = "", [CallerFilePath]string file = "", [CallerLineNumber]int line = 0) where T : Exception {
+			try { action(); } catch (T) { return; }
+			throw new AssertFailure($"Expected: {typeof(T).Name} thrown. {msg}", file, line);
+		}
+
 		public static void Contains<T>(IEnumerable<T> items, T item, string msg = "", [CallerFilePath]string file = "", [CallerLineNumber]int line = 0) {
 			if (!items.Contains(item)) {
 				var left = string.Join(", ", items);

@@ -7,7 +7,7 @@ namespace briribex.api.orderman {
     /// Client of OrderService (lib/api/services/OrderService.proto); each operation number passed to the channel is the method's
     /// position in the service block, streams included.
     /// </summary>
-    public sealed class OrderService : IApiClient {
+    public sealed class OrderService : IApiClient, IDisposable {
         private readonly ClientChannel _channel;
 
         private OrderService(ClientChannel channel) {

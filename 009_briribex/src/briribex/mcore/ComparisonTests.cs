@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using briribex.test;
 using briribex.utils.proto;
-using briribex.utils.logging;
 using briribex.resources;
-using briribex.settings;
 using briribex.api;
 using System.Runtime.CompilerServices;
 

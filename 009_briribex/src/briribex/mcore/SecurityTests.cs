@@ -5,8 +5,6 @@ using briribex.test;
 using briribex.api;
 using briribex.resources;
 using briribex.utils.proto;
-using briribex.utils.logging;
-using briribex.settings;
 using System.Runtime.Serialization.Json;
 using System.Runtime.CompilerServices;
 

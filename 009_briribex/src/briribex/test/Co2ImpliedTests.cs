@@ -3,9 +3,6 @@ using briribex.api.orderman;
 using briribex.api.md;
 using briribex.collections;
 using briribex.api.admin;
-using briribex.api.math;
-using briribex.api.internal_typings;
-using briribex.api.strategy;
 namespace briribex.test
 {
     /// <summary>

@@ -43,22 +43,22 @@ namespace briribex.test
             TestResult result = new TestResult
             {
                 TestName = test.full_name,
-                Status = TestResult.Types.Step.Started
+                Status = TestResult.Types.Step.Setup
             };
             try
             {
                 using (TestMethod.LiveTest live_test = test.setup(param))
                 {
-                    result.Status = TestResult.Types.Step.Running;
+                    result.Status = TestResult.Types.Step.Test;
                     // Synchronous tests return null and skip the wait; async tests return a Task
                     // that is waited on here.
                     using (var task = live_test.run() as Task)
                     {
                         task?.Wait();
                     }
-                    result.Status = TestResult.Types.Step.Completed;
+                    result.Status = TestResult.Types.Step.Teardown;
                 }
-                result.Status = TestResult.Types.Step.Passed;
+                result.Status = TestResult.Types.Step.Pass;
             }
             catch (AssertFailure ee)
             {

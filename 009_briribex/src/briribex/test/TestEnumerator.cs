@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using briribex.Log;
+using static briribex.Log;
 
 namespace briribex.test
 {

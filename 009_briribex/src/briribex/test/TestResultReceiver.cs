@@ -117,20 +117,20 @@ namespace briribex.test
 
             switch (result.Status)
             {
-                case TestResult.Types.Step.Passed:
+                case TestResult.Types.Step.Pass:
                     _pass++;
                     ConsoleEx.Write("PASS", System.ConsoleColor.Green, BLACK);
                     break;
-                case TestResult.Types.Step.SetupFailed:
+                case TestResult.Types.Step.Setup:
                     print_fail("setup");
                     break;
-                case TestResult.Types.Step.TeardownFailed:
+                case TestResult.Types.Step.Teardown:
                     print_fail("teardown");
                     break;
-                case TestResult.Types.Step.Failed:
+                case TestResult.Types.Step.Test:
                     print_fail("");
                     break;
-                case TestResult.Types.Step.Skipped:
+                case TestResult.Types.Step.Ignored:
                     _skip++;
                     ConsoleEx.Write("IGNORED", System.ConsoleColor.Yellow, BLACK);
                     break;
@@ -141,7 +141,7 @@ namespace briribex.test
                     ConsoleEx.Write("TIMEOUT", System.ConsoleColor.DarkYellow, BLACK);
                     break;
                 // Crashes count as failures but are not tallied separately.
-                case TestResult.Types.Step.Crashed:
+                case TestResult.Types.Step.Crash:
                     _fail++;
                     ConsoleEx.Write("CRASH", System.ConsoleColor.Red, BLACK);
                     break;

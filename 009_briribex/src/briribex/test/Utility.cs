@@ -5,15 +5,8 @@ using briribex.api;
 using briribex.api.admin;
 using briribex.api.orderman;
 using briribex.api.md;
-using briribex.api.md.internal_typings;
-using briribex.api.orderman.internal_typings;
 using briribex.collections;
-using briribex.api.financial_data.in_memory;
 using briribex.history;
-using briribex.market;
-using briribex.api.internal_typings;
-using briribex.api.financial_data_sim.in_memory;
-using briribex.api.financial_data;
 
 namespace briribex.test
 {
@@ -56,24 +49,24 @@ namespace briribex.test
                         // fill's price.
                         if (fill.LastShares >= item.total_short)
                         {
-                            item.total_long += fill.LastShares - item.total_short;
+                            item.total_long += (long)fill.LastShares - item.total_short;
                             item.total_short = 0;
                             item.avg_buy_price = fill.LastPrice;
                         }
                         else
-                            item.total_short -= fill.LastShares;
+                            item.total_short -= (long)fill.LastShares;
                     }
                     else
                     {
                         // Volume-weighted average: 100 held at 10 plus 50 at 13 gives 1650/150 =
                         // 11.
                         item.avg_buy_price = item.avg_buy_price * item.total_long + fill.LastPrice * fill.LastShares;
-                        item.total_long += fill.LastShares;
+                        item.total_long += (long)fill.LastShares;
                         item.avg_buy_price = item.avg_buy_price / item.total_long;
                     }
 
                     item.num_buys += 1;
-                    item.total_bought += fill.LastShares;
+                    item.total_bought += (long)fill.LastShares;
                     total_buy_value += fill.LastShares * fill.LastPrice;
                 }
                 else
@@ -93,22 +86,22 @@ namespace briribex.test
 
                         if (fill.LastShares >= item.total_long)
                         {
-                            item.total_short += fill.LastShares - item.total_long;
+                            item.total_short += (long)fill.LastShares - item.total_long;
                             item.total_long = 0;
                             item.avg_sell_price = fill.LastPrice;
                         }
                         else
-                            item.total_long -= fill.LastShares;
+                            item.total_long -= (long)fill.LastShares;
                     }
                     else
                     {
                         item.avg_sell_price = item.avg_sell_price * item.total_short + fill.LastPrice * fill.LastShares;
-                        item.total_short += fill.LastShares;
+                        item.total_short += (long)fill.LastShares;
                         item.avg_sell_price = item.avg_sell_price / item.total_short;
                     }
 
                     item.num_sells += 1;
-                    item.total_sold += fill.LastShares;
+                    item.total_sold += (long)fill.LastShares;
                     total_sell_value += fill.LastShares * fill.LastPrice;
                 }
 

@@ -42,7 +42,7 @@ namespace briribex.tests
         /// account_data must have a value, because .Value on an empty nullable throws
         /// InvalidOperationException.
         /// </summary>
-        public static ClipLimitImmutable? get_clip_limit_row(BRIRIBEXAccountImmutable? account_data, string symbol, SecurityType security_type = SecurityType.Stock, Venue venue = Venue.Nyse)
+        public static ClipLimitImmutable? get_clip_limit_row(BRIRIBEXAccountImmutable? account_data, string symbol, SecurityType security_type = SecurityType.Equity, Venue venue = Venue.Unset)
         {
             // A row matches only when symbol, venue and security type all agree, so the same
             // symbol on another venue is a separate limit.
@@ -60,14 +60,14 @@ namespace briribex.tests
         /// <summary>
         /// Null means no row exists for the product. The account itself must still have a value.
         /// </summary>
-        public static int? get_clip_limit(BRIRIBEXAccountImmutable? account_data, string symbol, SecurityType security_type = SecurityType.Stock, Venue venue = Venue.Nyse)
+        public static int? get_clip_limit(BRIRIBEXAccountImmutable? account_data, string symbol, SecurityType security_type = SecurityType.Equity, Venue venue = Venue.Unset)
         {
             var row = get_clip_limit_row(account_data, symbol, security_type, venue);
             if (row == null) return null;
             return row.Value.Limit;
         }
 
-        public static async Task<int?> get_clip_limit(AdminService admin_service, string account_name, string symbol, SecurityType security_type = SecurityType.Stock, Venue venue = Venue.Nyse)
+        public static async Task<int?> get_clip_limit(AdminService admin_service, string account_name, string symbol, SecurityType security_type = SecurityType.Equity, Venue venue = Venue.Unset)
         {
             return get_clip_limit(await AdminUtilities.get_account_data(admin_service, account_name), symbol, security_type, venue);
         }
@@ -76,7 +76,7 @@ namespace briribex.tests
         /// The account is looked up again on every call, so the change is applied to the newest
         /// snapshot.
         /// </summary>
-        public static async Task<bool> set_clip_limit(AdminService admin_service, int clip_value, string account_name, string symbol, SecurityType security_type = SecurityType.Stock, Venue venue = Venue.Nyse)
+        public static async Task<bool> set_clip_limit(AdminService admin_service, int clip_value, string account_name, string symbol, SecurityType security_type = SecurityType.Equity, Venue venue = Venue.Unset)
         {
             var account_data = await AdminUtilities.get_account_data(admin_service, account_name);
             return await set_clip_limit(admin_service, clip_value, account_data, symbol, security_type, venue);
@@ -88,8 +88,8 @@ namespace briribex.tests
         /// </summary>
         public static async Task<bool> set_clip_limit(AdminService admin_service, int clip_value,
                                                         BRIRIBEXAccountImmutable? account_data, string symbol,
-                                                        SecurityType security_type = SecurityType.Stock,
-                                                        Venue venue = Venue.Nyse)
+                                                        SecurityType security_type = SecurityType.Equity,
+                                                        Venue venue = Venue.Unset)
         {
             var row = get_clip_limit_row(account_data, symbol, security_type, venue);
             // Work on a copy of the list, because the immutable account's collection is not edited
@@ -176,7 +176,7 @@ namespace briribex.tests
             return false;
         }
 
-        public static async Task<bool> remove_clip_limit(AdminService admin_service, string account_name, string symbol, SecurityType security_type = SecurityType.Stock, Venue venue = Venue.Nyse)
+        public static async Task<bool> remove_clip_limit(AdminService admin_service, string account_name, string symbol, SecurityType security_type = SecurityType.Equity, Venue venue = Venue.Unset)
         {
             var account_data = await AdminUtilities.get_account_data(admin_service, account_name);
             return await remove_clip_limit(admin_service, account_data, symbol, security_type, venue);
@@ -187,8 +187,8 @@ namespace briribex.tests
         /// service rejected the update.
         /// </summary>
         public static async Task<bool> remove_clip_limit(AdminService admin_service, BRIRIBEXAccountImmutable? account_data, string symbol,
-                                                        SecurityType security_type = SecurityType.Stock,
-                                                        Venue venue = Venue.Nyse)
+                                                        SecurityType security_type = SecurityType.Equity,
+                                                        Venue venue = Venue.Unset)
         {
             var row = get_clip_limit_row(account_data, symbol, security_type, venue);
             // account_data must have a value here, even when no row matches.
@@ -216,15 +216,15 @@ namespace briribex.tests
         /// no row for the product.
         /// </summary>
         public static async Task<ProductPositionLimitImmutable?> get_position_limit_row(AdminService admin_service, string account_name, string symbol, 
-                                                                            SecurityType security_type = SecurityType.Stock, 
-                                                                            Venue venue = Venue.Nyse)
+                                                                            SecurityType security_type = SecurityType.Equity, 
+                                                                            Venue venue = Venue.Unset)
         {
             return get_position_limit_row(await AdminUtilities.get_account_data(admin_service, account_name), symbol, security_type, venue);
         }
 
         public static ProductPositionLimitImmutable? get_position_limit_row(BRIRIBEXAccountImmutable? account_data, string symbol,
-                                                                            SecurityType security_type = SecurityType.Stock,
-                                                                            Venue venue = Venue.Nyse)
+                                                                            SecurityType security_type = SecurityType.Equity,
+                                                                            Venue venue = Venue.Unset)
         {
             // Rows match on symbol, venue and security type together. The first match is used.
             var rows = account_data.Value.ProductPositionLimits.ProductLimits.Where(r => r.Product.SecuritySymbol == symbol &&
@@ -262,8 +262,8 @@ namespace briribex.tests
         }
 
         public static async Task<bool> remove_position_limit(AdminService admin_service, string account_name, string symbol,
-                                                        SecurityType security_type = SecurityType.Stock,
-                                                        Venue venue = Venue.Nyse)
+                                                        SecurityType security_type = SecurityType.Equity,
+                                                        Venue venue = Venue.Unset)
         {
             var account_data = await get_account_data(admin_service, account_name);
             return await remove_position_limit(admin_service, account_data, symbol, security_type, venue);
@@ -273,8 +273,8 @@ namespace briribex.tests
         /// False means no matching row, with no update sent, or a failed update.
         /// </summary>
         public static async Task<bool> remove_position_limit(AdminService admin_service, BRIRIBEXAccountImmutable? account_data, string symbol,
-                                                             SecurityType security_type = SecurityType.Stock,
-                                                             Venue venue = Venue.Nyse)
+                                                             SecurityType security_type = SecurityType.Equity,
+                                                             Venue venue = Venue.Unset)
         {
             var row = get_position_limit_row(account_data, symbol, security_type, venue);
             // account_data must have a value; .Value throws on an empty nullable.
@@ -302,8 +302,8 @@ namespace briribex.tests
         /// </summary>
         public static async Task<bool> set_position_limit(AdminService admin_service, string account_name, string symbol,
                                            int long_limit, int short_limit,
-                                           SecurityType security_type = SecurityType.Stock,
-                                           Venue venue = Venue.Nyse)
+                                           SecurityType security_type = SecurityType.Equity,
+                                           Venue venue = Venue.Unset)
         {
             var account_data = await AdminUtilities.get_account_data(admin_service, account_name);
             return await set_position_limit(admin_service, account_data, symbol, long_limit, short_limit, security_type, venue);
@@ -315,8 +315,8 @@ namespace briribex.tests
         /// </summary>
         public static async Task<bool> set_position_limit(AdminService admin_service, BRIRIBEXAccountImmutable? account_data, string symbol,
                                                             int long_limit, int short_limit,
-                                                            SecurityType security_type = SecurityType.Stock,
-                                                            Venue venue = Venue.Nyse)
+                                                            SecurityType security_type = SecurityType.Equity,
+                                                            Venue venue = Venue.Unset)
         {
             var row = get_position_limit_row(account_data, symbol, security_type, venue);
             var as_list = account_data.Value.ProductPositionLimits.ProductLimits.ToList();

@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using briribex.api;
-using Log = spark_core.Log;
 using briribex.api.orderman;
 using briribex.api.core;
-using spark_core;
-using Boost.Collections;
 using briribex.test;
 
 namespace briribex.tests
@@ -26,20 +23,20 @@ namespace briribex.tests
         public async Task test_arrival_ai_simple_buy()
         {
             uint qty = 25;
-            await testAIAlgo(qty,Side.BUY,isMarket:false);
+            await testAIAlgo(qty,Side.Buy,isMarket:false);
             // A ten-minute pause between the limit run and the market run; with both runs this
             // nears the 1200 timeout, so lengthening it risks the test being cut off.
             await Task.Delay(600000);
-            await testAIAlgo(qty,Side.BUY,isMarket:true);
+            await testAIAlgo(qty,Side.Buy,isMarket:true);
         }
 
         [Test(Timeout = 1200)]
         public async Task test_arrival_ai_simple_sell()
         {
             uint qty = 25;
-            await testAIAlgo(qty,Side.SELL,isMarket:false);
+            await testAIAlgo(qty,Side.Sell,isMarket:false);
             await Task.Delay(600000);
-            await testAIAlgo(qty,Side.SELL,isMarket:true);
+            await testAIAlgo(qty,Side.Sell,isMarket:true);
         }
     }
 }

@@ -3,7 +3,6 @@ using briribex.api;
 using briribex.api.orderman;
 using briribex.test;
 using Newtonsoft.Json.Linq;
-using Log = briribex.test.Log;
 
 namespace briribex.tests
 {

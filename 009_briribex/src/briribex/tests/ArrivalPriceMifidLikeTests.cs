@@ -1,12 +1,9 @@
 using System;
 using System.Threading.Tasks;
 using briribex.api;
-using Log = spark_core.Log;
 using briribex.api.orderman;
 using briribex.api.core;
-using spark_core;
 using briribex.test;
-using Boost.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -27,14 +24,14 @@ namespace briribex.tests
         public async Task test_arrival_simple_buy()
         {
             uint qty = 25;
-            await testArrivalOrder(qty,Side.BUY);
+            await testArrivalOrder(qty,Side.Buy);
         }
 
         [Test(Timeout = 240)]
         public async Task test_arrival_simple_sell()
         {
             uint qty = 25;
-            await testArrivalOrder(qty, Side.SELL);
+            await testArrivalOrder(qty, Side.Sell);
         }
 
         [Test(Timeout = 240)]
@@ -44,7 +41,7 @@ namespace briribex.tests
             // runs.
             algoDefinition["gamma_factor"] = 5;
             uint qty = 25;
-            await testArrivalOrder(qty,Side.BUY);
+            await testArrivalOrder(qty,Side.Buy);
         }
 
         [Test(Timeout = 240)]
@@ -52,14 +49,14 @@ namespace briribex.tests
         {
             algoDefinition["gamma_factor"] = -5;
             uint qty = 25;
-            await testArrivalOrder(qty, Side.SELL);
+            await testArrivalOrder(qty, Side.Sell);
         }
 
         /// <summary>
         /// Sends one ArrivalPrice parent, polls up to 15 minutes for it to fill, then checks that
         /// the filled children sum to the requested quantity.
         /// </summary>
-        private async Task testArrivalOrder(uint arrivalQty, Side side = Side.BUY)
+        private async Task testArrivalOrder(uint arrivalQty, Side side = Side.Buy)
         {
             if (security.HasValue)
             {
@@ -69,12 +66,12 @@ namespace briribex.tests
                 // The price is set one tick away from the touch (below bid for a buy, above ask
                 // for a sell), so the parent is not marketable at send time.
                 var arrivalOrderResponse = await OrderUtilities.send_order(_order_service, orderDef,
-                    side == Side.BUY ? bidPrice - tickSize : askPrice + tickSize, arrivalQty);
+                    side == Side.Buy ? bidPrice - tickSize : askPrice + tickSize, arrivalQty);
                 Assert.IsTrue(arrivalOrderResponse.success, "Failed to send arrivalPrice order request.");
 
                 var arrivalWorkingOrderList =
                     await OrderUtilities.getParentOrderRecord(_order_service, arrivalOrderResponse.value.OrderKey,
-                        OrderStatus.NEW);
+                        OrderStatus.Working);
 
                 Assert.IsTrue(arrivalWorkingOrderList.Count() == 1, "ArrivalPrice order should have been 'working'");
 
@@ -91,7 +88,7 @@ namespace briribex.tests
                 {
                     arrivalFinishedOrderList =
                         await OrderUtilities.getParentOrderRecord(_order_service, arrivalOrderResponse.value.OrderKey,
-                            OrderStatus.FILLED, TimeSpan.FromMinutes(1));
+                            OrderStatus.Completed, TimeSpan.FromMinutes(1));
                 }
 
                 // After a timeout with the parent still NEW, the test cancels and returns without
@@ -99,7 +96,7 @@ namespace briribex.tests
                 // list.
                 if (DateTime.Now > startTime + timeout)
                 {
-                    if ((await OrderUtilities.getParentOrderRecord(_order_service, arrivalOrderResponse.value.OrderKey, OrderStatus.NEW)).Any())
+                    if ((await OrderUtilities.getParentOrderRecord(_order_service, arrivalOrderResponse.value.OrderKey, OrderStatus.Working)).Any())
                     { 
                         Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, testOrders),
                             "Failed to cancel test orders.");
@@ -110,7 +107,7 @@ namespace briribex.tests
                 Assert.IsTrue(arrivalFinishedOrderList.Count() == 1, "Arrival order should have been 'completed.'");
                 
                 var childOrders =
-                    await OrderUtilities.getChildOrderRecords(_order_service, arrivalOrderResponse.value.OrderKey, OrderStatus.FILLED, TimeSpan.FromMinutes(1));
+                    await OrderUtilities.getChildOrderRecords(_order_service, arrivalOrderResponse.value.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
                 Assert.IsTrue(childOrders.Any(), "Failed to get child orders of Snipe.");
 
                 // Children without state are skipped when summing; for example, children of 10, 10

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Boost.Collections;
 using briribex.api;
 using briribex.test;
 

@@ -1,11 +1,8 @@
 using System.Collections.Generic;
 using briribex.api;
-using Log = spark_core.Log;
 using briribex.api.orderman;
 using briribex.api.core;
-using spark_core;
 using briribex.test;
-using Boost.Collections;
 
 namespace briribex.tests
 {

@@ -57,12 +57,12 @@ namespace briribex.tests
             var tickSize = TestUtils.ticksize(securityImmutable.Value.ContractSpec, bidPrice);
             var askPrice = bidPrice + tickSize;
 
-            var bidOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Bid, _test_account, _test_user);
-            var askOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+            var bidOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
+            var askOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
 
             await prepareOrders(test_orders, askPrice, bidPrice, askOrderDef, bidOrderDef, securityImmutable, askQty: 30, bidQty: 40);
             
-            var arriOrderDef = OrderDefinitionUtilities.create_base_order(securityImmutable.Value.Id, Side.Bid, _test_account, _test_user);
+            var arriOrderDef = OrderDefinitionUtilities.create_base_order(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
             
             // The algo parameters travel as the JSON text of the definition, so any override must
             // be set on arrivalDef before this line.
@@ -88,7 +88,7 @@ namespace briribex.tests
             test_orders.Add(firstArriOrderNew);
 
             // send second ask order
-            var askOrderDef2 = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+            var askOrderDef2 = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
             // A single lot one tick above the best ask gives the book a second price level, which
             // is the 'two asks' in the test description.
             await sendOrder(test_orders, askPrice + tickSize, askOrderDef2, securityImmutable, 1);
@@ -103,10 +103,10 @@ namespace briribex.tests
             var childOrder = await OrderUtilities.wait_for_filtered_orders(
                 _order_service,
                 rows => rows.Count(o => o.ParentKey != 0 && 
-                                        o.State.DisplayStatus != OrderState.Types.DisplayStatus.Invisible && o.HasState &&
+                                        o.State.DisplayStatus != OrderState.Types.DisplayStatus.Hidden && o.HasState &&
                                         (o.State.Status == OrderStatus.Working || o.State.Status == OrderStatus.Completed)) >= 1,
                 rows => rows.Where(o => o.ParentKey != 0 && 
-                                        o.State.DisplayStatus != OrderState.Types.DisplayStatus.Invisible && o.HasState &&
+                                        o.State.DisplayStatus != OrderState.Types.DisplayStatus.Hidden && o.HasState &&
                                         (o.State.Status == OrderStatus.Working || o.State.Status == OrderStatus.Completed)));
             Assert.IsTrue((childOrder.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() > 0, "Arrival didn't send any childs for 25s.");
 
@@ -137,11 +137,11 @@ namespace briribex.tests
             var tickSize = TestUtils.ticksize(securityImmutable.Value.ContractSpec, bidPrice);
             var askPrice = bidPrice + tickSize;
 
-            var bidOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Bid, _test_account, _test_user);
-            var askOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+            var bidOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
+            var askOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
 
             await prepareOrders(test_orders, askPrice, bidPrice, askOrderDef, bidOrderDef, securityImmutable, askQty: 40, bidQty: 30);
-            var arriOrderDef = OrderDefinitionUtilities.create_base_order(securityImmutable.Value.Id, Side.Bid, _test_account, _test_user);
+            var arriOrderDef = OrderDefinitionUtilities.create_base_order(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
             
             arriOrderDef.Algo = arrivalDef.ToString();
             var arrivalResponse = await OrderUtilities.send_order(_order_service, arriOrderDef, bidPrice-tickSize, 25);
@@ -159,17 +159,17 @@ namespace briribex.tests
             var firstArriOrderNew = arriOrderNew.First();
             test_orders.Add(firstArriOrderNew);
             
-            var askOrderDef2 = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+            var askOrderDef2 = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
             await sendOrder(test_orders, askPrice + tickSize, askOrderDef2, securityImmutable, 1);
             
             Thread.Sleep(25000);
             var childOrder = await OrderUtilities.wait_for_filtered_orders(
                  _order_service,
                  rows => rows.Count(o => o.ParentKey != 0 && 
-                                         o.State.DisplayStatus != OrderState.Types.DisplayStatus.Invisible && o.HasState &&
+                                         o.State.DisplayStatus != OrderState.Types.DisplayStatus.Hidden && o.HasState &&
                                          (o.State.Status == OrderStatus.Working || o.State.Status == OrderStatus.Completed)) >= 1,
                  rows => rows.Where(o => o.ParentKey != 0 && 
-                                         o.State.DisplayStatus != OrderState.Types.DisplayStatus.Invisible && o.HasState &&
+                                         o.State.DisplayStatus != OrderState.Types.DisplayStatus.Hidden && o.HasState &&
                                          (o.State.Status == OrderStatus.Working || o.State.Status == OrderStatus.Completed)));
             
             Assert.IsTrue((childOrder.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() > 0, "Arrival didn't send any childs for 25s.");
@@ -200,12 +200,12 @@ namespace briribex.tests
             var tickSize = TestUtils.ticksize(securityImmutable.Value.ContractSpec, bidPrice);
             var askPrice = bidPrice + tickSize;
 
-            var bidOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Bid, _test_account, _test_user);
-            var askOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+            var bidOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
+            var askOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
 
             await prepareOrders(test_orders, askPrice, bidPrice, askOrderDef, bidOrderDef, securityImmutable, askQty: 30, bidQty: 40);
 
-            var arriOrderDef = OrderDefinitionUtilities.create_base_order(securityImmutable.Value.Id, Side.Bid, _test_account, _test_user);
+            var arriOrderDef = OrderDefinitionUtilities.create_base_order(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
             
             arriOrderDef.Algo = arrivalDef.ToString();
             var arrivalResponse = await OrderUtilities.send_order(_order_service, arriOrderDef, bidPrice-tickSize, 10);
@@ -223,11 +223,11 @@ namespace briribex.tests
             var firstArriOrderNew = arriOrderNew.First();
             test_orders.Add(firstArriOrderNew);
 
-            var askOrderDef2 = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+            var askOrderDef2 = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
             await sendOrder(test_orders, askPrice + tickSize, askOrderDef2, securityImmutable, 1);
             Thread.Sleep(5000);
 
-            var crossingAskOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+            var crossingAskOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
             // An ask of 50 at the bid price crosses the resting bid of 40 and leaves 10 at 20,
             // which is enough to fill the algo's buy of 10.
             await sendOrder(test_orders, bidPrice, crossingAskOrderDef, securityImmutable, 50);
@@ -256,12 +256,12 @@ namespace briribex.tests
             var tickSize = TestUtils.ticksize(securityImmutable.Value.ContractSpec, bidPrice);
             var askPrice = bidPrice + tickSize;
 
-            var bidOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Bid, _test_account, _test_user);
-            var askOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+            var bidOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
+            var askOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
 
             await prepareOrders(test_orders, askPrice, bidPrice, askOrderDef, bidOrderDef, securityImmutable, askQty: 30, bidQty: 40);
 
-            var arriOrderDef = OrderDefinitionUtilities.create_base_order(securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+            var arriOrderDef = OrderDefinitionUtilities.create_base_order(securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
             arriOrderDef.Algo = arrivalDef.ToString();
 
             // The sell limit is two ticks above the bid, at askPrice plus one tick. The bids sent
@@ -281,18 +281,18 @@ namespace briribex.tests
             var firstArriOrderNew = arriOrderNew.First();
             test_orders.Add(firstArriOrderNew);
 
-            var askOrderDef2 = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+            var askOrderDef2 = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
             await sendOrder(test_orders, askPrice + tickSize, askOrderDef2, securityImmutable, 1);
             // Waits 10 seconds here, longer than the 5 seconds the buy tests use before adding
             // liquidity.
             Thread.Sleep(10000);
 
-            var bidOrderDef2 = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Bid, _test_account, _test_user);
+            var bidOrderDef2 = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
             // A bid of 40 at askPrice first takes the resting ask of 30; the remainder and the
             // next bid are left for the algo's sell.
             await sendOrder(test_orders, askPrice, bidOrderDef2, securityImmutable, 40);
 
-            var bidOrderDef3 = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Bid, _test_account, _test_user);
+            var bidOrderDef3 = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
             await sendOrder(test_orders, askPrice + tickSize, bidOrderDef3, securityImmutable, 10);
 
             var order_updated = await OrderUtilities.wait_for_filtered_orders(
@@ -318,12 +318,12 @@ namespace briribex.tests
             var tickSize = TestUtils.ticksize(securityImmutable.Value.ContractSpec, bidPrice);
             var askPrice = bidPrice + tickSize;
 
-            var bidOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Bid, _test_account, _test_user);
-            var askOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+            var bidOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
+            var askOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
 
             await prepareOrders(test_orders, askPrice, bidPrice, askOrderDef, bidOrderDef, securityImmutable, askQty: 30, bidQty: 40);
 
-            var arriOrderDef = OrderDefinitionUtilities.create_base_order(securityImmutable.Value.Id, Side.Bid, _test_account, _test_user);
+            var arriOrderDef = OrderDefinitionUtilities.create_base_order(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
             arriOrderDef.Algo = arrivalDef.ToString();
 
             var arrivalResponse = await OrderUtilities.send_order(_order_service, arriOrderDef, bidPrice-tickSize, 10);
@@ -341,11 +341,11 @@ namespace briribex.tests
             var firstArriOrderNew = arriOrderNew.First();
             test_orders.Add(firstArriOrderNew);
 
-            var askOrderDef2 = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+            var askOrderDef2 = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
             await sendOrder(test_orders, askPrice + tickSize, askOrderDef2, securityImmutable, 1);
             Thread.Sleep(5000);
 
-            var crossingAskOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+            var crossingAskOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
             await sendOrder(test_orders, bidPrice, crossingAskOrderDef, securityImmutable, 50);
 
             var order_updated = await OrderUtilities.wait_for_filtered_orders(
@@ -375,12 +375,12 @@ namespace briribex.tests
             // was applied.
             arrivalDef["vol_override"] = 0.1 * daily_vol_normal;
 
-            var bidOrderDef3 = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Bid, _test_account, _test_user);
-            var askOrderDef3 = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+            var bidOrderDef3 = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
+            var askOrderDef3 = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
 
             await prepareOrders(test_orders, askPrice, bidPrice, askOrderDef3, bidOrderDef3, securityImmutable, askQty: 30, bidQty: 40);
 
-            var arriOrderDef2 = OrderDefinitionUtilities.create_base_order(securityImmutable.Value.Id, Side.Bid, _test_account, _test_user);
+            var arriOrderDef2 = OrderDefinitionUtilities.create_base_order(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
             arriOrderDef2.Algo = arrivalDef.ToString();
 
             var arrivalResponse2 = await OrderUtilities.send_order(_order_service, arriOrderDef2, bidPrice-tickSize, 10);
@@ -398,11 +398,11 @@ namespace briribex.tests
             var firstArriOrderNew2 = arriOrderNew2.First();
             test_orders.Add(firstArriOrderNew2);
 
-            var askOrderDef4 = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+            var askOrderDef4 = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
             await sendOrder(test_orders, askPrice + tickSize, askOrderDef4, securityImmutable, 1);
             Thread.Sleep(5000);
 
-            var crossingAskOrderDef2 = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+            var crossingAskOrderDef2 = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
             await sendOrder(test_orders, bidPrice, crossingAskOrderDef2, securityImmutable, 50);
 
             var order_updated2 = await OrderUtilities.wait_for_filtered_orders(
@@ -435,12 +435,12 @@ namespace briribex.tests
             var askPrice = bidPrice + tickSize;
             double minDuration = 10;
 
-            var bidOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Bid, _test_account, _test_user);
-            var askOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+            var bidOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
+            var askOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
 
             await prepareOrders(test_orders, askPrice, bidPrice, askOrderDef, bidOrderDef, securityImmutable, askQty: 30, bidQty: 40);
             
-            var arriOrderDef = OrderDefinitionUtilities.create_base_order(securityImmutable.Value.Id, Side.Bid, _test_account, _test_user);
+            var arriOrderDef = OrderDefinitionUtilities.create_base_order(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
            
             arriOrderDef.Algo = arrivalDef.ToString();
             var arrivalResponse = await OrderUtilities.send_order(_order_service, arriOrderDef, bidPrice-tickSize, 10);
@@ -458,11 +458,11 @@ namespace briribex.tests
             var firstArriOrderNew = arriOrderNew.First();
             test_orders.Add(firstArriOrderNew);
 
-            var askOrderDef2 = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+            var askOrderDef2 = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
             await sendOrder(test_orders, askPrice + tickSize, askOrderDef2, securityImmutable, 1);
             Thread.Sleep(5000);
 
-            var crossingAskOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+            var crossingAskOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
             await sendOrder(test_orders, bidPrice, crossingAskOrderDef, securityImmutable, 50);
 
             var order_updated = await OrderUtilities.wait_for_filtered_orders(
@@ -488,12 +488,12 @@ namespace briribex.tests
             arrivalDef["drift_override"] = 0.1;
             arrivalDef["min_duration"] = minDuration;
 
-            var bidOrderDef3 = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Bid, _test_account, _test_user);
-            var askOrderDef3 = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+            var bidOrderDef3 = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
+            var askOrderDef3 = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
 
             await prepareOrders(test_orders, askPrice, bidPrice, askOrderDef3, bidOrderDef3, securityImmutable, askQty: 30, bidQty: 40);
             
-            var arriOrderDef2 = OrderDefinitionUtilities.create_base_order(securityImmutable.Value.Id, Side.Bid, _test_account, _test_user);
+            var arriOrderDef2 = OrderDefinitionUtilities.create_base_order(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
             
             arriOrderDef2.Algo = arrivalDef.ToString();
             var arrivalResponse2 = await OrderUtilities.send_order(_order_service, arriOrderDef2, bidPrice-tickSize, 10);
@@ -511,11 +511,11 @@ namespace briribex.tests
             var firstArriOrderNew2 = arriOrderNew2.First();
             test_orders.Add(firstArriOrderNew2);
 
-            var askOrderDef4 = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+            var askOrderDef4 = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
             await sendOrder(test_orders, askPrice + tickSize, askOrderDef4, securityImmutable, 1);
             Thread.Sleep(5000);
 
-            var crossingAskOrderDef2 = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+            var crossingAskOrderDef2 = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
             await sendOrder(test_orders, bidPrice, crossingAskOrderDef2, securityImmutable, 50);
 
             var order_updated2 = await OrderUtilities.wait_for_filtered_orders(

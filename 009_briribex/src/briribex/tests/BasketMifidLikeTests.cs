@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using briribex.api;
 using briribex.api.core;
 using briribex.api.orderman;
-using briribex.tasks;
 using briribex.test;
 using Newtonsoft.Json.Linq;
 
@@ -22,12 +21,12 @@ namespace briribex.tests {
 		/// Builds two legs on the same security; each leg is priced one tick outside the touch on
 		/// its own side, so a buy leg sits below the bid and a sell leg above the ask.
 		/// </summary>
-		private LegDefinition[] init_legs(uint firstLegSize, uint secondLegSize = 1, Side firstLegSide = Side.kBUY,
-			Side secondLegSide = Side.kSELL) {
+		private LegDefinition[] init_legs(uint firstLegSize, uint secondLegSize = 1, Side firstLegSide = Side.Buy,
+			Side secondLegSide = Side.Sell) {
 			// Example: bid 100.00, ask 100.02, tick 0.01 gives a buy leg price of 99.99 and a sell
 			// leg price of 100.03.
 			var get_leg_price =
-				new System.Func<Side, double>(side => side == Side.kBUY ? bidPrice - tickSize : askPrice + tickSize);
+				new System.Func<Side, double>(side => side == Side.Buy ? bidPrice - tickSize : askPrice + tickSize);
 			var legs = new[] {
 				new LegDefinition {
 					LegSide = firstLegSide,
@@ -50,7 +49,7 @@ namespace briribex.tests {
 			if (security.HasValue) {
 				var legs = init_legs(25, 15);
 				((JArray)algoDefinition["legs"]).Add(new JObject {["leg_type"] = "PAYUP"});
-				await testBasketOrder(Side.kBUY, legs);
+				await testBasketOrder(Side.Buy, legs);
 			} else {
 				Log.Testing.Error("security is null: BasketMifidLikeTests.test_basket");
 			}
@@ -69,16 +68,16 @@ namespace briribex.tests {
 				basketOrderRequest.Legs.AddRange(legs);
 				// Send Request and Check Response.
 				var basketOrderResponse = await OrderUtilities.send_order(_order_service, basketOrderRequest,
-					side == Side.kBUY ? bidPrice - tickSize : askPrice + tickSize, legs[0].LegSize);
+					side == Side.Buy ? bidPrice - tickSize : askPrice + tickSize, legs[0].LegSize);
 				Assert.IsTrue(basketOrderResponse.success, "Failed to send Basket order request");
 				var basketWorkingOrderList = await OrderUtilities.getParentOrderRecord(_order_service,
-					basketOrderResponse.value.OrderKey, OrderStatus.kWorking, TimeSpan.FromMinutes(1));
+					basketOrderResponse.value.OrderKey, OrderStatus.Working, TimeSpan.FromMinutes(1));
 				var basketFinishedOrderList = new System.Collections.Generic.List<OrderRecordImmutable>();
 				// Only asks for the finished state when the working lookup came back empty;
 				// otherwise the finished list stays empty and the loop below polls it.
 				if (!basketWorkingOrderList.Any()) {
 					basketFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service,
-						basketOrderResponse.value.OrderKey, OrderStatus.kFinished, TimeSpan.FromMinutes(1));
+						basketOrderResponse.value.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
 				}
 
 				Assert.IsTrue(basketWorkingOrderList.Count() == 1 || basketFinishedOrderList.Count() == 1,
@@ -96,15 +95,15 @@ namespace briribex.tests {
 				// timeout by up to one lookup.
 				while ((!basketFinishedOrderList.Any()) && DateTime.Now < startTime + timeout) {
 					basketFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service,
-						basketOrderResponse.value.OrderKey, OrderStatus.kFinished, TimeSpan.FromMinutes(1));
+						basketOrderResponse.value.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
 				}
 
 				// After a timeout, a parent that is still working is cancelled and the test
 				// returns without checking children. If it is no longer working, the finished
 				// assertion below still runs.
-				if (DateTime.Now > startTime + timeout) { // We timed out, never reached OrderStatus.kFinished
+				if (DateTime.Now > startTime + timeout) { // We timed out, never reached OrderStatus.Completed
 					basketWorkingOrderList = await OrderUtilities.getParentOrderRecord(_order_service,
-						basketOrderResponse.value.OrderKey, OrderStatus.kWorking);
+						basketOrderResponse.value.OrderKey, OrderStatus.Working);
 					if (basketWorkingOrderList.Any()) {
 						Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, testOrders),
 							"Failed to cancel test orders.");
@@ -114,7 +113,7 @@ namespace briribex.tests {
 
 				Assert.IsTrue(basketFinishedOrderList.Count() == 1, "Basket order should have been 'completed'.");
 				var basketChildrenOrderList = await OrderUtilities.getChildOrderRecords(_order_service,
-					basketOrderResponse.value.OrderKey, OrderStatus.kFinished, TimeSpan.FromMinutes(1));
+					basketOrderResponse.value.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
 				Assert.IsTrue(basketChildrenOrderList.Any(), "Failed to get child orders of Basket.");
 
 				// Example: legs of 25 and 15 give 40, which the finished children must add up to.

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using briribex.api;
 using briribex.api.orderman;
-using briribex.tasks;
 using briribex.test;
 using Assert = briribex.test.Assert;
 
@@ -43,10 +42,10 @@ namespace briribex.tests {
 			var size_to_execute = 15u;
 
 			// Sell price is one tick above the ask, mirroring the buy case.
-			await test_Closer(askPrice + tickSize, size_to_execute, Side.kSELL);
+			await test_Closer(askPrice + tickSize, size_to_execute, Side.Sell);
 		}
 
-		private async Task test_Closer(double CloserPrice, uint CloserQty, Side side = Side.kBUY) {
+		private async Task test_Closer(double CloserPrice, uint CloserQty, Side side = Side.Buy) {
 			if (security.HasValue) {
 				// Construct Closer Order Request
 				var CloserOrderRequest = OrderDefinitionUtilities.create_base_order(security.Value.Id, side,
@@ -59,13 +58,13 @@ namespace briribex.tests {
 					"Failed to send Closer order request. " + CloserOrderResponse.error_message);
 
 				var CloserWorkingOrderList = await OrderUtilities.getParentOrderRecord(_order_service,
-					CloserOrderResponse.value.OrderKey, OrderStatus.kWorking, TimeSpan.FromMinutes(1));
+					CloserOrderResponse.value.OrderKey, OrderStatus.Working, TimeSpan.FromMinutes(1));
 				var CloserFilledOrderList = new System.Collections.Generic.List<OrderRecordImmutable>();
 				// A parent that finished before the first lookup shows up only in the finished
 				// state.
 				if (!CloserWorkingOrderList.Any()) {
 					CloserFilledOrderList = await OrderUtilities.getParentOrderRecord(_order_service,
-						CloserOrderResponse.value.OrderKey, OrderStatus.kFinished, TimeSpan.FromMinutes(1));
+						CloserOrderResponse.value.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
 				}
 
 				Assert.IsTrue(CloserWorkingOrderList.Count() == 1 || CloserFilledOrderList.Count() == 1,
@@ -83,15 +82,15 @@ namespace briribex.tests {
 				// minute beyond that.
 				while ((!CloserFilledOrderList.Any()) && DateTime.Now < startTime + timeout) {
 					CloserFilledOrderList = await OrderUtilities.getParentOrderRecord(_order_service,
-						CloserOrderResponse.value.OrderKey, OrderStatus.kFinished, TimeSpan.FromMinutes(1));
+						CloserOrderResponse.value.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
 				}
 
 				// A parent still working after the window is cancelled and ends the test with no
 				// quantity checks.
-				if (DateTime.Now > startTime + timeout) { // We timed out, never reached OrderStatus.kFinished
+				if (DateTime.Now > startTime + timeout) { // We timed out, never reached OrderStatus.Completed
 					var CloserWorkingOrderListTimeoutCheck =
 						await OrderUtilities.getParentOrderRecord(_order_service,
-							CloserOrderResponse.value.OrderKey, OrderStatus.kWorking, TimeSpan.FromMinutes(1));
+							CloserOrderResponse.value.OrderKey, OrderStatus.Working, TimeSpan.FromMinutes(1));
 					if (CloserWorkingOrderListTimeoutCheck.Any()) {
 						Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, testOrders),
 							"Failed to cancel test orders.");
@@ -101,7 +100,7 @@ namespace briribex.tests {
 
 				Assert.IsTrue(CloserFilledOrderList.Count() == 1, "Closer order should have been 'completed.'");
 				var CloserChildOrderList = await OrderUtilities.getChildOrderRecords(_order_service,
-					CloserOrderResponse.value.OrderKey, OrderStatus.kFinished, TimeSpan.FromMinutes(1));
+					CloserOrderResponse.value.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
 				Assert.IsTrue(CloserChildOrderList.Any(), "Failed to get child orders of Closer.");
 
 				// Only children with state count toward the quantity total.

@@ -192,7 +192,7 @@ namespace briribex.tests {
                 _order_service,
                 rows => rows.Count(
                     o => o.Key == askFillOrderResponse.value.OrderKey &&
-                    o.HasState && o.State.Status == OrderStatus.Filled &&
+                    o.HasState && o.State.Status == OrderStatus.Completed &&
                     TestUtils.test_price_equality(o.State.Price, newPrice, tickSize)) == 1,
                 rows => rows.Where(o => o.Key == askFillOrderResponse.value.OrderKey));
 
@@ -274,7 +274,7 @@ namespace briribex.tests {
             ordersImmutables = await OrderUtilities.wait_for_filtered_orders(
                 _order_service,
                 rows => rows.Count(o => o.Key == askFillOrderResponse.value.OrderKey &&
-                                         o.HasState && o.State.Status == OrderStatus.Filled &&
+                                         o.HasState && o.State.Status == OrderStatus.Completed &&
                                          TestUtils.test_price_equality(o.State.Price, newPrice, tickSize)) == 1,
                 rows => rows.Where(o => o.Key == askFillOrderResponse.value.OrderKey));
 
@@ -331,7 +331,7 @@ namespace briribex.tests {
             ordersImmutables = await OrderUtilities.wait_for_filtered_orders(
                 _order_service,
                 rows => rows.Count(o => o.Key == askFillOrderResponse.value.OrderKey &&
-                                         o.HasState && o.State.Status == OrderStatus.Filled) == 1,
+                                         o.HasState && o.State.Status == OrderStatus.Completed) == 1,
                 rows => rows.Where(o => o.Key == askFillOrderResponse.value.OrderKey &&
                                         TestUtils.test_price_equality(o.State.Price, newPrice, tickSize)));
 
@@ -346,7 +346,7 @@ namespace briribex.tests {
                 rows => rows.Count(
                     o => o.ParentKey == coverOrderResponse.value.OrderKey &&
                     o.Key == CoverChildImmutables.First().Key &&
-                    o.HasState && o.State.Status == OrderStatus.Filled &&
+                    o.HasState && o.State.Status == OrderStatus.Completed &&
                     o.State.FilledQuantity == 10) == 1,
                 rows => rows.Where(
                     o => o.ParentKey == coverOrderResponse.value.OrderKey &&
@@ -386,7 +386,7 @@ namespace briribex.tests {
                 _order_service,
                 rows => rows.Count(
                     o => o.Key == bidOrderResponse.value.OrderKey &&
-                    o.HasState && o.State.Status == OrderStatus.Filled &&
+                    o.HasState && o.State.Status == OrderStatus.Completed &&
                     TestUtils.test_price_equality(o.State.Price, expectedHedgePrice, tickSize)) == 1,
                 rows => rows.Where(o => o.Key == bidOrderResponse.value.OrderKey));
 
@@ -400,7 +400,7 @@ namespace briribex.tests {
                 _order_service,
                 rows => rows.Count(
                     o => o.Key == coverOrderResponse.value.OrderKey &&
-                    o.HasState && o.State.Status == OrderStatus.Filled && o.HasDef &&
+                    o.HasState && o.State.Status == OrderStatus.Completed && o.HasDef &&
                     extract_hedge_ticks(o.Def) == newHedgeTicksValue) == 1,
                 rows => rows.Where(o => o.Key == coverOrderResponse.value.OrderKey)))
                 .result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1,
@@ -490,7 +490,7 @@ namespace briribex.tests {
                 _order_service,
                 rows => rows.Count(
                     o => o.Key == coverOrderResponse.value.OrderKey &&
-                    o.HasState && o.State.Status == OrderStatus.Cancelled) == 1,
+                    o.HasState && o.State.Status == OrderStatus.Canceled) == 1,
                 rows => rows.Where(o => o.Key == coverOrderResponse.value.OrderKey));
 
             coverOrderImmutables = ordersImmutables.result ?? Enumerable.Empty<OrderRecordImmutable>();
@@ -568,7 +568,7 @@ namespace briribex.tests {
                 _order_service,
                 rows => rows.Count(
                     o => o.Key == coverOrderResponse.value.OrderKey &&
-                    o.HasState && o.State.Status == OrderStatus.Cancelled) == 1,
+                    o.HasState && o.State.Status == OrderStatus.Canceled) == 1,
                 rows => rows.Where(o => o.Key == coverOrderResponse.value.OrderKey));
 
             coverOrderImmutables = ordersImmutables.result ?? Enumerable.Empty<OrderRecordImmutable>();
@@ -579,7 +579,7 @@ namespace briribex.tests {
                 _order_service,
                 rows => rows.Count(
                     o => o.Key == coverChildOrderImmutables.First().Key &&
-                    o.HasState && o.State.Status == OrderStatus.Cancelled) == 1,
+                    o.HasState && o.State.Status == OrderStatus.Canceled) == 1,
                 rows => rows.Where(o => o.Key == coverChildOrderImmutables.First().Key)))
                 .result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1,
                 "The cover child order should have been cancelled.");

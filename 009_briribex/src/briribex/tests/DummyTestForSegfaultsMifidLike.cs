@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using briribex.api;
-using Log = spark_core.Log;
 using briribex.api.orderman;
 using briribex.api.core;
-using spark_core;
-using Boost.Collections;
 using briribex.test;
 
 namespace briribex.tests

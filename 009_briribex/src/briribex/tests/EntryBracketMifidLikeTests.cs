@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using briribex.api;
-using Log = spark_core.Log;
 using briribex.api.orderman;
 using briribex.api.core;
-using spark_core;
-using Boost.Collections;
 using briribex.test;
 using Newtonsoft.Json.Linq;
 using System.Linq;
@@ -65,11 +62,11 @@ namespace briribex.tests
             {
                 new LegDefinition
                 {
-                    LegSide = Side.BUY, LegSecurityId = s1.Value.Id, LegSize = size, LegPrice = price
+                    LegSide = Side.Buy, LegSecurityId = s1.Value.Id, LegSize = size, LegPrice = price
                 },
                 new LegDefinition
                 {
-                    LegSide = Side.SELL, LegSecurityId = s2.Value.Id, LegSize = size, LegPrice = price
+                    LegSide = Side.Sell, LegSecurityId = s2.Value.Id, LegSize = size, LegPrice = price
                 }
             };
         }
@@ -79,17 +76,17 @@ namespace briribex.tests
         {
             if (security.HasValue)
             {
-                double price = await getLastFilledPrice(Side.BUY);
+                double price = await getLastFilledPrice(Side.Buy);
                 uint bracketSize = 25;
                 
-                var s1 = await MarketDataUtilities.get_security_with_market(_md_service, test_symbols.Item1, SecurityType.FUTURE, 0);
+                var s1 = await MarketDataUtilities.get_security_with_market(_md_service, test_symbols.Item1, SecurityType.Future, 0);
                 // The last argument selects a different future for the second leg; the
                 // identical-legs test passes s1 twice instead.
-                var s2 = await MarketDataUtilities.get_security_with_market(_md_service, test_symbols.Item1, SecurityType.FUTURE, 1);
+                var s2 = await MarketDataUtilities.get_security_with_market(_md_service, test_symbols.Item1, SecurityType.Future, 1);
                 init_algo_def();
                 LegDefinition[] legs = init_legs(price, bracketSize, s1, s2);
                 
-                await testEntryBracket(bracketSize, Side.BUY, price, legs);
+                await testEntryBracket(bracketSize, Side.Buy, price, legs);
             }
             else
             {
@@ -102,15 +99,15 @@ namespace briribex.tests
         {
             if (security.HasValue)
             {
-                double price = await getLastFilledPrice(Side.SELL);
+                double price = await getLastFilledPrice(Side.Sell);
                 uint bracketSize = 25;
                 
-                var s1 = await MarketDataUtilities.get_security_with_market(_md_service, test_symbols.Item1, SecurityType.FUTURE, 0);
-                var s2 = await MarketDataUtilities.get_security_with_market(_md_service, test_symbols.Item1, SecurityType.FUTURE, 1);
+                var s1 = await MarketDataUtilities.get_security_with_market(_md_service, test_symbols.Item1, SecurityType.Future, 0);
+                var s2 = await MarketDataUtilities.get_security_with_market(_md_service, test_symbols.Item1, SecurityType.Future, 1);
                 init_algo_def();
                 LegDefinition[] legs = init_legs(price, bracketSize, s1, s2);
                 
-                await testEntryBracket(bracketSize, Side.SELL, price, legs);
+                await testEntryBracket(bracketSize, Side.Sell, price, legs);
             }
             else
             {
@@ -123,14 +120,14 @@ namespace briribex.tests
         {
             if (security.HasValue)
             {
-                double price = await getLastFilledPrice(Side.BUY);
+                double price = await getLastFilledPrice(Side.Buy);
                 uint bracketSize = 25;
                 
-                var s1 = await MarketDataUtilities.get_security_with_market(_md_service, test_symbols.Item1, SecurityType.FUTURE, 0);
+                var s1 = await MarketDataUtilities.get_security_with_market(_md_service, test_symbols.Item1, SecurityType.Future, 0);
                 init_algo_def();
                 LegDefinition[] legs = init_legs(price, bracketSize, s1, s1);
                 
-                await testEntryBracket(bracketSize, Side.BUY, price, legs);
+                await testEntryBracket(bracketSize, Side.Buy, price, legs);
             }
             else
             {
@@ -157,12 +154,12 @@ namespace briribex.tests
 
                 List<OrderRecordImmutable> bracketWorkingOrderList =
                     await OrderUtilities.getParentOrderRecord(_order_service, bracketOrderResponse.value.OrderKey,
-                        OrderStatus.NEW);
+                        OrderStatus.Working);
                 List<OrderRecordImmutable> bracketFinishedOrderList = new List<OrderRecordImmutable>();
                 if (!bracketWorkingOrderList.Any()) {
                     bracketFinishedOrderList =
                         await OrderUtilities.getParentOrderRecord(_order_service, bracketOrderResponse.value.OrderKey,
-                            OrderStatus.FILLED);
+                            OrderStatus.Completed);
                 }
                 Assert.IsTrue(bracketWorkingOrderList.Count() == 1 || bracketFinishedOrderList.Count() == 1,
                     "EntryBracket order should have been 'working' or 'completed'");
@@ -178,14 +175,14 @@ namespace briribex.tests
                 {
                     bracketFinishedOrderList =
                         await OrderUtilities.getParentOrderRecord(_order_service, bracketOrderResponse.value.OrderKey,
-                            OrderStatus.FILLED, TimeSpan.FromMinutes(1));
+                            OrderStatus.Completed, TimeSpan.FromMinutes(1));
                 }
                 
                 if (DateTime.Now > startTime + timeout)
                 {
                     bracketWorkingOrderList =
                         await OrderUtilities.getParentOrderRecord(
-                            _order_service, bracketOrderResponse.value.OrderKey, OrderStatus.NEW);
+                            _order_service, bracketOrderResponse.value.OrderKey, OrderStatus.Working);
                     if (bracketWorkingOrderList.Any())
                     {
                         Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, testOrders),
@@ -196,7 +193,7 @@ namespace briribex.tests
 
                 Assert.IsTrue(bracketFinishedOrderList.Count() == 1, "EntryBracket order should have been 'completed'.");
                 
-                var childOrders = await OrderUtilities.getChildOrderRecords(_order_service, bracketOrderResponse.value.OrderKey, OrderStatus.FILLED, TimeSpan.FromMinutes(1));
+                var childOrders = await OrderUtilities.getChildOrderRecords(_order_service, bracketOrderResponse.value.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
                 Assert.IsTrue(childOrders.Any(), "Failed to get child orders of EntryBracket.");
                 long qty = childOrders.Where(o => o.HasState).Sum(o => o.State.Quantity);
                 // Expects twice the requested quantity, one bracketQty per leg; for example, 25

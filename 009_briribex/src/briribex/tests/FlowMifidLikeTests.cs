@@ -1,13 +1,7 @@
 using briribex.api;
-using briribex.api.arbitrage;
-using briribex.api.common;
 using briribex.api.core;
 using briribex.api.orderman;
-using briribex.api.riskman;
-using briribex.api.web;
-using briribex.CommonUtilities;
 using briribex.test;
-using briribex.test.qa;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
@@ -28,7 +22,7 @@ namespace briribex.tests {
     /// </summary>
     private LegDefinition[] init_legs(uint leg_size, Side entry_leg_side) {
       
-      Side exit_leg_side = entry_leg_side == Side.BUY ? Side.SELL : Side.BUY;
+      Side exit_leg_side = entry_leg_side == Side.Buy ? Side.Sell : Side.Buy;
       return new LegDefinition[] {
         new LegDefinition() { LegSide = entry_leg_side, LegSecurityId = security.Value.Id, LegSize =  leg_size }, // order side & size
         new LegDefinition() { LegSide = exit_leg_side, LegSecurityId = security.Value.Id, LegSize = leg_size }
@@ -48,7 +42,7 @@ namespace briribex.tests {
     [Test(Timeout = 240)]
     public async Task test_flow_buy_exit_order_payup_on_trigger() {
       uint leg_size = 15;
-      Side entry_leg_side = Side.BUY;
+      Side entry_leg_side = Side.Buy;
       // A stop of 2 ticks on the exit leg; the static payup stays 0, since the PayupAlgo mode is
       // under test here.
       uint exit_leg_stop_ticks = 2;
@@ -64,7 +58,7 @@ namespace briribex.tests {
     public async Task test_flow_sell_exit_order_static_payup_on_trigger() {
 
       uint leg_size = 10;
-      Side entry_leg_side = Side.SELL;
+      Side entry_leg_side = Side.Sell;
       uint exit_leg_stop_ticks = 3;
       string exit_payup_algo = "StaticPayup";
       // Gives 15 ticks of payup to the StaticPayup trigger mode; the exit stop is 3 ticks.
@@ -93,7 +87,7 @@ namespace briribex.tests {
       Result<Response> order_response = await OrderUtilities.send_order(_order_service, order, limit_offset, (long) lg.LegSize);
       Assert.IsTrue(order_response.success, "Failed to send order request");
 
-      List<OrderRecordImmutable> working_order_list = await OrderUtilities.getParentOrderRecord(_order_service, order_response.value.OrderKey, OrderStatus.OS_WORKING);
+      List<OrderRecordImmutable> working_order_list = await OrderUtilities.getParentOrderRecord(_order_service, order_response.value.OrderKey, OrderStatus.Working);
 
       List<OrderRecordImmutable> order_result_list = new List<OrderRecordImmutable>();
       Assert.IsTrue(working_order_list.Count() == 1, "Order should be working");
@@ -107,14 +101,14 @@ namespace briribex.tests {
       var timeout = new TimeSpan(hours: 0, minutes: 15, seconds: 0);
       var start_time = DateTime.Now;
       while (!order_result_list.Any() && DateTime.Now < start_time + timeout) {
-        order_result_list = await OrderUtilities.getParentOrderRecord(_order_service, order_response.value.OrderKey, OrderStatus.OS_COMPLETED, TimeSpan.FromMinutes(1));
+        order_result_list = await OrderUtilities.getParentOrderRecord(_order_service, order_response.value.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
       }
 
       /* First check order is complete */
       Assert.IsTrue(order_result_list.Count() == 1, "Order should be completed by now");
 
       /* Then check child order  */
-      var child_orders = await OrderUtilities.getChildOrderRecords(_order_service, order_response.value.OrderKey, OrderStatus.OS_COMPLETED);
+      var child_orders = await OrderUtilities.getChildOrderRecords(_order_service, order_response.value.OrderKey, OrderStatus.Completed);
       // An empty result here would make the sum zero and hide the reason for the failure, so
       // emptiness is asserted first.
       Assert.IsTrue(child_orders.Any(), "Failed to get child orders.");

@@ -26,11 +26,11 @@ namespace briribex.tests
         {
             switch (indicator)
             {
-                case AggressorIndicator.AGGRESSOR_INDICATOR_NO_VALUE:
+                case AggressorIndicator.Undefined:
                     return "";
-                case AggressorIndicator.AGGRESSOR_INDICATOR_AGGRESSIVE:
+                case AggressorIndicator.MatchAggressor:
                     return "Aggressive";
-                case AggressorIndicator.AGGRESSOR_INDICATOR_PASSIVE:
+                case AggressorIndicator.RestingAtMatch:
                     return "Passive";
                 default:
                     return ""; //shouldn't ever happen

@@ -5,7 +5,6 @@ using System;
 using System.Threading.Tasks;
 using briribex.api.orderman;
 using System.Collections.Generic;
-using briribex.test.qa;
 
 namespace briribex.tests {
   [TestGroup(TestType = TestType.System, ConfigPath = "data_files/test_conf/MifidLike.conf")]
@@ -22,10 +21,10 @@ namespace briribex.tests {
       var active_range = 5u;
       var max_back_ticks = 5u;
       var compete_delay_ms = 100u;
-      var quoter_leg_side = Side.BUY;
+      var quoter_leg_side = Side.Buy;
       var quoter_leg_size = 10u;
       var aggres_leg_size = 10u; // 10
-      var aggres_leg_side = Side.SELL; // After execution, 10 will in category "Filled", so, next price is added 9 ticks.
+      var aggres_leg_side = Side.Sell; // After execution, 10 will in category "Filled", so, next price is added 9 ticks.
 
       prepare_algo_definition("JoinOrBetter", active_range, max_back_ticks, compete_delay_ms);
       var quoter_next_inside_price = await getLastFilledPrice(quoter_leg_side);
@@ -40,13 +39,13 @@ namespace briribex.tests {
     [Test(Timeout = 240)]
     public async Task test_hedged_quoter_ai_sell() {
       //"HedgedQuoter_ai_[sell]"
-      Side quoter_leg_side = Side.SELL;
+      Side quoter_leg_side = Side.Sell;
       var active_range = 10u;
       var max_back_ticks = 7u;
       var compete_delay_ms = 1500u;
       var quoter_leg_size = 5u;
       var aggres_leg_size = 10u;// 10
-      var aggres_leg_side = Side.BUY; // 5:10, After execution, 5 will be not enough, therefor, next price is added.
+      var aggres_leg_side = Side.Buy; // 5:10, After execution, 5 will be not enough, therefor, next price is added.
 
       prepare_algo_definition("JoinOrBetter", active_range, max_back_ticks, compete_delay_ms);
       var quoter_next_inside_price = await getLastFilledPrice(quoter_leg_side);

@@ -5,8 +5,6 @@ using System;
 using System.Threading.Tasks;
 using briribex.api.orderman;
 using System.Collections.Generic;
-using briribex.test.qa;
-using briribex.CommonUtilities;
 
 namespace briribex.tests {
   [TestGroup(TestType = TestType.System, ConfigPath = "data_files/test_conf/MifidLike.conf")]
@@ -29,11 +27,11 @@ namespace briribex.tests {
       // algoDefinition as a string when it is built.
       prepare_algo_definition("JoinOrBetter", active_range, max_back_ticks, compete_delay_ms);
 
-      var quoter_leg_side = Side.BUY;
+      var quoter_leg_side = Side.Buy;
       var quoter_leg_size = 10u;
 
       var aggres_leg_size = 10u;
-      var aggres_leg_side = Side.SELL; // After execution, 10 will in category "Filled", so, next price is added 9 ticks.
+      var aggres_leg_side = Side.Sell; // After execution, 10 will in category "Filled", so, next price is added 9 ticks.
       var quoter_next_inside_price = await getLastFilledPrice(quoter_leg_side);
 
       // Priced two ticks under the last filled buy price.
@@ -43,7 +41,7 @@ namespace briribex.tests {
 
     [Test(Timeout = 240)]
     public async Task test_hedged_quoter_sell() {
-      Side quoter_leg_side = Side.SELL;
+      Side quoter_leg_side = Side.Sell;
       
       var active_range = 10u;
       var max_back_ticks = 7u;
@@ -56,7 +54,7 @@ namespace briribex.tests {
       
       // The hedge leg is twice the quoter leg (150 vs 75), so the expected child total is 225.
       var aggres_leg_size = 150u;
-      var aggres_leg_side = Side.BUY; // 5:10, After execution, 5 will be not enough, therefor, next price is added.
+      var aggres_leg_side = Side.Buy; // 5:10, After execution, 5 will be not enough, therefor, next price is added.
       var quoter_next_inside_price = await getLastFilledPrice(quoter_leg_side);
 
       // As in the AI test, tickSize is squared in this offset.

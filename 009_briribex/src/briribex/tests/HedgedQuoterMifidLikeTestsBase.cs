@@ -6,8 +6,6 @@ using System.Threading.Tasks;
 using System.Linq;
 using briribex.api.orderman;
 using System.Collections.Generic;
-using briribex.test.qa;
-using briribex.CommonUtilities;
 
 namespace briribex.tests {
   [TestGroup(TestType = TestType.System, ConfigPath = "data_files/test_conf/MifidLike.conf")]
@@ -18,7 +16,7 @@ namespace briribex.tests {
     /// <summary>
     /// The second leg defaults to one SELL lot when it is not given.
     /// </summary>
-    protected LegDefinition[] init_legs(uint firstLegSize, Side firstLegSide, uint secondLegSize=1, Side secondLegSide=Side.SELL) {
+    protected LegDefinition[] init_legs(uint firstLegSize, Side firstLegSide, uint secondLegSize=1, Side secondLegSide=Side.Sell) {
      
       return new LegDefinition[] {
         new LegDefinition() { LegSide = firstLegSide, LegSecurityId = security.Value.Id, LegSize =  firstLegSize }, // order side & size
@@ -60,7 +58,7 @@ namespace briribex.tests {
       Result<Response> order_response = await OrderUtilities.send_order(_order_service, order, limit_offset, (long) quoter_leg.LegSize);
       Assert.IsTrue(order_response.success, "Failed to send order request");
 
-      List<OrderRecordImmutable> working_order_list = await OrderUtilities.getParentOrderRecord(_order_service, order_response.value.OrderKey, OrderStatus.OS_WORKING);
+      List<OrderRecordImmutable> working_order_list = await OrderUtilities.getParentOrderRecord(_order_service, order_response.value.OrderKey, OrderStatus.Working);
       List<OrderRecordImmutable> order_result_list = new List<OrderRecordImmutable>();
 
       Assert.IsTrue(working_order_list.Count() == 1, "Order should be working");
@@ -72,14 +70,14 @@ namespace briribex.tests {
       var timeout = new TimeSpan(hours: 0, minutes: 30, seconds: 0);
       var start_time = DateTime.Now;
       while (!order_result_list.Any() && DateTime.Now < start_time + timeout) {
-        order_result_list = await OrderUtilities.getParentOrderRecord(_order_service, order_response.value.OrderKey, OrderStatus.OS_COMPLETED, TimeSpan.FromMinutes(1));
+        order_result_list = await OrderUtilities.getParentOrderRecord(_order_service, order_response.value.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
       }
 
       // Exactly one completed parent record is expected; an empty list after the timeout fails
       // here.
       Assert.IsTrue(order_result_list.Count() == 1, "Order should be completed by now");
 
-      var child_orders_state = await OrderUtilities.getChildOrderRecords(_order_service, order_response.value.OrderKey, OrderStatus.OS_COMPLETED);
+      var child_orders_state = await OrderUtilities.getChildOrderRecords(_order_service, order_response.value.OrderKey, OrderStatus.Completed);
       Assert.IsTrue(child_orders_state.Any(), "Failed to get child orders state.");
 
       /* Check child orders have correct size */

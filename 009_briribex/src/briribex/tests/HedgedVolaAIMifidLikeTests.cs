@@ -5,7 +5,6 @@ using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using briribex.test.qa;
 
 namespace briribex.tests {
   /// <summary>
@@ -28,11 +27,11 @@ namespace briribex.tests {
 
       prepare_algo_definition(sigma, risk_free_interest_rate, show_quantity, quoting_model);
       // The option and the underlying are both looked up by description on every order.
-      await test_hedged_vola_order(option_leg_size, Side.SELL, option_security_desc:"SIM:ESH6 P5100", underlying_leg_size, Side.SELL, underlying_security_desc:"SIM:ESH6", false);
+      await test_hedged_vola_order(option_leg_size, Side.Sell, option_security_desc:"SIM:ESH6 P5100", underlying_leg_size, Side.Sell, underlying_security_desc:"SIM:ESH6", false);
       // wait for 10 mins, send second order
       await Task.Delay(600000); // refresh the ai job in AI model every 10 mins
 
-      await test_hedged_vola_order(option_leg_size, Side.SELL, option_security_desc: "SIM:ESH6 P5100", underlying_leg_size, Side.SELL, underlying_security_desc: "SIM:ESH6", true);
+      await test_hedged_vola_order(option_leg_size, Side.Sell, option_security_desc: "SIM:ESH6 P5100", underlying_leg_size, Side.Sell, underlying_security_desc: "SIM:ESH6", true);
 
     }
 
@@ -50,11 +49,11 @@ namespace briribex.tests {
       var risk_free_interest_rate = 3;
 
       prepare_algo_definition(sigma, risk_free_interest_rate, show_quantity, quoting_model);
-      await test_hedged_vola_order(option_leg_size, Side.BUY, option_security_desc:"SIM:ESH6 C4650", underlying_leg_size, Side.SELL, underlying_security_desc: "SIM:ESH6", false);
+      await test_hedged_vola_order(option_leg_size, Side.Buy, option_security_desc:"SIM:ESH6 C4650", underlying_leg_size, Side.Sell, underlying_security_desc: "SIM:ESH6", false);
       // wait for 10 mins, send second order
       await Task.Delay(600000); // refresh the ai job in AI model every 10 mins
 
-      await test_hedged_vola_order(option_leg_size, Side.BUY, option_security_desc: "SIM:ESH6 C4650", underlying_leg_size, Side.SELL, underlying_security_desc: "SIM:ESH6", true);
+      await test_hedged_vola_order(option_leg_size, Side.Buy, option_security_desc: "SIM:ESH6 C4650", underlying_leg_size, Side.Sell, underlying_security_desc: "SIM:ESH6", true);
     }
 
 

@@ -25,7 +25,7 @@ namespace briribex.tests {
 
       // Both legs buy here; in the call tests the underlying leg takes the opposite side to the
       // option.
-      await test_hedged_vola_order(option_leg_size, Side.BUY, "SIM:ESH6 P5100", underlying_leg_size, Side.BUY, "SIM:ESH6", false);
+      await test_hedged_vola_order(option_leg_size, Side.Buy, "SIM:ESH6 P5100", underlying_leg_size, Side.Buy, "SIM:ESH6", false);
 
     }
 
@@ -41,7 +41,7 @@ namespace briribex.tests {
 
       prepare_algo_definition(sigma, risk_free_interest_rate, show_quantity, quoting_model);
 
-      await test_hedged_vola_order(option_leg_size, Side.SELL, "SIM:ESH6 P5100", underlying_leg_size, Side.SELL, "SIM:ESH6", false);
+      await test_hedged_vola_order(option_leg_size, Side.Sell, "SIM:ESH6 P5100", underlying_leg_size, Side.Sell, "SIM:ESH6", false);
 
     }
 
@@ -56,7 +56,7 @@ namespace briribex.tests {
       var risk_free_interest_rate = 3;
       prepare_algo_definition(sigma, risk_free_interest_rate, show_quantity, quoting_model);
 
-      await test_hedged_vola_order(option_leg_size, Side.BUY, "SIM:ESH6 C4650", underlying_leg_size, Side.SELL, "SIM:ESH6", false);
+      await test_hedged_vola_order(option_leg_size, Side.Buy, "SIM:ESH6 C4650", underlying_leg_size, Side.Sell, "SIM:ESH6", false);
 
     }
 
@@ -71,7 +71,7 @@ namespace briribex.tests {
       var risk_free_interest_rate = 1;
       prepare_algo_definition(sigma, risk_free_interest_rate, show_quantity, quoting_model);
 
-      await test_hedged_vola_order(option_leg_size, Side.SELL, "SIM:ESH6 C4650", underlying_leg_size, Side.BUY, "SIM:ESH6", false);
+      await test_hedged_vola_order(option_leg_size, Side.Sell, "SIM:ESH6 C4650", underlying_leg_size, Side.Buy, "SIM:ESH6", false);
 
     }
 

@@ -7,8 +7,6 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using briribex.api.orderman;
 using System.Collections.Generic;
-using briribex.CommonUtilities;
-using briribex.test.qa;
 
 namespace briribex.tests {
   /// <summary>
@@ -73,7 +71,7 @@ namespace briribex.tests {
       Result<Response> order_response = await OrderUtilities.send_order(_order_service, order, limit_offset, (long)option_leg_size);
       Assert.IsTrue(order_response.success, "Failed to send order request");
 
-      List<OrderRecordImmutable> working_order_list = await OrderUtilities.getParentOrderRecord(_order_service, order_response.value.OrderKey, OrderStatus.OS_WORKING);
+      List<OrderRecordImmutable> working_order_list = await OrderUtilities.getParentOrderRecord(_order_service, order_response.value.OrderKey, OrderStatus.Working);
       List<OrderRecordImmutable> order_result_list = new List<OrderRecordImmutable>();
 
       Assert.IsTrue(working_order_list.Count() == 1, "Order should be working");
@@ -85,12 +83,12 @@ namespace briribex.tests {
       var timeout = new TimeSpan(hours: 0, minutes: 30, seconds: 0);
       var start_time = DateTime.Now;
       while (!order_result_list.Any() && DateTime.Now < start_time + timeout) {
-        order_result_list = await OrderUtilities.getParentOrderRecord(_order_service, order_response.value.OrderKey, OrderStatus.OS_COMPLETED, TimeSpan.FromMinutes(1));
+        order_result_list = await OrderUtilities.getParentOrderRecord(_order_service, order_response.value.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
       }
 
       Assert.IsTrue(order_result_list.Count() == 1, "Order should be completed by now");
 
-      var child_orders_state = await OrderUtilities.getChildOrderRecords(_order_service, order_response.value.OrderKey, OrderStatus.OS_COMPLETED);
+      var child_orders_state = await OrderUtilities.getChildOrderRecords(_order_service, order_response.value.OrderKey, OrderStatus.Completed);
       Assert.IsTrue(child_orders_state.Any(), "Failed to get child orders state.");
 
       /* Check child orders have correct size */

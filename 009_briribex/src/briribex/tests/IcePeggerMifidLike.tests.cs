@@ -4,9 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using briribex.api;
 using briribex.api.core;
-using briribex.api.marketdata;
 using briribex.api.orderman;
-using briribex.core;
 using briribex.test;
 using Newtonsoft.Json.Linq;
 

@@ -185,7 +185,7 @@ namespace briribex.tests
                 // the loop stops on the first Done record or after 15 minutes.
                 while (!iceSlicerFinishedOrderList.Any() && DateTime.Now < startTime + timeout)
                 {
-                    iceSlicerFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, iceSliceOrderResponse.OrderKey, OrderStatus.Done, TimeSpan.FromMinutes(1));
+                    iceSlicerFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, iceSliceOrderResponse.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
                 }
                 // If the iceslicer is still working after timeout, cancel and return without failure
                 if (DateTime.Now > startTime + timeout)
@@ -202,7 +202,7 @@ namespace briribex.tests
                 Assert.IsTrue(iceSlicerFinishedOrderList.Count() == 1, "IceSlicer order should have been 'completed.'");
 
                 // Get child orders of IceSlicer
-                var childOrders = await OrderUtilities.getChildOrderRecords(_order_service, iceSliceOrderResponse.OrderKey, OrderStatus.Done, TimeSpan.FromMinutes(1));
+                var childOrders = await OrderUtilities.getChildOrderRecords(_order_service, iceSliceOrderResponse.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
                 // Exactly one completed child is expected under the parent.
                 Assert.IsTrue(childOrders.Count() == 1, "Failed to get child orders of IceSlicer.");
 
@@ -216,7 +216,7 @@ namespace briribex.tests
                 // Get sub-childs from every child and verify their timestamps >= Startime
                 foreach (var x in childOrders)
                 {
-                    var childs = await OrderUtilities.getChildOrderRecords(_order_service, x.Key, OrderStatus.Done, TimeSpan.FromMinutes(1));
+                    var childs = await OrderUtilities.getChildOrderRecords(_order_service, x.Key, OrderStatus.Completed, TimeSpan.FromMinutes(1));
                     Assert.IsTrue(childs.Count() == 1, "Failed to get child orders of IceSlicer.");
 
                     // Assert Child's timestamp >= IceSlicer parent's start_time
@@ -255,7 +255,7 @@ namespace briribex.tests
                 // it.
                 if (!iceSlicerWorkingOrderList.Any())
                 {
-                    iceSlicerFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, iceeSlicerOrderResponse.value.OrderKey, OrderStatus.Done);
+                    iceSlicerFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, iceeSlicerOrderResponse.value.OrderKey, OrderStatus.Completed);
                 }
 
                 // Order needs to be EITHER working or completed, it can't be both.
@@ -276,7 +276,7 @@ namespace briribex.tests
                 // can run slightly past 15 minutes.
                 while (!iceSlicerFinishedOrderList.Any() && DateTime.Now < startTime + timeout)
                 {
-                    iceSlicerFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, iceeSlicerOrderResponse.value.OrderKey, OrderStatus.Done, TimeSpan.FromMinutes(1));
+                    iceSlicerFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, iceeSlicerOrderResponse.value.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
                 }
                 // If the iceslicer is still working after timeout, cancel and return without failure
                 if (DateTime.Now > startTime + timeout)
@@ -293,7 +293,7 @@ namespace briribex.tests
                 Assert.IsTrue(iceSlicerFinishedOrderList.Count() == 1, "IceSlicer order should have been 'completed.'");
 
                 // Get child orders of Snipe
-                var childOrders = await OrderUtilities.getChildOrderRecords(_order_service, iceeSlicerOrderResponse.value.OrderKey, OrderStatus.Done, TimeSpan.FromMinutes(1));
+                var childOrders = await OrderUtilities.getChildOrderRecords(_order_service, iceeSlicerOrderResponse.value.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
                 // Exactly one completed child is expected under the parent. The slicing shows up
                 // one level lower.
                 Assert.IsTrue(childOrders.Count() == 1, "Failed to get child orders of Snipe.");
@@ -306,7 +306,7 @@ namespace briribex.tests
                 Assert.IsTrue(childOrders.Count() == childOrders.Count(o => o.State.Quantity <= iceSlicerQty && o.State.Quantity >= 1), "Child orders have incorrect sizes");
 
                 // Get sub-childs from first child and verify quantity and number of subchilds
-                var subChilds = await OrderUtilities.getChildOrderRecords(_order_service, childOrders.First().Key, OrderStatus.Done, TimeSpan.FromMinutes(1));
+                var subChilds = await OrderUtilities.getChildOrderRecords(_order_service, childOrders.First().Key, OrderStatus.Completed, TimeSpan.FromMinutes(1));
 
                 // The first child must split into exactly numSlices sub-children. With the default
                 // of 1 this means a single sub-child. The callers pass the same value they wrote

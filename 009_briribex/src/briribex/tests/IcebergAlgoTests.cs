@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using briribex.api;
-using briribex.api.account;
 using briribex.api.core;
 using briribex.api.orderman;
 using briribex.test;
@@ -23,8 +22,8 @@ namespace briribex.tests
 		{
 			var orders_response_list = new List<Result<Response>>();
 
-			var bid_order_def = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Bid, _test_account, _test_user);
-			var ask_order_def = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+			var bid_order_def = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
+			var ask_order_def = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
 
 			orders_response_list.Add(await OrderUtilities.send_order(_order_service, bid_order_def, 55.00, 50));
 			orders_response_list.Add(await OrderUtilities.send_order(_order_service, ask_order_def, 55.05, 50));
@@ -47,7 +46,7 @@ namespace briribex.tests
 
 			// The last argument is the visible clip size. With 30 total and clips of 3, the parent
 			// should release exactly 30 / 3 = 10 child orders.
-			var ib_order_def = OrderDefinitionUtilities.create_iceberg_order_def(securityImmutable.Value.Id, Side.Bid, _test_account, _test_user, 3);
+			var ib_order_def = OrderDefinitionUtilities.create_iceberg_order_def(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user, 3);
 			// The limit equals the single resting ask at 55.05, which holds 50. The full 30 can
 			// fill there without reaching a worse price.
 			var ib_order_result = await OrderUtilities.send_order(_order_service, ib_order_def, 55.05, 30);
@@ -96,8 +95,8 @@ namespace briribex.tests
 		{
 			var orders_response_list = new List<Result<Response>>();
 
-			var bid_order_def = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Bid, _test_account, _test_user);
-			var ask_order_def = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+			var bid_order_def = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
+			var ask_order_def = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
 
 			// Ask levels are deliberately uneven in size so that the iceberg's average price
 			// depends on how much it takes at each level. The bids below 55.01 never cross the
@@ -126,7 +125,7 @@ namespace briribex.tests
 				test_orders.AddRange(collected_order);
 			}
 
-			var ib_order_def = OrderDefinitionUtilities.create_iceberg_order_def(securityImmutable.Value.Id, Side.Bid, _test_account, _test_user, 1);
+			var ib_order_def = OrderDefinitionUtilities.create_iceberg_order_def(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user, 1);
 			// The limit of 56.02 reaches the top ask level, but the size of 26 equals the 20 + 5 +
 			// 1 offered at 55.01, 55.50 and 56.00, so the order stops before 56.01 and 56.02 are
 			// touched.

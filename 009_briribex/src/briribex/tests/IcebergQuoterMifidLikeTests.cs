@@ -1,5 +1,3 @@
-using briribex.CommonUtilities;
-using briribex.CommonUtilities.CommonObject;
 using briribex.test;
 using briribex.api;
 using Newtonsoft.Json.Linq;
@@ -7,7 +5,6 @@ using System;
 using System.Threading.Tasks;
 using briribex.api.orderman;
 using System.Collections.Generic;
-using briribex.test.qa;
 
 namespace briribex.tests {
   [TestGroup(TestType = TestType.System, ConfigPath = "data_files/test_conf/MifidLike.conf")]
@@ -35,7 +32,7 @@ namespace briribex.tests {
       uint show_quantity = 10;
       prepare_algo_definition( show_quantity, pause_between_orders_ms: 100, quoting_model: "JoinBetterOrCross"); //"IcebergQuoter_[buy_sell]"
 
-      Side order_side = Side.BUY;
+      Side order_side = Side.Buy;
       double next_best_ask_price = await getLastFilledPrice(order_side);
       // Total 100 shown 10 at a time means about ten child slices; the limit is three ticks under
       // the last fill.
@@ -46,7 +43,7 @@ namespace briribex.tests {
     public async Task test_iceberg_quoter_sell() {
       uint show_quantity = 5;
       prepare_algo_definition( show_quantity, pause_between_orders_ms: 500, quoting_model: "SniperCrossOnly"); //"IcebergQuoter_[buy_sell]"
-      Side order_side = Side.SELL;
+      Side order_side = Side.Sell;
 
       double next_best_ask_price = await getLastFilledPrice(order_side);
       // Total 200 shown 5 at a time; this one is priced two ticks above the last fill.

@@ -1,5 +1,4 @@
 using briribex.api;
-using briribex.api.marketdata;
 using briribex.api.orderman;
 using briribex.api.core;
 using briribex.test;
@@ -74,7 +73,7 @@ namespace briribex.tests
             // as a fallback.
             if (!spreaderWorkingOrderList.Any())
             {
-                spreaderFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, orderResp.value.OrderKey, OrderStatus.Finished);
+                spreaderFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, orderResp.value.OrderKey, OrderStatus.Completed);
             }
             Assert.IsTrue(spreaderWorkingOrderList.Count() == 1 || spreaderFinishedOrderList.Count() == 1, "LeanSpreader order should have been 'working' or 'completed'");
             var spreaderOrder = spreaderWorkingOrderList.Count() == 1 ? spreaderWorkingOrderList.First() : spreaderFinishedOrderList.First();
@@ -86,7 +85,7 @@ namespace briribex.tests
             // appears or 15 minutes pass.
             while (!spreaderFinishedOrderList.Any() && DateTime.Now < startTime + timeout)
             {
-                spreaderFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, orderResp.value.OrderKey, OrderStatus.Finished);
+                spreaderFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, orderResp.value.OrderKey, OrderStatus.Completed);
             }
             // After a timeout with the order still working, the test orders are cancelled and the
             // method returns without checking fills.
@@ -101,7 +100,7 @@ namespace briribex.tests
             }
             Assert.IsTrue(spreaderFinishedOrderList.Count() == 1, "InternalSpreader order should be completed.");
 
-            var leg1ChildFinishedOrders = await OrderUtilities.getChildOrderRecords(_order_service, orderResp.value.OrderKey, OrderStatus.Finished);
+            var leg1ChildFinishedOrders = await OrderUtilities.getChildOrderRecords(_order_service, orderResp.value.OrderKey, OrderStatus.Completed);
 
             Assert.IsTrue(leg1ChildFinishedOrders.Any(), "Failed to get child orders of Spreader order.");
             var leg1Child = leg1ChildFinishedOrders.First();
@@ -110,7 +109,7 @@ namespace briribex.tests
             
             // The second leg's child is looked up under the first leg's child, not under the
             // parent order.
-            var leg2ChildFinishedOrders = await OrderUtilities.getChildOrderRecords(_order_service, leg1ChildFinishedOrders.First().Key, OrderStatus.Finished);
+            var leg2ChildFinishedOrders = await OrderUtilities.getChildOrderRecords(_order_service, leg1ChildFinishedOrders.First().Key, OrderStatus.Completed);
 
             var leg2Child = leg2ChildFinishedOrders.First();
             Assert.IsTrue(true, "nested child order should not be null");

@@ -86,9 +86,9 @@ namespace briribex.tests
 
             var orders_response_list = new List<Result<Response>>();
             var bidOrderDef = OrderDefinitionUtilities.create_limit_order_def(
-                securityImmutable.Value.Id, Side.Bid, _test_account, _test_user);
+                securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
             var askOrderDef = OrderDefinitionUtilities.create_limit_order_def(
-                securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+                securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
 
             // A bid for 10 at the mid gives the join a best bid to track. An ask for 1 at 20 + t
             // gives the bid a level it can later be moved to.
@@ -118,7 +118,7 @@ namespace briribex.tests
 
             var joinDef = create_join_order_definition(
                             securityImmutable.Value.Id,
-                            Side.Bid,
+                            Side.Buy,
                             _test_account,
                             _test_user,
                             new QuantityMeasure { Absolute = 1 });
@@ -158,7 +158,7 @@ namespace briribex.tests
 
             // Only one bid was placed by this test, so the first Bid-side record is the order
             // resting at the mid.
-            var modifiedOrder = test_orders.Where(o => o.Def.Side == Side.Bid).First();
+            var modifiedOrder = test_orders.Where(o => o.Def.Side == Side.Buy).First();
             // Moving the bid up to askPrice changes the best bid. The join child should then
             // follow it from 20 - t up to 20 + t.
             var bid_order_response = await OrderUtilities.modify_order(_order_service, modifiedOrder, askPrice);
@@ -222,9 +222,9 @@ namespace briribex.tests
 
             var orders_response_list = new List<Result<Response>>();
             var bidOrderDef = OrderDefinitionUtilities.create_limit_order_def(
-                securityImmutable.Value.Id, Side.Bid, _test_account, _test_user);
+                securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
             var askOrderDef = OrderDefinitionUtilities.create_limit_order_def(
-                securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+                securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
 
             orders_response_list.Add(
                     await OrderUtilities.send_order(_order_service, bidOrderDef, midPrice, 10));
@@ -248,7 +248,7 @@ namespace briribex.tests
 
             var joinDef = create_join_order_definition(
                             securityImmutable.Value.Id,
-                            Side.Bid,
+                            Side.Buy,
                             _test_account,
                             _test_user,
                             new QuantityMeasure { Absolute = qty_threshold });
@@ -283,7 +283,7 @@ namespace briribex.tests
             Assert.IsTrue(bidChildOrders.Count() == 1,
                         $"The join child order should have been 'working' at {initial_price}");
 
-            var modifiedOrder = test_orders.Where(o => o.Def.Side == Side.Bid).First();
+            var modifiedOrder = test_orders.Where(o => o.Def.Side == Side.Buy).First();
             // After this modify the bid rests at 20 + t with 10 lots, which is below the threshold
             // of 15.
             var bid_order_response = await OrderUtilities.modify_order(_order_service, modifiedOrder, askPrice);
@@ -367,9 +367,9 @@ namespace briribex.tests
             double askOrderPrice = bidOrderPrice + tickSize;
 
             var bidOrderDef = OrderDefinitionUtilities.create_limit_order_def(
-                securityImmutable.Value.Id, Side.Bid, _test_account, _test_user);
+                securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
             var askOrderDef = OrderDefinitionUtilities.create_limit_order_def(
-                securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+                securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
 
             var bidOrderResponse = await OrderUtilities.send_order(_order_service, bidOrderDef, bidOrderPrice, bidOrderQuantity);
             var askOrderResponse = await OrderUtilities.send_order(_order_service, askOrderDef, askOrderPrice, askOrderQuantity);
@@ -404,7 +404,7 @@ namespace briribex.tests
             uint joinOrderAbsThreshold = 1;
             var joinOrderDef = create_join_order_definition(
                                     securityImmutable.Value.Id,
-                                    Side.Bid,
+                                    Side.Buy,
                                     _test_account,
                                     _test_user,
                                     new QuantityMeasure { Absolute = joinOrderAbsThreshold });
@@ -497,9 +497,9 @@ namespace briribex.tests
             double askOrderPrice = bidOrderPrice + tickSize;
 
             var bidOrderDef = OrderDefinitionUtilities.create_limit_order_def(
-                securityImmutable.Value.Id, Side.Bid, _test_account, _test_user);
+                securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
             var askOrderDef = OrderDefinitionUtilities.create_limit_order_def(
-                securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+                securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
 
             var bidOrderResponse = await OrderUtilities.send_order(_order_service, bidOrderDef, bidOrderPrice, bidOrderQuantity);
             var askOrderResponse = await OrderUtilities.send_order(_order_service, askOrderDef, askOrderPrice, askOrderQuantity);
@@ -533,7 +533,7 @@ namespace briribex.tests
             uint joinOrderAbsThreshold = 15;
             var joinOrderDef = create_join_order_definition(
                                     securityImmutable.Value.Id,
-                                    Side.Bid,
+                                    Side.Buy,
                                     _test_account,
                                     _test_user,
                                     new QuantityMeasure { Absolute = joinOrderAbsThreshold });
@@ -653,9 +653,9 @@ namespace briribex.tests
             double askOrderPrice = bidOrderPrice + tickSize;
 
             var bidOrderDef = OrderDefinitionUtilities.create_limit_order_def(
-               securityImmutable.Value.Id, Side.Bid, _test_account, _test_user);
+               securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
             var askOrderDef = OrderDefinitionUtilities.create_limit_order_def(
-                securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+                securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
 
             var bidOrderResponse = await OrderUtilities.send_order(_order_service, bidOrderDef, bidOrderPrice, bidOrderQuantity);
             var askOrderResponse = await OrderUtilities.send_order(_order_service, askOrderDef, askOrderPrice, askOrderQuantity);
@@ -694,7 +694,7 @@ namespace briribex.tests
             {
                 var joinOrderDef = create_join_order_definition(
                                        securityImmutable.Value.Id,
-                                       Side.Bid,
+                                       Side.Buy,
                                        _test_account,
                                        _test_user,
                                        new QuantityMeasure { Absolute = joinOrderAbsThreshold });
@@ -868,7 +868,7 @@ namespace briribex.tests
 
             var joinOrderDef = create_join_order_definition(
                                     securityImmutable.Value.Id,
-                                    Side.Bid,
+                                    Side.Buy,
                                     _test_account,
                                     _test_user,
                                     new QuantityMeasure { Absolute = joinOrderAbsThreshold });
@@ -911,7 +911,7 @@ namespace briribex.tests
             join_order = await OrderUtilities.wait_for_filtered_orders(_order_service,
                                         rows => rows.Count(o => o.Key == joinOrderResponse.value.OrderKey
                                                                  && o.HasState
-                                                                 && o.State.Status == OrderStatus.Detached) == 1,
+                                                                 && o.State.Status == OrderStatus.Inactive) == 1,
                                         rows => rows.Where(o => o.Key == joinOrderResponse.value.OrderKey));
 
             join = join_order.result ?? Enumerable.Empty<OrderRecordImmutable>();

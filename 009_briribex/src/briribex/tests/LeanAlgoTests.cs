@@ -94,8 +94,8 @@ namespace briribex.tests
             // before the test checks that each one is WORKING.
             var orders_response_list = new List<Result<Response>>();
 
-            var initial_bid_order_def = create_limit_order_def(securityImmutable.Value.Id, Side.BUY, _test_account, _test_user);
-            var inital_ask_order_def = create_limit_order_def(securityImmutable.Value.Id, Side.SELL, _test_account, _test_user);
+            var initial_bid_order_def = create_limit_order_def(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
+            var inital_ask_order_def = create_limit_order_def(securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
 
             //Orders to change market price
             orders_response_list.Add(
@@ -122,7 +122,7 @@ namespace briribex.tests
                 // returns that key's rows. A null result is treated as empty, so the Assert
                 // reports the failure instead of throwing.
                 var order_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                    rows => Enumerable.Count(rows, o => o.Key == order_response.value.OrderKey && o.HasState && o.State.Status == OrderStatus.WORKING) == 1,
+                    rows => Enumerable.Count(rows, o => o.Key == order_response.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working) == 1,
                     rows => Enumerable.Where(rows, o => o.Key == order_response.value.OrderKey));
                 var filtered_rows = order_rows_result.result ?? Enumerable.Empty<OrderRecordImmutable>();
                 Assert.IsTrue(Enumerable.Count(filtered_rows) == 1,
@@ -135,11 +135,11 @@ namespace briribex.tests
 
 
             //Place lean order
-            var lead_order_def = create_lean_order_definition(securityImmutable.Value.Id, Side.BUY, _test_account, _test_user, new QuantityMeasure { Absolute = initial_cross_threshold });
+            var lead_order_def = create_lean_order_definition(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user, new QuantityMeasure { Absolute = initial_cross_threshold });
             var lean_order_response = await OrderUtilities.send_order(_order_service, lead_order_def, initial_bid_price, initial_lean_order_quantity);
 
             var filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => Enumerable.Count(rows, o => o.Key == lean_order_response.value.OrderKey && o.HasState && o.State.Status == OrderStatus.WORKING) == 1,
+                rows => Enumerable.Count(rows, o => o.Key == lean_order_response.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working) == 1,
                 rows => Enumerable.Where(rows, o => o.Key == lean_order_response.value.OrderKey));
             var lean_order = filtered_rows_result.result ?? Enumerable.Empty<OrderRecordImmutable>();
 
@@ -150,7 +150,7 @@ namespace briribex.tests
 
             //Wait for lean to place child
             filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => Enumerable.Count(rows, o => o.ParentKey == Enumerable.First(lean_order).Key && o.HasState && o.State.Status == OrderStatus.WORKING
+                rows => Enumerable.Count(rows, o => o.ParentKey == Enumerable.First(lean_order).Key && o.HasState && o.State.Status == OrderStatus.Working
                                                     && TestUtils.test_price_equality(o.State.Price, initial_bid_price, initial_tick)) == 1,
                 rows => Enumerable.Where(rows, o => o.ParentKey == Enumerable.First(lean_order).Key));
             var lean_child_order = filtered_rows_result.result ?? Enumerable.Empty<OrderRecordImmutable>();
@@ -162,7 +162,7 @@ namespace briribex.tests
 
             // This lookup uses the snapshot price, so it finds the ask first placed at
             // initial_ask_price_1.
-            var ask_order_to_modify = test_orders.First(o => o.Def.Side == Side.SELL && TestUtils.test_price_equality(o.State.Price, initial_ask_price_1, initial_tick));
+            var ask_order_to_modify = test_orders.First(o => o.Def.Side == Side.Sell && TestUtils.test_price_equality(o.State.Price, initial_ask_price_1, initial_tick));
             // 9 - 1 = 8 lots, which is under the threshold of 9. This should make the child lift
             // that level.
             var ask_order_response = await OrderUtilities.modify_order(_order_service, ask_order_to_modify, initial_cross_threshold - 1);
@@ -178,7 +178,7 @@ namespace briribex.tests
 
             //Check Lean active inside market
             filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => Enumerable.Count(rows, o => o.ParentKey == Enumerable.First(lean_order).Key && o.HasState && o.State.Status == OrderStatus.WORKING
+                rows => Enumerable.Count(rows, o => o.ParentKey == Enumerable.First(lean_order).Key && o.HasState && o.State.Status == OrderStatus.Working
                                                     && o.State.FilledQuantity == initial_cross_threshold - 1) == 1,
                 rows => Enumerable.Where(rows, o => o.ParentKey == Enumerable.First(lean_order).Key));
             lean_child_order = filtered_rows_result.result ?? Enumerable.Empty<OrderRecordImmutable>();
@@ -192,13 +192,13 @@ namespace briribex.tests
             // The parent's FilledQuantity must match the child's. This shows that child fills roll
             // up into the Lean.
             filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => Enumerable.Count(rows, o => o.Key == Enumerable.First(lean_order).Key && o.HasState && o.State.Status == OrderStatus.WORKING
+                rows => Enumerable.Count(rows, o => o.Key == Enumerable.First(lean_order).Key && o.HasState && o.State.Status == OrderStatus.Working
                                                     && o.State.FilledQuantity == initial_cross_threshold - 1) == 1,
                 rows => Enumerable.Where(rows, o => o.Key == Enumerable.First(lean_order).Key));
             Assert.IsTrue(Enumerable.Count(filtered_rows_result.result ?? Enumerable.Empty<OrderRecordImmutable>()) == 1,
                 "Lean should have been partially filled too.");
 
-            ask_order_to_modify = test_orders.First(o => o.Def.Side == Side.SELL && TestUtils.test_price_equality(o.State.Price, initial_ask_price_2, initial_tick));
+            ask_order_to_modify = test_orders.First(o => o.Def.Side == Side.Sell && TestUtils.test_price_equality(o.State.Price, initial_ask_price_2, initial_tick));
             // The level two ticks above 55 is shrunk to 8 as well. It lies within the default
             // max_chase_ticks of 2, counted from the first trigger at ask_1, so the child is
             // expected to chase there.
@@ -212,7 +212,7 @@ namespace briribex.tests
 
             //Check Lean active inside market
             filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => Enumerable.Count(rows, o => o.ParentKey == Enumerable.First(lean_order).Key && o.HasState && o.State.Status == OrderStatus.WORKING
+                rows => Enumerable.Count(rows, o => o.ParentKey == Enumerable.First(lean_order).Key && o.HasState && o.State.Status == OrderStatus.Working
                                                     && o.State.FilledQuantity == 2 * (initial_cross_threshold - 1)) == 1,
                 rows => Enumerable.Where(rows, o => o.ParentKey == Enumerable.First(lean_order).Key));
             lean_child_order = filtered_rows_result.result ?? Enumerable.Empty<OrderRecordImmutable>();
@@ -223,7 +223,7 @@ namespace briribex.tests
             test_orders.Add(Enumerable.First(lean_child_order));
 
             filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => Enumerable.Count(rows, o => o.Key == Enumerable.First(lean_order).Key && o.HasState && o.State.Status == OrderStatus.WORKING
+                rows => Enumerable.Count(rows, o => o.Key == Enumerable.First(lean_order).Key && o.HasState && o.State.Status == OrderStatus.Working
                                                     && o.State.FilledQuantity == 2 * (initial_cross_threshold - 1)) == 1,
                 rows => Enumerable.Where(rows, o => o.Key == Enumerable.First(lean_order).Key));
             Assert.IsTrue(Enumerable.Count(filtered_rows_result.result ?? Enumerable.Empty<OrderRecordImmutable>()) == 1,
@@ -233,7 +233,7 @@ namespace briribex.tests
 
             // The tolerance here is the tick size at the order's own price, not initial_tick. This
             // keeps the match valid if the tick size depends on price.
-            ask_order_to_modify = test_orders.First(o => o.Def.Side == Side.SELL && TestUtils.test_price_equality(o.State.Price, initial_ask_price_1, TestUtils.ticksize(securityImmutable.Value.ContractSpec, o.State.Price)));
+            ask_order_to_modify = test_orders.First(o => o.Def.Side == Side.Sell && TestUtils.test_price_equality(o.State.Price, initial_ask_price_1, TestUtils.ticksize(securityImmutable.Value.ContractSpec, o.State.Price)));
             ask_order_response = await OrderUtilities.modify_order(_order_service, ask_order_to_modify, initial_cross_threshold - 1);
 
             filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
@@ -244,7 +244,7 @@ namespace briribex.tests
 
             //Check Lean active inside market
             filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => Enumerable.Count(rows, o => o.ParentKey == Enumerable.First(lean_order).Key && o.HasState && o.State.Status == OrderStatus.WORKING
+                rows => Enumerable.Count(rows, o => o.ParentKey == Enumerable.First(lean_order).Key && o.HasState && o.State.Status == OrderStatus.Working
                                                     && o.State.FilledQuantity == 2 * (initial_cross_threshold - 1)) == 1,
                 rows => Enumerable.Where(rows, o => o.ParentKey == Enumerable.First(lean_order).Key));
             lean_child_order = filtered_rows_result.result ?? Enumerable.Empty<OrderRecordImmutable>();
@@ -255,7 +255,7 @@ namespace briribex.tests
             test_orders.Add(Enumerable.First(lean_child_order));
 
             filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => Enumerable.Count(rows, o => o.Key == Enumerable.First(lean_order).Key && o.HasState && o.State.Status == OrderStatus.WORKING
+                rows => Enumerable.Count(rows, o => o.Key == Enumerable.First(lean_order).Key && o.HasState && o.State.Status == OrderStatus.Working
                                                     && o.State.FilledQuantity == 2 * (initial_cross_threshold - 1)) == 1,
                 rows => Enumerable.Where(rows, o => o.Key == Enumerable.First(lean_order).Key));
             Assert.IsTrue(Enumerable.Count(filtered_rows_result.result ?? Enumerable.Empty<OrderRecordImmutable>()) == 1,
@@ -277,13 +277,13 @@ namespace briribex.tests
             var askOrderPrice = 21;
             var tickSize = TestUtils.ticksize(securityImmutable.Value.ContractSpec, askOrderPrice);
             var askOrderQuantity = 10U;
-            var askOrderDef = create_limit_order_def(securityImmutable.Value.Id, Side.SELL, _test_account, _test_user);
+            var askOrderDef = create_limit_order_def(securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
             
             //Set up an ask order BETTER than the "inside market"
 
             var askOrderResponse = await OrderUtilities.send_order(_order_service, askOrderDef, askOrderPrice, askOrderQuantity);
             var filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => Enumerable.Count(rows, o => o.Key == askOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.WORKING) == 1,
+                rows => Enumerable.Count(rows, o => o.Key == askOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working) == 1,
                 rows => Enumerable.Where(rows, o => o.Key == askOrderResponse.value.OrderKey));
             var askOrderImmutables = filtered_rows_result.result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(Enumerable.Count(askOrderImmutables) == 1, "Limit ask order should have been 'working'");
@@ -297,11 +297,11 @@ namespace briribex.tests
             var leanOrderSize = 1U;
 
             // The Lean definition is stored in a field so that tests can edit its algo JSON later.
-            _leanOrderDef = create_lean_order_definition(securityImmutable.Value.Id, Side.BUY, _test_account, _test_user, new QuantityMeasure { Absolute = leanCrossThreshold }, 2U, onToward);
+            _leanOrderDef = create_lean_order_definition(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user, new QuantityMeasure { Absolute = leanCrossThreshold }, 2U, onToward);
             var leanOrderResponse = await OrderUtilities.send_order(_order_service, _leanOrderDef, initialLeanPrice, leanOrderSize);
 
             filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => Enumerable.Count(rows, o => o.Key == leanOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.WORKING) == 1,
+                rows => Enumerable.Count(rows, o => o.Key == leanOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working) == 1,
                 rows => Enumerable.Where(rows, o => o.Key == leanOrderResponse.value.OrderKey));
             var leanOrder = filtered_rows_result.result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(Enumerable.Count(leanOrder) == 1,
@@ -310,7 +310,7 @@ namespace briribex.tests
             test_orders.Add(Enumerable.First(leanOrder));
 
             filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => Enumerable.Count(rows, o => o.ParentKey == Enumerable.First(leanOrder).Key && o.HasState && o.State.Status == OrderStatus.WORKING
+                rows => Enumerable.Count(rows, o => o.ParentKey == Enumerable.First(leanOrder).Key && o.HasState && o.State.Status == OrderStatus.Working
                                                     && TestUtils.test_price_equality(o.State.Price, initialLeanPrice, tickSize)) == 1,
                 rows => Enumerable.Where(rows, o => o.ParentKey == Enumerable.First(leanOrder).Key));
             var leanChildOrder = filtered_rows_result.result ?? Enumerable.Empty<OrderRecordImmutable>();
@@ -347,7 +347,7 @@ namespace briribex.tests
             var modifiedAskOrder = Enumerable.First(askModifyOrder);
 
             filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => Enumerable.Count(rows, o => o.ParentKey == leanOrder.Key && o.HasState && o.State.Status == OrderStatus.WORKING) == 1,
+                rows => Enumerable.Count(rows, o => o.ParentKey == leanOrder.Key && o.HasState && o.State.Status == OrderStatus.Working) == 1,
                 rows => Enumerable.Where(rows, o => o.ParentKey == leanOrder.Key));
             Assert.IsTrue(Enumerable.Count(filtered_rows_result.result ?? Enumerable.Empty<OrderRecordImmutable>()) == 1,
                 $"The lean child order should have been 'working' after ask_order.count=5 setting");
@@ -364,13 +364,13 @@ namespace briribex.tests
 
             // Lean size is 1, so one fill completes both the child and, at line 314, the parent.
             filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => Enumerable.Count(rows, o => o.ParentKey == leanOrder.Key && o.HasState && o.State.Status == OrderStatus.COMPLETED) == 1,
+                rows => Enumerable.Count(rows, o => o.ParentKey == leanOrder.Key && o.HasState && o.State.Status == OrderStatus.Completed) == 1,
                 rows => Enumerable.Where(rows, o => o.ParentKey == leanOrder.Key));
             Assert.IsTrue(Enumerable.Count(filtered_rows_result.result ?? Enumerable.Empty<OrderRecordImmutable>()) == 1,
                 "Fill failed.");
 
             filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => Enumerable.Count(rows, o => o.Key == leanOrder.Key && o.HasState && o.State.Status == OrderStatus.COMPLETED) == 1,
+                rows => Enumerable.Count(rows, o => o.Key == leanOrder.Key && o.HasState && o.State.Status == OrderStatus.Completed) == 1,
                 rows => Enumerable.Where(rows, o => o.Key == leanOrder.Key));
             Assert.IsTrue(Enumerable.Count(filtered_rows_result.result ?? Enumerable.Empty<OrderRecordImmutable>()) == 1,
                 "The lean order should have 'Completed'");
@@ -406,13 +406,13 @@ namespace briribex.tests
             Assert.IsTrue(Enumerable.Count(lean_modify_order) == 1, "Modification of lean order to cross_threshold=15 failed.");
 
             filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => Enumerable.Count(rows, o => o.ParentKey == leanOrder.Key && o.HasState && o.State.Status == OrderStatus.COMPLETED) == 1,
+                rows => Enumerable.Count(rows, o => o.ParentKey == leanOrder.Key && o.HasState && o.State.Status == OrderStatus.Completed) == 1,
                 rows => Enumerable.Where(rows, o => o.ParentKey == leanOrder.Key));
             Assert.IsTrue(Enumerable.Count(filtered_rows_result.result ?? Enumerable.Empty<OrderRecordImmutable>()) == 1,
                 "Child order fill failed.");
 
             filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => Enumerable.Count(rows, o => o.Key == leanOrder.Key && o.HasState && o.State.Status == OrderStatus.COMPLETED) == 1,
+                rows => Enumerable.Count(rows, o => o.Key == leanOrder.Key && o.HasState && o.State.Status == OrderStatus.Completed) == 1,
                 rows => Enumerable.Where(rows, o => o.Key == leanOrder.Key));
             Assert.IsTrue(Enumerable.Count(filtered_rows_result.result ?? Enumerable.Empty<OrderRecordImmutable>()) == 1,
                 "The lean order should have 'Completed'");
@@ -447,7 +447,7 @@ namespace briribex.tests
 
 
             filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => Enumerable.Count(rows, o => o.ParentKey == leanOrder.Key && o.HasState && o.State.Status == OrderStatus.WORKING) == 1,
+                rows => Enumerable.Count(rows, o => o.ParentKey == leanOrder.Key && o.HasState && o.State.Status == OrderStatus.Working) == 1,
                 rows => Enumerable.Where(rows, o => o.ParentKey == leanOrder.Key));
             var leanChildOrder = filtered_rows_result.result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(Enumerable.Count(leanChildOrder) == 1,
@@ -467,14 +467,14 @@ namespace briribex.tests
             Assert.IsTrue(Enumerable.Count(askModifyOrder) == 1, "Modification of ask order to count=4 failed.");
 
             filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => Enumerable.Count(rows, o => o.ParentKey == leanOrder.Key && o.HasState && o.State.Status == OrderStatus.COMPLETED) == 1,
+                rows => Enumerable.Count(rows, o => o.ParentKey == leanOrder.Key && o.HasState && o.State.Status == OrderStatus.Completed) == 1,
                 rows => Enumerable.Where(rows, o => o.ParentKey == leanOrder.Key));
             var leanChildCompletedOrder = filtered_rows_result.result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(Enumerable.Count(leanChildCompletedOrder) == 1,
                 "Fill failed.");
 
             filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => Enumerable.Count(rows, o => o.Key == leanOrder.Key && o.HasState && o.State.Status == OrderStatus.COMPLETED) == 1,
+                rows => Enumerable.Count(rows, o => o.Key == leanOrder.Key && o.HasState && o.State.Status == OrderStatus.Completed) == 1,
                 rows => Enumerable.Where(rows, o => o.Key == leanOrder.Key));
             Assert.IsTrue(Enumerable.Count(filtered_rows_result.result ?? Enumerable.Empty<OrderRecordImmutable>()) == 1,
                 "The lean order should have 'Completed'");
@@ -512,7 +512,7 @@ namespace briribex.tests
             var modifiedAskOrder = Enumerable.First(askModifyOrder);
 
             filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => Enumerable.Count(rows, o => o.ParentKey == leanOrder.Key && o.HasState && o.State.Status == OrderStatus.WORKING) == 1,
+                rows => Enumerable.Count(rows, o => o.ParentKey == leanOrder.Key && o.HasState && o.State.Status == OrderStatus.Working) == 1,
                 rows => Enumerable.Where(rows, o => o.ParentKey == leanOrder.Key));
             var leanChildOrder = filtered_rows_result.result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(Enumerable.Count(leanChildOrder) == 1,
@@ -530,14 +530,14 @@ namespace briribex.tests
             Assert.IsTrue(Enumerable.Count(askModifyOrder) == 1, "Modification of ask order to count=4 failed.");
 
             filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => Enumerable.Count(rows, o => o.ParentKey == leanOrder.Key && o.HasState && o.State.Status == OrderStatus.COMPLETED) == 1,
+                rows => Enumerable.Count(rows, o => o.ParentKey == leanOrder.Key && o.HasState && o.State.Status == OrderStatus.Completed) == 1,
                 rows => Enumerable.Where(rows, o => o.ParentKey == leanOrder.Key));
             var leanChildCompletedOrder = filtered_rows_result.result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(Enumerable.Count(leanChildCompletedOrder) == 1,
                 "Fill failed.");
 
             filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => Enumerable.Count(rows, o => o.Key == leanOrder.Key && o.HasState && o.State.Status == OrderStatus.COMPLETED) == 1,
+                rows => Enumerable.Count(rows, o => o.Key == leanOrder.Key && o.HasState && o.State.Status == OrderStatus.Completed) == 1,
                 rows => Enumerable.Where(rows, o => o.Key == leanOrder.Key));
             Assert.IsTrue(Enumerable.Count(filtered_rows_result.result ?? Enumerable.Empty<OrderRecordImmutable>()) == 1,
                 "The lean order should have 'Completed'");
@@ -572,14 +572,14 @@ namespace briribex.tests
 
 
             filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => Enumerable.Count(rows, o => o.ParentKey == leanOrder.Key && o.HasState && o.State.Status == OrderStatus.CANCELED) == 1,
+                rows => Enumerable.Count(rows, o => o.ParentKey == leanOrder.Key && o.HasState && o.State.Status == OrderStatus.Canceled) == 1,
                 rows => Enumerable.Where(rows, o => o.ParentKey == leanOrder.Key));
             var leanChildOrder = filtered_rows_result.result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(Enumerable.Count(leanChildOrder) == 1,
                 "The lean child order should have been 'Canceled' after ask repricing.");
 
             filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => Enumerable.Count(rows, o => o.Key == leanOrder.Key && o.HasState && o.State.Status == OrderStatus.CANCELED) == 1,
+                rows => Enumerable.Count(rows, o => o.Key == leanOrder.Key && o.HasState && o.State.Status == OrderStatus.Canceled) == 1,
                 rows => Enumerable.Where(rows, o => o.Key == leanOrder.Key));
             Assert.IsTrue(Enumerable.Count(filtered_rows_result.result ?? Enumerable.Empty<OrderRecordImmutable>()) == 1,
                 "The lean order should have 'Canceled status'");
@@ -619,7 +619,7 @@ namespace briribex.tests
             // The child is looked up by key, not by ParentKey, because the test expects it to keep
             // working without the parent.
             filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => Enumerable.Count(rows, o => o.Key == leanChildOrderKey && o.HasState && o.State.Status == OrderStatus.WORKING) == 1,
+                rows => Enumerable.Count(rows, o => o.Key == leanChildOrderKey && o.HasState && o.State.Status == OrderStatus.Working) == 1,
                 rows => Enumerable.Where(rows, o => o.Key == leanChildOrderKey));
             var leanChildOrder = filtered_rows_result.result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(Enumerable.Count(leanChildOrder) == 1,
@@ -627,7 +627,7 @@ namespace briribex.tests
 
 
             filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => Enumerable.Count(rows, o => o.Key == leanOrder.Key && o.HasState && o.State.Status == OrderStatus.CANCELED) == 1,
+                rows => Enumerable.Count(rows, o => o.Key == leanOrder.Key && o.HasState && o.State.Status == OrderStatus.Canceled) == 1,
                 rows => Enumerable.Where(rows, o => o.Key == leanOrder.Key));
             var leanOrderImmutable = filtered_rows_result.result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(Enumerable.Count(leanOrderImmutable) == 1,
@@ -647,12 +647,12 @@ namespace briribex.tests
             var askOrderPrice = 21;
             var tickSize = TestUtils.ticksize(securityImmutable.Value.ContractSpec, askOrderPrice);
             var askOrderQuantity = 10U;
-            var askOrderDef = create_limit_order_def(securityImmutable.Value.Id, Side.SELL, _test_account, _test_user);
+            var askOrderDef = create_limit_order_def(securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
 
             //Set up an ask order BETTER than the "inside market"
             var askOrderResponse = await OrderUtilities.send_order(_order_service, askOrderDef, askOrderPrice, askOrderQuantity);
             var filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => Enumerable.Count(rows, o => o.Key == askOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.WORKING) == 1,
+                rows => Enumerable.Count(rows, o => o.Key == askOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working) == 1,
                 rows => Enumerable.Where(rows, o => o.Key == askOrderResponse.value.OrderKey));
             var askOrderImmutables = filtered_rows_result.result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(Enumerable.Count(askOrderImmutables) == 1, "Limit ask order should have been 'working'");
@@ -664,12 +664,12 @@ namespace briribex.tests
             var leanRatio = 2.0;
 
             // Only Ratio is set, so opposite_size_raw is written with the default Absolute value.
-            _leanOrderDef = create_lean_order_definition(securityImmutable.Value.Id, Side.BUY, _test_account, _test_user, new QuantityMeasure { Ratio = leanRatio }, 2U, "NO_CHANGE");
+            _leanOrderDef = create_lean_order_definition(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user, new QuantityMeasure { Ratio = leanRatio }, 2U, "NO_CHANGE");
             var leanOrderResponse = await OrderUtilities.send_order(_order_service, _leanOrderDef, initialLeanPrice, leanOrderSize);
 
 
             filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => Enumerable.Count(rows, o => o.Key == leanOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.WORKING) == 1,
+                rows => Enumerable.Count(rows, o => o.Key == leanOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working) == 1,
                 rows => Enumerable.Where(rows, o => o.Key == leanOrderResponse.value.OrderKey));
             var leanOrder = filtered_rows_result.result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(Enumerable.Count(leanOrder) == 1,
@@ -679,7 +679,7 @@ namespace briribex.tests
 
             //Though no order is written, we expect the lean platform to have setup a child order at the inside
             filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => Enumerable.Count(rows, o => o.ParentKey == Enumerable.First(leanOrder).Key && o.HasState && o.State.Status == OrderStatus.WORKING
+                rows => Enumerable.Count(rows, o => o.ParentKey == Enumerable.First(leanOrder).Key && o.HasState && o.State.Status == OrderStatus.Working
                                                     && TestUtils.test_price_equality(o.State.Price, initialLeanPrice, tickSize)) == 1,
                 rows => Enumerable.Where(rows, o => o.ParentKey == Enumerable.First(leanOrder).Key));
             var leanChildOrder = filtered_rows_result.result ?? Enumerable.Empty<OrderRecordImmutable>();
@@ -709,7 +709,7 @@ namespace briribex.tests
             // The child is tracked by its key, so this checks that the same child is still WORKING
             // at 8 lots and was not replaced.
             filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => Enumerable.Count(rows, o => o.Key == Enumerable.First(leanChildOrder).Key && o.HasState && o.State.Status == OrderStatus.WORKING) == 1,
+                rows => Enumerable.Count(rows, o => o.Key == Enumerable.First(leanChildOrder).Key && o.HasState && o.State.Status == OrderStatus.Working) == 1,
                 rows => Enumerable.Where(rows, o => o.Key == Enumerable.First(leanChildOrder).Key));
             Assert.IsTrue(Enumerable.Count(filtered_rows_result.result ?? Enumerable.Empty<OrderRecordImmutable>()) == 1,
                 $"The lean child order should have been 'working' after ask qty change");
@@ -730,7 +730,7 @@ namespace briribex.tests
 
             // The child must be COMPLETED with all 4 lean lots filled from the 7-lot ask.
             filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => Enumerable.Count(rows, o => o.Key == Enumerable.First(leanChildOrder).Key && o.HasState && o.State.Status == OrderStatus.COMPLETED
+                rows => Enumerable.Count(rows, o => o.Key == Enumerable.First(leanChildOrder).Key && o.HasState && o.State.Status == OrderStatus.Completed
                                                     && o.State.FilledQuantity == leanOrderSize) == 1,
                 rows => Enumerable.Where(rows, o => o.Key == Enumerable.First(leanChildOrder).Key));
             Assert.IsTrue(Enumerable.Count(filtered_rows_result.result ?? Enumerable.Empty<OrderRecordImmutable>()) == 1,
@@ -740,7 +740,7 @@ namespace briribex.tests
             //Order must have at least /part/ filled to test this
             filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
                 rows => Enumerable.Count(rows, o => o.Key == askModifyOrderResult2.value.OrderKey && o.HasState && o.State.Quantity == newAskOrderQty
-                                                    && o.State.Status == OrderStatus.WORKING && o.State.FilledQuantity == leanOrderSize) == 1,
+                                                    && o.State.Status == OrderStatus.Working && o.State.FilledQuantity == leanOrderSize) == 1,
                 rows => Enumerable.Where(rows, o => o.Key == askModifyOrderResult2.value.OrderKey));
             Assert.IsTrue(Enumerable.Count(filtered_rows_result.result ?? Enumerable.Empty<OrderRecordImmutable>()) == 1,
                 $"Ask should've been partially filled.");

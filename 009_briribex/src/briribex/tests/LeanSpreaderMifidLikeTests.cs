@@ -1,5 +1,4 @@
 using briribex.api;
-using briribex.api.marketdata;
 using briribex.api.orderman;
 using briribex.test;
 using MathNet.Numerics.Statistics;

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using briribex.api;
 using briribex.api.admin;
 using briribex.api.core;
-using briribex.api.metadata;
 using briribex.api.orderman;
 using briribex.test;
 using briribex.tests.utils;
@@ -41,7 +40,7 @@ namespace briribex.tests
 
         private async Task<IEnumerable<SecurityImmutable>> all_futures(string symbol)
         {
-            return await MarketDataUtilities.get_multiple_securities(_md_service, symbol, SecurityType.Futures, Venue.SPC);
+            return await MarketDataUtilities.get_multiple_securities(_md_service, symbol, SecurityType.Future, Venue.Sim);
         }
 
         [Test(Timeout = 300000)]
@@ -60,7 +59,7 @@ namespace briribex.tests
             // A large clip limit is set so that the per-order size check cannot be the reason any
             // order in this test is rejected. Only the position limit should decide the outcome.
             var success = await AdminUtilities.set_clip_limit(_admin_service, 10000, account_data, test_symbols.symbol,
-                briribex.api.SecurityType.Futures, briribex.api.Venue.SPC);
+                briribex.api.SecurityType.Future, briribex.api.Venue.Sim);
             Assert.IsTrue(success, "Failed to set clip limit ");
 
             var all = await all_futures(test_symbols.symbol);
@@ -73,7 +72,7 @@ namespace briribex.tests
             // from a known "no limit" state. Neither result is asserted.
             success = await AdminUtilities.enforce_position_limits(_admin_service, _test_account.Account, true);
             success = await AdminUtilities.remove_position_limit(_admin_service, _test_account.Account, test_symbols.symbol,
-                briribex.api.SecurityType.Futures, briribex.api.Venue.SPC);
+                briribex.api.SecurityType.Future, briribex.api.Venue.Sim);
 
             var test_side = Side.Buy;
             OrderDefinition test_order_def = create_order_def(first.Id, test_side, _test_account, _test_user);
@@ -97,7 +96,7 @@ namespace briribex.tests
             // then set the limit for the security
             success = await AdminUtilities.set_position_limit(_admin_service, _test_account.Account, test_symbols.symbol,
                                                                                             60, 120,
-                                                                                            briribex.api.SecurityType.Futures, briribex.api.Venue.SPC);
+                                                                                            briribex.api.SecurityType.Future, briribex.api.Venue.Sim);
             Assert.IsTrue(success);
 
             var pass_order_results = new List<Result<briribex.api.orderman.Response>>();
@@ -124,7 +123,7 @@ namespace briribex.tests
             // then increase the limit for the security
             success = await AdminUtilities.set_position_limit(_admin_service, _test_account.Account, test_symbols.symbol,
                                                                 70, 120,
-                                                                briribex.api.SecurityType.Futures, briribex.api.Venue.SPC);
+                                                                briribex.api.SecurityType.Future, briribex.api.Venue.Sim);
             Assert.IsTrue(success);
 
             Result<briribex.api.orderman.Response> increased_order_result = await OrderUtilities.send_order(_order_service, test_order_def, 5, 10);
@@ -140,14 +139,14 @@ namespace briribex.tests
             Assert.IsTrue(success, "Unable to cancel orders");
 
             success = await AdminUtilities.remove_position_limit(_admin_service, _test_account.Account, test_symbols.symbol,
-                briribex.api.SecurityType.Futures, briribex.api.Venue.SPC);
+                briribex.api.SecurityType.Future, briribex.api.Venue.Sim);
 
             var deleted_limit = await AdminUtilities.get_position_limit_row(_admin_service, _test_account.Account, test_symbols.symbol,
-                                                SecurityType.Futures, Venue.SPC);
+                                                SecurityType.Future, Venue.Sim);
 
             Assert.IsTrue(!deleted_limit.HasValue, "Deleted row still exists");
 
-            var short_test_side = Side.SellShort;
+            var short_test_side = Side.Sell;
 
             var short_test_order_def = create_order_def(first.Id, short_test_side, _test_account, _test_user);
             var short_other_order_def = create_order_def(second.Id, short_test_side, _test_account, _test_user);
@@ -172,7 +171,7 @@ namespace briribex.tests
             // then set the limit for the security
             success = await AdminUtilities.set_position_limit(_admin_service, _test_account.Account, test_symbols.symbol,
                                                                                             120, 60,
-                                                                                            briribex.api.SecurityType.Futures, briribex.api.Venue.SPC);
+                                                                                            briribex.api.SecurityType.Future, briribex.api.Venue.Sim);
             Assert.IsTrue(success);
 
             var short_pass_order_results = new List<Result<briribex.api.orderman.Response>>();
@@ -198,7 +197,7 @@ namespace briribex.tests
             // then increase the limit for the security
             success = await AdminUtilities.set_position_limit(_admin_service, _test_account.Account, test_symbols.symbol,
                                                                             120, 70,
-                                                                            briribex.api.SecurityType.Futures, briribex.api.Venue.SPC);
+                                                                            briribex.api.SecurityType.Future, briribex.api.Venue.Sim);
             Assert.IsTrue(success);
 
             var short_increased_order_result = await OrderUtilities.send_order(_order_service, short_test_order_def, 50000, 10);
@@ -237,7 +236,7 @@ namespace briribex.tests
             // The current clip limit is read before anything changes, so it can be put back at the
             // end.
             var old_clip_limit = AdminUtilities.get_clip_limit(account_data, test_symbols.symbol,
-                briribex.api.SecurityType.Futures, briribex.api.Venue.SPC);
+                briribex.api.SecurityType.Future, briribex.api.Venue.Sim);
 
             await AdminUtilities.enforce_clip_limits(_admin_service, _test_account.Item1, true);
 
@@ -252,7 +251,7 @@ namespace briribex.tests
 
             // initially check that the security exists but has no limit
             await AdminUtilities.remove_clip_limit(_admin_service, _test_account.Item1, test_symbols.symbol,
-                SecurityType.Futures, Venue.SPC);
+                SecurityType.Future, Venue.Sim);
             Result<briribex.api.orderman.Response> no_limit_order_result = await _order_service.create_order_async(new briribex.api.orderman.Create { NewOrder = order_def, Price = 5, Quantity = test_limit_value });
             // A non-zero key only shows that the order was entered. Acceptance or rejection is
             // checked later from the order records.
@@ -260,7 +259,7 @@ namespace briribex.tests
 
             // then set the limit for the security
             Assert.IsTrue(await AdminUtilities.set_clip_limit(_admin_service, test_limit_value, account_data, test_symbols.symbol,
-                SecurityType.Futures, Venue.SPC), "Failed to set limit");
+                SecurityType.Future, Venue.Sim), "Failed to set limit");
             // and verify that the orders are not rejected
             Result<briribex.api.orderman.Response> under_limit_order_result = await _order_service.create_order_async(new briribex.api.orderman.Create { NewOrder = order_def, Price = 5, Quantity = test_limit_value });
             Assert.IsTrue(under_limit_order_result.value.OrderKey != 0, "failed to enter order");
@@ -294,12 +293,12 @@ namespace briribex.tests
             if (old_clip_limit is int y)
             {
                 restore = await AdminUtilities.set_clip_limit(_admin_service, y, _test_account.Item1, test_symbols.symbol,
-                    SecurityType.Futures, Venue.SPC);
+                    SecurityType.Future, Venue.Sim);
             }
             else
             {
                 restore = await AdminUtilities.remove_clip_limit(_admin_service, _test_account.Item1, test_symbols.symbol,
-                    SecurityType.Futures, Venue.SPC);
+                    SecurityType.Future, Venue.Sim);
             }
             Assert.IsTrue(restore, "Failed to restore Limit");
 
@@ -351,7 +350,7 @@ namespace briribex.tests
                 Side = side,
                 TimeInForce = TimeInForce.Day,
                 Algo = OrderDefinitionUtilities.create_algo("Limit").ToString(),
-                ManualOrderIndicator = ManualOrderIndicator.Automated,
+                ManualOrderIndicator = ManualOrderIndicator.No,
                 Account = account.Account,
                 AccountId = account.Id,
                 User = user.User,

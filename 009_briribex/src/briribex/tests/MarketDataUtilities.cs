@@ -1,6 +1,7 @@
 using briribex.api.md;
 using briribex.api;
 using briribex.co2;
+using MDRequest = briribex.api.md.MDRequest;
 using briribex.test;
 using System;
 using System.Collections.Generic;
@@ -27,14 +28,14 @@ namespace briribex.tests
         {
             switch (security.ContractCase)
             {
-                case Security.ContractOneofCase.ContractCase_Future:
+                case Security.ContractOneofCase.Future:
                     return briribex.api.SecurityHelper.expiration_date(security.Future);
-                case Security.ContractOneofCase.ContractCase_Option:
+                case Security.ContractOneofCase.Option:
                     return briribex.api.SecurityHelper.expiration_date(security.Option);
-                case Security.ContractOneofCase.ContractCase_Synthetic:
+                case Security.ContractOneofCase.Synthetic:
                     // synthetic MD will be expiration of far leg
                     return security.Synthetic.Legs.Select(l => expiration_date_safe(l.Security)).MaxOrDefault();
-                case Security.ContractOneofCase.ContractCase_Spread:
+                case Security.ContractOneofCase.Spread:
                     // spread MD will be expiration of far leg
                     return security.Spread.Legs.Select(l => expiration_date_safe(l.Security)).MaxOrDefault();
             }
@@ -78,7 +79,7 @@ namespace briribex.tests
         /// Filters with match, orders by expiry and returns the idx-th result, where 0 is the
         /// nearest expiry. Returns null when fewer than idx + 1 securities match.
         /// </summary>
-        public static async Task<SecurityImmutable?> get_security(MarketDataService md_service, string symbol, SecurityType security_type, Func<SecurityAndSnapshot, bool> match, Venue v = Venue.Cme, int idx = 0)
+        public static async Task<SecurityImmutable?> get_security(MarketDataService md_service, string symbol, SecurityType security_type, Func<SecurityAndSnapshot, bool> match, Venue v = Venue.Glbx, int idx = 0)
         {
             return (await _get_md(md_service, symbol, security_type, v))
                 .Values
@@ -88,7 +89,7 @@ namespace briribex.tests
                 .ElementAtOrDefault(idx);
         }
 
-        public static async Task<SecurityImmutable?> get_security_ordered_by_liquidity(MarketDataService md_service, string symbol, SecurityType security_type, Venue v = Venue.Cme, int idx = 0)
+        public static async Task<SecurityImmutable?> get_security_ordered_by_liquidity(MarketDataService md_service, string symbol, SecurityType security_type, Venue v = Venue.Glbx, int idx = 0)
         {
             // The index is clamped to 3, so at most the fourth candidate is selected.
             if (idx > 3)
@@ -112,10 +113,10 @@ namespace briribex.tests
         public static async Task<SecurityImmutable?> get_security_with_market(MarketDataService md_service, string symbol, SecurityType securityType, int idx = 0)
         {
             // Both sides must be populated, so a one-sided book is excluded.
-            return await get_security(md_service, symbol, securityType, (e) => e.md.DirectMbp != null && e.md.DirectMbp.Asks.Count > 0 && e.md.DirectMbp.Bids.Count > 0, Venue.Cme, idx);
+            return await get_security(md_service, symbol, securityType, (e) => e.md.DirectMbp != null && e.md.DirectMbp.Asks.Count > 0 && e.md.DirectMbp.Bids.Count > 0, Venue.Glbx, idx);
         }
 
-        public static async Task<IEnumerable<SecurityImmutable>> get_multiple_securities(MarketDataService md_service, IEnumerable<Product> products, SecurityType security_type, Venue v = Venue.Cme)
+        public static async Task<IEnumerable<SecurityImmutable>> get_multiple_securities(MarketDataService md_service, IEnumerable<Product> products, SecurityType security_type, Venue v = Venue.Glbx)
         {
             var securities_and_snapshot = await _get_md(md_service, "", security_type, v);
             // ToDictionary throws on duplicate product symbols; matching against securities is
@@ -124,7 +125,7 @@ namespace briribex.tests
             return securities_and_snapshot.Values.Where(x => symbols.ContainsKey(x.security.Symbol)).Select(x => x.security);
         }
 
-        public static Task<IEnumerable<SecurityImmutable>> get_multiple_securities(MarketDataService md_service, string symbol, SecurityType security_type, Venue v = Venue.Cme)
+        public static Task<IEnumerable<SecurityImmutable>> get_multiple_securities(MarketDataService md_service, string symbol, SecurityType security_type, Venue v = Venue.Glbx)
         {
             return get_multiple_securities(md_service, new List<Product>() { new Product() { Symbol = symbol, Exchange = v, Type = security_type } }, security_type, v);
         }
@@ -166,7 +167,7 @@ namespace briribex.tests
         /// Retries about once a second until a security with a GLBX description equal to
         /// security_desc appears or timeout_sec elapses. Returns null after the failed assertion.
         /// </summary>
-        public static async Task<SecurityImmutable?> get_security_by_desc(MarketDataService md_service, string security_desc, string symbol, SecurityType security_type, Venue venue = Venue.Cme, int timeout_sec = 120)
+        public static async Task<SecurityImmutable?> get_security_by_desc(MarketDataService md_service, string security_desc, string symbol, SecurityType security_type, Venue venue = Venue.Glbx, int timeout_sec = 120)
         {
             var timeout = new TimeSpan(0, 0, timeout_sec);
             var start_time = DateTime.UtcNow;

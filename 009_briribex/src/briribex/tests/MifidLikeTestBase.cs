@@ -8,10 +8,8 @@ using briribex.api;
 using briribex.api.orderman;
 using briribex.api.orderman.algo;
 using briribex.co2;
-using briribex.core.orderman.algo.analytics;
 using briribex.tests.utils;
 using briribex.test;
-using briribex.tests.utils.db;
 
 using pelvario.co2;
 using Newtonsoft.Json.Linq;

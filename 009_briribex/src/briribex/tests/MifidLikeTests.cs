@@ -1,18 +1,8 @@
 using briribex.api;
-using briribex.api.algoman;
 using briribex.api.core;
 using briribex.api.orderman;
-using briribex.api.refdata;
-using briribex.api.usrman;
-using briribex.api.usrman.user;
 using briribex.tests;
 using briribex.test;
-using briribex.test.adapter;
-using briribex.test.adapter.user;
-using briribex.utils.client;
-using briribex.test.adapter.market_data;
-using briribex.test.adapter.order;
-using briribex.test.adapter.refdata;
 using briribex.utils;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -167,7 +157,7 @@ namespace briribex.tests
                 Assert.IsTrue(povOrderResponse.success, "Failed to send POV order request.");
 
                 // make sure orders got into expected state
-                List<OrderRecordImmutable> povWorkingOrderList = await OrderUtilities.getParentOrderRecord(_order_service, povOrderResponse.value.OrderKey, OrderStatus.Live);
+                List<OrderRecordImmutable> povWorkingOrderList = await OrderUtilities.getParentOrderRecord(_order_service, povOrderResponse.value.OrderKey, OrderStatus.Working);
                 List<OrderRecordImmutable> povFinishedOrderList = new List<OrderRecordImmutable>();
 
                 // если POV ордер не попал в список "working" ордеров,
@@ -177,7 +167,7 @@ namespace briribex.tests
                 {
                     // A parent missing from the Live list may already have executed completely, so
                     // it is looked up among Filled orders before the single-order assertion.
-                    povFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, povOrderResponse.value.OrderKey, OrderStatus.Filled);
+                    povFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, povOrderResponse.value.OrderKey, OrderStatus.Completed);
                 }
 
                 // в списке должен быть ровно один ордер
@@ -198,14 +188,14 @@ namespace briribex.tests
                 // run past the deadline.
                 while (!povFinishedOrderList.Any() && DateTime.Now < startTime + timeout)
                 {
-                    povFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, povOrderResponse.value.OrderKey, OrderStatus.Filled,TimeSpan.FromMinutes(1));
+                    povFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, povOrderResponse.value.OrderKey, OrderStatus.Completed,TimeSpan.FromMinutes(1));
                 }
                 
                 // если время вышло, и концовки нет - проверяем состояние POV ордера
                 // если он в списке working - возвращаем управление, этот ордер точно не завершится
                 if (DateTime.Now > startTime + timeout)
                 {
-                    povWorkingOrderList = await OrderUtilities.getParentOrderRecord(_order_service, povOrderResponse.value.OrderKey, OrderStatus.Live);
+                    povWorkingOrderList = await OrderUtilities.getParentOrderRecord(_order_service, povOrderResponse.value.OrderKey, OrderStatus.Working);
                     if (povWorkingOrderList.Any())
                     {
                         return;
@@ -216,7 +206,7 @@ namespace briribex.tests
                 Assert.IsTrue(povFinishedOrderList.Count() == 1, "POV order should have been 'completed'.");
 
                 // затем получаем его дочерние ордера
-                var childOrderList = await OrderUtilities.getChildOrderRecords(_order_service, povOrderResponse.value.OrderKey, OrderStatus.Filled, TimeSpan.FromMinutes(1));
+                var childOrderList = await OrderUtilities.getChildOrderRecords(_order_service, povOrderResponse.value.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
 
                 // если pov qty = 0, то ордер будет завершен, но с 0 исполнением  = filled, count = 0, ничего больше не делаем
                 if (isPercentVolumeZero)

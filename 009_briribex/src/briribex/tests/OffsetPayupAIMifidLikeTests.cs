@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 
 using briribex.api.orderman;
-using briribex.core.orderman.algo.analytics;
 using briribex.test;
 using briribex.tests;
 

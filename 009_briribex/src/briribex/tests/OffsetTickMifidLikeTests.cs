@@ -1,23 +1,15 @@
 using briribex.api;
 using briribex.api.orderman;
-using briribex.api.pricingrouter.PricingRouterManager.v1.Api;
 using briribex.test;
 using Google.Protobuf.WellKnownTypes;
 using NLog;
-using SubscriptionPool = briribex.api.marketdata.services.v1.SubscriptionPool;
-using MarketDataClient = briribex.api.marketdata.v1.Api.MarketDataClient;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using spark_test.Utilities;
 using System.Threading;
 using System.Threading.Tasks;
 using Google.Protobuf;
-using briribex.api.marketdata.v1;
-using briribex.api.pricingrouter.PricingRouterManager.v1;
 using briribex.api.core;
-using briribex.api.managed_order.v3;
-using briribex.test.Chai;
 using Newtonsoft.Json.Linq;
 
 namespace briribex.tests

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using briribex.api;
 using briribex.api.core;
 using briribex.api.orderman;
-using briribex.tasks;
 using briribex.test;
 using Assert = briribex.test.Assert;
 
@@ -37,10 +36,10 @@ namespace briribex.tests {
 			var size_to_execute = 15u;
 
 			// Sell price is one tick above the ask.
-			await test_Opener(askPrice + tickSize, size_to_execute, Side.kSELL);
+			await test_Opener(askPrice + tickSize, size_to_execute, Side.Sell);
 		}
 
-		private async Task test_Opener(double OpenerPrice, uint OpenerQty, Side side = Side.kBUY) {
+		private async Task test_Opener(double OpenerPrice, uint OpenerQty, Side side = Side.Buy) {
 			if (security.HasValue) {
 				// Construct Opener Order Request
 				var OpenerOrderRequest = OrderDefinitionUtilities.create_base_order(security.Value.Id, side,
@@ -53,12 +52,12 @@ namespace briribex.tests {
 					"Failed to send Opener order request. " + OpenerOrderResponse.error_message);
 
 				var OpenerWorkingOrderList = await OrderUtilities.getParentOrderRecord(_order_service,
-					OpenerOrderResponse.value.OrderKey, OrderStatus.kWorking, TimeSpan.FromMinutes(1));
+					OpenerOrderResponse.value.OrderKey, OrderStatus.Working, TimeSpan.FromMinutes(1));
 				var OpenerFilledOrderList = new System.Collections.Generic.List<OrderRecordImmutable>();
 				// The finished state is checked only when the parent was not seen working.
 				if (!OpenerWorkingOrderList.Any()) {
 					OpenerFilledOrderList = await OrderUtilities.getParentOrderRecord(_order_service,
-						OpenerOrderResponse.value.OrderKey, OrderStatus.kFinished, TimeSpan.FromMinutes(1));
+						OpenerOrderResponse.value.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
 				}
 
 				Assert.IsTrue(OpenerWorkingOrderList.Count() == 1 || OpenerFilledOrderList.Count() == 1,
@@ -75,15 +74,15 @@ namespace briribex.tests {
 				// The poll runs for up to 2 minutes; each lookup may wait up to one minute more.
 				while ((!OpenerFilledOrderList.Any()) && DateTime.Now < startTime + timeout) {
 					OpenerFilledOrderList = await OrderUtilities.getParentOrderRecord(_order_service,
-						OpenerOrderResponse.value.OrderKey, OrderStatus.kFinished, TimeSpan.FromMinutes(1));
+						OpenerOrderResponse.value.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
 				}
 
 				// A parent still working after the window is cancelled and the test returns
 				// without size checks.
-				if (DateTime.Now > startTime + timeout) { // We timed out, never reached OrderStatus.kFinished
+				if (DateTime.Now > startTime + timeout) { // We timed out, never reached OrderStatus.Completed
 					var OpenerWorkingOrderListTimeoutCheck =
 						await OrderUtilities.getParentOrderRecord(_order_service,
-							OpenerOrderResponse.value.OrderKey, OrderStatus.kWorking, TimeSpan.FromMinutes(1));
+							OpenerOrderResponse.value.OrderKey, OrderStatus.Working, TimeSpan.FromMinutes(1));
 					if (OpenerWorkingOrderListTimeoutCheck.Any()) {
 						Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, testOrders),
 							"Failed to cancel test orders.");
@@ -93,7 +92,7 @@ namespace briribex.tests {
 
 				Assert.IsTrue(OpenerFilledOrderList.Count() == 1, "Opener order should have been 'completed.'");
 				var OpenerChildOrderList = await OrderUtilities.getChildOrderRecords(_order_service,
-					OpenerOrderResponse.value.OrderKey, OrderStatus.kFinished, TimeSpan.FromMinutes(1));
+					OpenerOrderResponse.value.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
 				Assert.IsTrue(OpenerChildOrderList.Any(), "Failed to get child orders of Opener.");
 
 				// Children without state are left out of the total.

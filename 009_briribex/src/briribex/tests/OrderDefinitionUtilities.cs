@@ -25,7 +25,7 @@ namespace briribex.tests
                 SecurityKey = security_id,
                 Side = side,
                 TimeInForce = TimeInForce.Day,
-                ManualOrderIndicator = ManualOrderIndicator.Automated,
+                ManualOrderIndicator = ManualOrderIndicator.No,
                 Account = account.account_name,
                 AccountId = account.account_id,
                 User = user.trader_id,

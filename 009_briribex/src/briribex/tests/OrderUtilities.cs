@@ -59,7 +59,7 @@ namespace briribex.tests
             return res.value;
         }
 
-        public static async Task<(Response,OrderRecordImmutable)> send_order_assert_success_and_status(OrderService order_service, OrderDefinition order_def, double price, long size, OrderStatus status = OrderStatus.Active, TimeSpan? timeout = null)
+        public static async Task<(Response,OrderRecordImmutable)> send_order_assert_success_and_status(OrderService order_service, OrderDefinition order_def, double price, long size, OrderStatus status = OrderStatus.Working, TimeSpan? timeout = null)
         {
             var response = await send_order_assert_success(order_service, order_def, price, size);
             // Waits until at least one row carries the new key, then keeps only those rows; a
@@ -72,11 +72,11 @@ namespace briribex.tests
             Assert.IsTrue(order.HasState, $"Order has no state. Order key: {order.Key}");
             // Standby is accepted alongside the requested status here, unlike the TestOrderService
             // overload, which demands an exact match.
-            Assert.IsTrue(order.State.Status == status || order.State.Status == OrderStatus.Standby, $"Order has unexpected status, expected {status} or {OrderStatus.Standby} got {order.State.Status}");
+            Assert.IsTrue(order.State.Status == status || order.State.Status == OrderStatus.PendingWorking, $"Order has unexpected status, expected {status} or {OrderStatus.PendingWorking} got {order.State.Status}");
             return (response, order);
         }
 
-        public static async Task<(Response, OrderRecordImmutable)> send_order_assert_success_and_status(TestOrderService order_service, OrderDefinition order_def, double price, long size, OrderStatus status = OrderStatus.Active, TimeSpan? timeout = null)
+        public static async Task<(Response, OrderRecordImmutable)> send_order_assert_success_and_status(TestOrderService order_service, OrderDefinition order_def, double price, long size, OrderStatus status = OrderStatus.Working, TimeSpan? timeout = null)
         {
             var response = await send_order_assert_success(order_service, order_def, price, size);
             var orders = (await wait_for_filtered_orders(order_service, (rows) => rows.Count(o => o.Key == response.OrderKey) >= 1,
@@ -152,7 +152,7 @@ namespace briribex.tests
                 return res.success;
             }
             bool suc = true;
-            var actives = orders.Where(x => x.State.Status == OrderStatus.Active);
+            var actives = orders.Where(x => x.State.Status == OrderStatus.Working);
             foreach (var order in actives)
             {
                 Result<Response> res = await order_service.cancel_order_async(new Cancel()

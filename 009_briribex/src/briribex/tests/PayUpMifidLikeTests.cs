@@ -143,7 +143,7 @@ namespace briribex.tests
             // Wait for algo failure or NN timeout.
             var payupRejectedList = (await OrderUtilities.wait_for_filtered_orders(_order_service,
                 rows => rows.Count(o => o.Key == payupOrderResponse.value.OrderKey && o.HasState &&
-                                        (o.State.Status == OrderStatus.AlgoFailure || o.State.Status == OrderStatus.RejectedBySpark)) == 1,
+                                        (o.State.Status == OrderStatus.Error || o.State.Status == OrderStatus.RejectedBySpark)) == 1,
                 rows => rows.Where(o => o.Key == payupOrderResponse.value.OrderKey))).result ?? Enumerable.Empty<OrderRecordImmutable>();
 
             var filteredOrders = payupRejectedList.ToList();

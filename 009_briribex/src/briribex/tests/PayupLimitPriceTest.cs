@@ -102,13 +102,13 @@ namespace briribex.tests
             double askPrice = bidPrice + tickSize;
             var bidOrderDef = OrderDefinitionUtilities.create_limit_order_def(
               securityImmutable.Value.Id,
-              Side.Bid,
+              Side.Buy,
               _test_account,
               _test_user);
 
             var askOrderDef = OrderDefinitionUtilities.create_limit_order_def(
               securityImmutable.Value.Id,
-              Side.Ask,
+              Side.Sell,
               _test_account,
               _test_user);
 
@@ -142,7 +142,7 @@ namespace briribex.tests
 
             var customOrderDef = OrderDefinitionUtilities.create_base_order(
               securityImmutable.Value.Id,
-              Side.Bid,
+              Side.Buy,
               _test_account,
               _test_user);
 

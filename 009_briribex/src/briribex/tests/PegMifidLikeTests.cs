@@ -6,7 +6,6 @@ using Newtonsoft.Json;
 
 using briribex.api;
 using briribex.api.core;
-using briribex.api.framework;
 using briribex.api.orderman;
 using briribex.test;
 using ordman = briribex.api.orderman;
@@ -24,7 +23,7 @@ namespace briribex.tests
             // Set before testPeg, because algoDefinition is serialized into the request there.
             algoDefinition["tick_offset"] = 0;
             var pegOrderQty = (uint)10;
-            await testPeg(pegOrderQty, Side.BID);
+            await testPeg(pegOrderQty, Side.Buy);
         }
 
         [Test(Timeout = 240)]
@@ -32,7 +31,7 @@ namespace briribex.tests
         {
             algoDefinition["tick_offset"] = 0;
             var pegOrderQty = (uint)10;
-            await testPeg(pegOrderQty, Side.ASK);
+            await testPeg(pegOrderQty, Side.Sell);
         }
 
         private async Task testPeg(uint pegQty, Side side)
@@ -44,15 +43,15 @@ namespace briribex.tests
                 pegRequestParams.Algo = algoDefinition.ToString();
                 // Priced one tick behind the touch: bid minus a tick for a buy, ask plus a tick
                 // for a sell.
-                var pegOrderResponse = await OrderUtilities.send_order(_order_service, pegRequestParams, side == Side.BID? bidPrice - tickSize: askPrice + tickSize, pegQty);
+                var pegOrderResponse = await OrderUtilities.send_order(_order_service, pegRequestParams, side == Side.Buy? bidPrice - tickSize: askPrice + tickSize, pegQty);
 
                 Assert.IsTrue(pegOrderResponse.success, "Failed to send Peg order request.");
-                var pegWorkingOrderList = await OrderUtilities.getParentOrderRecord(_order_service, pegOrderResponse.value.OrderKey, OrderStatus.Types.StatusFlags.Working);
+                var pegWorkingOrderList = await OrderUtilities.getParentOrderRecord(_order_service, pegOrderResponse.value.OrderKey, OrderStatus.Working);
                 var pegFinishedOrderList = new List<OrderRecordImmutable>();
                 // The Finished query runs only when no Working record exists, so an order that
                 // completed before the first query is still found.
                 if (!pegWorkingOrderList.Any())
-                    pegFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, pegOrderResponse.value.OrderKey, OrderStatus.Types.StatusFlags.Finished);
+                    pegFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, pegOrderResponse.value.OrderKey, OrderStatus.Completed);
                 Assert.IsTrue(pegWorkingOrderList.Count() == 1 || pegFinishedOrderList.Count() == 1, "Peg order should have been 'working' or 'completed'");
                 // Whichever list holds the single record supplies the order that cleanup will
                 // cancel.
@@ -65,7 +64,7 @@ namespace briribex.tests
                 // Each query waits up to one minute, and the loop stops after 15 minutes in total.
                 while (!pegFinishedOrderList.Any() && DateTime.Now < startTime + timeout)
                 {
-                    pegFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, pegOrderResponse.value.OrderKey, OrderStatus.Types.StatusFlags.Finished, new TimeSpan(0, 1, 0));
+                    pegFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, pegOrderResponse.value.OrderKey, OrderStatus.Completed, new TimeSpan(0, 1, 0));
                 }
 
                 // If the order is still working after the timeout, it is cancelled and the test
@@ -73,7 +72,7 @@ namespace briribex.tests
                 // test.
                 if (DateTime.Now > startTime + timeout)
                 {
-                    pegWorkingOrderList = await OrderUtilities.getParentOrderRecord(_order_service, pegOrderResponse.value.OrderKey, OrderStatus.Types.StatusFlags.Working);
+                    pegWorkingOrderList = await OrderUtilities.getParentOrderRecord(_order_service, pegOrderResponse.value.OrderKey, OrderStatus.Working);
                     if (pegWorkingOrderList.Any())
                     {
                         Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, testOrders, 0), "Failed to cancel test orders."); // cleanup
@@ -84,7 +83,7 @@ namespace briribex.tests
 
                 // verify Peg order state
                 Assert.IsTrue(pegFinishedOrderList.Count() == 1, "Peg order should have been 'completed'.");
-                var completedChilds = await OrderUtilities.getChildOrderRecords(_order_service, pegOrderResponse.value.OrderKey, ordman.OrderStatus.Types.StatusFlags.Finished, new TimeSpan(0, 1, 0));
+                var completedChilds = await OrderUtilities.getChildOrderRecords(_order_service, pegOrderResponse.value.OrderKey, ordman.OrderStatus.Completed, new TimeSpan(0, 1, 0));
                 Assert.IsTrue(completedChilds.Any(), "Failed to get child orders of Peg.");
                 // Children without state are skipped. The remaining quantities must add up exactly
                 // to the parent quantity.

@@ -46,7 +46,7 @@ namespace briribex.tests
         {
             var bracketOrderQty = (uint)25;
             init_algo_def();
-            await testBracket(bracketOrderQty, Side.BID);
+            await testBracket(bracketOrderQty, Side.Buy);
         }
 
         [Test(Timeout = 240)]
@@ -59,7 +59,7 @@ namespace briribex.tests
             algoDefinition["child"]["target_1_price_ticks"] = 0;
             algoDefinition["child"]["target_2_price_ticks"] = 0;
             algoDefinition["child"]["target_3_price_ticks"] = 0;
-            await testBracket(bracketOrderQty, Side.ASK);
+            await testBracket(bracketOrderQty, Side.Sell);
         }
 
         private async Task testBracket(uint bracketQty, Side side)
@@ -69,16 +69,16 @@ namespace briribex.tests
                 var bracketRequestParams = OrderDefinitionUtilities.create_base_order(security.Value.Id, side, _test_account, _test_user);
                 bracketRequestParams.Algo = algoDefinition.ToString();
                 // Priced one tick behind the touch on the order's own side, as in the peg test.
-                var bracketOrderResponse = await OrderUtilities.send_order(_order_service, bracketRequestParams, side == Side.BID? bidPrice - tickSize: askPrice + tickSize, bracketQty);
+                var bracketOrderResponse = await OrderUtilities.send_order(_order_service, bracketRequestParams, side == Side.Buy? bidPrice - tickSize: askPrice + tickSize, bracketQty);
 
                 Assert.IsTrue(bracketOrderResponse.success, "Failed to send Bracket order request.");
-                var bracketWorkingOrderList = await OrderUtilities.getParentOrderRecord(_order_service, bracketOrderResponse.value.OrderKey, ordman.OrderStatus.Types.StatusFlags.Working);
+                var bracketWorkingOrderList = await OrderUtilities.getParentOrderRecord(_order_service, bracketOrderResponse.value.OrderKey, ordman.OrderStatus.Working);
                 var bracketFinishedOrderList = new List<ordman.OrderRecordImmutable>();
 
                 // Finished is queried only when nothing is working, so an order that completed
                 // immediately is still picked up.
                 if (!bracketWorkingOrderList.Any())
-                    bracketFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, bracketOrderResponse.value.OrderKey, ordman.OrderStatus.Types.StatusFlags.Finished);
+                    bracketFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, bracketOrderResponse.value.OrderKey, ordman.OrderStatus.Completed);
 
                 Assert.IsTrue(bracketWorkingOrderList.Count() == 1 || bracketFinishedOrderList.Count() == 1, "Bracket order should have been 'working' or 'completed'");
                 var bracketOrder = bracketWorkingOrderList.Count() == 1 ? bracketWorkingOrderList.First() : bracketFinishedOrderList.First();
@@ -91,14 +91,14 @@ namespace briribex.tests
                 var startTime = DateTime.Now;
                 while (!bracketFinishedOrderList.Any() && DateTime.Now < startTime + timeout)
                 {
-                    bracketFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, bracketOrderResponse.value.OrderKey, ordman.OrderStatus.Types.StatusFlags.Finished, new TimeSpan(0, 1, 0));
+                    bracketFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, bracketOrderResponse.value.OrderKey, ordman.OrderStatus.Completed, new TimeSpan(0, 1, 0));
                 }
 
                 // After the timeout, a still-working bracket is cancelled and the test returns
                 // early without verifying children.
                 if (DateTime.Now > startTime + timeout)
                 {
-                    bracketWorkingOrderList = await OrderUtilities.getParentOrderRecord(_order_service, bracketOrderResponse.value.OrderKey, ordman.OrderStatus.Types.StatusFlags.Working);
+                    bracketWorkingOrderList = await OrderUtilities.getParentOrderRecord(_order_service, bracketOrderResponse.value.OrderKey, ordman.OrderStatus.Working);
                     if (bracketWorkingOrderList.Any())
                     {
                         Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, testOrders, 0), "Failed to cancel test orders."); // cleanup
@@ -109,10 +109,10 @@ namespace briribex.tests
 
                 // verify Bracket order state
                 Assert.IsTrue(bracketFinishedOrderList.Count() == 1, "Bracket order should have been 'completed'.");
-                var bracketCompletedChildsList = await OrderUtilities.getChildOrderRecords(_order_service, bracketOrderResponse.value.OrderKey, ordman.OrderStatus.Types.StatusFlags.Finished, new TimeSpan(0, 1, 0));
+                var bracketCompletedChildsList = await OrderUtilities.getChildOrderRecords(_order_service, bracketOrderResponse.value.OrderKey, ordman.OrderStatus.Completed, new TimeSpan(0, 1, 0));
                 // The Working and Finished flags are combined with a bitwise OR, so this query
                 // covers children in either state.
-                var bracketWorkingChildsList  = await OrderUtilities.getChildOrderRecords(_order_service, bracketOrderResponse.value.OrderKey, ordman.OrderStatus.Types.StatusFlags.Working | ordman.OrderStatus.Types.StatusFlags.Finished, new TimeSpan(0, 1, 0));
+                var bracketWorkingChildsList  = await OrderUtilities.getChildOrderRecords(_order_service, bracketOrderResponse.value.OrderKey, ordman.OrderStatus.Working | ordman.OrderStatus.Completed, new TimeSpan(0, 1, 0));
                 Assert.IsTrue(bracketCompletedChildsList.Any() || bracketWorkingChildsList.Any(), "Failed to get child orders of Bracket.");
                 // Uses FilledQuantity rather than Quantity, because bracket children may be
                 // working or partly filled. Only children with state contribute.

@@ -9,15 +9,13 @@ using System.Collections.Concurrent;
 
 using briribex.api;
 using briribex.api.orderman;
-using briribex.api.orderman.OrderRecord;
+using static briribex.api.orderman.OrderRecord;
 using briribex.api.core;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 
 using briribex.tests.utils;
-using briribex.tests.system;
-using briribex.trd.mis;
 using briribex.test;
 using briribex.api.orderman.algo;
 
@@ -125,12 +123,12 @@ namespace briribex.tests {
 			var iceOrder = (await OrderUtilities.wait_for_filtered_orders(
 				_order_service,
 				rows => (rows.Count(o => o.HasState && 
-							   o.State.DisplayStatus != OrderState.Types.DisplayStatus.None &&
+							   o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible &&
 							   o.State.Status == OrderStatus.Working &&
 							   TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize) &&
 							   !bidOrderIds.Contains(o.Key)) >= 1),
 				rows => (rows.Where(o => o.HasState && 
-							   o.State.DisplayStatus != OrderState.Types.DisplayStatus.None &&
+							   o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible &&
 							   o.State.Status == OrderStatus.Working &&
 							   TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize) &&
 							   !bidOrderIds.Contains(o.Key))))).result ?? Enumerable.Empty<OrderRecordImmutable>();
@@ -158,11 +156,11 @@ namespace briribex.tests {
 				_order_service,
 				rows => 
 					(rows.Count(o => o.HasState && 
-							   o.State.DisplayStatus != OrderState.Types.DisplayStatus.None &&
+							   o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible &&
 							   o.State.Status == OrderStatus.Completed && 
 							   TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize)) >= 1),
 				rows => (rows.Where(o => o.HasState && 
-							   o.State.DisplayStatus != OrderState.Types.DisplayStatus.None &&
+							   o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible &&
 							   o.State.Status == OrderStatus.Completed && 
 							   TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize)))
 			)).result ?? Enumerable.Empty<OrderRecordImmutable>();
@@ -177,9 +175,9 @@ namespace briribex.tests {
 				rows => 
 					(rows.Count(o => o.Key == riceOrderResponse.value.OrderKey &&
 							   o.HasState && 
-							   o.State.Status == OrderStatus.Cancelled) == 1),
+							   o.State.Status == OrderStatus.Canceled) == 1),
 				rows => (rows.Where(o => o.Key == riceOrderResponse.value.OrderKey &&
-							   o.State.Status == OrderStatus.Cancelled)))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RIceberg order should have been 'Canceled.'");
+							   o.State.Status == OrderStatus.Canceled)))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RIceberg order should have been 'Canceled.'");
 
 			// After the first fill, the next slice should be working one tick lower. Cancelling
 			// the parent should cancel exactly that slice. The ladder bid at that price stays
@@ -188,12 +186,12 @@ namespace briribex.tests {
 				_order_service,
 				rows => 
 					(rows.Count(o => o.HasState && 
-							   o.State.DisplayStatus != OrderState.Types.DisplayStatus.None &&
-							   o.State.Status == OrderStatus.Cancelled &&
+							   o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible &&
+							   o.State.Status == OrderStatus.Canceled &&
 							   TestUtils.test_price_equality(o.State.Price, bidPrice - tickSize, tickSize)) >= 1),
 				rows => (rows.Where(o => o.HasState && 
-							   o.State.DisplayStatus != OrderState.Types.DisplayStatus.None &&
-							   o.State.Status == OrderStatus.Cancelled &&
+							   o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible &&
+							   o.State.Status == OrderStatus.Canceled &&
 							   TestUtils.test_price_equality(o.State.Price, bidPrice - tickSize, tickSize)))
 			)).result ?? Enumerable.Empty<OrderRecordImmutable>();
 			Assert.IsTrue(bidChildren.Count() == 1, $"There should be 1 cancelled child. Actual qty is {bidChildren.Count()}");
@@ -235,12 +233,12 @@ namespace briribex.tests {
 			var iceOrder = (await OrderUtilities.wait_for_filtered_orders(
 				_order_service,
 				rows => (rows.Count(o => o.HasState && 
-							   o.State.DisplayStatus != OrderState.Types.DisplayStatus.None &&
+							   o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible &&
 							   o.State.Status == OrderStatus.Working &&
 							   TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize) &&
 							   !bidOrderIds.Contains(o.Key)) >= 1),
 				rows => (rows.Where(o => o.HasState && 
-							   o.State.DisplayStatus != OrderState.Types.DisplayStatus.None &&
+							   o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible &&
 							   o.State.Status == OrderStatus.Working &&
 							   TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize) &&
 							   !bidOrderIds.Contains(o.Key))))).result ?? Enumerable.Empty<OrderRecordImmutable>();
@@ -266,11 +264,11 @@ namespace briribex.tests {
 				_order_service,
 				rows => 
 					(rows.Count(o => o.HasState && 
-							   o.State.DisplayStatus != OrderState.Types.DisplayStatus.None &&
+							   o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible &&
 							   o.State.Status == OrderStatus.Completed && 
 							   TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize)) >= 1),
 				rows => (rows.Where(o => o.HasState && 
-							   o.State.DisplayStatus != OrderState.Types.DisplayStatus.None &&
+							   o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible &&
 							   o.State.Status == OrderStatus.Completed && 
 							   TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize)))
 			)).result ?? Enumerable.Empty<OrderRecordImmutable>();
@@ -282,11 +280,11 @@ namespace briribex.tests {
 				_order_service,
 				rows => 
 					(rows.Count(o => o.HasState && o.ParentKey != 0u &&
-							   o.State.DisplayStatus != OrderState.Types.DisplayStatus.None &&
+							   o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible &&
 							   o.State.Status == OrderStatus.Working && 
 							   TestUtils.test_price_equality(o.State.Price, bidPrice - tickSize, tickSize)) >= 1),
 				rows => (rows.Where(o => o.HasState && o.ParentKey != 0u &&
-							   o.State.DisplayStatus != OrderState.Types.DisplayStatus.None &&
+							   o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible &&
 							   o.State.Status == OrderStatus.Working && 
 							   TestUtils.test_price_equality(o.State.Price, bidPrice - tickSize, tickSize)))
 			)).result ?? Enumerable.Empty<OrderRecordImmutable>();
@@ -300,9 +298,9 @@ namespace briribex.tests {
 				_order_service,
 				rows => 
 					(rows.Count(o => o.Key == riceOrderResponse.value.OrderKey &&
-							   o.HasState && o.State.Status == OrderStatus.Cancelled) == 1),
+							   o.HasState && o.State.Status == OrderStatus.Canceled) == 1),
 				rows => (rows.Where(o => o.Key == riceOrderResponse.value.OrderKey &&
-							   o.State.Status == OrderStatus.Cancelled)))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RIceberg order should have been 'Canceled.'");
+							   o.State.Status == OrderStatus.Canceled)))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RIceberg order should have been 'Canceled.'");
 
 			Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, test_orders), "Failed to cancel test orders.");
 
@@ -470,12 +468,12 @@ namespace briribex.tests {
 				var iceOrder = (await OrderUtilities.wait_for_filtered_orders(
 					_order_service,
 					rows => (rows.Count(o => o.HasState && 
-								   o.State.DisplayStatus != OrderState.Types.DisplayStatus.None &&
+								   o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible &&
 								   o.State.Status == OrderStatus.Working &&
 								   TestUtils.test_price_equality(o.State.Price, expectedChildPrice, tickSize)  &&
 								   !bidOrderIds.Contains(o.Key)) >= 1),
 					rows => (rows.Where(o => o.HasState &&
-								   o.State.DisplayStatus != OrderState.Types.DisplayStatus.None &&
+								   o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible &&
 								   o.State.Status == OrderStatus.Working &&
 									   TestUtils.test_price_equality(o.State.Price, expectedChildPrice, tickSize) &&
 								   !bidOrderIds.Contains(o.Key))))).result ?? Enumerable.Empty<OrderRecordImmutable>();
@@ -515,11 +513,11 @@ namespace briribex.tests {
 					_order_service,
 					rows => 
 						(rows.Count(o => o.HasState && 
-								   o.State.DisplayStatus != OrderState.Types.DisplayStatus.None &&
+								   o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible &&
 								   o.State.Status == OrderStatus.Completed && 
 								   TestUtils.test_price_equality(o.State.Price, expectedChildPrice, tickSize)) >= 1),
 					rows => (rows.Where(o => o.HasState && 
-								   o.State.DisplayStatus != OrderState.Types.DisplayStatus.None &&
+								   o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible &&
 								   o.State.Status == OrderStatus.Completed && 
 								   TestUtils.test_price_equality(o.State.Price, expectedChildPrice, tickSize)))
 				)).result ?? Enumerable.Empty<OrderRecordImmutable>();

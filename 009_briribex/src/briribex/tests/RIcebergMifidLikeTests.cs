@@ -71,7 +71,7 @@ namespace briribex.tests
             // Using uint type to make this work better with RIceberg logic
             uint quantity = 5;
             algoDefinition["show_quantity"] = quantity;
-            await testRiceberg(quantity, Side.SELL);
+            await testRiceberg(quantity, Side.Sell);
         }
         
         /// <summary>
@@ -79,7 +79,7 @@ namespace briribex.tests
         /// </summary>
         /// <param name="quantity">Quantity of the parent order.</param>
         /// <param name="side">BUY or SELL.</param>
-        private async Task testRiceberg(long quantity, Side side = Side.BUY)
+        private async Task testRiceberg(long quantity, Side side = Side.Buy)
         {
             if(security != null)
             {
@@ -89,7 +89,7 @@ namespace briribex.tests
                 // The limit price is one tick below the bid, so the parent rests passively rather
                 // than crossing the spread when it is sent.
                 Result<Response> riceOrderResponse = await OrderUtilities.send_order(_order_service, riceOrder, bidPrice - tickSize, quantity);
-                List<OrderRecordImmutable> riceWorkingChildList = await OrderUtilities.getParentOrderRecord(_order_service, riceOrderResponse.value.OrderKey, OrderStatus.WORKING);
+                List<OrderRecordImmutable> riceWorkingChildList = await OrderUtilities.getParentOrderRecord(_order_service, riceOrderResponse.value.OrderKey, OrderStatus.Working);
                 List<OrderRecordImmutable> riceFilledOrderList = new List<OrderRecordImmutable>();
 
                 //If there's not an existing RIceberg order, we can assume this one has been completed already.
@@ -97,7 +97,7 @@ namespace briribex.tests
                 {
                     // Only looked up when nothing is working; the short ten second wait covers an
                     // order that filled between sending and the first lookup.
-                    riceFilledOrderList = await OrderUtilities.getParentOrderRecord(_order_service, riceOrderResponse.value.OrderKey, OrderStatus.FILLED, TimeSpan.FromSeconds(10));
+                    riceFilledOrderList = await OrderUtilities.getParentOrderRecord(_order_service, riceOrderResponse.value.OrderKey, OrderStatus.Completed, TimeSpan.FromSeconds(10));
                 }
 
                 // Exactly one record is expected in one of the two states. Zero means the order
@@ -125,14 +125,14 @@ namespace briribex.tests
                 // filled record appears.
                 while(!riceFilledOrderList.Any() && DateTime.Now < startTime + timeout)
                 {
-                    riceFilledOrderList = await OrderUtilities.getParentOrderRecord(_order_service, riceOrderResponse.value.OrderKey, OrderStatus.FILLED, TimeSpan.FromMinutes(1));
+                    riceFilledOrderList = await OrderUtilities.getParentOrderRecord(_order_service, riceOrderResponse.value.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
                 }
                 // On timeout, an order still working is cancelled and the test returns without
                 // asserting, so a slow market cannot fail the run. If nothing is working, the
                 // count assertion below reports the failure.
                 if(DateTime.Now > startTime + timeout)
                 {
-                    List<OrderRecordImmutable> workingOrders = await OrderUtilities.getParentOrderRecord(_order_service, riceOrderResponse.value.OrderKey, OrderStatus.WORKING);
+                    List<OrderRecordImmutable> workingOrders = await OrderUtilities.getParentOrderRecord(_order_service, riceOrderResponse.value.OrderKey, OrderStatus.Working);
                     if(workingOrders.Any())
                     {
                         Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, testOrders, 0), "Failed to cancel test orders.");
@@ -143,7 +143,7 @@ namespace briribex.tests
 
                 //Having riceOrder in the next step ensures that we don't get any child orders that are not part of the
                 //specified riceOrder.
-                List<OrderRecordImmutable> childrenRecords = await OrderUtilities.getChildOrderRecords(_order_service, riceOrderResponse.value.OrderKey, OrderStatus.FILLED, TimeSpan.FromMinutes(1));
+                List<OrderRecordImmutable> childrenRecords = await OrderUtilities.getChildOrderRecords(_order_service, riceOrderResponse.value.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
 
                 //Once here, all of the children should have been completed.
                 var riSum = (from o in childrenRecords where o.HasState select o.State.Quantity).Sum();

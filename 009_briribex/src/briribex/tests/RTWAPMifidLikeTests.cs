@@ -4,12 +4,7 @@ using System.Threading.Tasks;
 using briribex.api;
 using briribex.api.core;
 using briribex.api.orderman;
-using briribex.api.orderrouter;
-using briribex.api.service;
-using briribex.core;
-using briribex.systemtests;
 using briribex.test;
-using briribex.test.instrument;
 using Google.Protobuf.WellKnownTypes;
 using Newtonsoft.Json.Linq;
 
@@ -51,7 +46,7 @@ namespace briribex.tests
                 // order may complete before the first lookup.
                 if (!rtwapWorkingOrderList.Any())
                 {
-                    rtwapFilledOrderList = await OrderUtilities.getParentOrderRecord(_order_service, rtwapOrderResponse.value.OrderKey, OrderStatus.Filled);
+                    rtwapFilledOrderList = await OrderUtilities.getParentOrderRecord(_order_service, rtwapOrderResponse.value.OrderKey, OrderStatus.Completed);
                 }
                 Assert.IsTrue(rtwapWorkingOrderList.Count() == 1 || rtwapFilledOrderList.Count() == 1, "RTWAP order should have been 'working' or 'completed'");
                 var rtwapOrder = rtwapWorkingOrderList.Count() == 1 ? rtwapWorkingOrderList.First() : rtwapFilledOrderList.First();
@@ -64,7 +59,7 @@ namespace briribex.tests
                 // by up to that long.
                 while (!rtwapFilledOrderList.Any() && System.DateTime.Now < startTime + timeout)
                 {
-                    rtwapFilledOrderList = await OrderUtilities.getParentOrderRecord(_order_service, rtwapOrderResponse.value.OrderKey, OrderStatus.Filled, new System.TimeSpan(0, 1, 0));
+                    rtwapFilledOrderList = await OrderUtilities.getParentOrderRecord(_order_service, rtwapOrderResponse.value.OrderKey, OrderStatus.Completed, new System.TimeSpan(0, 1, 0));
                 }
                 // A timed-out order that is still working is cancelled and the test returns
                 // without failing; the spacing checks only run on a completed order.
@@ -78,7 +73,7 @@ namespace briribex.tests
                 }
                 Assert.IsTrue(rtwapFilledOrderList.Count() == 1, "RTWAP order should have been 'completed.'");
                 var rtwapChildWorkings = await OrderUtilities.getChildOrderRecords(_order_service,
-                    rtwapOrderResponse.value.OrderKey, OrderStatus.Filled, new System.TimeSpan(0, 1, 0));
+                    rtwapOrderResponse.value.OrderKey, OrderStatus.Completed, new System.TimeSpan(0, 1, 0));
                 Assert.IsTrue(rtwapChildWorkings.Any(), "Failed to get child orders of RTWAP order.");
                 var totalChildQty = rtwapChildWorkings.Where(o => o.HasState).Sum(o => o.State.Quantity);
                 Timestamp previousTime = null;

@@ -51,8 +51,8 @@ namespace briribex.tests
         [Test(Timeout = 120)]
         public async Task test_rtwap_simple_buy()
         {
-            OrderDefinition bidOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Bid, _test_account, _test_user);
-            OrderDefinition askOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+            OrderDefinition bidOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
+            OrderDefinition askOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
             var bidOrderResponse = await OrderUtilities.send_order(_order_service, bidOrderDef, bidPrice, 10);
             var askOrderResponse = await OrderUtilities.send_order(_order_service, askOrderDef, askPrice, 10);
 
@@ -80,7 +80,7 @@ namespace briribex.tests
             rtwapOrderDef["order_size_override"] = 10;
             rtwapOrderDef["child"]["use_mbo"] = false;
 
-            var rtwapOrder = OrderDefinitionUtilities.create_base_order(securityImmutable.Value.Id, Side.Bid, _test_account, _test_user);
+            var rtwapOrder = OrderDefinitionUtilities.create_base_order(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
             rtwapOrder.Algo = this.rtwapOrderDef.ToString();
             // The parent limit is half a point below the bid, yet the loop below expects every
             // child to work at bidPrice. That puts child prices on the book, not on the parent
@@ -107,8 +107,8 @@ namespace briribex.tests
                 // bid and not already counted. Keeping prevChildIds up to date is what keeps one
                 // child from being counted twice across intervals.
                 filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                                                                               r => r.Count(o => o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Parent && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize) && !prevChildIds.Contains(o.Key) && o.Key != bidOrderResponse.value.OrderKey) >= 1,
-                                                                               r => r.Where(o => o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Parent && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize) && !prevChildIds.Contains(o.Key) && o.Key != bidOrderResponse.value.OrderKey));
+                                                                               r => r.Count(o => o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize) && !prevChildIds.Contains(o.Key) && o.Key != bidOrderResponse.value.OrderKey) >= 1,
+                                                                               r => r.Where(o => o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize) && !prevChildIds.Contains(o.Key) && o.Key != bidOrderResponse.value.OrderKey));
 
                 orders = filteredOrders.result ?? Enumerable.Empty<OrderRecordImmutable>();
                 // Exactly one new child must appear per pass. Two would mean the algo sent more
@@ -157,8 +157,8 @@ namespace briribex.tests
         [Test(Timeout = 120)]
         public async Task test_rtwap_offset_buy()
         {
-            OrderDefinition bidOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Bid, _test_account, _test_user);
-            OrderDefinition askOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+            OrderDefinition bidOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
+            OrderDefinition askOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
             var bidOrderResponse = await OrderUtilities.send_order(_order_service, bidOrderDef, bidPrice, 10);
             var askOrderResponse = await OrderUtilities.send_order(_order_service, askOrderDef, askPrice, 25);
 
@@ -192,7 +192,7 @@ namespace briribex.tests
             // place all child orders at bid - 1 (opposite of parent)
             rtwapOrderDef["child"]["child"]["tick_offset"] = -1;
 
-            var rtwapOrder = OrderDefinitionUtilities.create_base_order(securityImmutable.Value.Id, Side.Bid, _test_account, _test_user);
+            var rtwapOrder = OrderDefinitionUtilities.create_base_order(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
             rtwapOrder.Algo = this.rtwapOrderDef.ToString();
             var rtwapOrderResponse = await OrderUtilities.send_order(_order_service, rtwapOrder, bidPrice - 0.5, 25);
             Assert.IsTrue(rtwapOrderResponse.success, "Failed to send rtwap order request.");
@@ -213,8 +213,8 @@ namespace briribex.tests
                 // This waits for Completed children at askPrice, excluding the resting ask itself
                 // and children already counted. Each pass picks up one filled slice.
                 filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                                                                               r => r.Count(o => o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Parent && o.State.Status == OrderStatus.Completed && TestUtils.test_price_equality(o.State.Price, askPrice, tickSize) && !prevChildIds.Contains(o.Key) && o.Key != askOrderResponse.value.OrderKey) >= 1,
-                                                                               r => r.Where(o => o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Parent && o.State.Status == OrderStatus.Completed && TestUtils.test_price_equality(o.State.Price, askPrice, tickSize) && !prevChildIds.Contains(o.Key) && o.Key != askOrderResponse.value.OrderKey));
+                                                                               r => r.Count(o => o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible && o.State.Status == OrderStatus.Completed && TestUtils.test_price_equality(o.State.Price, askPrice, tickSize) && !prevChildIds.Contains(o.Key) && o.Key != askOrderResponse.value.OrderKey) >= 1,
+                                                                               r => r.Where(o => o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible && o.State.Status == OrderStatus.Completed && TestUtils.test_price_equality(o.State.Price, askPrice, tickSize) && !prevChildIds.Contains(o.Key) && o.Key != askOrderResponse.value.OrderKey));
 
                 orders = filteredOrders.result ?? Enumerable.Empty<OrderRecordImmutable>();
                 Assert.IsTrue(orders.Count() == 1, $"There are more/less orders than expected. {orders.Count()}");
@@ -244,8 +244,8 @@ namespace briribex.tests
         [Test(Timeout = 120)]
         public async Task test_rtwap_cancel_parent_buy()
         {
-            OrderDefinition bidOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Bid, _test_account, _test_user);
-            OrderDefinition askOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+            OrderDefinition bidOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
+            OrderDefinition askOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
             var bidOrderResponse = await OrderUtilities.send_order(_order_service, bidOrderDef, bidPrice, 10);
             var askOrderResponse = await OrderUtilities.send_order(_order_service, askOrderDef, askPrice, 10);
 
@@ -267,7 +267,7 @@ namespace briribex.tests
             rtwapOrderDef["order_size_override"] = 10;
             rtwapOrderDef["child"]["use_mbo"] = false;
 
-            var rtwapOrder = OrderDefinitionUtilities.create_base_order(securityImmutable.Value.Id, Side.Bid, _test_account, _test_user);
+            var rtwapOrder = OrderDefinitionUtilities.create_base_order(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
             rtwapOrder.Algo = this.rtwapOrderDef.ToString();
             var rtwapOrderResponse = await OrderUtilities.send_order(_order_service, rtwapOrder, bidPrice - 0.5, 25);
             Assert.IsTrue(rtwapOrderResponse.success, "Failed to send rtwap order request.");
@@ -285,8 +285,8 @@ namespace briribex.tests
             while (totalQty < 10)
             {
                 filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                                                                               r => r.Count(o => o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Parent && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize) && !prevChildIds.Contains(o.Key) && o.Key != bidOrderResponse.value.OrderKey) >= 1,
-                                                                               r => r.Where(o => o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Parent && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize) && !prevChildIds.Contains(o.Key) && o.Key != bidOrderResponse.value.OrderKey));
+                                                                               r => r.Count(o => o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize) && !prevChildIds.Contains(o.Key) && o.Key != bidOrderResponse.value.OrderKey) >= 1,
+                                                                               r => r.Where(o => o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize) && !prevChildIds.Contains(o.Key) && o.Key != bidOrderResponse.value.OrderKey));
 
                 orders = filteredOrders.result ?? Enumerable.Empty<OrderRecordImmutable>();
                 Assert.IsTrue(orders.Count() == 1, $"There are more/less orders than expected. {orders.Count()}");
@@ -307,7 +307,7 @@ namespace briribex.tests
             Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, new List<OrderRecordImmutable> { rtwapOrderImmutable }), "");
 
             // ensure the parent is cancelled
-            Assert.IsTrue((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Cancelled) == 1, r => r.Where(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Cancelled)).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP order should have been 'Canceled.'");
+            Assert.IsTrue((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Canceled) == 1, r => r.Where(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Canceled)).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP order should have been 'Canceled.'");
 
             // ensure that all child order were cancelled.
             foreach (uint orderKey in prevChildIds)
@@ -315,7 +315,7 @@ namespace briribex.tests
                 // The predicate accepts a count of at least 1, but the selected list must hold
                 // exactly one record for this key. Children are also expected to keep bidPrice
                 // when cancelled.
-                Assert.IsTrue((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == orderKey && o.HasState && o.State.Status == OrderStatus.Cancelled && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize)) >= 1, r => r.Where(o => o.Key == orderKey && o.HasState && o.State.Status == OrderStatus.Cancelled && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, $"Childs should be canceled. Order key: {orderKey}");
+                Assert.IsTrue((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == orderKey && o.HasState && o.State.Status == OrderStatus.Canceled && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize)) >= 1, r => r.Where(o => o.Key == orderKey && o.HasState && o.State.Status == OrderStatus.Canceled && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, $"Childs should be canceled. Order key: {orderKey}");
             }
 
             // test_orders still holds the parent, which is already cancelled, and the call is
@@ -326,8 +326,8 @@ namespace briribex.tests
         [Test(Timeout = 120)]
         public async Task test_twap_cancel_child_during_execution()
         {
-            OrderDefinition bidOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Bid, _test_account, _test_user);
-            OrderDefinition askOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+            OrderDefinition bidOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
+            OrderDefinition askOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
             var bidOrderResponse = await OrderUtilities.send_order(_order_service, bidOrderDef, bidPrice, 10);
             var askOrderResponse = await OrderUtilities.send_order(_order_service, askOrderDef, askPrice, 10);
 
@@ -349,7 +349,7 @@ namespace briribex.tests
             rtwapOrderDef["order_size_override"] = 10;
             rtwapOrderDef["child"]["use_mbo"] = false;
 
-            var rtwapOrder = OrderDefinitionUtilities.create_base_order(securityImmutable.Value.Id, Side.Bid, _test_account, _test_user);
+            var rtwapOrder = OrderDefinitionUtilities.create_base_order(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
             rtwapOrder.Algo = this.rtwapOrderDef.ToString();
             var rtwapOrderResponse = await OrderUtilities.send_order(_order_service, rtwapOrder, bidPrice - 0.5, 25);
             Assert.IsTrue(rtwapOrderResponse.success, "Failed to send rtwap order request.");
@@ -367,8 +367,8 @@ namespace briribex.tests
             while (totalQty < 10)
             {
                 filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                                                                               r => r.Count(o => o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Parent && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize) && !prevChildIds.Contains(o.Key) && o.Key != bidOrderResponse.value.OrderKey) >= 1,
-                                                                               r => r.Where(o => o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Parent && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize) && !prevChildIds.Contains(o.Key) && o.Key != bidOrderResponse.value.OrderKey));
+                                                                               r => r.Count(o => o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize) && !prevChildIds.Contains(o.Key) && o.Key != bidOrderResponse.value.OrderKey) >= 1,
+                                                                               r => r.Where(o => o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize) && !prevChildIds.Contains(o.Key) && o.Key != bidOrderResponse.value.OrderKey));
 
                 orders = filteredOrders.result ?? Enumerable.Empty<OrderRecordImmutable>();
                 Assert.IsTrue(orders.Count() == 1, $"There are more/less orders than expected. {orders.Count()}");
@@ -388,7 +388,7 @@ namespace briribex.tests
             // This passes an empty list and the key of the first child, so only that one child is
             // cancelled.
             Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, new List<OrderRecordImmutable>(), prevChildIds[0]), "");
-            Assert.IsTrue((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == prevChildIds[0] && o.HasState && o.State.Status == OrderStatus.Cancelled) == 1, r => r.Where(o => o.Key == prevChildIds[0] && o.State.Status == OrderStatus.Cancelled)).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP child order should have been 'cancelled.'");
+            Assert.IsTrue((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == prevChildIds[0] && o.HasState && o.State.Status == OrderStatus.Canceled) == 1, r => r.Where(o => o.Key == prevChildIds[0] && o.State.Status == OrderStatus.Canceled)).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP child order should have been 'cancelled.'");
 
             // Cancelling a single child must leave the parent working.
             Assert.IsTrue((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working) == 1, r => r.Where(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey)).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP order should have been 'working'");
@@ -397,14 +397,14 @@ namespace briribex.tests
             Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, rtwapOrderImmutables), "");
 
             // ensure the parent is cancelled
-            Assert.IsTrue((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Cancelled) == 1, r => r.Where(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Cancelled)).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP order should have been 'cancelled.'");
+            Assert.IsTrue((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Canceled) == 1, r => r.Where(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Canceled)).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP order should have been 'cancelled.'");
 
             // ensure that all child order were cancelled.
             foreach (uint orderKey in prevChildIds)
             {
                 // prevChildIds[0] is included and was already cancelled above. Its Cancelled state
                 // must still appear exactly once.
-                Assert.IsTrue((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == orderKey && o.HasState && o.State.Status == OrderStatus.Cancelled) == 1, r => r.Where(o => o.Key == orderKey && o.State.Status == OrderStatus.Cancelled)).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP child order should have been 'cancelled.'");
+                Assert.IsTrue((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == orderKey && o.HasState && o.State.Status == OrderStatus.Canceled) == 1, r => r.Where(o => o.Key == orderKey && o.State.Status == OrderStatus.Canceled)).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP child order should have been 'cancelled.'");
             }
 
             // This cleanup runs after the parent and all children are cancelled. Only the setup
@@ -418,8 +418,8 @@ namespace briribex.tests
         [Test(Timeout = 120)]
         public async Task test_rtwap_simple_sell()
         {
-            OrderDefinition bidOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Bid, _test_account, _test_user);
-            OrderDefinition askOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+            OrderDefinition bidOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
+            OrderDefinition askOrderDef = OrderDefinitionUtilities.create_limit_order_def(securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
             var bidOrderResponse = await OrderUtilities.send_order(_order_service, bidOrderDef, bidPrice, 10);
             var askOrderResponse = await OrderUtilities.send_order(_order_service, askOrderDef, askPrice, 10);
 
@@ -441,7 +441,7 @@ namespace briribex.tests
             rtwapOrderDef["order_size_override"] = 10;
             rtwapOrderDef["child"]["use_mbo"] = false;
 
-            var rtwapOrder = OrderDefinitionUtilities.create_base_order(securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+            var rtwapOrder = OrderDefinitionUtilities.create_base_order(securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
             rtwapOrder.Algo = this.rtwapOrderDef.ToString();
             // This mirrors the buy case. The sell parent sits half a point above the ask, while
             // children are expected to work at askPrice, excluding the resting ask by key.
@@ -463,8 +463,8 @@ namespace briribex.tests
                 // The predicate and the selector must stay identical. Otherwise the wait could
                 // succeed on one set while the assert counts another.
                 filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                                                                               r => r.Count(o => o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Parent && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, askPrice, tickSize) && !prevChildIds.Contains(o.Key) && o.Key != askOrderResponse.value.OrderKey) >= 1,
-                                                                               r => r.Where(o => o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Parent && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, askPrice, tickSize) && !prevChildIds.Contains(o.Key) && o.Key != askOrderResponse.value.OrderKey));
+                                                                               r => r.Count(o => o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, askPrice, tickSize) && !prevChildIds.Contains(o.Key) && o.Key != askOrderResponse.value.OrderKey) >= 1,
+                                                                               r => r.Where(o => o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, askPrice, tickSize) && !prevChildIds.Contains(o.Key) && o.Key != askOrderResponse.value.OrderKey));
 
                 orders = filteredOrders.result ?? Enumerable.Empty<OrderRecordImmutable>();
                 Assert.IsTrue(orders.Count() == 1, $"There are more/less orders than expected. {orders.Count()}");

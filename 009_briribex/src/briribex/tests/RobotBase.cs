@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using briribex.api;
-using briribex.api.marketdata;
 using briribex.api.orderman;
 using briribex.api.orderman.algo;
 using briribex.config;
@@ -17,6 +16,7 @@ namespace briribex.tests
 	abstract public partial class RobotBase : SystemTestBase
 	{
 		abstract protected string _robot_name { get; }
+		abstract protected Task<List<FillImmutable>> test_order(SecurityImmutable? security, Side side, long size, double price, List<string> algo_params);
 		protected readonly JObject _def;
 		private readonly Dictionary<string, List<string>> _algo_params = new Dictionary<string, List<string>>();
 		/// <summary>

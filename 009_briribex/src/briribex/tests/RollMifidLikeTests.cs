@@ -24,7 +24,7 @@ namespace briribex.tests
         /// <param name="secondLegSize">Second leg size of roll order</param>
         /// <param name="firstLegSide">To use for first leg; default is BUY</param>
         /// <param name="secondLegSide">To use for second leg; default is SELL</param>
-        private LegDefinition[] init_legs(uint firstLegSize, uint secondLegSize = 1, Side firstLegSide = Side.BUY, Side secondLegSide = Side.SELL)
+        private LegDefinition[] init_legs(uint firstLegSize, uint secondLegSize = 1, Side firstLegSide = Side.Buy, Side secondLegSide = Side.Sell)
         {
             // Both legs use the same security as the parent. Only their sizes and sides differ.
             LegDefinition[] legs = new LegDefinition[] {
@@ -52,7 +52,7 @@ namespace briribex.tests
                 // This changes children[0] in the shared algo definition before it is turned into
                 // the order's JSON.
                 algoDefinition["children"][0]["cost_model"] = "Optimistic";
-                await testRollOrder(quantity, Side.BUY, sumOfQuantities, legs);
+                await testRollOrder(quantity, Side.Buy, sumOfQuantities, legs);
             }
             else
             {
@@ -77,7 +77,7 @@ namespace briribex.tests
                 ///init legs - roll order has 2, 1st is first size, second is 1.
                 LegDefinition[] legs = init_legs(quantity);
                 algoDefinition["children"][0]["cost_model"] = "Optimistic";
-                await testRollOrder(quantity, Side.SELL, sumOfQuantities, legs);
+                await testRollOrder(quantity, Side.Sell, sumOfQuantities, legs);
             }
             else
             {
@@ -96,17 +96,17 @@ namespace briribex.tests
                 rollOrder.Algo = algoDefinition.ToString();
                 rollOrder.Legs.AddRange(legs);
                 Result<Response> rollOrderResponse = await OrderUtilities.send_order(_order_service, rollOrder, 
-                    ((side == Side.BUY) ? (bidPrice - tickSize) : (askPrice + tickSize)), rollQty);
+                    ((side == Side.Buy) ? (bidPrice - tickSize) : (askPrice + tickSize)), rollQty);
 
                 Assert.IsTrue(rollOrderResponse.success, "Failed to send Roll order request");
                 // Unlike the RIceberg path, this lookup waits up to a minute, which gives the roll
                 // time to reach the working state.
-                List<OrderRecordImmutable> rollWorkingOrderList = await OrderUtilities.getParentOrderRecord(_order_service, rollOrderResponse.value.OrderKey, OrderStatus.WORKING, TimeSpan.FromMinutes(1));
+                List<OrderRecordImmutable> rollWorkingOrderList = await OrderUtilities.getParentOrderRecord(_order_service, rollOrderResponse.value.OrderKey, OrderStatus.Working, TimeSpan.FromMinutes(1));
                 List<OrderRecordImmutable> rollFinishedOrderList = new List<OrderRecordImmutable>();
                 //If there's not an existing Roll order, we can assume this one has been completed already.
                 if(!rollWorkingOrderList.Any())
                 {
-                    rollFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, rollOrderResponse.value.OrderKey, OrderStatus.FILLED, TimeSpan.FromMinutes(1));
+                    rollFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, rollOrderResponse.value.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
                 }
 
                 Assert.IsTrue(rollWorkingOrderList.Count() == 1 || rollFinishedOrderList.Count() == 1, "Roll order should have been 'working' or 'completed'");
@@ -126,13 +126,13 @@ namespace briribex.tests
                 DateTime startTime = DateTime.Now;
                 while(!rollFinishedOrderList.Any() && DateTime.Now < startTime + timeout)
                 {
-                    rollFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, rollOrderResponse.value.OrderKey, OrderStatus.FILLED, TimeSpan.FromMinutes(1));
+                    rollFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, rollOrderResponse.value.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
                 }
                 // On timeout, a roll that is still working is cancelled and the test returns
                 // without asserting. If it is not working, the completion assertion below fails.
                 if(DateTime.Now > startTime + timeout)
                 {
-                    rollWorkingOrderList = await OrderUtilities.getParentOrderRecord(_order_service, rollOrderResponse.value.OrderKey, OrderStatus.WORKING);
+                    rollWorkingOrderList = await OrderUtilities.getParentOrderRecord(_order_service, rollOrderResponse.value.OrderKey, OrderStatus.Working);
                     if(rollWorkingOrderList.Any())
                     {
                         Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, testOrders, 0), "Failed to cancel test orders.");
@@ -142,7 +142,7 @@ namespace briribex.tests
                 Assert.IsTrue(rollFinishedOrderList.Count() == 1, "Roll order should have been 'completed'.");
 
                 List<OrderRecordImmutable> childOrders = await OrderUtilities.getChildOrderRecords(_order_service,
-                    rollOrderResponse.value.OrderKey, OrderStatus.FILLED, TimeSpan.FromMinutes(1));
+                    rollOrderResponse.value.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
                 Assert.IsTrue(childOrders.Any(), "Failed to get child orders of Roll.");
                 // The children are expected to total sumOfRollQty, that is, both leg sizes added
                 // together, and not the roll quantity alone.

@@ -7,9 +7,7 @@ using System.Threading.Tasks;
 using briribex.api;
 using briribex.api.core;
 using briribex.api.orderman;
-using briribex.api.eoddata;
 using briribex.test;
-using briribex.tests.helpers;
 using Newtonsoft.Json.Linq;
 
 #endregion USING DIRECTIVES
@@ -32,7 +30,7 @@ namespace briribex.tests
         public async Task test_slarrival_simple_buy()
         {
             uint slarrivalQty = 25;
-            await testSLArrival(slarrivalQty, Side.Bid);
+            await testSLArrival(slarrivalQty, Side.Buy);
         }
 
 
@@ -40,7 +38,7 @@ namespace briribex.tests
         public async Task test_slarrival_simple_sell()
         {
             uint slarrivalQty = 25;
-            await testSLArrival(slarrivalQty, Side.Ask);
+            await testSLArrival(slarrivalQty, Side.Sell);
         }
 
         [Test(Timeout=240)]
@@ -50,7 +48,7 @@ namespace briribex.tests
             // exist, because indexing a missing key returns null.
             algoDefinition["child"]["gamma_factor"] = 5;
             uint slarrivalQty = 25;
-            await testSLArrival(slarrivalQty, Side.Bid);
+            await testSLArrival(slarrivalQty, Side.Buy);
         }
 
         [Test(Timeout=240)]
@@ -59,7 +57,7 @@ namespace briribex.tests
             // A negative, non-integer gamma factor is sent on the sell side.
             algoDefinition["child"]["gamma_factor"] = -5.1;
             uint slarrivalQty = 25;
-            await testSLArrival(slarrivalQty, Side.Ask);
+            await testSLArrival(slarrivalQty, Side.Sell);
         }
 
         private async Task testSLArrival(uint slarrivalQty, Side side)
@@ -73,7 +71,7 @@ namespace briribex.tests
 
                 Result<Response> slArrivalOrderResponse = await OrderUtilities.send_order(
                     _order_service, orderDefInput, 
-                    side == Side.Bid ? bidPrice - tickSize : askPrice + tickSize, 
+                    side == Side.Buy ? bidPrice - tickSize : askPrice + tickSize, 
                     slarrivalQty);
 
                 Assert.IsTrue(slArrivalOrderResponse.success, "Failed to send SLArrivalPrice order request.");
@@ -93,7 +91,7 @@ namespace briribex.tests
                 while(!slArrivalFinishedOrderList.Any() && DateTime.Now < startTime+timeout)
                 {
                     // check whether SLArrivalPrice order is completed
-                    slArrivalFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, slArrivalOrderResponse.value.OrderKey, OrderStatus.OrderCompleted, TimeSpan.FromMinutes(1));
+                    slArrivalFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, slArrivalOrderResponse.value.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
                 }
                 // Cancel-and-return only when the order is still working after the timeout;
                 // otherwise the completed-count assert decides.
@@ -109,7 +107,7 @@ namespace briribex.tests
                 Assert.IsTrue(slArrivalFinishedOrderList.Count() == 1, "SLArrival order should have been 'completed'.");
 
                 // get the child orders of the parent
-                List<OrderRecordImmutable> slarrivalChildsList = await OrderUtilities.getChildOrderRecords(_order_service, slArrivalOrderResponse.value.OrderKey, OrderStatus.OrderCompleted, TimeSpan.FromMinutes(1));
+                List<OrderRecordImmutable> slarrivalChildsList = await OrderUtilities.getChildOrderRecords(_order_service, slArrivalOrderResponse.value.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
                 Assert.IsTrue(slarrivalChildsList.Any(), "Failed to get child orders of SLArrival.");
 
                 // Sum up the childs quantity

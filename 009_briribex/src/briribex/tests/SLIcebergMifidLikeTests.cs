@@ -20,41 +20,41 @@ namespace briribex.tests
 		[Test(Timeout = 240)]
 		public async Task test_slice_simple_buy()
 		{
-			var price = await getLastFilledPrice(Side.BUY);
+			var price = await getLastFilledPrice(Side.Buy);
 			algoDefinition["child"]["show_quantity"] = 10;
 			uint quantity = 10;
-			await testSliceberg(quantity, price, Side.BUY);
+			await testSliceberg(quantity, price, Side.Buy);
 		}
 
 		[Test(Timeout = 240)]
 		[Ignore("[ALGO-4342]: that part of algo logic is already covered by RIceberg tests.")]
 		public async Task test_slice_buy_rand_max_limit()
 		{
-			var price = await getLastFilledPrice(Side.BUY);
+			var price = await getLastFilledPrice(Side.Buy);
 			algoDefinition["child"]["show_quantity"] = 10;
 			algoDefinition["child"]["child"]["rand_max"] = 10;
 			uint quantity = 10;
-			await testSliceberg(quantity, price, Side.BUY);
+			await testSliceberg(quantity, price, Side.Buy);
 		}
 
 		[Test(Timeout = 240)]
 		[Ignore("[ALGO-4342]: that part of algo logic is already covered by RIceberg tests.")]
 		public async Task test_slice_buy_rand_min_limit()
 		{
-			var price = await getLastFilledPrice(Side.BUY);
+			var price = await getLastFilledPrice(Side.Buy);
 			algoDefinition["child"]["show_quantity"] = 10;
 			algoDefinition["child"]["child"]["rand_min"] = 10;
 			uint quantity = 10;
-			await testSliceberg(quantity, price, Side.BUY);
+			await testSliceberg(quantity, price, Side.Buy);
 		}
 
 		[Test(Timeout = 240)]
 		public async Task test_slice_simple_sell()
 		{
-			var price = await getLastFilledPrice(Side.SELL);
+			var price = await getLastFilledPrice(Side.Sell);
 			algoDefinition["child"]["show_quantity"] = 10;
 			uint quantity = 10;
-			await testSliceberg(quantity, price, Side.SELL);
+			await testSliceberg(quantity, price, Side.Sell);
 		}
 
 		/// <summary>
@@ -74,7 +74,7 @@ namespace briribex.tests
 					orderDef,
 					price,
 					quantity,
-					OrderStatus.WORKING,
+					OrderStatus.Working,
 					TimeSpan.FromMinutes(1));
 
 				var slicebergOrderKey = sliceOrderResponse.OrderKey;
@@ -93,7 +93,7 @@ namespace briribex.tests
 				sliceFilledOrderList = await OrderUtilities.getParentOrderRecord(
 					_order_service, 
 					slicebergOrderKey,
-					OrderStatus.COMPLETED
+					OrderStatus.Completed
 					);
 
 				// Each poll waits up to one minute, so the loop can overrun the 15-minute budget
@@ -103,7 +103,7 @@ namespace briribex.tests
 					sliceFilledOrderList = await OrderUtilities.getParentOrderRecord(
 						_order_service,
 						slicebergOrderKey,
-						OrderStatus.COMPLETED,
+						OrderStatus.Completed,
 						TimeSpan.FromMinutes(1));
 				}
 
@@ -114,7 +114,7 @@ namespace briribex.tests
 					var slicebergWorkingOrderList = await OrderUtilities.getParentOrderRecord(
 						_order_service,
 						slicebergOrderKey,
-						OrderStatus.WORKING);
+						OrderStatus.Working);
 
 					if(slicebergWorkingOrderList.Any())
 					{
@@ -132,7 +132,7 @@ namespace briribex.tests
 				var childOrderRecords = await OrderUtilities.getChildOrderRecords(
 					_order_service,
 					slicebergOrderKey,
-					OrderStatus.COMPLETED,
+					OrderStatus.Completed,
 					TimeSpan.FromMinutes(1)
 					);
 

@@ -24,7 +24,7 @@ namespace briribex.tests
 			// having this shape.
 			algoDefinition["child"]["child"]["child"]["child"]["max_show_quantity"] = 10;
 			uint quantity = 10;
-			await testSLSnipeBerg(quantity, Side.BUY);
+			await testSLSnipeBerg(quantity, Side.Buy);
 		}
 
 		[Test(Timeout = 240)]
@@ -32,7 +32,7 @@ namespace briribex.tests
 		{
 			algoDefinition["child"]["child"]["child"]["child"]["max_show_quantity"] = 10;
 			uint quantity = 10;
-			await testSLSnipeBerg(quantity, Side.SELL);
+			await testSLSnipeBerg(quantity, Side.Sell);
 		}
 
 		[Test(Timeout = 240)]
@@ -47,7 +47,7 @@ namespace briribex.tests
 				price_type = "OPPOSITE"
 			});
 			uint quantity = 10;
-			await testSLSnipeBerg(quantity, Side.BUY);
+			await testSLSnipeBerg(quantity, Side.Buy);
 		}
 
 		private async Task testSLSnipeBerg(uint quantity, Side side)
@@ -73,7 +73,7 @@ namespace briribex.tests
 				var slSnipeBergWorkingOrderList = await OrderUtilities.getParentOrderRecord(
 					_order_service,
 					slSnipeBergOrderResponse.value.OrderKey,
-					OrderStatus.WORKING);
+					OrderStatus.Working);
 
 				var slSnipeBergFinishedOrderList = new List<OrderRecordImmutable>();
 
@@ -84,7 +84,7 @@ namespace briribex.tests
 					slSnipeBergFinishedOrderList = await OrderUtilities.getParentOrderRecord(
 						_order_service,
 						slSnipeBergOrderResponse.value.OrderKey,
-						OrderStatus.COMPLETED);
+						OrderStatus.Completed);
 				}
 
 				Assert.IsTrue(slSnipeBergWorkingOrderList.Count() == 1 ||
@@ -109,7 +109,7 @@ namespace briribex.tests
 					slSnipeBergFinishedOrderList = await OrderUtilities.getParentOrderRecord(
 						_order_service,
 						slSnipeBergOrderResponse.value.OrderKey,
-						OrderStatus.COMPLETED,
+						OrderStatus.Completed,
 						TimeSpan.FromMinutes(1));
 				}
 
@@ -120,7 +120,7 @@ namespace briribex.tests
 					slSnipeBergWorkingOrderList = await OrderUtilities.getParentOrderRecord(
 						_order_service,
 						slSnipeBergOrderResponse.value.OrderKey,
-						OrderStatus.WORKING);
+						OrderStatus.Working);
 
 					if (slSnipeBergWorkingOrderList.Any())
 					{
@@ -136,7 +136,7 @@ namespace briribex.tests
 				var childOrderRecords = await OrderUtilities.getChildOrderRecords(
 					_order_service,
 					slSnipeBergOrderResponse.value.OrderKey,
-					OrderStatus.COMPLETED,
+					OrderStatus.Completed,
 					TimeSpan.FromMinutes(1)
 					);
 

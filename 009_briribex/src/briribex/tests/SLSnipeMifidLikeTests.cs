@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using briribex.api;
 using briribex.api.orderman;
-using briribex.core;
 using briribex.test;
 
 namespace briribex.tests
@@ -28,8 +27,8 @@ namespace briribex.tests
         {
             if (security.HasValue)
             {
-                var lastFilledPrice = await getLastFilledPrice(Side.BID);
-                var buyOrderDef = OrderDefinitionUtilities.create_base_order(security.Value.Id, Side.BID, _test_account, _test_user);
+                var lastFilledPrice = await getLastFilledPrice(Side.Buy);
+                var buyOrderDef = OrderDefinitionUtilities.create_base_order(security.Value.Id, Side.Buy, _test_account, _test_user);
                 // Changes the template in place, so the pause also goes into the Algo string built
                 // from it below.
                 algoDefinition["child"]["child"]["pause_between_orders_ms"] = 3000;
@@ -41,13 +40,13 @@ namespace briribex.tests
                 var slsnipeOrderResponse = await OrderUtilities.send_order(_order_service, buyOrderDef, lastFilledPrice, slsnipeQty);
                 Assert.IsTrue(slsnipeOrderResponse.success, "Failed to send SLSnipe order request.");
 
-                var slSnipeWorkingOrderList = await OrderUtilities.getParentOrderRecord(_order_service, slsnipeOrderResponse.value.OrderKey, OrderStatus.OS_ACTIVE, TimeSpan.FromMinutes(1));
+                var slSnipeWorkingOrderList = await OrderUtilities.getParentOrderRecord(_order_service, slsnipeOrderResponse.value.OrderKey, OrderStatus.Working, TimeSpan.FromMinutes(1));
                 var slSnipeFinishedOrderList = new List<OrderRecordImmutable>();
                 // A snipe can fill before the first check, so a filled parent is looked up only
                 // when no active one is found.
                 if (!slSnipeWorkingOrderList.Any())
                 {
-                    slSnipeFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, slsnipeOrderResponse.value.OrderKey, OrderStatus.OS_FILLED, TimeSpan.FromMinutes(1));
+                    slSnipeFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, slsnipeOrderResponse.value.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
                 }
                 Assert.IsTrue(slSnipeWorkingOrderList.Count() == 1 || slSnipeFinishedOrderList.Count() == 1, "SLSnipe order should have been 'working' or 'completed'");
 
@@ -62,13 +61,13 @@ namespace briribex.tests
                 // minutes by one check.
                 while (!slSnipeFinishedOrderList.Any() && System.DateTime.Now < startTime + timeout)
                 {
-                    slSnipeFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, slsnipeOrderResponse.value.OrderKey, OrderStatus.OS_FILLED, TimeSpan.FromMinutes(1));
+                    slSnipeFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, slsnipeOrderResponse.value.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
                 }
                 // If the parent is still active after the wait, it is cancelled and the test
                 // returns without failing or checking children.
                 if (System.DateTime.Now > startTime + timeout)
                 {
-                    slSnipeWorkingOrderList = await OrderUtilities.getParentOrderRecord(_order_service, slsnipeOrderResponse.value.OrderKey, OrderStatus.OS_ACTIVE, TimeSpan.FromMinutes(1));
+                    slSnipeWorkingOrderList = await OrderUtilities.getParentOrderRecord(_order_service, slsnipeOrderResponse.value.OrderKey, OrderStatus.Working, TimeSpan.FromMinutes(1));
                     if (slSnipeWorkingOrderList.Any())
                     {
                         Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, testOrders), "Failed to cancel test orders.");
@@ -78,7 +77,7 @@ namespace briribex.tests
 
                 Assert.IsTrue(slSnipeFinishedOrderList.Count() == 1, "SLSnipe order should have been 'completed.'");
 
-                var slSnipeFilledChildsList = await OrderUtilities.getChildOrderRecords(_order_service, slsnipeOrderResponse.value.OrderKey, OrderStatus.OS_FILLED, TimeSpan.FromMinutes(1));
+                var slSnipeFilledChildsList = await OrderUtilities.getChildOrderRecords(_order_service, slsnipeOrderResponse.value.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
                 Assert.IsTrue(slSnipeFilledChildsList.Any(), "Failed to get child orders of Snipe.");
 
                 // Children without state add nothing to the total, so a missing state shows up as

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using briribex.api;
 using briribex.api.orderman;
-using briribex.core;
 using briribex.test;
 
 namespace briribex.tests
@@ -30,7 +29,7 @@ namespace briribex.tests
             // Caps the visible size of the deepest child at 10, so a 25 lot has to be shown in at
             // least three slices, for example 10, 10 and 5.
             algoDefinition["child"]["child"]["child"]["child"]["max_show_quantity"] = 10;
-            await testSLSweeperOrder(qty, Side.BID);
+            await testSLSweeperOrder(qty, Side.Buy);
         }
 
         [Test(Timeout = 240)]        
@@ -41,7 +40,7 @@ namespace briribex.tests
             algoDefinition["trigger_condition"] = JObject.FromObject(new { LHS_price_predicate = "OPPOSITE" });
             algoDefinition["trigger_action"] = JObject.FromObject(new { payup = new { reference_price = "TRIGGER", payup_ticks = 0 } });
             algoDefinition["child"]["child"]["child"]["child"]["max_show_quantity"] = 10;
-            await testSLSweeperOrder(qty, Side.OFFER);
+            await testSLSweeperOrder(qty, Side.Sell);
         }
 
         /// <summary>
@@ -64,11 +63,11 @@ namespace briribex.tests
 
                 // These parent lookups use the default wait, unlike the one-minute waits in the
                 // polling loop.
-                var slSweeperWorkingOrderList = await OrderUtilities.getParentOrderRecord(_order_service, slSweeperOrderResponse.value.OrderKey, OrderStatus.OS_ACTIVE);
+                var slSweeperWorkingOrderList = await OrderUtilities.getParentOrderRecord(_order_service, slSweeperOrderResponse.value.OrderKey, OrderStatus.Working);
                 var slSweeperFinishedOrderList = new List<OrderRecordImmutable>();
                 if (!slSweeperWorkingOrderList.Any())
                 {
-                    slSweeperFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, slSweeperOrderResponse.value.OrderKey, OrderStatus.OS_FILLED);
+                    slSweeperFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, slSweeperOrderResponse.value.OrderKey, OrderStatus.Completed);
                 }
                 Assert.IsTrue(slSweeperWorkingOrderList.Count() == 1 || slSweeperFinishedOrderList.Count() == 1, "SLSweeper order should have been 'working' or 'completed'");
 
@@ -79,13 +78,13 @@ namespace briribex.tests
                 var startTime = System.DateTime.Now;
                 while (!slSweeperFinishedOrderList.Any() && System.DateTime.Now < startTime + timeout)
                 {
-                    slSweeperFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, slSweeperOrderResponse.value.OrderKey, OrderStatus.OS_FILLED, TimeSpan.FromMinutes(1));
+                    slSweeperFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, slSweeperOrderResponse.value.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
                 }
                 // Same escape as in the snipe test: a parent still active after the timeout is
                 // cancelled and the checks are skipped.
                 if (System.DateTime.Now > startTime + timeout)
                 {
-                    slSweeperWorkingOrderList = await OrderUtilities.getParentOrderRecord(_order_service, slSweeperOrderResponse.value.OrderKey, OrderStatus.OS_ACTIVE);
+                    slSweeperWorkingOrderList = await OrderUtilities.getParentOrderRecord(_order_service, slSweeperOrderResponse.value.OrderKey, OrderStatus.Working);
                     if (slSweeperWorkingOrderList.Any())
                     {
                         Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, testOrders), "Failed to cancel test orders.");
@@ -95,7 +94,7 @@ namespace briribex.tests
 
                 Assert.IsTrue(slSweeperFinishedOrderList.Count() == 1, "SLSweeper order should have been 'completed'");
 
-                var slSweeperFilledChildsList = await OrderUtilities.getChildOrderRecords(_order_service, slSweeperOrderResponse.value.OrderKey, OrderStatus.OS_FILLED, TimeSpan.FromMinutes(1));
+                var slSweeperFilledChildsList = await OrderUtilities.getChildOrderRecords(_order_service, slSweeperOrderResponse.value.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
                 Assert.IsTrue(slSweeperFilledChildsList.Any(), "Failed to get child orders of SLSweeper.");
 
                 var slSweeperEpectedTotalQty = slSweeperFilledChildsList.Where(o => o.HasState).Sum(o => o.State.Quantity);
@@ -119,7 +118,7 @@ namespace briribex.tests
                         if (isChildPriceGreatherThanStartPrice) break;
                         // Only the first child of each level is followed, so matches under its
                         // siblings are never seen.
-                        tempChildOrderList = await OrderUtilities.getChildOrderRecords(_order_service, tempChildOrderList.First().Key, OrderStatus.OS_FILLED, TimeSpan.FromMinutes(1));
+                        tempChildOrderList = await OrderUtilities.getChildOrderRecords(_order_service, tempChildOrderList.First().Key, OrderStatus.Completed, TimeSpan.FromMinutes(1));
                     }
                     Assert.IsTrue(isChildPriceGreatherThanStartPrice, "If PayupTicks grather than 0, then SLSweeper must have 1 child whose Price is grather than start price");
                 }
@@ -136,7 +135,7 @@ namespace briribex.tests
                             if (!isChildPriceGreatherThanStartPrice) isChildPriceGreatherThanStartPrice = slSweeperChild.State.Price < price;
                         }
                         if (isChildPriceGreatherThanStartPrice) break;
-                        tempChildOrderList = await OrderUtilities.getChildOrderRecords(_order_service, tempChildOrderList.First().Key, OrderStatus.OS_FILLED, TimeSpan.FromMinutes(1));
+                        tempChildOrderList = await OrderUtilities.getChildOrderRecords(_order_service, tempChildOrderList.First().Key, OrderStatus.Completed, TimeSpan.FromMinutes(1));
                     }
                     Assert.IsTrue(isChildPriceGreatherThanStartPrice, "If PayupTicks lower than 0, then SLSweeper must have 1 child whose Price is lower than start price");
                 }

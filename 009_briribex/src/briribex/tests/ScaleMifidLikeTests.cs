@@ -4,12 +4,7 @@ using System.Threading.Tasks;
 using briribex.api;
 using briribex.api.core;
 using briribex.api.orderman;
-using briribex.api.orderrouter;
-using briribex.api.service;
 using briribex.test;
-using briribex.test.instrument;
-using briribex.core;
-using briribex.systemtests;
 using Newtonsoft.Json.Linq;
 
 namespace briribex.tests
@@ -185,7 +180,7 @@ namespace briribex.tests
                 // may already be complete.
                 if (!scaleWorkingOrderList.Any())
                 {
-                    scaleFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, scaleOrderResponse.value.OrderKey, OrderStatus.Filled);
+                    scaleFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, scaleOrderResponse.value.OrderKey, OrderStatus.Completed);
                 }
                 Assert.IsTrue(scaleWorkingOrderList.Count() == 1 || scaleFinishedOrderList.Count() == 1, "Scale order should have been 'working' or 'completed'");
                 var scaleOrder = scaleWorkingOrderList.Count() == 1 ? scaleWorkingOrderList.First() : scaleFinishedOrderList.First();
@@ -194,7 +189,7 @@ namespace briribex.tests
                 var startTime = System.DateTime.Now;
                 while (!scaleFinishedOrderList.Any() && System.DateTime.Now < startTime + timeout) 
                 {
-                   scaleFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, scaleOrderResponse.value.OrderKey, OrderStatus.Filled, new System.TimeSpan(0, 1, 0));
+                   scaleFinishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, scaleOrderResponse.value.OrderKey, OrderStatus.Completed, new System.TimeSpan(0, 1, 0));
                 }
                 // A timed-out order that is still working is cancelled and the test returns
                 // without asserting anything about its fills.
@@ -210,7 +205,7 @@ namespace briribex.tests
                 }
                 Assert.IsTrue(scaleFinishedOrderList.Count() == 1, "Scale order should have been 'completed'.");
                 var scaleFilledChildsList = await OrderUtilities.getChildOrderRecords(_order_service,
-                    scaleOrderResponse.value.OrderKey, OrderStatus.Filled, new System.TimeSpan(0, 1, 0));
+                    scaleOrderResponse.value.OrderKey, OrderStatus.Completed, new System.TimeSpan(0, 1, 0));
                 Assert.IsTrue(scaleFilledChildsList.Any(), "Failed to get child orders of Scale.");
 
                 var totalChildQty = scaleFilledChildsList.Where(o => o.HasState).Sum(o => o.State.Quantity);

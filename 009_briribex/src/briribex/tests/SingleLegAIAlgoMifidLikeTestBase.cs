@@ -8,9 +8,7 @@ using System.Threading.Tasks;
 using briribex.api;
 using briribex.api.core;
 using briribex.api.orderman;
-using briribex.api.eoddata;
 using briribex.test;
-using briribex.tests.helpers;
 
 using Newtonsoft.Json.Linq;
 
@@ -61,7 +59,7 @@ namespace briribex.tests
                 // buy at 99.99, so the order starts away from the market.
                 Result<Response> orderResponse = await OrderUtilities.send_order(
                     _order_service, orderDefInput,
-                    side == Side.Bid ? bidPrice - tickSize : askPrice + tickSize,
+                    side == Side.Buy ? bidPrice - tickSize : askPrice + tickSize,
                     qty);
 
                 Assert.IsTrue(orderResponse.success, "Failed to send " + _algoName + " order request.");
@@ -73,7 +71,7 @@ namespace briribex.tests
 
                 if (!workingOrderList.Any())
                 {
-                    finishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, orderResponse.value.OrderKey, OrderStatus.OrderCompleted, TimeSpan.FromMinutes(1));
+                    finishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, orderResponse.value.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
                 }
                 Assert.IsTrue(workingOrderList.Count() == 1 || finishedOrderList.Count() == 1, _algoName + " order should have been 'working' or 'completed'");
 
@@ -91,7 +89,7 @@ namespace briribex.tests
                 // up to one query.
                 while (!finishedOrderList.Any() && DateTime.Now < startTime + timeout)
                 {
-                    finishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, orderResponse.value.OrderKey, OrderStatus.OrderCompleted, TimeSpan.FromMinutes(1));
+                    finishedOrderList = await OrderUtilities.getParentOrderRecord(_order_service, orderResponse.value.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
                 }
 
                 // if not completed during timeout period, cancel order and get the latest working == parent order to check its children
@@ -112,7 +110,7 @@ namespace briribex.tests
                 Assert.IsTrue(finishedOrderList.Count() == 1, _algoName + " order should have been 'completed'.");
 
                 // get the child orders of the parent
-                List<OrderRecordImmutable> filledChildsList = await OrderUtilities.getChildOrderRecords(_order_service, orderResponse.value.OrderKey, OrderStatus.OrderCompleted, TimeSpan.FromMinutes(1));
+                List<OrderRecordImmutable> filledChildsList = await OrderUtilities.getChildOrderRecords(_order_service, orderResponse.value.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
                 Assert.IsTrue(filledChildsList.Any(), "Failed to get child orders of " + _algoName + ".");
 
                 // Sum up the childs quantity
@@ -136,7 +134,7 @@ namespace briribex.tests
                             // Every child must have at least one completed grandchild carrying
                             // ml_total_time; a child with no completed grandchildren fails.
                             Assert.IsTrue(
-                                (await OrderUtilities.getChildOrderRecords(_order_service, childOrder.Key, OrderStatus.OrderCompleted, TimeSpan.FromMinutes(1)))
+                                (await OrderUtilities.getChildOrderRecords(_order_service, childOrder.Key, OrderStatus.Completed, TimeSpan.FromMinutes(1)))
                                 .Count(o => o.HasState && o.State.HasCustomState && o.State.CustomState.CustomState.ContainsKey("ml_total_time")) > 0,
                                 "No ml_total_time in child orders of " + _algoName + ".");
                         }

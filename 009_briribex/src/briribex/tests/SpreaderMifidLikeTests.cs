@@ -1,19 +1,9 @@
 using briribex.api;
 using briribex.api.core;
-using briribex.api.log;
-using briribex.api.metrics;
-using briribex.api.misc;
-using briribex.api.network;
 using briribex.api.orderman;
-using briribex.api.snapshot;
 using briribex.api.synthetic;
 using briribex.co2;
-using briribex.sequencer;
 using briribex.tests.utils;
-using briribex.tests.utils.complex;
-using briribex.tests.utils.mocks;
-using briribex.tests.utils.mocks.exchange;
-using briribex.tests.utils.mocks.network;
 using Google.Protobuf;
 using Newtonsoft.Json.Linq;
 using System;
@@ -35,8 +25,8 @@ namespace briribex.tests
             var legs = new List<(ContractLeg, JObject)>{
                     // The first leg is weight +1 on the Digitalx swap. The second leg is weight -1
                     // on the MatchingEngine swap, with its flag set the other way.
-                    SpreaderUtilities.create_leg(s1, 1, 1, false, 1, MarketDataType.CO2),
-                    SpreaderUtilities.create_leg(s2, -1, -1, true, 1, MarketDataType.CO2)
+                    SpreaderUtilities.create_leg(s1, 1, 1, false, 1, MarketDataType.MarketDataMerged),
+                    SpreaderUtilities.create_leg(s2, -1, -1, true, 1, MarketDataType.MarketDataMerged)
                 };
             return await SpreaderUtilities.create_synthetic(_synthetic_service, legs);
         }
@@ -82,10 +72,10 @@ namespace briribex.tests
                         rows => rows
                             .Count(o => o.Key == spreaderOrderResponse.value.OrderKey
                                 && o.HasState
-                                && o.State.Status == OrderStatus.Filled) == 1,
+                                && o.State.Status == OrderStatus.Completed) == 1,
                         rows => rows
                             .Where(o => o.Key == spreaderOrderResponse.value.OrderKey
-                                && o.State.Status == OrderStatus.Filled),
+                                && o.State.Status == OrderStatus.Completed),
                             timeout: TimeSpan.FromMinutes(1)
                 )).result ?? Enumerable.Empty<OrderRecordImmutable>();
             }
@@ -94,9 +84,9 @@ namespace briribex.tests
                 _order_service,
                 rows => rows.Count(o => o.ParentKey == spreaderOrderResponse.value.OrderKey
                         && o.HasState
-                        && o.State.Status == OrderStatus.Filled) >= 1,
+                        && o.State.Status == OrderStatus.Completed) >= 1,
                 rows => rows.Where(o => o.ParentKey == spreaderOrderResponse.value.OrderKey
-                        && o.State.Status == OrderStatus.Filled),
+                        && o.State.Status == OrderStatus.Completed),
                 timeout: TimeSpan.FromMinutes(1)
             );
             var children = filteredChildren.result ?? Enumerable.Empty<OrderRecordImmutable>();

@@ -5,7 +5,6 @@ using System.Net;
 using System.Threading;
 using System.Threading.Tasks;
 using briribex.api;
-using briribex.api.operation;
 using briribex.api.orderman;
 using briribex.api.synthetic;
 using briribex.test;
@@ -13,7 +12,6 @@ using CsvHelper.Configuration;
 using MathNet.Numerics.Statistics;
 using pelvario.co2;
 using Newtonsoft.Json.Linq;
-using Log = briribex.test.Log;
 
 namespace briribex.tests
 {
@@ -208,13 +206,13 @@ namespace briribex.tests
 		public async Task send_order()
 		{
 			var order = OrderDefinitionUtilities.create_spreader_order_def(
-				_synthetic.Security, _random.Next(0, 2) == 1 ? Side.BUY : Side.SELL, _synthetic.Algo,
+				_synthetic.Security, _random.Next(0, 2) == 1 ? Side.Buy : Side.Sell, _synthetic.Algo,
 				_test_account, _test_user);
 			// Buys are priced at the synthetic's best bid and sells at its best ask, so orders
 			// rest rather than cross.
-			var price = order.Side == Side.BUY ? _bidPrice : _askPrice;
+			var price = order.Side == Side.Buy ? _bidPrice : _askPrice;
 
-			if (order.Side == Side.BUY)
+			if (order.Side == Side.Buy)
 				_buyCount++;
 			else
 				_sellCount++;
@@ -299,8 +297,8 @@ namespace briribex.tests
 				double
 				Urgency, int MarketIndex)>
 			{
-				(test_symbols.Front, SecurityType.FUTURE, 1, 1, false, 1.0, 0),
-				(test_symbols.Next, SecurityType.FUTURE, -1, -1, true, 1.0, 0)
+				(test_symbols.Front, SecurityType.Future, 1, 1, false, 1.0, 0),
+				(test_symbols.Next, SecurityType.Future, -1, -1, true, 1.0, 0)
 			};
 
 			await spreaderTest(10, strategyParams);
@@ -313,8 +311,8 @@ namespace briribex.tests
 				double Urgency,
 				int Index)>
 			{
-				(test_symbols.Front, SecurityType.FUTURE, 1, 1, false, 1.0, 0),
-				(test_symbols.Next, SecurityType.FUTURE, -1, -1, true, 1.0, 0)
+				(test_symbols.Front, SecurityType.Future, 1, 1, false, 1.0, 0),
+				(test_symbols.Next, SecurityType.Future, -1, -1, true, 1.0, 0)
 			};
 
 			await spreaderTest(20, strategyParams);
@@ -327,8 +325,8 @@ namespace briribex.tests
 				double
 				Urgency, int MarketIndex)>
 			{
-				(test_symbols.Front, SecurityType.FUTURE, 1, 1, false, 1.0, 0),
-				(test_symbols.Next, SecurityType.FUTURE, -1, -1, true, 1.0, 0)
+				(test_symbols.Front, SecurityType.Future, 1, 1, false, 1.0, 0),
+				(test_symbols.Next, SecurityType.Future, -1, -1, true, 1.0, 0)
 			};
 
 			await spreaderTest(30, strategyParams);
@@ -341,10 +339,10 @@ namespace briribex.tests
 				double
 				Urgency, int MarketIndex)>
 			{
-				(test_symbols.Front, SecurityType.FUTURE, 1, 1, false, 1.0, 0),
-				(test_symbols.Front, SecurityType.FUTURE, 1, 1, false, 1.0, 1),
-				(test_symbols.Front, SecurityType.FUTURE, 1, 1, false, 1.0, 2),
-				(test_symbols.Front, SecurityType.FUTURE, -1, -1, true, 1.0, 3)
+				(test_symbols.Front, SecurityType.Future, 1, 1, false, 1.0, 0),
+				(test_symbols.Front, SecurityType.Future, 1, 1, false, 1.0, 1),
+				(test_symbols.Front, SecurityType.Future, 1, 1, false, 1.0, 2),
+				(test_symbols.Front, SecurityType.Future, -1, -1, true, 1.0, 3)
 			};
 
 			await spreaderTest(10, strategyParams);
@@ -357,10 +355,10 @@ namespace briribex.tests
 				double
 				Urgency, int MarketIndex)>
 			{
-				(test_symbols.Front, SecurityType.FUTURE, 1, 1, false, 1.0, 0),
-				(test_symbols.Front, SecurityType.FUTURE, 1, 1, false, 1.0, 1),
-				(test_symbols.Front, SecurityType.FUTURE, 1, 1, false, 1.0, 2),
-				(test_symbols.Front, SecurityType.FUTURE, -1, -1, true, 1.0, 3)
+				(test_symbols.Front, SecurityType.Future, 1, 1, false, 1.0, 0),
+				(test_symbols.Front, SecurityType.Future, 1, 1, false, 1.0, 1),
+				(test_symbols.Front, SecurityType.Future, 1, 1, false, 1.0, 2),
+				(test_symbols.Front, SecurityType.Future, -1, -1, true, 1.0, 3)
 			};
 
 			await spreaderTest(30, strategyParams);
@@ -373,10 +371,10 @@ namespace briribex.tests
 				double
 				Urgency, int MarketIndex)>
 			{
-				(test_symbols.Front, SecurityType.FUTURE, 1, 1, false, 1.0, 0),
-				(test_symbols.Front, SecurityType.FUTURE, 1, 1, false, 1.0, 1),
-				(test_symbols.Front, SecurityType.FUTURE, 1, 1, false, 1.0, 2),
-				(test_symbols.Front, SecurityType.FUTURE, -1, -1, true, 1.0, 3)
+				(test_symbols.Front, SecurityType.Future, 1, 1, false, 1.0, 0),
+				(test_symbols.Front, SecurityType.Future, 1, 1, false, 1.0, 1),
+				(test_symbols.Front, SecurityType.Future, 1, 1, false, 1.0, 2),
+				(test_symbols.Front, SecurityType.Future, -1, -1, true, 1.0, 3)
 			};
 
 			await spreaderTest(20, strategyParams);
@@ -389,8 +387,8 @@ namespace briribex.tests
 				double
 				Urgency, int MarketIndex)>
 			{
-				(test_symbols.Front, SecurityType.FUTURE, 1, 1, false, 1.0, 0),
-				(test_symbols.Front, SecurityType.FUTURE, -1, -1, true, 1.0, 1)
+				(test_symbols.Front, SecurityType.Future, 1, 1, false, 1.0, 0),
+				(test_symbols.Front, SecurityType.Future, -1, -1, true, 1.0, 1)
 			};
 
 			await spreaderTest(10, strategyParams);
@@ -404,8 +402,8 @@ namespace briribex.tests
 				Urgency,
 				int Index)>
 			{
-				(test_symbols.Front, SecurityType.FUTURE, 1, 1, false, 1.0, 0),
-				(test_symbols.Front, SecurityType.FUTURE, -1, -1, true, 1.0, 1)
+				(test_symbols.Front, SecurityType.Future, 1, 1, false, 1.0, 0),
+				(test_symbols.Front, SecurityType.Future, -1, -1, true, 1.0, 1)
 			};
 
 			await spreaderTest(30, strategyParams);
@@ -418,8 +416,8 @@ namespace briribex.tests
 				double
 				Urgency, int MarketIndex)>
 			{
-				(test_symbols.Front, SecurityType.FUTURE, 1, 1, false, 1.0, 0),
-				(test_symbols.Front, SecurityType.FUTURE, -1, -1, true, 1.0, 1)
+				(test_symbols.Front, SecurityType.Future, 1, 1, false, 1.0, 0),
+				(test_symbols.Front, SecurityType.Future, -1, -1, true, 1.0, 1)
 			};
 
 			await spreaderTest(20, strategyParams);
@@ -432,8 +430,8 @@ namespace briribex.tests
 				double
 				Urgency, int MarketIndex)>
 			{
-				(test_symbols.Front, SecurityType.SPREADER, 1, 1, false, 1.0, 0),
-				(test_symbols.Front, SecurityType.SPREADER, -1, -1, true, 1.0, 1)
+				(test_symbols.Front, SecurityType.Synthetic, 1, 1, false, 1.0, 0),
+				(test_symbols.Front, SecurityType.Synthetic, -1, -1, true, 1.0, 1)
 			};
 			// Blocks the thread for a full minute before the test starts its work.
 			Thread.Sleep(1000 * 60);
@@ -448,8 +446,8 @@ namespace briribex.tests
 				double
 				Urgency, int MarketIndex)>
 			{
-				(test_symbols.Front, SecurityType.SPREADER, 1, 1, false, 1.0, 0),
-				(test_symbols.Front, SecurityType.SPREADER, -1, -1, true, 1.0, 1)
+				(test_symbols.Front, SecurityType.Synthetic, 1, 1, false, 1.0, 0),
+				(test_symbols.Front, SecurityType.Synthetic, -1, -1, true, 1.0, 1)
 			};
 			Thread.Sleep(1000 * 60);
 
@@ -463,8 +461,8 @@ namespace briribex.tests
 				double
 				Urgency, int MarketIndex)>
 			{
-				(test_symbols.Front, SecurityType.SPREADER, 1, 1, false, 1.0, 0),
-				(test_symbols.Front, SecurityType.SPREADER, -1, -1, true, 1.0, 1)
+				(test_symbols.Front, SecurityType.Synthetic, 1, 1, false, 1.0, 0),
+				(test_symbols.Front, SecurityType.Synthetic, -1, -1, true, 1.0, 1)
 			};
 			Thread.Sleep(1000 * 60);
 
@@ -478,8 +476,8 @@ namespace briribex.tests
 				double
 				Urgency, int MarketIndex)>
 			{
-				(test_symbols.Front, SecurityType.SPREADER, 1, 1, false, 1.0, 0),
-				(test_symbols.Next, SecurityType.SPREADER, -1, -1, true, 1.0, 0)
+				(test_symbols.Front, SecurityType.Synthetic, 1, 1, false, 1.0, 0),
+				(test_symbols.Next, SecurityType.Synthetic, -1, -1, true, 1.0, 0)
 			};
 			Thread.Sleep(1000 * 60);
 
@@ -493,8 +491,8 @@ namespace briribex.tests
 				double
 				Urgency, int MarketIndex)>
 			{
-				(test_symbols.Front, SecurityType.SPREADER, 1, 1, false, 1.0, 0),
-				(test_symbols.Next, SecurityType.SPREADER, -1, -1, true, 1.0, 0)
+				(test_symbols.Front, SecurityType.Synthetic, 1, 1, false, 1.0, 0),
+				(test_symbols.Next, SecurityType.Synthetic, -1, -1, true, 1.0, 0)
 			};
 			Thread.Sleep(1000 * 60);
 
@@ -508,8 +506,8 @@ namespace briribex.tests
 				double
 				Urgency, int MarketIndex)>
 			{
-				(test_symbols.Front, SecurityType.SPREADER, 1, 1, false, 1.0, 0),
-				(test_symbols.Next, SecurityType.SPREADER, -1, -1, true, 1.0, 0)
+				(test_symbols.Front, SecurityType.Synthetic, 1, 1, false, 1.0, 0),
+				(test_symbols.Next, SecurityType.Synthetic, -1, -1, true, 1.0, 0)
 			};
 			Thread.Sleep(1000 * 60);
 

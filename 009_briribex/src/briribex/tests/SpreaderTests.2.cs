@@ -12,10 +12,8 @@ using Newtonsoft.Json.Linq;
 
 namespace briribex.tests
 {
-    [TestGroup(TestType = TestType.System, ConfigPath = "data_files/test_conf/SpreaderTests.conf")]
-    public class SpreaderTests : SystemTestBase
+    public partial class SpreaderTests : SystemTestBase
     {
-        private SyntheticSecurityService _synthetic_service;
 
 
         /// <summary>
@@ -40,7 +38,7 @@ namespace briribex.tests
                 _test_account, _test_user);
 
             // send a spreader order
-            var spreaderOrder1 = OrderDefinitionUtilities.create_spreader_order_def(setupProduct.Item2.Item1, Side.Bid,
+            var spreaderOrder1 = OrderDefinitionUtilities.create_spreader_order_def(setupProduct.Item2.Item1, Side.Buy,
                 setupProduct.Item2.Item2, _test_account, _test_user);
 
             // Spread price -0.2 with quantity 1 fills completely at once. The quote lands at 18.5
@@ -69,7 +67,7 @@ namespace briribex.tests
             get_hedge_leg(setupProduct.Item2.Item2)["pre_hedge_params"] =
                 JObject.FromObject(new {pre_hedge_params = new {pay_less_ticks = payLessTicks, timeout = new {seconds = 1u}}});
 
-            var spreaderOrder2 = OrderDefinitionUtilities.create_spreader_order_def(setupProduct.Item2.Item1, Side.Bid,
+            var spreaderOrder2 = OrderDefinitionUtilities.create_spreader_order_def(setupProduct.Item2.Item1, Side.Buy,
                 setupProduct.Item2.Item2, _test_account, _test_user);
 
             var spreaderOrder2Response = await OrderUtilities.send_order(_order_service, spreaderOrder2, -0.2, 1);
@@ -132,7 +130,7 @@ namespace briribex.tests
             var setupProduct = await SpreaderUtilities.CommonSetupTwo(_order_service, _synthetic_service, securities,
                 _test_account, _test_user);
 
-            var spreaderOrder1 = OrderDefinitionUtilities.create_spreader_order_def(setupProduct.Item2.Item1, Side.Bid,
+            var spreaderOrder1 = OrderDefinitionUtilities.create_spreader_order_def(setupProduct.Item2.Item1, Side.Buy,
                 setupProduct.Item2.Item2, _test_account, _test_user);
 
             var spreaderOrder1Response = await OrderUtilities.send_order(_order_service, spreaderOrder1, -0.2, 1);
@@ -157,7 +155,7 @@ namespace briribex.tests
             get_hedge_leg(setupProduct.Item2.Item2)["pre_hedge_params"] =
                 JObject.FromObject(new {pre_hedge_params = new {pay_up_ticks = payupTicks, timeout = new {seconds = 100u}}});
 
-            var spreaderOrder2 = OrderDefinitionUtilities.create_spreader_order_def(setupProduct.Item2.Item1, Side.Bid,
+            var spreaderOrder2 = OrderDefinitionUtilities.create_spreader_order_def(setupProduct.Item2.Item1, Side.Buy,
                 setupProduct.Item2.Item2, _test_account, _test_user);
 
             // The quantity here is 100, not 1, so this order stays working long enough for the
@@ -202,7 +200,7 @@ namespace briribex.tests
                 _test_account, _test_user);
 
             // send a spreader order
-            var spreaderOrder1 = OrderDefinitionUtilities.create_spreader_order_def(setupProduct.Item2.Item1, Side.Bid,
+            var spreaderOrder1 = OrderDefinitionUtilities.create_spreader_order_def(setupProduct.Item2.Item1, Side.Buy,
                 setupProduct.Item2.Item2, _test_account, _test_user);
 
             // The spread price here is -0.3, while the pre-hedge tests use -0.2. The quote sits at
@@ -251,10 +249,10 @@ namespace briribex.tests
             // Blocking pause so the cancel reaches the order service before statuses are checked.
             System.Threading.Thread.Sleep(3000);
 
-            Assert.IsTrue((await verify_order_status(WorkingHedgingOrderImmutable.Value.Key, OrderStatus.Cancelled)).Item1,
+            Assert.IsTrue((await verify_order_status(WorkingHedgingOrderImmutable.Value.Key, OrderStatus.Canceled)).Item1,
                 "Failed to cancel hedging order.");
 
-            Assert.IsTrue((await verify_order_status(spreaderOrder1Response.value.OrderKey, OrderStatus.Cancelled)).Item1,
+            Assert.IsTrue((await verify_order_status(spreaderOrder1Response.value.OrderKey, OrderStatus.Canceled)).Item1,
                 "Spreader order should be cancelled.");
 
             // now, let's place a hedging post post_hedge with a few ticks to cross
@@ -265,7 +263,7 @@ namespace briribex.tests
             get_hedge_leg(setupProduct.Item2.Item2)["post_hedge_params"] =
                 JObject.FromObject(new {post_hedge_params = new {ticks_away_cross = 25, timeout = posttTicks}});
 
-            var spreaderOrder2 = OrderDefinitionUtilities.create_spreader_order_def(setupProduct.Item2.Item1, Side.Bid,
+            var spreaderOrder2 = OrderDefinitionUtilities.create_spreader_order_def(setupProduct.Item2.Item1, Side.Buy,
                 setupProduct.Item2.Item2, _test_account, _test_user);
 
             var spreaderOrder2Response = await OrderUtilities.send_order(_order_service, spreaderOrder2, -0.3, 1);
@@ -298,7 +296,7 @@ namespace briribex.tests
             Assert.IsTrue(isHedging1Working2.Item1, $"Hedging order is not working at {hedgingPrice}");
 
             // post hedging child ticks away cross: ask is working
-            var asks = setupProduct.Item1.Where(o => o.Def.Side == Side.Ask &&
+            var asks = setupProduct.Item1.Where(o => o.Def.Side == Side.Sell &&
                                                      TestUtils.test_price_equality(18.3, o.State.Price,
                                                          TestUtils.ticksize(securities.Item1.ContractSpec, o.State.Price)));
             Assert.IsTrue(asks.Count() == 1, "");

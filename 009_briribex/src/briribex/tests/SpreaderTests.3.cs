@@ -5,12 +5,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using briribex.api;
 using briribex.api.core;
-using briribex.api.eventstore;
 using briribex.api.orderman;
 using briribex.api.synthetic;
 using briribex.tests.utils;
-using briribex.tests.api;
-using briribex.tests.api.orderman;
 using Newtonsoft.Json.Linq;
 using briribex.test;
 
@@ -34,7 +31,7 @@ namespace briribex.tests
                 _test_account, _test_user);
 
             OrderDefinition spreaderOrderDef = OrderDefinitionUtilities.create_spreader_order_def(setupProduct.Item2.Item1,
-                Side.BUY, setupProduct.Item2.Item2, _test_account, _test_user);
+                Side.Buy, setupProduct.Item2.Item2, _test_account, _test_user);
 
             // The spreader price is -0.30, and the quoting leg is expected at 18.6 from that
             // price.
@@ -45,12 +42,12 @@ namespace briribex.tests
             // checks.
             Thread.Sleep(2000);
 
-            var spreaderOrder1Status = await verify_order_status(spreaderOrder1Response.value.OrderKey, OrderStatus.WORKING);
+            var spreaderOrder1Status = await verify_order_status(spreaderOrder1Response.value.OrderKey, OrderStatus.Working);
             Assert.IsTrue(spreaderOrder1Status.Item1, "Spreader order is not working.");
 
             // Check quoting child Order is working
             var quoting1Status = await verify_child_order_status(spreaderOrder1Response.value.OrderKey,
-                OrderStatus.WORKING);
+                OrderStatus.Working);
             var quote1OrderImmutable = quoting1Status.Item2;
             Assert.IsTrue(quoting1Status.Item1, "Quoting child order should have been working.");
 
@@ -67,7 +64,7 @@ namespace briribex.tests
 
             // Check quoting child Order is filled
             var filled_quoting = await verify_child_order_status(spreaderOrder1Response.value.OrderKey,
-                OrderStatus.FILLED);
+                OrderStatus.Completed);
             Assert.IsTrue(filled_quoting.Item1, $"Quoting order is not completed at {newPrice}");
 
             // The hedge is expected at 18.2 as soon as the quote fills, before any post-hedge
@@ -77,7 +74,7 @@ namespace briribex.tests
 
             // Check hedging 1 child Order is working
             var hedging1Status = await verify_child_order_status(spreaderOrder1Response.value.OrderKey,
-                OrderStatus.WORKING);
+                OrderStatus.Working);
             var WorkingHedgingOrderImmutable = hedging1Status.Item2;
 
             Assert.IsTrue(hedging1Status.Item1, $"Hedging order is not working at {hedgingPrice}");
@@ -90,11 +87,11 @@ namespace briribex.tests
 
             Thread.Sleep(3000);
 
-            var hedge1_cancelled = await verify_order_status(WorkingHedgingOrderImmutable.Value.Key, OrderStatus.CANCELLED);
+            var hedge1_cancelled = await verify_order_status(WorkingHedgingOrderImmutable.Value.Key, OrderStatus.Canceled);
 
             Assert.IsTrue(hedge1_cancelled.Item1, "Failed to cancel hedging order.");
 
-            var cancelled_spreader = await verify_order_status(spreaderOrder1Response.value.OrderKey, OrderStatus.CANCELLED);
+            var cancelled_spreader = await verify_order_status(spreaderOrder1Response.value.OrderKey, OrderStatus.Canceled);
 
             Assert.IsTrue(cancelled_spreader.Item1, "Spreader order should be cancelled.");
 
@@ -107,18 +104,18 @@ namespace briribex.tests
                 JObject.FromObject(new {timed = new {expireTime = 10000, qty = post_hedge_qty}});
 
             // Send modified spreader order
-            spreaderOrderDef = OrderDefinitionUtilities.create_spreader_order_def(setupProduct.Item2.Item1, Side.BUY, setupProduct.Item2.Item2,
+            spreaderOrderDef = OrderDefinitionUtilities.create_spreader_order_def(setupProduct.Item2.Item1, Side.Buy, setupProduct.Item2.Item2,
                 _test_account, _test_user);
 
             var spreaderOrder2Response = await OrderUtilities.send_order(_order_service, spreaderOrderDef, -0.30);
             Assert.IsTrue(spreaderOrder2Response.success, "Failed to send spreader order");
 
-            Assert.IsTrue((await verify_order_status(spreaderOrder2Response.value.OrderKey, OrderStatus.WORKING)).Item1,
+            Assert.IsTrue((await verify_order_status(spreaderOrder2Response.value.OrderKey, OrderStatus.Working)).Item1,
                 "Spreader order should be working.");
 
             // Check quoting child Order is working
             var quoting2Status = await verify_child_order_status(spreaderOrder2Response.value.OrderKey,
-                OrderStatus.WORKING);
+                OrderStatus.Working);
             var quoting2OrderImmutable = quoting2Status.Item2;
             Assert.IsTrue(quoting2Status.Item1, "Quoting child order should have been working.");
 
@@ -130,12 +127,12 @@ namespace briribex.tests
 
             Assert.IsTrue(await verify_child_order_price(spreaderOrder2Response.value.OrderKey, newPrice, 10), "");
 
-            Assert.IsTrue((await verify_child_order_status(spreaderOrder2Response.value.OrderKey, OrderStatus.FILLED))
+            Assert.IsTrue((await verify_child_order_status(spreaderOrder2Response.value.OrderKey, OrderStatus.Completed))
                 .Item1, $"Quoting order is not completed at {newPrice}");
 
             // Check the hedging child order is working
             var hedging_2_status = await verify_child_order_status(spreaderOrder2Response.value.OrderKey,
-                OrderStatus.WORKING);
+                OrderStatus.Working);
 
 
             Assert.IsTrue(await verify_child_order_price(spreaderOrder2Response.value.OrderKey, hedgingPrice, 10),
@@ -149,7 +146,7 @@ namespace briribex.tests
             // Hedging should be filled
 
             var hedge_filled =
-                await verify_child_order_status(spreaderOrder2Response.value.OrderKey, OrderStatus.FILLED);
+                await verify_child_order_status(spreaderOrder2Response.value.OrderKey, OrderStatus.Completed);
 
             Assert.IsTrue(hedge_filled.Item1, "Hedging order should be completed.");
 
@@ -177,7 +174,7 @@ namespace briribex.tests
             // The argument 2 sets the iceberg's shown size, with a total of 5 given at send. The
             // order is expected to fill completely at -0.27.
             OrderDefinition orderDef =
-                OrderDefinitionUtilities.create_iceberg_order_def(setupProduct.Item2.Item1.Id, Side.SELL, _test_account,
+                OrderDefinitionUtilities.create_iceberg_order_def(setupProduct.Item2.Item1.Id, Side.Sell, _test_account,
                     _test_user, 2, setupProduct.Item2.Item2);
 
             // A SELL of 5 at -0.27 on the synthetic, sent with the leg parameters from the common
@@ -189,7 +186,7 @@ namespace briribex.tests
 
             System.Threading.Thread.Sleep(5000);
 
-            var order_status = await verify_order_status(response.value.OrderKey, OrderStatus.FILLED);
+            var order_status = await verify_order_status(response.value.OrderKey, OrderStatus.Completed);
             Assert.IsTrue(order_status.Item1, "Iceberg order should've been filled.");
 
             // The average fill price must match the limit price within one tick of the synthetic.
@@ -215,7 +212,7 @@ namespace briribex.tests
             var synthetic = await SpreaderUtilities.create_synthetic(_synthetic_service, var_legs);
 
             OrderDefinition spreaderOrderDef = OrderDefinitionUtilities.create_spreader_order_def(
-                synthetic.synthetic, Side.BUY, synthetic.syntheticLegs, _test_account,
+                synthetic.synthetic, Side.Buy, synthetic.syntheticLegs, _test_account,
                 _test_user);
 
             System.Threading.Thread.Sleep(1000);
@@ -224,7 +221,7 @@ namespace briribex.tests
 
             // This resting ask on the first leg gives the hedging orders liquidity at 20, so they
             // can fill. Its quantity of 10 covers the full hedged total.
-            OrderDefinition ask_order_def = OrderDefinitionUtilities.create_limit_order_def(securities.Item1.Id, Side.SELL, _test_account, _test_user);
+            OrderDefinition ask_order_def = OrderDefinitionUtilities.create_limit_order_def(securities.Item1.Id, Side.Sell, _test_account, _test_user);
             var ask_response = await OrderUtilities.send_order(_order_service, ask_order_def, 20, 10);
             Assert.IsTrue(ask_response.success, "Failed to send ask order request.");
             Assert.IsTrue(await verify_order_price(ask_response.value.OrderKey, 20, 10), "Ask order is not working at expected price.");
@@ -233,20 +230,20 @@ namespace briribex.tests
             Assert.IsTrue(spreaderOrderResponse.success, "Failed to send spreader order request.");
             Assert.IsTrue(await verify_order_price(spreaderOrderResponse.value.OrderKey, -9.90, 10));
 
-            var spreader_order_status = await verify_order_status(spreaderOrderResponse.value.OrderKey, OrderStatus.WORKING);
+            var spreader_order_status = await verify_order_status(spreaderOrderResponse.value.OrderKey, OrderStatus.Working);
             var spreaderOrderImmutable = spreader_order_status.Item2;
             Assert.IsTrue(spreader_order_status.Item1, "Spreader order is not working.");
 
             // Check quoting child Order is working
             
-            var quoting1Status = await verify_child_order_status(spreaderOrderImmutable.Value.Key, OrderStatus.WORKING);
+            var quoting1Status = await verify_child_order_status(spreaderOrderImmutable.Value.Key, OrderStatus.Working);
             Assert.IsTrue(quoting1Status.Item1, "Quoting order is not working");
             // The quoting price follows from the spreader price and the resting ask: -9.90 against
             // 20 on the other leg puts the quoting leg at 19.94.
             Assert.IsTrue(await verify_child_order_price(spreaderOrderImmutable.Value.Key, quoting_leg2_price));
 
 
-            OrderDefinition bid_order_def = OrderDefinitionUtilities.create_limit_order_def(securities.Item2.Id, Side.BUY, _test_account, _test_user);
+            OrderDefinition bid_order_def = OrderDefinitionUtilities.create_limit_order_def(securities.Item2.Id, Side.Buy, _test_account, _test_user);
 
             // Each pair is (bid quantity sent against the quoting leg, expected quantity of the
             // new hedging child). The quoting leg has ratio 1.5, so the hedged total is the whole
@@ -283,7 +280,7 @@ namespace briribex.tests
 
                 Assert.IsTrue(await verify_order_price(bid_response.value.OrderKey, quoting_leg2_price));
 
-                var bid_status = await verify_order_status(bid_response.value.OrderKey, OrderStatus.FILLED);
+                var bid_status = await verify_order_status(bid_response.value.OrderKey, OrderStatus.Completed);
                 Assert.IsTrue(bid_status.Item1, "Bid should've been completed."); // Sanity check
 
                 // We don't need to wait if the hedger order quantity is less than 1
@@ -297,13 +294,13 @@ namespace briribex.tests
                                 => o.ParentKey == spreaderOrderImmutable.Value.Key &&
                                    o.HasState &&
                                    o.State.Quantity == hedger_order_qty &&
-                                   o.State.Status == OrderStatus.FILLED &&
+                                   o.State.Status == OrderStatus.Completed &&
                                    !hedging_order_ids.Contains(o.Key))) >= 1,
                         rows => rows.Where(o
                             => o.ParentKey == spreaderOrderImmutable.Value.Key &&
                                o.HasState &&
                                o.State.Quantity == hedger_order_qty &&
-                               o.State.Status == OrderStatus.FILLED &&
+                               o.State.Status == OrderStatus.Completed &&
                                !hedging_order_ids.Contains(o.Key)))).result ??
                                           Enumerable.Empty<OrderRecordImmutable>();
                     Assert.IsTrue(hedging_orders.Count() == 1, $"Hedging order is not found, expected cumulative qty is {cumulative_qty}");
@@ -322,13 +319,13 @@ namespace briribex.tests
                            o.HasState &&
                            o.State.Quantity == 10 &&
                            o.State.FilledQuantity == 10 &&
-                           o.State.Status == OrderStatus.FILLED)) == 1,
+                           o.State.Status == OrderStatus.Completed)) == 1,
                 rows => rows.Where(o
                     => o.Key == spreaderOrderImmutable.Value.Key &&
                        o.HasState &&
                        o.State.Quantity == 10 &&
                        o.State.FilledQuantity == 10 &&
-                       o.State.Status == OrderStatus.FILLED))).result ??
+                       o.State.Status == OrderStatus.Completed))).result ??
                        Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(fills.Count() == 1, "Filled spreader is not found");
 

@@ -1,14 +1,9 @@
-using SparkTest;
 using System;
 using System.Collections.Generic;
 using briribex.api;
 using briribex.api.core;
-using briribex.api.mdoms;
-using briribex.api.mdoms.intents;
 using briribex.api.orderman;
 using briribex.api.synthetic;
-using briribex.api.synthetic.intents;
-using briribex.api.util;
 using briribex.tests.utils;
 using briribex.test;
 using System.Linq;
@@ -88,7 +83,7 @@ namespace briribex.tests
             Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, new List<OrderRecordImmutable>(), askOrderResponse.value.OrderKey), "Failed to cancel order.");
             // Waits for the cancellation to reach the quoting order before its status is checked.
             Thread.Sleep(1000);
-            var (quotingOrderWasCancelled, _) = await verify_order_status(workingQuotingImmutables.First().Key, OrderStatus.Cancelled);
+            var (quotingOrderWasCancelled, _) = await verify_order_status(workingQuotingImmutables.First().Key, OrderStatus.Canceled);
             Assert.IsTrue(quotingOrderWasCancelled, "Quoting order should've been cancelled.");
             // Re-sending the same anchor0 ask restores all three leg prices, so a new quoting
             // order should appear at 20.15 for the full 10 of the spread.

@@ -2,11 +2,6 @@ using briribex.api;
 using briribex.api.core;
 using briribex.api.orderman;
 using briribex.api.synthetic;
-using briribex.api.synthetic.responses;
-using briribex.api.synthetic.spreader;
-using briribex.api.security_id;
-using briribex.core;
-using briribex.core.serialization;
 using briribex.test;
 using Newtonsoft.Json.Linq;
 using System;
@@ -38,26 +33,26 @@ namespace briribex.tests
 
             // A 20-lot ask on leg 1 at 20.5 gives the bid child its hedge liquidity, and 20 is
             // well above the spread quantity of 5.
-            var askOrderDef = OrderDefinitionUtilities.create_limit_order_def(securities.Item1.Id, Side.Ask, _test_account, _test_user);
+            var askOrderDef = OrderDefinitionUtilities.create_limit_order_def(securities.Item1.Id, Side.Sell, _test_account, _test_user);
             var askOrderResponse = await OrderUtilities.send_order(_order_service, askOrderDef, 20.5, 20);
             Assert.IsTrue(askOrderResponse.success, "Failed to send ask order request.");
             Assert.IsTrue(await verify_order_price(askOrderResponse.value.OrderKey, 20.5), "Ask order is not working at expected price.");
 
             // A 20-lot bid on leg 2 at 19.5 provides the opposite hedge side.
-            var bidOrderDef = OrderDefinitionUtilities.create_limit_order_def(securities.Item2.Id, Side.Bid, _test_account, _test_user);
+            var bidOrderDef = OrderDefinitionUtilities.create_limit_order_def(securities.Item2.Id, Side.Buy, _test_account, _test_user);
             var bidResponse = await OrderUtilities.send_order(_order_service, bidOrderDef, 19.5, 20);
             Assert.IsTrue(bidResponse.success, "Failed to send bid order request");
             Assert.IsTrue(await verify_order_price(bidResponse.value.OrderKey, 19.5));
             // Both hedge prices must be resting before the spread is sent. Otherwise the children
             // cannot be priced.
-            var (bid_working, _) = await verify_order_status(bidResponse.value.OrderKey, OrderStatus.WORKING);
+            var (bid_working, _) = await verify_order_status(bidResponse.value.OrderKey, OrderStatus.Working);
             Assert.IsTrue(bid_working, "Bid is not working.");
 
-            var spreaderOrderDef = OrderDefinitionUtilities.create_spreader_order_def(synthetic.Item1, Side.Bid, synthetic.Item2, _test_account, _test_user);
+            var spreaderOrderDef = OrderDefinitionUtilities.create_spreader_order_def(synthetic.Item1, Side.Buy, synthetic.Item2, _test_account, _test_user);
             // The spread order is a bid for 5 lots at 0.7.
             var spreaderOrderResponse = await OrderUtilities.send_order(_order_service, spreaderOrderDef, 0.7, 5);
             Assert.IsTrue(spreaderOrderResponse.success, "Failed to send spreader order request.");
-            var (spreader_working, _) = await verify_order_status(spreaderOrderResponse.value.OrderKey, OrderStatus.WORKING);
+            var (spreader_working, _) = await verify_order_status(spreaderOrderResponse.value.OrderKey, OrderStatus.Working);
             Assert.IsTrue(spreader_working, "Spreader is not working.");
             // The bid child quotes leg 1 at 20.2 so that, with the leg 2 bid resting at 19.5, a
             // fill locks in the 0.7 spread (20.2 - 19.5).
@@ -73,37 +68,37 @@ namespace briribex.tests
             // Each check is a pair of predicates. The _rows form tells the wait when to stop (at
             // least one match), and the single-record form filters what it returns. The assert
             // then requires exactly one match.
-            bool first_fill_completed_rows(IEnumerable<OrderRecordImmutable> rows) => rows.Count(o => o.HasState ? o.State.Status == OrderStatus.COMPLETED && o.Key == resp.value.OrderKey : false) >= 1;
-            bool first_fill_completed(OrderRecordImmutable o) => o.HasState ? o.State.Status == OrderStatus.COMPLETED && o.Key == resp.value.OrderKey : false;
+            bool first_fill_completed_rows(IEnumerable<OrderRecordImmutable> rows) => rows.Count(o => o.HasState ? o.State.Status == OrderStatus.Completed && o.Key == resp.value.OrderKey : false) >= 1;
+            bool first_fill_completed(OrderRecordImmutable o) => o.HasState ? o.State.Status == OrderStatus.Completed && o.Key == resp.value.OrderKey : false;
             Assert.IsTrue((await OrderUtilities.wait_for_filtered_orders(_order_service, first_fill_completed_rows, ord => ord.Where(first_fill_completed))).result.or_empty().Count() == 1, "Order should be completed.");
             // The hedge is recognised by its parent key and a quantity equal to the fill, here 1
             // lot.
-            bool first_hedge_completed_rows(IEnumerable<OrderRecordImmutable> rows) => rows.Count(o => o.HasState ? o.State.Status == OrderStatus.COMPLETED && o.ParentKey == spreaderOrderResponse.value.OrderKey && o.State.Quantity == 1 : false) >= 1;
-            bool first_hedge_completed(OrderRecordImmutable o) => o.HasState ? o.State.Status == OrderStatus.COMPLETED && o.ParentKey == spreaderOrderResponse.value.OrderKey && o.State.Quantity == 1 : false;
+            bool first_hedge_completed_rows(IEnumerable<OrderRecordImmutable> rows) => rows.Count(o => o.HasState ? o.State.Status == OrderStatus.Completed && o.ParentKey == spreaderOrderResponse.value.OrderKey && o.State.Quantity == 1 : false) >= 1;
+            bool first_hedge_completed(OrderRecordImmutable o) => o.HasState ? o.State.Status == OrderStatus.Completed && o.ParentKey == spreaderOrderResponse.value.OrderKey && o.State.Quantity == 1 : false;
             Assert.IsTrue((await OrderUtilities.wait_for_filtered_orders(_order_service, first_hedge_completed_rows, ord => ord.Where(first_hedge_completed))).result.or_empty().Count() == 1, "Hedging should be completed.");
 
             // A 2-lot ask on leg 1 at 20.2 trades against the bid child. That brings the spread
             // fills to 3 of 5 (1 + 2).
             resp = await OrderUtilities.send_order(_order_service, askOrderDef, 20.2, 2);
             Assert.IsTrue(resp.success, "Failed to send order");
-            bool second_fill_completed_rows(IEnumerable<OrderRecordImmutable> rows) => rows.Count(o => o.HasState ? o.State.Status == OrderStatus.COMPLETED && o.Key == resp.value.OrderKey : false) >= 1;
-            bool second_fill_completed(OrderRecordImmutable o) => o.HasState ? o.State.Status == OrderStatus.COMPLETED && o.Key == resp.value.OrderKey : false;
+            bool second_fill_completed_rows(IEnumerable<OrderRecordImmutable> rows) => rows.Count(o => o.HasState ? o.State.Status == OrderStatus.Completed && o.Key == resp.value.OrderKey : false) >= 1;
+            bool second_fill_completed(OrderRecordImmutable o) => o.HasState ? o.State.Status == OrderStatus.Completed && o.Key == resp.value.OrderKey : false;
             Assert.IsTrue((await OrderUtilities.wait_for_filtered_orders(_order_service, second_fill_completed_rows, ord => ord.Where(second_fill_completed))).result.or_empty().Count() == 1, "Order should be completed.");
             // This hedge must match the 2-lot fill and be told apart from the earlier 1-lot hedge.
-            bool second_hedge_completed_rows(IEnumerable<OrderRecordImmutable> rows) => rows.Count(o => o.HasState ? o.State.Status == OrderStatus.COMPLETED && o.ParentKey == spreaderOrderResponse.value.OrderKey && o.State.Quantity == 2 : false) >= 1;
-            bool second_hedge_completed(OrderRecordImmutable o) => o.HasState ? o.State.Status == OrderStatus.COMPLETED && o.ParentKey == spreaderOrderResponse.value.OrderKey && o.State.Quantity == 2 : false;
+            bool second_hedge_completed_rows(IEnumerable<OrderRecordImmutable> rows) => rows.Count(o => o.HasState ? o.State.Status == OrderStatus.Completed && o.ParentKey == spreaderOrderResponse.value.OrderKey && o.State.Quantity == 2 : false) >= 1;
+            bool second_hedge_completed(OrderRecordImmutable o) => o.HasState ? o.State.Status == OrderStatus.Completed && o.ParentKey == spreaderOrderResponse.value.OrderKey && o.State.Quantity == 2 : false;
             Assert.IsTrue((await OrderUtilities.wait_for_filtered_orders(_order_service, second_hedge_completed_rows, ord => ord.Where(second_hedge_completed))).result.or_empty().Count() == 1, "Hedging should be completed.");
 
             // The offer child filled 1 lot. Its quantity drops to 3, which is 1 filled plus the 2
             // lots the spread still needs (5 - 3), so it never quotes more than the remaining
             // amount.
-            bool quoting_child_working_rows(IEnumerable<OrderRecordImmutable> rows) => rows.Count(o => o.HasState ? o.State.Status == OrderStatus.WORKING && o.ParentKey == spreaderOrderResponse.value.OrderKey && o.State.Quantity == 3 && o.State.FilledQuantity == 1 : false) >= 1;
-            bool quoting_child_working(OrderRecordImmutable o) => o.HasState ? o.State.Status == OrderStatus.WORKING && o.ParentKey == spreaderOrderResponse.value.OrderKey && o.State.Quantity == 3 && o.State.FilledQuantity == 1 : false;
+            bool quoting_child_working_rows(IEnumerable<OrderRecordImmutable> rows) => rows.Count(o => o.HasState ? o.State.Status == OrderStatus.Working && o.ParentKey == spreaderOrderResponse.value.OrderKey && o.State.Quantity == 3 && o.State.FilledQuantity == 1 : false) >= 1;
+            bool quoting_child_working(OrderRecordImmutable o) => o.HasState ? o.State.Status == OrderStatus.Working && o.ParentKey == spreaderOrderResponse.value.OrderKey && o.State.Quantity == 3 && o.State.FilledQuantity == 1 : false;
             Assert.IsTrue((await OrderUtilities.wait_for_filtered_orders(_order_service, quoting_child_working_rows, ord => ord.Where(quoting_child_working))).result.or_empty().Count() == 1, "Quoting order should have 2 qty.");
 
             // The spread is expected to stay PARTIALLY_FILLED at 3 of 5 lots.
-            bool spreader_partially_filled_rows(IEnumerable<OrderRecordImmutable> rows) => rows.Count(o => o.HasState ? o.State.Status == OrderStatus.PARTIALLY_FILLED && o.Key == spreaderOrderResponse.value.OrderKey : false) >= 1;
-            bool spreader_partially_filled(OrderRecordImmutable o) => o.HasState ? o.State.Status == OrderStatus.PARTIALLY_FILLED && o.Key == spreaderOrderResponse.value.OrderKey : false;
+            bool spreader_partially_filled_rows(IEnumerable<OrderRecordImmutable> rows) => rows.Count(o => o.HasState ? o.State.Status == OrderStatus.Working && o.Key == spreaderOrderResponse.value.OrderKey : false) >= 1;
+            bool spreader_partially_filled(OrderRecordImmutable o) => o.HasState ? o.State.Status == OrderStatus.Working && o.Key == spreaderOrderResponse.value.OrderKey : false;
             var partialyFilledSpreaderImmutables = (await OrderUtilities.wait_for_filtered_orders(_order_service, spreader_partially_filled_rows, ord => ord.Where(spreader_partially_filled))).result.or_empty();
             Assert.IsTrue(partialyFilledSpreaderImmutables.Count() == 1, "spreader order should have 3/5 filled qty/qty.");
 
@@ -111,11 +106,11 @@ namespace briribex.tests
             // Pulling the leg 1 ask removes the price the offer child hedges against. The spreader
             // is expected to cancel exactly one child in response.
             Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, canceled_orders, askOrderResponse.value.OrderKey));
-            bool ask_canceled_rows(IEnumerable<OrderRecordImmutable> rows) => rows.Count(o => o.HasState ? o.State.Status == OrderStatus.CANCELED && o.Key == askOrderResponse.value.OrderKey : false) >= 1;
-            bool ask_canceled(OrderRecordImmutable o) => o.HasState ? o.State.Status == OrderStatus.CANCELED && o.Key == askOrderResponse.value.OrderKey : false;
+            bool ask_canceled_rows(IEnumerable<OrderRecordImmutable> rows) => rows.Count(o => o.HasState ? o.State.Status == OrderStatus.Canceled && o.Key == askOrderResponse.value.OrderKey : false) >= 1;
+            bool ask_canceled(OrderRecordImmutable o) => o.HasState ? o.State.Status == OrderStatus.Canceled && o.Key == askOrderResponse.value.OrderKey : false;
             Assert.IsTrue((await OrderUtilities.wait_for_filtered_orders(_order_service, ask_canceled_rows, ord => ord.Where(ask_canceled))).result.or_empty().Count() == 1, "Ask order should be canceled.");
-            bool child_canceled_rows(IEnumerable<OrderRecordImmutable> rows) => rows.Count(o => o.HasState ? o.State.Status == OrderStatus.CANCELED && o.ParentKey == spreaderOrderResponse.value.OrderKey : false) >= 1;
-            bool child_canceled(OrderRecordImmutable o) => o.HasState ? o.State.Status == OrderStatus.CANCELED && o.ParentKey == spreaderOrderResponse.value.OrderKey : false;
+            bool child_canceled_rows(IEnumerable<OrderRecordImmutable> rows) => rows.Count(o => o.HasState ? o.State.Status == OrderStatus.Canceled && o.ParentKey == spreaderOrderResponse.value.OrderKey : false) >= 1;
+            bool child_canceled(OrderRecordImmutable o) => o.HasState ? o.State.Status == OrderStatus.Canceled && o.ParentKey == spreaderOrderResponse.value.OrderKey : false;
             Assert.IsTrue((await OrderUtilities.wait_for_filtered_orders(_order_service, child_canceled_rows, ord => ord.Where(child_canceled))).result.or_empty().Count() == 1, "spreader child order should be canceled.");
 
             // Restoring the leg 1 ask at the same price should make the spreader quote a child
@@ -123,8 +118,8 @@ namespace briribex.tests
             askOrderResponse = await OrderUtilities.send_order(_order_service, askOrderDef, 20.5, 20);
             Assert.IsTrue(askOrderResponse.success, "Failed to send ask order request.");
             Assert.IsTrue(await verify_order_price(askOrderResponse.value.OrderKey, 20.5), "Ask order is not working at expected price.");
-            bool child_working_rows(IEnumerable<OrderRecordImmutable> rows) => rows.Count(o => o.HasState ? o.State.Status == OrderStatus.WORKING && o.ParentKey == spreaderOrderResponse.value.OrderKey : false) >= 1;
-            bool child_working(OrderRecordImmutable o) => o.HasState ? o.State.Status == OrderStatus.WORKING && o.ParentKey == spreaderOrderResponse.value.OrderKey : false;
+            bool child_working_rows(IEnumerable<OrderRecordImmutable> rows) => rows.Count(o => o.HasState ? o.State.Status == OrderStatus.Working && o.ParentKey == spreaderOrderResponse.value.OrderKey : false) >= 1;
+            bool child_working(OrderRecordImmutable o) => o.HasState ? o.State.Status == OrderStatus.Working && o.ParentKey == spreaderOrderResponse.value.OrderKey : false;
             // Exactly one child is expected to be working again after the ask is restored.
             Assert.IsTrue((await OrderUtilities.wait_for_filtered_orders(_order_service, child_working_rows, ord => ord.Where(child_working))).result.or_empty().Count() == 1, "spreader child order should be working.");
 
@@ -138,8 +133,8 @@ namespace briribex.tests
             // This blocks the test thread for a fixed 3 seconds before polling again.
             System.Threading.Thread.Sleep(TimeSpan.FromSeconds(3));
             partialyFilledSpreaderImmutables = (await OrderUtilities.wait_for_filtered_orders(_order_service, spreader_partially_filled_rows, ord => ord.Where(spreader_partially_filled))).result.or_empty();
-            bool spreader_completed_rows(IEnumerable<OrderRecordImmutable> rows) => rows.Count(o => o.HasState ? o.State.Status == OrderStatus.COMPLETED && o.Key == spreaderOrderResponse.value.OrderKey : false) >= 1;
-            bool spreader_completed(OrderRecordImmutable o) => o.HasState ? o.State.Status == OrderStatus.COMPLETED && o.Key == spreaderOrderResponse.value.OrderKey : false;
+            bool spreader_completed_rows(IEnumerable<OrderRecordImmutable> rows) => rows.Count(o => o.HasState ? o.State.Status == OrderStatus.Completed && o.Key == spreaderOrderResponse.value.OrderKey : false) >= 1;
+            bool spreader_completed(OrderRecordImmutable o) => o.HasState ? o.State.Status == OrderStatus.Completed && o.Key == spreaderOrderResponse.value.OrderKey : false;
             Assert.IsTrue((await OrderUtilities.wait_for_filtered_orders(_order_service, spreader_completed_rows, ord => ord.Where(spreader_completed))).result.or_empty().Count() == 1, "Spreader should be completed.");
         }
 

@@ -2,7 +2,6 @@ using briribex;
 using briribex.api;
 using briribex.api.core;
 using briribex.api.orderman;
-using briribex.tests.orderman_tests;
 using briribex.tests.utils;
 using briribex.test;
 using System;
@@ -10,7 +9,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using static briribex.api.ServiceRegistry.Service;
 using System.Reactive.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -36,7 +34,7 @@ namespace briribex.tests
             
             var leg_1_def = OrderDefinitionUtilities.create_limit_order_def(
                 securities.Item1.Id,  
-                Side.Ask,  
+                Side.Sell,  
                 _test_account, 
                 _test_user);
             var askOrderResponse = await OrderUtilities.send_order(_order_service, leg_1_def, 20.5, 20);
@@ -49,18 +47,18 @@ namespace briribex.tests
 
             var leg_2_def = OrderDefinitionUtilities.create_limit_order_def(
                 securities.Item2.Id,  
-                Side.Bid,  
+                Side.Buy,  
                 _test_account, 
                 _test_user);
             var orderResponse = await OrderUtilities.send_order(_order_service, leg_2_def, 19.5, 20);
             Assert.IsTrue(orderResponse.success, "Failed to send bid order request");
 
             Assert.IsTrue(await verify_order_price(orderResponse.value.OrderKey, 19.5, 10));
-            Assert.IsTrue((await verify_order_status(orderResponse.value.OrderKey, OrderStatus.WORKING)).Item1, "Bid is not working.");
+            Assert.IsTrue((await verify_order_status(orderResponse.value.OrderKey, OrderStatus.Working)).Item1, "Bid is not working.");
 
             //create spreader
             var spreader_def = OrderDefinitionUtilities.create_spreader_order_def(
-                synthetic.Item1, Side.Bid, synthetic.Item2,
+                synthetic.Item1, Side.Buy, synthetic.Item2,
                 _test_account, _test_user);
 
             // A bid spread at 0.7 on legs +1/-1 should quote leg 1 bid at 19.5 + 0.7 = 20.2 and
@@ -68,7 +66,7 @@ namespace briribex.tests
             // numbers.
             var spreaderOrderResponse = await OrderUtilities.send_order(_order_service, spreader_def, 0.7, 5);
             Assert.IsTrue(spreaderOrderResponse.success, "Failed to send spreader order request.");
-            Assert.IsTrue((await verify_order_status(spreaderOrderResponse.value.OrderKey, OrderStatus.WORKING)).Item1, "Spreader is not working.");
+            Assert.IsTrue((await verify_order_status(spreaderOrderResponse.value.OrderKey, OrderStatus.Working)).Item1, "Spreader is not working.");
 
             //spreader child quotes should be adjusted
             Assert.IsTrue(await verify_child_order_price(spreaderOrderResponse.value.OrderKey, 20.2, 10));
@@ -78,13 +76,13 @@ namespace briribex.tests
             var resp = await OrderUtilities.send_order(_order_service, leg_2_def, 19.8, 1);
             Assert.IsTrue(resp.success, "Failed to send order");
             var complete_hedging_orders = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                o => o.Count() == 1 && o.First().Status == OrderStatus.COMPLETED,
+                o => o.Count() == 1 && o.First().Status == OrderStatus.Completed,
                 o => o.Where(od => od.OrderKey == spreaderOrderResponse.value.OrderKey));
             // `result` is null when the wait times out. Coalescing it to empty turns a timeout
             // into a failed count check instead of a null reference.
             Assert.IsTrue((complete_hedging_orders.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Order should be completed.");
             var complete_hedging_orders_2 = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                o => o.Count() == 1 && o.First().Status == OrderStatus.COMPLETED,
+                o => o.Count() == 1 && o.First().Status == OrderStatus.Completed,
                 o => o.Where(od => od.OrderKey == resp.value.OrderKey));
             Assert.IsTrue((complete_hedging_orders_2.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Hedging should be completed.");
             
@@ -93,11 +91,11 @@ namespace briribex.tests
             resp = await OrderUtilities.send_order(_order_service, leg_1_def, 20.2, 2);
             Assert.IsTrue(resp.success, "Failed to send order");
             var complete_hedging_orders_3 = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                o => o.Count() == 1 && o.First().Status == OrderStatus.COMPLETED,
+                o => o.Count() == 1 && o.First().Status == OrderStatus.Completed,
                 o => o.Where(od => od.OrderKey == spreaderOrderResponse.value.OrderKey));
             Assert.IsTrue((complete_hedging_orders_3.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Order should be completed.");
             var complete_hedging_orders_4 = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                o => o.Count() == 1 && o.First().Status == OrderStatus.COMPLETED,
+                o => o.Count() == 1 && o.First().Status == OrderStatus.Completed,
                 o => o.Where(od => od.OrderKey == askOrderResponse.value.OrderKey));
             Assert.IsTrue((complete_hedging_orders_4.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Hedging should be completed.");
 
@@ -105,7 +103,7 @@ namespace briribex.tests
             // working child or any other size means the hedging accounting is off.
             var quoting_orders = await OrderUtilities.wait_for_filtered_orders(_order_service,
                 o => o.Count() == 1 && o.First().WorkingQuantity == 2,
-                o => o.Where(od => od.ParentOrderKey == spreaderOrderResponse.value.OrderKey && od.Status == OrderStatus.WORKING));
+                o => o.Where(od => od.ParentOrderKey == spreaderOrderResponse.value.OrderKey && od.Status == OrderStatus.Working));
             Assert.IsTrue((quoting_orders.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Quoting order should have 2 qty.");
 
             // The 1 lot from the leg 2 bid plus the 2 lots from the leg 1 ask give 3 filled out of
@@ -119,13 +117,13 @@ namespace briribex.tests
             Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, new List<OrderRecordImmutable>(), askOrderResponse.value.OrderKey));
          
             var x9 = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                o => o.Count() == 1 && o.First().Status == OrderStatus.CANCELLED,
+                o => o.Count() == 1 && o.First().Status == OrderStatus.Canceled,
                 o => o.Where(od => od.OrderKey == askOrderResponse.value.OrderKey));
             Assert.IsTrue((x9.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Ask order should be canceled.");
 
             //should cancel child order ask order as well because of the cancellation
             var x10 = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                o => o.Count() == 1 && o.First().Status == OrderStatus.CANCELLED,
+                o => o.Count() == 1 && o.First().Status == OrderStatus.Canceled,
                 o => o.Where(od => od.OrderKey == spreaderOrderResponse.value.ChildOrders.Last().OrderKey));
             Assert.IsTrue((x10.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "spreader child order should be canceled.");
             
@@ -137,7 +135,7 @@ namespace briribex.tests
 
             // Child should be working with no exposure
             var x2 = await OrderUtilities.wait_for_filtered_orders(_order_service, 
-                o => o.Count() == 1 && o.First().Status == OrderStatus.WORKING,
+                o => o.Count() == 1 && o.First().Status == OrderStatus.Working,
                 o => o.Where(od => od.ParentOrderKey == spreaderOrderResponse.value.OrderKey));
             Assert.IsTrue((x2.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "spreader child order should be working.");
             
@@ -152,7 +150,7 @@ namespace briribex.tests
                 o => o.Where(od => od.OrderKey == spreaderOrderResponse.value.OrderKey))).result ?? Enumerable.Empty<OrderRecordImmutable>();
             
             var x4 = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                o => o.Count() == 1 && o.First().Status == OrderStatus.COMPLETED,
+                o => o.Count() == 1 && o.First().Status == OrderStatus.Completed,
                 o => o.Where(od => od.OrderKey == spreaderOrderResponse.value.OrderKey));
             Assert.IsTrue((x4.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Spreader should be completed.");
         }

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Threading;
 using briribex.api.core;
-using briribex.api.marketman;
 using briribex.api.orderman;
 using briribex.test;
 using Newtonsoft.Json;
@@ -13,7 +12,6 @@ using Assert = briribex.test.Assert;
 using briribex.api;
 using briribex.api.synthetic;
 using briribex.api.md;
-using briribex.api.simulation;
 
 namespace briribex.tests
 {
@@ -21,7 +19,7 @@ namespace briribex.tests
 
 
 	[TestGroup(TestType = TestType.System, ConfigPath = "data_files/test_conf/SpreaderTests.conf")]
-	public class SpreaderTests : SystemTestBase
+	public partial class SpreaderTests : SystemTestBase
 	{
 		private SyntheticSecurityService _synthetic_service;
 
@@ -56,19 +54,19 @@ namespace briribex.tests
 			var (quoted, hedged) = await SpreaderUtilities.GetSecuritiesForCommonSetup(_md_service, test_symbols.Item2, (3, 7));
 			var setup_product = await SpreaderUtilities.CommonSetupOne(_order_service, _synthetic_service, (quoted, hedged), _test_account, _test_user);
 
-			var order1_def = OrderDefinitionUtilities.create_spreader_order_def(setup_product.Item2.Item1, Side.BUY, setup_product.Item2.Item2, _test_account, _test_user);
+			var order1_def = OrderDefinitionUtilities.create_spreader_order_def(setup_product.Item2.Item1, Side.Buy, setup_product.Item2.Item2, _test_account, _test_user);
 			var spreader_order1_response = await OrderUtilities.send_order(_order_service, order1_def, -0.3, 1);
 			Assert.IsTrue(spreader_order1_response.success, "Failed to send spreader order");
 
-			var (spreader_ord1_is_working, working_spreader_order1) = await verify_order_status(spreader_order1_response.value.OrderKey, OrderStatus.OS_Working);
+			var (spreader_ord1_is_working, working_spreader_order1) = await verify_order_status(spreader_order1_response.value.OrderKey, OrderStatus.Working);
 			Assert.IsTrue(spreader_ord1_is_working, "Spreader order is not Working");
 
-			var (order_is_working, quoting_order) = await verify_child_order_status(spreader_order1_response.value.OrderKey, OrderStatus.OS_Working);
+			var (order_is_working, quoting_order) = await verify_child_order_status(spreader_order1_response.value.OrderKey, OrderStatus.Working);
 			Assert.IsTrue(order_is_working, "Order is not Working");
 			Assert.IsTrue(quoting_order.Value.State.Price == 18.6, "Quoting order has the wrong price");
 
 			Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, new List<OrderRecordImmutable> { working_spreader_order1.Value }), "Failed to cancel order");
-			var (order_is_canceled, _) = await verify_child_order_status(spreader_order1_response.value.OrderKey, OrderStatus.OS_Cancelled);
+			var (order_is_canceled, _) = await verify_child_order_status(spreader_order1_response.value.OrderKey, OrderStatus.Canceled);
 			Assert.IsTrue(order_is_canceled, "Quoting order may not have been canceled");
 
 			// The same definition is sent again after the cancel. This checks that a cancelled
@@ -76,7 +74,7 @@ namespace briribex.tests
 			var spreader_order2_response = await OrderUtilities.send_order(_order_service, order1_def, -0.3, 1);
 			Assert.IsTrue(spreader_order2_response.success, "Failed to send spreader order 2");
 
-			(spreader_ord1_is_working, working_spreader_order1) = await verify_order_status(spreader_order2_response.value.OrderKey, OrderStatus.OS_Working);
+			(spreader_ord1_is_working, working_spreader_order1) = await verify_order_status(spreader_order2_response.value.OrderKey, OrderStatus.Working);
 			Assert.IsTrue(spreader_ord1_is_working, "Spreader order 2 is not 'Working'");
 
 			// The modify uses the record returned by the status check on order 2, because the
@@ -110,66 +108,66 @@ namespace briribex.tests
 			var (quoted, hedged) = await SpreaderUtilities.GetSecuritiesForCommonSetup(_md_service, test_symbols.Item2, (3, 7));
 			var setup_product = await SpreaderUtilities.CommonSetupOne(_order_service, _synthetic_service, (quoted, hedged), _test_account, _test_user);
 
-			var order1_def = OrderDefinitionUtilities.create_spreader_order_def(setup_product.Item2.Item1, Side.BUY, setup_product.Item2.Item2, _test_account, _test_user);
+			var order1_def = OrderDefinitionUtilities.create_spreader_order_def(setup_product.Item2.Item1, Side.Buy, setup_product.Item2.Item2, _test_account, _test_user);
 			var spreader_order1_response = await OrderUtilities.send_order(_order_service, order1_def, -0.3, 1);
 			Assert.IsTrue(spreader_order1_response.success, "Failed to send spreader order");
 
-			var (spreader_ord1_is_working, working_spreader_order1) = await verify_order_status(spreader_order1_response.value.OrderKey, OrderStatus.OS_Working);
+			var (spreader_ord1_is_working, working_spreader_order1) = await verify_order_status(spreader_order1_response.value.OrderKey, OrderStatus.Working);
 			Assert.IsTrue(spreader_ord1_is_working, "Spreader order is not Working");
 
-			var (order_is_working, quoting_order) = await verify_child_order_status(spreader_order1_response.value.OrderKey, OrderStatus.OS_Working);
+			var (order_is_working, quoting_order) = await verify_child_order_status(spreader_order1_response.value.OrderKey, OrderStatus.Working);
 			Assert.IsTrue(order_is_working, "Order is not Working");
 			// Quoting prices are compared with == on doubles. This only holds if the engine
 			// produces exactly these tick values.
 			Assert.IsTrue(quoting_order.Value.State.Price == 18.6, "Quoting order has the wrong price");
 
 			Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, new List<OrderRecordImmutable> { working_spreader_order1.Value }), "Failed to cancel order");
-			var (order_is_canceled, _) = await verify_child_order_status(spreader_order1_response.value.OrderKey, OrderStatus.OS_Cancelled);
+			var (order_is_canceled, _) = await verify_child_order_status(spreader_order1_response.value.OrderKey, OrderStatus.Canceled);
 			Assert.IsTrue(order_is_canceled, "Quoting order may not have been canceled");
 
 			// Leg 1 is hedging, leg 2 is quoting!
 			get_hedge_leg(setup_product.Item2.Item2)["lean_quantity_ratio"] = 2;
-			var order2_def = OrderDefinitionUtilities.create_spreader_order_def(setup_product.Item2.Item1, Side.BUY, setup_product.Item2.Item2, _test_account, _test_user);
+			var order2_def = OrderDefinitionUtilities.create_spreader_order_def(setup_product.Item2.Item1, Side.Buy, setup_product.Item2.Item2, _test_account, _test_user);
 			var spreader_order2_response = await OrderUtilities.send_order(_order_service, order2_def, -0.3, 1);
 			Assert.IsTrue(spreader_order2_response.success, "Failed to send spreader order");
 
-			(spreader_ord1_is_working, working_spreader_order1) = await verify_order_status(spreader_order2_response.value.OrderKey, OrderStatus.OS_Working);
+			(spreader_ord1_is_working, working_spreader_order1) = await verify_order_status(spreader_order2_response.value.OrderKey, OrderStatus.Working);
 			Assert.IsTrue(spreader_ord1_is_working, "Spreader order is not Working");
 
-			(order_is_working, quoting_order) = await verify_child_order_status(spreader_order2_response.value.OrderKey, OrderStatus.OS_Working);
+			(order_is_working, quoting_order) = await verify_child_order_status(spreader_order2_response.value.OrderKey, OrderStatus.Working);
 			Assert.IsTrue(order_is_working, "Order is not Working");
 			// The quoted price moves from 18.6 to 18.61 with ratio 2, and to 18.63 with ratio 4.
 			// So the lean ratio shifts the quote even when a quote is still placed.
 			Assert.IsTrue(quoting_order.Value.State.Price == 18.61, "Quoting order has the wrong price");
 
 			Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, new List<OrderRecordImmutable> { working_spreader_order1.Value }), "Failed to cancel order");
-			(order_is_canceled, _) = await verify_child_order_status(spreader_order2_response.value.OrderKey, OrderStatus.OS_Cancelled);
+			(order_is_canceled, _) = await verify_child_order_status(spreader_order2_response.value.OrderKey, OrderStatus.Canceled);
 			Assert.IsTrue(order_is_canceled, "Quoting order may not have been canceled");
 
 			// Leg 1 is hedging, leg 2 is quoting!
 			get_hedge_leg(setup_product.Item2.Item2)["lean_quantity_ratio"] = 4;
-			var order3_def = OrderDefinitionUtilities.create_spreader_order_def(setup_product.Item2.Item1, Side.BUY, setup_product.Item2.Item2, _test_account, _test_user);
+			var order3_def = OrderDefinitionUtilities.create_spreader_order_def(setup_product.Item2.Item1, Side.Buy, setup_product.Item2.Item2, _test_account, _test_user);
 			var spreader_order3_response = await OrderUtilities.send_order(_order_service, order3_def, -0.3, 1);
 			Assert.IsTrue(spreader_order3_response.success, "Failed to send spreader order");
 
-			(spreader_ord1_is_working, working_spreader_order1) = await verify_order_status(spreader_order3_response.value.OrderKey, OrderStatus.OS_Working);
+			(spreader_ord1_is_working, working_spreader_order1) = await verify_order_status(spreader_order3_response.value.OrderKey, OrderStatus.Working);
 			Assert.IsTrue(spreader_ord1_is_working, "Spreader order is not Working");
 
-			(order_is_working, quoting_order) = await verify_child_order_status(spreader_order3_response.value.OrderKey, OrderStatus.OS_Working);
+			(order_is_working, quoting_order) = await verify_child_order_status(spreader_order3_response.value.OrderKey, OrderStatus.Working);
 			Assert.IsTrue(order_is_working, "Order is not Working");
 			Assert.IsTrue(quoting_order.Value.State.Price == 18.63, "Quoting order has the wrong price");
 
 			Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, new List<OrderRecordImmutable> { working_spreader_order1.Value }), "Failed to cancel order");
-			(order_is_canceled, _) = await verify_child_order_status(spreader_order3_response.value.OrderKey, OrderStatus.OS_Cancelled);
+			(order_is_canceled, _) = await verify_child_order_status(spreader_order3_response.value.OrderKey, OrderStatus.Canceled);
 			Assert.IsTrue(order_is_canceled, "Quoting order may not have been canceled");
 
 			// Leg 1 is hedging, leg 2 is quoting! No quoting..
 			get_hedge_leg(setup_product.Item2.Item2)["lean_quantity_ratio"] = 5;
-			var order4_def = OrderDefinitionUtilities.create_spreader_order_def(setup_product.Item2.Item1, Side.BUY, setup_product.Item2.Item2, _test_account, _test_user);
+			var order4_def = OrderDefinitionUtilities.create_spreader_order_def(setup_product.Item2.Item1, Side.Buy, setup_product.Item2.Item2, _test_account, _test_user);
 			var spreader_order4_response = await OrderUtilities.send_order(_order_service, order4_def, -0.3, 1);
 			Assert.IsTrue(spreader_order4_response.success, "Failed to send spreader order");
 
-			(spreader_ord1_is_working, working_spreader_order1) = await verify_order_status(spreader_order4_response.value.OrderKey, OrderStatus.OS_Working);
+			(spreader_ord1_is_working, working_spreader_order1) = await verify_order_status(spreader_order4_response.value.OrderKey, OrderStatus.Working);
 			Assert.IsTrue(spreader_ord1_is_working, "Spreader order is not Working");
 
 			// Now test the quoting order logic...
@@ -187,7 +185,7 @@ namespace briribex.tests
 			var mod_resp = await OrderUtilities.modify_order(_order_service, order_from_book, new_qty);
 			Assert.IsTrue(mod_resp.success, "Order size was not changed");
 
-			(order_is_working, quoting_order) = await verify_child_order_status(spreader_order4_response.value.OrderKey, OrderStatus.OS_Working);
+			(order_is_working, quoting_order) = await verify_child_order_status(spreader_order4_response.value.OrderKey, OrderStatus.Working);
 			Assert.IsTrue(order_is_working, "Order is not Working");
 			Assert.IsTrue(quoting_order.Value.State.Price == 18.63, "Quoting order has the wrong price");
 
@@ -197,7 +195,7 @@ namespace briribex.tests
 			// one back at placement.
 			mod_resp = await OrderUtilities.modify_order(_order_service, order_from_book, new_qty);
 			Assert.IsTrue(mod_resp.success, "Order size was not changed");
-			(order_is_canceled, _) = await verify_child_order_status(spreader_order4_response.value.OrderKey, OrderStatus.OS_Cancelled);
+			(order_is_canceled, _) = await verify_child_order_status(spreader_order4_response.value.OrderKey, OrderStatus.Canceled);
 			Assert.IsTrue(order_is_canceled, "Order was not cancelled");
 
 			Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, new List<OrderRecordImmutable> { working_spreader_order1.Value }), "Failed to cancel order");

@@ -3,15 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 
-using briribex.core.order_processing;
 using briribex.api;
-using briribex.core;
-using briribex.core.test;
 using briribex.test;
 using briribex.api.orderman;
 using briribex.api.synthetic;
 using briribex.api.md;
-using briribex.core.algo;
 
 using Newtonsoft.Json.Linq;
 
@@ -30,7 +26,7 @@ namespace briribex.tests
             var preferred_expirations = preferredExpirations ?? (7, 12);
 
             // get the futures for the symbol - we need at least 2
-            var future_contracts = await MarketDataUtilities.get_multiple_securities(md_service, symbol, SecurityType.Fut, Venue.Cme);
+            var future_contracts = await MarketDataUtilities.get_multiple_securities(md_service, symbol, SecurityType.Future, Venue.Glbx);
             // The ElementAt(1) fallback below needs at least two contracts, so fewer fails the
             // test here instead of throwing there.
             Assert.IsTrue(future_contracts.Count() > 1, "Need at least two futures on $" + symbol);
@@ -161,7 +157,7 @@ namespace briribex.tests
             double price_multiplier, 
             bool is_quoting, 
             double lean_qty_factor,
-            MarketDataType market_data_type = MarketDataType.Unknown)
+            MarketDataType market_data_type = MarketDataType.MarketDataMerged)
         {
             // Both legs of a setup require a security; an empty preferred pick fails here.
             Assert.IsTrue(security.HasValue);

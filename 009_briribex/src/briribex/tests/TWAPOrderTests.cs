@@ -7,18 +7,10 @@ using System.Threading.Tasks;
 
 using briribex.api;
 using briribex.api.core;
-using briribex.api.hardware;
 using briribex.api.orderman;
-using briribex.api.orderman.constants;
-using briribex.api.services.instrument_refdata;
 
-using briribex.hardware;
 using briribex.history;
 using briribex.test;
-using briribex.service;
-using briribex.service.entry;
-using briribex.test.TestEnv;
-using briribex.test.utils;
 using briribex.tests.utils;
 
 using Newtonsoft.Json;
@@ -126,13 +118,13 @@ namespace briribex.tests
                 // must be Working at the bid, unseen before, and of the expected size.
                 var r = (await OrderUtilities.wait_for_filtered_orders(_order_service,
                     rows => rows.Count(o =>
-                        (o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Display) &&
+                        (o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible) &&
                         o.State.Status == OrderStatus.Working &&
                         TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize) &&
                         !prevChildIds.Contains(o.Key) &&
                         o.State.Quantity == expectedQty) >= 1,
                     rows => rows.Where(o =>
-                        (o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Display) &&
+                        (o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible) &&
                         o.State.Status == OrderStatus.Working &&
                         TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize) &&
                         !prevChildIds.Contains(o.Key) &&
@@ -158,7 +150,7 @@ namespace briribex.tests
             Assert.IsTrue(askFillOrderResponse.success, "Failed to send order to cross twap.");
 
             var bid_order_rows = (await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => rows.Count(o => o.Key == askFillOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Filled && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize)) == 1,
+                rows => rows.Count(o => o.Key == askFillOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Completed && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize)) == 1,
                 rows => rows.Where(o => o.Key == askFillOrderResponse.value.OrderKey))).result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(bid_order_rows.Count() == 1, "Ask order should have been 'completed'");
 
@@ -166,8 +158,8 @@ namespace briribex.tests
             Thread.Sleep(2000);
 
             var twap_order_rows = (await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => rows.Count(o => o.Key == twapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Filled) == 1,
-                rows => rows.Where(o => o.Key == twapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Filled))).result ?? Enumerable.Empty<OrderRecordImmutable>();
+                rows => rows.Count(o => o.Key == twapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Completed) == 1,
+                rows => rows.Where(o => o.Key == twapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Completed))).result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(twap_order_rows.Count() == 1, "TWAP order should have been 'completed.'");
 
             // Cleanup of every order registered in test_orders, including the resting bid and ask.
@@ -205,14 +197,14 @@ namespace briribex.tests
                 // Working at the bid.
                 var r = (await OrderUtilities.wait_for_filtered_orders(_order_service,
                     rows => rows.Count(o =>
-                        (o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Display) &&
-                        o.State.Status == OrderStatus.Filled &&
+                        (o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible) &&
+                        o.State.Status == OrderStatus.Completed &&
                         TestUtils.test_price_equality(o.State.Price, bidPrice + tickSize, tickSize) &&
                         !prevChildIds.Contains(o.Key) &&
                         o.State.Quantity == expectedQty) >= 1,
                     rows => rows.Where(o =>
-                        (o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Display) &&
-                        o.State.Status == OrderStatus.Filled &&
+                        (o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible) &&
+                        o.State.Status == OrderStatus.Completed &&
                         TestUtils.test_price_equality(o.State.Price, bidPrice + tickSize, tickSize) &&
                         !prevChildIds.Contains(o.Key) &&
                         o.State.Quantity == expectedQty))).result ?? Enumerable.Empty<OrderRecordImmutable>();
@@ -226,8 +218,8 @@ namespace briribex.tests
             // No crossing order is sent in this test. The parent must reach Filled from its own
             // slices trading at the ask.
             var twap_order_rows = (await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => rows.Count(o => o.Key == twapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Filled) == 1,
-                rows => rows.Where(o => o.Key == twapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Filled))).result ?? Enumerable.Empty<OrderRecordImmutable>();
+                rows => rows.Count(o => o.Key == twapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Completed) == 1,
+                rows => rows.Where(o => o.Key == twapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Completed))).result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(twap_order_rows.Count() == 1, "TWAP order should have been 'completed.'");
 
             Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, this.test_orders), "Failed to cancel test orders.");
@@ -263,13 +255,13 @@ namespace briribex.tests
                 uint expectedQty = 3;
                 var r = (await OrderUtilities.wait_for_filtered_orders(_order_service,
                     rows => rows.Count(o =>
-                        (o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Display) &&
+                        (o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible) &&
                         o.State.Status == OrderStatus.Working &&
                         TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize) &&
                         !prevChildIds.Contains(o.Key) &&
                         o.State.Quantity == expectedQty) >= 1,
                     rows => rows.Where(o =>
-                        (o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Display) &&
+                        (o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible) &&
                         o.State.Status == OrderStatus.Working &&
                         TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize) &&
                         !prevChildIds.Contains(o.Key) &&
@@ -292,16 +284,16 @@ namespace briribex.tests
             Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, twap_order_rows, 0), "");
 
             twap_order_rows = (await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => rows.Count(o => o.Key == twapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Cancelled) == 1,
-                rows => rows.Where(o => o.Key == twapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Cancelled))).result ?? Enumerable.Empty<OrderRecordImmutable>();
+                rows => rows.Count(o => o.Key == twapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Canceled) == 1,
+                rows => rows.Where(o => o.Key == twapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Canceled))).result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(twap_order_rows.Count() == 1, "TWAP order should have been 'cancelled.'");
 
             // Each matched slice must have reached Cancelled, not only the parent.
             foreach (var orderKey in prevChildIds)
             {
                 Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service,
-                    rows => rows.Count(o => o.Key == orderKey && o.HasState && o.State.Status == OrderStatus.Cancelled) == 1,
-                    rows => rows.Where(o => o.Key == orderKey && o.State.Status == OrderStatus.Cancelled))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "TWAP child order should have been 'cancelled.'");
+                    rows => rows.Count(o => o.Key == orderKey && o.HasState && o.State.Status == OrderStatus.Canceled) == 1,
+                    rows => rows.Where(o => o.Key == orderKey && o.State.Status == OrderStatus.Canceled))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "TWAP child order should have been 'cancelled.'");
             }
 
             Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, this.test_orders), "Failed to cancel test orders.");
@@ -335,13 +327,13 @@ namespace briribex.tests
                 uint expectedQty = 3;
                 var r = (await OrderUtilities.wait_for_filtered_orders(_order_service,
                     rows => rows.Count(o =>
-                        (o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Display) &&
+                        (o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible) &&
                         o.State.Status == OrderStatus.Working &&
                         TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize) &&
                         !prevChildIds.Contains(o.Key) &&
                         o.State.Quantity == expectedQty) >= 1,
                     rows => rows.Where(o =>
-                        (o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Display) &&
+                        (o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible) &&
                         o.State.Status == OrderStatus.Working &&
                         TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize) &&
                         !prevChildIds.Contains(o.Key) &&
@@ -368,8 +360,8 @@ namespace briribex.tests
             //
 
             var orderStateRows = (await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => rows.Count(o => o.Key == prevChildIds[0] && o.HasState && o.State.Status == OrderStatus.Cancelled) == 1,
-                rows => rows.Where(o => o.Key == prevChildIds[0] && o.State.Status == OrderStatus.Cancelled), null)).result ?? Enumerable.Empty<OrderRecordImmutable>();
+                rows => rows.Count(o => o.Key == prevChildIds[0] && o.HasState && o.State.Status == OrderStatus.Canceled) == 1,
+                rows => rows.Where(o => o.Key == prevChildIds[0] && o.State.Status == OrderStatus.Canceled), null)).result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(orderStateRows.Count() == 1, "TWAP child order should have been 'cancelled.'");
 
             // Cancelling a single slice is expected to leave the parent Working rather than ending
@@ -383,8 +375,8 @@ namespace briribex.tests
             Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, twap_order_rows), "");
 
             twap_order_rows = (await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => rows.Count(o => o.Key == twapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Cancelled) == 1,
-                rows => rows.Where(o => o.Key == twapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Cancelled))).result ?? Enumerable.Empty<OrderRecordImmutable>();
+                rows => rows.Count(o => o.Key == twapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Canceled) == 1,
+                rows => rows.Where(o => o.Key == twapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Canceled))).result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(twap_order_rows.Count() == 1, "TWAP order should have been 'cancelled.'");
 
             // All four slices, including the one already cancelled, are expected to be Cancelled
@@ -392,8 +384,8 @@ namespace briribex.tests
             foreach (var orderKey in prevChildIds)
             {
                 Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service,
-                    rows => rows.Count(o => o.Key == orderKey && o.HasState && o.State.Status == OrderStatus.Cancelled) == 1,
-                    rows => rows.Where(o => o.Key == orderKey && o.State.Status == OrderStatus.Cancelled))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "TWAP child order should have been 'cancelled.'");
+                    rows => rows.Count(o => o.Key == orderKey && o.HasState && o.State.Status == OrderStatus.Canceled) == 1,
+                    rows => rows.Where(o => o.Key == orderKey && o.State.Status == OrderStatus.Canceled))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "TWAP child order should have been 'cancelled.'");
             }
 
             Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, this.test_orders), "Failed to cancel test orders.");
@@ -429,13 +421,13 @@ namespace briribex.tests
                 uint expectedQty = i < 8 ? (uint)3 : 1;
                 var r = (await OrderUtilities.wait_for_filtered_orders(_order_service,
                     rows => rows.Count(o =>
-                        (o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Display) &&
+                        (o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible) &&
                         o.State.Status == OrderStatus.Working &&
                         TestUtils.test_price_equality(o.State.Price, askPrice, TestUtils.ticksize(securityImmutable.Value.ContractSpec, askPrice)) &&
                         !prevChildIds.Contains(o.Key) &&
                         o.State.Quantity == expectedQty) >= 1,
                     rows => rows.Where(o =>
-                        (o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Display) &&
+                        (o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible) &&
                         o.State.Status == OrderStatus.Working &&
                         TestUtils.test_price_equality(o.State.Price, askPrice, TestUtils.ticksize(securityImmutable.Value.ContractSpec, askPrice)) &&
                         !prevChildIds.Contains(o.Key) &&
@@ -458,15 +450,15 @@ namespace briribex.tests
             Assert.IsTrue(askFillOrderResponse.success, "Failed to send order to cross twap.");
 
             var fill_order_rows = (await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => rows.Count(o => o.Key == askFillOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Filled && TestUtils.test_price_equality(o.State.Price, askPrice, TestUtils.ticksize(securityImmutable.Value.ContractSpec, askPrice))) == 1,
+                rows => rows.Count(o => o.Key == askFillOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Completed && TestUtils.test_price_equality(o.State.Price, askPrice, TestUtils.ticksize(securityImmutable.Value.ContractSpec, askPrice))) == 1,
                 rows => rows.Where(o => o.Key == askFillOrderResponse.value.OrderKey))).result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(fill_order_rows.Count() == 1, "Ask order should have been 'completed'");
 
             Thread.Sleep(2000);
 
             var twap_order_rows = (await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => rows.Count(o => o.Key == twapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Filled) == 1,
-                rows => rows.Where(o => o.Key == twapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Filled))).result ?? Enumerable.Empty<OrderRecordImmutable>();
+                rows => rows.Count(o => o.Key == twapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Completed) == 1,
+                rows => rows.Where(o => o.Key == twapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Completed))).result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(twap_order_rows.Count() == 1, "TWAP order should have been 'completed.'");
 
             Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, this.test_orders), "Failed to cancel test orders.");
@@ -507,13 +499,13 @@ namespace briribex.tests
 				uint expectedQty = 1;
 				var r = (await OrderUtilities.wait_for_filtered_orders(_order_service,
 					rows => rows.Count(o =>
-						(o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Display) &&
+						(o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible) &&
 						o.State.Status == OrderStatus.Working &&
 						TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize) &&
 						!prevChildIds.Contains(o.Key) &&
 						o.State.Quantity == expectedQty) >= 1,
 					rows => rows.Where(o =>
-						(o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Display) &&
+						(o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible) &&
 						o.State.Status == OrderStatus.Working &&
 						TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize) &&
 						!prevChildIds.Contains(o.Key) &&
@@ -578,14 +570,14 @@ namespace briribex.tests
 				// Slices here are matched as Filled at the ask, reflecting the payup.
 				var r = (await OrderUtilities.wait_for_filtered_orders(_order_service,
 					rows => rows.Count(o =>
-						(o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Display) &&
-						o.State.Status == OrderStatus.Filled &&
+						(o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible) &&
+						o.State.Status == OrderStatus.Completed &&
 						TestUtils.test_price_equality(o.State.Price, askPrice, tickSize) &&
 						!prevChildIds.Contains(o.Key) &&
 						o.State.Quantity == expectedQty) >= 1,
 					rows => rows.Where(o =>
-						(o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Display) &&
-						o.State.Status == OrderStatus.Filled &&
+						(o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible) &&
+						o.State.Status == OrderStatus.Completed &&
 						TestUtils.test_price_equality(o.State.Price, askPrice, tickSize) &&
 						!prevChildIds.Contains(o.Key) &&
 						o.State.Quantity == expectedQty))).result ?? Enumerable.Empty<OrderRecordImmutable>();
@@ -649,13 +641,13 @@ namespace briribex.tests
                 // the bid.
                 var r = (await OrderUtilities.wait_for_filtered_orders(_order_service,
                     rows => rows.Count(o =>
-                        (o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Display) &&
+                        (o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible) &&
                         o.State.Status == OrderStatus.Working &&
                         TestUtils.test_price_equality(o.State.Price, bidPrice - tickSize, tickSize) &&
                         !prevChildIds.Contains(o.Key) &&
                         o.State.Quantity == expectedQty) >= 1,
                     rows => rows.Where(o =>
-                        (o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Display) &&
+                        (o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible) &&
                         o.State.Status == OrderStatus.Working &&
                         TestUtils.test_price_equality(o.State.Price, bidPrice - tickSize, tickSize) &&
                         !prevChildIds.Contains(o.Key) &&
@@ -718,13 +710,13 @@ namespace briribex.tests
                 uint expectedQty = 1;
                 var r = (await OrderUtilities.wait_for_filtered_orders(_order_service,
                     rows => rows.Count(o =>
-                        (o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Display) &&
+                        (o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible) &&
                         o.State.Status == OrderStatus.Working &&
                         TestUtils.test_price_equality(o.State.Price, bidPrice - tickSize, tickSize) &&
                         !prevChildIds.Contains(o.Key) &&
                         o.State.Quantity == expectedQty) >= 1,
                     rows => rows.Where(o =>
-                        (o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Display) &&
+                        (o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Visible) &&
                         o.State.Status == OrderStatus.Working &&
                         TestUtils.test_price_equality(o.State.Price, bidPrice - tickSize, tickSize) &&
                         !prevChildIds.Contains(o.Key) &&

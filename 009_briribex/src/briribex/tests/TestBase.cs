@@ -1,7 +1,6 @@
 using System.Diagnostics;
 using System;
 using System.IO;
-using fin_tech.utils;
 using System.Reflection;
 using System.Threading.Tasks;
 using System.Collections.Generic;

@@ -22,9 +22,9 @@ namespace briribex.tests {
             double orderPrice = 20;
             uint orderQty = 10;
             var security = await MarketDataUtilities.getSecurityWithNoMarket(_md_service, test_symbols.f,
-                SecurityType.security_types.future);
+                SecurityType.Future);
             var orderDef = OrderDefinitionUtilities.create_limit_order_def((uint)security.Value.Id,
-            Side.sides.buy, _test_account, _test_user);
+            Side.Buy, _test_account, _test_user);
 
             // stop order server - meaning that order won't get processed before we send it.
             _testOrderServiceServer.stopProcessing();

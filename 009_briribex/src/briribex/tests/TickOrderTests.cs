@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using briribex.api;
-using briribex.api.ClientServices;
 using briribex.api.core;
 using briribex.api.orderman;
 using briribex.api.orderman.algo;
@@ -72,7 +71,7 @@ namespace briribex.tests
 
             // Submit a non-crossing ask Limit order, perform setup checks
             var orderDefinition = OrderDefinitionUtilities.create_limit_order_def(
-                securityImmutable.Value.Id, Side.Ask, _test_account, _test_user);
+                securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
 
             var askOrderResponse =
                 await OrderUtilities.send_order(_order_service, orderDefinition, askOrderPrice, orderQuantity);
@@ -102,7 +101,7 @@ namespace briribex.tests
             var bidOrderPrice = (uint)1;
             _tickOrderDefinition = OrderDefinitionUtilities.create_base_order(
                 securityImmutable.Value.Id,
-                Side.Bid, _test_account, _test_user);
+                Side.Buy, _test_account, _test_user);
 
             // The threshold is 5 against a resting ask of 10. The child keeps working while the
             // ask size is at 5 and trades once the ask drops to 4, which is the boundary the
@@ -195,14 +194,14 @@ namespace briribex.tests
 
             // Wait for the tick child order to finish (4 fills)
             var fillResult = (await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => rows.Count(o => o.ParentKey == tickOrder.Key && o.HasState && o.State.Status == OrderStatus.Filled) == 1,
+                rows => rows.Count(o => o.ParentKey == tickOrder.Key && o.HasState && o.State.Status == OrderStatus.Completed) == 1,
                 rows => rows.Where(o => o.ParentKey == tickOrder.Key))).result
                              ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(fillResult.Count() == 1, "Fill failed.");
 
             // Verify that the tick order is filled:
             var bidOrderComplete = (await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => rows.Count(o => o.Key == tickOrder.Key && o.HasState && o.State.Status == OrderStatus.Filled) == 1,
+                rows => rows.Count(o => o.Key == tickOrder.Key && o.HasState && o.State.Status == OrderStatus.Completed) == 1,
                 rows => rows.Where(o => o.Key == tickOrder.Key))).result
                                     ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(bidOrderComplete.Count() == 1, "The tick order should have 'Completed'");
@@ -241,13 +240,13 @@ namespace briribex.tests
 
             // Wait for the tick child order to be filled
             Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service,
-                     rows => rows.Count(o => o.ParentKey == tickOrder.Key && o.HasState && o.State.Status == OrderStatus.Filled) == 1,
+                     rows => rows.Count(o => o.ParentKey == tickOrder.Key && o.HasState && o.State.Status == OrderStatus.Completed) == 1,
                      rows => rows.Where(o => o.ParentKey == tickOrder.Key))).result
                                     ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Child order fill failed.");
 
             // Wait for completion
             Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => rows.Count(o => o.Key == tickOrder.Key && o.HasState && o.State.Status == OrderStatus.Filled) == 1,
+                rows => rows.Count(o => o.Key == tickOrder.Key && o.HasState && o.State.Status == OrderStatus.Completed) == 1,
                 rows => rows.Where(o => o.Key == tickOrder.Key))).result
                                     ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "The tick order should have 'Completed'");
 
@@ -306,13 +305,13 @@ namespace briribex.tests
 
             // Wait for the tick child order to finish
             Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => rows.Count(o => o.ParentKey == tickOrder.Key && o.HasState && o.State.Status == OrderStatus.Filled) == 1,
+                rows => rows.Count(o => o.ParentKey == tickOrder.Key && o.HasState && o.State.Status == OrderStatus.Completed) == 1,
                 rows => rows.Where(o => o.ParentKey == tickOrder.Key))).result
                                     ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Fill failed.");
 
             // Verify that the tick order is filled:
             Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => rows.Count(o => o.Key == tickOrder.Key && o.HasState && o.State.Status == OrderStatus.Filled) == 1,
+                rows => rows.Count(o => o.Key == tickOrder.Key && o.HasState && o.State.Status == OrderStatus.Completed) == 1,
                 rows => rows.Where(o => o.Key == tickOrder.Key))).result
                                     ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "The tick order should have 'Completed'");
 
@@ -370,14 +369,14 @@ namespace briribex.tests
 
             // Wait for the tick child order to finish (4 fills)
             var fillResult = (await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => rows.Count(o => o.ParentKey == tickOrder.Key && o.HasState && o.State.Status == OrderStatus.Filled) == 1,
+                rows => rows.Count(o => o.ParentKey == tickOrder.Key && o.HasState && o.State.Status == OrderStatus.Completed) == 1,
                 rows => rows.Where(o => o.ParentKey == tickOrder.Key))).result
                              ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(fillResult.Count() == 1, "Fill failed.");
 
             // Verify that the tick order is filled:
             var bidOrderComplete = (await OrderUtilities.wait_for_filtered_orders(_order_service,
-                rows => rows.Count(o => o.Key == tickOrder.Key && o.HasState && o.State.Status == OrderStatus.Filled) == 1,
+                rows => rows.Count(o => o.Key == tickOrder.Key && o.HasState && o.State.Status == OrderStatus.Completed) == 1,
                 rows => rows.Where(o => o.Key == tickOrder.Key))).result
                                    ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(bidOrderComplete.Count() == 1, "The tick order should have 'Completed'");

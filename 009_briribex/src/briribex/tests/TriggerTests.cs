@@ -76,7 +76,7 @@ namespace briribex.tests
             List<OrderRecordImmutable> test_orders = new List<OrderRecordImmutable>();
 
             var buyDef = OrderDefinitionUtilities.create_limit_order_def(
-                securityImmutable.Value.Id, Side.SIDE_BID, _test_account, _test_user);
+                securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
 
             var orderResponse = await OrderUtilities.send_order(_order_service, buyDef, bidPrice);
 
@@ -84,7 +84,7 @@ namespace briribex.tests
             var bidOrder = (await OrderUtilities.wait_for_filtered_orders(_order_service, rows =>
                 rows.Count(o => o.Key == orderResponse.value.OrderKey &&
                         o.HasState &&
-                        o.State.Status == OrderStatus.ORDER_STATUS_WORKING) ==
+                        o.State.Status == OrderStatus.Working) ==
                 1, rows => rows.Where(o => o.Key == orderResponse.value.OrderKey)))
             .result ?? Enumerable.Empty<OrderRecordImmutable>();
 
@@ -94,7 +94,7 @@ namespace briribex.tests
             test_orders.Add(bidOrder.First());
 
             var triggerOrderDef = create_trigger_order_definition(securityImmutable.Value.Id,
-                Side.SIDE_BID,
+                Side.Buy,
                 _test_account,
                 _test_user,
                 new {
@@ -114,7 +114,7 @@ namespace briribex.tests
             var triggerOrder =  (await OrderUtilities.wait_for_filtered_orders(_order_service, rows =>
                 rows.Count(o => o.Key == triggerOrderResponse.value.OrderKey &&
                         o.HasState &&
-                        o.State.Status == OrderStatus.ORDER_STATUS_WORKING) ==
+                        o.State.Status == OrderStatus.Working) ==
                 1, rows => rows.Where(o => o.Key == triggerOrderResponse.value.OrderKey)))
             .result ?? Enumerable.Empty<OrderRecordImmutable>();
 
@@ -130,7 +130,7 @@ namespace briribex.tests
             Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, rows =>
                 rows.Count(o => o.Key == orderResponse.value.OrderKey
                     && o.HasState
-                    && o.State.Status == OrderStatus.ORDER_STATUS_WORKING
+                    && o.State.Status == OrderStatus.Working
                     && TestUtils.test_price_equality(o.State.Price, newPrice, tickSize)) ==
                 1, rows => rows.Where(o => o.Key == orderResponse.value.OrderKey)))
             .result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1,
@@ -141,7 +141,7 @@ namespace briribex.tests
             var childOrder =  (await OrderUtilities.wait_for_filtered_orders(_order_service, rows =>
                 rows.Count(o => o.ParentKey == triggerOrder.First().Key &&
                         o.HasState &&
-                        o.State.Status == OrderStatus.ORDER_STATUS_WORKING &&
+                        o.State.Status == OrderStatus.Working &&
                         TestUtils.test_price_equality(o.State.Price, conditionPrice, tickSize)) ==
                 1, rows => rows.Where(o => o.ParentKey == triggerOrder.First().Key)))
             .result ?? Enumerable.Empty<OrderRecordImmutable>();
@@ -160,7 +160,7 @@ namespace briribex.tests
             triggerOrder =  (await OrderUtilities.wait_for_filtered_orders(_order_service, rows =>
                 rows.Count(o => o.Key == triggerOrderResponse.value.OrderKey &&
                         o.HasState &&
-                        o.State.Status == OrderStatus.ORDER_STATUS_CANCELED) ==
+                        o.State.Status == OrderStatus.Canceled) ==
                 1, rows => rows.Where(o => o.Key == triggerOrderResponse.value.OrderKey)))
             .result ?? Enumerable.Empty<OrderRecordImmutable>();
 
@@ -174,7 +174,7 @@ namespace briribex.tests
         [briribex.test.Test(Timeout = 25)]
         public async Task test_trigger_buy_limit_with_timeout()
         {
-            var security = await MarketDataUtilities.getSecurityWithNoMarket(_md_service, symbol, SecurityType.SECURITY_TYPE_FUTURE);
+            var security = await MarketDataUtilities.getSecurityWithNoMarket(_md_service, symbol, SecurityType.Future);
 
             Assert.IsTrue(security.HasValue, "Could not find security " + symbol + " with no market.");
 
@@ -184,7 +184,7 @@ namespace briribex.tests
             List<OrderRecordImmutable> test_orders = new List<OrderRecordImmutable>();
 
             var buyDef = OrderDefinitionUtilities.create_limit_order_def(
-                securityImmutable.Value.Id, Side.SIDE_BID, _test_account, _test_user);
+                securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
 
             var orderResponse = await OrderUtilities.send_order(_order_service, buyDef, bidPrice);
 
@@ -192,7 +192,7 @@ namespace briribex.tests
             var bidOrder = (await OrderUtilities.wait_for_filtered_orders(_order_service, rows =>
                 rows.Count(o => o.Key == orderResponse.value.OrderKey &&
                         o.HasState &&
-                        o.State.Status == OrderStatus.ORDER_STATUS_WORKING) ==
+                        o.State.Status == OrderStatus.Working) ==
                 1, rows => rows.Where(o => o.Key == orderResponse.value.OrderKey)))
             .result ?? Enumerable.Empty<OrderRecordImmutable>();
 
@@ -221,7 +221,7 @@ namespace briribex.tests
             };
 
             var triggerOrderDef = create_trigger_order_definition(securityImmutable.Value.Id,
-                Side.SIDE_BID,
+                Side.Buy,
                 _test_account,
                 _test_user,
                 conditionType,
@@ -237,7 +237,7 @@ namespace briribex.tests
             var triggerOrder =  (await OrderUtilities.wait_for_filtered_orders(_order_service, rows =>
                 rows.Count(o => o.Key == orderResponse.value.OrderKey &&
                         o.HasState &&
-                        o.State.Status == OrderStatus.ORDER_STATUS_WORKING) ==
+                        o.State.Status == OrderStatus.Working) ==
                 1, rows => rows.Where(o => o.Key == orderResponse.value.OrderKey)))
             .result ?? Enumerable.Empty<OrderRecordImmutable>();
 
@@ -251,7 +251,7 @@ namespace briribex.tests
             Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, rows =>
                 rows.Count(o => o.Key == orderResponse.value.OrderKey &&
                         o.HasState &&
-                        o.State.Status == OrderStatus.ORDER_STATUS_WORKING &&
+                        o.State.Status == OrderStatus.Working &&
                         TestUtils.test_price_equality(o.State.Price, newPrice, tickSize)) ==
                 1, rows => rows.Where(o => o.Key == orderResponse.value.OrderKey)))
             .result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1,
@@ -264,7 +264,7 @@ namespace briribex.tests
                 rows.Count(o =>
                     (o.ParentKey == triggerOrder.First().Key &&
                         o.HasState &&
-                        o.State.Status == OrderStatus.ORDER_STATUS_WORKING) &&
+                        o.State.Status == OrderStatus.Working) &&
                         TestUtils.test_price_equality(o.State.Price, conditionPrice, tickSize)) ==
                 1, rows => rows.Where(o => o.ParentKey == triggerOrder.First().Key)))
             .result ?? Enumerable.Empty<OrderRecordImmutable>();
@@ -283,7 +283,7 @@ namespace briribex.tests
             Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, rows =>
                 rows.Count(o => o.Key == triggerOrder.First().Key &&
                         o.HasState &&
-                        o.State.Status == OrderStatus.ORDER_STATUS_COMPLETED) ==
+                        o.State.Status == OrderStatus.Completed) ==
                 1, rows => rows.Where(o => o.Key == triggerOrder.First().Key)))
             .result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1,
                 "The trigger order should have 'Canceled'");
@@ -293,7 +293,7 @@ namespace briribex.tests
             Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, rows =>
                 rows.Count(o => o.ParentKey == triggerOrder.First().Key &&
                         o.HasState &&
-                        o.State.Status == OrderStatus.ORDER_STATUS_CANCELED) ==
+                        o.State.Status == OrderStatus.Canceled) ==
                 1, rows => rows.Where(o => o.ParentKey == triggerOrder.First().Key)))
             .result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1,
                 "The limit child order should have been 'Canceled'.");
@@ -311,7 +311,7 @@ namespace briribex.tests
             List<OrderRecordImmutable> test_orders = new List<OrderRecordImmutable>();
 
             var buyDef = OrderDefinitionUtilities.create_limit_order_def(
-                securityImmutable.Value.Id, Side.SIDE_ASK, _test_account, _test_user);
+                securityImmutable.Value.Id, Side.Sell, _test_account, _test_user);
 
             var orderResponse = await OrderUtilities.send_order(_order_service, buyDef, askPrice);
 
@@ -319,7 +319,7 @@ namespace briribex.tests
             var askOrder = (await OrderUtilities.wait_for_filtered_orders(_order_service, rows =>
                 rows.Count(o => o.Key == orderResponse.value.OrderKey &&
                         o.HasState &&
-                        o.State.Status == OrderStatus.ORDER_STATUS_WORKING) ==
+                        o.State.Status == OrderStatus.Working) ==
                 1, rows => rows.Where(o => o.Key == orderResponse.value.OrderKey)))
             .result ?? Enumerable.Empty<OrderRecordImmutable>();
 
@@ -353,7 +353,7 @@ namespace briribex.tests
             icebergAlgo["child"] = OrderDefinitionUtilities.create_algo("Limit");
 
             var triggerOrderDef = create_trigger_order_definition(securityImmutable.Value.Id,
-                Side.SIDE_ASK,
+                Side.Sell,
                 _test_account,
                 _test_user,
                 conditionType,
@@ -369,7 +369,7 @@ namespace briribex.tests
             var triggerOrder =  (await OrderUtilities.wait_for_filtered_orders(_order_service, rows =>
                 rows.Count(o => o.Key == orderResponse.value.OrderKey &&
                         o.HasState &&
-                        o.State.Status == OrderStatus.ORDER_STATUS_WORKING) ==
+                        o.State.Status == OrderStatus.Working) ==
                 1, rows => rows.Where(o => o.Key == orderResponse.value.OrderKey)))
             .result ?? Enumerable.Empty<OrderRecordImmutable>();
 
@@ -383,7 +383,7 @@ namespace briribex.tests
             Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, rows =>
                 rows.Count(o => o.Key == orderResponse.value.OrderKey &&
                         o.HasState &&
-                        o.State.Status == OrderStatus.ORDER_STATUS_WORKING &&
+                        o.State.Status == OrderStatus.Working &&
                         TestUtils.test_price_equality(o.State.Price, newPrice, tickSize)) ==
                 1, rows => rows.Where(o => o.Key == orderResponse.value.OrderKey)))
             .result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1,
@@ -397,7 +397,7 @@ namespace briribex.tests
                 rows.Count(o =>
                     (o.ParentKey == triggerOrder.First().Key &&
                         o.HasState &&
-                        o.State.Status == OrderStatus.ORDER_STATUS_WORKING) &&
+                        o.State.Status == OrderStatus.Working) &&
                         TestUtils.test_price_equality(o.State.Price, conditionPrice, tickSize)) >=
                 1, rows => rows.Where(o => o.ParentKey == triggerOrder.First().Key)))
             .result ?? Enumerable.Empty<OrderRecordImmutable>();
@@ -409,7 +409,7 @@ namespace briribex.tests
 
             // Send a bid at the conditionPrice
             var bidDef = OrderDefinitionUtilities.create_limit_order_def(
-                securityImmutable.Value.Id, Side.SIDE_BID, _test_account, _test_user);
+                securityImmutable.Value.Id, Side.Buy, _test_account, _test_user);
 
             // A bid of quantity 2 at the child's price crosses the working sell slice. The fills
             // are what should complete the trigger.
@@ -419,7 +419,7 @@ namespace briribex.tests
             var bidOrder = (await OrderUtilities.wait_for_filtered_orders(_order_service, rows =>
                 rows.Count(o => o.Key == orderResponse.value.OrderKey &&
                         o.HasState &&
-                        o.State.Status == OrderStatus.ORDER_STATUS_WORKING) ==
+                        o.State.Status == OrderStatus.Working) ==
                 1, rows => rows.Where(o => o.Key == orderResponse.value.OrderKey)))
             .result ?? Enumerable.Empty<OrderRecordImmutable>();
 
@@ -431,7 +431,7 @@ namespace briribex.tests
              Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, rows =>
                  rows.Count(o => o.Key == triggerOrder.First().Key &&
                          o.HasState &&
-                         o.State.Status == OrderStatus.ORDER_STATUS_COMPLETED) ==
+                         o.State.Status == OrderStatus.Completed) ==
                  1, rows => rows.Where(o => o.Key == triggerOrder.First().Key)))
              .result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1,
                  "The trigger order should have 'Completed'");
@@ -442,7 +442,7 @@ namespace briribex.tests
              Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, rows =>
                  rows.Count(o => o.ParentKey == triggerOrder.First().Key &&
                          o.HasState &&
-                         o.State.Status == OrderStatus.ORDER_STATUS_COMPLETED) >=
+                         o.State.Status == OrderStatus.Completed) >=
                  1, rows => rows.Where(o => o.ParentKey == triggerOrder.First().Key)))
              .result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1,
                  "The iceberg child order should have been 'Completed'.");

@@ -44,18 +44,18 @@ namespace briribex.tests
 		public async Task vwap_test()
 		{
 			// Picks a future with no market, so the algo has no live quotes to work from.
-			var sec_opt = await MarketDataUtilities.getSecurityWithNoMarket(_md_service, test_symbols.Next, SecurityType.FUTURE);
+			var sec_opt = await MarketDataUtilities.getSecurityWithNoMarket(_md_service, test_symbols.Next, SecurityType.Future);
 			var sec = sec_opt.Value;
 
-			var algo_order = create_vwap_order_definition(sec.Id, Side.BUY, _test_account, _test_user);
+			var algo_order = create_vwap_order_definition(sec.Id, Side.Buy, _test_account, _test_user);
 			var vwapOrderResponse = await OrderUtilities.send_order(_order_service, algo_order, 15.0, 1);
 
 			var rejectedOrders = await OrderUtilities.wait_for_filtered_orders(
 				_order_service,
 				rows => rows.Count(o => o.Key == vwapOrderResponse.value.OrderKey && o.HasState &&
-				                        o.State.Status == OrderStatus.REJECTED) == 1,
+				                        o.State.Status == OrderStatus.RejectedBySpark) == 1,
 				rows => rows.Where(o => o.Key == vwapOrderResponse.value.OrderKey && o.HasState &&
-				                        o.State.Status == OrderStatus.REJECTED));
+				                        o.State.Status == OrderStatus.RejectedBySpark));
 
 			// Exactly one record with the order key in the rejected state must be seen; a null
 			// result counts as none.

@@ -145,7 +145,7 @@ namespace briribex.tests
         private async Task check_working(Result<Response> resp, Side side, TimeSpan vwap_timeout)
         {
             var res_count = (await OrderUtilities.wait_for_filtered_orders(_order_service,
-                                                                 rows => rows.Count(o => o.Key == resp.value.OrderKey && o.HasState && o.State.Status == OrderStatus.WORKING) == 1,
+                                                                 rows => rows.Count(o => o.Key == resp.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working) == 1,
                                                                  rows => rows.Where(o => o.Key == resp.value.OrderKey),
                                                                  vwap_timeout)).result ?? Enumerable.Empty<OrderRecordImmutable>();
             Console.WriteLine(res_count.Count() == 1 ? $"VWAP {side} order is 'working'" : $"VWAP {side} order probably is completed.");

@@ -4,32 +4,13 @@ using System.Linq;
 using System.Threading.Tasks;
 using briribex.api;
 using briribex.api.core;
-using briribex.api.order;
 using briribex.api.orderman;
-using briribex.api.business;
-using briribex.api.live;
 using briribex.fix;
-using briribex.fix.order;
-using briribex.core.orderman;
-using briribex.core.spark;
-using briribex.core.utils;
-using briribex.core.configuration;
-using briribex.messaging;
-using briribex.monitoring;
 
-using briribex.tapiFix.order;
-using briribex.tapiFix.core;
-using briribex.tradingFix.core;
-using briribex.tradingFix.order;
-using briribex.tapiFix;
-using briribex.tradingFix.builders;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
-using briribex.api.market;
-using briribex.strategies.vola;
-using briribex.strategies.mifidlike;
 using briribex.test;
 
 namespace briribex.tests

@@ -8,8 +8,6 @@ using briribex.api.orderman;
 using briribex.api.core;
 using briribex.api.md;
 using briribex.api.admin;
-using briribex.api.strategy;
-using briribex.api.internal_typings;
 using briribex.collections;
 using briribex.test;
 using briribex.history;
@@ -159,7 +157,7 @@ namespace briribex.tests.utils
 #pragma warning disable CS0618 // Type or member is obsolete
             Result<Response> response = await order_service.wait_until_ready_async(new VoidMessage());
             Assert.IsTrue(response.success, "No response from OrderService");
-            return response.value.ErrorCode == OrderError.NoError;
+            return response.value.ErrorCode == OrderError.Ok;
 #pragma warning restore CS0618 // Type or member is obsolete
         }
 

@@ -8,6 +8,7 @@ using briribex.api.core;
 using briribex.api.orderman;
 using briribex.test;
 using briribex.tests;
+using OrderUtilities = briribex.tests.OrderUtilities;
 using MathNet.Numerics.Statistics;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -2,7 +2,6 @@
 
 using briribex.api.core;
 using briribex.api.orderman;
-using spark_api;
 using spark_test.System.Tsys.MarketData;
 using spark_test.System.Tsys.OrderRouter;
 using System;

@@ -3,7 +3,6 @@ using briribex.api;
 using briribex.api.core;
 using briribex.api.orderman;
 using briribex.history;
-using spark_test.System.Tsys.AlgoOrder.Schedule;
 using spark_test.System.Tsys.MarketData;
 using spark_test.System.Tsys.Strategy;
 using Object = System.Object;

@@ -1,5 +1,4 @@
 using briribex.api.core;
-using briribex.api.marketdata;
 using System;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;

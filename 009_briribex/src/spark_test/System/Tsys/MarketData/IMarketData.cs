@@ -1,5 +1,4 @@
 using briribex.api.core;
-using briribex.api.marketdata;
 using spark_test.System.Tsys.Common;
 using System;
 using System.Threading.Tasks;

@@ -1,5 +1,4 @@
 using briribex.api.core;
-using briribex.api.marketdata;
 using briribex.api.orderman;
 using System.Collections.Generic;
 using System.Threading.Tasks;

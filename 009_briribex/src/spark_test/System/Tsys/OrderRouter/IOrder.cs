@@ -6,23 +6,6 @@ using briribex.api.orderman;
 
 namespace spark_test.System.Tsys.OrderRouter
 {
-    public interface IOrder
-    {
-        OrderDefinition Definition { get; }
-        double LimitPrice { get; }
-        double StopPrice { get; }
-        long Size { get; }
-        string ClientOrderId { get; }
-        OrderStatus Status { get; }
-        ExecutionInfo Execution { get; }
-        uint? OrderKey { get; }
-        void ProcessExecution(ExecutionInfo exec);
-        Task<Result<Response>> Place();
-        Task<bool> Cancel();
-        string ShortString { get; }
-        string StrategyName { get; }
-    }
-
     public class PlacementInfo
     {
         public OrderDefinition Definition { get; set; }

@@ -5,18 +5,6 @@ using System;
 
 namespace spark_test.System.Tsys.OrderRouter
 {
-    /// <summary>
-    /// Common surface for routing back ends, which the factory picks by RouterTypeEnum.
-    /// </summary>
-    public interface IOrderRouter : IModule
-    {
-        IOrder CreateOrder(PlacementInfo place);
-        IOrderBook OrderBook { get; }
-
-        event EventHandler<GwConnectionStatusChangedEventArgs> GwConnectionStatusChanged;
-        event EventHandler<OrderChangedEventArgs> OrderChanged;
-    }
-
     public class OrderChangedEventArgs : EventArgs
     {
         public IOrder Order { get; set; }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using spark_test.System.T2.Application.Common;
 using spark_test.System.Tsys.Common;
 using Convert = System.Convert;
 using MarketStatus = spark_test.System.Tsys.Common.ModuleStatus;

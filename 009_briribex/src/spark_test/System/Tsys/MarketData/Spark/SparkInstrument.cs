@@ -31,7 +31,7 @@ namespace spark_test.System.Tsys.MarketData.Spark
                 underlyingSymbol,
                 quareviaSecType,
                 snapshot => snapshot.security.Glbx.SecurityDesc.EndsWith(fullSym),
-                Venue.Default,
+                Venue.Unset,
                 0);
             // Blocks the constructor until the lookup finishes.
             matchResult.Wait();

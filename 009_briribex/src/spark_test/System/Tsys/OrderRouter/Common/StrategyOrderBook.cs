@@ -2,6 +2,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using briribex.api;
+using briribex.api.orderman;
 
 namespace spark_test.System.Tsys.OrderRouter.Common
 {
@@ -45,17 +46,14 @@ namespace spark_test.System.Tsys.OrderRouter.Common
                     var rec = order.Execution.OrderRecord!.Value;
                     switch (rec.State.Status)
                     {
-                    case OrderStatus.CompleteNew:
-                    case OrderStatus.PartialNew:
-                    case OrderStatus.Replaced:
+                    case OrderStatus.Working:
                         // A new or replaced order overwrites the working entry, so the latest
                         // object for that key is kept.
                         _workingOrders[rec.Key] = order;
                         break;
                     case OrderStatus.Canceled:
                     case OrderStatus.Completed:
-                    case OrderStatus.Rejected:
-                    case OrderStatus.Expired:
+                    case OrderStatus.RejectedBySpark:
                         // Only an order still working moves to final; a final status for an
                         // unknown key changes nothing.
                         if (_workingOrders.TryRemove(rec.Key, out var removed))

@@ -35,7 +35,7 @@ namespace spark_test.System.Tsys.OrderRouter.OpenApi
         public long Size => _place.Size;
 
         public string ClientOrderId => _place.ClientOrderId;
-        public OrderStatus Status => OrderStatus.Sent;
+        public OrderStatus Status => OrderStatus.PendingWorking;
         /// <summary>
         /// Never assigned in this class, so it stays null and the order book always counts this
         /// order as not executed.

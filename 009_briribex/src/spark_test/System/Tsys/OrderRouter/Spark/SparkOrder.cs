@@ -2,6 +2,7 @@ using briribex;
 using briribex.api.core;
 using briribex.api.orderman;
 using briribex.tests;
+using OrderUtilities = briribex.tests.OrderUtilities;
 using spark_test.System.Tsys.OrderRouter.Common;
 using System.Threading.Tasks;
 
@@ -44,7 +45,7 @@ namespace spark_test.System.Tsys.OrderRouter.Spark
         public OrderStatus Status
         {
             // Always reports Nonexistent, whatever has been placed or executed.
-            get { return OrderStatus.Nonexistent; }
+            get { return OrderStatus.Inactive; }
         }
 
         public ExecutionInfo Execution { get; private set; }

@@ -2,8 +2,9 @@ using briribex.api;
 using briribex.api.core;
 using briribex.api.md;
 using briribex.api.orderman;
-using briribex.Log;
+using static briribex.Log;
 using briribex.tests;
+using OrderUtilities = briribex.tests.OrderUtilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -89,8 +90,7 @@ namespace spark_test.System.Tsys.OrderRouter.Spark
                                 {
                                     case OrderStatus.Canceled:
                                     case OrderStatus.Completed:
-                                    case OrderStatus.Rejected:
-                                    case OrderStatus.Expired:
+                                    case OrderStatus.RejectedBySpark:
                                     {
                                         _working_orders.Remove(order.Key);
                                         break;

@@ -10,7 +10,6 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Timers;
-using static spark_test.System.Tsys.PositionService.Common.PositionService;
 
 // ReSharper disable once CheckNamespace
 namespace spark_test.System.Tsys.PositionService.Common {
