@@ -5,3 +5,4 @@ cd "$(dirname "$0")"
 make -s -C stubs/libspark
 dotnet build briribex.slnx -nologo -v:q -clp:NoSummary
 dotnet test tests/tests.csproj --no-build -nologo
+bin/sparkcmd test --type Unit

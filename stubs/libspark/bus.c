@@ -387,7 +387,8 @@ EXPORT void api_server_call_callback(void **cb_handle, const uint8_t *buf, int l
     pthread_mutex_unlock(&b->mu);
 }
 
-/* a table of a stream that belonged to a replaced server starts empty: subscribers get a new reset */
+/* a table of a stream that belonged to a replaced server passes to the new one with its rows, so open
+   subscriptions go on across the switch (009 ApiTests: the next update removes the old server's row) */
 EXPORT void *api_server_create_table(server_t *srv, const char *method, const char *qual)
 {
     bus_t *b = srv->bus;
@@ -402,11 +403,11 @@ EXPORT void *api_server_create_table(server_t *srv, const char *method, const ch
         st->next = b->streams; b->streams = st;
     }
     if (!srv->newer && st->owner != srv) {
-        for (int i = 0; i < st->nrows; i++) free(st->rows[i].buf);
-        st->nrows = 0;
+        int taken_over = st->owner != NULL;
         st->owner = srv;
-        for (sub_t *s = b->subs; s; s = s->next)
-            if (s->src == SRC_LOCAL && sub_on(s, st)) snapshot(s, st);
+        if (!taken_over)
+            for (sub_t *s = b->subs; s; s = s->next)
+                if (s->src == SRC_LOCAL && sub_on(s, st)) snapshot(s, st);
     }
     t->st = st; t->server = srv;
     pthread_mutex_unlock(&b->mu);

@@ -24,9 +24,11 @@ namespace briribex.mcore
 				// Sorted positions give the expected sign, which assumes no two items compare
 				// equal; equal items at different indices would fail.
 				var should_be = lhs.CompareTo(rhs);
-				Assert.That(comparer.Compare(sorted_items[lhs], sorted_items[rhs]) == should_be);
+				// IComparer promises only the sign (the security comparer returns rank and expiry differences).
+				var res = comparer.Compare(sorted_items[lhs], sorted_items[rhs]);
+				Assert.That(Math.Sign(res) == should_be);
 				// Swapping the arguments must negate the result exactly, not just flip its sign.
-				Assert.That(comparer.Compare(sorted_items[rhs], sorted_items[lhs]) == -should_be);
+				Assert.That(comparer.Compare(sorted_items[rhs], sorted_items[lhs]) == -res);
 			}
 
 			sorted_items.Sort(comparer);

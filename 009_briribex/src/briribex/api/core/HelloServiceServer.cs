@@ -10,7 +10,11 @@ namespace briribex.api.core
     internal class HelloServiceServer : HelloServiceBase
     {
         private readonly ShoutService _shout;
-        private readonly GreetingsPublisher _gpub;
+        /// <summary>
+        /// Not readonly: the publisher is a struct that counts its row keys, and a readonly field would hand
+        /// every call a fresh copy, so two ids got the same key.
+        /// </summary>
+        private GreetingsPublisher _gpub;
         /// <summary>
         /// Shared counter used as the log id; it is not synchronized across concurrent calls.
         /// </summary>
