@@ -144,7 +144,7 @@ namespace briribex.tests
         public static async Task<bool> clear_all_limits(AdminService admin_service, BRIRIBEXAccountImmutable? account_data)
         {
             // `with` copies all other account fields unchanged.
-            var account_copy = account_data.Value.@with(clipLimits: new ClipLimits(), productPositionLimits: new ProductPositionLimits());
+            var account_copy = account_data.Value.@with(clip_limits: new ClipLimits(), product_position_limits: new ProductPositionLimits());
             var update_args = new AccountUpdateAPIArgument { CompleteData = account_copy.CloneToMutable() };
 
             var update_result = await admin_service.update_account_async(update_args);
@@ -328,7 +328,7 @@ namespace briribex.tests
                 var old_row = row.Value;
                 // `with` keeps the old row's other fields and changes only the two limits, unlike
                 // set_clip_limit, which builds a new row.
-                row = old_row.with(longLimit: long_limit, shortLimit: short_limit);
+                row = old_row.with(long_limit: long_limit, short_limit: short_limit);
             }
             // we are going to add a row
             else

@@ -23,20 +23,20 @@ namespace briribex.tests
         public async Task test_arrival_ai_simple_buy()
         {
             uint qty = 25;
-            await testAIAlgo(qty,Side.Buy,isMarket:false);
+            await testAIAlgo(qty,Side.Buy,false);
             // A ten-minute pause between the limit run and the market run; with both runs this
             // nears the 1200 timeout, so lengthening it risks the test being cut off.
             await Task.Delay(600000);
-            await testAIAlgo(qty,Side.Buy,isMarket:true);
+            await testAIAlgo(qty,Side.Buy,true);
         }
 
         [Test(Timeout = 1200)]
         public async Task test_arrival_ai_simple_sell()
         {
             uint qty = 25;
-            await testAIAlgo(qty,Side.Sell,isMarket:false);
+            await testAIAlgo(qty,Side.Sell,false);
             await Task.Delay(600000);
-            await testAIAlgo(qty,Side.Sell,isMarket:true);
+            await testAIAlgo(qty,Side.Sell,true);
         }
     }
 }

@@ -34,7 +34,7 @@ namespace briribex.tests
             
             // Fails setup early if the ArrivalPrice definition cannot be fetched. The tests fetch
             // it again with constraints, and each one mutates its own copy.
-            var def = OrderDefinitionUtilities.getAlgoDefinition(algoDefService, "ArrivalPrice", withConstraints: false);
+            var def = OrderDefinitionUtilities.getAlgoDefinition(algoDefService, "ArrivalPrice");
             briribex.test.Assert.IsTrue(def != null, "");
             Console.WriteLine("Setup done.");
         }

@@ -15,7 +15,7 @@ namespace briribex.tests {
 	/// </summary>
 	[TestGroup(ConfigPath = "data_files/test_conf/MifidLike.conf", TestType = TestType.System)]
 	public class BasketMifidLikeTests : MifidLikeTestBase {
-		public BasketMifidLikeTests(TestContext tctx) : base("Basket", tctx) { }
+		public BasketMifidLikeTests(Dictionary<string, string> param) : base("Basket", param) { }
 
 		/// <summary>
 		/// Builds two legs on the same security; each leg is priced one tick outside the touch on

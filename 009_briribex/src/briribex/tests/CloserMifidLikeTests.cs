@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using briribex.api;
 using briribex.api.orderman;
@@ -9,7 +10,7 @@ using Assert = briribex.test.Assert;
 namespace briribex.tests {
 	[TestGroup(ConfigPath = "data_files/test_conf/MifidLike.conf", TestType = TestType.System)]
 	public class CloserMifidLikeTests : MifidLikeTestBase {
-		public CloserMifidLikeTests(TestContext tctx) : base("Closer", tctx) { }
+		public CloserMifidLikeTests(Dictionary<string, string> param) : base("Closer", param) { }
 
 		/// <summary>
 		/// The 240 second test timeout is longer than the 2 minute polling window, plus the extra

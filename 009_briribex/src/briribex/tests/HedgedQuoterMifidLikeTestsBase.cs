@@ -5,6 +5,7 @@ using System;
 using System.Threading.Tasks;
 using System.Linq;
 using briribex.api.orderman;
+using briribex.api.core;
 using System.Collections.Generic;
 
 namespace briribex.tests {

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using briribex.api.orderman;
+using briribex.api.core;
 using System.Collections.Generic;
 
 namespace briribex.tests {
@@ -50,10 +51,10 @@ namespace briribex.tests {
     protected async Task test_hedged_vola_order(uint option_leg_size, Side option_leg_side, string option_security_desc, uint underlying_leg_size, Side underlying_leg_side, string underlying_security_desc, bool check_ml_time) {
 
       // The securities must be resolved before init_legs, which reads their Ids.
-      option_security = await TestUtilities.getSecurityRecord(_security_service, option_security_desc);
+      option_security = await MarketDataUtilities.get_security_by_desc(_md_service, option_security_desc, test_symbols.f, SecurityType.Option);
       Assert.IsTrue(option_security != null, "Failed to get option security record.");
 
-      underlying_security = await TestUtilities.getSecurityRecord(_security_service, underlying_security_desc);
+      underlying_security = await MarketDataUtilities.get_security_by_desc(_md_service, underlying_security_desc, test_symbols.f, SecurityType.Future);
       Assert.IsTrue(underlying_security != null, "Failed to get underlying security record.");
 
       

@@ -4,6 +4,7 @@ using System.Linq;
 using briribex.api;
 using briribex.api.orderman;
 using briribex.api.core;
+using briribex.history;
 using briribex.test;
 using System.Threading.Tasks;
 using Google.Protobuf.WellKnownTypes;

@@ -58,11 +58,11 @@ namespace briribex.tests
 
             // A large clip limit is set so that the per-order size check cannot be the reason any
             // order in this test is rejected. Only the position limit should decide the outcome.
-            var success = await AdminUtilities.set_clip_limit(_admin_service, 10000, account_data, test_symbols.symbol,
+            var success = await AdminUtilities.set_clip_limit(_admin_service, 10000, account_data, test_symbols.f,
                 briribex.api.SecurityType.Future, briribex.api.Venue.Sim);
             Assert.IsTrue(success, "Failed to set clip limit ");
 
-            var all = await all_futures(test_symbols.symbol);
+            var all = await all_futures(test_symbols.f);
             Assert.IsTrue(all.Count() >= 2, "At least two securities are needed");
             var securities = all.ToList();
             var first = securities[0];
@@ -71,7 +71,7 @@ namespace briribex.tests
             // Enforcement is turned on and any existing limit row is removed, so the test starts
             // from a known "no limit" state. Neither result is asserted.
             success = await AdminUtilities.enforce_position_limits(_admin_service, _test_account.Account, true);
-            success = await AdminUtilities.remove_position_limit(_admin_service, _test_account.Account, test_symbols.symbol,
+            success = await AdminUtilities.remove_position_limit(_admin_service, _test_account.Account, test_symbols.f,
                 briribex.api.SecurityType.Future, briribex.api.Venue.Sim);
 
             var test_side = Side.Buy;
@@ -94,7 +94,7 @@ namespace briribex.tests
                                     "'Absent Limit' Order is not 'Rejected by Spark'");
 
             // then set the limit for the security
-            success = await AdminUtilities.set_position_limit(_admin_service, _test_account.Account, test_symbols.symbol,
+            success = await AdminUtilities.set_position_limit(_admin_service, _test_account.Account, test_symbols.f,
                                                                                             60, 120,
                                                                                             briribex.api.SecurityType.Future, briribex.api.Venue.Sim);
             Assert.IsTrue(success);
@@ -121,7 +121,7 @@ namespace briribex.tests
             Assert.IsTrue(orders_past_limit.First().State.Status == OrderStatus.RejectedBySpark, "This order should have been 'Rejected by Spark'");
 
             // then increase the limit for the security
-            success = await AdminUtilities.set_position_limit(_admin_service, _test_account.Account, test_symbols.symbol,
+            success = await AdminUtilities.set_position_limit(_admin_service, _test_account.Account, test_symbols.f,
                                                                 70, 120,
                                                                 briribex.api.SecurityType.Future, briribex.api.Venue.Sim);
             Assert.IsTrue(success);
@@ -138,10 +138,10 @@ namespace briribex.tests
             success = await OrderUtilities.cancel_orders(_order_service, _orders.all);
             Assert.IsTrue(success, "Unable to cancel orders");
 
-            success = await AdminUtilities.remove_position_limit(_admin_service, _test_account.Account, test_symbols.symbol,
+            success = await AdminUtilities.remove_position_limit(_admin_service, _test_account.Account, test_symbols.f,
                 briribex.api.SecurityType.Future, briribex.api.Venue.Sim);
 
-            var deleted_limit = await AdminUtilities.get_position_limit_row(_admin_service, _test_account.Account, test_symbols.symbol,
+            var deleted_limit = await AdminUtilities.get_position_limit_row(_admin_service, _test_account.Account, test_symbols.f,
                                                 SecurityType.Future, Venue.Sim);
 
             Assert.IsTrue(!deleted_limit.HasValue, "Deleted row still exists");
@@ -169,7 +169,7 @@ namespace briribex.tests
 
 
             // then set the limit for the security
-            success = await AdminUtilities.set_position_limit(_admin_service, _test_account.Account, test_symbols.symbol,
+            success = await AdminUtilities.set_position_limit(_admin_service, _test_account.Account, test_symbols.f,
                                                                                             120, 60,
                                                                                             briribex.api.SecurityType.Future, briribex.api.Venue.Sim);
             Assert.IsTrue(success);
@@ -195,7 +195,7 @@ namespace briribex.tests
             Assert.IsTrue(short_handled_order_status == OrderStatus.RejectedBySpark, "This order should have been 'Rejected by Spark'");
 
             // then increase the limit for the security
-            success = await AdminUtilities.set_position_limit(_admin_service, _test_account.Account, test_symbols.symbol,
+            success = await AdminUtilities.set_position_limit(_admin_service, _test_account.Account, test_symbols.f,
                                                                             120, 70,
                                                                             briribex.api.SecurityType.Future, briribex.api.Venue.Sim);
             Assert.IsTrue(success);
@@ -235,12 +235,12 @@ namespace briribex.tests
 
             // The current clip limit is read before anything changes, so it can be put back at the
             // end.
-            var old_clip_limit = AdminUtilities.get_clip_limit(account_data, test_symbols.symbol,
+            var old_clip_limit = AdminUtilities.get_clip_limit(account_data, test_symbols.f,
                 briribex.api.SecurityType.Future, briribex.api.Venue.Sim);
 
             await AdminUtilities.enforce_clip_limits(_admin_service, _test_account.Item1, true);
 
-            var futures_security = (await all_futures(test_symbols.symbol)).TryFirst();
+            var futures_security = (await all_futures(test_symbols.f)).TryFirst();
             Assert.IsTrue(futures_security.HasValue, "No Futures?");
 
             OrderDefinition order_def = create_order_def(futures_security.Value.Id, Side.Buy, _test_account, _test_user);
@@ -250,7 +250,7 @@ namespace briribex.tests
             Assert.IsTrue(futures_security.HasValue, "Unable to create order without security");
 
             // initially check that the security exists but has no limit
-            await AdminUtilities.remove_clip_limit(_admin_service, _test_account.Item1, test_symbols.symbol,
+            await AdminUtilities.remove_clip_limit(_admin_service, _test_account.Item1, test_symbols.f,
                 SecurityType.Future, Venue.Sim);
             Result<briribex.api.orderman.Response> no_limit_order_result = await _order_service.create_order_async(new briribex.api.orderman.Create { NewOrder = order_def, Price = 5, Quantity = test_limit_value });
             // A non-zero key only shows that the order was entered. Acceptance or rejection is
@@ -258,7 +258,7 @@ namespace briribex.tests
             Assert.IsTrue(no_limit_order_result.value.OrderKey != 0, "failed to enter order");
 
             // then set the limit for the security
-            Assert.IsTrue(await AdminUtilities.set_clip_limit(_admin_service, test_limit_value, account_data, test_symbols.symbol,
+            Assert.IsTrue(await AdminUtilities.set_clip_limit(_admin_service, test_limit_value, account_data, test_symbols.f,
                 SecurityType.Future, Venue.Sim), "Failed to set limit");
             // and verify that the orders are not rejected
             Result<briribex.api.orderman.Response> under_limit_order_result = await _order_service.create_order_async(new briribex.api.orderman.Create { NewOrder = order_def, Price = 5, Quantity = test_limit_value });
@@ -292,12 +292,12 @@ namespace briribex.tests
             // so the account ends in the state it started in.
             if (old_clip_limit is int y)
             {
-                restore = await AdminUtilities.set_clip_limit(_admin_service, y, _test_account.Item1, test_symbols.symbol,
+                restore = await AdminUtilities.set_clip_limit(_admin_service, y, _test_account.Item1, test_symbols.f,
                     SecurityType.Future, Venue.Sim);
             }
             else
             {
-                restore = await AdminUtilities.remove_clip_limit(_admin_service, _test_account.Item1, test_symbols.symbol,
+                restore = await AdminUtilities.remove_clip_limit(_admin_service, _test_account.Item1, test_symbols.f,
                     SecurityType.Future, Venue.Sim);
             }
             Assert.IsTrue(restore, "Failed to restore Limit");

@@ -106,10 +106,10 @@ namespace briribex.tests
             var tickOrderResponse = await OrderUtilities.send_order_assert_success(_order_service, tickOrderDefinition,
                 side == Side.Buy ? bidPrice - tickSize : askPrice + tickSize, 15);
 
-            var tickOrders = (await OrderUtilities.wait_for_filtered_orders(_order_service,
+            var tickOrders = ((await OrderUtilities.wait_for_filtered_orders(_order_service,
                 rows => rows.Count(o => o.Key == tickOrderResponse.OrderKey) == 1,
                 rows => rows.Where(o => o.Key == tickOrderResponse.OrderKey),
-                TimeSpan.FromMinutes(1)).result)?.ToList() ?? new List<OrderRecordImmutable>();
+                TimeSpan.FromMinutes(1))).result)?.ToList() ?? new List<OrderRecordImmutable>();
             Assert.IsTrue(tickOrders.Count() == 1, $"Expected 1 order, got {tickOrders.Count()} orders.");
             
             var timeout = new TimeSpan(0, 2, 0);

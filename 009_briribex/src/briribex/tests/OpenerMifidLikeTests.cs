@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using briribex.api;
 using briribex.api.core;
@@ -10,7 +11,7 @@ using Assert = briribex.test.Assert;
 namespace briribex.tests {
 	[TestGroup(ConfigPath = "data_files/test_conf/MifidLike.conf", TestType = TestType.System)]
 	public class OpenerMifidLikeTests : MifidLikeTestBase {
-		public OpenerMifidLikeTests(TestContext tctx) : base("Opener", tctx) { }
+		public OpenerMifidLikeTests(Dictionary<string, string> param) : base("Opener", param) { }
 
 		[Test(Timeout = 240)]
 		public async Task test_Opener_simple_buy() {

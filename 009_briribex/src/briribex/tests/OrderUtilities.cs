@@ -24,7 +24,7 @@ namespace briribex.tests
     /// </summary>
     public class OrderUtilities
     {
-        public static async Task<Result<Response>> send_order(OrderService order_service, OrderDefinition order_def, double price, long size)
+        public static async Task<Result<Response>> send_order(OrderService order_service, OrderDefinition order_def, double price = 0, long size = 1)
         {
             return await order_service.create_order_async(new Create()
             {

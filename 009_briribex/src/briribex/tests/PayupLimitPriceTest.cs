@@ -31,7 +31,7 @@ namespace briribex.tests
           }
           Console.WriteLine("Using security " + symbol + " for tests.");
 
-          var t = MarketDataUtilities.getSecurityWithNoMarket(_md_service, symbol);
+          var t = MarketDataUtilities.getSecurityWithNoMarket(_md_service, symbol, SecurityType.Future);
           t.Wait(10000);
           securityImmutable = t.Result;
           test_orders = new List<OrderRecordImmutable>();

@@ -14,7 +14,7 @@ namespace briribex.tests
     public class PayupSpreaderMifidLikeTests : InternalSpreaderTestBase
     {
         // --------- constructors ---------
-        public PayupSpreaderMifidLikeTests(Dictionary<string, string> param) : base(algo: "PayupSpreader", param: param){}
+        public PayupSpreaderMifidLikeTests(Dictionary<string, string> param) : base(algo_name: "PayupSpreader", param: param){}
 
         // --------- tests ---------
         [Test(Timeout = 240)]

@@ -139,12 +139,12 @@ namespace briribex.tests
             Assert.IsTrue(offsetOrderGiveAwayResponse.success, "Failed to send order to cross rtwap.");
 
             // wait for the ask order to be filled.
-            Assert.IsTrue((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == (uint)offsetOrderGiveAwayResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Completed && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize)) == 1, r => r.Where(o => o.Key == (uint)offsetOrderGiveAwayResponse.value.OrderKey)).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Ask order should have been 'completed'");
+            Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == (uint)offsetOrderGiveAwayResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Completed && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize)) == 1, r => r.Where(o => o.Key == (uint)offsetOrderGiveAwayResponse.value.OrderKey))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Ask order should have been 'completed'");
             // This gives the parent time to see its last child fill before completion is checked.
             Thread.Sleep(2000);
 
             // check that the RTWAP order was completed.
-            Assert.IsTrue((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Completed) == 1, r => r.Where(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Completed)).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP order should have been 'completed.'");
+            Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Completed) == 1, r => r.Where(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Completed))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP order should have been 'completed.'");
 
             // test_orders also holds orders that have already completed, and the call is still
             // expected to report success.
@@ -236,7 +236,7 @@ namespace briribex.tests
             Assert.IsTrue(totalQty == 25, $"Total qty differs from expected, actual {totalQty} expected: 25.");
 
             // check that the RTWAP order was completed.
-            Assert.IsTrue((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Completed) == 1, r => r.Where(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Completed)).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP order should have been 'completed.'");
+            Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Completed) == 1, r => r.Where(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Completed))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP order should have been 'completed.'");
 
             Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, test_orders), "Failed to cancel test orders.");
         }
@@ -307,7 +307,7 @@ namespace briribex.tests
             Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, new List<OrderRecordImmutable> { rtwapOrderImmutable }), "");
 
             // ensure the parent is cancelled
-            Assert.IsTrue((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Canceled) == 1, r => r.Where(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Canceled)).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP order should have been 'Canceled.'");
+            Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Canceled) == 1, r => r.Where(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Canceled))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP order should have been 'Canceled.'");
 
             // ensure that all child order were cancelled.
             foreach (uint orderKey in prevChildIds)
@@ -315,7 +315,7 @@ namespace briribex.tests
                 // The predicate accepts a count of at least 1, but the selected list must hold
                 // exactly one record for this key. Children are also expected to keep bidPrice
                 // when cancelled.
-                Assert.IsTrue((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == orderKey && o.HasState && o.State.Status == OrderStatus.Canceled && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize)) >= 1, r => r.Where(o => o.Key == orderKey && o.HasState && o.State.Status == OrderStatus.Canceled && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, $"Childs should be canceled. Order key: {orderKey}");
+                Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == orderKey && o.HasState && o.State.Status == OrderStatus.Canceled && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize)) >= 1, r => r.Where(o => o.Key == orderKey && o.HasState && o.State.Status == OrderStatus.Canceled && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize)))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, $"Childs should be canceled. Order key: {orderKey}");
             }
 
             // test_orders still holds the parent, which is already cancelled, and the call is
@@ -388,23 +388,23 @@ namespace briribex.tests
             // This passes an empty list and the key of the first child, so only that one child is
             // cancelled.
             Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, new List<OrderRecordImmutable>(), prevChildIds[0]), "");
-            Assert.IsTrue((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == prevChildIds[0] && o.HasState && o.State.Status == OrderStatus.Canceled) == 1, r => r.Where(o => o.Key == prevChildIds[0] && o.State.Status == OrderStatus.Canceled)).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP child order should have been 'cancelled.'");
+            Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == prevChildIds[0] && o.HasState && o.State.Status == OrderStatus.Canceled) == 1, r => r.Where(o => o.Key == prevChildIds[0] && o.State.Status == OrderStatus.Canceled))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP child order should have been 'cancelled.'");
 
             // Cancelling a single child must leave the parent working.
-            Assert.IsTrue((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working) == 1, r => r.Where(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey)).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP order should have been 'working'");
+            Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working) == 1, r => r.Where(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP order should have been 'working'");
 
             // cancel the RTWAP (id returned).
             Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, rtwapOrderImmutables), "");
 
             // ensure the parent is cancelled
-            Assert.IsTrue((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Canceled) == 1, r => r.Where(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Canceled)).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP order should have been 'cancelled.'");
+            Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Canceled) == 1, r => r.Where(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Canceled))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP order should have been 'cancelled.'");
 
             // ensure that all child order were cancelled.
             foreach (uint orderKey in prevChildIds)
             {
                 // prevChildIds[0] is included and was already cancelled above. Its Cancelled state
                 // must still appear exactly once.
-                Assert.IsTrue((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == orderKey && o.HasState && o.State.Status == OrderStatus.Canceled) == 1, r => r.Where(o => o.Key == orderKey && o.State.Status == OrderStatus.Canceled)).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP child order should have been 'cancelled.'");
+                Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == orderKey && o.HasState && o.State.Status == OrderStatus.Canceled) == 1, r => r.Where(o => o.Key == orderKey && o.State.Status == OrderStatus.Canceled))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP child order should have been 'cancelled.'");
             }
 
             // This cleanup runs after the parent and all children are cancelled. Only the setup
@@ -489,13 +489,13 @@ namespace briribex.tests
             Assert.IsTrue(offsetOrderGiveAwayResponse.success, "Failed to send order to cross rtwap.");
 
             // wait for the bid order to be filled.
-            Assert.IsTrue((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == (uint)offsetOrderGiveAwayResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Completed && TestUtils.test_price_equality(o.State.Price, askPrice, tickSize)) == 1, r => r.Where(o => o.Key == (uint)offsetOrderGiveAwayResponse.value.OrderKey)).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Ask order should have been 'completed'");
+            Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == (uint)offsetOrderGiveAwayResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Completed && TestUtils.test_price_equality(o.State.Price, askPrice, tickSize)) == 1, r => r.Where(o => o.Key == (uint)offsetOrderGiveAwayResponse.value.OrderKey))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Ask order should have been 'completed'");
             // This gives the parent time to register its last child fill before completion is
             // checked.
             Thread.Sleep(2000);
 
             // check that the RTWAP order was completed.
-            Assert.IsTrue((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Completed) == 1, r => r.Where(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Completed)).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP order should have been 'completed.'");
+            Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Completed) == 1, r => r.Where(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Completed))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP order should have been 'completed.'");
 
             // This cleanup runs after the sell parent has completed and still expects success.
             Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, test_orders), "Failed to cancel test orders.");

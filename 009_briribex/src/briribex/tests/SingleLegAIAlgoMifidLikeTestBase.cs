@@ -37,7 +37,7 @@ namespace briribex.tests
         /// Writes into algoDefinition, so it must be called before testAIAlgo, which serialises the
         /// definition into the order.
         /// </summary>
-        protected void setDurationBasedOrderParameters(int intervalInSeconds, double maxDurationInMinutes)
+        protected void setDurationBasedOrderParameters(int intervalInSeconds, double maxDurationInMinutes = 1)
         {
             algoDefinition["interval_in_seconds"] = intervalInSeconds;
             // allow_incomplete lets the algo finish at max duration without filling everything.
@@ -46,7 +46,7 @@ namespace briribex.tests
             algoDefinition["duration"]["max_duration_in_minutes"] = maxDurationInMinutes;
         }
 
-        protected async Task testAIAlgo(uint qty, Side side, bool checkMlTime)
+        protected async Task testAIAlgo(uint qty, Side side, bool checkMlTime = false)
         {
             if (security != null)
             {

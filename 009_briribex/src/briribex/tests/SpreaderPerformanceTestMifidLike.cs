@@ -297,8 +297,8 @@ namespace briribex.tests
 				double
 				Urgency, int MarketIndex)>
 			{
-				(test_symbols.Front, SecurityType.Future, 1, 1, false, 1.0, 0),
-				(test_symbols.Next, SecurityType.Future, -1, -1, true, 1.0, 0)
+				(test_symbols.f, SecurityType.Future, 1, 1, false, 1.0, 0),
+				(test_symbols.c, SecurityType.Future, -1, -1, true, 1.0, 0)
 			};
 
 			await spreaderTest(10, strategyParams);
@@ -311,8 +311,8 @@ namespace briribex.tests
 				double Urgency,
 				int Index)>
 			{
-				(test_symbols.Front, SecurityType.Future, 1, 1, false, 1.0, 0),
-				(test_symbols.Next, SecurityType.Future, -1, -1, true, 1.0, 0)
+				(test_symbols.f, SecurityType.Future, 1, 1, false, 1.0, 0),
+				(test_symbols.c, SecurityType.Future, -1, -1, true, 1.0, 0)
 			};
 
 			await spreaderTest(20, strategyParams);
@@ -325,8 +325,8 @@ namespace briribex.tests
 				double
 				Urgency, int MarketIndex)>
 			{
-				(test_symbols.Front, SecurityType.Future, 1, 1, false, 1.0, 0),
-				(test_symbols.Next, SecurityType.Future, -1, -1, true, 1.0, 0)
+				(test_symbols.f, SecurityType.Future, 1, 1, false, 1.0, 0),
+				(test_symbols.c, SecurityType.Future, -1, -1, true, 1.0, 0)
 			};
 
 			await spreaderTest(30, strategyParams);
@@ -339,10 +339,10 @@ namespace briribex.tests
 				double
 				Urgency, int MarketIndex)>
 			{
-				(test_symbols.Front, SecurityType.Future, 1, 1, false, 1.0, 0),
-				(test_symbols.Front, SecurityType.Future, 1, 1, false, 1.0, 1),
-				(test_symbols.Front, SecurityType.Future, 1, 1, false, 1.0, 2),
-				(test_symbols.Front, SecurityType.Future, -1, -1, true, 1.0, 3)
+				(test_symbols.f, SecurityType.Future, 1, 1, false, 1.0, 0),
+				(test_symbols.f, SecurityType.Future, 1, 1, false, 1.0, 1),
+				(test_symbols.f, SecurityType.Future, 1, 1, false, 1.0, 2),
+				(test_symbols.f, SecurityType.Future, -1, -1, true, 1.0, 3)
 			};
 
 			await spreaderTest(10, strategyParams);
@@ -355,10 +355,10 @@ namespace briribex.tests
 				double
 				Urgency, int MarketIndex)>
 			{
-				(test_symbols.Front, SecurityType.Future, 1, 1, false, 1.0, 0),
-				(test_symbols.Front, SecurityType.Future, 1, 1, false, 1.0, 1),
-				(test_symbols.Front, SecurityType.Future, 1, 1, false, 1.0, 2),
-				(test_symbols.Front, SecurityType.Future, -1, -1, true, 1.0, 3)
+				(test_symbols.f, SecurityType.Future, 1, 1, false, 1.0, 0),
+				(test_symbols.f, SecurityType.Future, 1, 1, false, 1.0, 1),
+				(test_symbols.f, SecurityType.Future, 1, 1, false, 1.0, 2),
+				(test_symbols.f, SecurityType.Future, -1, -1, true, 1.0, 3)
 			};
 
 			await spreaderTest(30, strategyParams);
@@ -371,10 +371,10 @@ namespace briribex.tests
 				double
 				Urgency, int MarketIndex)>
 			{
-				(test_symbols.Front, SecurityType.Future, 1, 1, false, 1.0, 0),
-				(test_symbols.Front, SecurityType.Future, 1, 1, false, 1.0, 1),
-				(test_symbols.Front, SecurityType.Future, 1, 1, false, 1.0, 2),
-				(test_symbols.Front, SecurityType.Future, -1, -1, true, 1.0, 3)
+				(test_symbols.f, SecurityType.Future, 1, 1, false, 1.0, 0),
+				(test_symbols.f, SecurityType.Future, 1, 1, false, 1.0, 1),
+				(test_symbols.f, SecurityType.Future, 1, 1, false, 1.0, 2),
+				(test_symbols.f, SecurityType.Future, -1, -1, true, 1.0, 3)
 			};
 
 			await spreaderTest(20, strategyParams);
@@ -387,8 +387,8 @@ namespace briribex.tests
 				double
 				Urgency, int MarketIndex)>
 			{
-				(test_symbols.Front, SecurityType.Future, 1, 1, false, 1.0, 0),
-				(test_symbols.Front, SecurityType.Future, -1, -1, true, 1.0, 1)
+				(test_symbols.f, SecurityType.Future, 1, 1, false, 1.0, 0),
+				(test_symbols.f, SecurityType.Future, -1, -1, true, 1.0, 1)
 			};
 
 			await spreaderTest(10, strategyParams);
@@ -402,8 +402,8 @@ namespace briribex.tests
 				Urgency,
 				int Index)>
 			{
-				(test_symbols.Front, SecurityType.Future, 1, 1, false, 1.0, 0),
-				(test_symbols.Front, SecurityType.Future, -1, -1, true, 1.0, 1)
+				(test_symbols.f, SecurityType.Future, 1, 1, false, 1.0, 0),
+				(test_symbols.f, SecurityType.Future, -1, -1, true, 1.0, 1)
 			};
 
 			await spreaderTest(30, strategyParams);
@@ -416,8 +416,8 @@ namespace briribex.tests
 				double
 				Urgency, int MarketIndex)>
 			{
-				(test_symbols.Front, SecurityType.Future, 1, 1, false, 1.0, 0),
-				(test_symbols.Front, SecurityType.Future, -1, -1, true, 1.0, 1)
+				(test_symbols.f, SecurityType.Future, 1, 1, false, 1.0, 0),
+				(test_symbols.f, SecurityType.Future, -1, -1, true, 1.0, 1)
 			};
 
 			await spreaderTest(20, strategyParams);
@@ -430,8 +430,8 @@ namespace briribex.tests
 				double
 				Urgency, int MarketIndex)>
 			{
-				(test_symbols.Front, SecurityType.Synthetic, 1, 1, false, 1.0, 0),
-				(test_symbols.Front, SecurityType.Synthetic, -1, -1, true, 1.0, 1)
+				(test_symbols.f, SecurityType.Synthetic, 1, 1, false, 1.0, 0),
+				(test_symbols.f, SecurityType.Synthetic, -1, -1, true, 1.0, 1)
 			};
 			// Blocks the thread for a full minute before the test starts its work.
 			Thread.Sleep(1000 * 60);
@@ -446,8 +446,8 @@ namespace briribex.tests
 				double
 				Urgency, int MarketIndex)>
 			{
-				(test_symbols.Front, SecurityType.Synthetic, 1, 1, false, 1.0, 0),
-				(test_symbols.Front, SecurityType.Synthetic, -1, -1, true, 1.0, 1)
+				(test_symbols.f, SecurityType.Synthetic, 1, 1, false, 1.0, 0),
+				(test_symbols.f, SecurityType.Synthetic, -1, -1, true, 1.0, 1)
 			};
 			Thread.Sleep(1000 * 60);
 
@@ -461,8 +461,8 @@ namespace briribex.tests
 				double
 				Urgency, int MarketIndex)>
 			{
-				(test_symbols.Front, SecurityType.Synthetic, 1, 1, false, 1.0, 0),
-				(test_symbols.Front, SecurityType.Synthetic, -1, -1, true, 1.0, 1)
+				(test_symbols.f, SecurityType.Synthetic, 1, 1, false, 1.0, 0),
+				(test_symbols.f, SecurityType.Synthetic, -1, -1, true, 1.0, 1)
 			};
 			Thread.Sleep(1000 * 60);
 
@@ -476,8 +476,8 @@ namespace briribex.tests
 				double
 				Urgency, int MarketIndex)>
 			{
-				(test_symbols.Front, SecurityType.Synthetic, 1, 1, false, 1.0, 0),
-				(test_symbols.Next, SecurityType.Synthetic, -1, -1, true, 1.0, 0)
+				(test_symbols.f, SecurityType.Synthetic, 1, 1, false, 1.0, 0),
+				(test_symbols.c, SecurityType.Synthetic, -1, -1, true, 1.0, 0)
 			};
 			Thread.Sleep(1000 * 60);
 
@@ -491,8 +491,8 @@ namespace briribex.tests
 				double
 				Urgency, int MarketIndex)>
 			{
-				(test_symbols.Front, SecurityType.Synthetic, 1, 1, false, 1.0, 0),
-				(test_symbols.Next, SecurityType.Synthetic, -1, -1, true, 1.0, 0)
+				(test_symbols.f, SecurityType.Synthetic, 1, 1, false, 1.0, 0),
+				(test_symbols.c, SecurityType.Synthetic, -1, -1, true, 1.0, 0)
 			};
 			Thread.Sleep(1000 * 60);
 
@@ -506,8 +506,8 @@ namespace briribex.tests
 				double
 				Urgency, int MarketIndex)>
 			{
-				(test_symbols.Front, SecurityType.Synthetic, 1, 1, false, 1.0, 0),
-				(test_symbols.Next, SecurityType.Synthetic, -1, -1, true, 1.0, 0)
+				(test_symbols.f, SecurityType.Synthetic, 1, 1, false, 1.0, 0),
+				(test_symbols.c, SecurityType.Synthetic, -1, -1, true, 1.0, 0)
 			};
 			Thread.Sleep(1000 * 60);
 

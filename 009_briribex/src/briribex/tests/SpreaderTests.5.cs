@@ -3,6 +3,7 @@ using briribex.api.core;
 using briribex.api.orderman;
 using briribex.api.synthetic;
 using briribex.test;
+using briribex.tests.utils;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;

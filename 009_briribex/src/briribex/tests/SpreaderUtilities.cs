@@ -116,7 +116,7 @@ namespace briribex.tests
             return (book, synthetic);
         }
 
-        public static async Task<(Security, JObject)> create_synthetic(
+        public static async Task<(Security synthetic, JObject syntheticLegs)> create_synthetic(
             SyntheticSecurityService service,
             IEnumerable<(ContractLeg leg, JObject params_)> legs,
             string syntheticName = null)
@@ -153,10 +153,10 @@ namespace briribex.tests
 
         public static (ContractLeg, JObject) create_leg(
             SecurityImmutable? security, 
-            double quantity, 
-            double price_multiplier, 
-            bool is_quoting, 
-            double lean_qty_factor,
+            double quantity = 1, 
+            double price_multiplier = 1, 
+            bool is_quoting = false, 
+            double lean_qty_factor = 1,
             MarketDataType market_data_type = MarketDataType.MarketDataMerged)
         {
             // Both legs of a setup require a security; an empty preferred pick fails here.

@@ -28,9 +28,9 @@ namespace briribex.tests {
     /// </remarks>
     public abstract class SystemTestBase : IDisposable {
         // resources
-        protected (string, uint) _test_account;
+        protected (string Account, uint Id) _test_account;
         protected string _test_password;
-        protected (string, uint) _test_user;
+        protected (string User, uint Id) _test_user;
 
         protected ServiceContext _context;
         protected AdminService _admin_service;

@@ -32,12 +32,12 @@ namespace briribex.tests
             // The parameters are set again before the second run, so each order starts from the
             // same duration and volume target.
             setDurationBasedOrderParameters(/*duration*/ 3, /*volume_target*/ 1);
-            await testAIAlgo(qty, Side.Buy, expirable: false);
+            await testAIAlgo(qty, Side.Buy, false);
             // A 10-minute pause between the non-expirable and the expirable order. It uses
             // Task.Delay, so the thread is not blocked.
             await System.Threading.Tasks.Task.Delay(600 * 1000);
             setDurationBasedOrderParameters(/*duration*/ 3, /*volume_target*/ 1);
-            await testAIAlgo(qty, Side.Buy, expirable: true);
+            await testAIAlgo(qty, Side.Buy, true);
         }
         
         [Test(Timeout = 20 * 60)]
@@ -45,10 +45,10 @@ namespace briribex.tests
         {
             uint qty = 25;
             setDurationBasedOrderParameters(/*duration*/ 3, /*volume_target*/ 1);
-            await testAIAlgo(qty, Side.Sell, expirable: false);
+            await testAIAlgo(qty, Side.Sell, false);
             await System.Threading.Tasks.Task.Delay(600 * 1000);
             setDurationBasedOrderParameters(/*duration*/ 3, /*volume_target*/ 1);
-            await testAIAlgo(qty, Side.Sell, expirable: true);
+            await testAIAlgo(qty, Side.Sell, true);
         }
     }
 }

@@ -44,7 +44,7 @@ namespace briribex.tests
 		public async Task vwap_test()
 		{
 			// Picks a future with no market, so the algo has no live quotes to work from.
-			var sec_opt = await MarketDataUtilities.getSecurityWithNoMarket(_md_service, test_symbols.Next, SecurityType.Future);
+			var sec_opt = await MarketDataUtilities.getSecurityWithNoMarket(_md_service, test_symbols.c, SecurityType.Future);
 			var sec = sec_opt.Value;
 
 			var algo_order = create_vwap_order_definition(sec.Id, Side.Buy, _test_account, _test_user);

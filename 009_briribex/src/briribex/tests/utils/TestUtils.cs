@@ -92,6 +92,9 @@ namespace briribex.tests.utils
             return ticksize;
         }
 
+        /// <summary>A null sequence (a timed-out wait's result) reads as empty.</summary>
+        public static IEnumerable<T> or_empty<T>(this IEnumerable<T> src) => src ?? Enumerable.Empty<T>();
+
         public struct TimeoutResult<T>
         {
             public readonly TimeSpan wait_duration;
