@@ -8,8 +8,6 @@ namespace QUAREVIA
     public interface CQGCEL
     {
         bool IsStarted { get; }
-        ICQGExpressionRequest CreateExpressionRequest();
-        QUAREVIAExpression RequestExpression(ICQGExpressionRequest request);
         void RemoveExpression(QUAREVIAExpression expression);
         void NewInstrument(string symbol);
     }
