@@ -6,9 +6,8 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using briribex.api.orderman;
+using briribex.api.core;
 using System.Collections.Generic;
-using briribex.CommonUtilities;
-using briribex.test.qa;
 
 namespace briribex.tests {
   /// <summary>
@@ -52,10 +51,10 @@ namespace briribex.tests {
     protected async Task test_hedged_vola_order(uint option_leg_size, Side option_leg_side, string option_security_desc, uint underlying_leg_size, Side underlying_leg_side, string underlying_security_desc, bool check_ml_time) {
 
       // The securities must be resolved before init_legs, which reads their Ids.
-      option_security = await TestUtilities.getSecurityRecord(_security_service, option_security_desc);
+      option_security = await MarketDataUtilities.get_security_by_desc(_md_service, option_security_desc, test_symbols.f, SecurityType.Option);
       Assert.IsTrue(option_security != null, "Failed to get option security record.");
 
-      underlying_security = await TestUtilities.getSecurityRecord(_security_service, underlying_security_desc);
+      underlying_security = await MarketDataUtilities.get_security_by_desc(_md_service, underlying_security_desc, test_symbols.f, SecurityType.Future);
       Assert.IsTrue(underlying_security != null, "Failed to get underlying security record.");
 
       
@@ -73,7 +72,7 @@ namespace briribex.tests {
       Result<Response> order_response = await OrderUtilities.send_order(_order_service, order, limit_offset, (long)option_leg_size);
       Assert.IsTrue(order_response.success, "Failed to send order request");
 
-      List<OrderRecordImmutable> working_order_list = await OrderUtilities.getParentOrderRecord(_order_service, order_response.value.OrderKey, OrderStatus.OS_WORKING);
+      List<OrderRecordImmutable> working_order_list = await OrderUtilities.getParentOrderRecord(_order_service, order_response.value.OrderKey, OrderStatus.Working);
       List<OrderRecordImmutable> order_result_list = new List<OrderRecordImmutable>();
 
       Assert.IsTrue(working_order_list.Count() == 1, "Order should be working");
@@ -85,12 +84,12 @@ namespace briribex.tests {
       var timeout = new TimeSpan(hours: 0, minutes: 30, seconds: 0);
       var start_time = DateTime.Now;
       while (!order_result_list.Any() && DateTime.Now < start_time + timeout) {
-        order_result_list = await OrderUtilities.getParentOrderRecord(_order_service, order_response.value.OrderKey, OrderStatus.OS_COMPLETED, TimeSpan.FromMinutes(1));
+        order_result_list = await OrderUtilities.getParentOrderRecord(_order_service, order_response.value.OrderKey, OrderStatus.Completed, TimeSpan.FromMinutes(1));
       }
 
       Assert.IsTrue(order_result_list.Count() == 1, "Order should be completed by now");
 
-      var child_orders_state = await OrderUtilities.getChildOrderRecords(_order_service, order_response.value.OrderKey, OrderStatus.OS_COMPLETED);
+      var child_orders_state = await OrderUtilities.getChildOrderRecords(_order_service, order_response.value.OrderKey, OrderStatus.Completed);
       Assert.IsTrue(child_orders_state.Any(), "Failed to get child orders state.");
 
       /* Check child orders have correct size */

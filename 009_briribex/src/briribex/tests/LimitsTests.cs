@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using briribex.api;
 using briribex.api.admin;
 using briribex.api.core;
-using briribex.api.metadata;
 using briribex.api.orderman;
 using briribex.test;
 using briribex.tests.utils;
@@ -41,7 +40,7 @@ namespace briribex.tests
 
         private async Task<IEnumerable<SecurityImmutable>> all_futures(string symbol)
         {
-            return await MarketDataUtilities.get_multiple_securities(_md_service, symbol, SecurityType.Futures, Venue.SPC);
+            return await MarketDataUtilities.get_multiple_securities(_md_service, symbol, SecurityType.Future, Venue.Sim);
         }
 
         [Test(Timeout = 300000)]
@@ -59,11 +58,11 @@ namespace briribex.tests
 
             // A large clip limit is set so that the per-order size check cannot be the reason any
             // order in this test is rejected. Only the position limit should decide the outcome.
-            var success = await AdminUtilities.set_clip_limit(_admin_service, 10000, account_data, test_symbols.symbol,
-                briribex.api.SecurityType.Futures, briribex.api.Venue.SPC);
+            var success = await AdminUtilities.set_clip_limit(_admin_service, 10000, account_data, test_symbols.f,
+                briribex.api.SecurityType.Future, briribex.api.Venue.Sim);
             Assert.IsTrue(success, "Failed to set clip limit ");
 
-            var all = await all_futures(test_symbols.symbol);
+            var all = await all_futures(test_symbols.f);
             Assert.IsTrue(all.Count() >= 2, "At least two securities are needed");
             var securities = all.ToList();
             var first = securities[0];
@@ -72,8 +71,8 @@ namespace briribex.tests
             // Enforcement is turned on and any existing limit row is removed, so the test starts
             // from a known "no limit" state. Neither result is asserted.
             success = await AdminUtilities.enforce_position_limits(_admin_service, _test_account.Account, true);
-            success = await AdminUtilities.remove_position_limit(_admin_service, _test_account.Account, test_symbols.symbol,
-                briribex.api.SecurityType.Futures, briribex.api.Venue.SPC);
+            success = await AdminUtilities.remove_position_limit(_admin_service, _test_account.Account, test_symbols.f,
+                briribex.api.SecurityType.Future, briribex.api.Venue.Sim);
 
             var test_side = Side.Buy;
             OrderDefinition test_order_def = create_order_def(first.Id, test_side, _test_account, _test_user);
@@ -95,9 +94,9 @@ namespace briribex.tests
                                     "'Absent Limit' Order is not 'Rejected by Spark'");
 
             // then set the limit for the security
-            success = await AdminUtilities.set_position_limit(_admin_service, _test_account.Account, test_symbols.symbol,
+            success = await AdminUtilities.set_position_limit(_admin_service, _test_account.Account, test_symbols.f,
                                                                                             60, 120,
-                                                                                            briribex.api.SecurityType.Futures, briribex.api.Venue.SPC);
+                                                                                            briribex.api.SecurityType.Future, briribex.api.Venue.Sim);
             Assert.IsTrue(success);
 
             var pass_order_results = new List<Result<briribex.api.orderman.Response>>();
@@ -122,9 +121,9 @@ namespace briribex.tests
             Assert.IsTrue(orders_past_limit.First().State.Status == OrderStatus.RejectedBySpark, "This order should have been 'Rejected by Spark'");
 
             // then increase the limit for the security
-            success = await AdminUtilities.set_position_limit(_admin_service, _test_account.Account, test_symbols.symbol,
+            success = await AdminUtilities.set_position_limit(_admin_service, _test_account.Account, test_symbols.f,
                                                                 70, 120,
-                                                                briribex.api.SecurityType.Futures, briribex.api.Venue.SPC);
+                                                                briribex.api.SecurityType.Future, briribex.api.Venue.Sim);
             Assert.IsTrue(success);
 
             Result<briribex.api.orderman.Response> increased_order_result = await OrderUtilities.send_order(_order_service, test_order_def, 5, 10);
@@ -139,15 +138,15 @@ namespace briribex.tests
             success = await OrderUtilities.cancel_orders(_order_service, _orders.all);
             Assert.IsTrue(success, "Unable to cancel orders");
 
-            success = await AdminUtilities.remove_position_limit(_admin_service, _test_account.Account, test_symbols.symbol,
-                briribex.api.SecurityType.Futures, briribex.api.Venue.SPC);
+            success = await AdminUtilities.remove_position_limit(_admin_service, _test_account.Account, test_symbols.f,
+                briribex.api.SecurityType.Future, briribex.api.Venue.Sim);
 
-            var deleted_limit = await AdminUtilities.get_position_limit_row(_admin_service, _test_account.Account, test_symbols.symbol,
-                                                SecurityType.Futures, Venue.SPC);
+            var deleted_limit = await AdminUtilities.get_position_limit_row(_admin_service, _test_account.Account, test_symbols.f,
+                                                SecurityType.Future, Venue.Sim);
 
             Assert.IsTrue(!deleted_limit.HasValue, "Deleted row still exists");
 
-            var short_test_side = Side.SellShort;
+            var short_test_side = Side.Sell;
 
             var short_test_order_def = create_order_def(first.Id, short_test_side, _test_account, _test_user);
             var short_other_order_def = create_order_def(second.Id, short_test_side, _test_account, _test_user);
@@ -170,9 +169,9 @@ namespace briribex.tests
 
 
             // then set the limit for the security
-            success = await AdminUtilities.set_position_limit(_admin_service, _test_account.Account, test_symbols.symbol,
+            success = await AdminUtilities.set_position_limit(_admin_service, _test_account.Account, test_symbols.f,
                                                                                             120, 60,
-                                                                                            briribex.api.SecurityType.Futures, briribex.api.Venue.SPC);
+                                                                                            briribex.api.SecurityType.Future, briribex.api.Venue.Sim);
             Assert.IsTrue(success);
 
             var short_pass_order_results = new List<Result<briribex.api.orderman.Response>>();
@@ -196,9 +195,9 @@ namespace briribex.tests
             Assert.IsTrue(short_handled_order_status == OrderStatus.RejectedBySpark, "This order should have been 'Rejected by Spark'");
 
             // then increase the limit for the security
-            success = await AdminUtilities.set_position_limit(_admin_service, _test_account.Account, test_symbols.symbol,
+            success = await AdminUtilities.set_position_limit(_admin_service, _test_account.Account, test_symbols.f,
                                                                             120, 70,
-                                                                            briribex.api.SecurityType.Futures, briribex.api.Venue.SPC);
+                                                                            briribex.api.SecurityType.Future, briribex.api.Venue.Sim);
             Assert.IsTrue(success);
 
             var short_increased_order_result = await OrderUtilities.send_order(_order_service, short_test_order_def, 50000, 10);
@@ -236,12 +235,12 @@ namespace briribex.tests
 
             // The current clip limit is read before anything changes, so it can be put back at the
             // end.
-            var old_clip_limit = AdminUtilities.get_clip_limit(account_data, test_symbols.symbol,
-                briribex.api.SecurityType.Futures, briribex.api.Venue.SPC);
+            var old_clip_limit = AdminUtilities.get_clip_limit(account_data, test_symbols.f,
+                briribex.api.SecurityType.Future, briribex.api.Venue.Sim);
 
             await AdminUtilities.enforce_clip_limits(_admin_service, _test_account.Item1, true);
 
-            var futures_security = (await all_futures(test_symbols.symbol)).TryFirst();
+            var futures_security = (await all_futures(test_symbols.f)).TryFirst();
             Assert.IsTrue(futures_security.HasValue, "No Futures?");
 
             OrderDefinition order_def = create_order_def(futures_security.Value.Id, Side.Buy, _test_account, _test_user);
@@ -251,16 +250,16 @@ namespace briribex.tests
             Assert.IsTrue(futures_security.HasValue, "Unable to create order without security");
 
             // initially check that the security exists but has no limit
-            await AdminUtilities.remove_clip_limit(_admin_service, _test_account.Item1, test_symbols.symbol,
-                SecurityType.Futures, Venue.SPC);
+            await AdminUtilities.remove_clip_limit(_admin_service, _test_account.Item1, test_symbols.f,
+                SecurityType.Future, Venue.Sim);
             Result<briribex.api.orderman.Response> no_limit_order_result = await _order_service.create_order_async(new briribex.api.orderman.Create { NewOrder = order_def, Price = 5, Quantity = test_limit_value });
             // A non-zero key only shows that the order was entered. Acceptance or rejection is
             // checked later from the order records.
             Assert.IsTrue(no_limit_order_result.value.OrderKey != 0, "failed to enter order");
 
             // then set the limit for the security
-            Assert.IsTrue(await AdminUtilities.set_clip_limit(_admin_service, test_limit_value, account_data, test_symbols.symbol,
-                SecurityType.Futures, Venue.SPC), "Failed to set limit");
+            Assert.IsTrue(await AdminUtilities.set_clip_limit(_admin_service, test_limit_value, account_data, test_symbols.f,
+                SecurityType.Future, Venue.Sim), "Failed to set limit");
             // and verify that the orders are not rejected
             Result<briribex.api.orderman.Response> under_limit_order_result = await _order_service.create_order_async(new briribex.api.orderman.Create { NewOrder = order_def, Price = 5, Quantity = test_limit_value });
             Assert.IsTrue(under_limit_order_result.value.OrderKey != 0, "failed to enter order");
@@ -293,13 +292,13 @@ namespace briribex.tests
             // so the account ends in the state it started in.
             if (old_clip_limit is int y)
             {
-                restore = await AdminUtilities.set_clip_limit(_admin_service, y, _test_account.Item1, test_symbols.symbol,
-                    SecurityType.Futures, Venue.SPC);
+                restore = await AdminUtilities.set_clip_limit(_admin_service, y, _test_account.Item1, test_symbols.f,
+                    SecurityType.Future, Venue.Sim);
             }
             else
             {
-                restore = await AdminUtilities.remove_clip_limit(_admin_service, _test_account.Item1, test_symbols.symbol,
-                    SecurityType.Futures, Venue.SPC);
+                restore = await AdminUtilities.remove_clip_limit(_admin_service, _test_account.Item1, test_symbols.f,
+                    SecurityType.Future, Venue.Sim);
             }
             Assert.IsTrue(restore, "Failed to restore Limit");
 
@@ -351,7 +350,7 @@ namespace briribex.tests
                 Side = side,
                 TimeInForce = TimeInForce.Day,
                 Algo = OrderDefinitionUtilities.create_algo("Limit").ToString(),
-                ManualOrderIndicator = ManualOrderIndicator.Automated,
+                ManualOrderIndicator = ManualOrderIndicator.No,
                 Account = account.Account,
                 AccountId = account.Id,
                 User = user.User,
