@@ -18,7 +18,7 @@ namespace sparkcmd
             settings.CaseInsensitiveEnumValues = true;
             settings.HelpWriter = Console.Out;
           }).ParseArguments<briribex.ConfigcheckOptions, ScriptClientOptions, briribex.TailServiceOptions, briribex.ServiceTestOptions,
-          briribex.SettingsManagerOptions, briribex.OrderStressOptions, briribex.MBOCommandOptions, briribex.history.HistoricalDataOptions,
+          briribex.SettingsManagerOptions, TestCommandOptions, briribex.OrderStressOptions, briribex.MBOCommandOptions, briribex.history.HistoricalDataOptions,
           briribex.RfqCommandOptions, briribex.UdsCommandOptions, briribex.UdsCommandOptionsJson, briribex.MdsCommandOptions, briribex.ApiDataBridgeCommandOptions>
 
           (briribex.BRIRIBEX.remove_config_arg(args));
@@ -31,6 +31,7 @@ namespace sparkcmd
           (briribex.TailServiceOptions opts) => briribex.TailService.Run(opts),
           (briribex.ServiceTestOptions opts) => briribex.ServiceTest.Run(opts),
           (briribex.SettingsManagerOptions opts) => briribex.SettingsManagerCommand.Run(opts),
+          (TestCommandOptions opts) => TestCommand.Run(opts),
           (briribex.OrderStressOptions opts) => briribex.OrderStress.Run(opts),
           (briribex.MBOCommandOptions opts) => briribex.MBOCommand.Run(opts),
           (briribex.history.HistoricalDataOptions opts) => briribex.history.HistoricalDataCommand.Run(opts),
