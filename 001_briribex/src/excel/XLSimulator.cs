@@ -39,7 +39,7 @@ namespace briribex.excel
         // It's up to the caller to make sure that pushing configs and everything are ok and then
         // call reset. Otherwise we get bad handling in the excel interface. 
 
-        _sink = new briribex.history.NativeOrderSink(0, 0, api.matching.FillModel.Cross);
+        _sink = new briribex.history.NativeOrderSink(0, 0, briribex.history.FillModel.Cross);
         _replay_driver = new briribex.history.NativeReplayDriver(_sink, false);
 
         _initsub.OnNext(DateTime.Now);
@@ -266,7 +266,7 @@ namespace briribex.excel
         var os = handle.algo.order_status();
         // A handle is released only once its order is terminal or no longer known; otherwise it
         // stays so that cancel can be tried again.
-        canceled = briribex.history.AlgoTestNativeMethods.state_is_terminal(os) || os == api.orderman.OrderStatus.NotFound;
+        canceled = briribex.history.AlgoTestNativeMethods.state_is_terminal(os) || os == api.orderman.OrderStatus.Inactive;
 
         if(canceled)
         {

@@ -37,6 +37,6 @@ namespace briribex.api
     {
         private static readonly ConcurrentDictionary<string, T> _clients = new ConcurrentDictionary<string, T>();
 
-        public static T locate_cached(string qualifier) => _clients.GetOrAdd(qualifier ?? "", _ => Locator.locate<T>(qualifier));
+        public static T locate_cached(string qualifier = "") => _clients.GetOrAdd(qualifier ?? "", _ => Locator.locate<T>(qualifier));
     }
 }
