@@ -2,19 +2,23 @@
 // classes), calls one worksheet function by name as a cell formula would, prints what the cell would show, and
 // closes the add-in (AutoClose).
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using ExcelDna.Integration;
 
 static class Program
 {
-    const string Usage = @"usage: excel-host [--wait SECONDS] [--addin ASSEMBLY] FUNCTION [ARG...] [-- FUNCTION [ARG...]]...
+    const string Usage = @"usage: excel-host [-ConfigServer CONF] [--wait SECONDS] [--addin ASSEMBLY] FUNCTION [ARG...] [-- [--wait SECONDS] FUNCTION [ARG...]]...
 
 Opens the add-in ASSEMBLY (default briribex.excel), calls the worksheet function FUNCTION
 with the ARGs, prints the result and closes the add-in. Calls separated by -- run in turn
 in the same session (e.g. a login, then a function that needs it), each result printed.
+-ConfigServer CONF: the libspark config (e.g. stubs/sparkd/client.conf to reach bin/sparkd),
+  handed to libspark with the command line before the add-in opens, as sparkcmd does.
 Each ARG is read as Excel would pass it:
   1.5  -2  1e3          a number
   TRUE  FALSE           a boolean (any case)
@@ -23,22 +27,27 @@ Each ARG is read as Excel would pass it:
   @a,b;1,2              a range: ',' separates cells, ';' rows (here 2 rows of 2 cells);
                         each cell read as above, an empty cell is empty
   'text                 text as written after the ' (e.g. '1,5 or 'TRUE)
+  $N                    the result of the session's Nth call, as a cell that refers to it
   anything else         text
-A result is printed as one value, a range as rows with tab-separated cells.
+A result is printed as one value, a range as rows with tab-separated cells (line breaks
+within a cell shown as spaces).
 --wait SECONDS: real-time, stream and async functions show #N/A until their data comes;
-  Excel recalculates the cell when it does. The host waits SECONDS, calls the function
-  again and prints that value instead (per call).
+  Excel recalculates the cell when it does. For a call that shows #N/A the host waits
+  SECONDS, calls the function again and prints that value instead. Given again before a
+  later call, it holds from that call on.
 ";
 
     static int Main(string[] argv)
     {
+        // libspark reads its config (-ConfigServer) from the command line; the add-in's ServiceContext starts it in AutoOpen.
+        briribex.utils.BRIRIBEXNativeMethods.provide_command_line(argv, argv.Length);
         var args = argv.ToList();
         double wait = 0;
         string addin = "briribex.excel";
-        while (args.Count > 1 && (args[0] == "--wait" || args[0] == "--addin"))
+        while (args.Count > 1 && (args[0] == "--wait" || args[0] == "--addin" || args[0].Equals("-ConfigServer", StringComparison.OrdinalIgnoreCase)))
         {
             if (args[0] == "--wait") wait = double.Parse(args[1], CultureInfo.InvariantCulture);
-            else addin = args[1];
+            else if (args[0] == "--addin") addin = args[1];
             args.RemoveRange(0, 2);
         }
         if (args.Count == 0 || args[0].StartsWith("-"))
@@ -56,19 +65,26 @@ A result is printed as one value, a range as rows with tab-separated cells.
             catch (Exception ex) { Console.Error.WriteLine($"{a.GetType().FullName}.AutoOpen failed: {ex}"); }
         }
 
+        var results = new List<object>();
         while (args.Count > 0)
         {
             var call = args.TakeWhile(a => a != "--").ToList();
             args = args.Skip(call.Count + 1).ToList();
+            if (call.Count > 2 && call[0] == "--wait")
+            {
+                wait = double.Parse(call[1], CultureInfo.InvariantCulture);
+                call.RemoveRange(0, 2);
+            }
             if (call.Count == 0) continue;
-            var values = call.Skip(1).Select(Argument).ToArray();
+            var values = call.Skip(1).Select(a => Regex.IsMatch(a, @"^\$\d+$") ? results[int.Parse(a.Substring(1)) - 1] : Argument(a)).ToArray();
             var result = ExcelIntegration.Call(call[0], values);
-            if (wait > 0)
+            if (wait > 0 && result is ExcelError e && e == ExcelError.ExcelErrorNA)
             {
                 Thread.Sleep(TimeSpan.FromSeconds(wait));
                 result = ExcelIntegration.Call(call[0], values);
             }
             Print(result);
+            results.Add(result);
         }
 
         foreach (var a in addins) a.AutoClose();
@@ -121,7 +137,7 @@ A result is printed as one value, a range as rows with tab-separated cells.
             case bool b: return b ? "TRUE" : "FALSE";
             case ExcelError e: return e == ExcelError.ExcelErrorNA ? "#N/A" : e == ExcelError.ExcelErrorName ? "#NAME?" : "#VALUE!";
             case ExcelEmpty _: case ExcelMissing _: return "";
-            default: return v?.ToString() ?? "";
+            default: return Regex.Replace(v?.ToString() ?? "", @"\r?\n\s*", " ");   // a cell's line breaks as spaces, one row a line
         }
     }
 }

@@ -128,7 +128,7 @@ namespace briribex.excel
     /// </summary>
     public static  object locate_service(Type service_type)
     {
-      object service = locate_method?.MakeGenericMethod(service_type).Invoke(service_context.Value, new object[] { });
+      object service = locate_method?.MakeGenericMethod(service_type).Invoke(service_context.Value, new object[] { "" });   // the qualifier
       if (service != null) _services[service] = null;
       return service;
     }
@@ -138,7 +138,7 @@ namespace briribex.excel
     [ExcelFunction]
     public static object spark_api_call(string service_type, string method_name, Object parameters)
     { 
-      var services = Utilities.find_full_type_in_all_assemblies(service_type, ".*api.*", null); 
+      var services = Utilities.find_full_type_in_all_assemblies(service_type, "^briribex$", null);   // the api is built into assembly briribex 
 
       // This should *really* be autodetect.
       var request_json = Utilities.get_tokens(parameters).FirstOrDefault(); 

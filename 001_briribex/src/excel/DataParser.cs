@@ -267,11 +267,19 @@ namespace briribex.excel
     /// <summary>
     /// Lays data out as gather_data reads it back: values go through write_data; a primitive, or a sequence of them,
     /// fills one column; other objects give a column of their flattened member names (see analyze_fields) and one
-    /// column of values per object. Not vertical: the same transposed, names across the first row.
+    /// column of values per object. Not vertical: the same transposed, names across the first row. Protobuf messages
+    /// (API responses, a stream's table of rows) are laid out by their JSON fields, as the service functions show them.
     /// </summary>
     public static object[,] scatter_data(object data, bool verticalArray = true)
     {
+      if (data != null && data.GetType().IsGenericType && data.GetType().GetGenericTypeDefinition() == typeof(TableUpdate<,>))
+        data = key_value_tuple((dynamic)data).Item2;
       var items = data is System.Collections.IEnumerable e && !(data is string) ? e.Cast<object>().ToArray() : new[] { data };
+      if (data is IMessage || items.Length > 0 && items.All(x => x is IMessage))
+      {
+        var table = new rtd.JsonFormatter(data).format(true);
+        return verticalArray ? table.transpose_keep_dimension() : table;
+      }
       var type = items.FirstOrDefault(x => x != null)?.GetType();
       object[,] ret;
       if (type == null || supported_primitive(type))
