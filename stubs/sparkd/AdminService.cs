@@ -13,7 +13,7 @@ namespace sparkd
     class AdminService : AuthenticatedAdminServiceBase
     {
         readonly Store _store;
-        readonly Admin_dataPublisher _admin_data;
+        Admin_dataPublisher _admin_data;
         bool _published;
 
         public AdminService(ServiceContext context, Store store) : base(context)

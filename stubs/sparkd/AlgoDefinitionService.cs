@@ -15,7 +15,7 @@ namespace sparkd
     class AlgoDefinitionService : AuthenticatedAlgoDefinitionServiceBase
     {
         readonly Store _store;
-        readonly Algo_definitionsPublisher _definitions;
+        Algo_definitionsPublisher _definitions;
         readonly SortedDictionary<uint, AlgoDefinitionRecord> _records = new SortedDictionary<uint, AlgoDefinitionRecord>();
 
         public AlgoDefinitionService(ServiceContext context, Store store) : base(context)

@@ -15,7 +15,7 @@ namespace sparkd
     class MBOService : AuthenticatedMBOServiceBase
     {
         readonly Store _store;
-        readonly PiqPublisher _piq;
+        PiqPublisher _piq;
         readonly Dictionary<uint, (uint security, uint ahead)> _places = new Dictionary<uint, (uint, uint)>();
 
         public MBOService(ServiceContext context, Store store) : base(context)

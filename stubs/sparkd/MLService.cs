@@ -38,9 +38,8 @@ namespace sparkd
         public override void dispatch(RequestHeader header, System.IO.Stream request, Action<byte[]> on_response) =>
             _store.serve(header, request, on_response, base.dispatch, 0, 1, 2);
 
-        (Foundational_modelPublisher foundational, Fine_tuned_modelPublisher fine_tuned, Foundational_dataPublisher data) streams(string q) =>
-            _streams.TryGetValue(q, out var s) ? s
-                : _streams[q] = (make_foundational_model_publisher(q), make_fine_tuned_model_publisher(q), make_foundational_data_publisher(q));
+        ref (Foundational_modelPublisher foundational, Fine_tuned_modelPublisher fine_tuned, Foundational_dataPublisher data) streams(string q) =>
+            ref Store.publisher(_streams, q, x => (make_foundational_model_publisher(x), make_fine_tuned_model_publisher(x), make_foundational_data_publisher(x)));
 
         static Digest digest(IEnumerable<double> values)
         {
@@ -97,7 +96,7 @@ namespace sparkd
                 .Select(x => $"trades/{Store.description(x)}"));
             foreach (var q in new[] { "", product })
             {
-                var p = streams(q);
+                ref var p = ref streams(q);
                 if (_shown.add(q, key)) { p.foundational.append(foundational); p.fine_tuned.append(fine_tuned); }
                 else { p.foundational.publish(changed: new List<FoundationalMLModel> { foundational }); p.fine_tuned.publish(changed: new List<FineTunedMLModel> { fine_tuned }); }
                 if (_shown.add(q, "data:" + product)) p.data.append(data); else p.data.publish(changed: new List<FoundationalMLData> { data });

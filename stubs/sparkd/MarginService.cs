@@ -15,8 +15,8 @@ namespace sparkd
     class MarginService : AuthenticatedMarginServiceBase
     {
         readonly Store _store;
-        readonly Margin_dataPublisher _margins;
-        readonly Excess_liquidity_reportPublisher _reports;
+        Margin_dataPublisher _margins;
+        Excess_liquidity_reportPublisher _reports;
         readonly Dictionary<string, ExcessLiquidityReport> _shown = new Dictionary<string, ExcessLiquidityReport>();
         long _calculations;
 

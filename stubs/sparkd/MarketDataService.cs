@@ -17,8 +17,8 @@ namespace sparkd
     class MarketDataService : AuthenticatedMarketDataServiceBase
     {
         readonly Store _store;
-        readonly ProductsPublisher _products;
-        readonly SecuritiesPublisher _securities;
+        ProductsPublisher _products;
+        SecuritiesPublisher _securities;
         readonly Dictionary<string, (BooksPublisher books, TradesPublisher trades, MiscPublisher misc, RfqsPublisher rfqs)> _streams =
             new Dictionary<string, (BooksPublisher, TradesPublisher, MiscPublisher, RfqsPublisher)>();
         readonly Rows<uint> _books = new Rows<uint>(), _trades = new Rows<uint>(), _misc = new Rows<uint>(), _rfqs = new Rows<uint>();

@@ -24,8 +24,8 @@ namespace sparkd
     class MatchingEngineService : AuthenticatedMatchingEngineServiceBase
     {
         readonly Store _store;
-        readonly Matching_enginesPublisher _engines;
-        readonly Block_tradesPublisher _block_trades;
+        Matching_enginesPublisher _engines;
+        Block_tradesPublisher _block_trades;
         readonly Dictionary<Venue, MatchingEngineDefinition> _by_venue = new Dictionary<Venue, MatchingEngineDefinition>();
         readonly Dictionary<string, (BlockTradeCreate create, BRIRIBEXAccount account)> _pending = new Dictionary<string, (BlockTradeCreate, BRIRIBEXAccount)>();
         int _executed;

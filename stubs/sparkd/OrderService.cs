@@ -15,8 +15,8 @@ namespace sparkd
     class OrderService : AuthenticatedOrderServiceBase
     {
         readonly Store _store;
-        readonly OrdersPublisher _orders;
-        FillsPublisher _fills;   // not readonly: a readonly struct field is copied per call, losing its key counter
+        OrdersPublisher _orders;
+        FillsPublisher _fills;
         readonly Rows<uint> _shown = new Rows<uint>();
         uint _next_rfq = 1;
 

@@ -20,7 +20,7 @@ namespace sparkd
         public PersistenceService(ServiceContext context, Store store) : this(context, store, "") { }
         protected PersistenceService(ServiceContext context, Store store, string qualifier) : base(context, qualifier) { _store = store; }
 
-        NsPublisher table(string ns) => _tables.TryGetValue(ns, out var t) ? t : _tables[ns] = make_ns_publisher(ns);
+        ref NsPublisher table(string ns) => ref Store.publisher(_tables, ns, make_ns_publisher);
 
         public override void dispatch(RequestHeader header, System.IO.Stream request, System.Action<byte[]> on_response) =>
             _store.serve(header, request, on_response, base.dispatch, 5);

@@ -16,10 +16,10 @@ namespace sparkd
     class PositionService : AuthenticatedPositionServiceBase
     {
         readonly Store _store;
-        readonly Manual_fillsPublisher _manual_fills;
-        readonly Position_dataPublisher _positions;
-        readonly Pnl_dataPublisher _pnl;
-        readonly Pnl_account_dataPublisher _accounts;
+        Manual_fillsPublisher _manual_fills;
+        Position_dataPublisher _positions;
+        Pnl_dataPublisher _pnl;
+        Pnl_account_dataPublisher _accounts;
         readonly Dictionary<int, PNLUnit> _shown = new Dictionary<int, PNLUnit>();
         readonly Dictionary<uint, AccountPNL> _shown_accounts = new Dictionary<uint, AccountPNL>();
 

@@ -281,6 +281,15 @@ namespace sparkd
                 return securities.Values.FirstOrDefault(s => (venue == Venue.Unset || s.Exchange == venue) && description(s) == desc);
         }
 
+        /// <summary>The publisher of qualifier q, made on first use. By reference: a publisher is a struct whose key
+        /// counter a copy would lose, so rows would share keys.</summary>
+        public static ref T publisher<T>(Dictionary<string, T> map, string q, Func<string, T> make)
+        {
+            ref var p = ref System.Runtime.InteropServices.CollectionsMarshal.GetValueRefOrAddDefault(map, q, out var found);
+            if (!found) p = make(q);
+            return ref p;
+        }
+
         public static string description(Security s) =>
             s.Glbx?.SecurityDesc ?? s.Quarevia?.SecurityDesc ?? s.Ice?.SecurityDesc ?? s.Synthetic?.Name ?? s.General?.SecurityDesc ?? s.Symbol;
 

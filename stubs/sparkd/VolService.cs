@@ -90,13 +90,13 @@ namespace sparkd
             term.Terms.AddRange(list);
             foreach (var q in qualifiers)
             {
-                var p = _curves.TryGetValue(q, out var c) ? c : _curves[q] = make_implied_vol_curve_publisher(q);
+                ref var p = ref Store.publisher(_curves, q, make_implied_vol_curve_publisher);
                 foreach (var curve in list)
                     if (_shown_curves.add(q, curve.DateKey)) p.append(curve); else p.publish(changed: new List<StrikeVolCurve> { curve });
             }
             foreach (var q in qualifiers.Append(""))
             {
-                var p = _terms.TryGetValue(q, out var t) ? t : _terms[q] = make_vol_term_structure_publisher(q);
+                ref var p = ref Store.publisher(_terms, q, make_vol_term_structure_publisher);
                 if (_shown_terms.add(q, symbol)) p.append(term); else p.publish(changed: new List<VolTermStructure> { term });
             }
         }
