@@ -16,4 +16,12 @@ namespace briribex.api
         /// </summary>
         void post<T>(ITag<T> tag, T data);
     }
+
+    public static class PostExtensions
+    {
+        /// <summary>
+        /// Posts the tag with no data (its type's default), as a signal.
+        /// </summary>
+        public static void post<T>(this IPost bus, ITag<T> tag) => bus.post(tag, default(T));
+    }
 }

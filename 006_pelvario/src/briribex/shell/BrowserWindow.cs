@@ -18,7 +18,6 @@ using pelvario;
 using pelvario.spark;
 using pelvario.ui;
 using pelvario.persist;
-using briribex.persist;
 using briribex.spark;
 using pelvario.ui.shell;
 using pelvario.ui.settings;

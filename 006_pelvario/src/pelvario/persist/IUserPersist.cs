@@ -24,6 +24,13 @@ namespace pelvario.persist
 		IDisposable subscribe<T>(string ns, string pattern, Action<IEnumerable<PersistResult<T>>> callback);
 	}
 
+	/// <summary>
+	/// The logged-in user's own store, apart from the one shared by all users.
+	/// </summary>
+	public interface IUserPersist : IPersist
+	{
+	}
+
 	public interface IUserPersistFactory
 	{
 		IEnumerable<string> users();

@@ -102,17 +102,16 @@ namespace pelvario.persist
 
             switch (result.value.Result)
             {
-                case RetrieveResponse.Types.Result.NoEntriesAvailable:
-                case RetrieveResponse.Types.Result.KeyNotFound:
-                case RetrieveResponse.Types.Result.RequestStartEarlierThanAvailable:
+                case RetrieveResponse.Types.Result.NoSuchNs:
+                case RetrieveResponse.Types.Result.NoSuchKey:
                     empty = true;
                     break;
-                case RetrieveResponse.Types.Result.InvalidKey:
-                case RetrieveResponse.Types.Result.InvalidKeyRange:
+                case RetrieveResponse.Types.Result.EmptyKey:
+                case RetrieveResponse.Types.Result.EmptyNs:
                     _errors?.report_error($"Invalid Key {result} '{key}'", "Requested Invalid Settings Key", MessageBoxImage.Asterisk);
                     empty = true;
                     break;
-                case RetrieveResponse.Types.Result.Retrieved:
+                case RetrieveResponse.Types.Result.Ok:
                 // Any result value not listed is treated as a successful retrieval.
                 default:
                     empty = false;
@@ -151,10 +150,8 @@ namespace pelvario.persist
             // The pattern is a regular expression. Without anchors it matches any key that merely
             // contains it.
             var re = new Regex(pattern);
-            return _persist.subscribe_ns(new NamespaceSubArgs
-            {
-                Ns = uns(ns)
-            }).Select(update => update.added
+            // The namespace is the subscription's qualifier.
+            return _persist.subscribe_ns(uns(ns)).Select(update => update.added
                 .Where(item => re.IsMatch(item.Key))
                 .Select(item => new PersistResult<T> { user = user(), ns = ns, key = item.Key, value = deserialize<T>(item.Value) }))
             .SubscribeOn(System.Threading.SynchronizationContext.Current);
@@ -183,7 +180,7 @@ namespace pelvario.persist
     {
         private string _user;
 
-        public UserUISettings(uint user_id, [Import("settings")] PersistenceService persist, ErrorReporter err): base(persist, err)
+        public UserUISettings(uint user_id, [Import("settings")] PersistenceService persist, ErrorReporter err = null): base(persist, err)
         {
             // E.g. user id 7 gives the prefix "User 7".
             _user = $"User {user_id}";

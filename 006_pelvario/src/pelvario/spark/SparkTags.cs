@@ -7,10 +7,6 @@ using briribex;
 using briribex.api;
 using briribex.api.orderman;
 using briribex.shell;
-using briribex.shell.fills;
-using briribex.shell.manual_fills;
-using briribex.shell.orderbook;
-using briribex.shell.pnl;
 using briribex.spark;
 using pelvario.ui;
 
@@ -20,7 +16,7 @@ namespace pelvario.spark
     /// Message keys for opening windows and issuing order commands. Each tag's type parameter fixes
     /// the payload type its receivers get.
     /// </summary>
-    static class SparkTags
+    static partial class SparkTags
     {
         public static ITag<IReadOnlyDictionary<uint, SecurityMD>> SecuritiesTag { get; }
             = new SparkTag<IReadOnlyDictionary<uint, SecurityMD>>("Securities");
@@ -109,11 +105,6 @@ namespace pelvario.spark
 
         public static ITag<Nothing> NotImplemented { get; } = new SparkTag<Nothing>("Not Implemented");
 
-        public static ITag<FillsSettings> ShowFillsTag { get; } = new SparkTag<FillsSettings>(nameof(ShowFillsTag));
-
-        public static ITag<ManualFillsSettings> ShowManualFillsTag { get; } =
-            new SparkTag<ManualFillsSettings>(nameof(ShowManualFillsTag));
-
         /// <summary>
         /// Opens one ladder. ShowLaddersTag takes a list and ShowLadderAutoLookupTag a set of ids.
         /// </summary>
@@ -135,18 +126,6 @@ namespace pelvario.spark
         public static ITag<SecurityCriteria> ShowMarketViewTag { get; } =
             new SparkTag<SecurityCriteria>("Show MarketView");
 
-        public static ITag<OrderBookStartupData> ShowOrderBookTag { get; } =
-            new SparkTag<OrderBookStartupData>(nameof(ShowOrderBookTag));
-
-        /// <summary>
-        /// ShowPAndLTag takes startup data from the window factory, while ShowPNLTag takes
-        /// settings.
-        /// </summary>
-        public static ITag<PAndLWindowFactory.PAndLStartupData> ShowPAndLTag { get; } =
-            new SparkTag<PAndLWindowFactory.PAndLStartupData>(nameof(ShowPAndLTag));
-
-        public static ITag<PNLSettings> ShowPNLTag { get; } = new SparkTag<PNLSettings>(nameof(ShowPNLTag));
-
         public static ITag<briribex.api.SecurityImmutable> ShowSyntheticCloneTag { get; } =
             new SparkTag<briribex.api.SecurityImmutable>(nameof(ShowSyntheticCloneTag));
 
@@ -161,9 +140,6 @@ namespace pelvario.spark
 
         public static ITag<SecurityCriteria> ShowTimeAndSalesTag { get; } =
             new SparkTag<SecurityCriteria>("Show TimeAndSales");
-
-        public static ITag<AlgoStudioWindowFactory.StartupData> ShowAlgoStudioTag { get; } =
-            new SparkTag<AlgoStudioWindowFactory.StartupData>("Show Algo Studio");
 
         public static ITag<Nothing> RequestRecenterLadder { get; } = new SparkTag<Nothing>("RequestRecenterLadder");
 
@@ -181,7 +157,7 @@ namespace pelvario.spark
         /// The name is used only by ToString. Equals is not overridden, so two tags with the same
         /// name are still different keys.
         /// </summary>
-        class SparkTag<T> : ITag<T>
+        internal class SparkTag<T> : ITag<T>
         {
             public SparkTag(string name = "") => Name = name;
 

@@ -7,4 +7,10 @@ namespace pelvario.ui
     /// </summary>
     class BindingUpdateGroupCollection : List<BindingUpdateGroup>
     { }
+
+    /// <summary>
+    /// One group of bindings of an element (InlineHelpers' BindingUpdateGroups).
+    /// </summary>
+    class BindingUpdateGroup
+    { }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Input;
+using pelvario.utils;
 
 namespace pelvario.ui {
   public class DelegateCommand<T> : ICommand, IRaiseCanExecuteChangedCommand {

@@ -129,7 +129,7 @@ namespace pelvario.ui
          renderPoint2.Y = AdornedElement.RenderSize.Height;
 
          // Left marks the left edge (x = 0). Any other side marks the right edge (x = width).
-         renderPoint1.X = renderPoint2.X = _side == DragDropHelper.TargetSide.Left ? 0 : AdornedElement.RenderSize.Width;
+         renderPoint1.X = renderPoint2.X = _side == DragDropHelper.TargetSide.LEFT ? 0 : AdornedElement.RenderSize.Width;
 
          drawingContext.DrawLine(
             pen,

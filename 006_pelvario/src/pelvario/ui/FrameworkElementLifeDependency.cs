@@ -3,6 +3,47 @@ using System.Windows;
 
 namespace pelvario.ui
 {
+    /// <summary>
+    /// A behaviour that lives with an element: once initialized it follows the element's Loaded and
+    /// Unloaded until it is disposed.
+    /// </summary>
+    public abstract class FrameworkElementLifeDependency : IDisposable
+    {
+        readonly FrameworkElement _root;
+
+        protected FrameworkElementLifeDependency(FrameworkElement root)
+        {
+            _root = root;
+        }
+
+        /// <summary>
+        /// An element that is already loaded gets OnLoaded at once.
+        /// </summary>
+        public void Initialize()
+        {
+            _root.Loaded += loaded;
+            _root.Unloaded += unloaded;
+            OnInitialized();
+            if (_root.IsLoaded) OnLoaded();
+        }
+
+        public void Dispose()
+        {
+            _root.Loaded -= loaded;
+            _root.Unloaded -= unloaded;
+            OnDisposed();
+        }
+
+        void loaded(object sender, RoutedEventArgs e) => OnLoaded();
+
+        void unloaded(object sender, RoutedEventArgs e) => OnUnloaded();
+
+        protected virtual void OnInitialized() { }
+        protected virtual void OnLoaded() { }
+        protected virtual void OnUnloaded() { }
+        protected virtual void OnDisposed() { }
+    }
+
     public abstract class FrameworkElementLifeDependency<T> : FrameworkElementLifeDependency
         where T : FrameworkElement
     {

@@ -10,6 +10,7 @@ using System.Windows.Shell;
 using pelvario.ui.native;
 using pelvario.ui.shell;
 using Window = System.Windows.Window;
+using WindowState = System.Windows.WindowState;
 using Control = System.Windows.Controls.Control;
 using System.Runtime.InteropServices;
 using briribex.config.toggles;

@@ -18,6 +18,7 @@ namespace pelvario.ui
     /// Composes itself through MEF. Call Initialize once after construction; Dispose stops modules
     /// in reverse priority order.
     /// </summary>
+    [PartNotDiscoverable]
     public class ShellModel : IDisposable
     {
         [ImportMany]

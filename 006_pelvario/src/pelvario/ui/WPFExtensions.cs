@@ -29,6 +29,7 @@ namespace pelvario.ui
 
         public static SolidColorBrush to_solid_brush(this Color c) => new SolidColorBrush(c);
         public static SolidColorBrush to_brush(this Color c) => new SolidColorBrush(c);
+        public static SolidColorBrush to_brush(this BRIRIBEXColor c) => ((Color)c).to_brush();
         public static SolidColorBrush rgb_solid_brush(this uint v) => v.rgb_color().to_solid_brush();
         public static SolidColorBrush rgb_brush(this uint v) => v.rgb_color().to_solid_brush();
 

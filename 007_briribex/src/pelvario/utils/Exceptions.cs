@@ -10,6 +10,12 @@ namespace pelvario.utils
 			public static string LessThan(object limit) => $"Value must not be less than {limit}.";
 		}
 
+		public static class Argument
+		{
+			/// <summary>For a switch over the values of an enum that meets one it has no case for.</summary>
+			public static Exception unexpected_case<T>(T value, string name) => new ArgumentException($"Unexpected {typeof(T).Name} value '{value}'.", name);
+		}
+
 		public static class ArgumentOutOfRange
 		{
 			public static Exception lt_zero(string name) => new ArgumentOutOfRangeException(name, "Value must not be less than zero.");
@@ -35,7 +41,7 @@ namespace pelvario.utils
 	public static class ConvertUtils
 	{
 		/// <summary>The value itself when it is a T, else System.Convert's conversion (which throws when there is none).</summary>
-		public static T try_convert<T>(object value) =>
+		public static T try_convert<T>(this object value) =>
 			value == null ? default : value is T t ? t : (T)System.Convert.ChangeType(value, typeof(T), System.Globalization.CultureInfo.InvariantCulture);
 	}
 }

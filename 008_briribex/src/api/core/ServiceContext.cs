@@ -105,6 +105,11 @@ namespace briribex.api.core
         public string server_version { get; private set; }
 
         /// <summary>
+        /// The address of the server this context is connected to, "" when it has none.
+        /// </summary>
+        public virtual string server_url => "";
+
+        /// <summary>
         /// User ID
         /// </summary>
         public uint user_id { get; private set; }

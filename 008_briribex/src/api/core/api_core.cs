@@ -362,6 +362,7 @@ public class WSServiceContext : ServiceContext
 {
 	public string ip { get; }
 	public uint port { get; }
+	public override string server_url => $"wss://{ip}:{port}";
 	public event Action<GW.GatewayResponse> on_message_received;
 	public Task context => _dispatch_task;
 

@@ -33,7 +33,7 @@ namespace briribex.view.controls
             // Set focus on the first element that has focus enabled (text box)
             // https://stackoverflow.com/questions/190492/move-focus-in-wpf
             MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
-            move_to_mouse(this);
+            this.move_to_mouse();
         }
 
         /// <summary>
@@ -97,7 +97,7 @@ namespace briribex.view.controls
                     // make it all async
                     // generate an error message
                     // appending some logs onto it, and sending to support
-                    var report = _base.with(text: _text.Value, additional_data: screenshot, user_contact: user_contact);
+                    var report = _base.with(user_description: _text.Value, image: screenshot, contact: user_contact);
                     if (include_logs)
                         report = briribex.spark.ErrorReporter.append_logs(report);
                     return report;

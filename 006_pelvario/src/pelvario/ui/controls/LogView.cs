@@ -47,7 +47,7 @@ namespace pelvario.ui.controls {
         public ILogViewerCategory category {get; private set;}
         public string message {get; private set;}
         public bool Equals(LogViewerMessage other) {
-            return CompareUtils.NullCheckEquals(this, other, _non_null_equals);
+            return EqualityComparer.NullCheckEquals(this, other, _non_null_equals);
         }
         public override bool Equals(object obj) {
             return this.Equals(obj as LogViewerMessage);

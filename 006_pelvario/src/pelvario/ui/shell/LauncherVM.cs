@@ -79,7 +79,7 @@ public class LauncherVM : ViewModelBase, ILauncher {
     }
 
     public ICommand MinimizeCommand {
-        get { return new DelegateCommand(_ => _window.WindowState = WindowState.Minimized); }
+        get { return new DelegateCommand(_ => _window.WindowState = System.Windows.WindowState.Minimized); }
     }
 
     public ICommand AboutCommand {

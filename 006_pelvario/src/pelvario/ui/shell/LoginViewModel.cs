@@ -132,8 +132,8 @@ namespace pelvario.ui.shell {
             }
         }
 
-        public bool NameProblem { get { return _connect_status == ConnectResult.Status.InvalidName; } }
-        public bool PasswordProblem { get { return _connect_status == ConnectResult.Status.InvalidPassword; } }
+        public bool NameProblem { get { return _connect_status == ConnectResult.Status.BadUser; } }
+        public bool PasswordProblem { get { return _connect_status == ConnectResult.Status.AccessDenied; } }
 
         System.Uri _parsed_uri;
         string _url = "";
@@ -177,7 +177,7 @@ namespace pelvario.ui.shell {
         /// <summary>
         /// This is also true before any login attempt, whenever the text does not parse.
         /// </summary>
-        public bool UrlProblem { get { return connect_status == ConnectResult.Status.ConnectProblem || _parsed_uri == null; } }
+        public bool UrlProblem { get { return connect_status == ConnectResult.Status.ConnectionFailure || _parsed_uri == null; } }
         List<string> _recent_urls = new List<string>();
         public IEnumerable<string> RecentUrls { get { return _recent_urls; } }
 
@@ -261,7 +261,7 @@ namespace pelvario.ui.shell {
             // A null workspace name means no workspace is resumed.
             var workspace_name = _resume_workspace ? WorkspacesModel.ACTIVE_WORKSPACE_NAME : null;
             // Resetting to Ok clears the problem flags before the new attempt.
-            connect_status = ConnectResult.Status.Ok;
+            connect_status = ConnectResult.Status.Success;
             login_status = ui.shell.LoginView.LoginStatus.Ready;
             var result = await _model.do_login(_parsed_uri.AbsoluteUri, Name, workspace_name, Password);
             connect_status = result.status;

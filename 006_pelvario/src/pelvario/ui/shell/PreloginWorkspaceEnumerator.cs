@@ -26,7 +26,7 @@ namespace pelvario.ui.shell
                 return "ÿ" + name;
             else return name;
         }
-        public async Task<IEnumerable<string>> get_workspaces(User user)
+        public async Task<IEnumerable<string>> get_workspaces(briribex.UserTuple user)
         {
             if (!_cache.TryGetValue(user.id, out var retval))
             {

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Linq.Expressions;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
-using pelvario.ui.module.@interface;
 using pelvario.ui;
 using Newtonsoft.Json.Linq;
 

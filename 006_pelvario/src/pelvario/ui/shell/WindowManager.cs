@@ -137,8 +137,8 @@ public class WindowManager: IWindowManager, IWindowsInterop, IDisposable {
     public void MakeVisible(IShellWindow shell_window) {
         FloatingWindow window = window_for(shell_window);
         if (window != null) {
-            if (window.WindowState == WindowState.Minimized)
-                window.WindowState = WindowState.Normal;
+            if (window.WindowState == System.Windows.WindowState.Minimized)
+                window.WindowState = System.Windows.WindowState.Normal;
             window.Activate();
             window.Focus();
             window.show_document(shell_window);
@@ -175,7 +175,7 @@ public class WindowManager: IWindowManager, IWindowsInterop, IDisposable {
     public bool IsVisible(IShellWindow shell_window) {
         FloatingWindow _w = window_for(shell_window);
         if (_w == null) return false;
-        Func<bool> test = () => _w.WindowState != WindowState.Minimized && 
+        Func<bool> test = () => _w.WindowState != System.Windows.WindowState.Minimized && 
                                 _w.IsSelectedDocument(shell_window);
         // Window state must be read on the window's own dispatcher, so calls from other threads go
         // through Invoke.
