@@ -7,7 +7,6 @@ using briribex;
 using briribex.api.admin;
 using briribex.api.core;
 using briribex.utils;
-using C = briribex.api.unified.Constants;
 
 namespace pelvario.spark
 {
@@ -48,11 +47,11 @@ namespace pelvario.spark
 
             // Wheel users get a live table of every user they may access. Admin updates without
             // data are skipped. Other users get a fixed table holding only themselves.
-            all_user_tuples = user.permissions == UserTuple.Permissions.Wheel
+            all_user_tuples = user.permissions == UserTuple.Permissions.Admin
                 ? service.subscribei_admin_data().Select(u => u.all.TryFirst()).Where(ad => ad.HasValue).Select(ad =>
                         ad.Value.Users.Where(u => user.can_access_user_data(u.Id))
                             .Select(u => new UserTuple(u.Id, u.Name)).ToDictionary(UserTuple.key_fn))
-                    .Table(UserTuple.key_fn).Cache(UserTuple.key_fn)
+                    .Table(UserTuple.key_fn).Cache()
                 : Observable.Return(TableUpdate<UserTuple, uint>.mk_empty(UserTuple.key_fn)
                     .with_added(new[] { user }));
 
@@ -75,13 +74,13 @@ namespace pelvario.spark
         /// current map, and the filter is re-applied as the map changes.
         /// </summary>
         public IObservable<Update<T, TKey>> permission_filter<T, TKey>(IObservable<Update<T, TKey>> positions,
-            Func<T, uint> get_account_id) where TKey : IEquatable<TKey> => user.permissions == UserTuple.Permissions.Wheel
+            Func<T, uint> get_account_id) where TKey : IEquatable<TKey> => user.permissions == UserTuple.Permissions.Admin
             ? positions
             : positions.Filter(on_accounts.Select(map => new Func<T, bool>(p => map.ContainsKey(get_account_id(p)))));
 
 
         public IObservable<Update<T, TKey>> permission_filter<T, TKey>(IObservable<Update<T, TKey>> positions,
-            Func<T, string> get_account_name) where TKey : IEquatable<TKey> => user.permissions == UserTuple.Permissions.Wheel
+            Func<T, string> get_account_name) where TKey : IEquatable<TKey> => user.permissions == UserTuple.Permissions.Admin
             ? positions
             : positions.Filter(on_accounts.Select(map =>
             {
@@ -100,7 +99,7 @@ namespace pelvario.spark
 
         public void Dispose() => Disposable.dispose(ref _dispose);
 
-        public bool is_wheel() => user.permissions == UserTuple.Permissions.Wheel;
+        public bool is_wheel() => user.permissions == UserTuple.Permissions.Admin;
 
 #pragma warning disable 169, 649
 
