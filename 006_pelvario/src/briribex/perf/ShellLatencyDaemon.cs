@@ -63,11 +63,12 @@ namespace briribex.perf
 		/// When several ticks arrive in one update, only the last one is reported. An empty update
 		/// sends nothing.
 		/// </summary>
-		private void on_tick(StreamItems<TickImmutable> update)
+		private void on_tick(Update<TickImmutable, int> update)
 		{
-			if (update.items.Any())
+			var items = update.added.Concat(update.changed);
+			if (items.Any())
 			{
-				var step = update.items.Last();
+				var step = items.Last();
 				_service.report_async(new Report
 				{
 					HostName	= _hostname,
