@@ -1,4 +1,5 @@
 using System;
+using pelvario.utils;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
