@@ -38,7 +38,7 @@ namespace pelvario.spark
 
             on_orders = securities.join(order_service.subscribei_orders(), o => o.Def.SecurityKey)
                                   .Table().Replay(1).RefCount();
-            on_fills = securities.join(order_service.subscribei_fills(), f => f.SecurityKey)
+            _on_fills = securities.join(order_service.subscribei_fills(), f => f.SecurityKey)
                                  .Table().Replay(1).RefCount();
             _on_positions = admin_model.permission_filter(
                                 securities.join(position_service.subscribei_position_data(), p => p.SecurityId),
@@ -58,7 +58,7 @@ namespace pelvario.spark
             // activity log.
             _dispose = Disposable.Create(
                 on_orders.Subscribe(t => _orders_state = t.state),
-                on_fills.Skip(1).Subscribe(t => { foreach (var f in t.added) _log_fill(f.Item1, f.Item2); }));
+                _on_fills.Skip(1).Subscribe(t => { foreach (var f in t.added) _log_fill(f.Item1, f.Item2); }));
         }
 
         public AdminModel admin_model { get; }
@@ -69,11 +69,6 @@ namespace pelvario.spark
         /// Every order of the user, keyed by order key, with its security (null while unknown).
         /// </summary>
         public IObservable<TableUpdate<(SecurityImmutable? security, OrderRecordImmutable), uint>> on_orders { get; }
-
-        /// <summary>
-        /// Every fill of the user's orders, keyed by fill key, with its security.
-        /// </summary>
-        public IObservable<TableUpdate<(SecurityImmutable? security, FillImmutable), string>> on_fills { get; }
 
         public IObservable<TableUpdate<ManualFillTuple, int>> on_manual_fill_tuples { get; }
 
@@ -169,6 +164,10 @@ namespace pelvario.spark
         readonly OrderService _order_service;
         readonly PositionService _position_service;
         readonly IObservable<TableUpdate<(SecurityImmutable?, PositionUnitImmutable), int>> _on_positions;
+        /// <summary>
+        /// Every fill of the user's orders, keyed by fill key, with its security.
+        /// </summary>
+        readonly IObservable<TableUpdate<(SecurityImmutable? security, FillImmutable), string>> _on_fills;
         IReadOnlyDictionary<uint, (SecurityImmutable? security, OrderRecordImmutable)> _orders_state;
         IDisposable _dispose;
     }
