@@ -21,7 +21,7 @@ namespace sparkd
     class BasePositionService : AuthenticatedBasePositionServiceBase
     {
         readonly Store _store;
-        readonly StatementsPublisher _statements;
+        StatementsPublisher _statements;   // not readonly: its string-key counter lives in the struct
 
         public BasePositionService(ServiceContext context, Store store) : base(context)
         {

@@ -16,7 +16,7 @@ namespace sparkd
     {
         readonly Store _store;
         readonly OrdersPublisher _orders;
-        readonly FillsPublisher _fills;
+        FillsPublisher _fills;   // not readonly: its string-key counter lives in the struct
         readonly Rows<uint> _shown = new Rows<uint>();
         uint _next_rfq = 1;
 

@@ -1,0 +1,113 @@
+// The bus (libspark stand-in) through the project's own ServiceContext, server bases and clients. Each bus is made
+// from QuickbusNodeCfg bytes, as 009 TestRunner.create_service_context does, so no process config is read.
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Linq;
+using System.Reactive.Linq;
+using System.Reactive.Threading.Tasks;
+using System.Threading.Tasks;
+using briribex.api;
+using briribex.api.core;
+using briribex.api.md;
+using briribex.api.orderman;
+using briribex.api.test;
+using briribex.config;
+using NUnit.Framework;
+using ProtoBuf;
+
+namespace tests
+{
+    public class BusTests
+    {
+        /// <summary>A ServiceContext on a new bus of its own; linked to the node at parent_port when given.</summary>
+        internal static ServiceContext node(int parent_port = 0)
+        {
+            var cfg = parent_port == 0 ? new QuickbusNodeCfg { reconnect_period_secs = 1 } : new QuickbusNodeCfg { parent_host = "127.0.0.1", parent_port = (uint)parent_port };
+            var ms = new MemoryStream();
+            Serializer.Serialize(ms, cfg);
+            return new ServiceContext(ApiNativeMethods.api_create_quickbus(ms.ToArray(), ms.Length));
+        }
+
+        class Shout : ShoutServiceBase
+        {
+            public Shout(ServiceContext c) : base(c) { }
+            public override Task<ShoutResponse> upper(ShoutRequest r) => Task.FromResult(new ShoutResponse { MSG = r.Msg.ToUpperInvariant() });
+        }
+
+        class Hello : HelloServiceBase
+        {
+            GreetingsPublisher _greetings;
+            public Hello(ServiceContext c) : base(c) { _greetings = make_greetings_publisher(); }
+            public override Task<HelloResponse> say_hello(HelloRequest r)
+            {
+                _greetings.append(new HelloLog { Myid = r.Name, Message = "Hello " + r.Name });
+                return Task.FromResult(new HelloResponse { Message = "Hello " + r.Name });
+            }
+            public override Task<HelloResponse> yell_hello(HelloRequest r) => throw new NotImplementedException();
+        }
+
+        ServiceContext ctx;
+        [SetUp] public void bus() => ctx = node();
+        [TearDown] public void destroy() => ApiNativeMethods.api_destroy_quickbus(ctx.zalsator);
+
+        [Test]
+        public void rpc_is_answered_in_one_process()
+        {
+            using var server = new Shout(ctx);
+            Assert.That(ctx.locate<ShoutService>().upper(new ShoutRequest { Msg = "hi there" }).MSG, Is.EqualTo("HI THERE"));
+        }
+
+        [Test]
+        public void rpc_without_server_gets_no_server()
+        {
+            using var server = new Shout(ctx);
+            var r = ctx.locate<ShoutService>("elsewhere").upper_async(new ShoutRequest { Msg = "x" }).Result;
+            Assert.That(r.code, Is.EqualTo(ApiError.NoServer));
+        }
+
+        [Test]
+        public void subscriber_gets_snapshot_then_change()
+        {
+            using var server = new Hello(ctx);
+            var hello = ctx.locate<HelloService>();
+            hello.say_hello(new HelloRequest { Name = "ann" });
+            var updates = new BlockingCollection<Update<HelloLog, string>>();
+            using var sub = hello.subscribe_greetings().Subscribe(updates.Add);
+            Assert.That(updates.TryTake(out var snapshot, 5000));
+            Assert.That(snapshot.all.Select(g => g.Message), Is.EqualTo(new[] { "Hello ann" }));
+            hello.say_hello(new HelloRequest { Name = "bob" });
+            Assert.That(updates.TryTake(out var change, 5000));
+            Assert.That(change.added.Select(g => g.Message), Is.EqualTo(new[] { "Hello bob" }));
+            Assert.That(change.all.Count(), Is.EqualTo(2));
+        }
+
+        /// <summary>Two linked processes (issue 5) and sparkd's answers to the project's clients (issue 8).</summary>
+        [Test]
+        public void linked_sparkd_logs_in_lists_securities_and_fills_crossing_orders()
+        {
+            using var s = new Sparkd();
+            var remote = node(s.port);
+            try
+            {
+                Assert.That(remote.login("admin", "admin").Result.success, s.output);
+                var es = remote.locate<MarketDataService>().get_securities(new SecuritiesRequest { Symbol = "ES" }).Security;
+                var esh7 = es.Single(x => x.Glbx?.SecurityDesc == "ESH7");
+                var orders = remote.locate<OrderService>();
+                var fills = orders.subscribe_fills().Where(u => u.all.Count() == 2).FirstAsync().Timeout(TimeSpan.FromSeconds(10)).ToTask();
+                Response order(Side side, double price) => orders.create_order(new Create
+                {
+                    Price = price, Quantity = 2,
+                    NewOrder = new OrderDefinition { SecurityKey = esh7.Id, Side = side, AccountId = 1, Algo = "{ \"@type\": \"Limit\" }" },
+                });
+                var sell = order(Side.Sell, 4500.25);
+                var buy = order(Side.Buy, 4500.5);
+                Assert.That((sell.ErrorCode, buy.ErrorCode), Is.EqualTo((OrderError.Ok, OrderError.Ok)), buy.Msg);
+                var both = fills.Result.all.OrderBy(f => f.OrderKey).ToList();
+                Assert.That(both.Select(f => f.OrderKey), Is.EqualTo(new[] { sell.OrderKey, buy.OrderKey }));
+                Assert.That(both.Select(f => (f.LastPrice, f.LastShares)), Is.All.EqualTo((4500.25, 2.0)));
+            }
+            finally { ApiNativeMethods.api_destroy_quickbus(remote.zalsator); }
+        }
+    }
+}

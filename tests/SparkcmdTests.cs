@@ -1,0 +1,224 @@
+// The sparkcmd verbs run as a user runs them (bin/sparkcmd -ConfigServer <client conf> <verb> ...) against one sparkd.
+// The verbs that read keys (password, ESC) run in a pseudo-terminal through util-linux `script`.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using briribex.api;
+using briribex.api.orderman;
+using NUnit.Framework;
+
+namespace tests
+{
+    /// <summary>bin/sparkcmd as a child process; its stdout and stderr together in output. Ctrl+C (SIGINT) works as in a
+    /// user's shell even when the test runner was started with it ignored (a background job).</summary>
+    sealed class Sparkcmd : IDisposable
+    {
+        readonly Process _p;
+        readonly StringBuilder _out = new StringBuilder();
+
+        public Sparkcmd(Sparkd s, string args, bool pty = false, string conf = null)
+        {
+            var cmd = $"{Path.Combine(s.root, "bin", "sparkcmd")} -ConfigServer {conf ?? s.client_conf} {args}";
+            var start = pty ? new ProcessStartInfo("script", new[] { "-qfec", cmd, "/dev/null" }) : new ProcessStartInfo("/bin/sh", new[] { "-c", "exec env --default-signal=INT " + cmd });
+            start.RedirectStandardInput = start.RedirectStandardOutput = start.RedirectStandardError = true;
+            start.WorkingDirectory = Path.GetTempPath();
+            _p = new Process { StartInfo = start };
+            DataReceivedEventHandler keep = (_, e) => { if (e.Data != null) lock (_out) _out.AppendLine(e.Data); };
+            _p.OutputDataReceived += keep;
+            _p.ErrorDataReceived += keep;
+            _p.Start();
+            _p.BeginOutputReadLine();
+            _p.BeginErrorReadLine();
+        }
+
+        public int pid => _p.Id;
+        public string output { get { lock (_out) return _out.ToString(); } }
+
+        public Sparkcmd write(string text) { _p.StandardInput.Write(text); _p.StandardInput.Flush(); return this; }
+
+        public Sparkcmd wait_for(string text, int seconds = 20)
+        {
+            for (var until = DateTime.UtcNow.AddSeconds(seconds); !output.Contains(text); Thread.Sleep(50))
+            {
+                if (_p.HasExited) { _p.WaitForExit(); Assert.That(output, Does.Contain(text)); break; }
+                Assert.That(DateTime.UtcNow, Is.LessThan(until), $"no \"{text}\" in:\n{output}");
+            }
+            return this;
+        }
+
+        /// <summary>Closes stdin and waits for the exit code.</summary>
+        public int exit(int seconds = 30)
+        {
+            _p.StandardInput.Close();
+            Assert.That(_p.WaitForExit(seconds * 1000), $"still running:\n{output}");
+            _p.WaitForExit();
+            return _p.ExitCode;
+        }
+
+        public void Dispose()
+        {
+            if (!_p.HasExited) _p.Kill(true);
+            _p.Dispose();
+        }
+    }
+
+    public class SparkcmdTests
+    {
+        Sparkd s;
+        string dir;
+
+        [OneTimeSetUp]
+        public void start()
+        {
+            s = new Sparkd();
+            dir = Directory.CreateTempSubdirectory("sparkcmd-").FullName;
+            // one ESM7 (key 2) order resting on each side, for mbo and orderstress
+            var ctx = BusTests.node(s.port);
+            Assert.That(ctx.login("admin", "admin").Result.success, s.output);
+            var orders = ctx.locate<OrderService>();
+            foreach (var (side, price) in new[] { (Side.Buy, 4500.0), (Side.Sell, 4501.0) })
+                Assert.That(orders.create_order(new Create
+                {
+                    Price = price, Quantity = 3,
+                    NewOrder = new OrderDefinition { SecurityKey = 2, Side = side, AccountId = 1, Algo = "{ \"@type\": \"Limit\" }" },
+                }).ErrorCode, Is.EqualTo(OrderError.Ok));
+            briribex.api.core.ApiNativeMethods.api_destroy_quickbus(ctx.zalsator);
+        }
+
+        [OneTimeTearDown]
+        public void stop()
+        {
+            s?.Dispose();
+            if (dir != null) Directory.Delete(dir, true);
+        }
+
+        (int code, string output) run(string args, string input = null, bool pty = false, string conf = null)
+        {
+            using var c = new Sparkcmd(s, args, pty, conf);
+            if (input != null) c.write(input);
+            return (c.exit(), c.output);
+        }
+
+        [Test]
+        public void configcheck_prints_the_section_of_a_conf_file()
+        {
+            var conf = Path.Combine(dir, "my.conf");
+            File.WriteAllText(conf, "[briribex.config.System]\ndata_path 8 = \"/tmp/mine/\"\n");
+            var (code, output) = run("configcheck briribex.config.System", conf: conf);
+            Assert.That(code, Is.EqualTo(0));
+            Assert.That(output, Does.Contain("[briribex.config.System]").And.Contain("data_path 8 = \"/tmp/mine/\""));
+        }
+
+        [Test]
+        public void servicetest_user_lists_the_users()
+        {
+            var (code, output) = run("servicetest --user");
+            Assert.That(code, Is.EqualTo(0));
+            Assert.That(output, Does.Contain("\"login\": \"admin\"").And.Contain("\"login\": \"testuser\""));
+        }
+
+        [Test]
+        public void tail_prints_the_securities_stream()
+        {
+            using var c = new Sparkcmd(s, "tail -m MarketDataService.securities");
+            c.wait_for("ESH7-ESM7");
+            Assert.That(c.output, Does.Contain("added: [ESH7, ESM7"));
+        }
+
+        [Test]
+        public void mbo_prints_the_resting_orders()
+        {
+            var (code, output) = run("mbo -k 2");
+            Assert.That(code, Is.EqualTo(0));
+            Assert.That(output, Does.Contain("Order data for 2"));
+            Assert.That(output, Does.Contain("\"price\": 4501, \"size\": 3").And.Contain("\"price\": 4500, \"size\": 3"));
+        }
+
+        [Test]
+        public void orderstress_places_orders_at_the_quoted_prices()
+        {
+            var (code, output) = run("orderstress -d 2 -q 1 -s 10", "admin\nadmin\n");
+            Assert.That(code, Is.EqualTo(3), output);
+            Assert.That(output, Does.Contain("ESM7").And.Contain("Sell 1 at 4501.25").And.Contain("Buy 1 at 4499.75"));
+        }
+
+        [Test]
+        public void rfq_gets_a_quote_id()
+        {
+            var (code, output) = run("rfq -u admin -a HOUSE -s ESH7 -q 5 --buy", "admin\r", pty: true);
+            Assert.That(code, Is.EqualTo(0), output);
+            Assert.That(output, Does.Match("RFQ succeeded, exchange quote ID: Q\\d+"));
+        }
+
+        [Test]
+        public void rfq_refuses_an_unknown_account()
+        {
+            var (code, output) = run("rfq -u admin -a NOSUCH -s ESH7 -q 5 --buy", "admin\r", pty: true);
+            Assert.That(code, Is.EqualTo(255));
+            Assert.That(output, Does.Contain("Invalid account \"NOSUCH\"."));
+        }
+
+        [Test]
+        public void uds_defines_the_spread()
+        {
+            var (code, output) = run("uds -u admin -a HOUSE --combo -s ESH7 CLG7 -q 1 -1", "admin\r", pty: true);
+            Assert.That(code, Is.EqualTo(0), output);
+            Assert.That(output, Does.Contain("UDS request succeeded: UD:+1ESH7,-1CLG7"));
+        }
+
+        [Test]
+        public void uds_json_runs_the_test_case()
+        {
+            var json = Path.Combine(dir, "uds.json");
+            File.WriteAllText(json, "{ \"description\": \"ES against ZN\", \"success\": true, \"user\": \"admin\", \"account\": \"HOUSE\","
+                + " \"combo\": { \"legs\": [ { \"security\": \"ESH7\", \"quantity\": 1 }, { \"security\": \"ZNH7\", \"quantity\": -2 } ] } }");
+            var (code, output) = run($"uds-json {json}", "admin\r", pty: true);
+            Assert.That(code, Is.EqualTo(0), output);
+            Assert.That(output, Does.Contain("UD:+1ESH7,-2ZNH7").And.Contain("Test succeeded."));
+        }
+
+        [Test]
+        public void mds_summary_counts_the_securities()
+        {
+            using var c = new Sparkcmd(s, "mds -s", pty: true);
+            c.wait_for("Press ESC").write("\x1b").wait_for("Please enter command:").write("summary\r").wait_for("total securities.").write("quit\r");
+            Assert.That(c.exit(), Is.EqualTo(0), c.output);
+            var read = Regex.Match(c.output, @"Read (\d+) securities\.").Groups[1].Value;
+            Assert.That(c.output, Does.Contain($"{read} total securities.").And.Contain("Glbx: Future (5)"));
+        }
+
+        [Test]
+        public void script_runs_a_line_on_the_script_server()
+        {
+            using var server = new Sparkcmd(s, "script -s");
+            string output = "";
+            for (var until = DateTime.UtcNow.AddSeconds(20); !output.Contains(">>> 3") && DateTime.UtcNow < until; Thread.Sleep(200))
+                output = run("script", "1+2\n#q\n").output;
+            Assert.That(output, Does.Contain(">>> 3"));
+        }
+
+        [Test]
+        public void history_parsefile_prints_the_mbo_message()
+        {
+            var file = Path.Combine(dir, "mbo.txt");
+            File.WriteAllText(file, "8=FIX.4.4\u00019=120\u000135=X\u000134=7\u000152=20240102-13:45:30.123\u000175=20240102\u0001268=1\u0001"
+                + "279=0\u0001269=0\u000148=1001\u000155=ESH4\u0001270=475025\u0001271=3\u000137=8123\u000110=000\u0001\n");
+            var (code, output) = run($"history --parsefile {file}");
+            Assert.That(code, Is.EqualTo(0));
+            Assert.That(output, Does.Contain("\"orderId\": \"8123\", \"securityId\": 1001, \"symbol\": \"ESH4\", \"mdEntryType\": \"BID\""));
+        }
+
+        [Test]
+        public void apidatabridge_runs_until_sigint()
+        {
+            using var c = new Sparkcmd(s, "apidatabridge -n user -p pass");
+            c.wait_for("Web Api data bridge started");
+            Process.Start("kill", new[] { "-INT", c.pid.ToString() }).WaitForExit();
+            Assert.That(c.exit(), Is.EqualTo(0));
+            Assert.That(c.output, Does.Contain("Web Api data bridge stopped"));
+        }
+    }
+}
