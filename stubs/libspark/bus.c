@@ -53,6 +53,16 @@ static void free_sub(sub_t *s)
     free(s->type); free(s->squal); free(s->method); free(s->mqual); free(s);
 }
 
+/* the reply to a client's call was delivered: its next waiting call goes out */
+static void client_next(client_t *cl)
+{
+    call_t *c = cl->waiting;
+    if (!(cl->busy = c != NULL)) return;
+    cl->waiting = c->next; c->next = NULL;
+    sp_route_call(cl->bus, c, cl->type, cl->qual, c->frame, c->len);
+    free(c->frame); c->frame = NULL;
+}
+
 static void *run(void *arg)
 {
     bus_t *b = arg;
@@ -73,6 +83,9 @@ static void *run(void *arg)
         }
         case J_REPLY:
             if (j->cb) j->cb(j->data, j->len, j->extra);
+            pthread_mutex_lock(&b->mu);
+            if (j->client) client_next(j->client);
+            pthread_mutex_unlock(&b->mu);
             break;
         case J_EVENT:
             if (!j->sub->dead) j->sub->cb(j->ev, j->n ? (change_t *)j->data : NULL, j->n, j->sub->extra);
@@ -318,7 +331,8 @@ EXPORT void api_client_destroy(client_t *c)
     for (call_t *k = c->bus->calls; k; k = k->next)
         if (k->client == c) { k->client = NULL; k->cb = NULL; }
     for (job_t *j = c->bus->qh; j; j = j->next)
-        if (j->kind == J_REPLY && j->client == c) j->cb = NULL;
+        if (j->kind == J_REPLY && j->client == c) { j->cb = NULL; j->client = NULL; }
+    for (call_t *k = c->waiting, *next; k; k = next) { next = k->next; free(k->frame); free(k); }
     pthread_mutex_unlock(&c->bus->mu);
     free(c->type); free(c->qual); free(c);
 }
@@ -334,7 +348,15 @@ EXPORT void api_client_send(client_t *cl, const uint8_t *buf, int len, pb_cb cb,
     call_t *c = calloc(1, sizeof *c);
     c->bus = b; c->client = cl; c->cb = cb; c->extra = extra;
     pthread_mutex_lock(&b->mu);
-    sp_route_call(b, c, cl->type, cl->qual, buf, len > 0 ? len : 0);
+    if (cl->busy) {   /* after the reply to the call before it, so a reply's effects come first */
+        c->frame = dupmem(buf, len > 0 ? len : 0); c->len = len > 0 ? len : 0;
+        call_t **pp = &cl->waiting;
+        while (*pp) pp = &(*pp)->next;
+        *pp = c;
+    } else {
+        cl->busy = 1;
+        sp_route_call(b, c, cl->type, cl->qual, buf, len > 0 ? len : 0);
+    }
     pthread_mutex_unlock(&b->mu);
 }
 

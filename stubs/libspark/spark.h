@@ -50,10 +50,11 @@ typedef void (*sub_cb)(int32_t event, const change_t *changes, int32_t count, vo
 typedef struct bus bus_t;
 typedef struct peer { struct peer *next; bus_t *bus; int fd, dead, is_parent; } peer_t;
 typedef struct server { struct server *next, *newer; bus_t *bus; char *type, *qual; rpc_cb cb; void *extra; } server_t;
-typedef struct client { bus_t *bus; char *type, *qual; } client_t;
+/* a client's calls go out one at a time, in order: the next waits in `waiting` until the reply to the last is delivered */
+typedef struct client { bus_t *bus; char *type, *qual; int busy; struct call *waiting; } client_t;
 /* one RPC in flight: answered to cb (local caller) or to `from` (a peer), forwarded to `to` */
 typedef struct call { struct call *next; bus_t *bus; uint32_t id, from_id; int32_t req_id;
-                      client_t *client; pb_cb cb; void *extra; peer_t *from, *to; } call_t;
+                      client_t *client; pb_cb cb; void *extra; peer_t *from, *to; uint8_t *frame; size_t len; } call_t;
 enum { SRC_NONE, SRC_LOCAL, SRC_PEER };
 /* one subscription: its sink is cb (local) or `from` (a peer); its source a local stream or src_peer */
 typedef struct sub { struct sub *next; bus_t *bus; uint32_t id, from_id; char *type, *squal, *method, *mqual;
