@@ -95,7 +95,7 @@ namespace pelvario.persist
         {
             if (!result.success)
             {
-                _errors?.report_error($"There was an error communicating with the settings server: '{result.error_message}'", "Failed to retrieve settings from the server");
+                report_failure();
                 empty = true;
                 return;
             }
@@ -108,7 +108,7 @@ namespace pelvario.persist
                     break;
                 case RetrieveResponse.Types.Result.EmptyKey:
                 case RetrieveResponse.Types.Result.EmptyNs:
-                    _errors?.report_error($"Invalid Key {result} '{key}'", "Requested Invalid Settings Key", MessageBoxImage.Asterisk);
+                    report_invalid_key();
                     empty = true;
                     break;
                 case RetrieveResponse.Types.Result.Ok:
@@ -117,6 +117,9 @@ namespace pelvario.persist
                     empty = false;
                     break;
             }
+            // The reports are methods of their own, so check_error runs where WPF is absent (sparkcmd settingsmanager on Linux).
+            void report_failure() => _errors?.report_error($"There was an error communicating with the settings server: '{result.error_message}'", "Failed to retrieve settings from the server");
+            void report_invalid_key() => _errors?.report_error($"Invalid Key {result} '{key}'", "Requested Invalid Settings Key", MessageBoxImage.Asterisk);
         }
 
         public async Task<IEnumerable<PersistResult<T>>> query<T>(string ns, string pattern)
