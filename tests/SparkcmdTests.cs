@@ -212,6 +212,21 @@ namespace tests
         }
 
         [Test]
+        public void test_runs_a_group_of_spark_test()
+        {
+            var (code, output) = run("test KeyedCollectionTests");
+            Assert.That(code, Is.EqualTo(0), output);
+            Assert.That(output, Does.Contain("Total tests: 1.  Passed: 1."));
+        }
+
+        [Test]
+        public void settingsmanager_lists_the_users_and_their_workspaces()
+        {
+            using var c = new Sparkcmd(s, "settingsmanager", pty: true);
+            c.wait_for("testuser").write("1").wait_for("Workspace Descriptions");
+        }
+
+        [Test]
         public void apidatabridge_runs_until_sigint()
         {
             using var c = new Sparkcmd(s, "apidatabridge -n user -p pass");
