@@ -17,8 +17,6 @@ using pelvario.ui.settings;
 using pelvario.ui.spark;
 using ProtoBuf;
 using PAndLWindow = pelvario.spark.PAndLWindow;
-using static briribex.spark.SparkCommands.ShowPAndL;
-using static briribex.spark.SparkTags;
 using static pelvario.spark.SparkTags;
 using static pelvario.ui.settings.GridSettingsHelper;
 

@@ -83,7 +83,7 @@ namespace briribex.shell {
 				() => {
 					// Seeds the mirror with the initial columns before the change handler is
 					// attached. Later edits are applied on top of this.
-					var content = new PNLView(_bus, settings.instrument, _orders_model, settings);  cached_columns = cached_columns.AddRange(content._grid.Columns);
+					var content = new PNLView();  cached_columns = cached_columns.AddRange(content._grid.Columns);
 					content._grid.Columns.CollectionChanged += (s, e) => {
 						switch (e.Action) {
 						case NotifyCollectionChangedAction.Add:
@@ -108,7 +108,8 @@ namespace briribex.shell {
 							break;
 						}
 					};
-					var vm = new PNLVM(settings.instrument);
+					var vm = new PNLVM(_bus, _orders_model, settings);
+					content.DataContext = vm;
 					var menu_display_vm = new SparkMenuDisplayVM(settings.menu_display);
 
 					// Errors while pushing the VM sort order to the columns are swallowed, so a
@@ -124,7 +125,7 @@ namespace briribex.shell {
 					// direction.
 					var view_sorting_subscription = content.sorting_hierarchy_changed.Subscribe(sh => vm.sorting_hierarchy = sh.Select(s => (s.Item1, s.Item3)).ToList());
 
-					var settings_subscription = settings_manager.settings_changed.Subscribe(s => {
+					var settings_subscription = settings_manager.subscribe_current().Subscribe(s => {
 						vm.load_from(s);
 						// ToDictionary throws on duplicate ids, so settings with a repeated column
 						// id fail here.
@@ -176,7 +177,7 @@ namespace briribex.shell {
 							filters: filters_states,
 							grid: save_settings.grid.@with(
 								columns: grid_columns_settings,
-								grid_background_color: vm.grid_background_color.rgb_color()
+								background: vm.grid_background_color.rgb_color()
 							),
 							calculation_type: calculation_type,
 							header_row_display: vm.header_row_display,

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Reactive.Linq;
 using System.Text.RegularExpressions;
 using briribex.api;
-using briribex.shell.time_and_sales;
 using pelvario.spark;
 using pelvario.ui;
 using pelvario.ui.spark;
@@ -16,7 +15,6 @@ using pelvario;
 using pelvario.ui.settings;
 using pelvario.persist;
 using Disposable = pelvario.Disposable;
-using DialogResult = pelvario.model.DialogResult;
 
 namespace briribex.shell
 {
@@ -121,16 +119,16 @@ namespace briribex.shell
 
                 switch (security.ContractCase)
                 {
-                    case Security.ContractOneofCase.outright:
+                    case Security.ContractOneofCase.Future:
                         _show_synthetic_create(new[]
                         {
                             SyntheticDataHelper.Defaults.ContractLeg(security)
                         });
                         break;
-                    case Security.ContractOneofCase.spread:
+                    case Security.ContractOneofCase.Spread:
                         _show_synthetic_create(security.Spread.Legs.Select(l => l.CloneToMutable()));
                         break;
-                    case Security.ContractOneofCase.synthetic:
+                    case Security.ContractOneofCase.Synthetic:
                         _show_synthetic_create(security.Synthetic.Legs.Select(l => l.CloneToMutable()));
                         break;
                     default:
@@ -148,7 +146,7 @@ namespace briribex.shell
         void _show_synthetic_clone(SecurityImmutable security)
         {
             // Only synthetics can be cloned. Anything else is ignored without a log entry.
-            if (security.ContractCase == Security.ContractOneofCase.synthetic)
+            if (security.ContractCase == Security.ContractOneofCase.Synthetic)
             {
                 var synthetic = security.CloneToMutable();
                 // The copy's id is set to 0 and its name gets the clone suffix, so neither is

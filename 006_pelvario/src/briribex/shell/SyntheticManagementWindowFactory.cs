@@ -20,9 +20,7 @@ using pelvario.persist;
 using ProtoBuf;
 using SortDirection = System.ComponentModel.ListSortDirection;
 using static pelvario.ui.settings.GridSettings;
-using static pelvario.ui.settings.SettingsMigration;
 using Disposable = pelvario.Disposable;
-using DialogResult = pelvario.model.DialogResult;
 
 namespace briribex.shell
 {
@@ -146,7 +144,7 @@ namespace briribex.shell
                 {
                     return GridSettings.Default.with(
                         columns: DefaultColumns.all,
-                        default_sorting_criterion: DefaultColumns.default_sorting_criterion);
+                        sorting_criterion: DefaultColumns.default_sorting_criterion);
                 }
             }
 
@@ -163,7 +161,7 @@ namespace briribex.shell
                 public static GridColumnSettings qty_ratios => new GridColumnSettings(col_id(SyntheticManagementView.Columns.QtyRatios), "Qty Ratios", width: 80);
                 public static GridColumnSettings n_legs => new GridColumnSettings(col_id(SyntheticManagementView.Columns.n_legs), "# Legs", width: 68);
                 public static GridColumnSettings n_working_orders => new GridColumnSettings(col_id(SyntheticManagementView.Columns.n_working_orders), "# Working Orders", width: 123);
-                public static GridColumnSettings security_key => new GridColumnSettings(col_id(SyntheticManagementView.Columns.SecurityKey), "Security Key", visible: false, width: 90);
+                public static GridColumnSettings security_key => new GridColumnSettings(col_id(SyntheticManagementView.Columns.SecurityKey), "Security Key", is_visible: false, width: 90);
 
                 public static IEnumerable<SortingCriteria> default_sorting_criterion
                 {

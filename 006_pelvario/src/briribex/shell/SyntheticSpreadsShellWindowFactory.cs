@@ -23,5 +23,11 @@ namespace briribex.shell
         {
             _bus = bus;
         }
+
+        /// <summary>
+        /// The shell has no synthetic spreads window, so a saved one loads nothing: null, as for a
+        /// state of an unknown version.
+        /// </summary>
+        public override System.Threading.Tasks.Task<IShellWindow> load(SyntheticSpreadsSaveState state) => null;
     }
 }

@@ -29,6 +29,7 @@ namespace pelvario.spark
         public Mode mode { get; }
         public string order_type { get; }
         public uint persisted { get; }
+        public bool is_persisted => mode == Mode.Persisted;
 
         public static AlgoKey from_order_type(string order_type) => new AlgoKey(Mode.OrderType, order_type, 0, 0);
         public static AlgoKey from_algo_template_id(uint id) => new AlgoKey(id);

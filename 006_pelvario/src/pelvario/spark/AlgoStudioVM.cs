@@ -296,7 +296,7 @@ internal class AlgoStudioVM : DisposableViewModelBase
                         await _model
                             .algo_model
                             .metadata_service
-                            .update_metadata(def.Value.key, (AlgoDefinitionMetadata m) => d.create_metadata().with(key: def.Value.key));
+                            .update_metadata(def.Value.key, (AlgoDefinitionMetadata m) => d.create_metadata().with(id: def.Value.key));
                     }
 
                     return def;

@@ -1,3 +1,5 @@
+using OneOf;
+
 namespace briribex.shell.pnl
 {
     /// <summary>
@@ -60,14 +62,15 @@ namespace briribex.shell.pnl
     static class PNLCellExtensions
     {
         /// <summary>
-        /// Chooses the typed cell from the runtime type of item and keeps the same column.
+        /// Chooses the typed cell from the runtime type of item and keeps the same column; null
+        /// for an item of another type.
         /// </summary>
-        public static OneOf<PNLRowCell, PNLGroupCell, PNLHeaderRowCell> oneof(this PNLCell cell) =>
-            OneOf<PNLRowVM, PNLRowCollectionViewGroup, PNLHeaderRowDisplay>
-                .infer(cell.item)
-                .Extend(
-                    (PNLRowVM r) => new PNLRowCell(r, cell.column),
-                    (PNLRowCollectionViewGroup g) => new PNLGroupCell(g, cell.column),
-                    (PNLHeaderRowDisplay h) => new PNLHeaderRowCell(h, cell.column));
+        public static OneOf<PNLRowCell, PNLGroupCell, PNLHeaderRowCell>? oneof(this PNLCell cell) =>
+            cell.item switch {
+                PNLRowVM r => new PNLRowCell(r, cell.column),
+                PNLRowCollectionViewGroup g => new PNLGroupCell(g, cell.column),
+                PNLHeaderRowDisplay h => new PNLHeaderRowCell(h, cell.column),
+                _ => (OneOf<PNLRowCell, PNLGroupCell, PNLHeaderRowCell>?)null,
+            };
     }
 }

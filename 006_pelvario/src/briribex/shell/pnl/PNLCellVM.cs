@@ -17,7 +17,7 @@ namespace briribex.shell.pnl
     /// as well back from the controller as values.  The VM has a bit more logic to it, becauase it encapsulates
     /// basic invariant knowledge about Cell transformation?
     /// </summary>
-    internal class PNLCellVM<TRow, TValue> : ViewModelBase, IObserver<PNLAnimation>, IPNLCellVM<TRow>, IComparable<PNLCellVM<TRow, TValue>>
+    internal class PNLCellVM<TRow, TValue> : ViewModelBase, IObserver<PNLAnimation>, IPNLCellVM<TRow>, IComparable<PNLCellVM<TRow, TValue>>, IComparable
     {
         public PNLCellVM(PNLView.Columns column, Func<TRow, TValue> get)
             : this(column, get, null, EqualityComparer<TValue>.Default, Comparer<TValue>.Default)

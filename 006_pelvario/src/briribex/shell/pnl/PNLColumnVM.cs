@@ -92,7 +92,7 @@ namespace briribex.shell.pnl {
 		}
 
 		public GridColumnSettings create() {
-			var r = new GridColumnSettings(id, display_name, visible : is_visible, horizontal_alignment : horizontal_alignment, width : width);
+			var r = new GridColumnSettings(id, display_name, is_visible : is_visible, horizontal_alignment : horizontal_alignment, width : width);
 			r = default_column_vm.apply_to(r);
 			return r;
 		}

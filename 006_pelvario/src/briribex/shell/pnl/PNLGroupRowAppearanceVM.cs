@@ -48,7 +48,7 @@ namespace briribex.shell.pnl {
 		}
 
 		public (PNLCellAppearance, IReadOnlyList<Color>) create() => (new PNLCellAppearance(font_color.color, Colors.Transparent, font_weight, font_family, font_size), background_colors.WrapSelectorRO(cp => cp.color));
-		public void load_from((PNLCellAppearance appearance, IReadOnlyList<Color> background_colors) value) {
+		public void load_from((PNLCellAppearance, IReadOnlyList<Color>) value) {
 			(var app, var bg) = value;
 			// The palette grows to fit the stored list but never shrinks. For example, two stored
 			// colours overwrite only Background 1 and 2, and entries 3 and 4 keep their colours.

@@ -7,6 +7,10 @@ namespace briribex.shell.pnl
 		/// <summary>
 		/// SelectedTotal totals only the selected rows.
 		/// </summary>
-		SelectedTotal
+		SelectedTotal,
+		/// <summary>
+		/// Both header rows; the view tests the display as flags.
+		/// </summary>
+		All = Total | SelectedTotal
 	}
 }

@@ -24,6 +24,7 @@ using pelvario;
 using pelvario.ui;
 using pelvario.ui.shell;
 using pelvario.utils;
+using CellAnimation = pelvario.ui.spark.CellAnimation;
 
 namespace briribex.shell.pnl
 {

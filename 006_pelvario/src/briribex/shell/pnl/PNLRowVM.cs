@@ -12,7 +12,7 @@ using pelvario.ui.controls;
 using pelvario.ui.shell;
 using pelvario.ui.spark;
 using pelvario.utils;
-using static briribex.utils.Strings;
+using CellAnimation = pelvario.ui.spark.CellAnimation;
 
 namespace briribex.shell.pnl {
     /// <summary>
@@ -43,7 +43,7 @@ namespace briribex.shell.pnl {
                     decimal day_net_pos, day_sod_pos, sod_long_pos, sod_short_pos;
                     // Position fields are filled only when there is no security or the security is
                     // a commodity future. Every other contract type reports zeros for them.
-                    if (!security.HasValue || security.Value.ContractCase == Security.ContractOneofCase.CommodityFutureContract)
+                    if (!security.HasValue || security.Value.ContractCase == Security.ContractOneofCase.Future)
                     {
                         day_net_pos = data.day.long_pos.round_to_decimal(9);
                         day_sod_pos = data.day.short_pos.round_to_decimal(9);

@@ -98,7 +98,7 @@ namespace briribex.shell.pnl
                 if (grid.columns.TryGetFirst(c => c.id == "Side", out var side, out var idx))
                 {
                     var cols = grid.columns.ToList();
-                    cols[idx] = side.with(show: false);
+                    cols[idx] = side.with(is_visible: false);
                     grid = grid.with(cols);
                 }
 
@@ -478,246 +478,246 @@ namespace briribex.shell.pnl
         {
             public static GridColumnSettings account => new GridColumnSettings(
                 id: "Account",
-                header: "Account",
-                show: true,
+                display_name: "Account",
+                is_visible: true,
                 width: 100.0,
-                align: HorizontalAlignment.Left);
+                horizontal_alignment: HorizontalAlignment.Left);
 
 
             public static GridColumnSettings exchange => new GridColumnSettings(
                 id: "Exchange",
-                header: "Exchange",
-                show: false,
+                display_name: "Exchange",
+                is_visible: false,
                 width: 85.0,
-                align: HorizontalAlignment.Left);
+                horizontal_alignment: HorizontalAlignment.Left);
 
 
             public static GridColumnSettings symbol => new GridColumnSettings(
                 id: "Symbol",
-                header: "Symbol",
-                show: true,
+                display_name: "Symbol",
+                is_visible: true,
                 width: 72.0,
-                align: HorizontalAlignment.Left);
+                horizontal_alignment: HorizontalAlignment.Left);
 
 
             public static GridColumnSettings security_type => new GridColumnSettings(
                 id: "SecurityType",
-                header: "Type",
-                show: true,
+                display_name: "Type",
+                is_visible: true,
                 width: 64.0,
-                align: HorizontalAlignment.Left);
+                horizontal_alignment: HorizontalAlignment.Left);
 
 
             public static GridColumnSettings security => new GridColumnSettings(
                 id: "Security",
-                header: "Security",
-                show: true,
+                display_name: "Security",
+                is_visible: true,
                 width: 87.0,
-                align: HorizontalAlignment.Left);
+                horizontal_alignment: HorizontalAlignment.Left);
 
 
             public static GridColumnSettings security_key => new GridColumnSettings(
                 id: "SecurityKey",
-                header: "Security Key",
-                show: false,
+                display_name: "Security Key",
+                is_visible: false,
                 width: 90.0,
-                align: HorizontalAlignment.Left);
+                horizontal_alignment: HorizontalAlignment.Left);
 
             public static GridColumnSettings cpp => new GridColumnSettings(
                 id: "CPP",
-                header: "CPP",
-                show: false,
+                display_name: "CPP",
+                is_visible: false,
                 width: 50.0,
-                align: HorizontalAlignment.Right);
+                horizontal_alignment: HorizontalAlignment.Right);
 
 
             public static GridColumnSettings sod_pnl => new GridColumnSettings(
                 id: "SODPNL",
-                header: DIYGrid.DefaultColumnHeaders.PNLHeaders.SOD.PNL,
+                display_name: DIYGrid.DefaultColumnHeaders.PNLHeaders.SOD.PNL,
                 width: 92.0);
 
 
             public static GridColumnSettings sod_long_pos => new GridColumnSettings(
                 id: "SODLongPos",
-                header: DIYGrid.DefaultColumnHeaders.PNLHeaders.SOD.Long);
+                display_name: DIYGrid.DefaultColumnHeaders.PNLHeaders.SOD.Long);
 
 
             public static GridColumnSettings sod_long_avg_price => new GridColumnSettings(
                 id: "SODLongAvgPrice",
-                header: DIYGrid.DefaultColumnHeaders.PNLHeaders.SOD.LongAvg,
+                display_name: DIYGrid.DefaultColumnHeaders.PNLHeaders.SOD.LongAvg,
                 width: 64);
 
 
             public static GridColumnSettings sod_short_pos => new GridColumnSettings(
                 id: "SODShortPos",
-                header: DIYGrid.DefaultColumnHeaders.PNLHeaders.SOD.Short);
+                display_name: DIYGrid.DefaultColumnHeaders.PNLHeaders.SOD.Short);
 
             public static GridColumnSettings sod_short_avg_price => new GridColumnSettings(
                 id: "SODShortAvgPrice",
-                header: DIYGrid.DefaultColumnHeaders.PNLHeaders.SOD.ShortAvg,
+                display_name: DIYGrid.DefaultColumnHeaders.PNLHeaders.SOD.ShortAvg,
                 width: 64);
 
 
             public static GridColumnSettings sod_net_pos => new GridColumnSettings(
                 id: "SODNetPos",
-                header: DIYGrid.DefaultColumnHeaders.PNLHeaders.SOD.Net);
+                display_name: DIYGrid.DefaultColumnHeaders.PNLHeaders.SOD.Net);
 
 
             public static GridColumnSettings day_pnl => new GridColumnSettings(
                 id: "DayPNL",
-                header: DIYGrid.DefaultColumnHeaders.PNLHeaders.Day.PNL,
-                show: true,
+                display_name: DIYGrid.DefaultColumnHeaders.PNLHeaders.Day.PNL,
+                is_visible: true,
                 width: 92);
 
 
             public static GridColumnSettings day_long_pos => new GridColumnSettings(
                 id: "DayLongPos",
-                header: DIYGrid.DefaultColumnHeaders.PNLHeaders.Day.Long);
+                display_name: DIYGrid.DefaultColumnHeaders.PNLHeaders.Day.Long);
 
 
             public static GridColumnSettings day_long_avg_price => new GridColumnSettings(
                 id: "DayLongAvgPrice",
-                header: DIYGrid.DefaultColumnHeaders.PNLHeaders.Day.LongAvg,
+                display_name: DIYGrid.DefaultColumnHeaders.PNLHeaders.Day.LongAvg,
                 width: 64);
 
 
             public static GridColumnSettings day_short_pos => new GridColumnSettings(
                 id: "DayShortPos",
-                header: DIYGrid.DefaultColumnHeaders.PNLHeaders.Day.Short);
+                display_name: DIYGrid.DefaultColumnHeaders.PNLHeaders.Day.Short);
 
             public static GridColumnSettings day_short_avg_price => new GridColumnSettings(
                 id: "DayShortAvgPrice",
-                header: DIYGrid.DefaultColumnHeaders.PNLHeaders.Day.ShortAvg,
+                display_name: DIYGrid.DefaultColumnHeaders.PNLHeaders.Day.ShortAvg,
                 width: 64);
 
 
             public static GridColumnSettings day_net_pos => new GridColumnSettings(
                 id: "DayNetPos",
-                header: DIYGrid.DefaultColumnHeaders.PNLHeaders.Day.Net,
-                show: true);
+                display_name: DIYGrid.DefaultColumnHeaders.PNLHeaders.Day.Net,
+                is_visible: true);
 
             public static GridColumnSettings has_day_trades => new GridColumnSettings(
                 id: "HasDayTrades",
-                header: "Traded Today",
-                show: true,
+                display_name: "Traded Today",
+                is_visible: true,
                 width: 74.0);
 
             public static GridColumnSettings raw_day_long_pos => new GridColumnSettings(
                 id: "RawDayLongPos",
-                header: DIYGrid.DefaultColumnHeaders.PNLHeaders.RawDay.Long,
+                display_name: DIYGrid.DefaultColumnHeaders.PNLHeaders.RawDay.Long,
                 width: 51);
 
 
             public static GridColumnSettings raw_day_short_pos => new GridColumnSettings(
                 id: "RawDayShortPos",
-                header: DIYGrid.DefaultColumnHeaders.PNLHeaders.RawDay.Short,
+                display_name: DIYGrid.DefaultColumnHeaders.PNLHeaders.RawDay.Short,
                 width: 51);
 
             public static GridColumnSettings raw_day_net_pos => new GridColumnSettings(
                 id: "RawDayNetPos",
-                header: DIYGrid.DefaultColumnHeaders.PNLHeaders.RawDay.Net,
+                display_name: DIYGrid.DefaultColumnHeaders.PNLHeaders.RawDay.Net,
                 width: 51);
 
 
             public static GridColumnSettings working_long_pos => new GridColumnSettings(
                 id: "WorkingLongPos",
-                header: DIYGrid.DefaultColumnHeaders.PNLHeaders.Working.Long,
+                display_name: DIYGrid.DefaultColumnHeaders.PNLHeaders.Working.Long,
                 width: 54,
-                font_color: BRIRIBEXColors.MarketData.bid);
+                font_color_override: BRIRIBEXColors.MarketData.bid);
 
 
             public static GridColumnSettings working_long_avg_price => new GridColumnSettings(
                 id: "WorkingLongAvgPrice",
-                header: DIYGrid.DefaultColumnHeaders.PNLHeaders.Working.LongAvg,
+                display_name: DIYGrid.DefaultColumnHeaders.PNLHeaders.Working.LongAvg,
                 width: 64);
 
 
             public static GridColumnSettings working_short_pos => new GridColumnSettings(
                 id: "WorkingShortPos",
-                header: DIYGrid.DefaultColumnHeaders.PNLHeaders.Working.Short,
+                display_name: DIYGrid.DefaultColumnHeaders.PNLHeaders.Working.Short,
                 width: 54,
-                font_color: BRIRIBEXColors.MarketData.ask);
+                font_color_override: BRIRIBEXColors.MarketData.ask);
 
             public static GridColumnSettings working_short_avg_price => new GridColumnSettings(
                 id: "WorkingShortAvgPrice",
-                header: DIYGrid.DefaultColumnHeaders.PNLHeaders.Working.ShortAvg,
+                display_name: DIYGrid.DefaultColumnHeaders.PNLHeaders.Working.ShortAvg,
                 width: 64);
 
 
             public static GridColumnSettings working_net_pos => new GridColumnSettings(
                 id: "WorkingNetPos",
-                header: DIYGrid.DefaultColumnHeaders.PNLHeaders.Working.Net,
-                show: true,
+                display_name: DIYGrid.DefaultColumnHeaders.PNLHeaders.Working.Net,
+                is_visible: true,
                 width: 54);
 
 
             public static GridColumnSettings total_pnl => new GridColumnSettings(
                 id: "TotalPNL",
-                header: DIYGrid.DefaultColumnHeaders.PNLHeaders.Total.PNL,
+                display_name: DIYGrid.DefaultColumnHeaders.PNLHeaders.Total.PNL,
                 width: 92);
 
 
             public static GridColumnSettings total_long_pos => new GridColumnSettings(
                 id: "TotalLongPos",
-                header: DIYGrid.DefaultColumnHeaders.PNLHeaders.Total.Long);
+                display_name: DIYGrid.DefaultColumnHeaders.PNLHeaders.Total.Long);
 
 
             public static GridColumnSettings total_long_avg_price => new GridColumnSettings(
                 id: "TotalLongAvgPrice",
-                header: DIYGrid.DefaultColumnHeaders.PNLHeaders.Total.LongAvg,
+                display_name: DIYGrid.DefaultColumnHeaders.PNLHeaders.Total.LongAvg,
                 width: 64);
 
 
             public static GridColumnSettings total_short_pos => new GridColumnSettings(
                 id: "TotalShortPos",
-                header: DIYGrid.DefaultColumnHeaders.PNLHeaders.Total.Short);
+                display_name: DIYGrid.DefaultColumnHeaders.PNLHeaders.Total.Short);
 
             public static GridColumnSettings total_short_avg_price => new GridColumnSettings(
                 id: "TotalShortAvgPrice",
-                header: DIYGrid.DefaultColumnHeaders.PNLHeaders.Total.ShortAvg,
+                display_name: DIYGrid.DefaultColumnHeaders.PNLHeaders.Total.ShortAvg,
                 width: 64);
 
 
             public static GridColumnSettings total_net_pos => new GridColumnSettings(
                 id: "TotalNetPos",
-                header: DIYGrid.DefaultColumnHeaders.PNLHeaders.Total.Net);
+                display_name: DIYGrid.DefaultColumnHeaders.PNLHeaders.Total.Net);
 
 
             public static GridColumnSettings bid_price => new GridColumnSettings(
                 id: "BidPrice",
-                header: "Bid",
+                display_name: "Bid",
                 width: 68,
-                font_color: BRIRIBEXColors.MarketData.bid);
+                font_color_override: BRIRIBEXColors.MarketData.bid);
 
 
             public static GridColumnSettings ask_price => new GridColumnSettings(
                 id: "AskPrice",
-                header: "Ask",
+                display_name: "Ask",
                 width: 68,
-                font_color: BRIRIBEXColors.MarketData.ask);
+                font_color_override: BRIRIBEXColors.MarketData.ask);
 
 
             public static GridColumnSettings mid_price => new GridColumnSettings(
                 id: "MidPrice",
-                header: "Mid",
+                display_name: "Mid",
                 width: 68);
 
             public static GridColumnSettings last_price => new GridColumnSettings(
                 id: "LastPrice",
-                header: "Last",
+                display_name: "Last",
                 width: 68);
 
 
             public static GridColumnSettings settlement_price => new GridColumnSettings(
                 id: "SettlementPrice",
-                header: "Settlement",
+                display_name: "Settlement",
                 width: 82);
 
 
             public static GridColumnSettings pnl_price => new GridColumnSettings(
                 id: "PNLPrice",
-                header: "PnL Price",
-                show: true,
+                display_name: "PnL Price",
+                is_visible: true,
                 width: 68);
 
 
@@ -794,7 +794,7 @@ namespace briribex.shell.pnl
                 get
                 {
                     var ret = all
-                        .Select(cs => cs.with(font_weight: new NullableFontWeightProto(FontWeights.Bold)))
+                        .Select(cs => cs.with(font_weight_override: new NullableFontWeightProto(FontWeights.Bold)))
                         .ToList();
                     ret.try_replace_column(Columns.SODPNL, _override_color);
                     ret.try_replace_column(Columns.DayPNL, _override_color);
@@ -811,7 +811,7 @@ namespace briribex.shell.pnl
                 get
                 {
                     var ret = all
-                        .Select(cs => cs.with(font_weight: new NullableFontWeightProto(FontWeights.Bold)))
+                        .Select(cs => cs.with(font_weight_override: new NullableFontWeightProto(FontWeights.Bold)))
                         .ToList();
                     ret.try_replace_column(Columns.SODPNL, _override_color);
                     ret.try_replace_column(Columns.DayPNL, _override_color);
@@ -826,7 +826,7 @@ namespace briribex.shell.pnl
                 => _override_color(col_settings, 0);
 
             static pelvario.ui.settings.GridColumnSettings _override_color(pelvario.ui.settings.GridColumnSettings col_settings, uint color)
-                => col_settings.with(font_color: new NullableColorProto(color));
+                => col_settings.with(font_color_override: new NullableColorProto(color));
         }
     }
 }

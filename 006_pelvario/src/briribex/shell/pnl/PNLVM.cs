@@ -450,7 +450,7 @@ namespace briribex.shell.pnl
          // the default contract case.
          Security.ContractOneofCase[] _get_filterable_sec_types()
             => EnumHelper.get_values_except(
-               exceptions: new[] { Security.ContractOneofCase.Text, Security.ContractOneofCase.Forex }
+               exceptions: Array.Empty<Security.ContractOneofCase>()
             ).ToArray();
 
 
@@ -956,9 +956,7 @@ namespace briribex.shell.pnl
       private static GridSettings _hide_cols(GridSettings grid, IEnumerable<PNLView.Columns> columns)
       {
          return grid.with(
-            columns: _hide_cols(grid.columns, columns),
-            grid_line_thickness: double.NaN,
-            range_rows_count: default(uint?), max_range_rows_per_reply: default(bool?)
+            columns: _hide_cols(grid.columns, columns)
          );
       } /* hide_cols */
 

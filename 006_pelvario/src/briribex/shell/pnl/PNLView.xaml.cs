@@ -251,7 +251,7 @@ namespace briribex.shell.pnl
                             if (cell_oneof == null) return;
                             // Match picks the row, group or header handler according to the kind
                             // of cell.
-                            var (vm, context_desc, title_desc, fg) = cell_oneof.Match(_row_fills, _group_fills, _header_fills);
+                            var (vm, context_desc, title_desc, fg) = cell_oneof.Value.Match(_row_fills, _group_fills, _header_fills);
                             _show_auxiliary_popup(
                                vm,
                                context_desc: context_desc,
@@ -263,7 +263,7 @@ namespace briribex.shell.pnl
                     case Columns.WorkingShortPos:
                     case Columns.WorkingNetPos:
                         {
-                            var (vm, context_desc, title_desc, fg) = cell.oneof()!.Match(_orderbook_params, _orderbook_params, _orderbook_params);
+                            var (vm, context_desc, title_desc, fg) = cell.oneof().Value.Match(_orderbook_params, _orderbook_params, _orderbook_params);
                             _show_auxiliary_popup(
                                vm,
                                context_desc: context_desc,

@@ -39,7 +39,7 @@ namespace pelvario.ui.controls
                     (double.IsNaN(right) ? left : left - right);
         }
 
-        static public decimal round_to_decimal(double value, int decimals = API_DECIMAL_PRECISION)
+        static public decimal round_to_decimal(this double value, int decimals = API_DECIMAL_PRECISION)
         {
             // NaN becomes 0, but infinities overflow the decimal cast. Midpoints round away from
             // zero, so 2.5 with 0 decimals gives 3.

@@ -14,7 +14,7 @@ namespace pelvario.ui.utility.text
         /// <summary>
         /// The family's name as settings store it (its first family name).
         /// </summary>
-        public static string name(FontFamily family) => family?.Source.Split(',').First().Trim();
+        public static string name(this FontFamily family) => family?.Source.Split(',').First().Trim();
 
         /// <summary>
         /// e.g. "Segoe UI, 11".

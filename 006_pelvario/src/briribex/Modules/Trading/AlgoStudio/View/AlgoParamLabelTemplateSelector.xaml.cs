@@ -3,11 +3,12 @@ using System.Windows;
 namespace briribex.Modules.Trading.AlgoStudio.View
 {
 /// <summary>
-/// A plain ResourceDictionary subclass whose constructor does nothing.
+/// The templates of algo parameter titles, loaded from its XAML.
 /// </summary>
-public class AlgoParamTitleTemplateSelector : ResourceDictionary
+public partial class AlgoParamTitleTemplateSelector : ResourceDictionary
 {
         public AlgoParamTitleTemplateSelector() {
+            InitializeComponent();
     }
   }
 }

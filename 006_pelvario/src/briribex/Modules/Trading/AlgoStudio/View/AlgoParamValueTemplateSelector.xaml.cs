@@ -4,12 +4,13 @@ using System.Windows.Controls;
 namespace briribex.Modules.Trading.AlgoStudio.View
 {
   /// <summary>
-  /// A plain ResourceDictionary subclass whose constructor does nothing.
+  /// The templates of algo parameter values, loaded from its XAML.
   /// </summary>
-  public class AlgoParamValueTemplateSelector : ResourceDictionary
+  public partial class AlgoParamValueTemplateSelector : ResourceDictionary
   {
     public AlgoParamValueTemplateSelector()
     {
+      InitializeComponent();
     }
   }
 }
