@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel.Composition;
 using System.Reactive.Subjects;
 using System.Threading.Tasks;
@@ -65,7 +66,7 @@ namespace briribex {
           _data[definition] = new_val;
           _broadcast();
           // Every change rewrites all entries, not just the one that changed.
-          _persist.try_set(_namespace, _name, _data.Values.convert(d => d.to_persisted())).ignore();
+          _persist.try_set(_namespace, _name, _data.Values.Select(d => d.to_persisted()).ToArray()).ignore();
         }
       }
     }

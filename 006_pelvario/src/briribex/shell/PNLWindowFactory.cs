@@ -110,7 +110,8 @@ namespace briribex.shell {
 					};
 					var vm = new PNLVM(_bus, _orders_model, settings);
 					content.DataContext = vm;
-					var menu_display_vm = new SparkMenuDisplayVM(settings.menu_display);
+					var menu_display_vm = new SparkMenuDisplayVM();
+					menu_display_vm.load_from(settings.menu_display);
 
 					// Errors while pushing the VM sort order to the columns are swallowed, so a
 					// bad hierarchy never breaks the subscription.
@@ -149,7 +150,7 @@ namespace briribex.shell {
 					});
 
 					PNLSaveState get_save_state() {
-						var grid_columns_settings = cached_columns.ToArray(c => c.create());
+						var grid_columns_settings = cached_columns.Select(c => c.create()).ToArray();
 						var filters_states = vm.get_filters_states();
 						var sorting_criterion = vm.sorting_hierarchy.Select(tup => new SortingCriteria(tup.Item1.ToString(), tup.Item2 == ListSortDirection.Ascending)).ToArray();
 						var calculation_type = vm.calculation_type;
@@ -378,7 +379,7 @@ namespace briribex.shell {
 				var count = columns_list.Count;
 				// Enum.TryParse also accepts numeric text. A column id of "7" is kept even when no
 				// member has that value. Names are matched ignoring case.
-				columns_list.RemoveWhere(c => !Enum.TryParse<PNLView.Columns>(c.id, ignoreCase: true, out var _));
+				columns_list.RemoveAll(c => !Enum.TryParse<PNLView.Columns>(c.id, ignoreCase: true, out var _));
 				if (columns_list.Count < count) {
 					result = columns_list;
 					return true;
@@ -430,7 +431,7 @@ namespace briribex.shell {
 					var count = list.Count;
 					// Animations that point at a column not defined in PNLView.Columns are
 					// dropped. The trigger itself stays, even if its list becomes empty.
-					list.RemoveWhere(a => !Enum.IsDefined(typeof(PNLView.Columns), a.column));
+					list.RemoveAll(a => !Enum.IsDefined(typeof(PNLView.Columns), a.column));
 					if (list.Count < count)
 						cols_list = cols_list.SetItem(trigg.expression, trigg.@with(animations: list.ToArray()));
 				}

@@ -55,6 +55,8 @@ namespace pelvario.spark
         public bool Equals(AlgoData other) => key == other.key && name == other.name && JToken.DeepEquals(json_value, other.json_value);
         public override bool Equals(object obj) => obj is AlgoData d && Equals(d);
         public override int GetHashCode() => key.GetHashCode();
+        public static bool operator ==(AlgoData a, AlgoData b) => a.Equals(b);
+        public static bool operator !=(AlgoData a, AlgoData b) => !a.Equals(b);
         public override string ToString() => name;
     }
 }

@@ -172,7 +172,7 @@ namespace pelvario.spark
             _is_valid = backing<bool>(nameof(is_valid), true);
             // The initial root is built from def_data as non-editable and stored under its order
             // type. Later roots come from _mk_algo_root as editable.
-            _algo_root = backing<IAlgoVM>(nameof(algo_root), _algo_roots.GetOrAdd(def_data.order_type, _ => AlgoOrderVM.create_from_json(def_data.json_value, _factory, editable: false)));
+            _algo_root = backing<IAlgoVM>(nameof(algo_root), _algo_roots.GetOrAdd(def_data.order_type, _ => AlgoOrderVM.create_from_json(def_data.json_value, _factory)));
             _visible_algo_root = backing<IAlgoVM>(nameof(visible_algo_root), null);
             _can_redo = backing<bool>(nameof(can_redo), () => _edit_stack.get_can_redo(_version.value));
             _can_undo = backing<bool>(nameof(can_undo), () => _edit_stack.get_can_undo(_version.value));
@@ -271,7 +271,7 @@ namespace pelvario.spark
                                 using (_refresh_on_local_changes.defer_execution())
                                 {
                                     var tor_data = _model.factory.enabled_algo_orders_data(t.fmt);
-                                    var default_order_type = t.fmt.default_order_type();
+                                    var default_order_type = OrderDataHelper.default_order_type(t.fmt);
                                     _load_algo_data(tor_data, default_order_type);
                                 }
                         })
@@ -492,7 +492,7 @@ namespace pelvario.spark
 
         private IAlgoVM _mk_algo_root(JObject json_def)
         {
-            return AlgoOrderVM.create_from_json(json_def, _factory, editable: true);
+            return AlgoOrderVM.create_from_json(json_def, _factory);
         }
 
 

@@ -13,7 +13,7 @@ namespace pelvario.spark
     /// "description" name the order type, "properties" hold the parameters and "required" lists the
     /// required ones. A parameter's "type" picks its field (boolean, string, integer, number, object
     /// for a group of parameters, array for a repeated one, "items" giving the element); "enum"
-    /// (with optional "enumNames" to show) makes a choice; "oneOf" or "$ref" makes a child order;
+    /// (with optional "enumNames" to show and "enumDescriptions") makes a choice; "oneOf" or "$ref" makes a child order;
     /// "title", "description", "default", "minimum", "maximum" and "format" describe it. The "@type"
     /// property names the order type in a definition and is no parameter.
     /// </summary>
@@ -93,7 +93,9 @@ namespace pelvario.spark
                 : base(name, schema, level, is_required, is_repeated)
             {
                 var names = schema["enumNames"] as JArray;
-                elements = ((JArray)schema["enum"]).Select((v, i) => new Element((string)v, (string)names?.ElementAtOrDefault(i) ?? (string)v)).ToList();
+                var descriptions = schema["enumDescriptions"] as JArray;
+                elements = ((JArray)schema["enum"]).Select((v, i) => new Element((string)v, (string)names?.ElementAtOrDefault(i) ?? (string)v,
+                    (string)descriptions?.ElementAtOrDefault(i))).ToList();
             }
 
             public IReadOnlyList<Element> elements { get; }
@@ -103,14 +105,16 @@ namespace pelvario.spark
 
             public class Element
             {
-                public Element(string name, string display_name)
+                public Element(string name, string display_name, string description)
                 {
                     this.name = name;
                     this.display_name = display_name;
+                    this.description = description;
                 }
 
                 public string name { get; }
                 public string display_name { get; }
+                public string description { get; }
             }
         }
 

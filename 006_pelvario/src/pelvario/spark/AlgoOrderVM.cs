@@ -94,7 +94,7 @@ namespace pelvario.spark
 
             // Unhooks the root's PropertyChanged handler on dispose, so a root that outlives this
             // view model does not keep it alive.
-            _resources.AddRange(
+            _resources.Add(
                 Disposable.Create(detach_params_root));
 
             // Computes initial validity from the parameters the root group has just created.

@@ -55,8 +55,8 @@ namespace pelvario.spark
                 _raw_definitions
                    .Filter(r => r.Metadata.IsActive && (_admin_model.user.can_access_user_data(r.Metadata.CreatorUserId) || _admin_model.is_wheel() || r.Metadata.CreatorUserId == 0))
                    .SelectKeyValue(_definition_data, d => d.key)
-                   .Table(d => d.key)
-                   .Cache(d => d.key);
+                   .Table()
+                   .Cache();
 
             // Subscribe for notifications that can be handled immediately. Publish/Connect so notifications can start once schemas are received.
             _algo_orders              = new Dictionary<string, AlgoOrderSchema>();
@@ -86,7 +86,7 @@ namespace pelvario.spark
 
             // This is a second subscription to the algo orders stream, separate from the one that
             // fills _algo_orders.
-            algo_orders = service.subscribei_algo_orders().SelectKeyValue(AlgoOrderSchema.from_algo_order_record, d => d.name).Table(d => d.name).Cache(d => d.name);
+            algo_orders = service.subscribei_algo_orders().SelectKeyValue(AlgoOrderSchema.from_algo_order_record, d => d.name).Table().Cache();
         }
 
         /// <summary>Observes the latest algo order declarations.</summary>

@@ -114,7 +114,7 @@ namespace pelvario.spark
                 target.Remove(r.key);
             
             foreach (var c in update.changed)
-                target[c.key].reload_definition(c);
+                if (target.TryGetValue(c.key, out var def)) def.reload_definition(c);
 
             foreach (var a in update.added)
             {

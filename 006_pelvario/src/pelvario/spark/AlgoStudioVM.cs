@@ -37,7 +37,7 @@ internal class AlgoStudioVM : DisposableViewModelBase
     //--------------------------------------------------------------------------
     // construction
 
-    static readonly AlgoFormats _studio_formats = AlgoFormats.STRATEGY_STUDIO;
+    static readonly AlgoFormats _studio_formats = AlgoFormats.Exchange | AlgoFormats.Spreader | AlgoFormats.Multileg;
 
     public AlgoStudioVM(OrdersModel model)
     {
@@ -178,7 +178,7 @@ internal class AlgoStudioVM : DisposableViewModelBase
             definitions
             .connect_item_hooks(d => new CompositeDisposable(
                 _any_dirty_monitor.join(d),
-                d), force_connect: true)
+                d))
             );
     }
 

@@ -44,7 +44,7 @@ namespace pelvario.spark
       // This only stores the data. _sync_formats does nothing until initialized, so algos stays
       // empty until selected_algo is first read.
       load_algo_data(_factory.orders_model.factory.enabled_algo_orders_data(af),
-                     af.default_order_type());
+                     OrderDataHelper.default_order_type(af));
     }
 
     public IJsonParamVM clone(string parent_path)

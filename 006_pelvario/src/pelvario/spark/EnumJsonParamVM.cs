@@ -82,7 +82,7 @@ namespace pelvario.spark
     public string tooltip
     {
       get => _tooltip;
-      set { _tooltip = value; notify_property_changed(); }
+      set { _tooltip = value; notify_property_changed(nameof(tooltip)); }
     }
 
     private void _on_value_changed(object sender, PropertyChangedEventArgs e)

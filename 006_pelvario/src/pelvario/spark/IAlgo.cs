@@ -81,7 +81,7 @@ namespace pelvario.spark
     // wraps a source JSON object with algo parameters
     internal interface IAlgoVM: 
         IPropertyWrapperVM<JObject>, 
-        utils.IPropertyChangedDemuxer
+        IPropertyChangedDemuxer
     {
         event Action definition_changed;
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
 using System.Reactive.Linq;
+using briribex;
 using briribex.api;
 using briribex.api.core;
 using briribex.api.orderman;

@@ -12,7 +12,11 @@ namespace pelvario.spark
 		AllowEditValues = (1 << 0),
 		AllowEditStructure = (1 << 1),
 		AllowSaveValues = (1 << 2),
-		AllowSaveStructure = (1 << 3)
+		AllowSaveStructure = (1 << 3),
+		ValueAllMask = AllowEditValues | AllowSaveValues,
+		StructureAllMask = AllowEditStructure | AllowSaveStructure,
+		All = ValueAllMask | StructureAllMask,
+		Mask_All = All
 	}
 
 	/// <summary>

@@ -72,7 +72,7 @@ namespace briribex.persist.algo
 
 		public override bool Equals(object obj)
 		{
-			return this.equals_obj(obj);
+			return EqualityComparer.equals_obj(this, obj);
 		}
 		
 		public override int GetHashCode()
@@ -147,7 +147,7 @@ namespace briribex.persist.algo
 			new AlgoDefinitionMetadata(
 				id.to_algo_key(),
 				default_template.to_algo_key(),
-				_favorite_templates.safe_convert(k => k.to_algo_key()),
+				_favorite_templates?.Select(k => k.to_algo_key()).ToArray(),
 				is_favorite,
 				is_hidden,
 				abbreviation,
@@ -189,7 +189,7 @@ namespace briribex.persist.algo
 				&&	favorite_templates.SequenceEqual(other.favorite_templates);
 		}
 
-		public override bool Equals(object obj) { return this.equals_obj(obj); }
+		public override bool Equals(object obj) { return EqualityComparer.equals_obj(this, obj); }
 		public override int GetHashCode()
 		{
 			// Leaving badge_color out of the hash still keeps equal values hashing equal, because

@@ -138,7 +138,7 @@ namespace briribex.shell.pnl
 			// TimeSpan.MaxValue ends the replay and is never shown. The callbacks ignore their
 			// argument and read the shared enumerator.
 			Observable.Generate(begin, en => begin.MoveNext() && begin.Current.Key < TimeSpan.MaxValue, en => en, en => begin.Current.Value, en => begin.Current.Key)
-				.ObserveOnDispatcher(DispatcherPriority.ApplicationIdle)
+				.ObserveOn(new DispatcherSynchronizationContext(Dispatcher.CurrentDispatcher, DispatcherPriority.ApplicationIdle))
 				.Subscribe(changes =>
 				{
 					var builder = active.ToBuilder();

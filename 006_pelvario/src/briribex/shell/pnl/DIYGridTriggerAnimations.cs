@@ -21,6 +21,11 @@ namespace briribex.shell.pnl
 
 		public static ITriggerAnimation<T, TColumn> delta_trigger<T, TColumn>(TColumn column, Color increase, Color decrease, TimeSpan flash_duration) where T : struct, IComparable<T> where TColumn : struct => new DeltaTimeline<T, TColumn>(column, increase, decrease, flash_duration);
 
+		/// <summary>
+		/// The trigger for rows whose select value it animates.
+		/// </summary>
+		public static ITriggerAnimation<TRow, TColumn> wrap<T, TRow, TColumn>(this ITriggerAnimation<T, TColumn> trigger, Func<TRow, T> select) where TColumn : struct => create<TRow, TColumn>(r => trigger.on_data(select(r)));
+
 		public static ITriggerAnimation<T, TColumn> append<T, TColumn>(this ITriggerAnimation<T, TColumn> first, ITriggerAnimation<T, TColumn> second) where TColumn : struct => new AppendTrigger<T, TColumn>(first, second);
 
 		public static ITriggerAnimation<T, TColumn> zip_indefinite_frame<T, TColumn>(this ITriggerAnimation<T, TColumn> trigger, Func<T, ImmutableDictionary<SymbolKey<TColumn>, Animation>> get_indefinite) where TColumn : struct => new IndefiniteFrameZipper<T, TColumn>(trigger, get_indefinite);

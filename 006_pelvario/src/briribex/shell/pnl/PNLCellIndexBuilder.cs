@@ -8,6 +8,7 @@ using pelvario.spark;
 using pelvario.spark.utilities;
 using pelvario.ui;
 using pelvario.utils;
+using CellAnimation = pelvario.ui.spark.CellAnimation;
 
 namespace briribex.shell.pnl
 {
@@ -112,13 +113,13 @@ namespace briribex.shell.pnl
         /// </summary>
         public PNLCellVM<TRow, WorkingOrderSideData> add_working_short(PNLView.Columns key, Func<TRow, WorkingOrderSideData> get, Func<TRow, double> get_market)
         {
-            return _add_working(key, BRIRIBEXColors.MarketData.ask, BRIRIBEXColors.MarketData.bid, get, get_market, new ReverseComparer<double>(OrderDataHelper.PriceComparer));
+            return _add_working(key, BRIRIBEXColors.MarketData.ask, BRIRIBEXColors.MarketData.bid, get, get_market, new pelvario.ReverseComparer<double>(OrderDataHelper.PriceComparer));
         }
         private static readonly Func<WorkingOrderSideData, string> _fmt_working_order_data = d => OrderUtils.order_collection_summary(d.top_price, d.top_volume, d.working_total);
         /// <summary>
         /// Working cells sort by working_total only, not by price or top volume.
         /// </summary>
-        private static readonly IComparer<WorkingOrderSideData> _working_total_comparer = CompareUtils.wrap(Comparer<long>.Default, d => d.working_total);
+        private static readonly IComparer<WorkingOrderSideData> _working_total_comparer = briribex.utils.CompareUtils.wrap(Comparer<long>.Default, (WorkingOrderSideData d) => d.working_total);
         /// <summary>
         /// Outlines a cell while the position is above zero and the price is not behind the market
         /// by the comparer. When either test fails it yields no frame.
@@ -164,7 +165,7 @@ namespace briribex.shell.pnl
         private PNLCellVM<TRow, WorkingOrderSideData> _add_working(PNLView.Columns key, Color increase, Color decrease, Func<TRow, WorkingOrderSideData> get, Func<TRow, double> get_market, IComparer<double> price_comparer)
         {
             // Flashes on working_total changes, not on price or top volume.
-            var total_anim = DIYGridTriggerAnimations.delta_trigger(key, increase, decrease).wrap(r => get(r).working_total);
+            var total_anim = DIYGridTriggerAnimations.delta_trigger<long, PNLView.Columns>(key, increase, decrease).wrap((TRow r) => get(r).working_total);
             var top_of_book_trig = new TopOfBookTrigger<long, double>(key, increase, r=>get(r).working_total, r=>get(r).top_price, get_market, price_comparer);
             // Returns null when the top-of-book trigger gives no frame, else the animation of its
             // first frame.

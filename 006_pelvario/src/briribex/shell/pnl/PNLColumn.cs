@@ -20,6 +20,18 @@ namespace briribex.shell.pnl
             is_visible = false;
         }
 
+        /// <summary>
+        /// The row property rows are grouped by when the column is an anchor.
+        /// </summary>
+        public PropertyPath data_member_path => new PropertyPath(key switch {
+            PNLView.Columns.Account => nameof(PNLRowVM.account_name),
+            PNLView.Columns.Exchange => nameof(PNLRowVM.exchange),
+            PNLView.Columns.Symbol => nameof(PNLRowVM.symbol),
+            PNLView.Columns.SecurityType => nameof(PNLRowVM.security_type),
+            PNLView.Columns.Security => nameof(PNLRowVM.security),
+            _ => key.ToString(),
+        });
+
         private int? _anchor_index;
         public int? anchor_index
         {

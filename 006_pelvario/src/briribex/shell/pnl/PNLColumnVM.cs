@@ -7,6 +7,7 @@ using System.Windows;
 using briribex.collections;
 using pelvario.spark;
 using pelvario.ui;
+using pelvario.ui.controls;
 using pelvario.ui.settings;
 using pelvario.ui.shell;
 

@@ -322,7 +322,7 @@ namespace briribex.shell.pnl
             double.NaN,
             0L,
             ImmutableSortedDictionary.Create<double, ImmutableDictionary<uint, OrderRecordImmutable>>(
-                new pelvario.utils.ReverseComparer<double>(OrderDataHelper.PriceComparer)));
+                new pelvario.ReverseComparer<double>(OrderDataHelper.PriceComparer)));
 
         /// <summary>
         /// Sells are ordered lowest first, so First() gives the best ask.

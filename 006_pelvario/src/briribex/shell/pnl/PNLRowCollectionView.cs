@@ -56,7 +56,7 @@ namespace briribex.shell.pnl
                         return null;
                     // Each base group is wrapped as it appears, using the settings current at the
                     // time of wrapping.
-                    _groups = new ObservableAutoWrapper<object, object>((INotifyCollectionChanged)_base_groups, obj => new PNLRowCollectionViewGroup((CollectionViewGroup)obj,this, _defaults_appearances, _triggers));
+                    _groups = new ObservableAutoWrapper<object, object>(_base_groups, obj => new PNLRowCollectionViewGroup((CollectionViewGroup)obj,this, _defaults_appearances, _triggers));
                     _groups_wrapper = new ReadOnlyObservableCollection<object>(_groups);
                 }
 

@@ -192,7 +192,7 @@ namespace briribex.shell.pnl {
                 d => d.security,
                 null,
                 EqualityComparer<SecurityImmutable?>.Default,
-                CompareUtils.to_nullable(Comparer<SecurityImmutable>.Default)
+                pelvario.utils.CompareUtils.to_nullable(Comparer<SecurityImmutable>.Default)
             );
 
             security_key = _cell_map.add(PNLView.Columns.SecurityKey,
@@ -312,6 +312,6 @@ namespace briribex.shell.pnl {
         /// <summary>
         /// Orders rows by key alone and ignores every displayed value.
         /// </summary>
-        public static readonly IComparer<PNLRowVM> key_comparer = CompareUtils.wrap(Comparer<PNLKey>.Default, r => r.key);
+        public static readonly IComparer<PNLRowVM> key_comparer = briribex.utils.CompareUtils.wrap(Comparer<PNLKey>.Default, (PNLRowVM r) => r.key);
     }
 }

@@ -337,9 +337,9 @@ namespace briribex.shell.pnl
          _calculation_type = backing(nameof(calculation_type), PNLCalculationType.Waterfall);
 
          anchors = new ObservableCollection<PNLView.Columns>();
-         anchors.AddRange(settings.anchors);
+         anchors.SetItems(settings.anchors);
 
-         _group_background_converter.Values.AddRange(BRIRIBEXColors.PNL.group_alternating_background_colors);
+         foreach (var c in BRIRIBEXColors.PNL.group_alternating_background_colors) _group_background_converter.Values.Add(c);
 
          // Replaces all anchors with the single clicked column.
          set_anchor_cmd = new DelegateCommand<PNLView.Columns>(key => anchors.SetItems(new[] { key }));

@@ -156,7 +156,7 @@ namespace briribex.shell.pnl
                                         .Join(
                                             pnl_cols, key => key, col => col.key,
                                             (key, col) => new PNLGroupDescription(col));
-                                    rows_view.GroupDescriptions.AddRange(descriptions);
+                                    foreach (var d in descriptions) rows_view.GroupDescriptions.Add(d);
                                 }
                             }
 

@@ -260,7 +260,7 @@ namespace pelvario.ui.settings
     }
 
     public static bool try_find_column<T>(
-      IEnumerable<GridColumnSettings> columns,
+      this IEnumerable<GridColumnSettings> columns,
       T col_key,
       out GridColumnSettings result,
       out int index) where T : struct
@@ -273,7 +273,7 @@ namespace pelvario.ui.settings
     /// Replaces only the first match, in place.
     /// </summary>
     public static bool try_replace_column<T>(
-      IList<GridColumnSettings> columns,
+      this IList<GridColumnSettings> columns,
       T col_key,
       Func<GridColumnSettings, GridColumnSettings> replace)
     {

@@ -1,0 +1,156 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.ComponentModel;
+using System.Linq;
+using briribex.utils;
+using pelvario.ui.settings;
+using pelvario.ui.utilities;
+
+namespace briribex.shell.pnl
+{
+    /// <summary>
+    /// Collection and settings helpers the P&amp;L screen calls.
+    /// </summary>
+    static class PNLHelpers
+    {
+        /// <summary>
+        /// Makes the collection hold exactly items, in their order.
+        /// </summary>
+        public static void SetItems<T>(this ICollection<T> collection, IEnumerable<T> items)
+        {
+            var list = items.ToList();
+            collection.Clear();
+            foreach (var item in list)
+                collection.Add(item);
+        }
+
+        /// <summary>
+        /// A live read-only view of the list through select.
+        /// </summary>
+        public static IReadOnlyList<TResult> WrapSelectorRO<T, TResult>(this IList<T> list, Func<T, TResult> select) =>
+            new ListView<TResult>(() => list.Count, i => select(list[i]));
+
+        /// <summary>
+        /// A live read-only view of the list from its last item to its first.
+        /// </summary>
+        public static IReadOnlyList<T> WrapReverseRO<T>(this IList<T> list) =>
+            new ListView<T>(() => list.Count, i => list[list.Count - 1 - i]);
+
+        /// <summary>
+        /// A live read-only view of the items of type TResult (the others are skipped).
+        /// </summary>
+        public static IReadOnlyList<TResult> CastObservable<T, TResult>(this IList<T> list) where TResult : T =>
+            new ListView<TResult>(() => list.OfType<TResult>().Count(), i => list.OfType<TResult>().ElementAt(i));
+
+        /// <summary>
+        /// Calls handler on each change of the collection until the result is disposed.
+        /// </summary>
+        public static IDisposable Subscribe(this INotifyCollectionChanged source, NotifyCollectionChangedEventHandler handler)
+        {
+            source.CollectionChanged += handler;
+            return pelvario.Disposable.Create(() => source.CollectionChanged -= handler);
+        }
+
+        /// <summary>
+        /// A view of the dictionary with keys and values converted both ways; writes go through.
+        /// </summary>
+        public static IDictionary<TKey, TValue> create_mutable<TKey, TValue, TSourceKey, TSourceValue>(this IDictionary<TSourceKey, TSourceValue> source,
+            Func<TSourceKey, TKey> key_in, Func<TKey, TSourceKey> key_out, Func<TSourceValue, TValue> value_in, Func<TValue, TSourceValue> value_out) =>
+            new MappedDictionary<TKey, TValue, TSourceKey, TSourceValue>(source, key_in, key_out, value_in, value_out);
+
+        /// <summary>
+        /// Splits two dictionaries into the entries only one of them has and the keys both have
+        /// with different values.
+        /// </summary>
+        public static void Difference<TKey, TValue>(this IReadOnlyDictionary<TKey, TValue> left, IReadOnlyDictionary<TKey, TValue> right,
+            out IReadOnlyList<KeyValuePair<TKey, TValue>> only_in_left, out IReadOnlyList<KeyValuePair<TKey, TValue>> only_in_right,
+            out IReadOnlyList<(TKey key, TValue left, TValue right)> different_in_common)
+        {
+            only_in_left = left.Where(kv => !right.ContainsKey(kv.Key)).ToList();
+            only_in_right = right.Where(kv => !left.ContainsKey(kv.Key)).ToList();
+            different_in_common = left.Where(kv => right.TryGetValue(kv.Key, out var r) && !EqualityComparer<TValue>.Default.Equals(kv.Value, r))
+                                      .Select(kv => (kv.Key, kv.Value, right[kv.Key])).ToList();
+        }
+
+        /// <summary>
+        /// A deep copy through the settings' protobuf contract.
+        /// </summary>
+        public static T clone_proto<T>(this T value) where T : class => ProtoBuf.Serializer.DeepClone(value);
+
+        /// <summary>
+        /// The value's [Description], else its name in title case (e.g. SelectedTotal: "Selected Total").
+        /// </summary>
+        public static string get_display_name(this Enum value, TextCapitalizationFormat format = TextCapitalizationFormat.Default) =>
+            (value.GetType().GetField(value.ToString())?.GetCustomAttributes(typeof(DescriptionAttribute), false).FirstOrDefault() as DescriptionAttribute)?.Description
+            ?? DisplayNameHelper.camel_to_title_case(value.ToString(), format);
+
+        sealed class ListView<T> : IReadOnlyList<T>
+        {
+            readonly Func<int> _count;
+            readonly Func<int, T> _get;
+            public ListView(Func<int> count, Func<int, T> get) { _count = count; _get = get; }
+            public T this[int index] => _get(index);
+            public int Count => _count();
+            public IEnumerator<T> GetEnumerator() { for (int i = 0; i < Count; ++i) yield return this[i]; }
+            IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+        }
+
+        sealed class MappedDictionary<TKey, TValue, TSourceKey, TSourceValue> : IDictionary<TKey, TValue>
+        {
+            readonly IDictionary<TSourceKey, TSourceValue> _source;
+            readonly Func<TSourceKey, TKey> _key_in;
+            readonly Func<TKey, TSourceKey> _key_out;
+            readonly Func<TSourceValue, TValue> _value_in;
+            readonly Func<TValue, TSourceValue> _value_out;
+
+            public MappedDictionary(IDictionary<TSourceKey, TSourceValue> source, Func<TSourceKey, TKey> key_in, Func<TKey, TSourceKey> key_out,
+                                    Func<TSourceValue, TValue> value_in, Func<TValue, TSourceValue> value_out) =>
+                (_source, _key_in, _key_out, _value_in, _value_out) = (source, key_in, key_out, value_in, value_out);
+
+            KeyValuePair<TKey, TValue> _in(KeyValuePair<TSourceKey, TSourceValue> kv) => new KeyValuePair<TKey, TValue>(_key_in(kv.Key), _value_in(kv.Value));
+
+            public TValue this[TKey key] { get => _value_in(_source[_key_out(key)]); set => _source[_key_out(key)] = _value_out(value); }
+            public ICollection<TKey> Keys => _source.Keys.Select(_key_in).ToList();
+            public ICollection<TValue> Values => _source.Values.Select(_value_in).ToList();
+            public int Count => _source.Count;
+            public bool IsReadOnly => _source.IsReadOnly;
+            public void Add(TKey key, TValue value) => _source.Add(_key_out(key), _value_out(value));
+            public void Add(KeyValuePair<TKey, TValue> item) => Add(item.Key, item.Value);
+            public void Clear() => _source.Clear();
+            public bool Contains(KeyValuePair<TKey, TValue> item) => TryGetValue(item.Key, out var v) && EqualityComparer<TValue>.Default.Equals(v, item.Value);
+            public bool ContainsKey(TKey key) => _source.ContainsKey(_key_out(key));
+            public void CopyTo(KeyValuePair<TKey, TValue>[] array, int index) => this.ToList().CopyTo(array, index);
+            public bool Remove(TKey key) => _source.Remove(_key_out(key));
+            public bool Remove(KeyValuePair<TKey, TValue> item) => Contains(item) && Remove(item.Key);
+            public bool TryGetValue(TKey key, out TValue value)
+            {
+                var found = _source.TryGetValue(_key_out(key), out var v);
+                value = found ? _value_in(v) : default(TValue);
+                return found;
+            }
+            public IEnumerator<KeyValuePair<TKey, TValue>> GetEnumerator() => _source.Select(_in).GetEnumerator();
+            IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+        }
+    }
+}
+
+namespace pelvario.ui.controls
+{
+    // More of DIYGrid (DIYGrid.cs): the default headers of the P&L grid's columns.
+    partial class DIYGrid
+    {
+        public static class DefaultColumnHeaders
+        {
+            public static class PNLHeaders
+            {
+                public static class SOD { public const string PNL = "SOD P&L", Long = "SOD Long", LongAvg = "SOD Long Avg", Short = "SOD Short", ShortAvg = "SOD Short Avg", Net = "SOD Net"; }
+                public static class Day { public const string PNL = "Day P&L", Long = "Day Long", LongAvg = "Day Long Avg", Short = "Day Short", ShortAvg = "Day Short Avg", Net = "Day Net"; }
+                public static class RawDay { public const string Long = "Raw Day Long", Short = "Raw Day Short", Net = "Raw Day Net"; }
+                public static class Working { public const string Long = "Working Long", LongAvg = "Working Long Avg", Short = "Working Short", ShortAvg = "Working Short Avg", Net = "Working Net"; }
+                public static class Total { public const string PNL = "Total P&L", Long = "Total Long", LongAvg = "Total Long Avg", Short = "Total Short", ShortAvg = "Total Short Avg", Net = "Total Net"; }
+            }
+        }
+    }
+}
