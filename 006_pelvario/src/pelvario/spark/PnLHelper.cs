@@ -195,7 +195,7 @@ namespace pelvario.spark
 		}
 
 		/// <summary>
-		/// A NaN driver, or a side other than BOT or SLD, yields NaN.
+		/// A NaN driver, or a side other than Buy or Sell, yields NaN.
 		/// </summary>
 		public static double get_pnl(this FillImmutable fill, double driver, double cpp)
 		{
@@ -203,11 +203,11 @@ namespace pelvario.spark
 			{
 				var side = fill.Side;
 
-				if (side == Side.BOT)
+				if (side == Side.Buy)
 				{
 					return get_long_pnl(driver, fill.LastPrice, fill.LastShares, cpp);
 				}
-				else if (side == Side.SLD)
+				else if (side == Side.Sell)
 				{
 					return get_short_pnl(driver, fill.LastPrice, fill.LastShares, cpp);
 				}
@@ -222,11 +222,11 @@ namespace pelvario.spark
 		{
 			var side = fill.Side;
 
-			if (side == Side.BOT)
+			if (side == Side.Buy)
 			{
 				return get_pnl(fill, bid_for_long, cpp);
 			}
-			else if (side == Side.SLD)
+			else if (side == Side.Sell)
 			{
 				return get_pnl(fill, ask_for_short, cpp);
 			}

@@ -257,7 +257,7 @@ namespace pelvario.spark
 								var pnl = f.get_pnl(bid_price, ask_price, cpp);
 								total_pnl += pnl;
 
-								if (f.FillKind != Fill.Types.FillKind.Manual)
+								if (f.FillKind != Fill.Types.FillKind.Sod)
 								{
 									day_pnl += pnl;
 								}
@@ -294,7 +294,7 @@ namespace pelvario.spark
 								var pnl = f.get_pnl(_driver, cpp);
 								total_pnl += pnl;
 
-								if (f.FillKind != Fill.Types.FillKind.Manual)
+								if (f.FillKind != Fill.Types.FillKind.Sod)
 								{
 									day_pnl += pnl;
 								}

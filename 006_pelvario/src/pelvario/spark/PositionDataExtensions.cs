@@ -15,8 +15,8 @@ namespace pelvario.spark
 			var nbids = pd.Bid.Count;
 			var nasks = pd.Ask.Count;
 
-			if (nbids > 0 && nasks == 0) return bid_side;
-			if (nasks > 0 && nbids == 0) return ask_side;
+			if (nbids > 0 && nasks == 0) return Buy;
+			if (nasks > 0 && nbids == 0) return Sell;
 			return 0;
 		}
 	}

@@ -977,7 +977,7 @@ namespace briribex.shell.pnl
 
       /// <summary>
       /// The two switches are independent, so one column can set both fill kind and side. For
-      /// example, DayLongPos gives Trade and CorrectedOrBust fills on the Buy side. Net and Working
+      /// example, DayLongPos gives Standard fills on the Buy side. Net and Working
       /// columns add no side, and columns outside these cases add nothing at all.
       /// </summary>
       private static void _append_key_filters(FillsFilterStates f, PNLView.Columns key)
@@ -997,7 +997,7 @@ namespace briribex.shell.pnl
          case PNLView.Columns.DayShortPos:
          case PNLView.Columns.DayNetPos:
          {
-            f.fill_kind = new[] { Fill.Types.FillKind.Trade, Fill.Types.FillKind.CorrectedOrBust };
+            f.fill_kind = new[] { Fill.Types.FillKind.Standard };
 
             break;
          }
@@ -1006,7 +1006,7 @@ namespace briribex.shell.pnl
          case PNLView.Columns.RawDayShortPos:
          case PNLView.Columns.RawDayNetPos:
          {
-            f.fill_kind = new[] { Fill.Types.FillKind.Trade };
+            f.fill_kind = new[] { Fill.Types.FillKind.Standard };
 
             break;
          }
