@@ -73,6 +73,8 @@ namespace briribex.shell {
 
 		private IShellWindow _create(PNLSettings settings) {
 			var settings_manager = _settings_hub.create_pnl_settings_manager(settings);
+			// A window opened from the menu has no settings of its own and shows the user's defaults.
+			settings = settings_manager.current_settings();
 			// Mirrors the grid's column order so that get_save_state can read a snapshot without
 			// touching the live collection.
 			var cached_columns = ImmutableList<ColumnBase>.Empty;
