@@ -73,6 +73,8 @@ namespace briribex.shell {
 
 		private IShellWindow _create(PNLSettings settings) {
 			var settings_manager = _settings_hub.create_pnl_settings_manager(settings);
+			// A window opened from the menu has no settings of its own and shows the user's defaults.
+			settings = settings_manager.current_settings();
 			// Mirrors the grid's column order so that get_save_state can read a snapshot without
 			// touching the live collection.
 			var cached_columns = ImmutableList<ColumnBase>.Empty;
@@ -83,7 +85,7 @@ namespace briribex.shell {
 				() => {
 					// Seeds the mirror with the initial columns before the change handler is
 					// attached. Later edits are applied on top of this.
-					var content = new PNLView(_bus, settings.instrument, _orders_model, settings);  cached_columns = cached_columns.AddRange(content._grid.Columns);
+					var content = new PNLView();  cached_columns = cached_columns.AddRange(content._grid.Columns);
 					content._grid.Columns.CollectionChanged += (s, e) => {
 						switch (e.Action) {
 						case NotifyCollectionChangedAction.Add:
@@ -108,8 +110,10 @@ namespace briribex.shell {
 							break;
 						}
 					};
-					var vm = new PNLVM(settings.instrument);
-					var menu_display_vm = new SparkMenuDisplayVM(settings.menu_display);
+					var vm = new PNLVM(_bus, _orders_model, settings);
+					content.DataContext = vm;
+					var menu_display_vm = new SparkMenuDisplayVM();
+					menu_display_vm.load_from(settings.menu_display);
 
 					// Errors while pushing the VM sort order to the columns are swallowed, so a
 					// bad hierarchy never breaks the subscription.
@@ -124,7 +128,7 @@ namespace briribex.shell {
 					// direction.
 					var view_sorting_subscription = content.sorting_hierarchy_changed.Subscribe(sh => vm.sorting_hierarchy = sh.Select(s => (s.Item1, s.Item3)).ToList());
 
-					var settings_subscription = settings_manager.settings_changed.Subscribe(s => {
+					var settings_subscription = settings_manager.subscribe_current().Subscribe(s => {
 						vm.load_from(s);
 						// ToDictionary throws on duplicate ids, so settings with a repeated column
 						// id fail here.
@@ -148,7 +152,7 @@ namespace briribex.shell {
 					});
 
 					PNLSaveState get_save_state() {
-						var grid_columns_settings = cached_columns.ToArray(c => c.create());
+						var grid_columns_settings = cached_columns.Select(c => c.create()).ToArray();
 						var filters_states = vm.get_filters_states();
 						var sorting_criterion = vm.sorting_hierarchy.Select(tup => new SortingCriteria(tup.Item1.ToString(), tup.Item2 == ListSortDirection.Ascending)).ToArray();
 						var calculation_type = vm.calculation_type;
@@ -176,7 +180,7 @@ namespace briribex.shell {
 							filters: filters_states,
 							grid: save_settings.grid.@with(
 								columns: grid_columns_settings,
-								grid_background_color: vm.grid_background_color.rgb_color()
+								background: vm.grid_background_color.rgb_color()
 							),
 							calculation_type: calculation_type,
 							header_row_display: vm.header_row_display,
@@ -377,7 +381,7 @@ namespace briribex.shell {
 				var count = columns_list.Count;
 				// Enum.TryParse also accepts numeric text. A column id of "7" is kept even when no
 				// member has that value. Names are matched ignoring case.
-				columns_list.RemoveWhere(c => !Enum.TryParse<PNLView.Columns>(c.id, ignoreCase: true, out var _));
+				columns_list.RemoveAll(c => !Enum.TryParse<PNLView.Columns>(c.id, ignoreCase: true, out var _));
 				if (columns_list.Count < count) {
 					result = columns_list;
 					return true;
@@ -429,7 +433,7 @@ namespace briribex.shell {
 					var count = list.Count;
 					// Animations that point at a column not defined in PNLView.Columns are
 					// dropped. The trigger itself stays, even if its list becomes empty.
-					list.RemoveWhere(a => !Enum.IsDefined(typeof(PNLView.Columns), a.column));
+					list.RemoveAll(a => !Enum.IsDefined(typeof(PNLView.Columns), a.column));
 					if (list.Count < count)
 						cols_list = cols_list.SetItem(trigg.expression, trigg.@with(animations: list.ToArray()));
 				}

@@ -7,6 +7,7 @@ using System.Windows;
 using briribex.collections;
 using pelvario.spark;
 using pelvario.ui;
+using pelvario.ui.controls;
 using pelvario.ui.settings;
 using pelvario.ui.shell;
 
@@ -92,7 +93,7 @@ namespace briribex.shell.pnl {
 		}
 
 		public GridColumnSettings create() {
-			var r = new GridColumnSettings(id, display_name, visible : is_visible, horizontal_alignment : horizontal_alignment, width : width);
+			var r = new GridColumnSettings(id, display_name, is_visible : is_visible, horizontal_alignment : horizontal_alignment, width : width);
 			r = default_column_vm.apply_to(r);
 			return r;
 		}

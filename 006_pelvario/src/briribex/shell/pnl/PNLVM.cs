@@ -337,9 +337,9 @@ namespace briribex.shell.pnl
          _calculation_type = backing(nameof(calculation_type), PNLCalculationType.Waterfall);
 
          anchors = new ObservableCollection<PNLView.Columns>();
-         anchors.AddRange(settings.anchors);
+         anchors.SetItems(settings.anchors);
 
-         _group_background_converter.Values.AddRange(BRIRIBEXColors.PNL.group_alternating_background_colors);
+         foreach (var c in BRIRIBEXColors.PNL.group_alternating_background_colors) _group_background_converter.Values.Add(c);
 
          // Replaces all anchors with the single clicked column.
          set_anchor_cmd = new DelegateCommand<PNLView.Columns>(key => anchors.SetItems(new[] { key }));
@@ -450,7 +450,7 @@ namespace briribex.shell.pnl
          // the default contract case.
          Security.ContractOneofCase[] _get_filterable_sec_types()
             => EnumHelper.get_values_except(
-               exceptions: new[] { Security.ContractOneofCase.Text, Security.ContractOneofCase.Forex }
+               exceptions: Array.Empty<Security.ContractOneofCase>()
             ).ToArray();
 
 
@@ -956,9 +956,7 @@ namespace briribex.shell.pnl
       private static GridSettings _hide_cols(GridSettings grid, IEnumerable<PNLView.Columns> columns)
       {
          return grid.with(
-            columns: _hide_cols(grid.columns, columns),
-            grid_line_thickness: double.NaN,
-            range_rows_count: default(uint?), max_range_rows_per_reply: default(bool?)
+            columns: _hide_cols(grid.columns, columns)
          );
       } /* hide_cols */
 
@@ -979,7 +977,7 @@ namespace briribex.shell.pnl
 
       /// <summary>
       /// The two switches are independent, so one column can set both fill kind and side. For
-      /// example, DayLongPos gives Trade and CorrectedOrBust fills on the Buy side. Net and Working
+      /// example, DayLongPos gives Standard fills on the Buy side. Net and Working
       /// columns add no side, and columns outside these cases add nothing at all.
       /// </summary>
       private static void _append_key_filters(FillsFilterStates f, PNLView.Columns key)
@@ -999,7 +997,7 @@ namespace briribex.shell.pnl
          case PNLView.Columns.DayShortPos:
          case PNLView.Columns.DayNetPos:
          {
-            f.fill_kind = new[] { Fill.Types.FillKind.Trade, Fill.Types.FillKind.CorrectedOrBust };
+            f.fill_kind = new[] { Fill.Types.FillKind.Standard };
 
             break;
          }
@@ -1008,7 +1006,7 @@ namespace briribex.shell.pnl
          case PNLView.Columns.RawDayShortPos:
          case PNLView.Columns.RawDayNetPos:
          {
-            f.fill_kind = new[] { Fill.Types.FillKind.Trade };
+            f.fill_kind = new[] { Fill.Types.FillKind.Standard };
 
             break;
          }
