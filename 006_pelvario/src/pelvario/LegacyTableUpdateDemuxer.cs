@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using briribex.api.core;
+using pelvario.utils;
 
 namespace pelvario
 {

@@ -25,6 +25,19 @@ public static class GlobalExtensions
         return sb.ToString();
     }
 
+    public static void AddRange<T>(ICollection<T> target, IEnumerable<T> items)
+    {
+        foreach (var item in items) target.Add(item);
+    }
+
+    /// <summary>
+    /// Inserts the items (of type T) at index, in their order.
+    /// </summary>
+    public static void InsertRange<T>(IList<T> target, int index, System.Collections.IEnumerable items)
+    {
+        foreach (T item in items) target.Insert(index++, item);
+    }
+
     public static bool iequals(this string str, string comparand) => String.Equals(str, comparand, StringComparison.CurrentCultureIgnoreCase);
 
     /// <summary>

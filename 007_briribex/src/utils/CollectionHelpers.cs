@@ -64,6 +64,12 @@ namespace briribex.utils
 	/// <summary>An array used as a list of its first size elements, grown as needed.</summary>
 	public static class ArrayHelper
 	{
+		/// <summary>Grows array to exactly capacity elements when it is shorter.</summary>
+		public static void ensure_capacity<T>(ref T[] array, int capacity)
+		{
+			if (array.Length < capacity) Array.Resize(ref array, capacity);
+		}
+
 		public static void insert<T>(ref T[] array, int index, T item, ref int size)
 		{
 			if (size == array.Length) Array.Resize(ref array, Math.Max(4, array.Length * 2));
@@ -82,6 +88,22 @@ namespace briribex.utils
 
 	public static class CollectionHelper
 	{
+		/// <summary>A read-only live view of a collection (changed by its owner) through selector.</summary>
+		public static IReadOnlyCollection<TResult> wrap_mutable_as_read_only<T, TResult>(IEnumerable<T> source, Func<T, TResult> selector) =>
+			new ReadOnlyView<T, TResult>(source, selector);
+
+		private class ReadOnlyView<T, TResult> : IReadOnlyCollection<TResult>
+		{
+			private readonly IEnumerable<T> _source;
+			private readonly Func<T, TResult> _selector;
+
+			public ReadOnlyView(IEnumerable<T> source, Func<T, TResult> selector) { _source = source; _selector = selector; }
+
+			public int Count => _source.Count();
+			public IEnumerator<TResult> GetEnumerator() => _source.Select(_selector).GetEnumerator();
+			System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
+		}
+
 		/// <summary>Index of the element that sorts as item and equals it; else the complement of where item would go.</summary>
 		public static int binary_search<T>(T[] array, T item, int index, int length, IComparer<T> comparer, IEqualityComparer<T> eq_comparer)
 		{

@@ -40,6 +40,11 @@ namespace briribex.utils
 			});
 		}
 
+		/// <summary>
+		/// Forgets the actions asked for while deferred, so the closing scope runs none of them.
+		/// </summary>
+		public void cancel_pending_execution() => _pending = 0;
+
 		public IDisposable supress_execution()
 		{
 			++_suppress_count;

@@ -76,8 +76,8 @@ namespace briribex.proto
 		}
 		public override string ToString()
 		{
-            // Always formatted year first through DateFormatter's YMD format.
-            return DateFormatter.Format ((int)year, (int)month, (int)day, DateFormat.YMD);
+            // Always formatted through DateFormatter's Standard format (month/day/year).
+            return DateFormatter.Format ((int)year, (int)month, (int)day, DateFormat.Standard);
 		}
 	}
 }

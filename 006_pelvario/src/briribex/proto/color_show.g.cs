@@ -4,8 +4,6 @@ using ProtoBuf;
 using briribex.api;
 using briribex.utils;
 using pelvario.ui;
-using static briribex.api.AlgoTypes;
-using static briribex.api.APITypes;
 
 namespace briribex.proto
 {
@@ -44,7 +42,7 @@ namespace briribex.proto
       => obj is ColorShowProto protoObj && Equals(protoObj);
 
     public override int GetHashCode()
-      => new []{ _value.GetHashCode(), _show.GetHashCode() }.aggregate_hash();
+      => EqualityComparer.aggregate_hash(_value.GetHashCode(), _show.GetHashCode());
 
     public static bool operator ==(ColorShowProto a, ColorShowProto b) => a.Equals(b);
 

@@ -13,7 +13,7 @@ namespace briribex.tests
         public void test_add_values()
         {
             var tps = new TestParams();
-            var ssm = new SortedSetMap<int, int>(tps.key_comparer, tps.value_eq_comparer, coprime: 4);
+            var ssm = new SortedSetMap<int, int>(tps.key_comparer, tps.value_eq_comparer, capacity: 4);
             foreach (var kv in tps.unsorted_key_vals)
                 foreach (var val in kv.Value)
                     ssm.add(kv.Key, val);
@@ -72,7 +72,7 @@ namespace briribex.tests
         {
             // Ten distinct keys are added with default comparers, and all of them must still be
             // counted afterwards.
-            var ssm = new SortedSetMap<int, int>(coprime: 4);
+            var ssm = new SortedSetMap<int, int>(capacity: 4);
             for (var i = 0; i < 10; ++i)
                 ssm.add(i, 1);
             Assert.That(ssm.Count == 10, $"Count should be {10}, actually {ssm.Count}");
@@ -117,7 +117,7 @@ namespace briribex.tests
             }
             public SortedSetMap<int, int> get_populated_sorted_set_map()
             {
-                SortedSetMap<int, int> result = new SortedSetMap<int, int>(key_comparer, value_eq_comparer, coprime: 4);
+                SortedSetMap<int, int> result = new SortedSetMap<int, int>(key_comparer, value_eq_comparer, capacity: 4);
                 foreach (var kv in unsorted_key_vals)
                     foreach (var val in kv.Value)
                         result.add(kv.Key, val);

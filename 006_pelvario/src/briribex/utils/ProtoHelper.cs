@@ -75,7 +75,7 @@ namespace briribex.utils
                             .ToDictionary(kv => kv.Key, kv => (kv.Value, ProtoHelper.get_field_type(kv.Value)));
                         // Copy before adding, so readers still holding the old reference never see
                         // it change under them.
-                        old_table = old_table.ToDictionary();
+                        old_table = old_table.ToDictionary(kv => kv.Key, kv => kv.Value);
                         old_table.Add(prop_name, ret_val);
                         _descriptor_case_indices = old_table;
                     }

@@ -21,3 +21,14 @@ namespace pelvario.ui.utility
     {
     }
 }
+
+namespace pelvario.ui.utility
+{
+    /// <summary>
+    /// An observable collection kept from a keyed table that also answers lookups by key.
+    /// </summary>
+    public interface ITableUpdateCollection<T, TKey> : IRXCollection<T>
+    {
+        bool TryGetValue(TKey key, out T result);
+    }
+}

@@ -14,20 +14,20 @@ namespace pelvario.spark
 		}
 
 		/// <summary>
-		/// Only Stock and Future contracts on a named venue count. UNSPECIFIED and BRIRIBEX never
+		/// Only Equity and Future contracts on a named venue count. Unset and Briribex never
 		/// count, whatever the contract.
 		/// </summary>
 		public static bool is_exchange_security(this SecurityImmutable security)
 		{
 			switch (security.Exchange)
 			{
-				case Venue.UNSPECIFIED:
-				case Venue.BRIRIBEX:
+				case Venue.Unset:
+				case Venue.Briribex:
 					return false;
 				default:
 					switch (security.ContractCase)
 					{
-						case Security.ContractOneofCase.Stock:
+						case Security.ContractOneofCase.Equity:
 						case Security.ContractOneofCase.Future:
 							return true;
 						default:
@@ -88,7 +88,7 @@ namespace pelvario.spark
 			public static Security Security => new Security()
 			{
 				Symbol = string.Empty,
-				Exchange = Venue.UNSPECIFIED,
+				Exchange = Venue.Unset,
 				ContractSpec = ContractSpecification,
 			};
 

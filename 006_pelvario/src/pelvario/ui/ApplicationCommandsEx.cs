@@ -39,7 +39,7 @@ namespace pelvario.ui
             // Nothing is posted if the uri cannot be parsed as absolute.
             if (args != null && Uri.TryCreate(args.Value.uri, UriKind.Absolute, out var uri))
             {
-                args.Value.bus.post<Uri>(spark.SparkTags.ShowUri, uri);
+                args.Value.bus.post<Uri>(pelvario.spark.SparkTags.ShowUri, uri);
             }
         };
 

@@ -81,7 +81,7 @@ namespace pelvario.ui
         {
             if (direction == ListSortDirection.Descending)
             {
-                comp = CompareUtils.reverse(comp);
+                comp = pelvario.utils.CompareUtils.reverse(comp);
             }
             return comp;
         }

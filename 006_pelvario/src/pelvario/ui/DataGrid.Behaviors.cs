@@ -1,5 +1,7 @@
 using pelvario.ui.controls;
 using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;

@@ -6,6 +6,7 @@ using System.IO;
 using WPFWindow = System.Windows.Window;
 using System.Windows;
 using pelvario.ui.shell; //for ProtoBufSerializationHelper
+using pelvario.utils;
 
 namespace pelvario.ui
 {

@@ -79,3 +79,26 @@ namespace pelvario.ui {
     }
   }
 }
+
+namespace pelvario.ui {
+  /// <summary>
+  /// An AsyncCommand whose CanExecute is the last bool pushed into it (false until then).
+  /// </summary>
+  class ObservantAsyncCommand<T> : AsyncCommand<T>, IObserver<bool> {
+    public ObservantAsyncCommand(Func<T, Task> execute, bool allow_concurrent_executions = false)
+      : base(execute, allow_concurrent_executions) {
+      _can_execute = _ => _can;
+    }
+
+    public void OnNext(bool value) {
+      if (_can == value) return;
+      _can = value;
+      RaiseCanExecuteChanged();
+    }
+
+    public void OnError(Exception error) { }
+    public void OnCompleted() { }
+
+    bool _can;
+  }
+}

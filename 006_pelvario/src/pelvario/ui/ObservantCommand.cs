@@ -68,3 +68,25 @@ namespace pelvario.ui {
     }
   }
 }
+
+namespace pelvario.ui {
+  /// <summary>
+  /// A DelegateCommand whose CanExecute is the last bool pushed into it (false until then).
+  /// </summary>
+  class ObservantCommand<T> : DelegateCommand<T>, IObserver<bool> {
+    public ObservantCommand(Action<T> execute) : base(execute) {
+      _can_execute = _ => _can;
+    }
+
+    public void OnNext(bool value) {
+      if (_can == value) return;
+      _can = value;
+      RaiseCanExecuteChanged();
+    }
+
+    public void OnError(Exception error) { }
+    public void OnCompleted() { }
+
+    bool _can;
+  }
+}

@@ -7,6 +7,13 @@ using static pelvario.ui.WPFHelper;
 
 namespace pelvario.ui
 {
+    /// <summary>
+    /// The group a StateDefinition belongs to (StateDefinition.Group).
+    /// </summary>
+    internal class StateGroupsManager : DependencyObject
+    {
+    }
+
     internal class StateDefinitionCollection : ObservableCollection<StateDefinition>
     {
     }

@@ -56,6 +56,12 @@ namespace pelvario.ui
             }
         }
 
+        /// <summary>
+        /// The named part of the control's template (null when there is none).
+        /// </summary>
+        public static object get_template_child(DependencyObject control, string name) =>
+            control is Control c ? c.Template?.FindName(name, c) : null;
+
         public static IEnumerable<T> descendants_of_type<T>(this DependencyObject d) where T : DependencyObject => _descendants(d).OfType<T>();
 
         public static IEnumerable<FrameworkElement> visual_children_where(this DependencyObject d, Func<FrameworkElement, bool> predicate) =>

@@ -138,8 +138,8 @@ namespace pelvario.utils
 			where TKey:IEquatable<TKey> =>
 			from u in source
 			select new IncrementalUpdate<T,TKey>(
-			added: u.added.Where( kv => predicate( kv.Value ) ).ToDictionary(),
-			removed: u.removed.Where( kv => predicate( kv.Value ) ).ToDictionary() )
+			added: u.added.Where( kv => predicate( kv.Value ) ).ToDictionary( kv => kv.Key, kv => kv.Value ),
+			removed: u.removed.Where( kv => predicate( kv.Value ) ).ToDictionary( kv => kv.Key, kv => kv.Value ) )
 				into u
 				where u.added.Count > 0 || u.removed.Count > 0
 				select u;

@@ -9,7 +9,6 @@ using Google.Protobuf;
 using NLog;
 using briribex.utils;
 using pelvario.utils;
-using static briribex.utils.diagnostics.DebugUtils;
 
 namespace briribex.utils.proto
 {
@@ -107,7 +106,7 @@ namespace briribex.utils.proto
 
       public async Task<Dictionary<TKey, T>> clone_current()
       {
-        return await Task.Run(() => _map.ToDictionary());
+        return await Task.Run(() => _map.ToDictionary(kv => kv.Key, kv => kv.Value));
       }
 
 

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using briribex.utils.diagnostics;
 using pelvario.persist;
 using pelvario.utils;
-using static briribex.utils.diagnostics.DebugUtils;
 
 namespace briribex.utils.proto
 {

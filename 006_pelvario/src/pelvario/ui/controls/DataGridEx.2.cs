@@ -10,6 +10,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Media;
 using briribex.collections;
+using pelvario.ui.shell;
 
 namespace pelvario.ui.controls
 {

@@ -387,7 +387,7 @@ static class DataGridExtensions {
 
 
   public static IEnumerable<DataGridRow<TRow, TCol>> create_rows<TRow, TCol>(
-      this IGridDisplayModel<TRow> displaymodel,
+      this IGridDisplayModel<TRow, IDataGridDisplayModelColumn> displaymodel,
       Func<TRow, IDataGridDisplayModelColumn, DataGridCellBase<TRow, TCol>> create_cell
       ) {
 

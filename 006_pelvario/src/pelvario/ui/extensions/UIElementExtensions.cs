@@ -17,6 +17,7 @@ namespace pelvario.ui.extensions
         public static IDisposable SubscribePreviewMouseMove(this UIElement e, MouseEventHandler h) { e.PreviewMouseMove += h; return Disposable.Create(() => e.PreviewMouseMove -= h); }
         public static IDisposable SubscribeMouseUp(this UIElement e, MouseButtonEventHandler h) { e.MouseUp += h; return Disposable.Create(() => e.MouseUp -= h); }
         public static IDisposable SubscribeMouseLeftButtonUp(this UIElement e, MouseButtonEventHandler h) { e.MouseLeftButtonUp += h; return Disposable.Create(() => e.MouseLeftButtonUp -= h); }
+        public static IDisposable SubscribePreviewKeyDown(this UIElement e, KeyEventHandler h) { e.PreviewKeyDown += h; return Disposable.Create(() => e.PreviewKeyDown -= h); }
         public static IDisposable SubscribePreviewDragEnter(this UIElement e, DragEventHandler h) { e.PreviewDragEnter += h; return Disposable.Create(() => e.PreviewDragEnter -= h); }
         public static IDisposable SubscribePreviewDragOver(this UIElement e, DragEventHandler h) { e.PreviewDragOver += h; return Disposable.Create(() => e.PreviewDragOver -= h); }
         public static IDisposable SubscribePreviewDragLeave(this UIElement e, DragEventHandler h) { e.PreviewDragLeave += h; return Disposable.Create(() => e.PreviewDragLeave -= h); }
@@ -32,6 +33,12 @@ namespace pelvario.ui.extensions
                 if (d is T t) return t;
             return null;
         }
+
+        /// <summary>
+        /// The bounds of a descendant element in this element's coordinates.
+        /// </summary>
+        public static Rect GetChildBounds(this Visual parent, FrameworkElement child) =>
+            child.TransformToAncestor(parent).TransformBounds(new Rect(child.RenderSize));
 
         /// <summary>
         /// f(x): lets a null-conditional chain go on through a function.

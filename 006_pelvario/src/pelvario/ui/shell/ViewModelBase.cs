@@ -273,6 +273,22 @@ namespace pelvario.ui.shell
             if (_errors.Remove(property)) _raise_errors_changed(property);
         }
 
+        /// <summary>
+        /// A validation pass (validation_assert inside it). Each assert records its outcome at
+        /// once, so closing the pass has nothing left to do.
+        /// </summary>
+        protected IDisposable validation() => Disposable.empty;
+
+        /// <summary>
+        /// Records the outcome of one check of a property: its error is set when the check failed,
+        /// cleared when it passed.
+        /// </summary>
+        protected void validation_assert(bool valid, string message, string property)
+        {
+            if (valid) clear_error(property);
+            else set_error(property, message);
+        }
+
         void _raise_errors_changed(string property)
         {
             ErrorsChanged?.Invoke(this, new DataErrorsChangedEventArgs(property));

@@ -508,6 +508,8 @@ namespace pelvario.ui.spark
     /// Row is the DataContext of the element whose animations changed. Adorners use it as a
     /// dictionary key, so row items need stable equality for their entry to be replaced or removed.
     /// </summary>
+    internal delegate void RowAnimationChangedEventHandler(object sender, RowAnimationChangedEventArgs e);
+
     internal class RowAnimationChangedEventArgs : RoutedEventArgs
     {
         public readonly object Row;

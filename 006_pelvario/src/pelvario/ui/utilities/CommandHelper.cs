@@ -2,6 +2,7 @@ namespace pelvario.ui.utilities
 {
 	using briribex;
 	using System;
+	using System.Windows;
 	using System.Windows.Input;
 
 

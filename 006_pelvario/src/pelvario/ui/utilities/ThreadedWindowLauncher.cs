@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Threading;
 using pelvario.utils;
 using NLog;
+using pelvario.ui.shell;
 
 namespace pelvario.ui.utilities
 {

@@ -27,7 +27,7 @@ namespace pelvario.ui.utilities
 
         //looked up once on first access - by template part name if given, otherwise first descendant of type T
         public T value => _value_backing ?? (_value_backing = string.IsNullOrEmpty(_name)
-                              ? WPFExtensions.descendants_of_type<T>(_control).FirstOrDefault()
+                              ? WPFExtensions.descendants_of_type<System.Windows.DependencyObject>(_control).OfType<T>().FirstOrDefault()
                               : WPFExtensions.get_template_child(_control, _name) as T);
     }
 }

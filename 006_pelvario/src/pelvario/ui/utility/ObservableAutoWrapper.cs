@@ -72,5 +72,45 @@ namespace pelvario.ui.utility
             notifying.CollectionChanged += changed;
             return Disposable.Create(() => notifying.CollectionChanged -= changed);
         }
+
+        /// <summary>
+        /// Hooks every item of the collection (those in it now and those added later) with hook;
+        /// an item's hook is disposed when the item leaves, and all of them when the result is
+        /// disposed.
+        /// </summary>
+        public static IDisposable connect_item_hooks<T>(this IEnumerable<T> items, Func<T, IDisposable> hook)
+        {
+            var hooks = new List<(T item, IDisposable hook)>();
+            void add(T item) => hooks.Add((item, hook(item)));
+            void remove(T item)
+            {
+                var i = hooks.FindIndex(h => EqualityComparer<T>.Default.Equals(h.item, item));
+                if (i < 0) return;
+                hooks[i].hook?.Dispose();
+                hooks.RemoveAt(i);
+            }
+            void changed(object sender, NotifyCollectionChangedEventArgs e)
+            {
+                if (e.Action == NotifyCollectionChangedAction.Reset)
+                {
+                    foreach (var h in hooks) h.hook?.Dispose();
+                    hooks.Clear();
+                    foreach (var item in items) add(item);
+                    return;
+                }
+                foreach (var item in e.OldItems?.Cast<T>() ?? Enumerable.Empty<T>()) remove(item);
+                foreach (var item in e.NewItems?.Cast<T>() ?? Enumerable.Empty<T>()) add(item);
+            }
+
+            foreach (var item in items) add(item);
+            var notifying = items as INotifyCollectionChanged;
+            if (notifying != null) notifying.CollectionChanged += changed;
+            return Disposable.Create(() =>
+            {
+                if (notifying != null) notifying.CollectionChanged -= changed;
+                foreach (var h in hooks) h.hook?.Dispose();
+                hooks.Clear();
+            });
+        }
     }
 }

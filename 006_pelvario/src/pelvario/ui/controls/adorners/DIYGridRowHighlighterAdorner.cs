@@ -5,6 +5,7 @@ using System.Windows.Media;
 using System.Windows.Input;
 
 using System.Linq;
+using System.Collections.Generic;
 
 using pelvario.ui.extensions;
 

@@ -1,5 +1,6 @@
 using pelvario.ui.extensions;
 using System;
+using pelvario.utils;
 using System.Windows.Data;
 
 namespace pelvario.ui.controls.color_picker {

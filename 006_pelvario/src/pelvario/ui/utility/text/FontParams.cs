@@ -1,6 +1,7 @@
 using System;
 using Microsoft.Scripting.Hosting;
 using System.Windows;
+using System.Windows.Media;
 
 namespace pelvario.ui.utility.text
 {

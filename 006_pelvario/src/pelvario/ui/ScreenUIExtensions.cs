@@ -1,0 +1,110 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows;
+using System.Windows.Documents;
+using System.Windows.Input;
+
+namespace pelvario.ui
+{
+    /// <summary>
+    /// Input bindings, commands, edit views and load-time helpers of the screens.
+    /// </summary>
+    internal static class ScreenUIExtensions
+    {
+        public static void ClearMouseBindings(this UIElement element, MouseAction action)
+        {
+            foreach (var b in element.InputBindings.OfType<MouseBinding>().Where(b => (b.Gesture as MouseGesture)?.MouseAction == action).ToList())
+                element.InputBindings.Remove(b);
+        }
+
+        public static void ClearKeyBindings(this UIElement element, Key key)
+        {
+            foreach (var b in element.InputBindings.OfType<KeyBinding>().Where(b => b.Key == key).ToList())
+                element.InputBindings.Remove(b);
+        }
+
+        /// <summary>
+        /// Executes the command when it can; true when it did.
+        /// </summary>
+        public static bool TryExecuteIfCan(this ICommand command, object parameter)
+        {
+            if (command == null || !command.CanExecute(parameter)) return false;
+            command.Execute(parameter);
+            return true;
+        }
+
+        /// <summary>
+        /// Commits the item being added or edited, if any.
+        /// </summary>
+        public static void CommitAny(this IEditableCollectionView view)
+        {
+            if (view.IsAddingNew) view.CommitNew();
+            if (view.IsEditingItem) view.CommitEdit();
+        }
+
+        public static void CancelAny(this IEditableCollectionView view)
+        {
+            if (view.IsAddingNew) view.CancelNew();
+            if (view.IsEditingItem && view.CanCancelEdit) view.CancelEdit();
+        }
+
+        /// <summary>
+        /// Runs action now when the element is loaded, else once when it loads and still_wanted
+        /// says it is still wanted.
+        /// </summary>
+        public static void InvokeOnLoaded(this FrameworkElement element, Action action, Func<bool> still_wanted)
+        {
+            if (element.IsLoaded)
+            {
+                action();
+                return;
+            }
+            RoutedEventHandler loaded = null;
+            loaded = (s, e) =>
+            {
+                element.Loaded -= loaded;
+                if (still_wanted()) action();
+            };
+            element.Loaded += loaded;
+        }
+    }
+
+    /// <summary>
+    /// Puts an adorner on (and takes it off) the adorner layer of the element it adorns.
+    /// </summary>
+    internal static class AdornerHelper
+    {
+        public static void attach(this Adorner adorner) => AdornerLayer.GetAdornerLayer(adorner.AdornedElement)?.Add(adorner);
+
+        public static void detach(this Adorner adorner) => AdornerLayer.GetAdornerLayer(adorner.AdornedElement)?.Remove(adorner);
+    }
+
+    internal static class ClipboardHelper
+    {
+        /// <summary>
+        /// The clipboard may be held by another program for a moment: the copy is tried a few
+        /// times before the failure is logged.
+        /// </summary>
+        public static void CopyTextToClipboard(string text)
+        {
+            for (var attempt = 0; ; ++attempt)
+            {
+                try
+                {
+                    Clipboard.SetText(text);
+                    return;
+                }
+                catch (System.Runtime.InteropServices.COMException ex)
+                {
+                    if (attempt >= 3)
+                    {
+                        briribex.Log.Ui.Warn($"Copy to clipboard failed: {ex.Message}");
+                        return;
+                    }
+                    System.Threading.Thread.Sleep(10);
+                }
+            }
+        }
+    }
+}

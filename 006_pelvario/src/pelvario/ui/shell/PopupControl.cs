@@ -1,0 +1,29 @@
+using System;
+using System.Windows;
+using System.Windows.Controls.Primitives;
+
+namespace pelvario.ui.shell
+{
+    /// <summary>
+    /// A Popup that tells the elements around it when it opens and closes, by the bubbling routed
+    /// events OpenedEvent and ClosedEvent (a grid, for one, keeps its edit while a popup in a cell
+    /// is open).
+    /// </summary>
+    public class PopupControl : Popup
+    {
+        public static readonly RoutedEvent OpenedEvent = EventManager.RegisterRoutedEvent("Opened", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(PopupControl));
+        public static readonly RoutedEvent ClosedEvent = EventManager.RegisterRoutedEvent("Closed", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(PopupControl));
+
+        protected override void OnOpened(EventArgs e)
+        {
+            base.OnOpened(e);
+            RaiseEvent(new RoutedEventArgs(OpenedEvent, this));
+        }
+
+        protected override void OnClosed(EventArgs e)
+        {
+            base.OnClosed(e);
+            RaiseEvent(new RoutedEventArgs(ClosedEvent, this));
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace pelvario.ui.utility {
+    public partial class BeholderCollection<T> {
+        /// <summary>
+        ///     Makes the collection hold the emitted sequence, changing only what differs.
+        /// </summary>
+        void cep(IEnumerable<T> items) => this.sync_with(items);
+    }
+}
