@@ -8,6 +8,7 @@ using briribex.utils;
 using briribex.api.orderman;
 using briribex.co2;
 using briribex.spark;
+using pelvario.ui;
 using pelvario.ui.utilities;
 using pelvario.utils;
 
@@ -48,25 +49,31 @@ namespace pelvario.spark
         /// </summary>
         public static DateTime created(this OrderRecordImmutable order) => order.HasState && order.HasCreated ? order.Created.ToDateTime() : DateTime.MinValue;
         public static DateTime last_change(this OrderRecordImmutable order) => order.HasState && order.HasLastChange ? order.LastChange.ToDateTime() : DateTime.MinValue;
-        public static OrderStatus status(this OrderRecordImmutable order) => order.HasState ? order.State.Status : OrderStatus.Invalid;
+        public static OrderStatus status(this OrderRecordImmutable order) => order.HasState ? order.State.Status : OrderStatus.Inactive;
 
         public static UInt32 security_key(this OrderRecordImmutable order) => order.HasDef ? order.Def.SecurityKey : 0;
-        public static Side side(this OrderRecordImmutable order) => order.HasDef ? order.Def.Side : Side.Illegal;
+        public static Side side(this OrderRecordImmutable order) => order.HasDef ? order.Def.Side : Side.Undefined;
         public static string user(this OrderRecordImmutable order) => order.HasDef ? order.Def.User : string.Empty;
         public static uint user_id(this OrderRecordImmutable order) => order.HasDef ? order.Def.UserId : default(uint);
         public static string account(this OrderRecordImmutable order) => order.HasDef ? order.Def.Account : string.Empty;
         public static uint account_id(this OrderRecordImmutable order) => order.HasDef ? order.Def.AccountId : default(uint);
 
 
-        public static string order_type(this OrderRecordImmutable order) => order.Def.Algo.get_order_type();
+        public static string order_type(this OrderRecordImmutable order) => AlgoOrderSchema.get_order_type(order.Def.Algo);
         public static uint algo_template_key(this OrderRecordImmutable order) => order.Def.Algo.get_algo_template_id();
 
+        static uint get_algo_template_id(this string algo)
+        {
+            try { return JsonUtils.get_uint(Newtonsoft.Json.Linq.JObject.Parse(algo), AlgoOrderSchema.Constants.algo_template_id); }
+            catch (Exception) { return 0; }
+        }
+
         public static OrderSubType sub_type(this OrderRecordImmutable order) => order.HasDef ? order.Def.SubType : OrderSubType.None;
-        public static TimeInForce time_in_force(this OrderRecordImmutable order) => order.HasDef ? order.Def.TimeInForce : TimeInForce.Invalid;
+        public static TimeInForce time_in_force(this OrderRecordImmutable order) => order.HasDef ? order.Def.TimeInForce : TimeInForce.Undefined;
 
         public static bool is_outright_order(this OrderRecordImmutable order)
         {
-            return is_outright_order(order.Def.Algo.get_order_type());
+            return is_outright_order(AlgoOrderSchema.get_order_type(order.Def.Algo));
         }
 
         public static bool is_outright_order(string order_type)
@@ -123,7 +130,7 @@ namespace pelvario.spark
                     bldr.AppendLine("Filled: (quantity-unknown)");
                 }
                 bldr.AppendLine($"TIF: {order.Def.TimeInForce}");
-                bldr.AppendLine("Type: " + order.Def.Algo.get_order_type());
+                bldr.AppendLine("Type: " + AlgoOrderSchema.get_order_type(order.Def.Algo));
             }
             else
             {
@@ -165,7 +172,7 @@ namespace pelvario.spark
 
         public static string short_description(this OrderRecordImmutable order, SecurityImmutable? security) => (new StringBuilderEx(new[]
         {
-            (security).display_name(),
+            security?.ToString() ?? "unknown security",
             " ",
             order.side().ToString(),
             " ",
@@ -206,7 +213,7 @@ namespace pelvario.spark
             builder.Add(new[]
             {
                 ", ",
-                DisplayNameHelper.camel_to_title_case(order.status().ToString(), TextCapitalizationFormat.NoCaps)
+                DisplayNameHelper.camel_to_title_case(order.status().ToString(), TextCapitalizationFormat.Default)
             });
             return builder.ToString();
         }
@@ -224,8 +231,8 @@ namespace pelvario.spark
         /// missing state, gives false.
         /// </summary>
         public static bool is_non_terminal( this OrderRecordImmutable order ) => order.HasState ?
-            (order.State.Status == OrderStatus.NewOrder || order.State.Status == OrderStatus.Filled ||
-             order.State.Status == OrderStatus.Working || order.State.Status == OrderStatus.PartialFilled) : false;
+            (order.State.Status == OrderStatus.PendingWorking || order.State.Status == OrderStatus.Completed ||
+             order.State.Status == OrderStatus.Working) : false;
 
         public static string display_name(this OrderSecurityAlgo order_sec_algo )
         {
@@ -308,7 +315,7 @@ namespace pelvario.spark
                     return "B";
                 case Side.Sell:
                     return "S";
-                case Side.Illegal:
+                case Side.Undefined:
                 default:
                     return "E";
             }
@@ -322,12 +329,12 @@ namespace pelvario.spark
         {
             switch (sub_type)
             {
-                case OrderSubType.Hedging:
+                case OrderSubType.HedgingLeg:
                     if (!use_long_name)
                         return "H";
                     else
                         return "Hedging (H)";
-                case OrderSubType.Quoting:
+                case OrderSubType.QuotingLeg:
                     if (!use_long_name)
                         return "Q";
                     else
@@ -351,11 +358,11 @@ namespace pelvario.spark
             switch( side )
             {
                 case Side.Buy:
-                    return AggressorSide.AggressorBid;
+                    return AggressorSide.Buy;
                 case Side.Sell:
-                    return AggressorSide.AggressorAsk;
+                    return AggressorSide.Sell;
                 default:
-                    return AggressorSide.Neutral;
+                    return AggressorSide.None;
             }
         }
 

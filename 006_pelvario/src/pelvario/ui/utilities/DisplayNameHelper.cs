@@ -82,7 +82,7 @@ namespace pelvario.ui.utilities
 		/// current culture compare by value, so "item2" sorts before "item10". A number sorts
 		/// before a non-numeric character, and other characters compare one at a time.
 		/// </summary>
-		public static int compare_alpha_numeric(string? a, string? b)
+		public static int compare_alpha_numeric(this string? a, string? b)
 		{
 			if( null==a ) {
 				if( null!=b )
