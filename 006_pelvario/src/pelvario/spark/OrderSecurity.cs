@@ -24,17 +24,18 @@ namespace briribex.api.orderman
         public string order_type => order.HasDef ? order.order_type() : string.Empty;
 
         /// <summary>
-        /// The algo definition the order was sent with (its JSON "@type" names the order type),
-        /// under its template id when it came from a saved template; null without one.
+        /// The algo definition the order was sent with (its JSON "@type" names the order type; a
+        /// plain order type when the text is no JSON), under its template id when it came from a
+        /// saved template; null without a definition.
         /// </summary>
         public AlgoData? algo
         {
             get
             {
-                if (!order.HasDef || string.IsNullOrEmpty(order.Def.Algo)) return null;
+                if (!order.HasDef) return null;
                 JObject def;
                 try { def = JObject.Parse(order.Def.Algo); }
-                catch (Newtonsoft.Json.JsonException) { return null; }
+                catch (Newtonsoft.Json.JsonException) { def = new JObject { [AlgoOrderSchema.Constants.order_type] = order_type }; }
                 var template = order.algo_template_key();
                 return AlgoData.from_json_def(def, null, template != 0 ? AlgoKey.from_algo_template_id(template) : (AlgoKey?)null);
             }

@@ -34,6 +34,7 @@ namespace pelvario.ui
         [ProtoMember(1)] public TimeFilterMode mode { get; private set; }
         [ProtoMember(2)] public TimeTextTuple begin { get; private set; }
         [ProtoMember(3)] public TimeTextTuple end { get; private set; }
+        public bool is_active => mode != TimeFilterMode.Anytime;
 
         TimeFilterTuple() { }
 
