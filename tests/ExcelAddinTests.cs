@@ -71,11 +71,9 @@ namespace tests
             Assert.AreEqual(2, o.Count(l => l.Contains("FILL_STATUS_ACTIVE") && l.Contains("\t70.25\t2\t")));
         }
 
-        /// <summary>Needs PositionService in bin/sparkd (branch sparkd9, merged in main after this branch): inconclusive until it is served.</summary>
         [Test]
         public void Positions()
         {
-            Assume.That(sparkd.output, Does.Contain("PositionService"), "bin/sparkd serves no PositionService yet");
             var o = session(order(1, "CLH7", "BUY", "71.5", 1), order(2, "CLH7", "SELL", "71.5", 1), "spark_positionservice_subscribe_position_data");
             Assert.That(o, Has.Some.StartWith("account\taccountId\tdayLongAvgPrice\tdayLongPos\tdayShortAvgPrice\tdayShortPos\t"));
             Assert.That(o, Has.Some.StartWith("HOUSE\t1\t71.5\t1\t71.5\t1\t"));                      // bought 1 and sold 1 today at 71.5
