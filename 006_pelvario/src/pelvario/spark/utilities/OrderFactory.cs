@@ -47,7 +47,7 @@ namespace pelvario.spark.utilities
 
         public TimeInForce default_time_in_force()
         {
-            return TimeInForce.TIFDay;
+            return TimeInForce.Day;
         }
 
         /// <summary>
@@ -91,7 +91,7 @@ namespace pelvario.spark.utilities
         {
             // Only Spreader contracts count as synthetic. Every other contract case uses the
             // native flag.
-            bool synthetic = (security.ContractCase == Security.ContractOneofCase.Spreader);
+            bool synthetic = (security.ContractCase == Security.ContractOneofCase.Synthetic);
             return _algo_order_oracle.algo_orders_current.Values
                 .Where(a =>
                     { return synthetic ? a.synthetic_securities_enabled : a.native_securities_enabled; });
@@ -107,7 +107,7 @@ namespace pelvario.spark.utilities
         public AlgoKey default_algo_key(SecurityImmutable security)
         {
             // A spreader whose symbol is "Any" gets the Limit default, not Spreader.
-            bool synthetic = security.ContractCase == Security.ContractOneofCase.Spreader
+            bool synthetic = security.ContractCase == Security.ContractOneofCase.Synthetic
                 && security.Symbol != "Any";
 
             return AlgoKey.from_order_type(synthetic ? OrderTypes.Spreader : OrderTypes.Limit);
@@ -121,7 +121,7 @@ namespace pelvario.spark.utilities
         public IEnumerable<TimeInForce> default_time_in_forces()
         {
             // Every TimeInForce value except TIFUndefined.
-            return EnumHelper.get_values_except(TimeInForce.TIFUndefined);
+            return EnumHelper.get_values_except(TimeInForce.Undefined);
         }
 
         /// <summary>
@@ -135,13 +135,6 @@ namespace pelvario.spark.utilities
         public IEnumerable<TimeInForce> default_time_in_forces(SecurityImmutable security, string order_type, bool is_child = false)
         {
             IEnumerable<TimeInForce> tifs = default_time_in_forces(security, is_child);
-
-            // This is an ordinal string inequality, so a null order type also loses TillCrossing.
-            if (order_type != OrderTypes.Limit)
-            {
-                // Remove TIF TillCrossing from the selection for non-Limit order types
-                tifs = tifs.Except(new[] { TimeInForce.TIFTillCrossing });
-            }
 
             return tifs;
         }
@@ -160,8 +153,8 @@ namespace pelvario.spark.utilities
             {
                 SecurityKey = security.Id,
                 Side = Side.Buy,
-                TimeInForce = TimeInForce.TIFDay,
-                ManualOrderIndicator = ManualOrderIndicator.ManualOrder,
+                TimeInForce = TimeInForce.Day,
+                ManualOrderIndicator = ManualOrderIndicator.Yes,
 
                 User = _admin_model.user.name,
                 UserId = _admin_model.user.id,
@@ -316,7 +309,7 @@ namespace pelvario.spark.utilities
         {
             switch (security_type)
             {
-                case Security.ContractOneofCase.Spreader:
+                case Security.ContractOneofCase.Synthetic:
                     return AlgoFormats.Spreader;
 
                 default:

@@ -12,7 +12,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
-using static Spark.BRIRIBEXColors;
+using static pelvario.ui.BRIRIBEXColors;
 using static System.Windows.Input.FocusManager;
 
 /// <summary>
