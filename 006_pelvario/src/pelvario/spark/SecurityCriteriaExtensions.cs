@@ -19,7 +19,7 @@ namespace pelvario.spark
             // a value, the task faults with InvalidOperationException.
             var map = await bus.subscribe<IReadOnlyDictionary<uint, SecurityMD>>(SparkTags.SecuritiesTag).FirstAsync();
             // A null criteria means no filter, so every security is returned.
-            return self == null ? map.Values : map.Values.Where(s => ContractPickerModel.security_in_criteria(self, s));
+            return self == null ? map.Values : map.Values.Where(s => ContractPickerModel.security_in_criteria(self, s.security));
         }
 
         public static async Task<IDictionary<uint, SecurityImmutable>> securities(this SecurityCriteria self, IBus bus) 

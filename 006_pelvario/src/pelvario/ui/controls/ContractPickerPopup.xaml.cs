@@ -4,6 +4,7 @@ using pelvario.spark;
 using pelvario.ui.converters;
 using pelvario.ui.spark;
 using pelvario.ui.utility;
+using pelvario.ui.shell;
 using NLog;
 using System;
 using System.Collections.Generic;

@@ -571,6 +571,30 @@ namespace pelvario.ui.spark
                 ProtectedItems.Add(_attach_item(item));
             }
 
+            /// <summary>
+            /// The base group's items changed: the wrapped items are detached and rebuilt from it,
+            /// then the tri-state is refreshed.
+            /// </summary>
+            private void _from_items_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+            {
+                foreach(var item in ProtectedItems)
+                {
+                    if(item is SecurityItem si) si.IsSelectedChanged -= _sec_IsSelectedChanged;
+                    else if(item is SecurityCollectionViewGroup g) g.IsAllSelectedChanged -= _cvg_IsAllSelectedChanged;
+                }
+
+                ProtectedItems.Clear();
+
+                foreach(var item in _from.Items)
+                {
+                    _add_item(item);
+                }
+
+                ProtectedItemCount = ProtectedItems.Count;
+
+                _refresh_is_all_selected();
+            }
+
             private bool _suspended = false;
 
             private void _cvg_IsAllSelectedChanged()

@@ -14,7 +14,43 @@ namespace pelvario.ui.utility
     {
         public ObservableAutoWrapper(IEnumerable<TSource> source, Func<TSource, TWrapper> factory)
         {
-            _connection = ObservableAutoWrapper.connect(source, this, factory);
+            _connection = ObservableAutoWrapper.connect(source, this, item =>
+            {
+                var view = factory(item);
+                ViewCreated?.Invoke(view, item);
+                return view;
+            });
+        }
+
+        /// <summary>
+        /// Raised for each wrapper made from a source item, before it is put in the collection.
+        /// </summary>
+        public event Action<TWrapper, TSource> ViewCreated;
+
+        /// <summary>
+        /// Raised for each wrapper after it has left the collection (moves do not raise it).
+        /// </summary>
+        public event Action<TWrapper> ViewDestroyed;
+
+        protected override void RemoveItem(int index)
+        {
+            var view = this[index];
+            base.RemoveItem(index);
+            ViewDestroyed?.Invoke(view);
+        }
+
+        protected override void SetItem(int index, TWrapper item)
+        {
+            var view = this[index];
+            base.SetItem(index, item);
+            ViewDestroyed?.Invoke(view);
+        }
+
+        protected override void ClearItems()
+        {
+            var views = this.ToList();
+            base.ClearItems();
+            foreach (var view in views) ViewDestroyed?.Invoke(view);
         }
 
         /// <summary>
@@ -55,6 +91,9 @@ namespace pelvario.ui.utility
                         break;
                     case NotifyCollectionChangedAction.Replace when e.NewStartingIndex >= 0:
                         for (var i = 0; i < added.Count; ++i) target[e.NewStartingIndex + i] = factory(added[i]);
+                        break;
+                    case NotifyCollectionChangedAction.Move when removed_count == 1 && target is ObservableCollection<TTarget> oc:
+                        oc.Move(e.OldStartingIndex, e.NewStartingIndex);
                         break;
                     case NotifyCollectionChangedAction.Move when e.OldStartingIndex >= 0 && e.NewStartingIndex >= 0:
                         var moved = target.Skip(e.OldStartingIndex).Take(removed_count).ToList();

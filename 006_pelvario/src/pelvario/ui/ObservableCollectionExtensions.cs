@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+
+namespace pelvario.ui
+{
+    /// <summary>
+    /// Bulk edits of the observable collections the pickers bind to.
+    /// </summary>
+    static class ObservableCollectionExtensions
+    {
+        /// <summary>
+        /// Makes the collection hold exactly items, in their order.
+        /// </summary>
+        public static void SetItems<T>(this ObservableCollection<T> collection, IEnumerable<T> items)
+        {
+            var list = items.ToList();
+            collection.Clear();
+            foreach (var item in list)
+                collection.Add(item);
+        }
+
+        public static void removeRange<T>(this ObservableCollection<T> collection, IEnumerable<T> items)
+        {
+            foreach (var item in items.ToList())
+                collection.Remove(item);
+        }
+    }
+}
