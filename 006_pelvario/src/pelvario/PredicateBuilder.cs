@@ -40,7 +40,7 @@ namespace pelvario
         /// Both bounds are exclusive. For (10, 20), the values 10 and 20 are both rejected.
         /// </summary>
         public static IPredicate<T> inside_range<T>(T minimum, T maximum) {
-            return greater_than<T>(minimum).and(less_than<T>(maximum));
+            return greater_than<T>(minimum).and<T>(less_than<T>(maximum));
         }
 
         /// <summary>
@@ -48,7 +48,7 @@ namespace pelvario
         /// range.
         /// </summary>
         public static IPredicate<T> outside_range<T>(T minimum, T maximum) {
-            return less_than<T>(minimum).or(greater_than<T>(maximum));
+            return less_than<T>(minimum).or<T>(greater_than<T>(maximum));
         }
 
         public static IPredicate<T> equals<T>(T value) {
@@ -101,7 +101,7 @@ namespace pelvario
             if (second == null) {
                 return first;
             }
-            return first.and(second);
+            return first.and<T>(second);
         }
 
         /// <summary>
