@@ -248,7 +248,7 @@ namespace briribex.collections
             }
         }
 
-        public static IReadOnlyDictionary<TKey, TResult> create<TKey, TValue, TResult>(IReadOnlyDictionary<TKey, TValue> source, Func<TValue, TResult> map)
+        public static IReadOnlyDictionary<TKey, TResult> create<TKey, TValue, TResult>(this IReadOnlyDictionary<TKey, TValue> source, Func<TValue, TResult> map)
         {
             // This overload maps values only, through a type defined elsewhere.
             return new MappedDictionary<TKey, TValue, TResult>(source, map);

@@ -121,13 +121,13 @@ namespace briribex.utils
 
 	public static class CompareUtils
 	{
-		/// <summary>Orders wrappers by the values select takes out of them.</summary>
-		public static IComparer<TWrapper> wrap<T, TWrapper>(this IComparer<T> comparer, Func<TWrapper, T> select) =>
-			Comparer<TWrapper>.Create((x, y) => comparer.Compare(select(x), select(y)));
-
 		/// <summary>Nulls first, then comparison.</summary>
 		public static Comparison<T> safe_comparison<T>(Comparison<T> comparison) where T : class =>
 			(x, y) => ReferenceEquals(x, y) ? 0 : x == null ? -1 : y == null ? 1 : comparison(x, y);
+
+		/// <summary>Orders wrappers by the values select takes out of them.</summary>
+		public static IComparer<TWrapper> wrap<T, TWrapper>(this IComparer<T> comparer, Func<TWrapper, T> select) =>
+			Comparer<TWrapper>.Create((x, y) => comparer.Compare(select(x), select(y)));
 	}
 
 	public static class CollectionWrapExtensions

@@ -37,7 +37,7 @@ namespace briribex.utils
         }
 
         public static IEnumerable<T> parse_rows<T>(
-          IEnumerable<string> rows,
+          this IEnumerable<string> rows,
           IReadOnlyDictionary<string, RowParser.AssignColumnValue<T>> column_map,
           char delimiter)
           where T : new()

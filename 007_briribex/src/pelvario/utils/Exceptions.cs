@@ -64,6 +64,13 @@ namespace pelvario.utils
 		public static T try_convert<T>(this object value) =>
 			value == null ? default : value is T t ? t : (T)System.Convert.ChangeType(value, typeof(T), System.Globalization.CultureInfo.InvariantCulture);
 
+		/// <summary>As try_convert, with default_value for null or a value that does not convert.</summary>
+		public static T try_convert<T>(this object value, T default_value)
+		{
+			try { return value == null ? default_value : value.try_convert<T>(); }
+			catch (Exception e) when (e is InvalidCastException || e is FormatException || e is OverflowException) { return default_value; }
+		}
+
 		/// <summary>The values (of a multi-binding) as the types asked for; false when there are too few or one is not of its type.</summary>
 		public static bool try_convert_args<T1, T2>(this object[] values, out T1 v1, out T2 v2)
 		{

@@ -84,7 +84,7 @@ namespace briribex.shell.manual_fills
 
         public void revert()
         {
-            // Disposes the committed snapshot only. Field values are not reset here.
+            // Disposing the committed snapshot sets the fields back to their committed values.
             _committed_snapshot.Dispose();
         }
 
@@ -199,9 +199,9 @@ namespace briribex.shell.manual_fills
             _is_valid = backing(nameof(is_valid), () => _validate(this));
             // The row is dirty while the collected values of _snapshot_props differ from
             // _committed_snapshot.
-            _is_dirty = computed(_snapshot_props, o => o != _committed_snapshot);
-            _editable_item_state = computed(_is_dirty, subscribe_is_selected(),
-                                            ch => ch.Item2 ? EditableItemState.Modified : EditableItemState.None);
+            _is_dirty = computed(nameof(is_dirty), _snapshot_props, o => o != _committed_snapshot);
+            _editable_item_state = computed(nameof(editable_item_state), _is_dirty, subscribe_is_selected(),
+                                            ch => ch.Item1 ? EditableItemState.Modified : EditableItemState.None);
         }
 
         public ManualFillRow(ManualFillData mfd)
@@ -215,7 +215,7 @@ namespace briribex.shell.manual_fills
             _price = mfd.value.man_fill.Price;
             // The snapshot is taken after all fields are assigned, so the loaded values are the
             // committed baseline.
-            _committed_snapshot = to_tuple().collect(_snapshot_props);
+            _committed_snapshot = collect(_snapshot_props);
         }
 
         public ManualFillRow(ManualFillKey key, ManualFillTuple? init)
@@ -229,12 +229,12 @@ namespace briribex.shell.manual_fills
                 _side = t.man_fill.Side;
                 _size = t.man_fill.Quantity;
                 _price = t.man_fill.Price;
-                _committed_snapshot = to_tuple().collect(_snapshot_props);
+                _committed_snapshot = collect(_snapshot_props);
             }
             else
             {
                 // A row created without initial values gets an empty committed snapshot.
-                _committed_snapshot = Disposable.Empty;
+                _committed_snapshot = Disposable.empty;
             }
         }
 
@@ -247,7 +247,7 @@ namespace briribex.shell.manual_fills
             if (row.security is SecurityImmutable security)
                 if (row.account is AccountTuple account)
                     if (row.user is UserTuple user)
-                        if (row.side != Side.NONE)
+                        if (row.side != Side.Undefined)
                             if (!double.IsNaN(row._price))
                                 return true;
 

@@ -132,7 +132,7 @@ namespace briribex.shell.manual_fills
         /// <summary>
         /// Only BID and ASK are offered. NONE would fail row validation.
         /// </summary>
-        public IEnumerable<Side> sides => new[] { Side.BID, Side.ASK };
+        public IEnumerable<Side> sides => new[] { Side.Buy, Side.Sell };
 
         public IReadOnlyDictionary<uint, SecurityMD> security_map
         {
@@ -167,7 +167,7 @@ namespace briribex.shell.manual_fills
 
             foreach (var r in rows)
             {
-                if (r.component == ManualFillsImportConflictsView.ManualFillComponent.SecurityKey && r.has_error)
+                if (r.component == ManualFillsImportConflictsView.ManualFillComponent.Security && r.has_error)
                 {
                     var n = res(r.text);
 

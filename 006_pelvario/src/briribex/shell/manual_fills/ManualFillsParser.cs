@@ -6,6 +6,8 @@ using briribex.api.position;
 using briribex.api.user;
 using briribex.collections;
 using briribex.utils;
+using pelvario;
+using pelvario.utils;
 using pelvario.ui.spark;
 using pelvario.ui.utility;
 

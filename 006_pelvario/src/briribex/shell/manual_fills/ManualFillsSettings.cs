@@ -13,7 +13,7 @@ namespace briribex.shell.manual_fills
         [ProtoMember(1)]
         readonly pelvario.ui.SortingCriteria[] _sorting_criterion;
 
-        public static ManualFillsSettings Default => new ManualFillsSettings(new[] {new pelvario.ui.SortingCriteria(nameof(ParsedManualFillModel.Security), true)});
+        public static ManualFillsSettings Default => new ManualFillsSettings(new[] {new pelvario.ui.SortingCriteria(nameof(pelvario.ui.spark.ManualFillsView.Columns.Security), true)});
 
         /// <summary>
         /// Needed by protobuf-net to deserialize; leaves the array null.

@@ -98,7 +98,7 @@ namespace briribex.shell.manual_fills
                         {
                             if (row.placeholder_key.HasValue)
                             {
-                                _placeholder_rows.RemoveSorted(row, _row_key_comparer);
+                                _placeholder_rows.RemoveSorted(new[] { row }, _row_key_comparer);
                             }
                             else
                             {
@@ -127,19 +127,17 @@ namespace briribex.shell.manual_fills
                         // Only futures-meta securities are kept. The map is replaced whole on
                         // every bus update, so readers should take it again after the change
                         // notification.
-                        security_map = new FilteredDictionary<uint, SecurityMD>(m, smd => smd.security.ContractCase == briribex.api.Security.ContractOneofCase.FUTMeta);
+                        security_map = new FilteredDictionary<uint, SecurityMD>(m, smd => smd.security.ContractCase == briribex.api.Security.ContractOneofCase.Future);
                         RaisePropertyChanged(nameof(security_map));
                     }
                 ),
                 // wrap rows to propagate dirty flags.
                 _persisted_rows.connect_item_hooks((ManualFillRow r) => Disposable.Create(
                         dirty_mon.join(r),
-                        selection_mon.join(r)),
-                    lazy_init: false),
+                        selection_mon.join(r))),
                 _placeholder_rows.connect_item_hooks((ManualFillRow r) => Disposable.Create(
                         selection_mon.join(r),
-                        placeholder_mon.join(r, Observable.Return(true))),
-                    lazy_init: false),
+                        placeholder_mon.join(r, Observable.Return(true)))),
                 // stitch together commands and action conditions.
                 dirty_mon.Subscribe(revert_all_changed),
                 some_commit_possible.OnDispatcher().Subscribe(commit_all_changed),
@@ -190,7 +188,7 @@ namespace briribex.shell.manual_fills
 
             if (!new_row.placeholder_key.HasValue)
                 throw new InvalidOperationException("New row is already persisted.");
-            rows.InsertSorted(new_row, _row_key_comparer);
+            rows.InsertSorted(new[] { new_row }, _row_key_comparer);
         }
 
         /// <summary>
@@ -288,7 +286,7 @@ namespace briribex.shell.manual_fills
                             accounts.connect(conflicts_vm.accounts),
                             users.connect(conflicts_vm.users),
                             conflicts_vm,
-                            Disposable.Create(() => win.force_close())
+                            Disposable.Create(() => WindowUtilities.force_close(win))
                             ));
                     win.move_to_mouse(-200, -75);
                     win.Show();

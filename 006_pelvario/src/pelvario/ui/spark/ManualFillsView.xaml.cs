@@ -7,6 +7,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
+using Disposable = pelvario.Disposable;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
@@ -84,7 +85,7 @@ internal partial class ManualFillsView : UserControl {
 
         // Securities follows every security_map change, moved onto the dispatcher because
         // resources belong to the UI thread.
-        var security_map_subscription = vm.as_demuxer().subscribe(nameof(vm.security_map))
+        var security_map_subscription = vm.as_demuxer().subscribe<object>(nameof(vm.security_map))
                                                        .OnDispatcher()
                                                        .Subscribe((v) => row_editor.Resources["Securities"] = v);
 
