@@ -10,7 +10,6 @@ using pelvario.config;
 using pelvario.ui;
 using pelvario.ui.converters;
 using pelvario.ui.shell;
-using User = pelvario.User;
 using static pelvario.APIExtensions;
 using briribex.config;
 using pelvario.ui.controls;

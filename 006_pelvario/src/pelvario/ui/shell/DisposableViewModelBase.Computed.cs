@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 
 namespace pelvario.ui.shell
 {
@@ -18,6 +19,16 @@ namespace pelvario.ui.shell
       field = value;
       RaisePropertyChanged(name);
       return true;
+    }
+
+    /// <summary>
+    /// Marks property as in error for a few seconds (the view flashes it), then clears the error.
+    /// </summary>
+    protected async Task flash_error(string property)
+    {
+      set_error(property, "Invalid value");
+      await Task.Delay(TimeSpan.FromSeconds(3));
+      clear_error(property);
     }
 
     /// <summary>

@@ -1,0 +1,21 @@
+using System;
+using System.Threading;
+
+namespace pelvario
+{
+    /// <summary>
+    /// A named background thread that runs work again and again, with a short pause between runs,
+    /// until the returned handle is disposed.
+    /// </summary>
+    static class WorkLoop
+    {
+        public static readonly TimeSpan Interval = TimeSpan.FromMilliseconds(50);
+
+        public static IDisposable Start(string name, Action work)
+        {
+            var stop = new ManualResetEventSlim();
+            new Thread(() => { while (!stop.Wait(Interval)) work(); }) { Name = name, IsBackground = true }.Start();
+            return Disposable.Create(stop.Set);
+        }
+    }
+}
