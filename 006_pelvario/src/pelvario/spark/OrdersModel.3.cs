@@ -19,11 +19,6 @@ namespace pelvario.spark
     partial class OrdersModel
     {
         /// <summary>
-        /// Builds new orders and lists the algo order types they may use.
-        /// </summary>
-        [Import] public OrderFactory factory { get; private set; }
-
-        /// <summary>
         /// The algo order types and the user's saved algo definitions.
         /// </summary>
         [Import] public IAlgoStudioModel algo_model { get; private set; }

@@ -63,6 +63,11 @@ namespace pelvario.spark
 
         public AdminModel admin_model { get; }
 
+        /// <summary>
+        /// Builds new orders and lists the algo order types they may use.
+        /// </summary>
+        [Import] public utilities.OrderFactory factory { get; private set; }
+
         public MBOService mbo_service { get; }
 
         /// <summary>
