@@ -18,7 +18,6 @@ using briribex.config;
 using pelvario.ui;
 using pelvario.ui.controls;
 using pelvario.ui.spark;
-using static briribex.spark.SparkTags;
 using static pelvario.spark.SparkTags;
 
 namespace briribex.shell

@@ -1,4 +1,4 @@
-// More of SparkCommands (SparkCommands.cs): the commands that open the fills, manual fills and order book
+// More of SparkCommands (SparkCommands.cs): the commands that open the fills and order book
 // windows, apart so that the shell's own commands build without those screens.
 namespace briribex.spark
 {
@@ -9,8 +9,5 @@ namespace briribex.spark
 
     public static PartialCommand<shell.fills.FillsSettings> ShowFills(System.Windows.Input.KeyGesture key_gesture = null) =>
       SparkCommand.create("Fills", pelvario.ui.Icons.Payment, pelvario.spark.SparkTags.ShowFillsTag, key_gesture);
-
-    public static PartialCommand<shell.manual_fills.ManualFillsSettings> ShowManualFills(System.Windows.Input.KeyGesture key_gesture = null) =>
-      SparkCommand.create("Manual Fills", pelvario.ui.Icons.DataEdit, pelvario.spark.SparkTags.ShowManualFillsTag, key_gesture);
   }
 }

@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.ComponentModel;
+using System.Linq;
+using System.Reactive.Linq;
 using briribex.utils;
 using ProtoBuf;
 using static System.ComponentModel.ListSortDirection;
@@ -59,5 +63,29 @@ namespace pelvario.ui
 	{
 		public static ListSortDirection direction( this SortingCriteria sorting_criteria )
 			=> sorting_criteria.is_ascending ? Ascending : Descending;
+
+		/// <summary>
+		/// The view's sort as criteria named by col_id_for (a description it names null is left out), at once
+		/// and after each change.
+		/// </summary>
+		public static IObservable<IReadOnlyList<SortingCriteria>> subscribe_sorting_criterion( this ICollectionView view, Func<string, string> col_id_for )
+		{
+			IReadOnlyList<SortingCriteria> current() => view.SortDescriptions.Select( sd => (id: col_id_for( sd.PropertyName ), sd) )
+				.Where( t => t.id != null ).Select( t => new SortingCriteria( t.id, t.sd.Direction == Ascending ) ).ToList();
+			var changes = (INotifyCollectionChanged)view.SortDescriptions;
+			return Observable.Defer( () => Observable.Return( current() ).Concat(
+				Observable.FromEventPattern<NotifyCollectionChangedEventHandler, NotifyCollectionChangedEventArgs>(
+					h => changes.CollectionChanged += h, h => changes.CollectionChanged -= h ).Select( _ => current() ) ) );
+		}
+
+		/// <summary>
+		/// Removes the first item that matches; false when none does.
+		/// </summary>
+		public static bool removeFirst<T>( this IList<T> list, Func<T, bool> predicate )
+		{
+			for ( var i = 0; i < list.Count; ++i )
+				if ( predicate( list[i] ) ) { list.RemoveAt( i ); return true; }
+			return false;
+		}
 	}
 }
