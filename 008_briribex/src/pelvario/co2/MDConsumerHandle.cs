@@ -83,6 +83,9 @@ namespace pelvario.co2
             }
         }
 
+        /// <summary>The last trade itself (null before any), for the trade tape.</summary>
+        public TradeMessageImmutable? last_trade { get { lock (_lock) return _last_trade; } }
+
         /// <summary>The version of the last misc data (0 before any).</summary>
         public ulong misc_timestamp { get; private set; }
 

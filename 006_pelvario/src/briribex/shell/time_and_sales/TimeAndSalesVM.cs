@@ -488,8 +488,8 @@ namespace briribex.shell.time_and_sales
         private Brush _get_aggressor_brush( TimeAndSalesRowVM r)
         {
             // Trades with neither side get a transparent tint.
-            var c = r.aggressor_side == AggressorSide.bid ? BRIRIBEXColors.MarketData.bid :
-                    r.aggressor_side == AggressorSide.ask ? BRIRIBEXColors.MarketData.ask :
+            var c = r.aggressor_side == AggressorSide.Buy ? BRIRIBEXColors.MarketData.bid :
+                    r.aggressor_side == AggressorSide.Sell ? BRIRIBEXColors.MarketData.ask :
                     (BRIRIBEXColor) Brushes.Transparent;
 
             var brush = new SolidColorBrush( c){ Opacity = 0.33};
