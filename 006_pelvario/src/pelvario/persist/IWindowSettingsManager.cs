@@ -56,4 +56,11 @@ namespace pelvario.persist
 		/// </summary>
 		IWindowSettingsManagerNonShared<T> as_non_shared();
 	}
+
+	/// <summary>
+	/// A manager over a clone of the shared defaults; disposing it stops following the defaults.
+	/// </summary>
+	internal interface IWindowSettingsManagerNonShared<T> : IWindowSettingsManager<T>, IDisposable where T : class
+	{
+	}
 }

@@ -59,7 +59,7 @@ namespace pelvario.ui.spark
 			BindingOperations.SetBinding(AlgoRootsViewSource, CollectionViewSource.SourceProperty, new Binding(nameof(AlgoRoots)) { Source = this });
 			// The group description belongs to the view source, so it is applied again to every
 			// view created after AlgoRoots changes.
-			AlgoRootsViewSource.GroupDescriptions.Add(new PropertyGroupDescription(nameof(ListCollectionViewGroup.group)));
+			AlgoRootsViewSource.GroupDescriptions.Add(new PropertyGroupDescription(nameof(IAlgoVM.group)));
 		}
 
 		/// <summary>
@@ -186,7 +186,7 @@ namespace pelvario.ui.spark
 				{
 					// A number key held during the click becomes the parameter; for example,
 					// holding 3 passes 3. Without a number key held, the parameter is 0.
-					command.ExecuteIfCan(KeyboardExtensions.GetPressedNumber() ?? 0);
+					command.TryExecuteIfCan(KeyboardExtensions.GetPressedNumber() ?? 0);
 					e.Handled = true;
 				}
 			};
