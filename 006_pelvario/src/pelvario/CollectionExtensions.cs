@@ -12,6 +12,8 @@ namespace pelvario
             foreach (var item in items) collection.Add(item);
         }
 
+        public static void AddRange<T>(this ICollection<T> collection, params T[] items) => AddRange(collection, (IEnumerable<T>)items);
+
         public static TValue GetOrAdd<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, Func<TKey, TValue> create)
         {
             if (!dictionary.TryGetValue(key, out var value)) dictionary.Add(key, value = create(key));

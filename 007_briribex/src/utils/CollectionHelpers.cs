@@ -121,6 +121,9 @@ namespace briribex.utils
 
 	public static class CompareUtils
 	{
+		/// <summary>The comparer as a non-generic IComparer (as CollectionView.CustomSort takes it).</summary>
+		public static IComparer to_non_generic<T>(this IComparer<T> comparer) => Comparer<T>.Create(comparer.Compare);
+
 		/// <summary>Orders wrappers by the values select takes out of them.</summary>
 		public static IComparer<TWrapper> wrap<T, TWrapper>(this IComparer<T> comparer, Func<TWrapper, T> select) =>
 			Comparer<TWrapper>.Create((x, y) => comparer.Compare(select(x), select(y)));

@@ -1,15 +1,9 @@
-// More of SparkCommands (SparkCommands.cs): the commands that open the P&L and algo studio
-// windows, apart so that the shell's own commands build without those screens.
+// More of SparkCommands (SparkCommands.cs): the command that opens the algo studio window, apart
+// so that the shell's own commands build without that screen (the P&L ones: SparkCommands.4.cs).
 namespace briribex.spark
 {
   static partial class SparkCommands
   {
-    public static PartialCommand<shell.PAndLWindowFactory.PAndLStartupData> ShowPAndL =>
-      SparkCommand.create("P&L (1.0)", pelvario.ui.Icons.Accounting, pelvario.spark.SparkTags.ShowPAndLTag);
-
-    public static PartialCommand<shell.pnl.PNLSettings> ShowPNL =>
-      SparkCommand.create("P&L (2.0)", pelvario.ui.Icons.Accounting, pelvario.spark.SparkTags.ShowPNLTag);
-
     public static PartialCommand<shell.AlgoStudioWindowFactory.StartupData> ShowAlgoStudio =>
       SparkCommand.create("Algo Studio", pelvario.ui.Icons.Tetris, pelvario.spark.SparkTags.ShowAlgoStudioTag);
   }

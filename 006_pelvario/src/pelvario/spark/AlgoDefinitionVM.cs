@@ -144,7 +144,7 @@ namespace pelvario.spark
                     new NamedColor
                     {
                         name = "(Root Algo Type)"
-                    });
+                    }, false);
 
             var named_order_colors_palette = new ColorPaletteVM(ColorPalette.factory_order_colors_palette(_model.factory));
 
@@ -198,7 +198,7 @@ namespace pelvario.spark
                     _refresh_undo_redo();
                 });
 
-            disposable.Add(_algo_root.observe_current().Subscribe(_visible_algo_root.set));
+            disposable.Add(_algo_root.observe_current().Subscribe(v => _visible_algo_root.set(v)));
 
             // Wiring runs with the refresh action suppressed, so the initial values emitted by
             // observe_current do not bump the version or push entries onto the edit stack.

@@ -2,7 +2,7 @@ namespace pelvario.spark
 {
   internal class SizeParamVM : AlgoParamVM<long?>
   {
-    public SizeParamVM() : base(id:"size", name:"Size", tooltip: "Order size") { }
+    public SizeParamVM() : base(id:"size", display_name:"Size", description: "Order size") { }
 
     protected override bool validate(long? new_value)
     {

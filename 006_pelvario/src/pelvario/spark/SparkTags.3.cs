@@ -1,22 +1,12 @@
-// More of SparkTags (SparkTags.cs): the tags whose payload is the state of the P&L and algo studio
-// windows, apart so that the shell's own tags build without those screens.
+// More of SparkTags (SparkTags.cs): the tag whose payload is the state of the algo studio window,
+// apart so that the shell's own tags build without that screen (the P&L ones: SparkTags.4.cs).
 using briribex.api;
 using briribex.shell;
-using briribex.shell.pnl;
 
 namespace pelvario.spark
 {
     static partial class SparkTags
     {
-        /// <summary>
-        /// ShowPAndLTag takes startup data from the window factory, while ShowPNLTag takes
-        /// settings.
-        /// </summary>
-        public static ITag<PAndLWindowFactory.PAndLStartupData> ShowPAndLTag { get; } =
-            new SparkTag<PAndLWindowFactory.PAndLStartupData>(nameof(ShowPAndLTag));
-
-        public static ITag<PNLSettings> ShowPNLTag { get; } = new SparkTag<PNLSettings>(nameof(ShowPNLTag));
-
         public static ITag<AlgoStudioWindowFactory.StartupData> ShowAlgoStudioTag { get; } =
             new SparkTag<AlgoStudioWindowFactory.StartupData>("Show Algo Studio");
     }

@@ -14,6 +14,12 @@ namespace pelvario.ui.shell
         public static readonly RoutedEvent OpenedEvent = EventManager.RegisterRoutedEvent("Opened", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(PopupControl));
         public static readonly RoutedEvent ClosedEvent = EventManager.RegisterRoutedEvent("Closed", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(PopupControl));
 
+        /// <summary>
+        /// Opens this popup from open_cmd_source (PopupViewController.attach).
+        /// </summary>
+        public IDisposable attach(ButtonBase open_cmd_source, bool auto_focus_popup_root_on_open = false) =>
+            pelvario.ui.controls.PopupViewController.attach(this, open_cmd_source, auto_focus_popup_root_on_open);
+
         protected override void OnOpened(EventArgs e)
         {
             base.OnOpened(e);

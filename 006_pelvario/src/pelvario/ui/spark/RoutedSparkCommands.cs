@@ -2,6 +2,7 @@ using System.Windows;
 using System.Windows.Input;
 using briribex.api;
 using pelvario.spark;
+using pelvario.utils;
 
 namespace pelvario.ui.spark {
 	internal static class RoutedSparkCommands {

@@ -27,7 +27,7 @@ namespace pelvario.ui.utilities
 		/// Null gives an empty string. Words are split first, and then the format decides the
 		/// lowercasing. A letter followed by a capital, as in an acronym, is never lowercased.
 		/// </summary>
-		public static string camel_to_title_case(string? name, TextCapitalizationFormat capitalization_format=TextCapitalizationFormat.Default)
+		public static string camel_to_title_case(this string? name, TextCapitalizationFormat capitalization_format=TextCapitalizationFormat.Default)
 		{
 			if( null==name )
 				return string.Empty;
@@ -82,7 +82,7 @@ namespace pelvario.ui.utilities
 		/// current culture compare by value, so "item2" sorts before "item10". A number sorts
 		/// before a non-numeric character, and other characters compare one at a time.
 		/// </summary>
-		public static int compare_alpha_numeric(string? a, string? b)
+		public static int compare_alpha_numeric(this string? a, string? b)
 		{
 			if( null==a ) {
 				if( null!=b )

@@ -25,7 +25,7 @@ namespace pelvario.ui.utility
         readonly IDisposable _connection;
     }
 
-    public static class ObservableAutoWrapper
+    public static partial class ObservableAutoWrapper
     {
         /// <summary>
         /// Fills target with factory(item) for each item of source and, when source tells of its
