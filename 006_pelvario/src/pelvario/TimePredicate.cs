@@ -140,7 +140,7 @@ namespace pelvario
                     {
                         var dt_lower = PredicateBuilder.greater_than(_during.Value.begin.get_date_time()); 
                         var dt_upper = PredicateBuilder.less_than(_during.Value.end.get_date_time());
-                        return PredicateBuilder.and(dt_lower, dt_upper);
+                        return PredicateBuilder.and<DateTime>(dt_lower, dt_upper);
                     }
                 // Built as the other side of During: a time matches when it is before the begin or
                 // after the end.
@@ -148,7 +148,7 @@ namespace pelvario
                     {
                         var dt_lower = PredicateBuilder.less_than(_not_during.Value.begin.get_date_time());
                         var dt_upper = PredicateBuilder.greater_than(_not_during.Value.end.get_date_time());
-                        return PredicateBuilder.or(dt_lower, dt_upper);
+                        return PredicateBuilder.or<DateTime>(dt_lower, dt_upper);
                     }
                 default:
                     return null;

@@ -591,7 +591,7 @@ namespace pelvario
         {
             // Matches only when the flag and the criteria both match. The criteria comparison goes
             // through safe_equals because either side may hold null.
-            return other != null && (this._negate == other._negate && GlobalExtensions.safe_equals(_criteria, other._criteria));
+            return other != null && (this._negate == other._negate && CollectionExtensions.safe_equals(_criteria, other._criteria));
         }
 
 
