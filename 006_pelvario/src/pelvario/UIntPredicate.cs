@@ -632,8 +632,13 @@ namespace pelvario
     /// </summary>
     class PredicateCaseAttribute : System.ComponentModel.DescriptionAttribute
     {
-        public readonly PredicateCategory category;
-        public readonly bool is_toastable;
+        public PredicateCategory category;
+        public bool is_toastable;
+        public PredicateCategory Category { get => category; set => category = value; }
+        /// <summary>
+        /// Whether the case may raise a toast (is_toastable).
+        /// </summary>
+        public bool AllowMultiple { get => is_toastable; set => is_toastable = value; }
         public PredicateCaseAttribute(string description = null, PredicateCategory category = PredicateCategory.Normal, bool is_toastable = true)
             : base(description)
         {
