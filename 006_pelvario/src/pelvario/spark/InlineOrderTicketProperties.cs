@@ -12,7 +12,7 @@ internal class InlineOrderTicketProperties
     public InlineOrderTicketProperties(OrdersModel model, LadderSettings settings)
         :this(new InlineOrderProperties(model, settings),
              null,
-             new InlineUserProperty<long>(settings.size, user_set : true))
+             new InlineUserProperty<long>(settings.size, force_override : true))
     {
     }
 
@@ -22,8 +22,8 @@ internal class InlineOrderTicketProperties
     public InlineOrderTicketProperties(OrdersModel model, OrderDefinitionImmutable def,
         double price = double.NaN, long size = 0)
         :this(new InlineOrderProperties(model, def),
-             new InlineUserProperty<double>(price, user_set : true),
-             new InlineUserProperty<long>(size, user_set : true))
+             new InlineUserProperty<double>(price, force_override : true),
+             new InlineUserProperty<long>(size, force_override : true))
     {
     }
 
