@@ -4,7 +4,7 @@ namespace pelvario
 {
     internal static class DoubleHelper
     {
-        public static bool IsNaNOrInfinity(double d) => double.IsNaN(d) || double.IsInfinity(d);
+        public static bool IsNaNOrInfinity(this double d) => double.IsNaN(d) || double.IsInfinity(d);
 
         public static bool IsNaNOrInfinityOr(double d, double other) => IsNaNOrInfinity(d) || d == other;
 

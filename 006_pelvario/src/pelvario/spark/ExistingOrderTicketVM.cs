@@ -165,7 +165,7 @@ class ExistingOrderTicketVM : DisposableViewModelBase, IRequestViewClose
         );
 
         // Writes straight into price, bypassing the NaN seeding check.
-        set_price_command = new DelegateCommand<double>(_price.set);
+        set_price_command = new DelegateCommand<double>(p => _price.set(p));
 
         this.modify_order = modify_order;
     }

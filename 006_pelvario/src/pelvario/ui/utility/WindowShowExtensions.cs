@@ -10,7 +10,7 @@ namespace pelvario.ui.utility
         /// (negative offsets put the pointer inside the window); keep_on_screen moves it back
         /// inside the work area when it would stick out.
         /// </summary>
-        public static void Show(this Window window, double dx, double dy, bool keep_on_screen)
+        public static void Show(this Window window, double dx, double dy, bool keep_on_screen = true)
         {
             var mouse = Application.Current?.MainWindow is Window main ? main.PointToScreen(Mouse.GetPosition(main)) : new Point();
             window.WindowStartupLocation = WindowStartupLocation.Manual;

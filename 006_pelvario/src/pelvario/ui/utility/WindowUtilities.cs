@@ -142,7 +142,7 @@ namespace pelvario.ui.utility
         /// <summary>
         ///     Closes window when the RequestClose event is raised from the window DataContext view model
         /// </summary>
-        public static IDisposable listen_for_close_requests(Window window)
+        public static IDisposable listen_for_close_requests(this Window window)
         {
             EventHandler rvc_handler = (s, e) => force_close(window);
             IDisposable hook = null;
