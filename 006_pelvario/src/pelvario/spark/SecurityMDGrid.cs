@@ -9,14 +9,12 @@ using System.Linq;
 using briribex.zalsator;
 using briribex.utils;
 using pelvario.ui.controls;
-using LadderGridRow = pelvario.spark.LadderRowModel;
 using System.Windows;
 using System.Reactive;
 using System.Collections;
 using System.Reactive.Linq;
 using System.Reactive.Disposables;
 using Microsoft.Scripting.Hosting;
-using SecurityRow = pelvario.spark.SparkSummaryGrid.SecurityRow;
 using pelvario.ui.converters;
 
 // ReSharper disable StaticMemberInGenericType

@@ -64,6 +64,23 @@ namespace System.Collections.Generic
         public static IList<TResult> WrapSelector<T, TResult>(this IList<T> list, Func<T, TResult> selector, Func<TResult, T> select_back) =>
             new SelectorList<T, TResult>(list, selector, select_back);
 
+        /// <summary>
+        /// A live read-only view of an observable list through selector.
+        /// </summary>
+        public static IReadOnlyList<TResult> WrapSelectorRO<T, TResult>(this ObservableCollection<T> list, Func<T, TResult> selector) =>
+            new ReadOnlySelectorList<T, TResult>(list, selector);
+
+        sealed class ReadOnlySelectorList<T, TResult> : IReadOnlyList<TResult>
+        {
+            readonly IList<T> _list;
+            readonly Func<T, TResult> _selector;
+            public ReadOnlySelectorList(IList<T> list, Func<T, TResult> selector) { _list = list; _selector = selector; }
+            public TResult this[int index] => _selector(_list[index]);
+            public int Count => _list.Count;
+            public IEnumerator<TResult> GetEnumerator() => _list.Select(_selector).GetEnumerator();
+            IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+        }
+
         public static pelvario.collections.IReadOnlyObservableKeyedCollection<TResult, TKey> WrapSelector<T, TKey, TResult>(this pelvario.collections.ObservableKeyedCollection<T, TKey> list, Func<T, TResult> selector) =>
             new KeyedSelectorList<T, TKey, TResult>(list, selector);
 
