@@ -17,4 +17,11 @@ namespace briribex.settings
     internal interface ISyntheticManagementMigrationRule : ISettingsMigrationRule<GridSettings>
     {
     }
+
+    /// <summary>
+    /// The migration rules of the market view grid settings (imported by UserSettingsHub).
+    /// </summary>
+    internal interface IMarketViewGridSettingsMigrationRule : ISettingsMigrationRule<GridSettings>
+    {
+    }
 }
