@@ -14,7 +14,6 @@ using pelvario.config;
 using briribex.config;
 using pelvario.ui;
 using pelvario.ui.utility.text;
-using Helper = briribex.utils.briribex.Helper;
 using static briribex.api.Side;
 
 namespace pelvario.spark

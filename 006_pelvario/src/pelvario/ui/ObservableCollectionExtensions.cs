@@ -20,6 +20,20 @@ namespace pelvario.ui
                 collection.Add(item);
         }
 
+        public static void SetItems(this System.Windows.Controls.ColumnDefinitionCollection collection, params System.Windows.Controls.ColumnDefinition[] items)
+        {
+            collection.Clear();
+            foreach (var item in items)
+                collection.Add(item);
+        }
+
+        public static void SetItems(this System.Windows.Controls.RowDefinitionCollection collection, params System.Windows.Controls.RowDefinition[] items)
+        {
+            collection.Clear();
+            foreach (var item in items)
+                collection.Add(item);
+        }
+
         public static void removeRange<T>(this ObservableCollection<T> collection, IEnumerable<T> items)
         {
             foreach (var item in items.ToList())

@@ -21,6 +21,11 @@ namespace pelvario.ui.controls.color_picker {
             return max == min ? 0 : (max - min) / (l <= 0.5 ? max + min : 2 - max - min);
         }
 
+        /// <summary>
+        /// "#AARRGGBB".
+        /// </summary>
+        public static string ToHexString(Color c) => $"#{c.A:X2}{c.R:X2}{c.G:X2}{c.B:X2}";
+
         public static double brightness(Color c) =>
             (new[] { c.R, c.G, c.B }.Max() + new[] { c.R, c.G, c.B }.Min()) / 510d;
 
