@@ -79,7 +79,7 @@ namespace pelvario.spark
         {
 	        // With no service, an error result makes the view close the popup.
 	        if(_mbo == null) 
-				return new Result<MBOPopupData>(ErrorCode.UnknownError, "");
+				return new Result<MBOPopupData>(ApiError.NoServer);
 	        var pos_res = await _mbo.get_orders_for_security_async(_query);
 	        if (pos_res.success)
 	        {
@@ -87,19 +87,45 @@ namespace pelvario.spark
 		        // When side() returns 0 because both sides or neither side has orders, the list
 		        // stays empty.
 		        var orders = Array.Empty<OrderPosition>() as IEnumerable<OrderPosition>;
-		        if (side == bid_side) orders = pos_res.value.Bid;
-		        if (side == ask_side) orders = pos_res.value.Ask;
+		        if (side == Buy) orders = pos_res.value.Bid;
+		        if (side == Sell) orders = pos_res.value.Ask;
                 
 		        return new Result<MBOPopupData>(new MBOPopupData(side, orders.Select(o => (OrderPositionImmutable)o).ToList()));
 	        }
 	        else
-		        return new Result<MBOPopupData>(pos_res.code, "");
+		        return new Result<MBOPopupData>(pos_res.code);
+        }
+
+        /// <summary>
+        /// Lays the orders out: the header names the side and the security, each row its number,
+        /// a bar scaled to the largest order seen so far and the size. The number column and the
+        /// scale only grow, so the popup does not jitter between polls.
+        /// </summary>
+        public MBOPopupDrawParams compute_layout(MBOPopupData data)
+        {
+            var margin = MBOPopupDrawParams.margin;
+            var orders = data.orders ?? Array.Empty<OrderPositionImmutable>();
+            var dp = new MBOPopupDrawParams
+            {
+                data = new MBOPopupData(data.side, orders),
+                header = format_text($"{buy_sell_text(data.side)} {_security}", true),
+                row_numbers = orders.Select(formatted_number).ToList(),
+                row_labels = orders.Select(formatted_size).ToList()
+            };
+            _number_width = Math.Max(_number_width, dp.row_numbers.Select(n => n.Width + 5).DefaultIfEmpty(0).Max());
+            _max_order_size = (int)Math.Max(_max_order_size, orders.Select(o => o.Size).DefaultIfEmpty(1).Max());
+            dp.numbers_width = margin.Left + _number_width;
+            var label_width = dp.row_labels.Select(l => l.Width).DefaultIfEmpty(0).Max();
+            dp.scale = Math.Max(0, dp.width - dp.numbers_width - label_width - 2 * margin.Right) / _max_order_size;
+            _height = dp.header.Height + 2 * margin.Top + 2 * margin.Bottom + orders.Count * dp.row_height;
+            dp.height = _height;
+            return dp;
         }
 
         string buy_sell_text(Side side)
         {
-            if (side == bid_side) return "BUY";
-            if (side == ask_side) return "SELL";
+            if (side == Buy) return "BUY";
+            if (side == Sell) return "SELL";
             return "";
         }
 

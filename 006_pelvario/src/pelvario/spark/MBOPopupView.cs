@@ -82,8 +82,8 @@ namespace pelvario.spark
 			// Own orders are drawn black whatever the side.
 			if (MBOPopupModel.ismine(order)) return Brushes.Black;
 			
-			if (side == bid_side) return BRIRIBEXColors.MarketData.bid_brush;
-			if (side == ask_side) return BRIRIBEXColors.MarketData.ask_brush;
+			if (side == Buy) return BRIRIBEXColors.MarketData.bid_brush;
+			if (side == Sell) return BRIRIBEXColors.MarketData.ask_brush;
 			return Brushes.DarkGray;
 		}
 
