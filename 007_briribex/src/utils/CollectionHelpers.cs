@@ -128,9 +128,11 @@ namespace briribex.utils
 		public static IComparer<TWrapper> wrap<T, TWrapper>(this IComparer<T> comparer, Func<TWrapper, T> select) =>
 			Comparer<TWrapper>.Create((x, y) => comparer.Compare(select(x), select(y)));
 
-		/// <summary>Nulls first, then comparison.</summary>
-		public static Comparison<T> safe_comparison<T>(Comparison<T> comparison) where T : class =>
-			(x, y) => ReferenceEquals(x, y) ? 0 : x == null ? -1 : y == null ? 1 : comparison(x, y);
+		/// <summary>Nulls sort first; compare itself never sees a null.</summary>
+		public static Comparison<T> safe_comparison<T>(Comparison<T> compare) =>
+			(x, y) => x == null ? (y == null ? 0 : -1) : y == null ? 1 : compare(x, y);
+
+		public static IComparer<T> to_safe<T>(this IComparer<T> comparer) => Comparer<T>.Create(safe_comparison<T>(comparer.Compare));
 	}
 
 	public static class CollectionWrapExtensions

@@ -30,7 +30,7 @@ namespace briribex.shell.pnl {
         /// Built on first use and cached. It compares bare column values rather than rows, as group
         /// headers need.
         /// </summary>
-        public IComparer value_comparer => _value_comparer ?? (_value_comparer = CompareUtils.to_non_generic(inner_comparer));
+        public IComparer value_comparer => _value_comparer ?? (_value_comparer = inner_comparer.to_non_generic());
 
         public IComparer<PNLRowVM> row_comparer => this;
 
