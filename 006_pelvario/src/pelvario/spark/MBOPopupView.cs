@@ -14,7 +14,6 @@ using pelvario.config;
 using briribex.config;
 using pelvario.ui;
 using pelvario.ui.utility.text;
-using Helper = briribex.utils.briribex.Helper;
 using static briribex.api.Side;
 
 namespace pelvario.spark
@@ -83,8 +82,8 @@ namespace pelvario.spark
 			// Own orders are drawn black whatever the side.
 			if (MBOPopupModel.ismine(order)) return Brushes.Black;
 			
-			if (side == bid_side) return BRIRIBEXColors.MarketData.bid_brush;
-			if (side == ask_side) return BRIRIBEXColors.MarketData.ask_brush;
+			if (side == Buy) return BRIRIBEXColors.MarketData.bid_brush;
+			if (side == Sell) return BRIRIBEXColors.MarketData.ask_brush;
 			return Brushes.DarkGray;
 		}
 
