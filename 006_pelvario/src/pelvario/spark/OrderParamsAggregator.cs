@@ -1,3 +1,4 @@
+using briribex;
 using briribex.api;
 using briribex.api.orderman;
 using briribex.utils;
@@ -24,7 +25,7 @@ namespace pelvario.spark
         /// </summary>
         readonly CommonValueGroupMonitor<JObject, string> _algo_def_mon =
             new CommonValueGroupMonitor<JObject, string>(
-                json_def => json_def.algo_signature(), EqualityComparer<string>.Default, new JTokenEqualityComparer());
+                json_def => OrderDataHelper.algo_signature(json_def), EqualityComparer<string>.Default, new JTokenEqualityComparer());
 
         readonly CommonValueMonitor<SecurityImmutable?> _spreader_security_mon = new CommonValueMonitor<SecurityImmutable?>();
         readonly CommonValueMonitor<SecurityImmutable?> _security_mon = new CommonValueMonitor<SecurityImmutable?>();
@@ -101,10 +102,12 @@ namespace pelvario.spark
         public IObservable<bool> subscribe_all_active() => _all_active_mon.SubscribeThrottled(_throttle);
         public IObservable<Plurality> subscribe_security_plurality() => _security_mon.SubscribePluralityThrottled(_throttle);
 
+        static JObject _get_algo_def(OrderSecurityAlgo osam) => (osam.algo ?? AlgoData.empty).json_value;
+
         private static SecurityImmutable? _get_spreader_sec(OrderSecurityAlgo osam)
         {
             // A Spreader at any level of the algo hierarchy counts, not only at the top.
-            if (!osam.algo.json_value.enumerate_algo_hierarchy().Any(order_type => order_type == OrderTypes.Spreader))
+            if (!OrderDataHelper.enumerate_algo_hierarchy(_get_algo_def(osam)).Any(order_type => order_type == OrderTypes.Spreader))
                 return null;
 
             return osam.security;
