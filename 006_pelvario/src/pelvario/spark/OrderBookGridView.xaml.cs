@@ -87,11 +87,9 @@ namespace pelvario.spark
                 {
                     case OrderStatus.Canceled:
                         return BRIRIBEXColors.Orders.canceled_order_background;
-                    case OrderStatus.Complete:
+                    case OrderStatus.Completed:
                         return BRIRIBEXColors.Orders.completed_order_background;
-                    case OrderStatus.DoneForDay:
-                    case OrderStatus.Expired:
-                    case OrderStatus.Rejected:
+                    case OrderStatus.Error:
                         return BRIRIBEXColors.Orders.error_order_background;
                     default:
                         return null;

@@ -29,13 +29,13 @@ namespace pelvario.spark
                                   OrderBookGridView.ColumnKeys.Symbol |
                                   OrderBookGridView.ColumnKeys.Side |
                                   OrderBookGridView.ColumnKeys.LastChange |
-                                  OrderBookGridView.ColumnKeys.Qty |
-                                  OrderBookGridView.ColumnKeys.FillQty |
+                                  OrderBookGridView.ColumnKeys.Size |
+                                  OrderBookGridView.ColumnKeys.Filled |
                                   OrderBookGridView.ColumnKeys.Price |
                                   OrderBookGridView.ColumnKeys.Status |
-                                  OrderBookGridView.ColumnKeys.AvgPx |
+                                  OrderBookGridView.ColumnKeys.AvgFilled |
                                   OrderBookGridView.ColumnKeys.Piq,
-                filled_status_desc_mask = OrderBookGridView.ColumnKeys.FilledStatusDesc |
+                filled_status_desc_mask = OrderBookGridView.ColumnKeys.Filled |
                                           OrderBookGridView.ColumnKeys.LastPrice;
         }
 
@@ -129,7 +129,7 @@ namespace pelvario.spark
             // Modifying is offered only while the order status is New.
             get { return _show_order_modify_cmd ?? (_show_order_modify_cmd = new DelegateCommand(
                                                                                () => _owner.show_order_modify(this),
-                                                                               () => status == OrderStatus.New)); }
+                                                                               () => status == OrderStatus.Working)); }
         }
 
         public ICommand cancel_command
@@ -139,8 +139,8 @@ namespace pelvario.spark
                 // Cancel is also offered while a replace is pending.
                 return _cancel_cmd ?? (_cancel_cmd = new DelegateCommand(
                                                          () => _owner.cancel_order(this),
-                                                         () => status == OrderStatus.PendingReplace ||
-                                                               status == OrderStatus.New));
+                                                         () => status == OrderStatus.PendingWorking ||
+                                                               status == OrderStatus.Working));
             }
         }
 
@@ -167,7 +167,7 @@ namespace pelvario.spark
                                                 // already requires at least one dirty value.
                                                 _unselect_me();
                                             },
-                                            () => status == OrderStatus.New && (is_price_dirty || is_qty_dirty));
+                                            () => status == OrderStatus.Working && (is_price_dirty || is_qty_dirty));
 
                     // Registered once, inside the null check. Every order update or visual change
                     // then makes the view recheck whether modify can run.
@@ -189,7 +189,7 @@ namespace pelvario.spark
                                    prospective_price = price;
                                    prospective_quantity = quantity;
                                },
-                               () => status == OrderStatus.New && (is_price_dirty || is_qty_dirty))); }
+                               () => status == OrderStatus.Working && (is_price_dirty || is_qty_dirty))); }
         }
 
         public ICommand detach_command { get { return _detach_command ?? (_detach_command = new DelegateCommand(() => _owner.detach_orders(this))); } }
@@ -480,9 +480,9 @@ namespace pelvario.spark
         {
             switch (v)
             {
-                case OrderSubType.Quasi: 
+                case OrderSubType.QuotingLeg: 
                     return "Q";
-                case OrderSubType.Hidden: 
+                case OrderSubType.HedgingLeg: 
                     return "H";
                 default: 
                     return string.Empty;

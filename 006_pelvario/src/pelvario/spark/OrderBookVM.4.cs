@@ -22,12 +22,9 @@ using pelvario.ui.shell;
 using pelvario.ui.utility;
 using pelvario.ui.utility.text;
 using pelvario.utils;
-using static pelvario.Log;
-using static pelvario.ui.utility.Reactive;
 
 namespace pelvario.spark
 {
-    using IndexableElement = IStringIndexed<OrderBookRowVM, string>;
 
 
     internal partial class OrderBookVM : DisposableViewModelBase, IHandleRowSelection,

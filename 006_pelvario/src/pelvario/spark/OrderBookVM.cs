@@ -28,7 +28,7 @@ namespace pelvario.spark {
 
         public event Action<OrderRecordImmutable?> selected_order_changed;
         public event System.Action orders_changed;
-        public event Action<(System.Collections.IEnumerable, bool select)> request_selection;
+        public event Action<(System.Collections.IEnumerable items, bool include_children)> request_selection;
 
         const double _min_right_panel_width = 200.0;
         const double _min_order_params_height = 300.0;

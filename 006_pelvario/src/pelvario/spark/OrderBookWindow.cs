@@ -4,6 +4,7 @@ using System.Windows.Media;
 using briribex.api;
 using briribex.shell;
 using briribex.shell.orderbook;
+using briribex.spark;
 using briribex.view;
 using pelvario.persist;
 using pelvario.ui;
