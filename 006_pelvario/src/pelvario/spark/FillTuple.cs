@@ -92,7 +92,7 @@ internal static class FillTupleExtensions
     {
         // Falls back to DAY when the fill has no order.
         if (!fill_tuple.order.HasValue)
-            return TimeInForce.DAY;
+            return TimeInForce.Day;
 
         return OrderUtils.time_in_force(fill_tuple.order.Value);
     }
@@ -108,9 +108,9 @@ internal static class FillTupleExtensions
 
     public static Venue exchange(this FillTuple fill_tuple)
     {
-        // INVALID when the security is unknown.
+        // Unset when the security is unknown.
         if (!fill_tuple.security.HasValue)
-            return Venue.INVALID;
+            return Venue.Unset;
 
         return fill_tuple.security.Value.Exchange;
     }
