@@ -4,7 +4,6 @@ using System.Collections.Immutable;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using static briribex.api.Algos;
 
 static internal class LadderViewHelper {
     /// <summary>

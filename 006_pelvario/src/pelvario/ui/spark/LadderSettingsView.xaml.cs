@@ -5,8 +5,6 @@ using pelvario.ui.converters;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media;
-using static briribex.api.ThresholdKind;
-using static briribex.api.VolumeStyle;
 
 /// <summary>
 /// 板モジュールの設定エディタ

@@ -1,4 +1,5 @@
 using System.Text;
+using System.Collections.Generic;
 using briribex.utils;
 using pelvario.co2;
 using pelvario.utils;
