@@ -18,6 +18,7 @@ using briribex.config;
 using pelvario.ui;
 using pelvario.ui.shell;
 using pelvario.ui.spark;
+using LadderSettings = pelvario.spark.LadderSettings;
 
 using ProtoBuf;
 

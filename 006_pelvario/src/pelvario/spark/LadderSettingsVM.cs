@@ -32,7 +32,7 @@ using System.Reactive.Disposables;
 
 namespace pelvario.spark {
 
-    class LadderSettingsVM: DisposableViewModelBase, IWindowSettingsVM<LadderSettings> {
+    class LadderSettingsVM: DisposableViewModelBase, IWindowSettingsVM<LadderSettings>, IValueFactory<LadderSettings>, IObservable<LadderSettings> {
         
         public event Action result_changed;
 

@@ -17,6 +17,7 @@ using briribex.api.orderman;
 using briribex.api.position;
 using briribex.shell;
 using briribex.shell.orderbook;
+using Activity = briribex.shell.Activity;
 using briribex.spark;
 using briribex.utils;
 using pelvario;

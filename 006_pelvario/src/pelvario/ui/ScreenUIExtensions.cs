@@ -18,6 +18,15 @@ namespace pelvario.ui
                 element.InputBindings.Remove(b);
         }
 
+        /// <summary>
+        /// Adds the bindings (copied onto a control's parts, as well as left on the control).
+        /// </summary>
+        public static void AddRange(this InputBindingCollection bindings, System.Collections.Generic.IEnumerable<InputBinding> items)
+        {
+            foreach (var b in items.ToList())
+                bindings.Add(b);
+        }
+
         public static void ClearKeyBindings(this UIElement element, Key key)
         {
             foreach (var b in element.InputBindings.OfType<KeyBinding>().Where(b => b.Key == key).ToList())

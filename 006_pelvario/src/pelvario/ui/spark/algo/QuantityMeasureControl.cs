@@ -310,6 +310,9 @@ namespace pelvario.ui.spark.algo
 		/// <summary>
 		/// Before any value is cached, switching case yields these defaults.
 		/// </summary>
+		private const long _default_absolute = 0;
+		private const double _default_ratio = 1;
+
 		private long _cached_absolute = _default_absolute;
 		private double _cached_ratio = _default_ratio;
 
