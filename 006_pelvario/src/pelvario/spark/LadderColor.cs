@@ -1,5 +1,3 @@
-using System;
-
 namespace pelvario.spark
 {
     /// <summary>
@@ -10,17 +8,5 @@ namespace pelvario.spark
         Buy,
         Sell,
         Passive
-    }
-
-    /// <summary>
-    /// How a favourite algo of the ladder behaves: Sticky keeps it selected after an order is sent,
-    /// AutoRevert goes back to it after another algo was used.
-    /// </summary>
-    [Flags]
-    internal enum LadderFavoriteAlgoFlags
-    {
-        None = 0,
-        Sticky = 1,
-        AutoRevert = 2
     }
 }
