@@ -15,7 +15,6 @@ using pelvario.ui.settings;
 using pelvario.ui.shell;
 using pelvario.ui.utility;
 using WpfColor = System.Windows.Media.Color;
-using Range = briribex.types.Range;
 using pelvario.ui.utility.text;
 using briribex.utils;
 using briribex.shell;

@@ -28,12 +28,12 @@ namespace pelvario.ui
       readonly IReadOnlyDictionary<string, ImmutableColumnSettingStore> _column_flags;
 
       public SimpleGridSettingsManager(ObservableCollection<ColumnBase> columns)
-         : this(columns, new Dictionary<string, spark.GridColumnSettingsFeatureFlags>(), null)
+         : this(columns, new Dictionary<string, pelvario.spark.GridColumnSettingsFeatureFlags>(), null)
       {
       }
 
 
-      public SimpleGridSettingsManager(ObservableCollection<ColumnBase> columns, IReadOnlyDictionary<string, spark.GridColumnSettingsFeatureFlags> column_flags, IReadOnlyCollection<IRowVM> row_vms)
+      public SimpleGridSettingsManager(ObservableCollection<ColumnBase> columns, IReadOnlyDictionary<string, pelvario.spark.GridColumnSettingsFeatureFlags> column_flags, IReadOnlyCollection<IRowVM> row_vms)
       {
          _columns = columns;
          // Keys match column ids exactly, whereas the column sync below matches ids
@@ -68,9 +68,9 @@ namespace pelvario.ui
       /// <summary>
       /// Builds a separate view model from the same feature flags, with no row view models.
       /// </summary>
-      public spark.SimpleGridSettingsVM create_vm(GridSettings settings)
+      public pelvario.spark.SimpleGridSettingsVM create_vm(GridSettings settings)
       {
-         var vm = new spark.SimpleGridSettingsVM(_column_flags.ToDictionary(kv => kv.Key, kv => kv.Value.flags), null);
+         var vm = new pelvario.spark.SimpleGridSettingsVM(_column_flags.ToDictionary(kv => kv.Key, kv => kv.Value.flags), null);
          vm.load_from(settings);
 
          return vm;

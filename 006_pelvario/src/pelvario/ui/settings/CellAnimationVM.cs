@@ -2,6 +2,7 @@ namespace pelvario.ui.settings
 {
 	using pelvario.ui.utility;
 	using spark;
+	using CellAnimation = pelvario.ui.CellAnimation;
     using pelvario.ui.controls;
     using System.Collections.Generic;
     using System.Linq;
