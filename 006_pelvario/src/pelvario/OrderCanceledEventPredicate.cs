@@ -64,7 +64,7 @@ namespace pelvario
 			create_predicate((INotificationServiceDataCache)obj);
 
 		public IPredicate<OrderSecurity> create_predicate(INotificationServiceDataCache data_cache) => 
-			OrderEventPredicateHelper.create_status_transition_predicate(OrderStatus.CANCELED, security, data_cache);
+			OrderEventPredicateHelper.create_status_transition_predicate(OrderStatus.Canceled, security, data_cache);
 
 		public INotificationPredicate<OrderSecurity> create_toast(INotificationServiceDataCache data_cache) =>
 			new MyToaster(security?.create(), data_cache);
@@ -82,7 +82,7 @@ namespace pelvario
 		/// An order with no state never counts as cancelled.
 		/// </summary>
 		private static bool _is_canceled(OrderRecordImmutable o) =>
-			o.HasState && o.State.Status == OrderStatus.CANCELED;
+			o.HasState && o.State.Status == OrderStatus.Canceled;
 
 		/// <summary>
 		/// Raises a notice only when an order moves into CANCELED. Later updates to an order that
@@ -107,7 +107,7 @@ namespace pelvario
 				// order left. That status is null if there was no previous state or it had no
 				// state.
 				return OrderEventPredicateHelper.check_order_transition_trigger(value, _is_canceled, _security_predicate, _data_cache, out oldval) ?
-					ToastNotifications.order_status_changed(value.order.Key, oldval.get_nullable_status(), OrderStatus.CANCELED, value.security) :
+					ToastNotifications.order_status_changed(value.order.Key, oldval.get_nullable_status(), OrderStatus.Canceled, value.security) :
 					ToastNotifications.empty;
 			}
 

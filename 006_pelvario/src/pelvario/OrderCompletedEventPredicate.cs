@@ -34,7 +34,7 @@ namespace pelvario
 			create_predicate((INotificationServiceDataCache)obj);
 
 		public IPredicate<OrderSecurity> create_predicate(INotificationServiceDataCache data_cache) => 
-			OrderEventPredicateHelper.create_status_transition_predicate(OrderStatus.COMPLETE, security, data_cache);
+			OrderEventPredicateHelper.create_status_transition_predicate(OrderStatus.Completed, security, data_cache);
 
 		public INotificationPredicate<OrderSecurity> create_toast(INotificationServiceDataCache data_cache) =>
 			new MyToaster(security?.create(), data_cache);
@@ -52,7 +52,7 @@ namespace pelvario
 		/// An order with no state never counts as complete.
 		/// </summary>
 		private static bool _is_completed(OrderRecordImmutable o) =>
-			o.HasState && o.State.Status == OrderStatus.COMPLETE;
+			o.HasState && o.State.Status == OrderStatus.Completed;
 
 		/// <summary>
 		/// Raises a notice only when an order moves into COMPLETE. Repeated updates to a completed

@@ -257,57 +257,57 @@ namespace pelvario
                     return _wrap(trigger: _security.create(), select: r => r.security ?? SecurityDataHelper.Defaults.SecurityImmutable);
 
                 case PredicateTypeOneofCase.Time:
-                    return _wrap(trigger: _time_created.create(), select: r => created(r.order));
+                    return _wrap(trigger: _time_created.create(), select: r => r.order.created());
 
                 case PredicateTypeOneofCase.LastChange:
-                    return _wrap(trigger: _last_change.create(), select: r => last_change(r.order));
+                    return _wrap(trigger: _last_change.create(), select: r => r.order.last_change());
 
                 case PredicateTypeOneofCase.User:
-                    return _wrap(trigger: _user.create(), select: r => user_id(r.order));
+                    return _wrap(trigger: _user.create(), select: r => r.order.user_id());
 
                 case PredicateTypeOneofCase.Account:
-                    return _wrap(trigger: _account.create(), select: r => account_id(r.order));
+                    return _wrap(trigger: _account.create(), select: r => r.order.account_id());
 
                 case PredicateTypeOneofCase.Exchange:
                     // The exchange is read from the security, not from the order.
-                    return _wrap(trigger: _exchange.create(), select: r => exchange_or_default(r.security));
+                    return _wrap(trigger: _exchange.create(), select: r => r.security.exchange_or_default());
 
                 case PredicateTypeOneofCase.TimeInForce:
-                    return _wrap(trigger: _time_in_force.create(), select: r => time_in_force(r.order));
+                    return _wrap(trigger: _time_in_force.create(), select: r => r.order.time_in_force());
 
                 case PredicateTypeOneofCase.OrderType:
                     // The order type is read from the record itself, not through an order helper.
                     return _wrap(trigger: _order_type.create(), select: r => r.order_type);
 
                 case PredicateTypeOneofCase.SubType:
-                    return _wrap(trigger: _order_sub_type.create(), select: r => sub_type(r.order));
+                    return _wrap(trigger: _order_sub_type.create(), select: r => r.order.sub_type());
 
                 case PredicateTypeOneofCase.Side:
-                    return _wrap(trigger: _side.create(), select: r => side(r.order));
+                    return _wrap(trigger: _side.create(), select: r => r.order.side());
 
                 case PredicateTypeOneofCase.Size:
-                    return _wrap(trigger: _quantity.create(), select: r => quantity(r.order));
+                    return _wrap(trigger: _quantity.create(), select: r => r.order.quantity());
 
                 case PredicateTypeOneofCase.Price:
-                    return _wrap(trigger: _price.create(), select: r => price(r.order));
+                    return _wrap(trigger: _price.create(), select: r => r.order.price());
 
                 case PredicateTypeOneofCase.Filled:
-                    return _wrap(trigger: _filled_quantity.create(), select: r => filled(r.order));
+                    return _wrap(trigger: _filled_quantity.create(), select: r => r.order.filled());
 
                 case PredicateTypeOneofCase.LastPrice:
-                    return _wrap(trigger: _last_price.create(), select: r => last_price(r.order));
+                    return _wrap(trigger: _last_price.create(), select: r => r.order.last_price());
 
                 case PredicateTypeOneofCase.AvgFilled:
-                    return _wrap(trigger: _avg_price.create(), select: r => avg_price(r.order));
+                    return _wrap(trigger: _avg_price.create(), select: r => r.order.avg_price());
 
                 case PredicateTypeOneofCase.Status:
-                    return _wrap(trigger: _order_status.create(), select: r => status(r.order));
+                    return _wrap(trigger: _order_status.create(), select: r => r.order.status());
 
                 case PredicateTypeOneofCase.LastMessage:
-                    return _wrap(trigger: _last_message.create(), select: r => last_msg(r.order));
+                    return _wrap(trigger: _last_message.create(), select: r => r.order.last_msg());
 
                 case PredicateTypeOneofCase.SecurityKey:
-                    return _wrap(trigger: _security_key.create(), select: r => security_key(r.order));
+                    return _wrap(trigger: _security_key.create(), select: r => r.order.security_key());
 
                 case PredicateTypeOneofCase.OrderKey:
                     // Both keys are read directly off the order, with no helper.
@@ -609,7 +609,7 @@ namespace pelvario
         [NotNull]
         private static string _get_order_placed_toast_msg(OrderSecurity order)
         {
-            return "Order Sent: "+display_name(order.security)+" "+OrderUtils.short_description(order.order, spec_or_default(order.security));
+            return "Order Sent: "+order.security.display_name()+" "+OrderUtils.short_description(order.order, order.security.spec_or_default());
         }
 
         #endregion

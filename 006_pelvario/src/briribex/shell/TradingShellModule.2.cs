@@ -1,18 +1,39 @@
 // More of TradingShellModule.cs: the plain types its notification service shares with the settings
 // and the alerts (time-stamped data, the sound notifications and their attributes), apart so that
-// they build without the shell module's window factories.
+// they build without the shell module's window factories; and the previous state of an order.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Media;
 using briribex.api;
+using briribex.api.orderman;
 using pelvario;
 using pelvario.utils;
 using NLog;
 
 namespace briribex.shell
 {
+	static class NotificationServiceDataCacheExtensions
+	{
+		/// <summary>
+		/// Gets the previous state of the order before the last update.
+		/// May return null if a previous order state doesn't exist.
+		/// </summary>
+		public static OrderSecurity? get_previous_order_state(
+			this INotificationServiceDataCache notification_service_data_cache,
+			uint key
+		)
+		{
+			// At least two entries are needed. For a history [a, b, c] this returns b, the entry
+			// before the latest.
+			if( notification_service_data_cache.order_history.TryGetValue( key, out var buffer ) && buffer.Count > 1 ) {
+				return buffer[ buffer.Count - 2 ].data;
+			}
+			return null;
+		}
+	}
+
 	struct TimeStampedData<T>
 	{
 		public TimeStampedData( T data, DateTime time_stamp )

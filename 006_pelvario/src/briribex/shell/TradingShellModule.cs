@@ -465,24 +465,4 @@ namespace briribex.shell
 		private readonly DataCache _data_cache = new DataCache();
 		private readonly Logger _log = LogManager.GetLogger( "Notification Service" );
 	}
-
-	static class NotificationServiceDataCacheExtensions
-	{
-		/// <summary>
-		/// Gets the previous state of the order before the last update.
-		/// May return null if a previous order state doesn't exist.
-		/// </summary>
-		public static OrderSecurity? get_previous_order_state(
-			this INotificationServiceDataCache notification_service_data_cache,
-			uint key
-		)
-		{
-			// At least two entries are needed. For a history [a, b, c] this returns b, the entry
-			// before the latest.
-			if( notification_service_data_cache.order_history.TryGetValue( key, out var buffer ) && buffer.Count > 1 ) {
-				return buffer[ buffer.Count - 2 ].data;
-			}
-			return null;
-		}
-	}
 }

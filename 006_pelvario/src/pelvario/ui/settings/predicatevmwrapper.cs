@@ -204,8 +204,8 @@ namespace pelvario.ui.settings
           {
             var attr = t.get_attribute<TPredicateOneof, PredicateCaseAttribute>();
             var description = attr != null ? attr.Description : null;
-            if (string.IsNullOrEmpty(description)) description = t.get_display_name(TextCapitalizationFormat.FirstLetterFirstWord);
-            return new KeyGroupHeader<TPredicateOneof, PredicateCategory>(t, description, attr != null ? attr.category : PredicateCategory.None);
+            if (string.IsNullOrEmpty(description)) description = t.ToString().camel_to_title_case(TextCapitalizationFormat.FirstLetterFirstWord);
+            return new KeyGroupHeader<TPredicateOneof, PredicateCategory>(t, description, attr != null ? attr.category : PredicateCategory.Normal);
           })
         .ToList();
       // The header list is new on each call, so each VM gets its own view.
