@@ -47,7 +47,7 @@ namespace pelvario.spark
         /// The favourite algos in their order, laid out in favorite_algos_column_count columns.
         /// </summary>
         public IReadOnlyList<AlgoDefinitionVM> favorite_algos =>
-            _favorite_algos.OrderBy(kv => kv.Value.sort_index).Where(kv => _algo_definitions.Contains(kv.Key)).Select(kv => _algo_definitions[kv.Key]).ToList();
+            _favorite_algos.OrderBy(kv => kv.Value.sort_index).Select(kv => _algo_definitions.TryGetValue(kv.Key, out var d) ? d : null).Where(d => d != null).ToList();
 
         public int favorite_algos_column_count { get; private set; }
 
