@@ -1,6 +1,5 @@
 using System;
 using System.Reactive.Linq;
-using Windows = System.Windows;
 using briribex.api;
 using briribex.api.core;
 using briribex.api.orderman;
@@ -75,11 +74,11 @@ namespace briribex.shell
 			Disposable.dispose(ref _dispose);
 		}
 
-		void _show_order_window(Windows.Window window)
+		void _show_order_window(System.Windows.Window window)
 		{
 			// Resources are copied in before Show, so the window's resource lookups find them at
 			// first render.
-			foreach (var kv in _model.algo_model.ui_configuration.get_dynamic_resources())
+			foreach (var kv in AlgoStudioModelUtils.get_dynamic_resources(_model.algo_model.ui_configuration))
 			{
 				window.Resources[kv.Key] = kv.Value;
 			}
@@ -99,7 +98,7 @@ namespace briribex.shell
 		void _show_order_ticket(SecurityMD smd)
 		{
 			var window = new OrderTicket();
-			window.DataContext = new NewOrderTicketVM(_model, smd, Observable.Return(LadderSettings.Default))
+			window.DataContext = new NewOrderTicketVM(_model, smd, Observable.Return(pelvario.spark.LadderSettings.Default))
 			{
 				close_on_send = _close_on_send
 			};
@@ -112,7 +111,7 @@ namespace briribex.shell
 			if(_md_map.TryGetValue(ops.ct.SecurityKey, out SecurityMD smd))
 			{
 				var window = new OrderTicket();
-				window.DataContext = new NewOrderTicketVM(_model, smd, ops.ct, ops.price, ops.size, Observable.Return(LadderSettings.Default.calculator_buttons))
+				window.DataContext = new NewOrderTicketVM(_model, smd, ops.ct, ops.price, ops.size, Observable.Return(pelvario.spark.LadderSettings.Default.calculator_buttons))
 				{
 					close_on_send = _close_on_send
 				};
@@ -143,7 +142,7 @@ namespace briribex.shell
 					// security record.
 					var sec_mdo = _md_map.TryGetValue(OrderUtils.security_key(order_kv.order));
 					var window = new OrderModificationDialog();
-					window.DataContext = new ExistingOrderTicketVM(_model, Observable.Return((sec_mdo, order_kv.order)), Observable.Return(LadderSettings.Default.calculator_buttons));
+					window.DataContext = new ExistingOrderTicketVM(_model, Observable.Return((sec_mdo, order_kv.order)), Observable.Return(pelvario.spark.LadderSettings.Default.calculator_buttons));
 					_show_order_window(window);
 				}
 			}
