@@ -26,6 +26,12 @@ namespace pelvario
         public static bool safe_equals<T>(this T a, T b) => EqualityComparer<T>.Default.Equals(a, b);
 
         /// <summary>
+        /// Equals by the given test, taking nulls as above.
+        /// </summary>
+        public static bool safe_equals<T>(this T a, T b, Func<T, T, bool> equals) where T : class =>
+            ReferenceEquals(a, b) || (a != null && b != null && equals(a, b));
+
+        /// <summary>
         /// A getter of the named public property of source.
         /// </summary>
         public static Func<T> create_property_getter<T>(this object source, string property)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.Linq;
 using ProtoBuf;
@@ -216,6 +217,11 @@ namespace pelvario.spark
     /// Parameter order differs from the private constructor: here column_count comes second. Keys
     /// are stored in their persisted form.
     /// </summary>
+    /// <summary>
+    /// Two columns (the settings editor's default), nothing stickied or reverted to.
+    /// </summary>
+    public LadderFavoriteAlgosSettings(AlgoKey[]? favorite_algos) : this(favorite_algos, 2, null, null) {}
+
     public LadderFavoriteAlgosSettings(AlgoKey[]? favorite_algos, int column_count, AlgoKey[]? stickied_algos, AlgoKey[]? auto_revert_algos) : this(
       favorite_algos.safe_convert(k => new AlgoPersistedKey(k.persisted)),
       stickied_algos.safe_convert(k => new AlgoPersistedKey(k.persisted)),

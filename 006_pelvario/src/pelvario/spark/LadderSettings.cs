@@ -119,7 +119,7 @@ namespace pelvario.spark
                     volume_column = VolumeColumnSettings.Default,
                     calculator_buttons = new[] { 1, 5, 10, 25, 50, 100 },
                     scroll_bar_visible = false,
-                    default_time_in_force = TimeInForce.DAY,
+                    default_time_in_force = TimeInForce.Day,
                     default_algo = AlgoID.from_order_type(OrderTypes.Limit),
                     animate_recenter = true,
                     badge_style = BadgeStyle.Normal,
@@ -581,7 +581,7 @@ namespace pelvario.spark
         {
             // If other is null, profile_equals already returned false, so other is never
             // dereferenced.
-            return profile_equals(this, other) && default_algo == other.default_algo &&
+            return profile_equals(this, other) && default_algo.Equals(other.default_algo) &&
                    left_panel_scroll_position == other.left_panel_scroll_position;
         }
 
@@ -712,7 +712,7 @@ namespace pelvario.spark
         public static LadderSettings with_window_specifics(this LadderSettings source,
             LadderSettings.WindowSpecifics specifics)
         {
-            source = source.clone_proto();
+            source = pelvario.utils.MiscUtils.clone_proto(source);
             source.order_entry_panel_initial_width = specifics.order_entry_panel_width;
             source.orders_column.width = specifics.orders_column_width;
             source.bid_column.width = specifics.bid_column_width;

@@ -8,6 +8,11 @@ namespace briribex.utils
     /// </summary>
     static class ScreenArrayExtensions
     {
+        /// <summary>
+        /// convert_array that passes a null array through.
+        /// </summary>
+        public static TResult[]? safe_convert<T, TResult>(this T[]? items, Func<T, TResult> convert) => items?.convert_array(convert);
+
         public static TResult[] convert_array<T, TResult>(this T[] items, Func<T, TResult> convert) => Array.ConvertAll(items, x => convert(x));
 
         /// <summary>

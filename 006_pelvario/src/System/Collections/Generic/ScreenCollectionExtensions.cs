@@ -70,6 +70,9 @@ namespace System.Collections.Generic
         public static IReadOnlyList<TResult> WrapSelectorRO<T, TResult>(this ObservableCollection<T> list, Func<T, TResult> selector) =>
             new ReadOnlySelectorList<T, TResult>(list, selector);
 
+        public static IReadOnlyList<TResult> WrapSelectorRO<T, TResult>(this T[] array, Func<T, TResult> selector) =>
+            new ReadOnlySelectorList<T, TResult>(array, selector);
+
         sealed class ReadOnlySelectorList<T, TResult> : IReadOnlyList<TResult>
         {
             readonly IList<T> _list;

@@ -516,7 +516,7 @@ namespace pelvario.ui.controls
 
             // If the bound values cannot be converted, the result is empty lines rather than an
             // exception.
-            if (!ConvertUtils.try_convert_args(values, out Side side, out long pos_qty, out long limit_qty, out LadderSettings.BadgeStyle badge_style ))
+            if (!pelvario.utils.ConvertUtils.try_convert_args(values, out Side side, out long pos_qty, out long limit_qty, out pelvario.spark.LadderSettings.BadgeStyle badge_style ))
                 return new string[0];
 
             return pelvario.spark.BadgeRender.format(side, pos_qty, limit_qty, badge_style);
