@@ -206,7 +206,7 @@ namespace pelvario.spark
             col(FillsView.Columns.Size, "Qty", r => r.size.ToString(),
                 new DoubleMinMax<FillTuple>(ft => ft.fill.LastShares, null), "UIntMinMaxTemplate", 48);
 
-            col(FillsView.Columns.Price, "Price", r => r.security.format_price(r.price),
+            col(FillsView.Columns.Price, "Price", r => r.format_price(r.price),
                 new DoubleMinMax<FillTuple>(ft => ft.fill.LastPrice, null), "DoubleMinMaxTemplate",
                 68);
 
@@ -274,7 +274,7 @@ namespace pelvario.spark
             // Disposing the view model tears down the column wiring, disposes every column filter,
             // and ends all subscriptions.
             _dispose = new CompositeDisposable(
-                ObservableAutoWrapper.connect(col_tups, columns, ct => ct.col, null),
+                ObservableAutoWrapper.connect(col_tups, columns, ct => ct.col),
                 ObservableAutoWrapper.connect_item_hooks(col_tups, ct => ct.filter as IDisposable),
                 RXCollection.connect(rows,
                     unfiltered_fills.Filter(DIYGridRowsManager.observe_filter(_rows_manager), FillTuple.key_fn),
@@ -369,10 +369,10 @@ namespace pelvario.spark
         /// enums and other types that Comparer&lt;T&gt;.Default still handles.
         /// </summary>
         internal static IComparer<FillTuple> compare_by<T>(Func<FillTuple, T> selector) where T : IComparable<T> =>
-            CompareUtils.wrap(Comparer<T>.Default, selector);
+            briribex.utils.CompareUtils.wrap(Comparer<T>.Default, selector);
 
         internal static IComparer<FillTuple> compare_by_default<T>(Func<FillTuple, T> selector) =>
-            CompareUtils.wrap(Comparer<T>.Default, selector);
+            briribex.utils.CompareUtils.wrap(Comparer<T>.Default, selector);
 
         /// <summary>
         /// A grid row for one fill. It is equal to another row when both the fill and the order are
@@ -383,7 +383,7 @@ namespace pelvario.spark
         {
             private readonly OrdersModel _model;
 
-            public Row(FillTuple fill_tuple, OrdersModel model)
+            public Row(FillTuple fill_tuple, OrdersModel model) : base(fill_tuple.security ?? SecurityDataHelper.Defaults.SecurityImmutable)
             {
                 _model = model;
                 this.fill_tuple = fill_tuple;
@@ -479,7 +479,7 @@ namespace pelvario.spark
             /// property left out here would not be placed by this ordering.
             /// </summary>
             public static OrderedDictionary csv_ordered_properties =>
-                CsvHelper.create_ordering_maintainer(typeof(Row), nameof(security), nameof(symbol), nameof(order_type),
+                briribex.utils.csv.CsvHelper.create_ordering_maintainer(typeof(Row), nameof(security), nameof(symbol), nameof(order_type),
                     nameof(root_algo_display_name), nameof(side), nameof(fill_time), nameof(user),
                     nameof(account), nameof(exchange), nameof(time_in_force), nameof(size), nameof(price),
                     nameof(fill_kind), nameof(fill_status), nameof(fill_key), nameof(order_key),

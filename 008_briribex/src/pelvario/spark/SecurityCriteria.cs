@@ -99,9 +99,9 @@ namespace pelvario.spark {
                 new SecurityCriteria(new []{new SecurityCriteriaClause(keys)});
 
     /// <summary>
-    /// A null set is treated as empty and gives one keyless clause, not zero clauses.
+    /// A null sequence is treated as empty and gives one keyless clause, not zero clauses.
     /// </summary>
-    internal static SecurityCriteria from_securities(scg::ISet<briribex.api.SecurityImmutable> securities) =>
+    internal static SecurityCriteria from_securities(scg::IEnumerable<briribex.api.SecurityImmutable> securities) =>
             new SecurityCriteria(securities ?? Enumerable.Empty<briribex.api.SecurityImmutable>());
 
     [global::System.Diagnostics.DebuggerNonUserCode]

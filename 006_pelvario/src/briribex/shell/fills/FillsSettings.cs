@@ -128,63 +128,63 @@ namespace briribex.shell.fills {
             /// </summary>
             public static GridColumnSettings security => new GridColumnSettings(
                 id:           FillsWindowFactory.col_id(FillsView.Columns.Security),
-                name:         "Security",
+                display_name: "Security",
                 is_visible:   true,
-                width_factor: 80
+                width:        80
             );
             public static GridColumnSettings symbol => new GridColumnSettings(
                 id:           FillsWindowFactory.col_id(FillsView.Columns.Symbol),
-                name:         "Symbol",
+                display_name: "Symbol",
                 is_visible:   true,
-                width_factor: 78
+                width:        78
             );
             public static GridColumnSettings fill_time => new GridColumnSettings(
                 id:           FillsWindowFactory.col_id(FillsView.Columns.FillTime),
-                name:         "Fill Time",
+                display_name: "Fill Time",
                 is_visible:   true,
-                width_factor: 112
+                width:        112
             );
             public static GridColumnSettings user => new GridColumnSettings(
                 FillsWindowFactory.col_id(FillsView.Columns.User),
                 "User",
                 is_visible: true,
-                width_factor: 53
+                width:        53
             );
             public static GridColumnSettings account => new GridColumnSettings(
                 id:           FillsWindowFactory.col_id(FillsView.Columns.Account),
-                name:         "Account",
+                display_name: "Account",
                 is_visible:   true,
-                width_factor: 80
+                width:        80
             );
             public static GridColumnSettings exchange => new GridColumnSettings(
                 FillsWindowFactory.col_id(FillsView.Columns.Exchange),
                 "Exchange",
                 is_visible:   true,
-                width_factor: 86
+                width:        86
             );
             public static GridColumnSettings time_in_force => new GridColumnSettings(
                 FillsWindowFactory.col_id(FillsView.Columns.TimeInForce),
                 "TIF",
                 is_visible:   true,
-                width_factor: 47
+                width:        47
             );
             public static GridColumnSettings order_type => new GridColumnSettings(
                 FillsWindowFactory.col_id(FillsView.Columns.OrderType),
                 "Order Type",
                 is_visible:   true,
-                width_factor: 88
+                width:        88
             );
             public static GridColumnSettings root_algo_type => new GridColumnSettings(
                 FillsWindowFactory.col_id(FillsView.Columns.RootAlgoType),
                 "Root Algo",
                 is_visible:   true,
-                width_factor: 88
+                width:        88
             );
             public static GridColumnSettings side => new GridColumnSettings(
                 FillsWindowFactory.col_id(FillsView.Columns.Side),
                 "Side",
                 is_visible:   true,
-                width_factor: 47
+                width:        47
             );
 
             /// <summary>
@@ -194,33 +194,33 @@ namespace briribex.shell.fills {
                 FillsWindowFactory.col_id(FillsView.Columns.Size),
                 "Qty",
                 is_visible:           true,
-                width_factor:         48,
+                width:                48,
                 horizontal_alignment: HorizontalAlignment.Right
             );
             public static GridColumnSettings price => new GridColumnSettings(
                 FillsWindowFactory.col_id(FillsView.Columns.Price),
                 "Price",
                 is_visible:           true,
-                width_factor:         68,
+                width:                68,
                 horizontal_alignment: HorizontalAlignment.Right
             );
             public static GridColumnSettings fill_kind => new GridColumnSettings(
                 FillsWindowFactory.col_id(FillsView.Columns.FillKind),
                 "Fill Kind",
                 is_visible:   true,
-                width_factor: 70
+                width:        70
             );
             public static GridColumnSettings fill_key => new GridColumnSettings(
                 FillsWindowFactory.col_id(FillsView.Columns.FillKey),
                 "Fill Key",
                 is_visible:   true,
-                width_factor: 68
+                width:        68
             );
             public static GridColumnSettings order_key => new GridColumnSettings(
                 FillsWindowFactory.col_id(FillsView.Columns.OrderKey),
                 "Order Key",
                 is_visible:   true,
-                width_factor: 78
+                width:        78
             );
             /// <summary>
             /// The only column that starts hidden in the full layout.
@@ -229,7 +229,7 @@ namespace briribex.shell.fills {
                 FillsWindowFactory.col_id(FillsView.Columns.SecurityKey),
                 "Security Key",
                 is_visible:   false,
-                width_factor: 90
+                width:        90
             );
             
             public static IEnumerable<SortingCriteria> default_sorting_criterion {
