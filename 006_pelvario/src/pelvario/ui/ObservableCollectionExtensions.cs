@@ -34,6 +34,18 @@ namespace pelvario.ui
                 collection.Add(item);
         }
 
+        public static void InsertRange<T>(this ObservableCollection<T> collection, int index, System.Collections.IList items)
+        {
+            foreach (var item in items.Cast<T>().ToList())
+                collection.Insert(index++, item);
+        }
+
+        public static void RemoveRange<T>(this ObservableCollection<T> collection, int index, int count)
+        {
+            for (var i = 0; i < count; ++i)
+                collection.RemoveAt(index);
+        }
+
         public static void removeRange<T>(this ObservableCollection<T> collection, IEnumerable<T> items)
         {
             foreach (var item in items.ToList())

@@ -19,6 +19,7 @@ using System.Collections.Generic;
 namespace pelvario.ui.controls.color_picker {
     using static ColorUtils;
     using static WPFHelper;
+    using pelvario.utils;
 
     partial class ColorPickerControl : Control {
 

@@ -190,9 +190,9 @@ namespace pelvario.ui.controls.color_picker {
             vm => vm.to_palette(),
             vm => vm != null,
             vm => vm.group,
-            tool_title: "Color Picker",
-            filename_setter: (vm, file) => vm.group = file,
-            extension_filters: new[] { palette_filter });
+            error_msg_title: "Color Picker",
+            on_exported: (vm, file) => vm.group = file,
+            filter_items: new[] { palette_filter });
 
          // Set up import palette functionality
          var import_palette_cmd = FileDialogCommand.import_proto<ColorPalette>(

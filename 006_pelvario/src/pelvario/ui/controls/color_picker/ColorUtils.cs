@@ -22,6 +22,14 @@ namespace pelvario.ui.controls.color_picker {
         }
 
         /// <summary>
+        /// c moved the fraction amount (0-1) of the way towards target, channel by channel.
+        /// </summary>
+        public static Color adjust_color(Color c, Color target, double amount) {
+            byte mix(byte from, byte to) => (byte)Math.Round(from + (to - from) * Math.Max(0, Math.Min(1, amount)));
+            return Color.FromArgb(mix(c.A, target.A), mix(c.R, target.R), mix(c.G, target.G), mix(c.B, target.B));
+        }
+
+        /// <summary>
         /// "#AARRGGBB".
         /// </summary>
         public static string ToHexString(Color c) => $"#{c.A:X2}{c.R:X2}{c.G:X2}{c.B:X2}";
