@@ -51,7 +51,7 @@ namespace briribex.ui
 
 			actions = new_actions;
 
-			// Both subscriptions are released together in Dispose.
+			// The subscriptions are released together in Dispose.
 			_dispose = Disposable.Create(
 				bus.subscribe(SparkTags.ShowWorkspaces).Subscribe(_ => show_workspaces_dialog()),
 				bus.subscribe(SparkTags.ShowSettings).Subscribe(_ =>
@@ -63,6 +63,14 @@ namespace briribex.ui
 					dlg.committed += ns => settings_hub.save_default(settings_hub.current.with(notification: ns)).ignore();
 					dlg.move_to_mouse(-300, -340);
 					dlg.Show();
+				}),
+				bus.subscribe(SparkTags.ShowGlobalAlertsTag).Subscribe(_ =>
+				{
+					// The alerts are read from and committed to the hub's current settings, as above.
+					var vm = new GlobalAlertsVM();
+					vm.load_from(settings_hub.current.alerts);
+					vm.request_commit += () => settings_hub.save_default(settings_hub.current.with(alerts: vm.create())).ignore();
+					new GlobalAlertsDialog { DataContext = vm }.Show();
 				}));
 
 			_bus = bus;
