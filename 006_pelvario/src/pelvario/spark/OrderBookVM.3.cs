@@ -69,7 +69,7 @@ namespace pelvario.spark
                 Add(symbol_column = new SimpleTextColumn<string[]>(
                     OrderBookGridView.ColumnKeys.Symbol,
                     "Symbol",
-                    e => e.Symbol,
+                    e => e.symbol,
                     78,
                     DiscreteValuesFilterVM.Create<OrderSecurityRootPair, string, string[]>(
                         order_symbols,
@@ -81,13 +81,13 @@ namespace pelvario.spark
                         null
                     ),
                     "DiscreteValuesTemplate",
-                    _wrap_comparer(e => e.Symbol)
+                    _wrap_comparer(e => e.symbol)
                 ));
 
                 Add(time_created_column = new SimpleTextColumn<TimeFilterTuple>(
                     OrderBookGridView.ColumnKeys.Time,
                     "Time",
-                    e => e.TimeCreated.ToColumnVisibleString(),
+                    e => e.time_created_text,
                     112,
                     new TimeFilterVM<OrderSecurityRootPair>(x => x.time_created, "time_created"),
                     "TimeFilterTemplate",
@@ -97,7 +97,7 @@ namespace pelvario.spark
                 Add(last_change_column = new SimpleTextColumn<TimeFilterTuple>(
                     OrderBookGridView.ColumnKeys.LastChange,
                     "Last Change",
-                    e => e.LastChange.ToColumnVisibleString(),
+                    e => e.last_change_text,
                     112,
                     new TimeFilterVM<OrderSecurityRootPair>(x => x.last_change, "last_change"),
                     "TimeFilterTemplate",
@@ -109,17 +109,17 @@ namespace pelvario.spark
                 Add(user_column = new SimpleTextColumn<string[]>(
                     OrderBookGridView.ColumnKeys.User,
                     "User",
-                    e => e.User,
+                    e => e.user,
                     53,
                     DiscreteValuesFilterVM.Create<OrderSecurityRootPair, string>(model.factory.subscribe_users().Select(e => e.OrderByName()), x => x.user, "user"),
                     "DiscreteValuesTemplate",
-                    _wrap_comparer(e => e.User)
+                    _wrap_comparer(e => e.user)
                 ));
 
                 Add(account_column = new SimpleTextColumn<string[]>(
                     OrderBookGridView.ColumnKeys.Account,
                     "Account",
-                    e => e.Account,
+                    e => e.account,
                     80,
                     DiscreteValuesFilterVM.Create<OrderSecurityRootPair, string, string[]>(
                         model.factory.subscribe_accounts().Select(e => e.OrderByName()),
@@ -129,7 +129,7 @@ namespace pelvario.spark
                         "account"
                     ),
                     "DiscreteValuesTemplate",
-                    _wrap_comparer(e => e.Account)
+                    _wrap_comparer(e => e.account)
                 ));
 
                 // The default Venue value is left out of the exchange filter, so users cannot pick
@@ -137,17 +137,17 @@ namespace pelvario.spark
                 Add(exchange_column = new SimpleTextColumn<Venue[]>(
                     OrderBookGridView.ColumnKeys.Exchange,
                     "Exchange",
-                    e => e.venue.ToName(),
+                    e => e.exchange.ToString(),
                     86,
                     DiscreteValuesFilterVM.Create<OrderSecurityRootPair, Venue>(EnumHelper.get_values_except(new[] { default(Venue) }).ToList(), x => x.venue, "exchange"),
                     "EnumValuesTemplate",
-                    _wrap_comparer(e => e.venue)
+                    _wrap_comparer(e => e.exchange)
                 ));
 
                 Add(time_in_force_column = new SimpleTextColumn<TimeInForce[]>(
                     OrderBookGridView.ColumnKeys.TimeInForce,
                     "TIF",
-                    e => e.TimeInForce.ToName(),
+                    e => e.time_in_force.ToString(),
                     47,
                     DiscreteValuesFilterVM.Create<OrderSecurityRootPair, TimeInForce>(EnumHelper.get_values<TimeInForce>().ToList(), x => x.time_in_force, "time_in_force"),
                     "EnumValuesTemplate",
@@ -172,7 +172,7 @@ namespace pelvario.spark
                     nameof(AlgoDataVM.badge_fill),
                     "order_type",
                     _wrap_comparer(e => e.order_type),
-                    DiscreteValuesFilterVM.CreateTableUpdate<OrderSecurityRootPair, AlgoDataVM, AlgoID>(e => e.algo, e => e.ID, out var order_type_observer, out var order_type_collection, null),
+                    DiscreteValuesFilterVM.CreateTableUpdate<OrderSecurityRootPair, AlgoDataVM, AlgoID>(e => new AlgoDataVM(e.order.algo ?? AlgoData.empty, e.order.meta), AlgoDataVM.id_fn, out var order_type_observer, out var order_type_collection, null),
                     "Order Type"
                 ));
 
@@ -193,10 +193,10 @@ namespace pelvario.spark
                 // same comparer, so both lists stay in step.
                 Add(root_algo_type_column = new OrderBookOrderTypeColumn(
                     OrderBookGridView.ColumnKeys.RootAlgoType,
-                    nameof(AlgoDataVM.root_algo_badge_fill),
-                    nameof(AlgoDataVM.root_algo_display_name),
-                    _wrap_comparer(e => e.root_algo_type),
-                    DiscreteValuesFilterVM.CreateTableUpdate<OrderSecurityRootPair, AlgoDataVM, AlgoID>(e => e.root_algo, e => e.ID, out var root_algo_observer, out var root_algo_collection, null),
+                    nameof(OrderBookRowVM.root_algo_badge_fill),
+                    nameof(OrderBookRowVM.root_algo_display_name),
+                    _wrap_comparer(e => e.root_algo_order_type),
+                    DiscreteValuesFilterVM.CreateTableUpdate<OrderSecurityRootPair, AlgoDataVM, AlgoID>(e => new AlgoDataVM(e.root.algo ?? AlgoData.empty, e.root.meta), AlgoDataVM.id_fn, out var root_algo_observer, out var root_algo_collection, null),
                     "Root Algo"
                 ));
 
@@ -209,7 +209,7 @@ namespace pelvario.spark
                 Add(sub_type_column = new SimpleTextColumn<OrderSubType[]>(
                     OrderBookGridView.ColumnKeys.SubType,
                     "Sub Type",
-                    e => e.SubType.ToName(),
+                    e => e.order_sub_type_text,
                     80,
                     DiscreteValuesFilterVM.Create<OrderSecurityRootPair, OrderSubType>(EnumHelper.get_values<OrderSubType>().ToList(), x => x.order_sub_type, "order_sub_type"),
                     "SubTypeFilterTemplate",
@@ -268,11 +268,11 @@ namespace pelvario.spark
                 Add(status_column = new SimpleTextColumn<OrderStatus[]>(
                     OrderBookGridView.ColumnKeys.Status,
                     "Status",
-                    e => e.order_status.ToText(),
+                    e => e.status.ToString(),
                     80,
                     DiscreteValuesFilterVM.Create<OrderSecurityRootPair, OrderStatus>(EnumHelper.get_values<OrderStatus>().ToList(), x => x.order_status, "status"),
                     "EnumValuesTemplate",
-                    _wrap_comparer(e => e.order_status)
+                    _wrap_comparer(e => e.status)
                 ));
 
                 Add(last_message_column = new OrderBookLastMessageColumn(
@@ -294,7 +294,7 @@ namespace pelvario.spark
                 Add(order_key_column = new SimpleTextColumn<string>(
                     OrderBookGridView.ColumnKeys.OrderKey,
                     "Order Key",
-                    e => e.OrderKey.ToString(),
+                    e => e.order_key.ToString(),
                     78,
                     new RegexFilterVM<OrderSecurityRootPair>(x => x.order_key, "order_key"),
                     "RegexTemplate",
@@ -304,7 +304,7 @@ namespace pelvario.spark
                 Add(parent_key_column = new SimpleTextColumn<string>(
                     OrderBookGridView.ColumnKeys.ParentKey,
                     "Parent Key",
-                    e => e.ParentOrderKey.ToString(),
+                    e => e.parent_order_key.ToString(),
                     100,
                     new RegexFilterVM<OrderSecurityRootPair>(x => x.parent_order_key, "parent_order_key"),
                     "RegexTemplate",

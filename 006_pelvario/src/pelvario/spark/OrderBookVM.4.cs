@@ -181,7 +181,7 @@ namespace pelvario.spark
                     // same order. A criterion whose key matches no column adds nothing.
                     foreach (SortingCriteria sc in sort_states)
                     {
-                        this.OfType<ICVOrderBookColumn>().ApplyToFirst(c => c.key == sc.column, col =>
+                        this.OfType<ICVOrderBookColumn>().ApplyToFirst(c => c.key.ToString() == sc.col_name, col =>
                         {
                             col.SortDirection = sc.is_ascending ? ListSortDirection.Ascending : ListSortDirection.Descending;
                             _active_comparers.Add(col);

@@ -241,17 +241,15 @@ namespace pelvario.spark {
 
             _settings_manager = settings_manager;
             _columns          = new OrderBookColumnCollection(bus, model,
-                                                              _model.on_order_securities.Select(update => (get_current: update.current_entries,
-                                                                                                           get_original: update.original_entries)),
-                                                              _model.on_order_symbols.Select(update => (get_current: update.current_entries,
-                                                                                                        get_original: update.original_entries)));
+                                                              _model.on_order_securities.Select(t => (t.added.Concat(t.changed), t.removed.Concat(t.changes.Select(ch => ch.Old)))),
+                                                              _model.on_order_symbols.Select(t => (t.added.Concat(t.changed), t.removed.Concat(t.changes.Select(ch => ch.Old)))));
             columns           = new ObservableAppendCollection<ColumnBase>(_columns);
 
 
             // Rows are built from each pair, linked to parents by parent_key, keyed by order_key
             // and sorted by the columns' current sort.
             _row_collection = new OperableHierarchicalCollection<OrderBookRowVM, OrderSecurityRootPair, uint>(
-                pair => new OrderBookRowVM(bus, _columns, order_mod_vm.we, pair),
+                pair => new OrderBookRowVM(this, pair, rows_are_initially_expanded, _ => { }),
                 pair => pair.order.parent_key,
                 pair => pair.order.order_key,
                 _columns.get_sorting_data().comparer,
