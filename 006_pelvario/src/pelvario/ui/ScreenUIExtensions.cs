@@ -27,6 +27,15 @@ namespace pelvario.ui
                 bindings.Add(b);
         }
 
+        /// <summary>
+        /// Calls handler on each text change until the result is disposed.
+        /// </summary>
+        public static IDisposable SubscribeTextChanged(this System.Windows.Controls.TextBox text_box, System.Windows.Controls.TextChangedEventHandler handler)
+        {
+            text_box.TextChanged += handler;
+            return Disposable.Create(() => text_box.TextChanged -= handler);
+        }
+
         public static void ClearKeyBindings(this UIElement element, Key key)
         {
             foreach (var b in element.InputBindings.OfType<KeyBinding>().Where(b => b.Key == key).ToList())

@@ -166,7 +166,7 @@ namespace pelvario.ui.spark
 				double v;
 				if(_spec != null)
 					{
-						v = _spec.Value.parse (_text!.Text);
+						v = _spec.Value.parse (_text!.Text , 1 , "-");
 					}
 				else if(!double.TryParse (_text!.Text , NumberStyles.Any , CultureInfo.CurrentCulture , out v))
 					{
