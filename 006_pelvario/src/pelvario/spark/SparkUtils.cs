@@ -17,7 +17,7 @@ using briribex.api.position;
 
 namespace pelvario.spark
 {
-    static partial class SparkUtils
+    static class SparkUtils
     {
         public static readonly TimeSpan DefaultPollInterval = TimeSpan.FromSeconds(0.1);
         public static readonly TimeSpan DefaultTimeOut = TimeSpan.FromSeconds(3);
@@ -188,6 +188,16 @@ namespace pelvario.spark
         public static double raw_day_pos(this PositionUnitImmutable position_unit)
         {
             return position_unit.HasRawDay ? position_unit.RawDay.LongPos - position_unit.RawDay.ShortPos : double.NaN;
+        }
+
+        public static PositionPriceSize raw_day_pps(this PositionUnitImmutable position_unit)
+        {
+            if (position_unit.HasRawDay)
+            {
+                var pps = position_unit.RawDay;
+                return new PositionPriceSize(pps.LongPos, pps.LongAvgPrice, pps.ShortPos, pps.ShortAvgPrice);
+            }
+            return PositionPriceSize.empty;
         }
 
         public static void lazy_assert(bool test, Func<string> get_msg)
