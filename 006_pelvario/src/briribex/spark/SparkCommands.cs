@@ -603,6 +603,9 @@ namespace briribex.spark
     public static SparkCommand PickTimeAndSales =>
       SparkCommand.create("Time and Sales", pelvario.ui.Icons.Clock, pelvario.spark.SparkTags.ShowPickMultiple, ShowTimeAndSales);
 
+    public static PartialCommand<shell.manual_fills.ManualFillsSettings> ShowManualFills(System.Windows.Input.KeyGesture key_gesture = null) =>
+      SparkCommand.create("Manual Fills", pelvario.ui.Icons.DataEdit, pelvario.spark.SparkTags.ShowManualFillsTag, key_gesture);
+
     public static PartialCommand<System.Collections.Immutable.IImmutableSet<uint>> ShowLadderAutoLookup(
       System.Windows.Input.KeyGesture key_gesture = null) =>
       SparkCommand.create("Ladder", pelvario.ui.Icons.Ladder, pelvario.spark.SparkTags.ShowLadderAutoLookupTag, key_gesture);

@@ -7,6 +7,7 @@ using briribex;
 using briribex.api;
 using briribex.api.orderman;
 using briribex.shell;
+using briribex.shell.manual_fills;
 using briribex.spark;
 using pelvario.ui;
 
@@ -104,6 +105,9 @@ namespace pelvario.spark
         public static ITag<Activity> LogActivity { get; } = new SparkTag<Activity>("Activity Log");
 
         public static ITag<Nothing> NotImplemented { get; } = new SparkTag<Nothing>("Not Implemented");
+
+        public static ITag<ManualFillsSettings> ShowManualFillsTag { get; } =
+            new SparkTag<ManualFillsSettings>(nameof(ShowManualFillsTag));
 
         /// <summary>
         /// Opens one ladder. ShowLaddersTag takes a list and ShowLadderAutoLookupTag a set of ids.
