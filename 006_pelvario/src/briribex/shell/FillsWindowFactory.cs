@@ -103,7 +103,7 @@ namespace briribex.shell
         {
             // The saved sort is normalized against the name map before the window is built from
             // state.
-            state.sorting_criterion.normalize_sorting_criterion(_sort_member_to_id);
+            GridSettingsHelper.normalize_sorting_criterion(state.sorting_criterion, _sort_member_to_id);
 
             // The grid starts from the layout saved with this window. Changes are read from and
             // written back to the fills_grid entry of the user settings, where the setter returns

@@ -76,7 +76,7 @@ namespace pelvario.spark
       Log.notnull(_state);
 
       _menu_display_vm = new SparkMenuDisplayVM();
-      _menu_display_vm.load_from(_state.menu_display);
+      _menu_display_vm.load_from(_state.menu_display ?? SparkMenuDisplaySettings.Default);
       _vm              = new FillsVM(_bus, _orders_model, _state, _settings_manager);
       _view            = new FillsView
       {
