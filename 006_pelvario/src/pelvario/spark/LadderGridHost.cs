@@ -430,12 +430,12 @@ namespace pelvario.spark
 			var column = _column_for_point(point);
 			var price = price_for_point(point);
 			Side? side = null;
-			// Side._1 is used for the bid column and Side._2 for the ask column; any other column
+			// Side.Buy is used for the bid column and Side.Sell for the ask column; any other column
 			// leaves side null.
 			if (column.column_type == ColumnType.Bid)
-				side = Side._1;
+				side = Side.Buy;
 			if (column.column_type == ColumnType.Ask)
-				side = Side._2;
+				side = Side.Sell;
 			// A middle click on bid or ask opens the algo parameter popup. On price it opens the
 			// order-book popup when Shift or Alt is held, and otherwise recenters. A middle click
 			// anywhere else skips the size and cross checks below but still reaches Command.
@@ -480,7 +480,7 @@ namespace pelvario.spark
 					// the market. When a side of the book is empty its top price is NaN, the
 					// comparison is false and no warning is shown. A size of 0 also skips the
 					// warning.
-					if((side == Side._1 && price >= _get_top_price(_asks)) || (side == Side._2 && price <= _get_top_price(_bids)))
+					if((side == Side.Buy && price >= _get_top_price(_asks)) || (side == Side.Sell && price <= _get_top_price(_bids)))
 					{
 						if(!BRIRIBEXMessageBox.Confirm($"Are you sure you want to CROSS the market to {side.ToString().ToUpper()} {size} @ {TickUtils.format(TickUtils.spec_or_default(security), price)} ?",
 							"Cross Market Alert", MessageBoxImage.Exclamation))
@@ -498,7 +498,7 @@ namespace pelvario.spark
                 // busy until it completes. Other clicks execute synchronously.
                 if (side != null)
                 {
-                    using (_tactile_adorner.show_busy(_row_for_point(point), side.Value == Side._1 ? ColumnType.Bid : ColumnType.Ask))
+                    using (_tactile_adorner.show_busy(_row_for_point(point), side.Value == Side.Buy ? ColumnType.Bid : ColumnType.Ask))
                     { await command.ExecuteAsync(arg); }
                    
                 }
@@ -513,7 +513,7 @@ namespace pelvario.spark
             // Only one parameter popup exists at a time; any open one is closed first.
             _parameterized_order_popup?.Dispose();
             _parameterized_order_popup = null;
-            if (side == Side._0)
+            if (side == Side.Undefined)
 				throw new ArgumentException("Side is undefined.", "side");
 			var sz = _vm.size_calculator.value;
 			// Nothing opens without a nonzero quantity and a selected algo whose root can expand.
@@ -537,7 +537,7 @@ namespace pelvario.spark
                 _parameterized_order_popup?.Dispose();
                 _parameterized_order_popup = null;
             });
-            var settings = side == Side._1 ? _settings.bid_column : _settings.ask_column;
+            var settings = side == Side.Buy ? _settings.bid_column : _settings.ask_column;
 			grid.Children.Add(new AlgoParamsView { DataContext = _vm });
 			var button_row = new DialogSkirt
 			{

@@ -98,10 +98,10 @@ namespace pelvario.spark {
         public void update() {
             Color dark;
             switch (side) {
-                case Side.BID:
+                case Side.Buy:
                     dark = BRIRIBEXColors.MarketData.bid_alt;
                     break;
-                case Side.ASK:
+                case Side.Sell:
                     dark = BRIRIBEXColors.MarketData.ask_alt;
                     break;
                 default:
@@ -341,7 +341,7 @@ namespace pelvario.spark {
             var startup_data = new OrderBookStartupData(new FilterStates { 
                 security_criteria = new SecurityCriteria(_owner.security), 
                 price = filter_state, 
-                statuses = new[] { OrderStatus.WORKING },
+                statuses = new[] { OrderStatus.Working },
                 order_types = _owner.model.order_gateway.factory.all_algo_orders().Select(o => AlgoID.from_algo_key(AlgoKey.from_order_type(o.Value.order_type))).ToArray(),
             }, OrderBookStartupData.default_mini_grid.with(_owner.current_settings.mini_ob.value), false);
             

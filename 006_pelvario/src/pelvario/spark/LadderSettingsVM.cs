@@ -356,7 +356,7 @@ namespace pelvario.spark {
 
         public IEnumerable<TimeInForce>     time_in_force_options {
             // Unset is kept out of the choices, so the user cannot pick it as a default.
-            get { return EnumHelper.get_values_except(TimeInForce.Unset); }
+            get { return EnumHelper.get_values_except(TimeInForce.Undefined); }
         }
 
         readonly UserProperty<Nullable<AccountTuple>>   _default_account;

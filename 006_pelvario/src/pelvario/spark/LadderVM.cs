@@ -247,7 +247,7 @@ namespace pelvario.spark {
 			where result.min_piq.HasValue && result.min_piq.Value != uint.MaxValue
 			select (result.price, result.min_piq.Value);
 
-		public bool is_synthetic => _model.security.ContractCase == Security.ContractOneofCase.synthetic;
+		public bool is_synthetic => _model.security.ContractCase == Security.ContractOneofCase.Synthetic;
 
 		public String status_message => _status.Value;
 
@@ -606,7 +606,7 @@ namespace pelvario.spark {
 				_bus.post(
 					SparkTags.ShowOrderTicketTag,
 					(new OrderDefinitionImmutable(
-						order_properties_vm.create(Side.buy)),
+						order_properties_vm.create(Side.Buy)),
 						0.0, 0L));
 			}
 		}
