@@ -544,7 +544,7 @@ namespace pelvario.spark
             {
                 // This list sets the CSV column order. The entries are plain strings, so renaming
                 // a property needs the matching entry here changed too.
-                return CsvHelper.create_ordering_maintainer(typeof(OrderBookRowVM), new[]
+                return briribex.utils.csv.CsvHelper.create_ordering_maintainer(typeof(OrderBookRowVM), new[]
                                                                                     {
                                                                                         "security_text", "symbol", "time_created",
                                                                                         "last_change", "user", "account",

@@ -91,7 +91,7 @@ namespace pelvario.spark
       }
       else
       {
-        await Task.WhenAll (selected_rows.Select (row =>_bus.post (SparkTags.UpdateOrder, (row.order_key, price, size))));
+        foreach (var row in selected_rows) _bus.post (SparkTags.UpdateOrder, (row.order_key, order_mod_vm.price, size ?? row.quantity));
       }
     }
 
@@ -156,7 +156,7 @@ namespace pelvario.spark
       var last_fired = default (OrderSecurityAlgo?);
       Action on_orders_changed = () =>
       {
-        var current = _current_row.value == null ? null : _model.get_order_algo (_current_row.value.order_key);
+        var current = _current_row.Value == null ? null : _model.get_order_algo (_current_row.Value.order_key);
         // Repeats and rows with no algo are not forwarded, so subscribers see only changes to a
         // non-null algo.
         if (last_fired == current || current == null)
@@ -167,7 +167,7 @@ namespace pelvario.spark
       } ;
       orders_changed += on_orders_changed;
 
-      _current_row.Changed += _ =>
+      _current_row.Changed += (_, __) =>
       {
         // Changing the current row runs every orders_changed handler, not only this one.
         orders_changed();

@@ -59,7 +59,7 @@ namespace pelvario.spark
                         SecurityCriteria.from_securities,
                         SecurityCriteriaExtensions.get_to_securities(bus),
                         "security",
-                        EqualityComparer.Create<SecurityImmutable, uint>(x => x.Key),
+                        EqualityComparer.Create<SecurityImmutable, uint>(x => x.Id),
                         SecurityHelper.Comparer.InstanceImmutable
                     )));
 

@@ -411,7 +411,7 @@ namespace pelvario.spark
 					// not by the displayed text.
 					return _wrap_comparer<SecurityImmutable?>(
 						r => r.security,
-						CompareUtils.to_nullable(SecurityHelper.Comparer.InstanceImmutable));
+						pelvario.utils.CompareUtils.to_nullable(SecurityHelper.Comparer.InstanceImmutable));
 				}
 			}
 

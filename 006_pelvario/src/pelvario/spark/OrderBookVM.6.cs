@@ -279,7 +279,7 @@ namespace pelvario.spark
 				};
 			}
 
-			public static Brush get_side_brush(OrderBookRowVM r) => get_foreground(r, r.side == Side.Bid ? BRIRIBEXColors.MarketData.bid : BRIRIBEXColors.MarketData.ask);
+			public static Brush get_side_brush(OrderBookRowVM r) => get_foreground(r, r.side == Side.Buy ? BRIRIBEXColors.MarketData.bid : BRIRIBEXColors.MarketData.ask);
 			public static BindingBase get_font_weight_binding() => new Binding("is_child") { Converter = _font_weight_converter };
 			public static Brush get_foreground(OrderBookRowVM row, Brush brush) => _animate_child_order_rows ? _get_foreground(row.is_child, brush) : brush;
 
@@ -334,7 +334,7 @@ namespace pelvario.spark
 		/// Fills the owner's current_algo_custom_state from the state the server last reported for
 		/// the synced row.
 		/// </summary>
-		class CustomStateSynchronizer
+		partial class CustomStateSynchronizer
 		{
 			private readonly OrderBookVM _vm;
 			private OrderBookRowVM _synced_row;
@@ -633,8 +633,8 @@ namespace pelvario.spark
 
 			#region Misc subscriptions
 
-			public IObservable<bool> subscribe_is_dirty() => _is_dirty.observe_current(raise_change: true);
-			public IObservable<bool> subscribe_is_valid() => _is_valid.observe_current(raise_change: true);
+			public IObservable<bool> subscribe_is_dirty() => _is_dirty.observe_current(true);
+			public IObservable<bool> subscribe_is_valid() => _is_valid.observe_current(true);
 
 			#endregion
 		}

@@ -100,7 +100,7 @@ namespace pelvario.spark {
             get { return selected_rows.Select(r => r.order); }
         }
         public IEnumerable<OrderBookRowVM> selected_hierarchical_rows {
-            get { return selected_rows.SelectMany(r => r); }
+            get { return selected_rows.SelectMany(cip); }
         }
 
         public OrderBookGridSettingsManager grid_settings_manager { get; }
@@ -282,7 +282,7 @@ namespace pelvario.spark {
 
             IDisposable subscribe_modify_can_execute() =>
                 _can_detach_selected_orders.observe_current(false)
-                    .Subscribe(_ => modify_selected_orders_async_cmd.raise_can_execute());
+                    .Subscribe(_ => modify_selected_orders_async_cmd.RaiseCanExecuteChanged());
 
             // Everything registered here is disposed with the view model, including the grid
             // settings manager, order_mod_vm and the column collection.
@@ -308,7 +308,7 @@ namespace pelvario.spark {
 
                               _selected_params_mon.subscribe_all_active().Subscribe(b => {
                                   _update_order_mod(cv => cv.update(are_all_orders_active: b));
-                                  revert_cmd.raise_can_execute();
+                                  revert_cmd.RaiseCanExecuteChanged();
                               }),
                               _selected_params_mon.subscribe_security_plurality().Subscribe(plur => security_plurality = plur),
 

@@ -65,6 +65,7 @@ namespace pelvario.spark
         public long? size => _size_mon.common_value_nullable();
         public AccountTuple? account => _account_mon.common_value_nullable();
         public bool all_active => _all_active_mon.common_value;
+        public bool any_active() => _all_active_mon.distinct_values.Contains(true);
 
         /// <summary>
         /// Each subscriber keeps its own last set. It emits the symmetric difference of the

@@ -134,7 +134,7 @@ namespace briribex.shell.orderbook
         /// Active orders only, with the right panel shown at width 400 and fills hidden at height
         /// 300.
         /// </summary>
-        public static OrderBookStartupData Default { get { return new OrderBookStartupData (new FilterStates { statuses = new[]{OrderStatus.Active} }, DefaultGrid, true, _default_right_panel_width, _default_fills_height, false, true) { show_order_params = _default_show_order_params, order_params_height = _default_order_params_height, fills_settings = DefaultFillsGrid }; }}
+        public static OrderBookStartupData Default { get { return new OrderBookStartupData (new FilterStates { statuses = new[]{OrderStatus.Working} }, DefaultGrid, true, _default_right_panel_width, _default_fills_height, false, true) { show_order_params = _default_show_order_params, order_params_height = _default_order_params_height, fills_settings = DefaultFillsGrid }; }}
         /// <summary>
         /// Standard column set, sorted by the Time column, showing root and leaf algo nodes.
         /// </summary>
@@ -264,7 +264,7 @@ namespace briribex.shell.orderbook
                     foreach (var column in editable) yield return column;
                     foreach (var column in standard)
                         if (_mini_mode_columns_to_hide.Contains (column))
-                            yield return column.with (visible: false);
+                            yield return column.with (is_visible: false);
                         else yield return column;
                 }
             }
