@@ -8,6 +8,15 @@ using pelvario;
 namespace pelvario {
 public static class GlobalExtensions
 {
+    /// <summary>The items' texts joined by separator.</summary>
+    public static string list_string<T>(IEnumerable<T> items, string separator) => string.Join(separator, items);
+
+    /// <summary>f applied to value, so a value can be worked on inside an expression.</summary>
+    public static R Apply<T, R>(this T value, Func<T, R> f) => f(value);
+
+    /// <summary>then(value) when predicate holds for value, else otherwise(value).</summary>
+    public static R If<T, R>(this T value, Func<T, bool> predicate, Func<T, R> then, Func<T, R> otherwise) => predicate(value) ? then(value) : otherwise(value);
+
     /// <summary>
     /// With a null s, count 1 returns null, while counts of 2 or more return "".
     /// </summary>

@@ -31,6 +31,7 @@ using briribex.api.core;
 using briribex.collections;
 using briribex.md;
 using briribex.utils;
+using pelvario.utils;
 
 namespace pelvario.spark
 {
@@ -743,7 +744,7 @@ namespace pelvario.spark
 		/// to the last column, or to Column.Empty when there are none, so callers always get a
 		/// non-null column.
 		/// </summary>
-		private Column _column_for_point(Point point) { return _visible_columns.FirstOrDefault(c => c.x_right > point.X, columns.Length > 0 ? columns[columns.Length - 1] : Column.Empty); }
+		private Column _column_for_point(Point point) { return Enumerable.FirstOrDefault(_visible_columns, c => c.x_right > point.X, columns.Length > 0 ? columns[columns.Length - 1] : Column.Empty); }
 		private double _column_start(ColumnType col_type) { return columns.TakeWhile(c => c.column_type != col_type).Sum(c => c.settings.width); }
 		/// <summary>
 		/// First throws if no column has this type. It is only called with Bid or Ask, which
@@ -821,7 +822,7 @@ namespace pelvario.spark
                         break;
                     }
                     case ColumnType.Price:
-                        if (_settings.net_change != LadderSettings.NetChangeTerms.NoChange)
+                        if (_settings.net_change != LadderSettings.NetChangeTerms.None)
                         {
                             LadderRender.render_prices(column.visual_tup.visual, column.visual_tup.glyph_context,
                                 _row_count, _settings.row_height, _price_list,
@@ -876,9 +877,8 @@ namespace pelvario.spark
             // This is taken before Volume and Last are appended. The session lines and the range
             // fill are positioned from this column.
             _price_column = column_list.First(c => c.column_type == ColumnType.Price);
-			// Currency contracts get no Volume or Last column, so lookups by those types find
-			// nothing and their width callbacks do nothing.
-			if (security.ContractCase != Security.ContractOneofCase.Currency)
+			// No contract case of the protocol is a currency, so every ladder gets the Volume and
+			// Last columns.
 			{
                 column_list.Add(new Column(_settings.volume_column.general, ColumnType.Volume, _volume_vis_tup, left_right += _settings.ask_column.show ? _settings.ask_column.width : 0));
                 column_list.Add(new Column(_settings.last_column, ColumnType.Last, _last_vis_tup, left_right += _settings.volume_column.general.show ? _settings.volume_column.general.width : 0));
@@ -1105,7 +1105,7 @@ namespace pelvario.spark
 		private void _refresh_prices()
 		{
             var prices = _price_list;
-            _price_list = _settings.net_change != LadderSettings.NetChangeTerms.NoChange ? LadderRender.render_prices(_price_vis_tup.visual, _price_vis_tup.glyph_context, _mkt_break_lines.origin, _vm.md.settlement_price, _settings.net_change == LadderSettings.NetChangeTerms.Ticks, _row_count, _settings.row_height, _settings.price_column, security.ContractSpec) 
+            _price_list = _settings.net_change != LadderSettings.NetChangeTerms.None ? LadderRender.render_prices(_price_vis_tup.visual, _price_vis_tup.glyph_context, _mkt_break_lines.origin, _vm.md.settlement_price, _settings.net_change == LadderSettings.NetChangeTerms.Ticks, _row_count, _settings.row_height, _settings.price_column, security.ContractSpec) 
 					: LadderRender.render_prices(_price_vis_tup.visual, _price_vis_tup.glyph_context, _mkt_break_lines.origin, _row_count, _settings.row_height, _settings.price_column, security.ContractSpec, _settings.price_display_format);
 			_ordershost.update_settings(_price_list, _price_comparer, _settings.row_height, _settings.orders_column);
 			if (prices != null)
@@ -1222,7 +1222,7 @@ namespace pelvario.spark
         private void _settings_updated(LadderSettings s)
         {
             //NOTE: never use 's' except here - use _settings for all else
-            GlyphContext glyph_context(LadderColumnSettings cs) { return GlyphContext.create(cs.font_family, cs.font_weight); }
+            GlyphContext glyph_context(LadderColumnSettings cs) { return GlyphContext.create(new FontFamily(cs.font_family), cs.font_weight.from_open_type_weight_safe()); }
             bool first_tick;
             double prev_row_height;
             // A null _settings marks the first update. prev_row_height is NaN then, and since NaN

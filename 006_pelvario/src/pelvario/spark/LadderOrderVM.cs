@@ -149,7 +149,7 @@ namespace pelvario.spark {
                     border = algo_order.Item4?.badge_color?.rgb_color().rgb_brush() ?? border;
                 }
 
-                if (order_key.order_type().is_algo_order())
+                if (OrderUtils.is_algo_order(order_key.order_type()))
                     algo_type = order_key.order_type();
                 else
                     algo_type = "";
@@ -157,7 +157,7 @@ namespace pelvario.spark {
                 border = new SolidColorBrush(dark);
 
             has_multiple_orders_at_same_level = num_root_orders > 1;
-            is_hedge_order = _root_nodes().Any(o => o.sub_type() == OrderSubType.GuaranteedStop);
+            is_hedge_order = _root_nodes().Any(o => o.sub_type() == OrderSubType.HedgingLeg);
             
             // generate an abbreviation given an algo
             string GenerateAbbreviation(AlgoData? algo) {
@@ -247,10 +247,10 @@ namespace pelvario.spark {
         public double real_price => _real_price;
 
         /// <summary>
-        /// Mixed sides give UNSPECIFIED. With no roots, FirstOrDefault returns the enum default.
+        /// Mixed sides give Undefined. With no roots, FirstOrDefault returns the enum default.
         /// </summary>
         public Side side => _root_nodes().Select(o => o.side()).Distinct().Apply(sides => {
-            if (sides.Count() > 1) return Side.UNSPECIFIED;
+            if (sides.Count() > 1) return Side.Undefined;
             return sides.FirstOrDefault();
         });
 
@@ -319,7 +319,7 @@ namespace pelvario.spark {
             _n_active_price_change_ops++;
             // After a successful update, the phantom price is held for 3000 ms. After a failed one
             // it is cleared at once, unless other moves are still pending.
-            if (await _owner.model.order_gateway.update_order(order, price: new_price, quantity: order.State.Quantity))
+            if (await _owner.model.order_gateway.update_order(order, price: new_price, size: order.State.Quantity))
                 await Task.Delay(3000);
             --_n_active_price_change_ops;
             if (_n_active_price_change_ops == 0) {

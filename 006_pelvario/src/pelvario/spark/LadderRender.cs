@@ -82,7 +82,7 @@ namespace pelvario.spark
         {
             // The count must be odd so mid sits on an exact centre row. With an even count the
             // loop writes past the end of the array.
-            Log.assert(row_count % 2 == 1);
+            briribex.Log.assert(row_count % 2 == 1);
 
             var prices     = new double[row_count];
             var half_range = row_count / 2;
@@ -622,7 +622,7 @@ namespace pelvario.spark
                     Header = header
                 };
 
-                c.SetBinding(GridViewColumn.WidthProperty, new Binding(width_prop)
+                BindingOperations.SetBinding(c, GridViewColumn.WidthProperty, new Binding(width_prop)
                 {
                     Source              = host,
                     UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged,

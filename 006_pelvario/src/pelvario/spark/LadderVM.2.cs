@@ -183,7 +183,7 @@ namespace pelvario.spark
             if (!column_sorting_hierarchy.Any(col => col.key == OrderBookGridView.ColumnKeys.OrderKey ))
                 comparerBuilder.add(Comparer<OrderBookRowVM>.Create((l, r) => l.order_key.CompareTo(r.order_key)));
             comparer = comparerBuilder.to_comparer();
-            this.sorting_criterion = column_sorting_hierarchy.Select(col => new SortingCriteria(col.id, col.SortDirection == ListSortDirection.Ascending)).ToArray();
+            this.sorting_criterion = column_sorting_hierarchy.Select(col => new SortingCriteria(col.key.ToString(), col.SortDirection == ListSortDirection.Ascending)).ToArray();
             desc = string.Join(", ", (IEnumerable<SortingCriteria>)sorting_criterion);
         }
 

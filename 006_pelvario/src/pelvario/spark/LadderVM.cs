@@ -523,7 +523,7 @@ namespace pelvario.spark {
 				if (double.IsNaN(price_size.price)) {
 					var ts2 = 0UL;
 					_model.md.get_bbo(ref ts2, out var bid, out var ask);
-					var mid = security.ContractSpec.mid_tick(bid.price, ask.price);
+					var mid = TickUtils.mid_tick(security.ContractSpec, bid.price, ask.price);
 					_change.set(mid - md.settlement_price);
 				} else {
 					_change.set(price_size.price - md.settlement_price);
@@ -592,11 +592,10 @@ namespace pelvario.spark {
 		private double _max_left_panel_scroll_position => Math.Max(0, _left_panel_extent_height - _left_panel_view_port_height);
 
 		private void _show_book() {
-			var data = OrderBookStartupData.Default with {
-				filters = new FilterStates {
+			var data = OrderBookStartupData.Default;
+			data.filters = new FilterStates {
 					security_criteria = new SecurityCriteria(security),
-				},
-			};
+				};
 			_bus.post(SparkTags.ShowOrderBookTag, data);
 		}
 
@@ -605,8 +604,7 @@ namespace pelvario.spark {
 				// The ticket opens as a buy with price 0 and size 0.
 				_bus.post(
 					SparkTags.ShowOrderTicketTag,
-					(new OrderDefinitionImmutable(
-						order_properties_vm.create(Side.Buy)),
+					(order_properties_vm.create(Side.Buy),
 						0.0, 0L));
 			}
 		}
@@ -654,6 +652,38 @@ namespace pelvario.spark {
 		}
 
 		private Dictionary<double, LadderOrderVM> _slot_price_vs_orders;
+
+		/// <summary>
+		/// Each working order sits in the slot of its price; a slot left without orders goes away.
+		/// </summary>
+		private void _on_orders_update(TableUpdate<OrderSecurity, uint> update) {
+			_cache = update.state;
+			foreach (var o in update.removed.Concat(update.changes.Select(c => c.Old))) {
+				var slot = _slot_price_vs_orders.Values.FirstOrDefault(vm => vm.order_keys.Contains(o.order.Key));
+				if (slot == null) continue;
+				slot.remove_order(o.order.Key);
+				if (slot.order_keys.Count == 0) {
+					_slot_price_vs_orders.Remove(slot.real_price);
+					orders.Remove(slot);
+					slot.Dispose();
+				} else slot.update();
+			}
+			foreach (var o in update.added.Concat(update.changed)) {
+				var op = (o.order, o.piq, o.algo, (AlgoDefinitionMetadata?)null);
+				var price = o.order.ui_price();
+				if (double.IsNaN(price)) continue;
+				if (_slot_price_vs_orders.TryGetValue(price, out var slot)) slot.add_order(op);
+				else orders.Add(_slot_price_vs_orders[price] = slot = new LadderOrderVM(op, price, this, _bus, settings.Select(s => s.badge_style)));
+				slot.update();
+			}
+		}
+
+		/// <summary>Raises PropertyChanged for name when the block changed its value.</summary>
+		private IDisposable detect_property_changes(string name) {
+			var property = GetType().GetProperty(name);
+			var before = property.GetValue(this);
+			return Disposable.Create(() => { if (!Equals(before, property.GetValue(this))) RaisePropertyChanged(name); });
+		}
 		private Property<string> _status;
 		private Property<Brush> _status_brush;
 
@@ -708,7 +738,7 @@ namespace pelvario.spark {
 
 		public void on_mini_orderbook_closed(OrderBookStartupData ob_state) {
 			// Works on a clone rather than mutating the current settings instance in place.
-			current_settings = current_settings.clone_proto();
+			current_settings = MiscUtils.clone_proto(current_settings);
 			current_settings.mini_ob = new LadderMiniOrderBookSettings(ob_state.orderbook_grid.general);
 			settings_invalidated?.Invoke();
 		}

@@ -13,4 +13,15 @@ namespace pelvario.ui
         bool is_executing { get; }
         bool allow_concurrent_executions { get; }
     }
+
+    internal static class CommandExtensions
+    {
+        /// <summary>Runs the command and completes when it has: an IAsyncCommand's task, else at once.</summary>
+        public static Task ExecuteAsync(this ICommand command, object parameter)
+        {
+            if (command is IAsyncCommand async_command) return async_command.Execute(parameter);
+            command.Execute(parameter);
+            return Task.CompletedTask;
+        }
+    }
 }

@@ -87,5 +87,13 @@ namespace pelvario.utils
 			v3 = c; v4 = d;
 			return true;
 		}
+
+		/// <summary>Stores value in field; true when that changed it.</summary>
+		public static bool update_value_type<T>(ref T field, T value) where T : struct
+		{
+			if (System.Collections.Generic.EqualityComparer<T>.Default.Equals(field, value)) return false;
+			field = value;
+			return true;
+		}
 	}
 }

@@ -22,6 +22,14 @@ namespace pelvario.ui.extensions
         public static IDisposable SubscribePreviewDragOver(this UIElement e, DragEventHandler h) { e.PreviewDragOver += h; return Disposable.Create(() => e.PreviewDragOver -= h); }
         public static IDisposable SubscribePreviewDragLeave(this UIElement e, DragEventHandler h) { e.PreviewDragLeave += h; return Disposable.Create(() => e.PreviewDragLeave -= h); }
         public static IDisposable SubscribePreviewDrop(this UIElement e, DragEventHandler h) { e.PreviewDrop += h; return Disposable.Create(() => e.PreviewDrop -= h); }
+        public static IDisposable SubscribePreviewMouseDown(this UIElement e, MouseButtonEventHandler h) { e.PreviewMouseDown += h; return Disposable.Create(() => e.PreviewMouseDown -= h); }
+        public static IDisposable SubscribeScrollChanged(this System.Windows.Controls.ScrollViewer e, System.Windows.Controls.ScrollChangedEventHandler h) { e.ScrollChanged += h; return Disposable.Create(() => e.ScrollChanged -= h); }
+
+        /// <summary>Scrolls to offset; false when the viewer cannot scroll vertically.</summary>
+        public static bool TryScrollToVerticalOffset(this System.Windows.Controls.ScrollViewer e, double offset) { if (e.ScrollableHeight <= 0) return false; e.ScrollToVerticalOffset(offset); return true; }
+
+        /// <summary>Sets child as the decorator's child and returns the decorator.</summary>
+        public static T InitContent<T>(this T d, UIElement child) where T : System.Windows.Controls.Decorator { d.Child = child; return d; }
 
         /// <summary>
         /// The element of type T under point (in v's coordinates): the hit visual or its nearest

@@ -99,6 +99,7 @@ namespace pelvario.ui.shell
             }
 
             public T Value => _get(_source);
+            public T view => Value;
 
             public void set(TSource source)
             {
