@@ -7,12 +7,15 @@ namespace pelvario
 {
     internal static class CollectionExtensions
     {
-        public static void AddRange<T>(this ICollection<T> collection, IEnumerable<T> items)
-        {
-            foreach (var item in items) collection.Add(item);
-        }
+        /// <summary>sync_with_models through the items' own load_from (a new item for each extra model).</summary>
+        public static void sync_with_models<T, TModel>(this IList<T> target, IEnumerable<TModel> models) where T : spark.IValueFactory<TModel>, new()
+            => GlobalExtensions.sync_with_models(target, models, m => { var t = new T(); t.load_from(m); return t; }, (t, m) => { t.load_from(m); return t; });
 
-        public static void AddRange<T>(this ICollection<T> collection, params T[] items) => AddRange(collection, (IEnumerable<T>)items);
+        /// <summary>The named values (other than the default) set in flags.</summary>
+        public static IEnumerable<T> split_flags<T>(this T flags) where T : struct, Enum
+            => Enum.GetValues<T>().Where(v => !v.Equals(default(T)) && flags.HasFlag(v));
+
+        public static void AddRange<T>(this ICollection<T> collection, params T[] items) { foreach (var item in items) collection.Add(item); }
 
         public static TValue GetOrAdd<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, Func<TKey, TValue> create)
         {

@@ -108,6 +108,12 @@ public static class GlobalExtensions
     /// Pairs items by index. Extra models are added and surplus items are cut from the end. A null
     /// models argument throws.
     /// </summary>
+    /// <summary>Equality that takes two nulls as equal.</summary>
+    public static bool safe_equals<T>(T a, T b) => EqualityComparer<T>.Default.Equals(a, b);
+
+    /// <summary>Runs action on obj and returns obj (for initialising inside an expression).</summary>
+    public static T With<T>(this T obj, Action<T> action) { action(obj); return obj; }
+
     public static void sync_with_models<T, TModel>(this IList<T> target, IEnumerable<TModel> models,
         Func<TModel, T> add_factory, Func<T, TModel, T> update_factory)
     {

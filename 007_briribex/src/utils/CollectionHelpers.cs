@@ -104,6 +104,25 @@ namespace briribex.utils
 			System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
 		}
 
+		/// <summary>Orders target as source by key: a matching item is moved into place, a missing one made by factory;
+		/// items with no source left are cut from the end.</summary>
+		public static void sync_with_never_duplicate<T, TSource, TKey>(this IList<T> target, IEnumerable<TSource> source,
+			Func<TSource, T> factory, Func<T, TKey> key, Func<TSource, TKey> source_key)
+		{
+			int i = 0;
+			foreach (var s in source)
+			{
+				var k = source_key(s);
+				int j = i;
+				while (j < target.Count && !EqualityComparer<TKey>.Default.Equals(key(target[j]), k)) ++j;
+				if (j == i && j < target.Count) { ++i; continue; }
+				var item = j < target.Count ? target[j] : factory(s);
+				if (j < target.Count) target.RemoveAt(j);
+				target.Insert(i++, item);
+			}
+			while (target.Count > i) target.RemoveAt(target.Count - 1);
+		}
+
 		/// <summary>Index of the element that sorts as item and equals it; else the complement of where item would go.</summary>
 		public static int binary_search<T>(T[] array, T item, int index, int length, IComparer<T> comparer, IEqualityComparer<T> eq_comparer)
 		{

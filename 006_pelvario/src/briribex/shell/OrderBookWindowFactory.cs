@@ -11,8 +11,6 @@ using pelvario.spark;
 using briribex.config;
 using pelvario.ui;
 using Microsoft.Win32;
-using static briribex.spark.SparkCommands.ShowOrders;
-using static briribex.spark.SparkTags;
 using static pelvario.spark.SparkTags;
 
 namespace briribex.shell

@@ -212,7 +212,7 @@ namespace briribex.shell
 				return Disposable.empty;
 			}
 
-			var compound_predicate = PredicateBuilder.and( predicate,
+			var compound_predicate = PredicateBuilder.and<TradeInfo>( predicate,
 				PredicateBuilder.create<TradeInfo>( t => ContractPickerModel.security_in_criteria( security_criteria, t.security ) ) );
 			var dispose = _trade_notifications.link( compound_predicate, sound );
 			lock( _trade_lock )
@@ -463,6 +463,6 @@ namespace briribex.shell
 		private readonly RefCountMap<SecurityCriteria> _trade_criteria_refs = new RefCountMap<SecurityCriteria>();
 		private readonly object _trade_lock = new object();
 		private readonly DataCache _data_cache = new DataCache();
-		private readonly Logger _log = LogManager.GetLogger( "Notification Service" );
+		private readonly NLog.Logger _log = LogManager.GetLogger( "Notification Service" );
 	}
 }

@@ -187,7 +187,7 @@ namespace pelvario.persist
 
                     var sorted_ladder_profiles = ladder_profiles.Values.ToArray();
                     // Sort by id.
-                    Array.Sort(sorted_ladder_profiles, CompareUtils.wrap(Comparer<uint>.Default, (LadderSettingsProfile lp) => lp.id));
+                    Array.Sort(sorted_ladder_profiles, briribex.utils.CompareUtils.wrap(Comparer<uint>.Default, (LadderSettingsProfile lp) => lp.id));
                     // If actual order does not match that of the original array.
                     if (!sorted_ladder_profiles.SequenceEqual(default_settings.ladder_profiles))
                     {
@@ -229,7 +229,7 @@ namespace pelvario.persist
 
         static readonly IImmutableProperty<UserSettings, GridSettings> _mview_propi = ImmutableProperty.create(
             (UserSettings us) => us.market_view_grid,
-            (UserSettings us, GridSettings gs) => us.with(market_view_grid: gs));
+            (UserSettings us, GridSettings gs) => us.with(provided_market_view_gridsettings: gs));
 
         static readonly IImmutableProperty<UserSettings, GridSettings> _pandl_propi = ImmutableProperty.create(
             (UserSettings us) => us.pnl_grid,

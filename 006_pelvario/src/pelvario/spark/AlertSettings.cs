@@ -119,7 +119,7 @@ namespace pelvario.spark
 
             if (quantity?.create() is IPredicate<double> qty)
             {
-                predicate = predicate.and_safe(PredicateBuilder.wrap<TradeInfo, double>(qty, t => t.trade.qty));
+                predicate = predicate.and_safe(PredicateBuilder.wrap<TradeInfo, double>(qty, t => t.trade.Size));
             }
 
             if (price?.create() is IPredicate<double> px)
@@ -135,7 +135,7 @@ namespace pelvario.spark
                 // Trades are matched on their aggressor side, so the chosen side is converted
                 // first.
                 var agg_side = OrderUtils.to_aggressor(_side[0]);
-                predicate = predicate.and_safe(PredicateBuilder.create<TradeInfo>(t => t.trade.aggressor == agg_side));
+                predicate = predicate.and_safe(PredicateBuilder.create<TradeInfo>(t => t.trade.AggressorSide == agg_side));
             }
 
             return predicate;

@@ -182,17 +182,16 @@ namespace pelvario.spark {
 
       // Built as a tuple by the main create, so the settings, the column overrides and the merged
       // animations are gathered in one pass.
-      return _create_settings_obj(new GridSettings(Name: font_family.name(),
-                                                   FontSize: font_size,
-                                                   FontWeight: font_weight,
-                                                   FontColor: font_color.color.rgb_color(),
-                                                   SelectionHighlight: selection_highlight.to_proto(),
-                                                   Columns: cs,
-                                                   SortingCriteria: null,
-                                                   BackgroundColor: show_background_color
+      return _create_settings_obj(new GridSettings(font_family: font_family.name(),
+                                                   font_size: font_size,
+                                                   font_weight: font_weight,
+                                                   font_color: font_color.color.rgb_color(),
+                                                   selection_highlight: selection_highlight.to_proto(),
+                                                   columns: cs,
+                                                   sorting_criterion: null,
+                                                   background: show_background_color
                                                              ? background_color.color.@with((byte)(MathUtils.within_range(0d, 1d, background_color.opacity) * Byte.MaxValue)).rgb_color()
-                                                             : Colors.Transparent.rgb_color(),
-                                                   ShowHeaders: false),
+                                                             : Colors.Transparent.rgb_color()),
                                     col_animations.Select(kv => PredicateAnimations.create_data<TRowData, TPredicateData>(kv.Key,
                                                                                                                          kv.Value.Item3,
                                                                                                                          kv.Value.Item1,

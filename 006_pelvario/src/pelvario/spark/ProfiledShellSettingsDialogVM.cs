@@ -55,7 +55,7 @@ namespace pelvario.spark
 			if (profile_equals == null) {
 				profile_equals = EqualityComparer<T>.Default.Equals;
 			}
-			_key_comp = CompareUtils.wrap(Comparer<uint>.Default, SettingsProfile<T>.key_fn);
+			_key_comp = briribex.utils.CompareUtils.wrap(Comparer<uint>.Default, SettingsProfile<T>.key_fn);
 			_vm_factory = vm_factory;
 			profiles = new ObservableCollection<ProfileVM>();
 			profiles.Add(_local_profile = new ProfileVM(0, _vm_factory(init), "Custom", template_key: "LocalProfileItemTemplate", target_value: init));

@@ -192,7 +192,7 @@ internal class SimpleGridSettingsVM : DisposableViewModelBase, IValueFactory<Gri
 				} else {
 					return Disposable.empty;
 				}
-			}, false)
+			})
 		) {
 			// gotta be last since things are unregistering
 			() => {
@@ -224,10 +224,10 @@ internal class SimpleGridSettingsVM : DisposableViewModelBase, IValueFactory<Gri
 			font_size: font_size,
 			font_weight: font_weight,
 			font_color: WPFExtensions.rgb_color(font_color.color),
-			highlight_settings: selection_highlight.to_proto(),
+			selection_highlight: selection_highlight.to_proto(),
 			columns: columns.Select(c => c.create()),
-			sort_settings: null,
-			row_background_color: 0xffffff,
+			sorting_criterion: null,
+			background: 0xffffff,
 			enable_background_color: false
 		);
 
@@ -251,7 +251,7 @@ internal class SimpleGridSettingsVM : DisposableViewModelBase, IValueFactory<Gri
 			_font_family.set(new FontFamily(value.font_family));
 			_font_weight.set(value.font_weight);
 			font_color.load_from(WPFExtensions.rgb_solid_brush(value.font_color));
-			selection_highlight.color = value.selection_highlight.argb_color;
+			selection_highlight.color = value.selection_highlight.color;
 			_show_background_color.set(value.enable_background_color);
 			// The background picker is only loaded when the background is enabled. Otherwise it
 			// keeps its previous color.
@@ -390,17 +390,15 @@ internal class SimpleGridSettingsVM : DisposableViewModelBase, IValueFactory<Gri
 			return _settings.with(
 				display_name: can_override_display_name ? display_name : null,
 				is_visible: is_visible,
-				shadow_font_color: default(bool?),
-				font_weight: can_override_font_weight
+				font_weight_override: can_override_font_weight
 					? is_font_weight_overridden ? new NullableFontWeightProto(font_weight_override) : default(NullableFontWeightProto)
 					: default(NullableFontWeightProto?),
-				font_color: can_override_font_color
+				font_color_override: can_override_font_color
 					? is_font_color_overridden ? new NullableColorProto(font_color_override.color) : default(NullableColorProto)
 					: default(NullableColorProto?),
-				row_width: width,
+				width: width,
 				horizontal_alignment: horizontal_alignment,
-				row_min_width: default(double?),
-				background_color: can_override_background_color
+				background_color_override: can_override_background_color
 					? is_background_color_overridden ? new NullableColorProto(background_color_override.color) : default(NullableColorProto)
 					: default(NullableColorProto?)
 			);
@@ -585,33 +583,31 @@ internal class ShellSettingsDialogVM<T, TVM> : ViewModelBase, IRequestViewClose,
 			file_formats
 		);
 		var export_command = FileDialogCommand.export_proto<T>(
-			save: () => instance_vm.get_result(),
-			initial_file_name: null,
-			initial_directory: null,
-			filters: file_formats
+			get_proto: () => instance_vm.get_result(),
+			can_execute: null,
+			error_msg_title: null,
+			initial_dir: null,
+			file_formats
 		);
 
 		action_menu_items = new IMenuItemVM[] {
 			new MenuItemVM(
-				header: "Load Settings File ...",
+				name: "Load Settings File ...",
 				command: import_command,
 				icon: Icons.Import,
-				input_gesture_text: "i",
-				submenu_items: null
+				group: "i"
 			),
 			new MenuItemVM(
-				header: "Save Settings File ...",
+				name: "Save Settings File ...",
 				command: export_command,
 				icon: Icons.Export,
-				input_gesture_text: "e",
-				submenu_items: null
+				group: "e"
 			),
 			new MenuItemVM(
-				header: "Load Factory Defaults",
+				name: "Load Factory Defaults",
 				command: new DelegateCommand(() => instance_vm.load(get_factory_settings(UserSettings.factory_defaults))),
 				icon: Icons.Factory,
-				input_gesture_text: null,
-				submenu_items: null
+				group: null
 			)
 		};
 

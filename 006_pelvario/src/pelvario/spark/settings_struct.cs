@@ -212,7 +212,7 @@ namespace pelvario.spark
         public pelvario.ui.settings.GridSettings time_and_sales_grid
         => _time_and_sales_grid
         ?? (_time_and_sales_grid = pelvario.ui.settings.GridSettings.Default.with(
-             columns: briribex.shell.time_and_sales.TimeAndSalesSettings.DefaultColumns.all, width: System.Double.NaN
+             columns: briribex.shell.time_and_sales.TimeAndSalesSettings.DefaultColumns.all
         ));
 
         public pelvario.ui.settings.GridSettings fills_grid
@@ -253,10 +253,10 @@ namespace pelvario.spark
           LadderSettingsProfile[] ladder_profiles = null,
           NotificationSettings notification = null,
           pelvario.ui.settings.GridSettings provided_market_view_gridsettings = null,
-          pelvario.ui.settings.GridSettings time_and_sales = null,
-          pelvario.ui.settings.GridSettings provided_fills_gridsettings = null,
-          pelvario.ui.settings.GridSettings provided_synthetic_management_gridsettings = null,
-          pelvario.ui.settings.GridSettings provided_pnl_gridsettings = null,
+          pelvario.ui.settings.GridSettings time_and_sales_grid = null,
+          pelvario.ui.settings.GridSettings fills_grid = null,
+          pelvario.ui.settings.GridSettings synthetic_management_grid = null,
+          pelvario.ui.settings.GridSettings pnl_grid = null,
           briribex.shell.pnl.PNLSettings pnl = null,
           briribex.shell.orderbook.OrderBookGridSettings order_book_grid = null,
           GlobalAlertSettings alerts = null
@@ -270,10 +270,10 @@ namespace pelvario.spark
                 _ladder = ladder ?? _ladder,
                 _notification = notification ?? _notification,
                 _market_view_grid = provided_market_view_gridsettings ?? _market_view_grid,
-                _time_and_sales_grid = time_and_sales ?? _time_and_sales_grid,
-                _fills_grid = provided_fills_gridsettings ?? _fills_grid,
-                _synthetic_management_grid = provided_synthetic_management_gridsettings ?? _synthetic_management_grid,
-                _pnl_grid = provided_pnl_gridsettings ?? _pnl_grid,
+                _time_and_sales_grid = time_and_sales_grid ?? _time_and_sales_grid,
+                _fills_grid = fills_grid ?? _fills_grid,
+                _synthetic_management_grid = synthetic_management_grid ?? _synthetic_management_grid,
+                _pnl_grid = pnl_grid ?? _pnl_grid,
                 _pnl = pnl ?? _pnl,
                 _order_book_grid = order_book_grid ?? _order_book_grid,
                 _alerts = alerts ?? _alerts

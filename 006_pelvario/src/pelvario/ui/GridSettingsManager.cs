@@ -323,7 +323,7 @@ namespace pelvario.ui
             public override GridColumnSettings apply(GridColumnSettings settings)
             {
                 // Until store has run, _header is null and apply writes a null header.
-                return settings.with(header: _header);
+                return settings.with(display_name: _header);
             }
             public override void store(GridColumnSettings settings)
             {

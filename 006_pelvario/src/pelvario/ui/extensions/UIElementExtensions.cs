@@ -15,6 +15,7 @@ namespace pelvario.ui.extensions
         public static IDisposable SubscribeMouseLeave(this UIElement e, MouseEventHandler h) { e.MouseLeave += h; return Disposable.Create(() => e.MouseLeave -= h); }
         public static IDisposable SubscribeMouseMove(this UIElement e, MouseEventHandler h) { e.MouseMove += h; return Disposable.Create(() => e.MouseMove -= h); }
         public static IDisposable SubscribePreviewMouseMove(this UIElement e, MouseEventHandler h) { e.PreviewMouseMove += h; return Disposable.Create(() => e.PreviewMouseMove -= h); }
+        public static IDisposable SubscribePreviewMouseUp(this UIElement e, MouseButtonEventHandler h) { e.PreviewMouseUp += h; return Disposable.Create(() => e.PreviewMouseUp -= h); }
         public static IDisposable SubscribeMouseUp(this UIElement e, MouseButtonEventHandler h) { e.MouseUp += h; return Disposable.Create(() => e.MouseUp -= h); }
         public static IDisposable SubscribeMouseLeftButtonUp(this UIElement e, MouseButtonEventHandler h) { e.MouseLeftButtonUp += h; return Disposable.Create(() => e.MouseLeftButtonUp -= h); }
         public static IDisposable SubscribePreviewKeyDown(this UIElement e, KeyEventHandler h) { e.PreviewKeyDown += h; return Disposable.Create(() => e.PreviewKeyDown -= h); }

@@ -15,7 +15,7 @@ namespace pelvario.ui.shell {
         /// A null stream or any failure gives false and default(T). Failures are logged with the
         /// type name.
         /// </summary>
-        public static bool try_deserialize<T>(Stream stream, out T result)
+        public static bool try_deserialize<T>(this Stream stream, out T result)
         {
             if( stream == null ) { result = default(T); return false; }
             try
@@ -53,7 +53,7 @@ namespace pelvario.ui.shell {
         /// factory matches, this returns a null task rather than a task of null, so callers must
         /// check before awaiting.
         /// </summary>
-        public static Task<IShellWindow> dispatch_to_factory(Stream load_stream, params IShellWindowFactory[] factories )
+        public static Task<IShellWindow> dispatch_to_factory(this Stream load_stream, params IShellWindowFactory[] factories )
         {
             ShellSerializationHeader header;
             if (try_deserialize<ShellSerializationHeader>(load_stream, out header))

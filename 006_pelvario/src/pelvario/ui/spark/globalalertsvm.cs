@@ -120,7 +120,6 @@ namespace pelvario.ui.spark {
 			get {
 				yield return briribex.api.Side.Buy;
 				yield return briribex.api.Side.Sell;
-				yield return briribex.api.Side.SellShort;
 			}
 		}
 

@@ -48,7 +48,7 @@ namespace pelvario.ui.utility
         /// <summary>
         /// Closes the window and catches any exception thrown.
         /// </summary>
-        public static void force_close(Window window)
+        public static void force_close(this Window window)
         {
             if (window != null)
             {
