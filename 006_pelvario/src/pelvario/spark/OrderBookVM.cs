@@ -100,7 +100,7 @@ namespace pelvario.spark {
             get { return selected_rows.Select(r => r.order); }
         }
         public IEnumerable<OrderBookRowVM> selected_hierarchical_rows {
-            get { return selected_rows.SelectMany(r => r); }
+            get { return selected_rows.SelectMany(cip); }
         }
 
         public OrderBookGridSettingsManager grid_settings_manager { get; }
@@ -241,17 +241,15 @@ namespace pelvario.spark {
 
             _settings_manager = settings_manager;
             _columns          = new OrderBookColumnCollection(bus, model,
-                                                              _model.on_order_securities.Select(update => (get_current: update.current_entries,
-                                                                                                           get_original: update.original_entries)),
-                                                              _model.on_order_symbols.Select(update => (get_current: update.current_entries,
-                                                                                                        get_original: update.original_entries)));
+                                                              _model.on_order_securities.Select(t => (t.added.Concat(t.changed), t.removed.Concat(t.changes.Select(ch => ch.Old)))),
+                                                              _model.on_order_symbols.Select(t => (t.added.Concat(t.changed), t.removed.Concat(t.changes.Select(ch => ch.Old)))));
             columns           = new ObservableAppendCollection<ColumnBase>(_columns);
 
 
             // Rows are built from each pair, linked to parents by parent_key, keyed by order_key
             // and sorted by the columns' current sort.
             _row_collection = new OperableHierarchicalCollection<OrderBookRowVM, OrderSecurityRootPair, uint>(
-                pair => new OrderBookRowVM(bus, _columns, order_mod_vm.we, pair),
+                pair => new OrderBookRowVM(this, pair, rows_are_initially_expanded, _ => { }),
                 pair => pair.order.parent_key,
                 pair => pair.order.order_key,
                 _columns.get_sorting_data().comparer,
@@ -284,7 +282,7 @@ namespace pelvario.spark {
 
             IDisposable subscribe_modify_can_execute() =>
                 _can_detach_selected_orders.observe_current(false)
-                    .Subscribe(_ => modify_selected_orders_async_cmd.raise_can_execute());
+                    .Subscribe(_ => modify_selected_orders_async_cmd.RaiseCanExecuteChanged());
 
             // Everything registered here is disposed with the view model, including the grid
             // settings manager, order_mod_vm and the column collection.
@@ -310,7 +308,7 @@ namespace pelvario.spark {
 
                               _selected_params_mon.subscribe_all_active().Subscribe(b => {
                                   _update_order_mod(cv => cv.update(are_all_orders_active: b));
-                                  revert_cmd.raise_can_execute();
+                                  revert_cmd.RaiseCanExecuteChanged();
                               }),
                               _selected_params_mon.subscribe_security_plurality().Subscribe(plur => security_plurality = plur),
 
