@@ -68,6 +68,9 @@ namespace pelvario.spark
             }
         }
 
+        /// <summary>The order book's selected security (null when none) becomes the ladder's.</summary>
+        public void _on_selected_sec(SecMD? security) => security_md = security;
+
         public void set_orders(IEnumerable<uint> orders)
         {
             // Copies the orders into a new set, so later changes to the caller's sequence do not
