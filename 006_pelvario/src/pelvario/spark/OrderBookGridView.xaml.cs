@@ -149,7 +149,7 @@ namespace pelvario.spark
             // The template is built in code because the background binding only exists in code;
             // each row instance is bound through the same shared binding.
             var row_template = new FrameworkElementFactory(typeof(OrderBookRowView));
-            row_template.SetValue(DIYDataGrid.HighPerformanceRowBase.BackgroundProperty,
+            row_template.SetValue(DIYDataGrid.HighPerformanceRow<OrderBookRowVM>.BackgroundProperty,
                                   RowBackgroundHelper.row_background_binding);
 
             RowTemplate = new DataTemplate

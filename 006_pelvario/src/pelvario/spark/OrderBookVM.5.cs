@@ -390,7 +390,7 @@ namespace pelvario.spark
 			/// Non-parent rows hide the expander instead of collapsing it, so the security text
 			/// stays in line across all rows.
 			/// </summary>
-			private readonly IValueConverter _expander_visiblilty_converter = new BooleanToVisibilityConverter { VisibilityForFalse = Visibility.Hidden };
+			private readonly IValueConverter _expander_visiblilty_converter = new AnonymousValueConverter<bool, Visibility>(b => b ? Visibility.Visible : Visibility.Hidden);
 			/// <summary>
 			/// Indents each tree level by 10 units. For example, depth_level 2 gives a left margin
 			/// of 20.

@@ -309,7 +309,7 @@ namespace pelvario.spark
 
 			public static readonly IValueConverter _sub_type_text_converter = new OrderSubTypeDisplayTextConverter();
 
-			public static readonly IValueConverter _side_brush_converter = new AnonymousValueConverter<Side, Brush>((Side s) => s == Side.Bid ? BRIRIBEXColors.MarketData.bid : BRIRIBEXColors.MarketData.ask);
+			public static readonly IValueConverter _side_brush_converter = new AnonymousValueConverter<Side, Brush>((Side s) => s == Side.Buy ? BRIRIBEXColors.MarketData.bid : BRIRIBEXColors.MarketData.ask);
 
 			public static readonly IValueConverter _font_weight_converter = new AnonymousValueConverter<bool, FontWeight>((is_child) => is_child ? child_font_weight : root_font_weight);
 

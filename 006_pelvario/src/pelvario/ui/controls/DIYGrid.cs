@@ -308,6 +308,9 @@ namespace pelvario.ui.controls
             string _display_name;
             ListSortDirection? _sort_direction;
             FontWeight? _font_weight_override;
+
+            /// <summary>Called when the owning view model is disposed; nothing to release by default.</summary>
+            public virtual void Cleanup() { }
             Color? _font_color_override;
             Color? _background_color_override;
             FontFamily _fallback_font_family = TextUtils.StandardFontFamily;

@@ -90,6 +90,9 @@ namespace pelvario.ui.shell
     /// <summary>
     /// Selector whose items are the values themselves, using an identity mapping.
     /// </summary>
+    protected SelectorProperty<T,V> backing<T,V>(string name, IObservable<IEnumerable<T>> items, IObservable<InlineUserProperty<T>?> desired_item, Func<T,V> item_to_value, Func<V> select_default)
+      => backing(name, items, desired_item, item_to_value, select_default, null, new List<PropertyValidation<V>>(0));
+
     protected class SelectorProperty<T> : SelectorProperty<T,T>
     {
       public SelectorProperty(DisposableViewModelBase owner, string prop_name, Func<T> select_default, System.Collections.Generic.IEqualityComparer<T>? comparer, System.Collections.Generic.IReadOnlyList<PropertyValidation<T>> validation_steps) 
