@@ -8,6 +8,15 @@ using pelvario;
 namespace pelvario {
 public static class GlobalExtensions
 {
+    /// <summary>The items' texts joined by separator.</summary>
+    public static string list_string<T>(IEnumerable<T> items, string separator) => string.Join(separator, items);
+
+    /// <summary>f applied to value, so a value can be worked on inside an expression.</summary>
+    public static R Apply<T, R>(this T value, Func<T, R> f) => f(value);
+
+    /// <summary>then(value) when predicate holds for value, else otherwise(value).</summary>
+    public static R If<T, R>(this T value, Func<T, bool> predicate, Func<T, R> then, Func<T, R> otherwise) => predicate(value) ? then(value) : otherwise(value);
+
     /// <summary>
     /// With a null s, count 1 returns null, while counts of 2 or more return "".
     /// </summary>
@@ -108,6 +117,12 @@ public static class GlobalExtensions
     /// Pairs items by index. Extra models are added and surplus items are cut from the end. A null
     /// models argument throws.
     /// </summary>
+    /// <summary>Equality that takes two nulls as equal.</summary>
+    public static bool safe_equals<T>(T a, T b) => EqualityComparer<T>.Default.Equals(a, b);
+
+    /// <summary>Runs action on obj and returns obj (for initialising inside an expression).</summary>
+    public static T With<T>(this T obj, Action<T> action) { action(obj); return obj; }
+
     public static void sync_with_models<T, TModel>(this IList<T> target, IEnumerable<TModel> models,
         Func<TModel, T> add_factory, Func<T, TModel, T> update_factory)
     {
