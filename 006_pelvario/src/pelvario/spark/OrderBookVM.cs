@@ -471,7 +471,7 @@ namespace pelvario.spark {
 
                 // When both filter and sort change, one deferred refresh applies them together, so
                 // the collection is re-evaluated once.
-                if (!comp.Equals(old_sortings))
+                if (!comp.sorting_criterion.safe_sequence_equals(old_sortings))
                     using (_row_collection.defer_refresh()) {
                         _row_collection.filter     = new_data.build_predicate();
                         _row_collection.comparer   = comp.comparer;
@@ -479,7 +479,7 @@ namespace pelvario.spark {
                 else
                     _row_collection.filter = new_data.build_predicate();
 
-            } else if (!comp.Equals(old_sortings)) {
+            } else if (!comp.sorting_criterion.safe_sequence_equals(old_sortings)) {
                 _row_collection.comparer   = comp.comparer;
             }
         }
