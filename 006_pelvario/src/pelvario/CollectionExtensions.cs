@@ -11,6 +11,14 @@ namespace pelvario
         public static void sync_with_models<T, TModel>(this IList<T> target, IEnumerable<TModel> models) where T : spark.IValueFactory<TModel>, new()
             => GlobalExtensions.sync_with_models(target, models, m => { var t = new T(); t.load_from(m); return t; }, (t, m) => { t.load_from(m); return t; });
 
+        /// <summary>Sum of value times weight over the sum of the weights (NaN when the weights sum to 0).</summary>
+        public static double weighted_average<T>(this IEnumerable<T> items, Func<T, double> value, Func<T, double> weight)
+        {
+            double sum = 0, weights = 0;
+            foreach (var i in items) { sum += value(i) * weight(i); weights += weight(i); }
+            return sum / weights;
+        }
+
         /// <summary>The named values (other than the default) set in flags.</summary>
         public static IEnumerable<T> split_flags<T>(this T flags) where T : struct, Enum
             => Enum.GetValues<T>().Where(v => !v.Equals(default(T)) && flags.HasFlag(v));

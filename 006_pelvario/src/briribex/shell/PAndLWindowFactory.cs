@@ -211,7 +211,7 @@ namespace briribex.shell
                                             this,
                                             _bus,
                                             state,
-                                            icon,
+                                            SparkCommands.ShowPAndL.icon,
                                             settings);
             return pnl_win;
         }

@@ -101,7 +101,7 @@ namespace pelvario.spark
                                         "grid",
                                         s => this._vm.grid_settings_manager.create_vm(
                                                             s.with(this._vm.columns.Select(c => c.create()))),
-                                        autoclose: true);
+                                        show_save_as_defaults: true);
 
                                 // The title follows the window title on the dialog's dispatcher;
                                 // the subscription ends when the view model is disposed.

@@ -34,8 +34,8 @@ namespace pelvario.spark
 		/// <summary>
 		/// Fills on a side other than BOT or SLD count as zero in both quantity columns.
 		/// </summary>
-		public double buy_quantity { get { return fill.Side == Side.BOT ? fill.LastShares : 0; } }
-		public double sell_quantity { get { return fill.Side == Side.SLD ? fill.LastShares : 0; } }
+		public double buy_quantity { get { return fill.Side == Side.Buy ? fill.LastShares : 0; } }
+		public double sell_quantity { get { return fill.Side == Side.Sell ? fill.LastShares : 0; } }
 		public SecurityType? security_type { get { return security == null ? null : (SecurityType?)security.Value.security_type(); } }
 
 		public override string ToString()

@@ -90,7 +90,7 @@ namespace pelvario.spark
 			// Disposing an item hook removes the profile from the dirty monitor and disposes the
 			// profile itself.
 			_dispose = Disposable.Create(
-				profiles.connect_item_hooks(p => Disposable.Create(is_global_dirty_mon.join(p), p), false),
+				profiles.connect_item_hooks(p => Disposable.Create(is_global_dirty_mon.join(p), p)),
 				is_global_dirty_mon.Subscribe(is_global_dirty_mon_observer),
 				_selected_profile.observe_current(true).Subscribe(v => {
 					revert_profile_observer.OnNext(v);
@@ -450,7 +450,7 @@ namespace pelvario.spark
 			IObservable<bool>
 			subscribe_is_dirty() {
 				// The current dirty state is emitted first, then each change.
-				return _is_dirty.observe_current(initial:true);
+				return _is_dirty.observe_current(true);
 			}
 
 

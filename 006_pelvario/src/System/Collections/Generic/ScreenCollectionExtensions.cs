@@ -64,6 +64,9 @@ namespace System.Collections.Generic
         public static IList<TResult> WrapSelector<T, TResult>(this IList<T> list, Func<T, TResult> selector, Func<TResult, T> select_back) =>
             new SelectorList<T, TResult>(list, selector, select_back);
 
+        /// <summary>A live view of list without its first skip items; edits go through to list.</summary>
+        public static IList<T> WrapSkip<T>(this IList<T> list, int skip) => new SkipList<T>(list, skip);
+
         /// <summary>
         /// A live read-only view of an observable list through selector.
         /// </summary>
@@ -155,6 +158,25 @@ namespace System.Collections.Generic
         /// </summary>
         public static IObservable<NotifyCollectionChangedEventArgs> Observe(this INotifyCollectionChanged source) =>
             System.Reactive.Linq.Observable.Create<NotifyCollectionChangedEventArgs>(o => source.Subscribe((s, e) => o.OnNext(e)));
+
+        sealed class SkipList<T> : IList<T>
+        {
+            readonly IList<T> _list; readonly int _skip;
+            public SkipList(IList<T> list, int skip) { _list = list; _skip = skip; }
+            public T this[int i] { get => _list[i + _skip]; set => _list[i + _skip] = value; }
+            public int Count => Math.Max(0, _list.Count - _skip);
+            public bool IsReadOnly => _list.IsReadOnly;
+            public void Add(T item) => _list.Add(item);
+            public void Clear() { while (_list.Count > _skip) _list.RemoveAt(_list.Count - 1); }
+            public bool Contains(T item) => IndexOf(item) >= 0;
+            public void CopyTo(T[] array, int index) { foreach (var x in this) array[index++] = x; }
+            public IEnumerator<T> GetEnumerator() { for (int i = _skip; i < _list.Count; ++i) yield return _list[i]; }
+            IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+            public int IndexOf(T item) { for (int i = _skip; i < _list.Count; ++i) if (EqualityComparer<T>.Default.Equals(_list[i], item)) return i - _skip; return -1; }
+            public void Insert(int i, T item) => _list.Insert(i + _skip, item);
+            public bool Remove(T item) { int i = IndexOf(item); if (i < 0) return false; RemoveAt(i); return true; }
+            public void RemoveAt(int i) => _list.RemoveAt(i + _skip);
+        }
 
         class SelectorList<T, TResult> : briribex.collections.IObservableCollection<TResult>, IList
         {
