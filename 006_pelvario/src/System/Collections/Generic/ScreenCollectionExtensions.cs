@@ -28,6 +28,8 @@ namespace System.Collections.Generic
             return ~lo;
         }
 
+        public static void InsertSorted<T>(this IList<T> list, T item, IComparer<T> comparer) => list.InsertSorted(new[] { item }, comparer);
+
         public static void InsertSorted<T>(this IList<T> list, IEnumerable<T> items, IComparer<T> comparer)
         {
             foreach (var item in items)

@@ -61,6 +61,7 @@ namespace briribex.shell.pnl
       private static readonly TimeSpan _auxiliary_grid_update_throttle;
       private static readonly Func<OrderSecurityRootPair, PNLKey> _order_pnl_key_fn;
       private static readonly Func<FillTuple, PNLKey> _fill_pnl_key_fn;
+      private static PNLKey _fill_pnl_key(FillTuple f) => new PNLKey(f.fill.AccountId, f.fill.SecurityKey);
 
       #endregion
 
@@ -379,7 +380,7 @@ namespace briribex.shell.pnl
          day_short_pos_filter = new DoubleMinMax<PNLRowData>(r => r.day_short_pos);
          day_short_avg_price_filter = new DoubleMinMax<PNLRowData>(r => r.day_short_avg_price_raw);
          day_net_pos_filter = new DoubleMinMax<PNLRowData>(r => r.day_net_pos);
-         has_day_trades_filter = DiscreteValuesFilterVM.Create<PNLRowData, bool>(new[] { true, false }, r => r.has_day_trades);
+         has_day_trades_filter = DiscreteValuesFilterVM.Create<PNLRowData, bool>(new[] { true, false }, r => r.has_day_trades, nameof(PNLRowData.has_day_trades));
 
          raw_day_long_pos_filter = new DoubleMinMax<PNLRowData>(r => r.raw_day_long_pos);
          raw_day_short_pos_filter = new DoubleMinMax<PNLRowData>(r => r.raw_day_short_pos);
@@ -438,7 +439,7 @@ namespace briribex.shell.pnl
             pnl_source
                .Operate(_calculation_type.observe_current(true),
                   (data, calc) => data.with(calculation_type: calc), PNLCalculationType.None)
-               .FilterWithRaw(filter_update, PNLRowData.key_fn)
+               .FilterWithRaw(filter_update, PNLRowData.key_fn, get_filters_states().build_predicate())
                .OnDispatcher()
                .Subscribe(_update),
 
@@ -450,7 +451,7 @@ namespace briribex.shell.pnl
          // the default contract case.
          Security.ContractOneofCase[] _get_filterable_sec_types()
             => EnumHelper.get_values_except(
-               exceptions: Array.Empty<Security.ContractOneofCase>()
+               except: Array.Empty<Security.ContractOneofCase>()
             ).ToArray();
 
 
@@ -1158,7 +1159,7 @@ namespace briribex.shell.pnl
          case PNLView.Columns.WorkingShortPos:
          case PNLView.Columns.WorkingNetPos:
          {
-            f.statuses = new[] { OrderStatus.Active, OrderStatus.Unknown };
+            f.statuses = new[] { OrderStatus.Working };
 
             break;
          }
@@ -1268,7 +1269,7 @@ namespace briribex.shell.pnl
             OrderBookStartupData.default_mini_grid
          );
 
-         orderbookStartupData.orderbook_grid.general = _hide_cols(orderbookStartupData.orderbook_grid.general, hide_counterparts);
+         orderbookStartupData.orderbook_grid = orderbookStartupData.orderbook_grid.with(_hide_cols(orderbookStartupData.orderbook_grid.general, hide_counterparts));
          var orderbook_settings = new WindowSettingsManager<OrderBookGridSettings>.DisconnectedImpl(orderbookStartupData.orderbook_grid);
 
          // A null source leaves the order book on the orders model's default stream, and only the
