@@ -90,7 +90,7 @@ namespace pelvario.spark
 			// Disposing an item hook removes the profile from the dirty monitor and disposes the
 			// profile itself.
 			_dispose = Disposable.Create(
-				profiles.connect_item_hooks(p => Disposable.Create(is_global_dirty_mon.join(p), p)),
+				profiles.connect_item_hooks(p => Disposable.Create(is_global_dirty_mon.join(p), p), false),
 				is_global_dirty_mon.Subscribe(is_global_dirty_mon_observer),
 				_selected_profile.observe_current(true).Subscribe(v => {
 					revert_profile_observer.OnNext(v);

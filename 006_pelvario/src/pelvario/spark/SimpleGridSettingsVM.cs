@@ -192,7 +192,7 @@ internal class SimpleGridSettingsVM : DisposableViewModelBase, IValueFactory<Gri
 				} else {
 					return Disposable.empty;
 				}
-			})
+			}, false)
 		) {
 			// gotta be last since things are unregistering
 			() => {

@@ -115,9 +115,9 @@ namespace pelvario.ui.utility
         /// <summary>
         /// Hooks every item of the collection (those in it now and those added later) with hook;
         /// an item's hook is disposed when the item leaves, and all of them when the result is
-        /// disposed.
+        /// disposed. Without connect_existing_items only items added later are hooked.
         /// </summary>
-        public static IDisposable connect_item_hooks<T>(this IEnumerable<T> items, Func<T, IDisposable> hook)
+        public static IDisposable connect_item_hooks<T>(this IEnumerable<T> items, Func<T, IDisposable> hook, bool connect_existing_items = true)
         {
             var hooks = new List<(T item, IDisposable hook)>();
             void add(T item) => hooks.Add((item, hook(item)));
@@ -141,7 +141,7 @@ namespace pelvario.ui.utility
                 foreach (var item in e.NewItems?.Cast<T>() ?? Enumerable.Empty<T>()) add(item);
             }
 
-            foreach (var item in items) add(item);
+            if (connect_existing_items) foreach (var item in items) add(item);
             var notifying = items as INotifyCollectionChanged;
             if (notifying != null) notifying.CollectionChanged += changed;
             return Disposable.Create(() =>
