@@ -59,7 +59,7 @@ namespace briribex.shell
                             _bus,
                             _notification_service,
                             state,
-                            icon,
+                            SparkCommands.ShowOrders.icon,
                             settings.as_non_shared(),
 							_config.can_edit_specific_algo_params)
             );

@@ -175,7 +175,7 @@ namespace pelvario.spark
                 }
                 if (changed)
                 {
-                    RaisePropertyChanged(null);
+                    RaisePropertyChanged((string)null);
                     raise_invalidated();
                 }
             }

@@ -12,7 +12,6 @@ using briribex.spark;
 using briribex.utils;
 using briribex.view;
 using pelvario;
-using pelvario.api;
 using pelvario.config;
 using pelvario.persist;
 using briribex.config;
@@ -104,7 +103,7 @@ namespace pelvario.spark
                                 {
                                     // Descending entries wrap the column comparer in a reversing
                                     // comparer.
-                                    cb.add(sc.is_ascending ? fn : CompareUtils.reverse(fn));
+                                    cb.add(sc.is_ascending ? fn : pelvario.utils.CompareUtils.reverse(fn));
                                 }
                                 else Log.Ui.Warn("MarketView is unable to find the row comparer for the '" + sc.col_name + "' column.");
                             }

@@ -31,8 +31,8 @@ namespace pelvario.spark
                    (general, animations) => new OrderBookGridSettings(general, animations),
                    p => p.create_predicate(notification_service?.data_cache),
                    p => p.create_notification_predicate(notification_service?.data_cache),
-                   (p, sound) => notification_service?.link_to_order(p, sound) ?? Disposable.Empty,
-                   toast => notification_service?.link_to_order(toast) ?? Disposable.Empty)
+                   (p, sound) => notification_service?.link_to_order(p, sound) ?? Disposable.empty,
+                   toast => notification_service?.link_to_order(toast) ?? Disposable.empty)
         { }
 
         public event Action algo_tree_display_mode_changed;

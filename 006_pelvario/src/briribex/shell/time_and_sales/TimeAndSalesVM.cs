@@ -540,7 +540,7 @@ namespace briribex.shell.time_and_sales
 
         internal static IComparer< TimeAndSalesRowVM> _make_comparer<T>( Func<TimeAndSalesRowVM, T> selector)
         {
-            return CompareUtils.wrap( Comparer<T>.Default, selector);
+            return briribex.utils.CompareUtils.wrap( Comparer<T>.Default, selector);
         }
 
         private readonly NLog.Logger _log;

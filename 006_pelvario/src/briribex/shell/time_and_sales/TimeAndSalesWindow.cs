@@ -26,7 +26,6 @@ using briribex.config;
 using briribex.utils;
 
 using briribex.view;
-using StringUtils = pelvario.utils.StringUtils;
 using GridSettings = pelvario.ui.settings.GridSettings;
 
 namespace briribex.shell.time_and_sales
@@ -220,7 +219,7 @@ namespace briribex.shell.time_and_sales
                         gsm => gsm.time_and_sales_grid,
                         "grid",
                         gs => _vm.grid_settings_manager.create_vm(gs.with(_vm.columns.Select(c => c.create()))),
-                        group_similar_settings: true);
+                        show_save_as_defaults: true);
 
                     // This keeps the dialog title following the window title, marshalled onto the
                     // dispatcher.
