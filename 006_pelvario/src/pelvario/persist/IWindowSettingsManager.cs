@@ -63,4 +63,10 @@ namespace pelvario.persist
 	internal interface IWindowSettingsManagerNonShared<T> : IWindowSettingsManager<T>, IDisposable where T : class
 	{
 	}
+
+	internal static class WindowSettingsManagerDisposeExtensions
+	{
+		/// <summary>Disposes the manager when it holds resources (the non-shared ones do).</summary>
+		public static void Dispose<T>(this IWindowSettingsManager<T> manager) where T : class => (manager as IDisposable)?.Dispose();
+	}
 }

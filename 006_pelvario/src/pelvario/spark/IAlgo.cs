@@ -94,6 +94,8 @@ namespace pelvario.spark
         string               display_name { get; }
         string               abbreviation { get; }
         JObject              json_definition { get; }
+        /// <summary>The definition as the order's algo text.</summary>
+        string               algo => json_definition?.ToString(Newtonsoft.Json.Formatting.None);
         bool                 is_valid { get; }
 
         ObservableCollection<IAlgoParamVM> algo_params { get; }

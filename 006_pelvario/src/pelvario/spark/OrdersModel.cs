@@ -113,6 +113,17 @@ namespace pelvario.spark
             _order_action(_order_service.update_order_async(new Update { OrderKey = order.Key, Price = price, Quantity = size }),
                 ActivityLogCategory.modify, _security_of(order), $"Modify order {order.Key} to {size} @ {price}");
 
+        /// <summary>The order of that key with its security, as the orders stream last gave it.</summary>
+        public (SecurityImmutable? security, OrderRecordImmutable order) order_identity_tuple(uint order_key) => _orders_state[order_key];
+
+        /// <summary>
+        /// Puts a new algo (its definition JSON) on a working order, with the price and size given;
+        /// a null price keeps the order's price, a null size its quantity.
+        /// </summary>
+        public Task<bool> replace_order_async((SecurityImmutable? security, OrderRecordImmutable order) t, string algo, double? price, long? size) =>
+            _order_action(_order_service.update_order_async(new Update { OrderKey = t.order.Key, Algo = algo, Price = price ?? 0, NoPriceUpdate = price == null, Quantity = size ?? t.order.quantity() }),
+                ActivityLogCategory.modify, t.security, $"Replace the algo of order {t.order.Key}");
+
         public Task<bool> create_manual_fills(IEnumerable<ManualFill> fills) =>
             _manual_fill_action(_position_service.create_manual_fill_async(_batch(fills)), "creating manual fills");
 

@@ -692,4 +692,16 @@ internal class ShellSettingsDialogVM<T, TVM> : ViewModelBase, IRequestViewClose,
 		OnDisposed?.Invoke(true);
 	}
 }
+
+internal static class WindowSettingsManagerDialogExtensions {
+	/// <summary>The grid settings dialog over this manager (factory defaults: the fills grid).</summary>
+	public static System.Windows.Window create_edit_window(this pelvario.persist.IWindowSettingsManager<pelvario.ui.settings.GridSettings> manager)
+	{
+		var vm = new pelvario.spark.ShellSettingsDialogVM<pelvario.ui.settings.GridSettings, pelvario.spark.SimpleGridSettingsVM>(
+			manager, us => us.fills_grid, "grid", s => { var v = new pelvario.spark.SimpleGridSettingsVM(); v.load_from(s); return v; });
+		var dialog = new pelvario.ui.spark.ShellSettingsDialog { DataContext = vm };
+		vm.RequestClose += (s, e) => pelvario.ui.utility.WindowUtilities.force_close(dialog);
+		return dialog;
+	}
+}
 }
