@@ -160,8 +160,8 @@ namespace pelvario.spark {
             // The comparer is wrapped by to_nullable so the view can sort Nullable<AccountTuple>
             // entries, then made non-generic for CustomSort.
             accounts_view               = new ListCollectionView<Nullable<AccountTuple>>(_accounts) {
-                                                CustomSort  = CompareUtils.to_non_generic(
-                                                    CompareUtils.to_nullable(Comparer<AccountTuple>.Default)
+                                                CustomSort  = briribex.utils.CompareUtils.to_non_generic(
+                                                    pelvario.utils.CompareUtils.to_nullable(Comparer<AccountTuple>.Default)
                                                 )
                                             };
 
@@ -192,8 +192,8 @@ namespace pelvario.spark {
                                                             _model,
                                                             data,
                                                             is_synthetic ?
-                                                                AlgoFormats.Synthetic :
-                                                                AlgoFormats.Single,
+                                                                AlgoFormats.Spreader :
+                                                                AlgoFormats.Exchange,
                                                             AlgoEditingPermissions.All
                                                         );
                                             if (is_synthetic) {
@@ -243,8 +243,8 @@ namespace pelvario.spark {
                                                         _model,
                                                         data,
                                                         is_synthetic ?
-                                                            AlgoFormats.Synthetic :
-                                                            AlgoFormats.Single,
+                                                            AlgoFormats.Spreader :
+                                                            AlgoFormats.Exchange,
                                                         AlgoEditingPermissions.All
                                                     )
                                         );
@@ -722,7 +722,7 @@ namespace pelvario.spark {
                     algo_definitions_view   : new ListCollectionView<AlgoDefinitionVM>(
                                                 _algo_definitions
                                             ) {
-                        CustomSort          = CompareUtils.to_non_generic(
+                        CustomSort          = briribex.utils.CompareUtils.to_non_generic(
                                                 AlgoCollectionHelper.algo_definition_vm_comparer
                                             ),
                         Filter              = obj => 
@@ -1278,10 +1278,10 @@ namespace pelvario.spark {
 
             public HistogramBarAnimation get_settings() {
                 return new HistogramBarAnimation {
-                    bars                = new ColorShowProto {
-                        color           = bars.value,
-                        show            = bars.enabled
-                    },
+                    bars                = new ColorShowProto(
+                        bars.value,
+                        bars.enabled
+                    ),
                     show_numbers        = show_numbers
                 };
             }
@@ -1556,7 +1556,7 @@ namespace pelvario.spark {
             var result                                  = _current == null ?
                                                             new LadderSettings {
                                                                 mini_ob     = new LadderMiniOrderBookSettings(
-                                                                    mini_ob : mini_ob.create()
+                                                                    value : mini_ob.create()
                                                                 )
                                                             }
                                                             :
