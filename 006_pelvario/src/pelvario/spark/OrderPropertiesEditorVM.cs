@@ -17,6 +17,8 @@ namespace pelvario.spark
     /// </summary>
     partial class OrderPropertiesEditorVM : DisposableViewModelBase
     {
+        /// <summary>The ladder's knob: open the algo parameters popup when an algo is selected.</summary>
+        public bool open_algo_popup_on_select { get; set; }
         readonly OrdersModel _model;
         readonly Property<SecurityImmutable> _security;
         readonly Property<AccountTuple?> _selected_account;

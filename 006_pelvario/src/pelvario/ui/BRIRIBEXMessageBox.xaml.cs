@@ -122,8 +122,9 @@ namespace pelvario.ui
 
       public static BRIRIBEXMessageBoxButtons Show(String message, String title,
             BRIRIBEXMessageBoxButtons buttons, MessageBoxImage icon,
-            bool move_to_mouse = false, bool is_modal = true, bool top_most = false)
+            bool move_to_mouse = false, bool is_modal = true, bool top_most = false, bool focus_main_window = false)
       {
+         if (focus_main_window) Application.Current?.MainWindow?.Activate();
          var messageBox = _create_message_box(message, title, buttons, icon, move_to_mouse, top_most);
          if (is_modal)
          {
