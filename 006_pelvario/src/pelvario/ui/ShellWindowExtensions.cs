@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using pelvario.ui.shell;
@@ -7,21 +8,14 @@ namespace pelvario.ui
 {
     static class ShellWindowExtensions
     {
-        /// <summary>The title the user sees: the tab's own name when it is renamed, else the window's Title.</summary>
+        /// <summary>The title the user sees (ShellWindowVM.Title: the tab's own name when it is renamed, else the window's Title).</summary>
         public static IObservable<string> literal_title_source(this IShellWindow window, ShellWindowVM shell_window_vm) =>
-            Observable.Create<string>(o =>
-            {
-                Action push = () => o.OnNext(shell_window_vm?.HasCustomTitle == true ? shell_window_vm.TitleOverride : window.Title);
-                Action<string> on_override = _ => push();
-                window.TitleChanged += push;
-                if (shell_window_vm != null) shell_window_vm.TitleOverrideChanged += on_override;
-                push();
-                return () =>
-                {
-                    window.TitleChanged -= push;
-                    if (shell_window_vm != null) shell_window_vm.TitleOverrideChanged -= on_override;
-                };
-            }).DistinctUntilChanged();
+            Observable.FromEventPattern<PropertyChangedEventHandler, PropertyChangedEventArgs>(
+                    h => shell_window_vm.PropertyChanged += h, h => shell_window_vm.PropertyChanged -= h)
+                .Where(e => e.EventArgs.PropertyName == nameof(ShellWindowVM.Title))
+                .Select(_ => shell_window_vm.Title)
+                .StartWith(shell_window_vm.Title)
+                .DistinctUntilChanged();
     }
 
     static class Wait
