@@ -14,6 +14,9 @@ public static class GlobalExtensions
     /// <summary>f applied to value, so a value can be worked on inside an expression.</summary>
     public static R Apply<T, R>(this T value, Func<T, R> f) => f(value);
 
+    /// <summary>The value, or default(T) when there is none.</summary>
+    public static T ValueOrDefault<T>(this T? value) where T : struct => value.GetValueOrDefault();
+
     /// <summary>then(value) when predicate holds for value, else otherwise(value).</summary>
     public static R If<T, R>(this T value, Func<T, bool> predicate, Func<T, R> then, Func<T, R> otherwise) => predicate(value) ? then(value) : otherwise(value);
 
