@@ -585,7 +585,7 @@ namespace briribex.spark
   /// Each property or method builds a new command on every access; callers needing one shared
   /// instance must keep the result.
   /// </summary>
-  static partial class SparkCommands
+  static class SparkCommands
   {
     public static PartialCommand<pelvario.spark.SecurityCriteria> ShowMarketView =>
       SparkCommand.create("Market View", pelvario.ui.Icons.Sheets, pelvario.spark.SparkTags.ShowMarketViewTag);
@@ -603,8 +603,20 @@ namespace briribex.spark
     public static SparkCommand PickTimeAndSales =>
       SparkCommand.create("Time and Sales", pelvario.ui.Icons.Clock, pelvario.spark.SparkTags.ShowPickMultiple, ShowTimeAndSales);
 
+    public static PartialCommand<shell.orderbook.OrderBookStartupData> ShowOrders =>
+      SparkCommand.create("Order Book", pelvario.ui.Icons.Book, pelvario.spark.SparkTags.ShowOrderBookTag);
+
+    public static PartialCommand<shell.fills.FillsSettings> ShowFills(System.Windows.Input.KeyGesture key_gesture = null) =>
+      SparkCommand.create("Fills", pelvario.ui.Icons.Payment, pelvario.spark.SparkTags.ShowFillsTag, key_gesture);
+
     public static PartialCommand<shell.manual_fills.ManualFillsSettings> ShowManualFills(System.Windows.Input.KeyGesture key_gesture = null) =>
       SparkCommand.create("Manual Fills", pelvario.ui.Icons.DataEdit, pelvario.spark.SparkTags.ShowManualFillsTag, key_gesture);
+
+    public static PartialCommand<shell.PAndLWindowFactory.PAndLStartupData> ShowPAndL =>
+      SparkCommand.create("P&L (1.0)", pelvario.ui.Icons.Accounting, pelvario.spark.SparkTags.ShowPAndLTag);
+
+    public static PartialCommand<shell.pnl.PNLSettings> ShowPNL =>
+      SparkCommand.create("P&L (2.0)", pelvario.ui.Icons.Accounting, pelvario.spark.SparkTags.ShowPNLTag);
 
     public static PartialCommand<System.Collections.Immutable.IImmutableSet<uint>> ShowLadderAutoLookup(
       System.Windows.Input.KeyGesture key_gesture = null) =>
@@ -642,6 +654,9 @@ namespace briribex.spark
     public static SparkCommand PickOrderTicket =>
       SparkCommand.create("Order Ticket", pelvario.ui.Icons.AddOrders, pelvario.spark.SparkTags.ShowPickOne,
         ShowOrderTicketFromSecurity());
+
+    public static PartialCommand<shell.AlgoStudioWindowFactory.StartupData> ShowAlgoStudio =>
+      SparkCommand.create("Algo Studio", pelvario.ui.Icons.Tetris, pelvario.spark.SparkTags.ShowAlgoStudioTag);
 
     public static PartialCommand<pelvario.spark.SecurityCriteria> ShowSyntheticCreate(
       System.Windows.Input.KeyGesture key_gesture = null) =>

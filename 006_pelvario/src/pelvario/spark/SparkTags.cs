@@ -7,8 +7,12 @@ using briribex;
 using briribex.api;
 using briribex.api.orderman;
 using briribex.shell;
+using briribex.shell.fills;
 using briribex.shell.manual_fills;
+using briribex.shell.orderbook;
+using briribex.shell.pnl;
 using briribex.spark;
+using briribex.ui;
 using pelvario.ui;
 
 namespace pelvario.spark
@@ -17,7 +21,7 @@ namespace pelvario.spark
     /// Message keys for opening windows and issuing order commands. Each tag's type parameter fixes
     /// the payload type its receivers get.
     /// </summary>
-    static partial class SparkTags
+    static class SparkTags
     {
         public static ITag<IReadOnlyDictionary<uint, SecurityMD>> SecuritiesTag { get; }
             = new SparkTag<IReadOnlyDictionary<uint, SecurityMD>>("Securities");
@@ -106,6 +110,8 @@ namespace pelvario.spark
 
         public static ITag<Nothing> NotImplemented { get; } = new SparkTag<Nothing>("Not Implemented");
 
+        public static ITag<FillsSettings> ShowFillsTag { get; } = new SparkTag<FillsSettings>(nameof(ShowFillsTag));
+
         public static ITag<ManualFillsSettings> ShowManualFillsTag { get; } =
             new SparkTag<ManualFillsSettings>(nameof(ShowManualFillsTag));
 
@@ -130,6 +136,18 @@ namespace pelvario.spark
         public static ITag<SecurityCriteria> ShowMarketViewTag { get; } =
             new SparkTag<SecurityCriteria>("Show MarketView");
 
+        public static ITag<OrderBookStartupData> ShowOrderBookTag { get; } =
+            new SparkTag<OrderBookStartupData>(nameof(ShowOrderBookTag));
+
+        /// <summary>
+        /// ShowPAndLTag takes startup data from the window factory, while ShowPNLTag takes
+        /// settings.
+        /// </summary>
+        public static ITag<PAndLWindowFactory.PAndLStartupData> ShowPAndLTag { get; } =
+            new SparkTag<PAndLWindowFactory.PAndLStartupData>(nameof(ShowPAndLTag));
+
+        public static ITag<PNLSettings> ShowPNLTag { get; } = new SparkTag<PNLSettings>(nameof(ShowPNLTag));
+
         public static ITag<briribex.api.SecurityImmutable> ShowSyntheticCloneTag { get; } =
             new SparkTag<briribex.api.SecurityImmutable>(nameof(ShowSyntheticCloneTag));
 
@@ -144,6 +162,9 @@ namespace pelvario.spark
 
         public static ITag<SecurityCriteria> ShowTimeAndSalesTag { get; } =
             new SparkTag<SecurityCriteria>("Show TimeAndSales");
+
+        public static ITag<AlgoStudioWindowFactory.StartupData> ShowAlgoStudioTag { get; } =
+            new SparkTag<AlgoStudioWindowFactory.StartupData>("Show Algo Studio");
 
         public static ITag<Nothing> RequestRecenterLadder { get; } = new SparkTag<Nothing>("RequestRecenterLadder");
 
