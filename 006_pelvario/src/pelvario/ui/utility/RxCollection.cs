@@ -236,7 +236,7 @@ namespace pelvario.ui.utility
         /// <summary>
         ///     Returns an observable collection that will contain all items in the source enumerable.
         /// </summary>
-        public static briribex.collections.IObservableCollection<T> from_enumerable<T>(IEnumerable<T> source)
+        public static briribex.collections.IObservableCollection<T> from_enumerable<T>(this IEnumerable<T> source)
         {
             return new RXCollectionWrapper<T>(source);
         }
