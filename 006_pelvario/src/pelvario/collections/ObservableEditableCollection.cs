@@ -26,8 +26,13 @@ namespace pelvario.collections
 	/// </summary>
 	class ObservableEditableCollection<T> : ObservableCollection<T>
 	{
-		public ObservableEditableCollection( Func<T> factory, bool insert_new_item_at_front = false )
+		/// <summary>
+		/// auto_add starts the collection with one new row.
+		/// </summary>
+		public ObservableEditableCollection( Func<T> factory, bool insert_new_item_at_front = false, bool auto_add = false )
 		{
+			if ( auto_add ) Add( factory() );
+
 			// New rows go to the top when insert_new_item_at_front is set, otherwise to the end.
 			this.AddItemCommand = insert_new_item_at_front
 				? new DelegateCommand(() => this.Insert( 0, factory() ) )

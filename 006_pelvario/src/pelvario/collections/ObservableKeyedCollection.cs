@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
+using System.Linq;
 
 namespace pelvario.collections
 {
@@ -19,7 +20,8 @@ namespace pelvario.collections
     /// An ObservableCollection that keeps an index of its items by key (the key function of an
     /// item must not change while it is in the collection; keys are unique).
     /// </summary>
-    public class ObservableKeyedCollection<T, TKey> : ObservableCollection<T>, IReadOnlyObservableKeyedCollection<T, TKey>
+    public class ObservableKeyedCollection<T, TKey> : ObservableCollection<T>, IReadOnlyObservableKeyedCollection<T, TKey>,
+        briribex.collections.IObservableCollection<T>, briribex.collections.IReadOnlyObservableCollection<T>
     {
         readonly Func<T, TKey> _key;
         readonly Dictionary<TKey, T> _index;
@@ -57,6 +59,17 @@ namespace pelvario.collections
         }
 
         public bool Remove(TKey key) => _index.TryGetValue(key, out var item) && Remove(item);
+
+        /// <summary>
+        /// Makes the items those of source: items whose key is gone are removed, changed ones are
+        /// replaced in place and new ones appended.
+        /// </summary>
+        public void SyncWithDictionary(IReadOnlyDictionary<TKey, T> source)
+        {
+            foreach (var item in this.Where(i => !source.ContainsKey(_key(i))).ToList()) Remove(item);
+            foreach (var kv in source)
+                if (!_index.TryGetValue(kv.Key, out var old) || !EqualityComparer<T>.Default.Equals(old, kv.Value)) Replace(kv.Key, kv.Value);
+        }
 
         protected override void InsertItem(int index, T item)
         {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Reactive.Disposables;
 using briribex.api;
 using briribex.api.orderman;
@@ -21,6 +22,15 @@ namespace pelvario.spark
         : GridSettingsManager<OrderBookRowVM, OrderSecurity, OrderRecordTuplePredicate, OrderBookGridSettings>, IObserver<OrderBookGridSettings>
     {
         AlgoTreeDisplayMode _algo_tree_display_mode;
+
+        /// <summary>
+        /// The control columns (buttons, check box): their header and text look stay fixed.
+        /// </summary>
+        public static readonly IReadOnlyDictionary<string, GridColumnSettingsFeatureFlags> hard_column_flags =
+            new[] { OrderBookGridView.ColumnKeys.Detach, OrderBookGridView.ColumnKeys.Update, OrderBookGridView.ColumnKeys.Commit,
+                    OrderBookGridView.ColumnKeys.Cancel, OrderBookGridView.ColumnKeys.Check }
+            .ToDictionary(k => k.ToString(), _ => GridColumnSettingsFeatureFlags.ImmutableHeader | GridColumnSettingsFeatureFlags.ImmutableFontColor |
+                                                  GridColumnSettingsFeatureFlags.ImmutableFontWeight);
 
         public OrderBookGridSettingsManager(IBus bus, INotificationService notification_service, OrdersModel model,
                                             IEnumerable<OrderBookRowVM> rows, ObservableCollection<ColumnBase> columns)
