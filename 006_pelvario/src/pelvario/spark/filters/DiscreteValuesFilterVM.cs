@@ -4,6 +4,8 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reactive.Linq;
 using System.Windows.Data;
+using briribex;
+using briribex.api;
 using briribex.api.core;
 using pelvario.ui.shell;
 
@@ -69,6 +71,24 @@ namespace pelvario.spark.filters
             Func<TRow, T> get_row_val, Func<T, TKey> key_fn, out IObserver<TableUpdate<T, TKey>> source, out ListCollectionView view, string prop_name)
             where TKey : IEquatable<TKey> =>
             CreateTableUpdate<TRow, T, TKey, TKey[]>(get_row_val, key_fn, s => s, k => k, out source, out view, prop_name);
+
+        /// <summary>
+        /// The account and exchange filters the screens share: accounts are ticked by id and
+        /// listed by name as the orders model knows them; exchanges are every venue but the unset one.
+        /// </summary>
+        public static class Common
+        {
+            public static IDataGridColumnPersistentFilter<TRow, uint[]> account<TRow>(OrdersModel model, Func<TRow, AccountTuple> get_row_val, string prop_name)
+            {
+                var vm = new DiscreteValuesFilterVM<TRow, AccountTuple, uint, uint[]>(get_row_val, a => a.id, ids => ids.ToArray(),
+                    s => Observable.Return<IEnumerable<uint>>(s ?? Array.Empty<uint>()), prop_name, null, Comparer<AccountTuple>.Default);
+                model.factory.subscribe_accounts().Select(d => d.Select(kv => new AccountTuple(kv.Key, kv.Value))).Subscribe(vm.reset);
+                return vm;
+            }
+
+            public static IDataGridColumnPersistentFilter<TRow, Venue[]> exchange<TRow>(Func<TRow, Venue> get_row_val, string prop_name) =>
+                Create<TRow, Venue>(pelvario.ui.utility.EnumHelper.get_values_except(default(Venue)).ToList(), get_row_val, prop_name);
+        }
 
         static DiscreteValuesFilterVM<TRow, T, T, T[]> _plain<TRow, T>(Func<TRow, T> get_row_val, string prop_name) =>
             new DiscreteValuesFilterVM<TRow, T, T, T[]>(get_row_val, v => v, v => v.ToArray(),
