@@ -68,6 +68,27 @@ namespace pelvario.ui
         }
 
         /// <summary>
+        /// Calls connect on each load of the element (and now, when it is loaded and if_loaded),
+        /// disposing what it returned (may be null) when the element unloads; disposing the result
+        /// disconnects and stops.
+        /// </summary>
+        public static IDisposable ConnectOnLoaded(this FrameworkElement element, Func<IDisposable> connect, bool if_loaded)
+        {
+            IDisposable connection = null;
+            RoutedEventHandler loaded = (s, e) => { Disposable.dispose(ref connection); connection = connect(); };
+            RoutedEventHandler unloaded = (s, e) => Disposable.dispose(ref connection);
+            element.Loaded += loaded;
+            element.Unloaded += unloaded;
+            if (if_loaded && element.IsLoaded) loaded(element, null);
+            return Disposable.Create(() =>
+            {
+                element.Loaded -= loaded;
+                element.Unloaded -= unloaded;
+                Disposable.dispose(ref connection);
+            });
+        }
+
+        /// <summary>
         /// Runs action now when the element is loaded, else once when it loads and still_wanted
         /// says it is still wanted.
         /// </summary>
@@ -93,6 +114,18 @@ namespace pelvario.ui
     /// </summary>
     internal static class AdornerHelper
     {
+        /// <summary>
+        /// A new adorner from factory on each load of element, taken off when it unloads; disposing
+        /// the result takes the current one off and stops.
+        /// </summary>
+        public static IDisposable attach_continuously_on_loaded(Func<Adorner> factory, FrameworkElement element) =>
+            element.ConnectOnLoaded(() =>
+            {
+                var adorner = factory();
+                adorner.attach();
+                return Disposable.Create(() => adorner.detach());
+            }, true);
+
         public static void attach(this Adorner adorner) => AdornerLayer.GetAdornerLayer(adorner.AdornedElement)?.Add(adorner);
 
         public static void detach(this Adorner adorner) => AdornerLayer.GetAdornerLayer(adorner.AdornedElement)?.Remove(adorner);
