@@ -32,6 +32,31 @@ namespace pelvario.ui.controls.adorners
             child.MouseLeftButtonUp += (s, e) => { _drag_start = null; _child.ReleaseMouseCapture(); };
         }
 
+        /// <summary>
+        /// The same popup, as the P&amp;L screen names its parts.
+        /// </summary>
+        public PopupAdorner(FrameworkElement adorned_element, FrameworkElement adorned_area, FrameworkElement popup_element, HorizontalPosition horizontal_position, VerticalPosition vertical_position)
+            : this(ad_holder: adorned_element, ad_target: adorned_area, child: popup_element, horz_pos: horizontal_position, vert_pos: vertical_position)
+        {
+        }
+
+        /// <summary>
+        /// While false (true by default), a mouse press on the adorned element closes the popup and
+        /// takes it off the layer.
+        /// </summary>
+        public static readonly DependencyProperty StaysOpenProperty = WPFHelper.create_dp<bool, PopupAdorner>(nameof(StaysOpen), true);
+
+        public bool StaysOpen { get => (bool)GetValue(StaysOpenProperty); set => SetValue(StaysOpenProperty, value); }
+
+        public UIElement PopupElement => _child;
+
+        void _on_adorned_mouse_down(object sender, MouseButtonEventArgs e)
+        {
+            if (StaysOpen) return;
+            IsOpen = false;
+            this.detach();
+        }
+
         public bool OpenRelativeToMouse { get; set; }
 
         public bool EnableDragMove { get; set; }
@@ -47,9 +72,13 @@ namespace pelvario.ui.controls.adorners
                 {
                     _position = null;
                     AddVisualChild(_child);
+                    AdornedElement.PreviewMouseDown += _on_adorned_mouse_down;
                 }
                 else
+                {
                     RemoveVisualChild(_child);
+                    AdornedElement.PreviewMouseDown -= _on_adorned_mouse_down;
+                }
                 InvalidateMeasure();
             }
         }
