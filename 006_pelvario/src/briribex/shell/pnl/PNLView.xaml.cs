@@ -13,6 +13,7 @@ using pelvario.ui.extensions;
 using pelvario.ui.utilities;
 using pelvario.ui.utility;
 using pelvario.utils;
+using static pelvario.ui.spark.GridAnimation;
 
 using System;
 using System.Collections.Generic;
