@@ -6,7 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using static briribex.api.Side;
-using static Spark.BRIRIBEXColors.MarketData;
+using static pelvario.ui.BRIRIBEXColors.MarketData;
 
 internal static class OrderIconFactory {
     /// <summary>
