@@ -16,7 +16,7 @@ namespace pelvario.spark
     /// SyntheticSecurityService (SpreaderModel.create_synthetic) on Create. The name must be set and
     /// unused by another synthetic; a synthetic needs two legs or more.
     /// </summary>
-    internal class SyntheticEditorVM : ViewModelBaseWithValidation, IRequestViewClose
+    internal partial class SyntheticEditorVM : ViewModelBaseWithValidation, IRequestViewClose
     {
         readonly IBus _bus;
         readonly OrdersModel _model;

@@ -91,7 +91,7 @@ namespace pelvario.ui
     /// <summary>
     /// Puts an adorner on (and takes it off) the adorner layer of the element it adorns.
     /// </summary>
-    internal static class AdornerHelper
+    internal static partial class AdornerHelper
     {
         public static void attach(this Adorner adorner) => AdornerLayer.GetAdornerLayer(adorner.AdornedElement)?.Add(adorner);
 

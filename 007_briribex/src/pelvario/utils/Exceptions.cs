@@ -36,6 +36,11 @@ namespace pelvario.utils
 			public static T Is<T>(object value, string name) =>
 				value is T t ? t : throw new ArgumentException($"Expected a {typeof(T)}, got {value?.GetType().ToString() ?? "null"}.", name);
 
+			public static void IsNot<T>(object value, string name)
+			{
+				if (value is T) throw new ArgumentException($"Must not be a {typeof(T)}.", name);
+			}
+
 			public static void Between<T>(T value, T min, T max, string name) where T : IComparable<T>
 			{
 				if (value.CompareTo(min) < 0 || value.CompareTo(max) > 0)

@@ -8,7 +8,7 @@ using System.ComponentModel;
 using pelvario.spark;
 using pelvario.user.settings;
 using System.Collections;
-using pelvario.api;
+using static briribex.api.SyntheticContract.Types;
 using briribex.api.core;
 using briribex.collections;
 using pelvario.ui.controls;
