@@ -112,7 +112,7 @@ namespace pelvario.ui
     /// <summary>
     /// Puts an adorner on (and takes it off) the adorner layer of the element it adorns.
     /// </summary>
-    internal static class AdornerHelper
+    internal static partial class AdornerHelper
     {
         /// <summary>
         /// A new adorner from factory on each load of element, taken off when it unloads; disposing
