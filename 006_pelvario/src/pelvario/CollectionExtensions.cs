@@ -19,9 +19,9 @@ namespace pelvario
             return sum / weights;
         }
 
-        /// <summary>The named values (other than the default) set in flags.</summary>
-        public static IEnumerable<T> split_flags<T>(this T flags) where T : struct, Enum
-            => Enum.GetValues<T>().Where(v => !v.Equals(default(T)) && flags.HasFlag(v));
+        /// <summary>The named values set in flags, in value order; the default (zero) one only with include_default.</summary>
+        public static IEnumerable<T> split_flags<T>(this T flags, bool include_default = false) where T : struct, Enum
+            => Enum.GetValues<T>().Where(v => (include_default || !v.Equals(default(T))) && flags.HasFlag(v));
 
         public static void AddRange<T>(this ICollection<T> collection, params T[] items) { foreach (var item in items) collection.Add(item); }
 

@@ -9,6 +9,7 @@ using briribex.api.orderman;
 using briribex.utils;
 using pelvario.ui;
 using pelvario.ui.controls;
+using pelvario.ui.converters;
 using pelvario.ui.extensions;
 using pelvario.ui.spark;
 using pelvario.ui.utilities;

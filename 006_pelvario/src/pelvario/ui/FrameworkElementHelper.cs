@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using System.Windows;
 
 namespace pelvario.ui
@@ -26,6 +27,19 @@ namespace pelvario.ui
         {
             IDisposable sub = null;
             element.ConnectDataContext<T>(vm => sub = attach(vm), _ => Disposable.dispose(ref sub));
+        }
+
+        /// <summary>
+        /// Completes when the element is next loaded, or at once if it already is.
+        /// </summary>
+        public static Task LoadedAsync(this FrameworkElement element)
+        {
+            if (element.IsLoaded) return Task.CompletedTask;
+            var done = new TaskCompletionSource<bool>();
+            RoutedEventHandler on_loaded = null;
+            on_loaded = (s, e) => { element.Loaded -= on_loaded; done.TrySetResult(true); };
+            element.Loaded += on_loaded;
+            return done.Task;
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Specialized;
 using System.Runtime.CompilerServices;
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Data;
 
 namespace pelvario.ui
@@ -136,6 +137,45 @@ namespace pelvario.ui
             var y = border_thickness.Top + padding.Top + _offset(inner_h, ch, vertical_content_alignment == VerticalAlignment.Bottom, vertical_content_alignment == VerticalAlignment.Center);
             if (round) { x = Math.Round(x); y = Math.Round(y); }
             content_area = new Rect(x, y, cw, ch);
+        }
+
+        static readonly IValueConverter _grid_length_converter =
+            converters.ValueConverter.create<double, GridLength>(h => new GridLength(h), l => l.Value);
+
+        /// <summary>
+        /// Stacks components in a grid's rows: component i in rows[i * rows_per_component], the
+        /// rows after it (Auto sized) holding the splitter under it. A shown component's row height
+        /// is bound two way to its height property on source, so dragging a splitter stores it; the
+        /// last shown one takes the rest of the space. A hidden component is collapsed with its
+        /// rows, and so is the splitter under the last shown one. Returns the subscriptions to the
+        /// shows.
+        /// </summary>
+        public static IDisposable[] connect_vertical_splitter_components(object source, RowDefinitionCollection rows, int rows_per_component,
+            (FrameworkElement element, string height_path, IObservable<bool> show)[] components)
+        {
+            var shown = new bool[components.Length];
+            void layout()
+            {
+                var last = Array.LastIndexOf(shown, true);
+                for (int i = 0; i < components.Length; i++)
+                {
+                    var row = rows[i * rows_per_component];
+                    BindingOperations.ClearBinding(row, RowDefinition.HeightProperty);
+                    if (!shown[i]) row.Height = new GridLength(0);
+                    else if (i == last) row.Height = new GridLength(1, GridUnitType.Star);
+                    else row.SetBinding(RowDefinition.HeightProperty, new Binding(components[i].height_path) { Source = source, Mode = BindingMode.TwoWay, Converter = _grid_length_converter });
+                    components[i].element.Visibility = shown[i] ? Visibility.Visible : Visibility.Collapsed;
+                    for (int r = i * rows_per_component + 1; r < (i + 1) * rows_per_component && r < rows.Count; r++)
+                        rows[r].Height = shown[i] && i < last ? GridLength.Auto : new GridLength(0);
+                }
+            }
+            var subs = new IDisposable[components.Length];
+            for (int i = 0; i < components.Length; i++)
+            {
+                var k = i;
+                subs[k] = components[k].show.Subscribe(show => { shown[k] = show; layout(); });
+            }
+            return subs;
         }
 
         /// <summary>

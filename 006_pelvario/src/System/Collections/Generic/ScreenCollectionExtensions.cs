@@ -281,6 +281,14 @@ namespace System.Collections.Generic
         {
             for (var i = 0; i < count; ++i) list.RemoveAt(index);
         }
+
+        /// <summary>
+        /// Adds the items to a non-generic list (such as an ItemsControl's Items), in order.
+        /// </summary>
+        public static void AddRange(this IList list, IEnumerable items)
+        {
+            foreach (var item in items) list.Add(item);
+        }
     }
 }
 

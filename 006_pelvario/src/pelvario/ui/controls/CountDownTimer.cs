@@ -68,7 +68,7 @@ namespace pelvario.ui.controls
         /// even if one is already running. The font is built only here, so turning ShowSeconds on
         /// later shows no digits until the next start.
         /// </summary>
-        protected void start(object unused)
+        protected void start(object unused = null)
         {
             if (ShowSeconds)
             {

@@ -18,7 +18,7 @@ namespace pelvario.ui.utilities
 		/// The action runs only after Execute returns without throwing. CanExecute and its change
 		/// notifications come from the inner command.
 		/// </summary>
-		public static ICommand wrap(ICommand command, Action action) {
+		public static ICommand wrap(this ICommand command, Action action) {
 			var wrapped_cmd = new DelegateCommand(parameter=> {
 				command.Execute(parameter);
 				action.Invoke();
