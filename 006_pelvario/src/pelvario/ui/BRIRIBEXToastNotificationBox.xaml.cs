@@ -23,9 +23,11 @@ using pelvario.config;
 using pelvario.persist;
 using pelvario.spark;
 using pelvario.ui.extensions;
+using pelvario.ui.shell;
 using pelvario.ui.utility;
 using NAudio;
 using WPFTextBoxAutoComplete;
+using ToastNotifications = briribex.config.toggles.ToastNotifications;
 
 namespace pelvario.ui
 {
