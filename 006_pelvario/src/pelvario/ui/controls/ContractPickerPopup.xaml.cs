@@ -152,7 +152,7 @@ namespace pelvario.ui.controls
             // When "IsEditMode" is set to "true", the selected criteria is not updated from the selected security
             if (!IsEditMode)
             {
-                SetCurrentValue(SelectedCriteriaProperty, target_sec_key.HasValue ? SecurityCriteria.from_keys(target_sec_key.Value) : null);
+                SetCurrentValue(SelectedCriteriaProperty, target_sec_key.HasValue ? SecurityCriteria.from_keys(new[] { target_sec_key.Value }) : null);
             }
         }
 

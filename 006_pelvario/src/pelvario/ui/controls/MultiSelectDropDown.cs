@@ -111,7 +111,7 @@ namespace pelvario.ui.controls {
         }
 
         void force_item_realization(ItemsControl control) {
-            for (int i = 0; i < control.ItemsSource.Count(); ++i)
+            for (int i = 0; i < control.ItemsSource.Cast<object>().Count(); ++i)
                 force_item_realization(control.ItemContainerGenerator, i);
         }
 
@@ -253,7 +253,7 @@ namespace pelvario.ui.controls {
             _dropDown.IsAllSelected = true;
 
             _dropDown.SelectedItems = new System.Collections.ObjectModel.ObservableCollection<object>();
-            Assert.AreEqual(_dropDown.ItemsSource.Count(), _dropDown.SelectedItems.Count);
+            Assert.AreEqual(_dropDown.ItemsSource.Cast<object>().Count(), _dropDown.SelectedItems.Count);
         }
     }
 }

@@ -212,7 +212,7 @@ namespace pelvario.ui.controls {
 				if(e.Action == NotifyCollectionChangedAction.Remove) {
 					// Item callbacks are suspended so that removing items does not re-enter
 					// item_selected.
-					SelectedItems.removeRange(e.OldItems);
+					SelectedItems.removeRange(e.OldItems.Cast<object>());
 				}
 			}
 		}
@@ -245,7 +245,7 @@ namespace pelvario.ui.controls {
 					this.SelectedItemsString = string.Join(this.SelectedItemsSeparator, this.SelectedItems);
 				}
 				else {
-					this.SelectedItemsString = string.Join(this.SelectedItemsSeparator, this.SelectedItems.Select(i => briribex.utils.APIExtensions.fmt(this.SelectedItemStringFormat, i)));
+					this.SelectedItemsString = string.Join(this.SelectedItemsSeparator, this.SelectedItems.Select(i => pelvario.APIExtensions.fmt(this.SelectedItemStringFormat, i)));
 				}
 				this.IsAllSelected = false;
 			}

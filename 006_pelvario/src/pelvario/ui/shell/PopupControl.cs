@@ -20,16 +20,15 @@ namespace pelvario.ui.shell
         public IDisposable attach(ButtonBase open_cmd_source, bool auto_focus_popup_root_on_open = false) =>
             pelvario.ui.controls.PopupViewController.attach(this, open_cmd_source, auto_focus_popup_root_on_open);
 
-        protected override void OnOpened(EventArgs e)
-        {
-            base.OnOpened(e);
-            RaiseEvent(new RoutedEventArgs(OpenedEvent, this));
-        }
+        /// <summary>
+        /// Raised when IsOpen turns true/false, so a subclass that overrides OnOpened/OnClosed
+        /// (ContractPickerPopup) still raises them.
+        /// </summary>
+        static PopupControl() =>
+            IsOpenProperty.OverrideMetadata(typeof(PopupControl), new FrameworkPropertyMetadata((d, e) =>
+                ((PopupControl)d).RaiseEvent(new RoutedEventArgs((bool)e.NewValue ? OpenedEvent : ClosedEvent, d))));
 
-        protected override void OnClosed(EventArgs e)
-        {
-            base.OnClosed(e);
-            RaiseEvent(new RoutedEventArgs(ClosedEvent, this));
-        }
+        public new event RoutedEventHandler Opened { add => AddHandler(OpenedEvent, value); remove => RemoveHandler(OpenedEvent, value); }
+        public new event RoutedEventHandler Closed { add => AddHandler(ClosedEvent, value); remove => RemoveHandler(ClosedEvent, value); }
     }
 }
