@@ -25,6 +25,9 @@ namespace pelvario.ui.extensions
         public static IDisposable SubscribePreviewDrop(this UIElement e, DragEventHandler h) { e.PreviewDrop += h; return Disposable.Create(() => e.PreviewDrop -= h); }
         public static IDisposable SubscribePreviewMouseDown(this UIElement e, MouseButtonEventHandler h) { e.PreviewMouseDown += h; return Disposable.Create(() => e.PreviewMouseDown -= h); }
         public static IDisposable SubscribeScrollChanged(this System.Windows.Controls.ScrollViewer e, System.Windows.Controls.ScrollChangedEventHandler h) { e.ScrollChanged += h; return Disposable.Create(() => e.ScrollChanged -= h); }
+        public static IDisposable SubscribeMouseDoubleClick(this System.Windows.Controls.Control e, MouseButtonEventHandler h) { e.MouseDoubleClick += h; return Disposable.Create(() => e.MouseDoubleClick -= h); }
+        public static IDisposable SubscribeLocationChanged(this Window e, EventHandler h) { e.LocationChanged += h; return Disposable.Create(() => e.LocationChanged -= h); }
+        public static IDisposable SubscribeClosed(this Window e, EventHandler h) { e.Closed += h; return Disposable.Create(() => e.Closed -= h); }
 
         /// <summary>Scrolls to offset; false when the viewer cannot scroll vertically.</summary>
         public static bool TryScrollToVerticalOffset(this System.Windows.Controls.ScrollViewer e, double offset) { if (e.ScrollableHeight <= 0) return false; e.ScrollToVerticalOffset(offset); return true; }
