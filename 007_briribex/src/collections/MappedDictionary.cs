@@ -266,7 +266,7 @@ namespace briribex.collections
             return new KeyValueWrapper<TKey, TValue, TResultKey, TResult>(source, convert, convert_key, convert_key_back);
         }
 
-        public static IDictionary<TResultKey, TResult> create_mutable<TKey, TValue, TResultKey, TResult>(IDictionary<TKey, TValue> source, Func<TKey, TResultKey> convert_key, Func<TResultKey, TKey> convert_key_back, Func<TValue, TResult> convert_value, Func<TResult, TValue> convert_value_back)
+        public static IDictionary<TResultKey, TResult> create_mutable<TKey, TValue, TResultKey, TResult>(this IDictionary<TKey, TValue> source, Func<TKey, TResultKey> convert_key, Func<TResultKey, TKey> convert_key_back, Func<TValue, TResult> convert_value, Func<TResult, TValue> convert_value_back)
         {
             return new MutableKeyValueWrapper<TKey, TValue, TResultKey, TResult>(source, convert_key, convert_key_back, convert_value, convert_value_back);
         }

@@ -12,7 +12,7 @@ namespace pelvario.ui
         /// <summary>
         /// Makes the collection hold exactly items, in their order.
         /// </summary>
-        public static void SetItems<T>(this ObservableCollection<T> collection, IEnumerable<T> items)
+        public static void SetItems<T>(this ICollection<T> collection, IEnumerable<T> items)
         {
             var list = items.ToList();
             collection.Clear();
@@ -46,7 +46,7 @@ namespace pelvario.ui
                 collection.RemoveAt(index);
         }
 
-        public static void removeRange<T>(this ObservableCollection<T> collection, IEnumerable<T> items)
+        public static void removeRange<T>(this ICollection<T> collection, IEnumerable<T> items)
         {
             foreach (var item in items.ToList())
                 collection.Remove(item);

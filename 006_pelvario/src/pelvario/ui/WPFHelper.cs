@@ -181,7 +181,7 @@ namespace pelvario.ui
         /// <summary>
         /// SetCurrentValue (keeps bindings) only when the value differs.
         /// </summary>
-        public static void set_current_if_changed<T>(DependencyObject d, DependencyProperty property, T value)
+        public static void set_current_if_changed<T>(this DependencyObject d, DependencyProperty property, T value)
         {
             if (!Equals(d.GetValue(property), value)) d.SetCurrentValue(property, value);
         }

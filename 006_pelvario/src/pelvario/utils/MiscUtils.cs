@@ -67,7 +67,7 @@ namespace pelvario.utils
         /// Deep copy made by a serializer round trip, so only members covered by the protobuf
         /// contract are carried over.
         /// </summary>
-        public static T clone_proto<T>(T t)
+        public static T clone_proto<T>(this T t)
         {
             using (var stream = new MemoryStream())
             {

@@ -16,17 +16,6 @@ namespace briribex.shell.pnl
     static class PNLHelpers
     {
         /// <summary>
-        /// Makes the collection hold exactly items, in their order.
-        /// </summary>
-        public static void SetItems<T>(this ICollection<T> collection, IEnumerable<T> items)
-        {
-            var list = items.ToList();
-            collection.Clear();
-            foreach (var item in list)
-                collection.Add(item);
-        }
-
-        /// <summary>
         /// A live read-only view of the list through select.
         /// </summary>
         public static IReadOnlyList<TResult> WrapSelectorRO<T, TResult>(this IList<T> list, Func<T, TResult> select) =>
@@ -45,22 +34,6 @@ namespace briribex.shell.pnl
             new ListView<TResult>(() => list.OfType<TResult>().Count(), i => list.OfType<TResult>().ElementAt(i));
 
         /// <summary>
-        /// Calls handler on each change of the collection until the result is disposed.
-        /// </summary>
-        public static IDisposable Subscribe(this INotifyCollectionChanged source, NotifyCollectionChangedEventHandler handler)
-        {
-            source.CollectionChanged += handler;
-            return pelvario.Disposable.Create(() => source.CollectionChanged -= handler);
-        }
-
-        /// <summary>
-        /// A view of the dictionary with keys and values converted both ways; writes go through.
-        /// </summary>
-        public static IDictionary<TKey, TValue> create_mutable<TKey, TValue, TSourceKey, TSourceValue>(this IDictionary<TSourceKey, TSourceValue> source,
-            Func<TSourceKey, TKey> key_in, Func<TKey, TSourceKey> key_out, Func<TSourceValue, TValue> value_in, Func<TValue, TSourceValue> value_out) =>
-            new MappedDictionary<TKey, TValue, TSourceKey, TSourceValue>(source, key_in, key_out, value_in, value_out);
-
-        /// <summary>
         /// Splits two dictionaries into the entries only one of them has and the keys both have
         /// with different values.
         /// </summary>
@@ -73,11 +46,6 @@ namespace briribex.shell.pnl
             different_in_common = left.Where(kv => right.TryGetValue(kv.Key, out var r) && !EqualityComparer<TValue>.Default.Equals(kv.Value, r))
                                       .Select(kv => (kv.Key, kv.Value, right[kv.Key])).ToList();
         }
-
-        /// <summary>
-        /// A deep copy through the settings' protobuf contract.
-        /// </summary>
-        public static T clone_proto<T>(this T value) where T : class => ProtoBuf.Serializer.DeepClone(value);
 
         /// <summary>
         /// The value's [Description], else its name in title case (e.g. SelectedTotal: "Selected Total").
@@ -94,43 +62,6 @@ namespace briribex.shell.pnl
             public T this[int index] => _get(index);
             public int Count => _count();
             public IEnumerator<T> GetEnumerator() { for (int i = 0; i < Count; ++i) yield return this[i]; }
-            IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
-        }
-
-        sealed class MappedDictionary<TKey, TValue, TSourceKey, TSourceValue> : IDictionary<TKey, TValue>
-        {
-            readonly IDictionary<TSourceKey, TSourceValue> _source;
-            readonly Func<TSourceKey, TKey> _key_in;
-            readonly Func<TKey, TSourceKey> _key_out;
-            readonly Func<TSourceValue, TValue> _value_in;
-            readonly Func<TValue, TSourceValue> _value_out;
-
-            public MappedDictionary(IDictionary<TSourceKey, TSourceValue> source, Func<TSourceKey, TKey> key_in, Func<TKey, TSourceKey> key_out,
-                                    Func<TSourceValue, TValue> value_in, Func<TValue, TSourceValue> value_out) =>
-                (_source, _key_in, _key_out, _value_in, _value_out) = (source, key_in, key_out, value_in, value_out);
-
-            KeyValuePair<TKey, TValue> _in(KeyValuePair<TSourceKey, TSourceValue> kv) => new KeyValuePair<TKey, TValue>(_key_in(kv.Key), _value_in(kv.Value));
-
-            public TValue this[TKey key] { get => _value_in(_source[_key_out(key)]); set => _source[_key_out(key)] = _value_out(value); }
-            public ICollection<TKey> Keys => _source.Keys.Select(_key_in).ToList();
-            public ICollection<TValue> Values => _source.Values.Select(_value_in).ToList();
-            public int Count => _source.Count;
-            public bool IsReadOnly => _source.IsReadOnly;
-            public void Add(TKey key, TValue value) => _source.Add(_key_out(key), _value_out(value));
-            public void Add(KeyValuePair<TKey, TValue> item) => Add(item.Key, item.Value);
-            public void Clear() => _source.Clear();
-            public bool Contains(KeyValuePair<TKey, TValue> item) => TryGetValue(item.Key, out var v) && EqualityComparer<TValue>.Default.Equals(v, item.Value);
-            public bool ContainsKey(TKey key) => _source.ContainsKey(_key_out(key));
-            public void CopyTo(KeyValuePair<TKey, TValue>[] array, int index) => this.ToList().CopyTo(array, index);
-            public bool Remove(TKey key) => _source.Remove(_key_out(key));
-            public bool Remove(KeyValuePair<TKey, TValue> item) => Contains(item) && Remove(item.Key);
-            public bool TryGetValue(TKey key, out TValue value)
-            {
-                var found = _source.TryGetValue(_key_out(key), out var v);
-                value = found ? _value_in(v) : default(TValue);
-                return found;
-            }
-            public IEnumerator<KeyValuePair<TKey, TValue>> GetEnumerator() => _source.Select(_in).GetEnumerator();
             IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
         }
     }

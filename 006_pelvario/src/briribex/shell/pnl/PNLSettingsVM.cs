@@ -7,9 +7,11 @@ using pelvario.ui;
 using pelvario.ui.settings;
 using pelvario.ui.shell;
 using pelvario.ui.utility;
+using pelvario.utils;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.Linq;
 
 namespace briribex.shell.pnl

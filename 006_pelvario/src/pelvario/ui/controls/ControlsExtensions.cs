@@ -45,8 +45,5 @@ namespace pelvario.ui.controls
             collection.CollectionChanged -= handler;
             return System.Reactive.Disposables.Disposable.Create(() => collection.CollectionChanged += handler);
         }
-
-        public static void set_current_if_changed<T>(this DependencyObject d, DependencyProperty property, T value) =>
-            WPFHelper.set_current_if_changed(d, property, value);
     }
 }
