@@ -1,6 +1,7 @@
 // For job tests (not a test itself): runs the back-end stand-in bin/sparkd on a free loopback port for the life of
 // the object. The sparkd conf and the client conf are copies of stubs/sparkd/sparkd.conf and client.conf in a
-// temporary folder with that port; a client joins with `-ConfigServer <client_conf>`. Dispose kills sparkd.
+// temporary folder with that port; a client joins with `-ConfigServer <client_conf>`. Its gateway listens on another
+// free port (gateway_port) with its certificate in that folder (certificate). Dispose kills sparkd.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -15,6 +16,8 @@ namespace tests
     public sealed class Sparkd : IDisposable
     {
         public readonly int port;
+        public readonly int gateway_port;
+        public readonly string certificate;
         public readonly string client_conf;
         public readonly string root;
         readonly string _dir;
@@ -26,13 +29,20 @@ namespace tests
             root = AppContext.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "briribex.slnx"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
             var probe = new TcpListener(IPAddress.Loopback, 0);
+            var gateway_probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
+            gateway_probe.Start();
             port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            gateway_port = ((IPEndPoint)gateway_probe.LocalEndpoint).Port;
             probe.Stop();
+            gateway_probe.Stop();
             _dir = Directory.CreateTempSubdirectory("sparkd-").FullName;
+            certificate = Path.Combine(_dir, "gateway.pem");
             string conf(string name)
             {
-                var text = Regex.Replace(File.ReadAllText(Path.Combine(root, "stubs", "sparkd", name)), @"^(\s*(my_port|parent_port)\s+\d+\s*=\s*)\d+", m => m.Groups[1].Value + port, RegexOptions.Multiline);
+                var text = Regex.Replace(File.ReadAllText(Path.Combine(root, "stubs", "sparkd", name)), @"^(\s*(my_port|parent_port|port)\s+\d+\s*=\s*)\d+",
+                    m => m.Groups[1].Value + (m.Groups[2].Value == "port" ? gateway_port : port), RegexOptions.Multiline);
+                text = Regex.Replace(text, @"^(\s*certificate\s+\d+\s*=\s*)"".*""", m => m.Groups[1].Value + $"\"{certificate}\"", RegexOptions.Multiline);
                 File.WriteAllText(Path.Combine(_dir, name), text);
                 return Path.Combine(_dir, name);
             }

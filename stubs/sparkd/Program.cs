@@ -47,8 +47,11 @@ namespace sparkd
                 .OrderBy(t => t.Name)
                 .Select(t => (ApiServer)Activator.CreateInstance(t, context, store))
                 .ToList();
+            var gateway = pelvario.config.Configuration.get<GatewayCfg>();
+            using var web = gateway.port == 0 ? null : Gateway.start(context, gateway);
             Console.WriteLine($"sparkd: ready on 127.0.0.1:{port}, {store.securities.Count} securities, {store.users.Count} users; serving "
-                + string.Join(", ", services.Select(s => s.GetType().Name)));
+                + string.Join(", ", services.Select(s => s.GetType().Name))
+                + (web == null ? "" : $"; gateway wss://127.0.0.1:{gateway.port}"));
 
             var stop = new ManualResetEventSlim();
             Console.CancelKeyPress += (_, e) => { e.Cancel = true; stop.Set(); };

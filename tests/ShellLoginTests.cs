@@ -1,0 +1,42 @@
+// The shell's login (006 LoginModel) through sparkd's gateway: a TLS WebSocket whose self-signed certificate the test
+// process trusts through SSL_CERT_FILE, as a user's shell does.
+using System;
+using System.Linq;
+using System.Reactive.Linq;
+using System.Reactive.Threading.Tasks;
+using System.Runtime.InteropServices;
+using briribex.api;
+using briribex.api.admin;
+using NUnit.Framework;
+using pelvario.ui.shell;
+
+namespace tests
+{
+    public class ShellLoginTests
+    {
+        /// <summary>The native environment, where OpenSSL reads SSL_CERT_FILE (Environment.SetEnvironmentVariable does not reach it).</summary>
+        [DllImport("libc")] static extern int setenv(string name, string value, int overwrite);
+
+        [Test]
+        public void shell_logs_in_through_the_gateway_and_calls_and_subscribes_there()
+        {
+            using var s = new Sparkd();
+            setenv("SSL_CERT_FILE", s.certificate, 1);
+            var url = $"wss://127.0.0.1:{s.gateway_port}";
+
+            var denied = LoginModel.instance.do_login(url, "testuser", null, "wrong").Result;
+            Assert.That(denied.status, Is.EqualTo(ConnectResult.Status.AccessDenied), denied.reason + "\n" + s.output);
+            var login = LoginModel.instance.do_login(url, "testuser", null, "testuser123").Result;
+            Assert.That(login.status, Is.EqualTo(ConnectResult.Status.Success), login.reason + "\n" + s.output);
+            var session = LoginModel.instance.logged_in.Result;
+            Assert.That(session.user.id, Is.EqualTo(2u));
+
+            var admin = session.context.locate<AdminService>();
+            var data = admin.get_admin_data_async(new VoidMessage()).Result;
+            Assert.That(data.success && data.value.Accounts.Any(a => a.Name == "HOUSE"), data.error_message);
+            var tick = admin.subscribei_admin_data().FirstAsync().Timeout(TimeSpan.FromSeconds(10)).ToTask().Result;
+            Assert.That(tick.added.Single().Users.Select(u => u.Name), Is.EquivalentTo(new[] { "admin", "testuser" }));
+            session.Dispose();
+        }
+    }
+}
