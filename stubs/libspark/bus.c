@@ -282,6 +282,8 @@ static void apply(stream_t *st, const change_t *c)
 }
 
 /* ---- exports ---- */
+static bus_t *process_bus;   /* the first bus made from the process's config (cfg NULL) */
+
 EXPORT void *api_create_quickbus(const uint8_t *cfg, int64_t length)
 {
     bus_t *b = calloc(1, sizeof *b);
@@ -289,7 +291,7 @@ EXPORT void *api_create_quickbus(const uint8_t *cfg, int64_t length)
     pthread_cond_init(&b->cv, NULL);
     b->listen_fd = -1; b->reconnect_secs = 5; b->max_msg = 104857600;
     strcpy(b->parent_host, "127.0.0.1");
-    int n = (int)length;
+    int n = (int)length, from_config = !cfg;
     if (!cfg) cfg = get_buffer("briribex.config.QuickbusNodeCfg", &n);   /* briribex.config.QuickbusNodeCfg */
     const uint8_t *p = cfg, *end = cfg ? cfg + n : NULL, *d; uint32_t f; int wt; uint64_t v;
     while (p && sp_pb_next(&p, end, &f, &wt, &v, &d) > 0) {
@@ -301,6 +303,7 @@ EXPORT void *api_create_quickbus(const uint8_t *cfg, int64_t length)
     }
     pthread_create(&b->thread, NULL, run, b);
     sp_link_start(b);
+    if (from_config) (void)__sync_bool_compare_and_swap(&process_bus, NULL, b);
     return b;
 }
 
@@ -384,9 +387,11 @@ EXPORT void api_client_unsubscribe(client_t *cl, sub_t *s)
 
 EXPORT void api_client_log_error(const char *msg) { sp_log(L_ERROR, "%s", msg ? msg : ""); }
 
-/* a server registered again under the same type and qualifier replaces the earlier one */
+/* a server registered again under the same type and qualifier replaces the earlier one; one made on no bus (a context
+   without a quickbus of its own, such as the gateway's WSServiceContext) joins the process's bus, made now if none */
 EXPORT void *api_server_create(bus_t *b, const char *type, const char *qual, rpc_cb cb, void *extra)
 {
+    if (!b && !(b = process_bus)) { api_create_quickbus(NULL, 0); b = process_bus; }
     server_t *s = calloc(1, sizeof *s);
     s->bus = b; s->type = sp_dup(type); s->qual = sp_dup(qual); s->cb = cb; s->extra = extra;
     pthread_mutex_lock(&b->mu);
