@@ -215,6 +215,8 @@ namespace briribex.shell.pnl
         }
         private readonly Dictionary<PNLView.Columns, IPNLCellVM<TRow>> _cell_index = new Dictionary<PNLView.Columns, IPNLCellVM<TRow>>();
 
+        public IPNLCellVM<TRow> cell(PNLView.Columns key) => _cell_index.TryGetValue(key, out var c) ? c : null;
+
 
         /// <summary>
         /// Cell values are updated before the animation model sees the same row.

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media;
 using briribex.api;
@@ -12,12 +13,31 @@ namespace briribex.shell.pnl
     /// Grid column whose group-row and header fonts each fall back to the column's own font
     /// settings when not set.
     /// </summary>
-    internal class PNLColumn : ColumnBase<PNLView.Columns>, IRaiseNotifyPropertyChanged
+    internal class PNLColumn : ColumnBase<PNLView.Columns>, IRaiseNotifyPropertyChanged, IRenderColumn<PNLRowVM>
     {
         public PNLColumn()
         {
             // Columns start hidden.
             is_visible = false;
+            font_params_changed += _glyph_contexts.Clear;
+        }
+
+        private readonly Dictionary<FontWeight, GlyphContext> _glyph_contexts = new Dictionary<FontWeight, GlyphContext>();
+
+        /// <summary>
+        /// Draws the row's cell of this column: its text, weight and colours, the column's font
+        /// where the cell has no colour.
+        /// </summary>
+        public void draw(PNLRowVM row, DrawingContext dc, ColumnGeometry position, double row_height)
+        {
+            var cell = row.cell(key);
+            if (cell == null) return;
+            if (!_glyph_contexts.TryGetValue(cell.font_weight, out var glyphs))
+                _glyph_contexts[cell.font_weight] = glyphs = GlyphContext.create(font_family, cell.font_weight);
+            CellRender.draw_text(dc, glyphs, font_size, cell.cell_data?.ToString() ?? "", position, row_height,
+                cell.foreground.A == 0 ? font_brush : new SolidColorBrush(cell.foreground),
+                cell.background.A == 0 ? null : new SolidColorBrush(cell.background),
+                horizontal_alignment, VerticalAlignment.Center, DefaultCellPadding);
         }
 
         /// <summary>

@@ -19,13 +19,20 @@ namespace briribex.shell.pnl {
     /// View model for one grid row. Equality and hashing use only key, so two instances with the
     /// same key are equal whatever their data.
     /// </summary>
-    class PNLRowVM : DisposableViewModelBase, IEquatable<PNLRowVM> {
+    class PNLRowVM : DisposableViewModelBase, IEquatable<PNLRowVM>, DIYGrid.IRowVM {
         readonly PNLCellIndexBuilder<PNLRowData> _cell_map = new PNLCellIndexBuilder<PNLRowData>();
         readonly PNLCellEmbeddedAnimationModel<PNLRowData> _animator;
         bool _is_selected;
 
         public event Action<PNLNormalizedData> updated;
         public event Action<bool> is_selected_changed;
+        public event Action invalidated;
+        public void raise_invalidated() => invalidated?.Invoke();
+
+        /// <summary>
+        /// The cell of the column, null for a column without one.
+        /// </summary>
+        public IPNLCellVM cell(PNLView.Columns column) => _cell_map.cell(column);
 
         public PNLKey key => data.key;
         public PNLRowData data { get; private set; }
@@ -293,6 +300,7 @@ namespace briribex.shell.pnl {
             _cell_map.on_row(data);
             _animator.on_row(data);
             _cell_map.set_appearances(_animator.cell_appearances);
+            raise_invalidated();
         }
 
         /// <summary>
@@ -301,6 +309,7 @@ namespace briribex.shell.pnl {
         public void on_settings(ImmutableDictionary<PNLView.Columns, PNLCellAppearance> defaults, IReadOnlyList<IPNLAnimationTrigger<PNLRowData>> triggers) {
             _animator.on_settings(defaults, triggers);
             _cell_map.set_appearances(_animator.cell_appearances);
+            raise_invalidated();
         }
 
         public bool Equals(PNLRowVM other) => other != null && key == other.key;

@@ -15,4 +15,9 @@ namespace briribex.shell.pnl
         public IObservable<ImmutableList<(Columns column, IComparer<PNLRowVM> comp, ListSortDirection dir)>> sorting_hierarchy_changed =>
             DIYGridSortHelper.observe_active_comparers<Columns, PNLRowVM>(_grid, PNLVM.get_column_comparer);
     }
+
+    /// <summary>A row of the PNL grid: its cells are drawn by the PNLColumns.</summary>
+    internal class PNLRowView : DIYGrid.HighPerformanceRow<PNLRowVM>
+    {
+    }
 }

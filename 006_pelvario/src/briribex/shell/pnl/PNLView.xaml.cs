@@ -42,6 +42,8 @@ namespace briribex.shell.pnl
             // later.
             SetCurrentValue(AnchorIndexProperty, new AnchorIndex());
             InitializeComponent();
+            // One column per key; the settings show, size and order them.
+            foreach (var key in Enum.GetValues<Columns>()) _grid.Columns.Add(new PNLColumn { key = key });
             // Bound after InitializeComponent so _grid exists when the Anchors callback runs. With
             // no grid, the callback hooks nothing.
             SetBinding(AnchorsProperty, new Binding("anchors"));

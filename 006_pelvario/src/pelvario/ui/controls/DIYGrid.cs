@@ -175,6 +175,7 @@ namespace pelvario.ui.controls
                 case nameof(ColumnBase.is_visible):
                 case nameof(ColumnBase.is_collapsed):
                 case nameof(ColumnBase.Header):
+                case nameof(ColumnBase.display_name):
                 case nameof(ColumnBase.SortDirection):
                     _relayout();
                     break;
@@ -191,10 +192,12 @@ namespace pelvario.ui.controls
             foreach (var g in geometry)
             {
                 var column = g.column;
+                // A column without a header of its own shows its (settings') display name.
+                var title = column.Header ?? column.display_name;
                 var header = new Button
                 {
-                    Content = column.SortDirection == null ? column.Header
-                        : new StackPanel { Orientation = Orientation.Horizontal, Children = { new ContentPresenter { Content = column.Header }, new TextBlock { Text = column.SortDirection == ListSortDirection.Ascending ? " \u25B2" : " \u25BC" } } },
+                    Content = column.SortDirection == null ? title
+                        : new StackPanel { Orientation = Orientation.Horizontal, Children = { new ContentPresenter { Content = title }, new TextBlock { Text = column.SortDirection == ListSortDirection.Ascending ? " \u25B2" : " \u25BC" } } },
                     Width = g.width,
                     HorizontalContentAlignment = column.horizontal_alignment,
                 };

@@ -1,5 +1,8 @@
+using System.Collections.ObjectModel;
 using System.Windows.Controls;
 using System.Windows.Data;
+using pelvario.spark;
+using pelvario.ui.converters;
 
 namespace pelvario.ui.spark
 {
@@ -9,10 +12,25 @@ namespace pelvario.ui.spark
     /// </summary>
     internal class AlgoParamsView : ContentControl
     {
+        /// <summary>
+        /// The parameter groups of an algo definition (first value); its algo root (second value)
+        /// is bound alongside, so a new root gives new groups.
+        /// </summary>
+        public static readonly IMultiValueConverter AlgoParamsConverter = ValueConverter.create((AlgoDefinitionVM definition, IAlgoVM algo_root) =>
+        {
+            var groups = new ObservableCollection<AlgoParamsGroupVM>();
+            definition?.get_algo_params(groups);
+            return groups;
+        });
+
         public AlgoParamsView()
         {
             var grid = new AlgoEditorGridView();
-            BindingOperations.SetBinding(grid, AlgoEditorGridView.AlgoRootsProperty, new Binding("order_properties_vm.selected_algo_definition.algos_view"));
+            grid.SetBinding(DataContextProperty, new Binding("order_properties_vm.selected_algo_definition"));
+            grid.SetBinding(AlgoEditorGridView.AlgoRootsProperty, new Binding(nameof(AlgoDefinitionVM.algo_roots)));
+            grid.SetBinding(AlgoEditorGridView.SelectedAlgoRootProperty, new Binding(nameof(AlgoDefinitionVM.algo_root)));
+            grid.SetBinding(AlgoEditorGridView.AlgoParamsProperty,
+                BindingHelper.create_multi(AlgoParamsConverter, new Binding(), new Binding(nameof(AlgoDefinitionVM.algo_root))));
             Content = grid;
         }
     }
