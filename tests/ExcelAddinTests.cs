@@ -6,6 +6,7 @@ using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Threading;
 using briribex.api.core;
 using briribex.co2;
 using briribex.history;
@@ -116,10 +117,13 @@ namespace tests
         [Test]
         public void LoginAdmin()
         {
-            var o = excel("--wait", "8", "spark_login", "admin", "admin", "--", "spark_adminservice_get_admin_data", "", "TRUE", "TRUE", "--", "spark_authservice_get_users", "", "TRUE", "TRUE");
+            var o = excel("--wait", "8", "spark_login", "admin", "admin", "--", "spark_adminservice_get_admin_data", "", "TRUE", "TRUE", "--", "spark_authservice_get_users", "", "TRUE", "TRUE",
+                "--", "--wait", "3", "spark_adminservice_subscribe_md_entitlement_data", "--", "spark_adminservice_subscribe_md_permissions_data");
             Assert.That(o[0], Does.StartWith("Login Successful"));
             Assert.That(o, Has.Some.Matches("^accounts_0\t.*\"name\": \"HOUSE\""));
             Assert.That(o, Has.Some.EqualTo("users_1\t{ \"login\": \"testuser\", \"id\": 2 }"));
+            Assert.That(o, Has.Some.EqualTo("True\tGLBX\tGLBX\t2/GLBX\ttestuser\t2"));       // entitlement: enabled exchange mic recordId user userId
+            Assert.That(o, Has.Some.EqualTo("True\tVENUE_GLBX\t2/GLBX/ZN\tZN\t2"));           // permission: enabled exchange recordId symbol userId
         }
 
         [Test]
@@ -165,8 +169,13 @@ namespace tests
         [Test]
         public void Diagnostics()
         {
-            var o = excel("spark_shelllatencyservice_ping", "{\"data\":\"AQID\",\"sequence\":7}", "TRUE");
-            Assert.AreEqual(new[] { "data\tsequence", "AQID\t7" }, o);
+            var o = excel("spark_shelllatencyservice_ping", "{\"data\":\"AQID\",\"sequence\":7}", "TRUE", "--", "--wait", "3", "spark_shelllatencyservice_subscribe_clock");
+            Assert.AreEqual(new[] { "data\tsequence", "AQID\t7", "key\ttimestamp" }, o.Take(3));
+            Assert.That(o[3], Does.Match("^[0-9]+\t[0-9]+$"));                                    // the clock's tick
+            // the default script host of the shell's diagnostic server (sparkcmd script -s), once that serves
+            using var server = new Sparkcmd(sparkd, "script -s");
+            for (var until = DateTime.UtcNow.AddSeconds(20); (o = excel("spark_shellscripthost_run", "{\"lines\":[\"x = 6 * 7\"]}"))[0] != "\tComplete" && DateTime.UtcNow < until; Thread.Sleep(200)) { }
+            Assert.AreEqual(new[] { "\tComplete" }, o);                                              // message (none), result
         }
 
         /// <summary>No HelloService server runs here (009's test servers run under sparkcmd test): the add-in's own test functions.</summary>

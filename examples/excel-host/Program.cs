@@ -28,6 +28,7 @@ Each ARG is read as Excel would pass it:
                         each cell read as above, an empty cell is empty
   'text                 text as written after the ' (e.g. '1,5 or 'TRUE)
   $N                    the result of the session's Nth call, as a cell that refers to it
+                        (a one-cell result passed as its value)
   anything else         text
 A result is printed as one value, a range as rows with tab-separated cells (line breaks
 within a cell shown as spaces).
@@ -76,7 +77,7 @@ within a cell shown as spaces).
                 call.RemoveRange(0, 2);
             }
             if (call.Count == 0) continue;
-            var values = call.Skip(1).Select(a => Regex.IsMatch(a, @"^\$\d+$") ? results[int.Parse(a.Substring(1)) - 1] : Argument(a)).ToArray();
+            var values = call.Skip(1).Select(a => Regex.IsMatch(a, @"^\$\d+$") ? Referred(results[int.Parse(a.Substring(1)) - 1]) : Argument(a)).ToArray();
             var result = ExcelIntegration.Call(call[0], values);
             if (wait > 0 && result is ExcelError e && e == ExcelError.ExcelErrorNA)
             {
@@ -90,6 +91,9 @@ within a cell shown as spaces).
         foreach (var a in addins) a.AutoClose();
         return 0;
     }
+
+    /// <summary>A cell referring to a result: a range, or the value of a one-cell result, as Excel passes a single cell.</summary>
+    static object Referred(object result) => result is object[,] r && r.Length == 1 ? r[0, 0] : result;
 
     static object Argument(string s)
     {

@@ -1,6 +1,9 @@
 // Stand-in for the back end's AdminService: the Store's user groups, users and accounts as one AdminData row (also a
 // stream), their creation, change and removal by a logged-in user, the test user and account the system tests make,
-// the working orders per account and user, and cancelling them.
+// the working orders per account and user, and cancelling them. Market data entitlements (a row per user and exchange
+// of the securities, the exchange's code as its MIC) and permissions (a row per user and symbol of an exchange) are
+// streams too, enabled while the user is active, and follow the users and securities.
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using briribex.api;
@@ -15,16 +18,56 @@ namespace sparkd
         readonly Store _store;
         Admin_dataPublisher _admin_data;
         bool _published;
+        Md_entitlement_dataPublisher _md_entitlement;
+        Md_permissions_dataPublisher _md_permissions;
+        readonly Dictionary<string, MDEntitlementReportUnit> _entitlements = new Dictionary<string, MDEntitlementReportUnit>();
+        readonly Dictionary<string, UserSymbolMDPermissionUnit> _permissions = new Dictionary<string, UserSymbolMDPermissionUnit>();
 
         public AdminService(ServiceContext context, Store store) : base(context)
         {
             _store = store;
             _admin_data = make_admin_data_publisher();
+            _md_entitlement = make_md_entitlement_data_publisher();
+            _md_permissions = make_md_permissions_data_publisher();
             lock (store.sync)
             {
                 publish();
+                publish_md();
                 store.admin_changed += publish;
+                store.admin_changed += publish_md;
+                store.security_added += _ => publish_md();
             }
+        }
+
+        /// <summary>The entitlement and permission rows of the users and securities now, published as changes to the last.</summary>
+        void publish_md()
+        {
+            var venues = _store.securities.Values.Select(s => s.Exchange).Distinct().ToList();
+            var symbols = _store.securities.Values.Select(s => (s.Exchange, s.Symbol)).Distinct().ToList();
+            var (added, removed, changed) = diff(_entitlements, _store.users.Values.SelectMany(u => venues.Select(v => new MDEntitlementReportUnit
+            {
+                RecordId = $"{u.Id}/{code(v)}", User = u.Name, UserId = u.Id, Exchange = code(v), Mic = code(v), Enabled = u.IsActive,
+            })), r => r.RecordId);
+            _md_entitlement.publish(added, removed, changed);
+            var (added2, removed2, changed2) = diff(_permissions, _store.users.Values.SelectMany(u => symbols.Select(p => new UserSymbolMDPermissionUnit
+            {
+                RecordId = $"{u.Id}/{code(p.Exchange)}/{p.Symbol}", UserId = u.Id, Exchange = p.Exchange, Symbol = p.Symbol, Enabled = u.IsActive,
+            })), r => r.RecordId);
+            _md_permissions.publish(added2, removed2, changed2);
+        }
+
+        static string code(Venue v) => v.ToString().ToUpperInvariant();
+
+        /// <summary>Makes rows what now holds: the rows new, gone and changed.</summary>
+        static (List<T>, HashSet<string>, List<T>) diff<T>(Dictionary<string, T> rows, IEnumerable<T> now, System.Func<T, string> key)
+        {
+            var next = now.ToDictionary(key);
+            var added = next.Where(r => !rows.ContainsKey(r.Key)).Select(r => r.Value).ToList();
+            var changed = next.Where(r => rows.TryGetValue(r.Key, out var old) && !old.Equals(r.Value)).Select(r => r.Value).ToList();
+            var removed = rows.Keys.Where(k => !next.ContainsKey(k)).ToHashSet();
+            rows.Clear();
+            foreach (var r in next) rows[r.Key] = r.Value;
+            return (added, removed, changed);
         }
 
         void publish()

@@ -14,6 +14,7 @@ namespace briribex.api.diagnostic
     /// <summary>
     /// The shell's diagnostic server: each create makes a ShellScriptHost, found by the handle's id, that runs the
     /// Python lines it receives (with "context" and "container" in scope) and publishes what they print as output.
+    /// One default host, under the id "", serves clients that create none (the Excel add-in's sync calls and output).
     /// </summary>
     internal class ShellDiagnosticsServiceServer : ShellDiagnosticServiceBase
     {
@@ -27,6 +28,7 @@ namespace briribex.api.diagnostic
         {
             _context = context;
             _container = container;
+            _hosts[""] = new ScriptHost(this, "");
         }
 
         public override Task<ShellScriptHostHandle> create(VoidMessage request)
