@@ -17,5 +17,12 @@ namespace tests
             Assert.That(msg.SendingTime, Is.EqualTo(Timestamp.FromDateTime(new System.DateTime(2024, 1, 2, 13, 45, 30, 123, System.DateTimeKind.Utc))));
             Assert.That(msg.TradeDate, Is.EqualTo(Timestamp.FromDateTime(new System.DateTime(2024, 1, 2, 0, 0, 0, System.DateTimeKind.Utc))));
         }
+
+        [Test]
+        public void peek_field_reads_a_field_up_to_its_soh()
+        {
+            var line = "8=FIX.4.4\u00019=60\u000135=X\u0001268=1\u0001279=0\u0001269=2\u000155=ESZ0\u0001270=3190\u000110=000\u0001";
+            Assert.AreEqual(("2", "ESZ0"), (ProtoFix.peek_field(line, 269), ProtoFix.peek_symbol(line)));
+        }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using briribex.api;
 using briribex.co2;
@@ -18,8 +19,9 @@ namespace tests
         string dir;
 
         /// <summary>
-        /// futures.coconut of one ES contract: bid 3200.00 / ask 3200.25 (5 each) for 2 ms, then
-        /// bid 3201.00 / ask 3201.25 from t0 + 10 s (that update carries the security again).
+        /// futures.coconut of one ES contract, known only from the opening snapshot: bid 3200.00 /
+        /// ask 3200.25 (5 each) for 2 ms and again at t0 + 10 s, then bid 3201.00 / ask 3201.25 in
+        /// the last record, 1 ms later.
         /// </summary>
         [OneTimeSetUp]
         public void write_recording()
@@ -30,11 +32,11 @@ namespace tests
             using (var s = File.Create(dir + "futures.coconut"))
             {
                 write(s, new CoconutReplayHeader { Magic = "coconut", Version = 1 });
-                var ms = new[] { 0, 1, 2, 10000, 10001, 10002 };
+                var ms = new[] { 0, 1, 2, 10000, 10001 };
                 for (int i = 0; i < ms.Length; i++)
                 {
-                    long bid = ms[i] < 10000 ? 320000 : 320100;
-                    var u = new ChannelUpdate { Key = 7, Security = ms[i] % 10000 == 0 ? sec : null, Direct = new BookMessage() };
+                    long bid = ms[i] <= 10000 ? 320000 : 320100;
+                    var u = new ChannelUpdate { Key = 7, Security = i == 0 ? sec : null, Direct = new BookMessage() };
                     u.Direct.Bids.Add(new PriceSizeMessage { Mantissa = bid, Exponent = -2, Size = 5 });
                     u.Direct.Asks.Add(new PriceSizeMessage { Mantissa = bid + 25, Exponent = -2, Size = 5 });
                     var ns = (ulong)(t0.AddMilliseconds(ms[i]) - DateTime.UnixEpoch).Ticks * 100;
@@ -62,8 +64,9 @@ namespace tests
         {
             using (var sink = new NativeOrderSink(50000, 50000, FillModel.Cross))
             {
-                // a buy of 3 at 3200.50 crosses the ask 3200.25; later a sell of 3 at 3201.00 meets the bid 3201.00
-                // (the sink follows the replay driver made last, so each run is made when it is due)
+                // a buy of 3 at 3200.50 crosses the ask 3200.25; later a sell of 3 at 3201.00 rests until the
+                // last record's bid 3201.00 fills it (the sink follows the replay driver made last, so each run
+                // is made when it is due)
                 List<OrderOrFill> buys, sells;
                 using (var run = new ReplayFileRunner(sink, "ESU0"))
                     buys = run.algo_results<LeanPayup>(sink, null, Side.Buy, 3200.50, 3, new[] { "ESU0" }).ToList();
@@ -83,6 +86,28 @@ namespace tests
                 Assert.AreEqual((0L, 0L, 1u, 3L, 3L), (es.total_long, es.total_short, es.winners, es.total_bought, es.total_sold));
                 Assert.AreEqual(112.5, pnl.Single(p => p.security_desc == "Total").realized_pnl, 1e-9);
             }
+        }
+
+        /// <summary>A back test's default analyzer (BookAnalyzer) over an MBO (FIX) recording: one book file per security.</summary>
+        [Test]
+        public void BackTestWritesBooks()
+        {
+            var file = Path.Combine(dir, DataStreamer.bucket, DataDownloader.data_path_no_config_path(t0),
+                DataDownloader.file_name(MBOParser.prefix, t0, CMEMics.Cme, "ES", SecurityType.Future));
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            using (var w = new StreamWriter(new GZipStream(File.Create(file), CompressionLevel.Fastest)))
+                w.WriteLine("8=FIX.4.4\u00019=0\u000135=X\u000134=1\u000152=20200901-13:30:00.000\u00015799=10000000\u0001268=4"
+                    + "\u0001279=0\u0001269=0\u000155=ESU0\u0001270=3200\u0001271=5\u00011023=1\u0001279=0\u0001269=1\u000155=ESU0\u0001270=3200.25\u0001271=5\u00011023=1"
+                    + "\u0001279=0\u0001269=0\u000155=ESZ0\u0001270=3190\u0001271=3\u00011023=1\u0001279=0\u0001269=1\u000155=ESZ0\u0001270=3190.5\u0001271=3\u00011023=1\u000110=000\u0001");
+            var o = new HistoricalDataOptions { replaystart = "2020-09-01 13:00", algo_type = "books" };
+            new BackTester().replay(t0.AddMinutes(-30), t0.AddMinutes(30), "ES", SecurityType.Future, o).GetAwaiter().GetResult();
+
+            var books = new List<ProcessedBook>();
+            using (var s = File.OpenRead(BookAnalyzer.get_book_path("", "ESU0", t0.AddMinutes(-30))))
+                while (s.Position < s.Length) books.Add(ProcessedBook.Parser.ParseDelimitedFrom(s));
+            double px(PriceSizeMessage p) => p.Mantissa * Math.Pow(10, p.Exponent);
+            Assert.AreEqual(2, books.Count);
+            Assert.AreEqual((3200, 3200.25), (px(books[1].Book.Bids[0]), Math.Round(px(books[1].Book.Asks[0]), 9)));
         }
     }
 }

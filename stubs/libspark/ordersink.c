@@ -246,6 +246,8 @@ void sink_pump(sink_t *s)
     if (s->dead) free_sink(s);
 }
 
+uint64_t sink_due(sink_t *s) { return s && s->evs ? s->evs->due : 0; }
+
 void sink_attach(sink_t *s, driver_t *d)
 {
     if (!s) return;

@@ -6,13 +6,15 @@
    [int32 n][n bytes co2.CoconutReplayHeader] then [int32 len][len bytes co2.MDReply]... (little-endian).
    Each MDReply.channels ChannelReply {channel 1: SecurityChannel {time 1 (ns since 1970), type 3,
    symbol 5}, updates 3, snapshot 10: {snapshots 1}} is skipped when SecurityType is set (not 0) and
-   differs from channel.type, or its time (as .NET ticks) is before min / after max (0: unbounded).
+   differs from channel.type, or its time (as .NET ticks) is after max (0: unbounded). One before min
+   (0: unbounded) only builds the security cache and the order sink's books: no clock move, no callbacks.
    As in Co2DataStream, snapshots are used until the first channel without one, updates after that.
    Each ChannelUpdate {key 1, security 2, ...} refreshes the security cache when it carries a security
    (else its key must be known); its security desc, cut from where the channel symbol starts in it, must
    match the regex (POSIX extended, unanchored; empty matches all). Then the clock moves to the channel
    time, the security callback gets the Security bytes the first time a matching security is seen, the
-   order sink (md_observer) sees the update, and the md callback gets the ChannelUpdate bytes.
+   order sink (md_observer) sees the update, and the md callback gets the ChannelUpdate bytes. At the end
+   of the file the clock moves on to each event the order sink still has due, so those are delivered too.
    Callback `time` arguments are the driver clock in ns since 1970. Callbacks run on the calling thread
    (of run, do_work, push_*...), whatever `threaded` says. */
 #define _GNU_SOURCE
@@ -59,7 +61,7 @@ static void md(driver_t *d, uint32_t key, const uint8_t *p, size_t n)
     if (d->mcb && !d->dead) d->mcb(d->now, p, n);
 }
 
-static void entry(driver_t *d, filter_t *c, uint64_t time, const char *symbol, const uint8_t *e, size_t n)
+static void entry(driver_t *d, filter_t *c, uint64_t time, const char *symbol, const uint8_t *e, size_t n, int quiet)
 {
     uint64_t v; const uint8_t *sd;
     uint32_t key = (uint32_t)pb_get(e, n, 1);
@@ -68,6 +70,7 @@ static void entry(driver_t *d, filter_t *c, uint64_t time, const char *symbol, c
     else if (!s) return;
     const char *cut = strstr(s->desc, symbol);
     if (!c->all && regexec(&c->re, cut ? cut : "Warning. Check security definition.", 0, NULL, 0)) return;
+    if (quiet) { sink_md(d->sink, key, e, n); return; }
     d->now = time;
     if (!s->told && d->scb) { s->told = 1; d->scb(d->now, s->bytes.p, s->bytes.n); }
     if (!d->dead) md(d, key, e, n);
@@ -82,8 +85,9 @@ static void reply(driver_t *d, filter_t *c, const uint8_t *p, size_t n)
         if (f != 1 || wt != 2) continue;
         if (!sp_pb_find(cr, cr + v, 1, &cl, &ch)) cl = 0, ch = cr;
         uint64_t time = pb_get(ch, cl, 1), ticks = ns_to_ticks(time);
-        if ((c->type && (int32_t)pb_get(ch, cl, 3) != c->type) || (c->min && ticks < c->min) || (c->max && ticks > c->max))
+        if ((c->type && (int32_t)pb_get(ch, cl, 3) != c->type) || (c->max && ticks > c->max))
             continue;
+        int quiet = c->min && ticks < c->min;
         symbol[0] = 0;
         if (sp_pb_find(ch, ch + cl, 5, &l, &sym)) snprintf(symbol, sizeof symbol, "%.*s", (int)l, (const char *)sym);
         int snap = sp_pb_find(cr, cr + v, 10, &sl, &sn);
@@ -91,7 +95,7 @@ static void reply(driver_t *d, filter_t *c, const uint8_t *p, size_t n)
         const uint8_t *q = c->first ? sn : cr, *end = c->first ? sn + sl : cr + v;
         uint32_t want = c->first ? 1 : 3;
         while (!d->dead && sp_pb_next(&q, end, &g, &wt2, &l, &x) > 0)
-            if (g == want && wt2 == 2) entry(d, c, time, symbol, x, l);
+            if (g == want && wt2 == 2) entry(d, c, time, symbol, x, l, quiet);
     }
 }
 
@@ -149,6 +153,7 @@ EXPORT void run(driver_t *d, const char *file, const char *security_desc, int32_
             if (stop) break;
         }
     pthread_mutex_lock(&rp_mu);
+    for (uint64_t due; !d->dead && (due = sink_due(d->sink)) > d->now; sink_pump(d->sink)) d->now = due;
     if (!--d->running && d->dead) free_driver(d);
     pthread_mutex_unlock(&rp_mu);
     if (f) fclose(f);

@@ -44,6 +44,7 @@ HIDDEN int sec_info(const uint8_t *p, size_t n, uint32_t *id, char *desc, size_t
 HIDDEN void sink_security(sink_t *s, uint32_t key, const char *desc);
 HIDDEN void sink_md(sink_t *s, uint32_t key, const uint8_t *upd, size_t len);   /* a ChannelUpdate */
 HIDDEN void sink_pump(sink_t *s);                                               /* events due by now */
+HIDDEN uint64_t sink_due(sink_t *s);                                            /* when the next event is due, 0: none */
 HIDDEN void sink_attach(sink_t *s, driver_t *d);   /* d runs the sink's clock; NULL detaches */
 HIDDEN order_t *sink_new(sink_t *s, uint32_t key, uint32_t sec, const char *clordid, const char *desc, int side,
                          double px, int64_t qty, int market, int ioc, const uint8_t *def, size_t deflen, algo_t *algo);

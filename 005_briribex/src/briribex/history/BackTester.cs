@@ -80,6 +80,8 @@ namespace briribex.history
 				else
 					throw new EndOfStreamException();//note this the simplest way to end the loop b/c 1) very unlikely in real stream, 2) can't unsubscribe from within a packet event from IB source. 3) can we honestly expect to have another stream (eg next morning) as a monolithic sequential stream? 3a) maybe but too complex to isolate out the bits where there's not. 4) In this way only the client making the demand can decide those parameters so they are globally well defined at the end of the streamer
 			}, comp);
+			foreach(var analyzer in anal)
+				(analyzer as IDisposable)?.Dispose();
 		}
 
 		private void do_anal(MarketDataIncrementalRefresh md, IEnumerable<IAnalyzer> anal, bool is_before_analysis_time, string debug_fix = null)

@@ -11,7 +11,7 @@ using briribex.api;
 
 namespace briribex.history
 {
-	internal class BookAnalyzer : IAnalyzer
+	internal class BookAnalyzer : IAnalyzer, IDisposable
 	{
 		private class SecData
 		{
@@ -100,6 +100,13 @@ namespace briribex.history
 			final_book.BookSeqNum = dl.n_updates;
 			dl.inc_count();
 			final_book.WriteDelimitedTo(dl.str);
+		}
+
+		/// <summary>Flushes and closes the book files.</summary>
+		public void Dispose()
+		{
+			foreach(var dl in _book_stream_map.Values)
+				dl.str.Dispose();
 		}
 	}
 }
