@@ -1,5 +1,6 @@
 using System;
 using System.Threading;
+using System.Windows.Threading;
 
 namespace pelvario
 {
@@ -16,6 +17,16 @@ namespace pelvario
             var stop = new ManualResetEventSlim();
             new Thread(() => { while (!stop.Wait(Interval)) work(); }) { Name = name, IsBackground = true }.Start();
             return Disposable.Create(stop.Set);
+        }
+
+        /// <summary>
+        /// Runs work on the calling thread's dispatcher, at the given priority and interval, until the
+        /// returned handle is disposed.
+        /// </summary>
+        public static IDisposable Start(string name, Action work, DispatcherPriority priority, TimeSpan interval)
+        {
+            var timer = new DispatcherTimer(interval, priority, (_, _) => work(), Dispatcher.CurrentDispatcher) { Tag = name };
+            return Disposable.Create(timer.Stop);
         }
     }
 }

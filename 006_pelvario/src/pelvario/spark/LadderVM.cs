@@ -174,13 +174,15 @@ namespace pelvario.spark {
 				_observe_order_properties(),
 				bus.subscribe<Activity>(SparkTags.LogActivity).OnDispatcher().Subscribe(status_update),
 				model.orders.OnDispatcher().Subscribe(_on_orders_update),
-				WorkLoop.Start($"Ladder '{security}'", _tick),
+				WorkLoop.Start($"Ladder '{security}'", _tick,
+					Enum.Parse<System.Windows.Threading.DispatcherPriority>(_knobs.priority), TimeSpan.FromMilliseconds(_knobs.interval_ms)),
 				Disposable.Create(() => _on_disposed_impl?.Invoke(true)));
 		}
 
 		#region Members
 
 		static readonly Brush _transparent_status_brush = BRIRIBEXColors.UI.transparent;
+		static readonly briribex.config.LadderKnobs _knobs = pelvario.config.Configuration.get<briribex.config.LadderKnobs>();
 
 		private readonly IBus _bus;
 		private readonly LadderModel _model;
