@@ -65,7 +65,14 @@ namespace briribex.shell
 				   .Subscribe(_show_order_tickets),
 
 				bus.subscribe<uint> (SparkTags.ShowModifyOrderTag).OnDispatcher()
-				   .Subscribe(_show_modify_order)
+				   .Subscribe(_show_modify_order),
+
+				// The order book's cancel and modify go straight to the orders model.
+				bus.subscribe<IEnumerable<uint>> (SparkTags.CancelOrders)
+				   .Subscribe(ids => { foreach (var id in ids) _model.cancel_order(id).ignore(); }),
+
+				bus.subscribe<(uint id, double price, long size)> (SparkTags.UpdateOrder)
+				   .Subscribe(u => _model.update_order(u.id, u.price, u.size).ignore())
 			);
 		}
 
