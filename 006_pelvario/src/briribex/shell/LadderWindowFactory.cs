@@ -70,7 +70,15 @@ namespace briribex.shell {
                 bus.subscribe<SecurityMD>(SparkTags.ShowLadderTag).OnDispatcher().Subscribe(
                     s => show_windows(new[] { s })
                 ),
-                bus.subscribe<IReadOnlyList<SecurityMD>>(SparkTags.ShowLaddersTag).OnDispatcher().Subscribe(show_windows)
+                bus.subscribe<IReadOnlyList<SecurityMD>>(SparkTags.ShowLaddersTag).OnDispatcher().Subscribe(show_windows),
+                // Every seconds_to_recenter the ladders' countdowns start; a countdown that runs out,
+                // or any other recenter request, recenters all ladders at once.
+                Observable.Interval(TimeSpan.FromSeconds(Configuration.get<LadderKnobs>().seconds_to_recenter)).Subscribe(
+                    _ => bus.post(SparkTags.RecenterLadderBegin, DateTime.Now)
+                ),
+                bus.subscribe<SparkTags.Nothing>(SparkTags.RequestRecenterLadder).Subscribe(
+                    _ => bus.post(SparkTags.RecenterLadderNow, DateTime.Now)
+                )
             );
         }
 
