@@ -4,6 +4,7 @@ using System.ComponentModel.Composition;
 using System.IO;
 using System.Linq;
 using System.Media;
+using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Threading.Tasks;
 using System.Windows.Media;
@@ -16,6 +17,7 @@ using briribex.shell.fills;
 using briribex.shell.manual_fills;
 using briribex.shell.orderbook;
 using briribex.shell.pnl;
+using briribex.shell.time_and_sales;
 using briribex.spark;
 using pelvario;
 using pelvario.collections;
@@ -160,17 +162,28 @@ namespace briribex.shell
 	class NotificationService : INotificationService
 	{
 		[ImportingConstructor]
-		public NotificationService( IBus bus, INotifier notifier, OrdersModel orders_model )
+		public NotificationService( IBus bus, INotifier notifier, OrdersModel orders_model, UserSettingsHub settings_hub )
 		{
 			this.notifier = notifier;
 			_activity_notifications = new NotificationProcessor<Activity>( notifier );
 			_order_notifications = new NotificationProcessor<OrderSecurity>( notifier );
 			_trade_notifications = new NotificationProcessor<TradeInfo>( notifier );
 
-			// Both subscriptions are released together by Dispose.
+			// The trades of the linked alerts' securities (any of their criteria) feed the trade
+			// alerts; the saved alerts that are enabled are linked, again whenever they change.
+			var trades = new TimeAndSalesModel( bus, _trade_criteria_subject.Select( cs => new SecurityCriteria( cs.SelectMany( c => c.clauses ) ) ) );
+			var alert_links = new System.Reactive.Disposables.SerialDisposable();
+
+			// The subscriptions are released together by Dispose.
 			_dispose = Disposable.Create(
 				bus.subscribe<Activity>( SparkTags.LogActivity ).Subscribe( _on_activity ),
-				orders_model.on_orders.Subscribe( _on_orders )
+				orders_model.on_orders.Subscribe( _on_orders ),
+				trades,
+				trades.trades.Subscribe( _trade_notifications.process_items ),
+				settings_hub.subscribe_default_settings().Select( s => s.alerts ).DistinctUntilChanged().Subscribe( a =>
+					alert_links.Disposable = Disposable.Create( a.trade_alerts.Where( t => t.is_enabled )
+						.Select( t => link_to_trades( t.predicate.security_criteria, t.predicate.create(), t.sound ) ).ToArray() ) ),
+				alert_links
 			);
 		}
 
