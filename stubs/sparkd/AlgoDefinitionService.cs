@@ -29,6 +29,7 @@ namespace sparkd
         {
             ["title"] = type, ["type"] = "object", ["required"] = new[] { "@type" },
             ["properties"] = new Dictionary<string, object> { ["@type"] = new Dictionary<string, string> { ["const"] = type } },
+            ["algo_requirements"] = new Dictionary<string, bool> { ["native"] = true, ["synthetic"] = true },
         });
 
         public override void dispatch(RequestHeader header, System.IO.Stream request, System.Action<byte[]> on_response) =>

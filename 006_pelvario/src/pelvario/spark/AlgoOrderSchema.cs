@@ -15,7 +15,9 @@ namespace pelvario.spark
     /// for a group of parameters, array for a repeated one, "items" giving the element); "enum"
     /// (with optional "enumNames" to show and "enumDescriptions") makes a choice; "oneOf" or "$ref" makes a child order;
     /// "title", "description", "default", "minimum", "maximum" and "format" describe it. The "@type"
-    /// property names the order type in a definition and is no parameter.
+    /// property names the order type in a definition and is no parameter. The "algo_requirements"
+    /// object holds the order type's api options: "native" and "synthetic" say whether it may be
+    /// sent on exchange (native) and on synthetic securities.
     /// </summary>
     internal class AlgoOrderSchema
     {
@@ -25,6 +27,7 @@ namespace pelvario.spark
             public const string algo_template_name = "@name";
             public const string algo_template_id = "@id";
             public const string legs = "legs";
+            public const string algo_requirements = "algo_requirements";
         }
 
         public interface IField
@@ -152,6 +155,9 @@ namespace pelvario.spark
             description = (string)schema["description"] ?? "";
             abbreviation = OrderTypes.get_metadata(name).KeyBinding;
             root = new GroupField(name, schema, -1, true, false);
+            var requirements = schema[Constants.algo_requirements] as JObject;
+            native_securities_enabled = JsonUtils.get_bool(requirements, "native");
+            synthetic_securities_enabled = JsonUtils.get_bool(requirements, "synthetic");
         }
 
         public string name { get; }
@@ -166,8 +172,8 @@ namespace pelvario.spark
         /// </summary>
         public bool is_outright => OrderTypes.is_outright(name);
         public bool is_multileg => fields.Any(f => f.is_legs_array);
-        public bool native_securities_enabled => true;
-        public bool synthetic_securities_enabled => true;
+        public bool native_securities_enabled { get; }
+        public bool synthetic_securities_enabled { get; }
 
         /// <summary>
         /// A new definition of this order type: only its type, the parameters left to their
