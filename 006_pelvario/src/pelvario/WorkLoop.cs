@@ -5,8 +5,8 @@ using System.Windows.Threading;
 namespace pelvario
 {
     /// <summary>
-    /// A named background thread that runs work again and again, with a short pause between runs,
-    /// until the returned handle is disposed.
+    /// A named background thread, or a timer on the calling thread's dispatcher, that runs work again
+    /// and again, with a short pause between runs, until the returned handle is disposed.
     /// </summary>
     static class WorkLoop
     {
