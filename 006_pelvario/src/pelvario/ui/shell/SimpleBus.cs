@@ -9,7 +9,9 @@ namespace pelvario.ui.shell
 {
     /// <summary>
     /// The shell's in-process publish/subscribe bus: one synchronized subject per tag; a post
-    /// reaches the subscribers of that tag at the time of the post, on the posting thread.
+    /// reaches the subscribers of that tag at the time of the post, on the posting thread. The
+    /// securities map is state, not a command: a later subscriber (a window opened later, the
+    /// callers that await its first value) gets the last map posted.
     /// </summary>
     [Export(typeof(IBus))]
     public class SimpleBus : IBus
@@ -17,7 +19,7 @@ namespace pelvario.ui.shell
         readonly ConcurrentDictionary<object, object> _subjects = new ConcurrentDictionary<object, object>();
 
         ISubject<T> _subject<T>(ITag<T> tag) =>
-            (ISubject<T>)_subjects.GetOrAdd(tag, _ => Subject.Synchronize(new Subject<T>()));
+            (ISubject<T>)_subjects.GetOrAdd(tag, _ => Subject.Synchronize(ReferenceEquals(tag, pelvario.spark.SparkTags.SecuritiesTag) ? new ReplaySubject<T>(1) : (ISubject<T>)new Subject<T>()));
 
         public IObservable<T> subscribe<T>(ITag<T> tag) => _subject(tag).AsObservable();
 
