@@ -36,13 +36,13 @@ namespace briribex.fix
             // Returns an empty string when either marker is missing. The start marker matches its
             // first occurrence anywhere, so a search for "55=" can also hit the tail of a tag such
             // as "155=".
-            int num = source.IndexOf(start, 0);
+            int num = source.IndexOf(start, 0, StringComparison.Ordinal);
             if (num < 0)
             {
                 return string.Empty;
             }
             num += start.Length;
-            int num2 = source.IndexOf(end, num);
+            int num2 = source.IndexOf(end, num, StringComparison.Ordinal);
             if (num2 < 0)
             {
                 return string.Empty;
