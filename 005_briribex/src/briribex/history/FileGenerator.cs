@@ -121,6 +121,7 @@ namespace briribex.history
             if ( !_fs.TryGetValue( file_name , out var file_stream ) )
             {
                 // FileMode.Create truncates an existing file, so each run starts its files fresh.
+                Directory.CreateDirectory( Path.GetDirectoryName( path ) );
                 _fs[ file_name ] = file_stream = File.Open( path , FileMode.Create );
             }
             row.WriteDelimitedTo( file_stream );
