@@ -84,16 +84,16 @@ namespace tests
         public void History()
         {
             var dir = Directory.CreateTempSubdirectory("excel-history-").FullName;
+            using var s3 = new S3();
             try
             {
                 var day = new DateTime(2027, 1, 4, 0, 0, 0, DateTimeKind.Utc);
-                var file = Path.Combine(dir, DataStreamer.bucket, DataDownloader.data_path_no_config_path(day),
-                    DataDownloader.file_name(TickParser.prefix, day, briribex.api.CMEMics.Cme, "ES", briribex.api.SecurityType.Future));
-                Directory.CreateDirectory(Path.GetDirectoryName(file));
-                using (var gz = new GZipStream(File.Create(file), CompressionLevel.Fastest))
+                var file = new MemoryStream();
+                using (var gz = new GZipStream(file, CompressionLevel.Fastest, true))
                     foreach (var (minute, mantissa, size, side) in new[] { (1, 450000L, 2L, AggressorSide.Buy), (2, 450050L, 2L, AggressorSide.Sell), (6, 450100L, 1L, AggressorSide.Buy) })
                         new HistoryRow { TransactTime = day.AddMinutes(minute).ToTimestamp(), SecurityDesc = "ESH7",
                             Trade = new TradeMessage { Mantissa = mantissa, Exponent = -2, Size = size, AggressorSide = side } }.WriteDelimitedTo(gz);
+                new DataUploader(DataStreamer.bucket).upload_s3(new DataDownloader(TickParser.prefix, DataStreamer.bucket).key(day, briribex.api.CMEMics.Cme, "ES", briribex.api.SecurityType.Future), file).Wait();
                 Configuration.initialize_for_test(File.ReadAllText(sparkd.client_conf) + $"\n[briribex.config.System]\ndata_path 8 = \"{dir}\"\n");
                 using var context = new ServiceContext();
                 var server = new HistoricalDataServiceServer(context);

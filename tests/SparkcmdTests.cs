@@ -3,11 +3,14 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.IO.Compression;
+using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using briribex.api;
 using briribex.api.orderman;
+using briribex.history;
 using NUnit.Framework;
 
 namespace tests
@@ -234,6 +237,26 @@ namespace tests
             Process.Start("kill", new[] { "-INT", c.pid.ToString() }).WaitForExit();
             Assert.That(c.exit(), Is.EqualTo(0));
             Assert.That(c.output, Does.Contain("Web Api data bridge stopped"));
+        }
+
+        /// <summary>A replay of two recorded ES trades exported with --upload_to_aws into the S3 stand-in, read back and parsed.</summary>
+        [Test]
+        public void history_export_uploads_to_s3()
+        {
+            using var s3 = new S3();
+            var mbo = new MemoryStream();
+            using (var w = new StreamWriter(new GZipStream(mbo, CompressionLevel.Fastest, true)))
+                foreach (var (seq, px, qty) in new[] { (7, 475025, 3), (8, 475050, 2) })
+                    w.Write($"8=FIX.4.4\u00019=120\u000135=X\u000134={seq}\u000152=20240102-13:45:3{seq}.123\u000160=20240102-13:45:3{seq}.123\u000175=20240102\u0001268=1\u0001"
+                        + $"279=0\u0001269=2\u000148=1001\u000155=ESH4\u0001270={px}\u0001271={qty}\u000110=000\u0001\n");
+            new DataUploader(DataStreamer.bucket).upload_s3("2024/01/02/MBO_20240102_Cme_ES_Future.gz", mbo).Wait();
+            var conf = Path.Combine(dir, "history.conf");
+            File.WriteAllText(conf, $"[briribex.config.System]\ndata_path 8 = \"{dir}\"\n[briribex.config.CmeSymbolMics]\ncme_mic 1 = {{ key 1 = \"ES\" value 2 = 1 }}\n");
+            var (code, output) = run("history --replaystart 2024-01-02 --replayend 2024-01-03 --replaysymbol ES --post_process_file_type Trade --upload_to_aws", conf: conf);
+            Assert.That(code, Is.EqualTo(0), output);
+            using var parser = new TickParser(new DataDownloader(TickParser.prefix, DataStreamer.bucket).download("2024/01/02/TICK2_20240102_Cme_ES_Future").Result);
+            var trades = parser.next<HistoryRow>().Select(r => (r.Item1.SecurityDesc, r.Item1.Trade.Mantissa * Math.Pow(10, r.Item1.Trade.Exponent), r.Item1.Trade.Size));
+            Assert.AreEqual(new[] { ("ESH4", 475025.0, 3L), ("ESH4", 475050.0, 2L) }, trades.ToArray(), output);
         }
     }
 }

@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.IO.Compression;
+using System.Net;
 using System.Threading.Tasks;
+using Amazon.S3;
 using briribex.api;
 using pelvario.config;
 
@@ -10,8 +12,10 @@ namespace briribex.history
     /// <summary>
     /// The market data bucket ("cme-briribex-datamine") holds one file per kind (MBO: FIX lines, TICK2:
     /// delimited HistoryRows), day, mic, symbol and security type, keyed
-    /// "yyyy/MM/dd/KIND_yyyyMMdd_MIC_SYMBOL_TYPE.gz". A bucket is the directory of its name under the
-    /// configured data path; keys are paths inside it.
+    /// "yyyy/MM/dd/KIND_yyyyMMdd_MIC_SYMBOL_TYPE.gz", in S3. The client takes its endpoint, region and
+    /// credentials from the AWS SDK's own settings (AWS_ENDPOINT_URL_S3, AWS_REGION, AWS_ACCESS_KEY_ID,
+    /// AWS_SECRET_ACCESS_KEY or ~/.aws), with path-style addressing so that an endpoint such as
+    /// http://127.0.0.1:4568 (stubs/s3) works.
     /// </summary>
     class DataDownloader
     {
@@ -36,17 +40,27 @@ namespace briribex.history
         public string key(DateTime dt, CMEMics mic, string sym, SecurityType sectype)
             => data_path_no_config_path(dt) + file_name(_prefix, dt, mic, sym, sectype);
 
-        public string path(string key) => Path.Combine(config_data_path ?? "", _bucket, key);
+        public static AmazonS3Client client() => new AmazonS3Client(new AmazonS3Config { ForcePathStyle = true });
+
+        public bool exists(string key)
+        {
+            try { using (var s3 = client()) s3.GetObjectMetadataAsync(_bucket, key).GetAwaiter().GetResult(); return true; }
+            catch (AmazonS3Exception e) when (e.StatusCode == HttpStatusCode.NotFound) { return false; }
+        }
 
         /// <summary>The object as a stream, unzipped when its key ends with .gz.</summary>
-        public Task<Stream> download(string key)
+        public async Task<Stream> download(string key)
         {
-            Stream s = File.OpenRead(path(key));
-            return Task.FromResult(key.EndsWith(".gz") ? new GZipStream(s, CompressionMode.Decompress) : s);
+            var s = new MemoryStream();
+            using (var s3 = client())
+            using (var o = await s3.GetObjectAsync(_bucket, key))
+                await o.ResponseStream.CopyToAsync(s);
+            s.Position = 0;
+            return key.EndsWith(".gz") ? new GZipStream(s, CompressionMode.Decompress) : s;
         }
     }
 
-    /// <summary>Puts objects into a bucket of the data path (see DataDownloader).</summary>
+    /// <summary>Puts objects into an S3 bucket (see DataDownloader).</summary>
     class DataUploader
     {
         public readonly string bucket_name;
@@ -56,10 +70,10 @@ namespace briribex.history
         /// <summary>Stores the whole stream (from its start) under the key.</summary>
         public async Task upload_s3(string key, Stream data)
         {
-            var p = new DataDownloader(null, bucket_name).path(key);
-            Directory.CreateDirectory(Path.GetDirectoryName(p));
             data.Position = 0;
-            using (var f = File.Create(p)) await data.CopyToAsync(f);
+            // One signed body, not aws-chunked: the stand-in (stubs/s3) would store the chunk framing as data.
+            using (var s3 = DataDownloader.client())
+                await s3.PutObjectAsync(new Amazon.S3.Model.PutObjectRequest { BucketName = bucket_name, Key = key, InputStream = data, AutoCloseStream = false, UseChunkEncoding = false });
         }
     }
 }

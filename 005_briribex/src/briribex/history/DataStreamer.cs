@@ -39,7 +39,7 @@ namespace briribex.history
                     foreach (var m in mics)
                     {
                         var key = dl.key(day, m, query.Symbol, query.SecurityType);
-                        if (!File.Exists(dl.path(key))) continue;
+                        if (!dl.exists(key)) continue;
                         var data = new MemoryStream();
                         using (var s = dl.download(key).GetAwaiter().GetResult()) s.CopyTo(data);
                         data.Position = 0;
