@@ -11,6 +11,7 @@ using pelvario.spark;
 
 namespace briribex.shell
 {
+	[Export(typeof(IInitializable))]
 	class ReleaseNotesParade : IInitializable, IDelayLoad
 	{
 		public int priority => int.MaxValue;
