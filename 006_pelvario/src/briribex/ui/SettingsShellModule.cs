@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel.Composition;
 using System.Collections.Generic;
 using System.IO;
+using System.Reactive.Linq;
 using System.Threading.Tasks;
 using Dispose = System.IDisposable;
 
@@ -70,7 +71,11 @@ namespace briribex.ui
 					var vm = new GlobalAlertsVM();
 					vm.load_from(settings_hub.current.alerts);
 					vm.request_commit += () => settings_hub.save_default(settings_hub.current.with(alerts: vm.create())).ignore();
-					new GlobalAlertsDialog { DataContext = vm }.Show();
+					// The alerts' security list follows the shell's securities while the dialog is open.
+					var securities = bus.subscribe<IReadOnlyDictionary<uint, SecurityMD>>(SparkTags.SecuritiesTag).OnDispatcher().Subscribe(m => vm.security_map = m);
+					var dialog = new GlobalAlertsDialog { DataContext = vm };
+					dialog.Closed += (s, e) => securities.Dispose();
+					dialog.Show();
 				}));
 
 			_bus = bus;

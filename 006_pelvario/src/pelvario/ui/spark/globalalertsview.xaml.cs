@@ -1,6 +1,8 @@
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
+using pelvario.spark;
 using pelvario.ui.controls;
 using pelvario.ui.converters;
 using pelvario.ui.utilities;
@@ -37,5 +39,14 @@ namespace pelvario.ui.spark {
 				_                                                   => t.ToString().camel_to_title_case(),
 			}
 		);
+
+		/// <summary>
+		/// The alert's security as the key the security list selects by (the first key of the
+		/// criteria); a chosen key gives the criteria of that one security, and no choice (the
+		/// list not holding it) leaves the criteria as they are.
+		/// </summary>
+		public static readonly IValueConverter SecurityKeyConverter = ValueConverter.create(
+			(object c) => (c as SecurityCriteria)?.clauses?.FirstOrDefault()?.security_keys.FirstOrDefault(),
+			(uint? key) => key == null ? Binding.DoNothing : SecurityCriteria.from_keys(new[] { key.Value }));
 	}
 }
