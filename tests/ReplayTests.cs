@@ -88,17 +88,17 @@ namespace tests
             }
         }
 
-        /// <summary>A back test's default analyzer (BookAnalyzer) over an MBO (FIX) recording: one book file per security.</summary>
+        /// <summary>A back test's default analyzer (BookAnalyzer) over an MBO (FIX) recording in the bucket (the S3 stand-in): one book file per security.</summary>
         [Test]
         public void BackTestWritesBooks()
         {
-            var file = Path.Combine(dir, DataStreamer.bucket, DataDownloader.data_path_no_config_path(t0),
-                DataDownloader.file_name(MBOParser.prefix, t0, CMEMics.Cme, "ES", SecurityType.Future));
-            Directory.CreateDirectory(Path.GetDirectoryName(file));
-            using (var w = new StreamWriter(new GZipStream(File.Create(file), CompressionLevel.Fastest)))
+            using var s3 = new S3();
+            var file = new MemoryStream();
+            using (var w = new StreamWriter(new GZipStream(file, CompressionLevel.Fastest, true)))
                 w.WriteLine("8=FIX.4.4\u00019=0\u000135=X\u000134=1\u000152=20200901-13:30:00.000\u00015799=10000000\u0001268=4"
                     + "\u0001279=0\u0001269=0\u000155=ESU0\u0001270=3200\u0001271=5\u00011023=1\u0001279=0\u0001269=1\u000155=ESU0\u0001270=3200.25\u0001271=5\u00011023=1"
                     + "\u0001279=0\u0001269=0\u000155=ESZ0\u0001270=3190\u0001271=3\u00011023=1\u0001279=0\u0001269=1\u000155=ESZ0\u0001270=3190.5\u0001271=3\u00011023=1\u000110=000\u0001");
+            new DataUploader(DataStreamer.bucket).upload_s3(new DataDownloader(MBOParser.prefix, DataStreamer.bucket).key(t0, CMEMics.Cme, "ES", SecurityType.Future), file).Wait();
             var o = new HistoricalDataOptions { replaystart = "2020-09-01 13:00", algo_type = "books" };   // no such class: BookAnalyzer
             new BackTester().replay(t0.AddMinutes(-30), t0.AddMinutes(30), "ES", SecurityType.Future, o).GetAwaiter().GetResult();
 
