@@ -30,8 +30,12 @@ namespace briribex.api.core
 
         public override void Dispose()
         {
-            ApiNativeMethods.api_client_destroy(_client);
-            _client = IntPtr.Zero;
+            // under the lock the native calls take, so none of them runs on a destroyed client
+            lock (_keepalive_cache)
+            {
+                ApiNativeMethods.api_client_destroy(_client);
+                _client = IntPtr.Zero;
+            }
         }
 
         public override unsafe Task<Result<Response>> send<Request, Response>(int method_id, Request request)
@@ -47,7 +51,9 @@ namespace briribex.api.core
             };
             var request_bytes = ApiUtils.serialize<Request>(header, request);
 
-            var tcs = new TaskCompletionSource<Result<Response>>();
+            // Continuations run off the bus's delivery thread, so an awaiting caller that then
+            // blocks cannot hold up later replies.
+            var tcs = new TaskCompletionSource<Result<Response>>(TaskCreationOptions.RunContinuationsAsynchronously);
             // A non-zero header code becomes an error result and the body is ignored; TrySetResult
             // tolerates a second invocation.
             ApiNativeMethods.raw_pb_callback raw_callback = (rbuffer, rlength, _) =>
@@ -73,13 +79,13 @@ namespace briribex.api.core
             lock (_keepalive_cache)
             {
                 _keepalive_cache.Add(id, raw_callback);
-            }
 
-            // After Dispose the handle is zero and nothing is sent, so the returned task never
-            // completes and the cache entry stays.
-            if (_client != IntPtr.Zero)
-            {
-                ApiNativeMethods.api_client_send(_client, request_bytes, request_bytes.Length, raw_callback, IntPtr.Zero);
+                // After Dispose the handle is zero and nothing is sent, so the returned task never
+                // completes and the cache entry stays.
+                if (_client != IntPtr.Zero)
+                {
+                    ApiNativeMethods.api_client_send(_client, request_bytes, request_bytes.Length, raw_callback, IntPtr.Zero);
+                }
             }
 
             GC.KeepAlive(raw_callback);
@@ -143,7 +149,8 @@ namespace briribex.api.core
                     {
                         tcs.TrySetResult(true); // only need 1 update to know we are good
                     };
-                    temp_subscription = ApiNativeMethods.api_client_subscribe(_client, method, qualifier, temp_subscription_callback, IntPtr.Zero);
+                    lock (_keepalive_cache)
+                        temp_subscription = _client == IntPtr.Zero ? IntPtr.Zero : ApiNativeMethods.api_client_subscribe(_client, method, qualifier, temp_subscription_callback, IntPtr.Zero);
 
                     // Waits with no timeout; if the stream never produces an update, this
                     // subscribe never finishes.
@@ -259,7 +266,10 @@ namespace briribex.api.core
                 }
             };
 
-            var subscription = ApiNativeMethods.api_client_subscribe(_client, method, qualifier, raw_callback, IntPtr.Zero);
+            // After Dispose (this runs after an awaited access check) the handle is zero and nothing is subscribed.
+            IntPtr subscription;
+            lock (_keepalive_cache)
+                subscription = _client == IntPtr.Zero ? IntPtr.Zero : ApiNativeMethods.api_client_subscribe(_client, method, qualifier, raw_callback, IntPtr.Zero);
 
             var disp = FinalizeableAnonymousDisposable.Create(disposing =>
             {
