@@ -71,6 +71,7 @@ static void *run(void *arg)
         job_t *j = b->qh;
         if (!j) { pthread_cond_wait(&b->cv, &b->mu); continue; }
         if (!(b->qh = j->next)) b->qt = NULL;
+        b->cur = j;
         pthread_mutex_unlock(&b->mu);
         switch (j->kind) {
         case J_RPC: {
@@ -96,8 +97,9 @@ static void *run(void *arg)
         case J_FREE_SUB: free_sub(j->sub); break;
         case J_CLOSE: close(j->peer->fd); free(j->peer); break;
         }
-        free(j->data); free(j);
         pthread_mutex_lock(&b->mu);
+        b->cur = NULL;
+        free(j->data); free(j);
     }
     for (job_t *j = b->qh, *next; j; j = next) {   /* stopped: release what the queue still holds */
         next = j->next;
@@ -323,11 +325,12 @@ EXPORT void *api_client_create(bus_t *b, const char *type, const char *qual)
     return c;
 }
 
-/* responses still due to this client are dropped, never called */
+/* responses still due to this client are dropped, never called; a reply being delivered finishes without it */
 EXPORT void api_client_destroy(client_t *c)
 {
     if (!c) return;
     pthread_mutex_lock(&c->bus->mu);
+    if (c->bus->cur && c->bus->cur->client == c) c->bus->cur->client = NULL;
     for (call_t *k = c->bus->calls; k; k = k->next)
         if (k->client == c) { k->client = NULL; k->cb = NULL; }
     for (job_t *j = c->bus->qh; j; j = j->next)

@@ -68,7 +68,7 @@ typedef struct job job_t;
 
 struct bus {
     pthread_mutex_t mu; pthread_cond_t cv; pthread_t thread; int stop, done;
-    job_t *qh, *qt;
+    job_t *qh, *qt, *cur;   /* cur: the job the delivery thread runs now */
     server_t *servers; sub_t *subs; stream_t *streams; call_t *calls; route_t *routes; peer_t *peers, *parent;
     uint32_t next_id;
     int listen_fd, my_port, parent_port, reconnect_secs, parent_tried; uint32_t max_msg; char parent_host[256];
