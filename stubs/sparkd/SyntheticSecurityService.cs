@@ -31,6 +31,18 @@ namespace sparkd
                 synthetic.Subscribable = true;
                 if (synthetic.Symbol == "") synthetic.Symbol = legs[0].Security.Symbol;
                 if (synthetic.Exchange == Venue.Unset) synthetic.Exchange = legs[0].Security.Exchange;
+                // the exchange data of its venue, as the venue's other securities carry: a new exchange id, its name as description
+                var id = 900000 + _store.securities.Count + 1;
+                var name = synthetic.Synthetic.Name;
+                if (synthetic.ExchangeDataCase == Security.ExchangeDataOneofCase.None)
+                    switch (synthetic.Exchange)
+                    {
+                        case Venue.Glbx: synthetic.Glbx = new GLBXExchangeData { ExchangeId = (ulong)id, SecurityDesc = name }; break;
+                        case Venue.Ice: case Venue.Simice: synthetic.Ice = new ICEExchangeData { ExchangeId = id, SecurityDesc = name }; break;
+                        case Venue.Quarevia: synthetic.Quarevia = new QUAREVIAExchangeData { ExchangeId = id, SecurityDesc = name }; break;
+                        case Venue.Cboe: synthetic.Cboe = new CBOEExchangeData { ExchangeId = id, SecurityDesc = name }; break;
+                        case Venue.Cboecfe: synthetic.Cfe = new CBOECFEExchangeData { ExchangeId = id, SecurityDesc = name }; break;
+                    }
                 synthetic.ContractSpec ??= new ContractSpecification { Tick = legs.Min(l => Store.tick(l.Security)), CashPerPoint = legs[0].Security.ContractSpec?.CashPerPoint ?? 1, PriceMultiplier = 1 };
                 synthetic.Synthetic.Legs.Clear();
                 synthetic.Synthetic.Legs.AddRange(legs);
