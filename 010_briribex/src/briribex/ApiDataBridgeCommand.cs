@@ -40,8 +40,10 @@ namespace briribex
       var quit = new System.Threading.ManualResetEvent(false);
       System.Console.CancelKeyPress += (sender, e) => { e.Cancel = true; quit.Set(); };
       var bridge = history.WebApiDataBridgeInstance.instance;
+      bridge.start();
       _log.info(" Web Api data bridge started");
       quit.WaitOne();
+      bridge.Dispose();
       _log.info(" Web Api data bridge stopped");
       return 0;
     }

@@ -29,6 +29,8 @@ namespace briribex.history
             _directory_name = directory_name;
             _log = new LoggerContext(Log.ADBridge, "UpdateUtils", null);
             _quarevia_symbol_list = quarevia_symbol_list;
+            // each vendor symbol (a contract, as the bridge maps them) has its own folder of bars
+            _quarevia_contracts = quarevia_symbol_list.ToDictionary(s => s, s => new List<string> { s });
             _token = token;
         }
 
@@ -58,7 +60,7 @@ namespace briribex.history
                         List<HistoryTimeBar> new_data = await ApiUtils.time_bar_all_requests(quarevia_symbol, b_unit, _from, _to);
 
                         // An empty name means no file exists for this symbol yet, so a new file is
-                        // created under the first symbol in the list.
+                        // created in its symbol's folder, where get_file_name looks.
                         if (string.IsNullOrEmpty(current_time_bars_csv))
                         {
                             var end_time_bars_csv = check_for_bar_gaps(quarevia_symbol + "_" + b_unit, new_data, b_unit);
@@ -67,7 +69,7 @@ namespace briribex.history
                                 string file_name_begin_with_date = parse_timestamp(new_data[0]);
                                 string file_name_end_with_date = parse_timestamp(new_data[new_data.Count - 1]);
 
-                                string _file_name = _directory_name + "/" + _quarevia_symbol_list[0] + "/" + _quarevia_symbol_list[0] + "_" +
+                                string _file_name = _directory_name + "/" + contract.Key + "/" + contract.Key + "_" +
                                                    quarevia_symbol + "_" + file_name_begin_with_date + "_" + file_name_end_with_date + ".csv";
 
                                 HistoricalData.write_csv(_file_name, end_time_bars_csv);

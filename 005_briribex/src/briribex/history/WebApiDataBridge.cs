@@ -102,6 +102,33 @@ namespace briribex.history
             _persistence_service = _ctx.locate<PersistenceService>("history");
         }
 
+        /// <summary>
+        /// Subscribes to the securities; on their first update (off the delivery thread) maps the configured symbols to
+        /// vendor symbols and writes their time bars, then again at every sync period of the bridge's web api client.
+        /// </summary>
+        public void start()
+        {
+            var started = 0;
+            _subscription = _mds.subscribei_securities().Subscribe(u =>
+            {
+                lock (_all_securities)
+                {
+                    foreach (var sec in u.all) _all_securities[sec.ToString()] = sec;
+                }
+
+                if (Interlocked.Exchange(ref started, 1) == 1) return;
+                Task.Run(() =>
+                {
+                    convert_spark_to_quarevia_symbols();
+                    _log.info($" Symbols: {string.Join(", ", _spark_to_quarevia_map.Select(m => m.Key + " -> " + m.Value))}");
+                    scheduled_actions(_cancel_token_source.Token);
+                    _timer = new System.Timers.Timer(Configuration.get<config.QUAREVIABridge.WebApiClient>().sync_period_sec * 1000.0);
+                    _timer.Elapsed += (sender, e) => scheduled_actions(_cancel_token_source.Token);
+                    _timer.Start();
+                });
+            });
+        }
+
         ~WebApiDataBridge()
         {
             dispose(false);
