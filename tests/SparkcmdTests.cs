@@ -75,15 +75,15 @@ namespace tests
         {
             s = new Sparkd();
             dir = Directory.CreateTempSubdirectory("sparkcmd-").FullName;
-            // one ESM7 (key 2) order resting on each side, for mbo and orderstress
+            // one ESM7 (key 2) order resting on each side, for mbo and orderstress; a ZNH7 (key 5) trade, for apidatabridge
             var ctx = BusTests.node(s.port);
             Assert.That(ctx.login("admin", "admin").Result.success, s.output);
             var orders = ctx.locate<OrderService>();
-            foreach (var (side, price) in new[] { (Side.Buy, 4500.0), (Side.Sell, 4501.0) })
+            foreach (var (key, side, price) in new[] { (2u, Side.Buy, 4500.0), (2u, Side.Sell, 4501.0), (5u, Side.Buy, 110.5), (5u, Side.Sell, 110.5) })
                 Assert.That(orders.create_order(new Create
                 {
                     Price = price, Quantity = 3,
-                    NewOrder = new OrderDefinition { SecurityKey = 2, Side = side, AccountId = 1, Algo = "{ \"@type\": \"Limit\" }" },
+                    NewOrder = new OrderDefinition { SecurityKey = key, Side = side, AccountId = 1, Algo = "{ \"@type\": \"Limit\" }" },
                 }).ErrorCode, Is.EqualTo(OrderError.Ok));
             briribex.api.core.ApiNativeMethods.api_destroy_quickbus(ctx.zalsator);
         }
@@ -126,6 +126,13 @@ namespace tests
             using var c = new Sparkcmd(s, "tail -m MarketDataService.securities");
             c.wait_for("ESH7-ESM7");
             Assert.That(c.output, Does.Contain("added: [ESH7, ESM7"));
+        }
+
+        [Test]
+        public void tail_with_a_login_prints_the_securities_stream()
+        {
+            using var c = new Sparkcmd(s, "tail -m MarketDataService.securities -u admin -p admin");
+            c.wait_for("added: [ESH7, ESM7");
         }
 
         [Test]
@@ -227,13 +234,21 @@ namespace tests
         }
 
         [Test]
-        public void apidatabridge_runs_until_sigint()
+        public void apidatabridge_writes_the_time_bars_until_sigint()
         {
-            using var c = new Sparkcmd(s, "apidatabridge -n user -p pass");
-            c.wait_for("Web Api data bridge started");
+            var conf = Path.Combine(dir, "bridge.conf");
+            File.WriteAllText(conf, File.ReadAllText(s.client_conf) + $"\n[briribex.config.System]\ndata_path 8 = \"{dir}/bridge/\"\n"
+                + "[briribex.config.system_symbols.SymbolLists]\nlist 1 = { key 1 = \"GLBX_All\" symbol 2 = \"ZN\" }\n");
+            using var c = new Sparkcmd(s, "apidatabridge -n user -p pass", conf: conf);
+            // the minute bar of the ZNH7 trade, in the file of ZN's vendor symbol ZNH7 (its log goes to <data_path>/logging/log)
+            var bars = Path.Combine(dir, "bridge", "WebAPI", "ZNH7");
+            string text = "";
+            for (var until = DateTime.UtcNow.AddSeconds(20); !text.EndsWith("\n") && DateTime.UtcNow < until; Thread.Sleep(200))
+                foreach (var f in Directory.Exists(bars) ? Directory.GetFiles(bars, "ZNH7_ZNH7_*.csv") : new string[0]) text = File.ReadAllText(f);
+            Assert.That(text, Does.StartWith("110.5 110.5 110.5 110.5 3 "));
             Process.Start("kill", new[] { "-INT", c.pid.ToString() }).WaitForExit();
             Assert.That(c.exit(), Is.EqualTo(0));
-            Assert.That(c.output, Does.Contain("Web Api data bridge stopped"));
+            Assert.That(File.ReadAllText(Path.Combine(dir, "bridge", "logging", "log")), Does.Contain("Web Api data bridge stopped"));
         }
     }
 }
