@@ -4,7 +4,6 @@ using System;
 using System.Linq;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
-using System.Runtime.InteropServices;
 using briribex.api;
 using briribex.api.admin;
 using NUnit.Framework;
@@ -14,14 +13,10 @@ namespace tests
 {
     public class ShellLoginTests
     {
-        /// <summary>The native environment, where OpenSSL reads SSL_CERT_FILE (Environment.SetEnvironmentVariable does not reach it).</summary>
-        [DllImport("libc")] static extern int setenv(string name, string value, int overwrite);
-
         [Test]
         public void shell_logs_in_through_the_gateway_and_calls_and_subscribes_there()
         {
             using var s = new Sparkd();
-            setenv("SSL_CERT_FILE", s.certificate, 1);
             var url = $"wss://127.0.0.1:{s.gateway_port}";
 
             var denied = LoginModel.instance.do_login(url, "testuser", null, "wrong").Result;

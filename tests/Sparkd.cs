@@ -1,13 +1,16 @@
 // For job tests (not a test itself): runs the back-end stand-in bin/sparkd on a free loopback port for the life of
 // the object. The sparkd conf and the client conf are copies of stubs/sparkd/sparkd.conf and client.conf in a
 // temporary folder with that port; a client joins with `-ConfigServer <client_conf>`. Its gateway listens on another
-// free port (gateway_port) with its certificate in that folder (certificate). Dispose kills sparkd.
+// free port (gateway_port) with the certificate every test sparkd shares (certificate), which this process trusts from
+// its start (SSL_CERT_FILE). Dispose kills sparkd.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 using System.Threading;
 
@@ -17,12 +20,19 @@ namespace tests
     {
         public readonly int port;
         public readonly int gateway_port;
-        public readonly string certificate;
+        public static readonly string certificate = Path.Combine(Path.GetTempPath(), "sparkd-tests-gateway.pem");
         public readonly string client_conf;
         public readonly string root;
         readonly string _dir;
         readonly Process _process;
         readonly List<string> _output = new List<string>();
+
+        /// <summary>OpenSSL reads SSL_CERT_FILE from the native environment. setenv is not safe beside other threads, so it is
+        /// set once, as this assembly loads, before any test has started a thread.</summary>
+        [ModuleInitializer]
+        internal static void trust_the_gateway() => setenv("SSL_CERT_FILE", certificate, 1);
+
+        [DllImport("libc")] static extern int setenv(string name, string value, int overwrite);
 
         public Sparkd(int timeout_seconds = 30)
         {
@@ -37,7 +47,6 @@ namespace tests
             probe.Stop();
             gateway_probe.Stop();
             _dir = Directory.CreateTempSubdirectory("sparkd-").FullName;
-            certificate = Path.Combine(_dir, "gateway.pem");
             string conf(string name)
             {
                 var text = Regex.Replace(File.ReadAllText(Path.Combine(root, "stubs", "sparkd", name)), @"^(\s*(my_port|parent_port|port)\s+\d+\s*=\s*)\d+",

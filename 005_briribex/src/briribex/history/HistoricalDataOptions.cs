@@ -30,7 +30,7 @@ namespace briribex.history
         [Option("skip_preanalysis", Default = false, HelpText = "Analyze the data before replaystart too")]
         public bool skip_preanalysis { get; set; }
 
-        [Option("algo_type", HelpText = "Analyzer class run over the replay (briribex.history.X), or sniper")]
+        [Option("algo_type", Default = "", HelpText = "Analyzer class run over the replay (briribex.history.X), or sniper; none: the book analyzer")]
         public string algo_type { get; set; }
 
         [Option("algo_security", HelpText = "Security the analyzer looks at")]
