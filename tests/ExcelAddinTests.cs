@@ -86,6 +86,7 @@ namespace tests
         {
             var dir = Directory.CreateTempSubdirectory("excel-history-").FullName;
             using var s3 = new S3();
+            ServiceContext context = null;
             try
             {
                 var day = new DateTime(2027, 1, 4, 0, 0, 0, DateTimeKind.Utc);
@@ -96,8 +97,10 @@ namespace tests
                             Trade = new TradeMessage { Mantissa = mantissa, Exponent = -2, Size = size, AggressorSide = side } }.WriteDelimitedTo(gz);
                 new DataUploader(DataStreamer.bucket).upload_s3(new DataDownloader(TickParser.prefix, DataStreamer.bucket).key(day, briribex.api.CMEMics.Cme, "ES", briribex.api.SecurityType.Future), file).Wait();
                 Configuration.initialize_for_test(File.ReadAllText(sparkd.client_conf) + $"\n[briribex.config.System]\ndata_path 8 = \"{dir}\"\n");
-                using var context = new ServiceContext();
-                var server = new HistoricalDataServiceServer(context);
+                // the server on a bus of its own linked to sparkd, taken down before sparkd stops (a bus that outlives its parent
+                // would go on retrying it for the rest of the run)
+                context = BusTests.node(sparkd.port);
+                using var server = new HistoricalDataServiceServer(context);
 
                 var o = excel("spark_historicaldataservice_get_trading_slices", "{\"exchange\":\"VENUE_GLBX\",\"symbol\":\"ES\",\"securityType\":\"SECURITYTYPE_FUTURE\"," +
                     "\"securityDesc\":\"ESH7\",\"begin\":\"2027-01-04T00:00:00Z\",\"end\":\"2027-01-05T00:00:00Z\",\"dT\":\"300s\"}", "TRUE", "TRUE");
@@ -109,6 +112,7 @@ namespace tests
             }
             finally
             {
+                if (context != null) ApiNativeMethods.api_destroy_quickbus(context.zalsator);
                 Configuration.initialize_for_test("");
                 Directory.Delete(dir, true);
             }
