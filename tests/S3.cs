@@ -4,8 +4,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 
 namespace tests
 {
@@ -16,12 +14,8 @@ namespace tests
 
         public S3()
         {
-            var root = AppContext.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "briribex.slnx"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            var root = Sparkd.repository();
+            var port = Sparkd.free_ports(1)[0];
             _dir = Directory.CreateTempSubdirectory("s3-").FullName;
             _process = Process.Start(new ProcessStartInfo("node", new[] { "start.js", _dir, port.ToString() })
             {

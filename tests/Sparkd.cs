@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
@@ -34,18 +35,29 @@ namespace tests
 
         [DllImport("libc")] static extern int setenv(string name, string value, int overwrite);
 
+        /// <summary>The repository's folder (the one holding briribex.slnx), above the tests' output.</summary>
+        internal static string repository()
+        {
+            var root = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "briribex.slnx"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
+            return root;
+        }
+
+        /// <summary>Loopback ports free now, all different.</summary>
+        internal static int[] free_ports(int count)
+        {
+            var probes = Enumerable.Range(0, count).Select(_ => new TcpListener(IPAddress.Loopback, 0)).ToList();
+            probes.ForEach(p => p.Start());
+            var ports = probes.Select(p => ((IPEndPoint)p.LocalEndpoint).Port).ToArray();
+            probes.ForEach(p => p.Stop());
+            return ports;
+        }
+
         public Sparkd(int timeout_seconds = 30)
         {
-            root = AppContext.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "briribex.slnx"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            var gateway_probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            gateway_probe.Start();
-            port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            gateway_port = ((IPEndPoint)gateway_probe.LocalEndpoint).Port;
-            probe.Stop();
-            gateway_probe.Stop();
+            root = repository();
+            var ports = free_ports(2);
+            (port, gateway_port) = (ports[0], ports[1]);
             _dir = Directory.CreateTempSubdirectory("sparkd-").FullName;
             string conf(string name)
             {
