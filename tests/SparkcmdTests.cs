@@ -1,6 +1,7 @@
 // The sparkcmd verbs run as a user runs them (bin/sparkcmd -ConfigServer <client conf> <verb> ...) against one sparkd.
 // The verbs that read keys (password, ESC) run in a pseudo-terminal through util-linux `script`.
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
@@ -10,8 +11,11 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using briribex.api;
 using briribex.api.orderman;
+using briribex.api.persistence;
 using briribex.history;
 using NUnit.Framework;
+using pelvario.persist;
+using pelvario.ui.shell;
 
 namespace tests
 {
@@ -232,8 +236,13 @@ namespace tests
         [Test]
         public void settingsmanager_lists_the_users_and_their_workspaces()
         {
+            // a workspace of testuser (id 2), stored as the shell stores it (WorkspacesModel through UserUISettings)
+            var ctx = BusTests.node(s.port);
+            var ws = new WorkspaceDefinition { windows = new List<WindowState> { new WindowState { owner = "briribex.shell.LadderWindowFactory" } } };
+            new UserUISettings(2, ctx.locate<PersistenceService>("settings")).set("workspace", "morning", ws).Wait();
+            briribex.api.core.ApiNativeMethods.api_destroy_quickbus(ctx.zalsator);
             using var c = new Sparkcmd(s, "settingsmanager", pty: true);
-            c.wait_for("testuser").write("1").wait_for("Workspace Descriptions");
+            c.wait_for("testuser").write("1").wait_for("Workspace Descriptions").wait_for(" - 1 windows - ");
         }
 
         [Test]
