@@ -201,14 +201,14 @@ namespace briribex.shell.manual_fills
             var adds = new List<(briribex.api.position.ManualFill mf, long key)>();
             foreach (var row in rows)
             {
-                // Dirty rows go out as updates. Clean placeholders go out as adds.
-                if (row.is_dirty)
-                {
-                    updates.Add(row.to_man_fill());
-                }
-                else if (row.placeholder_key.HasValue)
+                // Placeholders go out as adds, edited or not. Other dirty rows go out as updates.
+                if (row.placeholder_key.HasValue)
                 {
                     adds.Add((row.to_man_fill(), row.placeholder_key.Value));
+                }
+                else if (row.is_dirty)
+                {
+                    updates.Add(row.to_man_fill());
                 }
             }
             if (updates.Count > 0)
