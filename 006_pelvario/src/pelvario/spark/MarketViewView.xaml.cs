@@ -6,7 +6,7 @@ namespace pelvario.spark
 {
     /// <summary>
     /// The market view: one grid over MarketViewVM's columns and rows. Header clicks and row
-    /// selection go to the view model.
+    /// selection go to the view model, which also takes the current row.
     /// </summary>
     internal partial class MarketViewView : UserControl
     {
@@ -16,7 +16,13 @@ namespace pelvario.spark
 
             _grid.Sorting += (s, e) => (DataContext as IHandleGridSorting)?.on_sorting(s, e);
             _grid.AddHandler(Selector.SelectionChangedEvent, new SelectionChangedEventHandler((s, e) =>
-                (DataContext as IHandleRowSelection)?.row_selection_changed(e)));
+            {
+                if (DataContext is MarketViewVM vm)
+                {
+                    ((IHandleRowSelection)vm).row_selection_changed(e);
+                    vm.current_row = (e.OriginalSource as Selector)?.SelectedItem as MarketViewVM.Row;
+                }
+            }));
         }
     }
 
