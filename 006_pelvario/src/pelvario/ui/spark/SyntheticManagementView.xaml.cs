@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 using pelvario.ui.controls;
 using pelvario.ui.extensions;
 using pelvario.ui.converters;
@@ -20,6 +21,14 @@ namespace pelvario.ui.spark
 		public SyntheticManagementView()
 		{
 			InitializeComponent();
+
+			// Header clicks sort through the view model; the selected row is its current row.
+			_grid.Sorting += (s, e) => (DataContext as IHandleGridSorting)?.on_sorting(s, e);
+			_grid.AddHandler(Selector.SelectionChangedEvent, new SelectionChangedEventHandler((s, e) =>
+			{
+				if (DataContext is SyntheticManagementDialogVM vm)
+					vm.current_row = (e.OriginalSource as Selector)?.SelectedItem as SyntheticManagementDialogVM.Row;
+			}));
 		}
 
 		/// <summary>
