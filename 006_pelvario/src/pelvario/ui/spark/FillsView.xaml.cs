@@ -14,6 +14,7 @@ internal partial class FillsView : UserControl {
 
     public FillsView() {
         InitializeComponent();
+        _grid.Sorting += (s, e) => (DataContext as IHandleGridSorting)?.on_sorting(s, e);
     }
 
     /// <summary>
