@@ -23,5 +23,11 @@ namespace pelvario.spark
         /// </summary>
         public const double MinZoomFactor = .5;
         public const double MaxZoomFactor = 1.5;
+        /// <summary>
+        /// The parameters of the cancel buttons (markup cannot name the nested enum).
+        /// </summary>
+        public const LadderModel.CancelType CancelAll = LadderModel.CancelType.All;
+        public const LadderModel.CancelType CancelBids = LadderModel.CancelType.Bids;
+        public const LadderModel.CancelType CancelAsks = LadderModel.CancelType.Asks;
     }
 }
