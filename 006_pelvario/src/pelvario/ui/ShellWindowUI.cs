@@ -8,7 +8,16 @@ namespace pelvario.ui
     /// </summary>
     public class ShellWindowUI
     {
-        public ShellWindowUI(UIElement content) => Content = content;
+        /// <summary>
+        /// Key-downs in the content go to its DataContext when that is an IKeyListener (the ladder's
+        /// space and algo hotkeys), on whichever window and thread the content is hosted.
+        /// </summary>
+        public ShellWindowUI(UIElement content)
+        {
+            Content = content;
+            if (content is FrameworkElement fe)
+                fe.KeyDown += (s, e) => (fe.DataContext as IKeyListener)?.key_down(e);
+        }
 
         public ShellWindowUI(HandleRef hwnd_content) => HWNDContent = hwnd_content;
 
