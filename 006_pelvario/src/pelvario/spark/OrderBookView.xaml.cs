@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 using briribex.api.orderman;
 using briribex.utils;
 using pelvario.ui;
@@ -117,6 +118,17 @@ namespace pelvario.spark
             InitializeComponent(); 
  
             DataContext = vm; 
+
+            // The grid's row selection goes to the view model, current row first, so the selection
+            // change (its event, the custom state) sees the new current row.
+            orders_grid.AddHandler(Selector.SelectionChangedEvent, new SelectionChangedEventHandler((s, e) =>
+            {
+                if (e.OriginalSource is DIYGridRowsPresenter rows)
+                {
+                    vm.current_row = rows.SelectedItem as OrderBookRowVM;
+                    vm.row_selection_changed(e);
+                }
+            }));
                  
             // The ScrollViewer inside the grid's rows presenter exists only after the grid is
             // loaded, so this waits for Loaded first. If the presenter or ScrollViewer is not
