@@ -311,6 +311,7 @@ namespace pelvario.spark {
                                   revert_cmd.RaiseCanExecuteChanged();
                               }),
                               _selected_params_mon.subscribe_security_plurality().Subscribe(plur => security_plurality = plur),
+                              _selected_params_mon.subscribe_algos().Subscribe(order_mod_vm.on_algos),
 
                               _current_row.Subscribe(tuple => _on_selected_row_change(tuple.Item2)),
 
