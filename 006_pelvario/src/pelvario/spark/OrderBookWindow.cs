@@ -1,7 +1,11 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reactive.Linq;
 using System.Windows;
 using System.Windows.Media;
 using briribex.api;
+using briribex.api.orderman;
 using briribex.shell;
 using briribex.shell.orderbook;
 using briribex.spark;
@@ -40,7 +44,14 @@ namespace pelvario.spark
             _vm.load_from(state);
             _menu_display_vm.load_from(state.menu_display);
             _view = new OrderBookView(_vm);
-            _commands = new List<SparkCommand> { _menu_display_vm.spark_cmd };
+            // Modify opens the order modification dialog on the current row's order.
+            var current_order_key = Observable.FromEvent<OrderRecordImmutable?>(h => _vm.selected_order_changed += h, h => _vm.selected_order_changed -= h)
+                                              .Select(_ => _vm.current_row?.order_key);
+            _commands = new List<SparkCommand>
+            {
+                SparkCommands.ShowModifyOrder.complete(current_order_key, key => key.HasValue, key => key.GetValueOrDefault()),
+                _menu_display_vm.spark_cmd
+            };
         }
 
         public override string window_type => window_type_name;
@@ -59,6 +70,7 @@ namespace pelvario.spark
 
         public override void Dispose()
         {
+            _commands.OfType<IDisposable>().DisposeAll();
             _vm.Dispose();
             _settings_manager.Dispose();
         }
