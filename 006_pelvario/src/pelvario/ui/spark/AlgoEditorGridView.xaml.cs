@@ -60,6 +60,9 @@ namespace pelvario.ui.spark
 			// The group description belongs to the view source, so it is applied again to every
 			// view created after AlgoRoots changes.
 			AlgoRootsViewSource.GroupDescriptions.Add(new PropertyGroupDescription(nameof(IAlgoVM.group)));
+			// A binding whose source is the view source shows its current view, a new one whenever
+			// AlgoRoots changes.
+			_algo_roots.SetBinding(ItemsControl.ItemsSourceProperty, new Binding { Source = AlgoRootsViewSource });
 		}
 
 		/// <summary>
