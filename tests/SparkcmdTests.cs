@@ -11,6 +11,8 @@ using System.Threading;
 using briribex.api;
 using briribex.api.orderman;
 using briribex.history;
+using MongoDB.Bson;
+using MongoDB.Driver;
 using NUnit.Framework;
 
 namespace tests
@@ -64,6 +66,30 @@ namespace tests
         public void Dispose()
         {
             if (!_p.HasExited) _p.Kill(true);
+            _p.Dispose();
+        }
+    }
+
+    /// <summary>The MongoDB stand-in bin/mongod-stub on a free loopback port with one user, for the life of the object.</summary>
+    sealed class Mongod : IDisposable
+    {
+        public readonly int port = Sparkd.free_ports(1)[0];
+        readonly Process _p;
+
+        public Mongod(string user, string password)
+        {
+            _p = Process.Start(new ProcessStartInfo(Path.Combine(Sparkd.repository(), "bin", "mongod-stub"), new[] { port.ToString(), user, password }) { RedirectStandardOutput = true });
+            var line = _p.StandardOutput.ReadLineAsync();
+            if (!line.Wait(30000) || line.Result?.StartsWith("mongod-stub: listening") != true)
+            {
+                Dispose();
+                throw new InvalidOperationException($"bin/mongod-stub did not come up on port {port}");
+            }
+        }
+
+        public void Dispose()
+        {
+            if (!_p.HasExited) { _p.Kill(); _p.WaitForExit(5000); }
             _p.Dispose();
         }
     }
@@ -272,6 +298,43 @@ namespace tests
             using var parser = new TickParser(new DataDownloader(TickParser.prefix, DataStreamer.bucket).download("2024/01/02/TICK2_20240102_Cme_ES_Future").Result);
             var trades = parser.next<HistoryRow>().Select(r => (r.Item1.SecurityDesc, r.Item1.Trade.Mantissa * Math.Pow(10, r.Item1.Trade.Exponent), r.Item1.Trade.Size));
             Assert.AreEqual(new[] { ("ESH4", 475025.0, 3L), ("ESH4", 475050.0, 2L) }, trades.ToArray(), output);
+        }
+
+        /// <summary>A replay of a recorded ES bid, offer and two trades exported with --post_process_db into the MongoDB stand-in,
+        /// its rows and indexes read back with the driver; a wrong password is refused.</summary>
+        [Test]
+        public void history_export_writes_to_mongodb()
+        {
+            using var s3 = new S3();
+            using var mongod = new Mongod("mongo", "secret");
+            var mbo = new MemoryStream();
+            using (var w = new StreamWriter(new GZipStream(mbo, CompressionLevel.Fastest, true)))
+                foreach (var (seq, type, px, qty) in new[] { (5, 0, 475000, 4), (6, 1, 475075, 5), (7, 2, 475025, 3), (8, 2, 475050, 2) })
+                    w.Write($"8=FIX.4.4\u00019=120\u000135=X\u000134={seq}\u000152=20240102-13:45:3{seq}.123\u000160=20240102-13:45:3{seq}.123\u000175=20240102\u00015799=10000000\u0001"
+                        + $"268=1\u0001279=0\u0001269={type}\u000148=1001\u000155=ESH4\u0001270={px}\u0001271={qty}\u0001{(type < 2 ? "1023=1\u0001" : "")}10=000\u0001\n");
+            new DataUploader(DataStreamer.bucket).upload_s3("2024/01/02/MBO_20240102_Cme_ES_Future.gz", mbo).Wait();
+            var conf = Path.Combine(dir, "mongo.conf");
+            File.WriteAllText(conf, $"[briribex.config.System]\ndata_path 8 = \"{dir}\"\n[briribex.config.CmeSymbolMics]\ncme_mic 1 = {{ key 1 = \"ES\" value 2 = 1 }}\n");
+            (int, string) export(string pass) => run("history --replaystart 2024-01-02 --replayend 2024-01-03 --replaysymbol ES --post_process_db history "
+                + $"--post_process_db_host 127.0.0.1 --post_process_db_port {mongod.port} --post_process_db_user mongo --post_process_db_pass {pass}", conf: conf);
+            var (code, output) = export("secret");
+            Assert.That(code, Is.EqualTo(0), output);
+            Assert.That(output, Does.Contain("creating indices ESH4_history"));
+
+            var table = new MongoClient($"mongodb://mongo:secret@127.0.0.1:{mongod.port}/admin").GetDatabase("history").GetCollection<BsonDocument>("ESH4_history");
+            var rows = table.Find(FilterDefinition<BsonDocument>.Empty).ToList();
+            Assert.AreEqual(new[] { 5, 6, 7, 8 }, rows.Select(r => r["MsgSeqNum"].ToInt32()).ToArray());
+            Assert.That(rows.All(r => r["SecurityDesc"] == "ESH4"));
+            Assert.AreEqual(new DateTime(2024, 1, 2, 13, 45, 37, 123, DateTimeKind.Utc), rows[2]["sending_time"].ToUniversalTime());
+            var top = rows[1]["TopBook"];
+            Assert.AreEqual((475000L, 4L, 475075L, 5L), (top["Bid"]["Mantissa"].ToInt64(), top["Bid"]["Size"].ToInt64(), top["Ask"]["Mantissa"].ToInt64(), top["Ask"]["Size"].ToInt64()));
+            var trades = table.Find(new BsonDocument("MdEntry.MdEntryType", (int)MDEntryType.Trade)).ToList().Select(r => (r["Trade"]["Mantissa"].ToInt64(), r["Trade"]["Size"].ToInt64()));
+            Assert.AreEqual(new[] { (475025L, 3L), (475050L, 2L) }, trades.ToArray());
+            Assert.AreEqual(new[] { "_id_", "sending_time_1", "transact_time_1", "trade_date_1" }, table.Indexes.List().ToList().Select(i => i["name"].AsString).ToArray());
+
+            (code, output) = export("wrong");
+            Assert.That(code, Is.Not.EqualTo(0));
+            Assert.That(output, Does.Contain("MongoAuthenticationException").And.Contain("Authentication failed."));
         }
     }
 }
