@@ -289,19 +289,27 @@ namespace tests
             Assert.That(File.ReadAllText(Path.Combine(dir, "bridge", "logging", "log")), Does.Contain("Web Api data bridge stopped"));
         }
 
+        /// <summary>A day's recording of ESH4 entries (sequence number, MDEntryType, price, size) as FIX lines, put in the S3
+        /// stand-in as its MBO object; returns a conf that replays it (data_path, ES's mic).</summary>
+        string record_es(params (int seq, int type, int px, int qty)[] entries)
+        {
+            var mbo = new MemoryStream();
+            using (var w = new StreamWriter(new GZipStream(mbo, CompressionLevel.Fastest, true)))
+                foreach (var (seq, type, px, qty) in entries)
+                    w.Write($"8=FIX.4.4\u00019=120\u000135=X\u000134={seq}\u000152=20240102-13:45:3{seq}.123\u000160=20240102-13:45:3{seq}.123\u000175=20240102\u00015799=10000000\u0001"
+                        + $"268=1\u0001279=0\u0001269={type}\u000148=1001\u000155=ESH4\u0001270={px}\u0001271={qty}\u0001{(type < 2 ? "1023=1\u0001" : "")}10=000\u0001\n");
+            new DataUploader(DataStreamer.bucket).upload_s3("2024/01/02/MBO_20240102_Cme_ES_Future.gz", mbo).Wait();
+            var conf = Path.Combine(dir, "history.conf");
+            File.WriteAllText(conf, $"[briribex.config.System]\ndata_path 8 = \"{dir}\"\n[briribex.config.CmeSymbolMics]\ncme_mic 1 = {{ key 1 = \"ES\" value 2 = 1 }}\n");
+            return conf;
+        }
+
         /// <summary>A replay of two recorded ES trades exported with --upload_to_aws into the S3 stand-in, read back and parsed.</summary>
         [Test]
         public void history_export_uploads_to_s3()
         {
             using var s3 = new S3();
-            var mbo = new MemoryStream();
-            using (var w = new StreamWriter(new GZipStream(mbo, CompressionLevel.Fastest, true)))
-                foreach (var (seq, px, qty) in new[] { (7, 475025, 3), (8, 475050, 2) })
-                    w.Write($"8=FIX.4.4\u00019=120\u000135=X\u000134={seq}\u000152=20240102-13:45:3{seq}.123\u000160=20240102-13:45:3{seq}.123\u000175=20240102\u0001268=1\u0001"
-                        + $"279=0\u0001269=2\u000148=1001\u000155=ESH4\u0001270={px}\u0001271={qty}\u000110=000\u0001\n");
-            new DataUploader(DataStreamer.bucket).upload_s3("2024/01/02/MBO_20240102_Cme_ES_Future.gz", mbo).Wait();
-            var conf = Path.Combine(dir, "history.conf");
-            File.WriteAllText(conf, $"[briribex.config.System]\ndata_path 8 = \"{dir}\"\n[briribex.config.CmeSymbolMics]\ncme_mic 1 = {{ key 1 = \"ES\" value 2 = 1 }}\n");
+            var conf = record_es((7, 2, 475025, 3), (8, 2, 475050, 2));
             var (code, output) = run("history --replaystart 2024-01-02 --replayend 2024-01-03 --replaysymbol ES --post_process_file_type Trade --upload_to_aws", conf: conf);
             Assert.That(code, Is.EqualTo(0), output);
             using var parser = new TickParser(new DataDownloader(TickParser.prefix, DataStreamer.bucket).download("2024/01/02/TICK2_20240102_Cme_ES_Future").Result);
@@ -316,14 +324,7 @@ namespace tests
         {
             using var s3 = new S3();
             using var mongod = new Mongod("mongo", "secret");
-            var mbo = new MemoryStream();
-            using (var w = new StreamWriter(new GZipStream(mbo, CompressionLevel.Fastest, true)))
-                foreach (var (seq, type, px, qty) in new[] { (5, 0, 475000, 4), (6, 1, 475075, 5), (7, 2, 475025, 3), (8, 2, 475050, 2) })
-                    w.Write($"8=FIX.4.4\u00019=120\u000135=X\u000134={seq}\u000152=20240102-13:45:3{seq}.123\u000160=20240102-13:45:3{seq}.123\u000175=20240102\u00015799=10000000\u0001"
-                        + $"268=1\u0001279=0\u0001269={type}\u000148=1001\u000155=ESH4\u0001270={px}\u0001271={qty}\u0001{(type < 2 ? "1023=1\u0001" : "")}10=000\u0001\n");
-            new DataUploader(DataStreamer.bucket).upload_s3("2024/01/02/MBO_20240102_Cme_ES_Future.gz", mbo).Wait();
-            var conf = Path.Combine(dir, "mongo.conf");
-            File.WriteAllText(conf, $"[briribex.config.System]\ndata_path 8 = \"{dir}\"\n[briribex.config.CmeSymbolMics]\ncme_mic 1 = {{ key 1 = \"ES\" value 2 = 1 }}\n");
+            var conf = record_es((5, 0, 475000, 4), (6, 1, 475075, 5), (7, 2, 475025, 3), (8, 2, 475050, 2));
             (int, string) export(string pass) => run("history --replaystart 2024-01-02 --replayend 2024-01-03 --replaysymbol ES --post_process_db history "
                 + $"--post_process_db_host 127.0.0.1 --post_process_db_port {mongod.port} --post_process_db_user mongo --post_process_db_pass {pass}", conf: conf);
             var (code, output) = export("secret");
