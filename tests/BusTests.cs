@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
+using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using briribex.api;
 using briribex.api.core;
@@ -32,7 +33,11 @@ namespace tests
         class Shout : ShoutServiceBase
         {
             public Shout(ServiceContext c) : base(c) { }
-            public override Task<ShoutResponse> upper(ShoutRequest r) => Task.FromResult(new ShoutResponse { MSG = r.Msg.ToUpperInvariant() });
+            public override async Task<ShoutResponse> upper(ShoutRequest r)
+            {
+                await Task.Delay(200);   // a reply that comes later
+                return new ShoutResponse { MSG = r.Msg.ToUpperInvariant() };
+            }
         }
 
         class Hello : HelloServiceBase
@@ -56,6 +61,20 @@ namespace tests
         {
             using var server = new Shout(ctx);
             Assert.That(ctx.locate<ShoutService>().upper(new ShoutRequest { Msg = "hi there" }).MSG, Is.EqualTo("HI THERE"));
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        static Task<Result<ShoutResponse>> call_from_a_dropped_client(ServiceContext c) => c.locate<ShoutService>().upper_async(new ShoutRequest { Msg = "late" });
+
+        /// <summary>The reply's callback outlives a client that nothing refers to, through a collection.</summary>
+        [Test]
+        public void rpc_reply_reaches_a_dropped_client()
+        {
+            using var server = new Shout(ctx);
+            var reply = call_from_a_dropped_client(ctx);
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Assert.That(reply.Result.value.MSG, Is.EqualTo("LATE"));
         }
 
         [Test]

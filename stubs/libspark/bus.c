@@ -99,6 +99,7 @@ static void *run(void *arg)
         }
         pthread_mutex_lock(&b->mu);
         b->cur = NULL;
+        pthread_cond_broadcast(&b->cv);   /* an unsubscribe may wait for this job's callback */
         free(j->data); free(j);
     }
     for (job_t *j = b->qh, *next; j; j = next) {   /* stopped: release what the queue still holds */
@@ -383,9 +384,13 @@ EXPORT void *api_client_subscribe(client_t *cl, const char *method, const char *
 EXPORT void api_client_unsubscribe(client_t *cl, sub_t *s)
 {
     if (!s) return;
-    pthread_mutex_lock(&s->bus->mu);
+    bus_t *b = s->bus;
+    pthread_mutex_lock(&b->mu);
     sp_kill_sub(s);
-    pthread_mutex_unlock(&s->bus->mu);
+    /* once this returns the callback is not called: its caller may let it go */
+    while (!pthread_equal(pthread_self(), b->thread) && !b->stop && b->cur && b->cur->kind == J_EVENT && b->cur->sub == s)
+        pthread_cond_wait(&b->cv, &b->mu);
+    pthread_mutex_unlock(&b->mu);
 }
 
 EXPORT void api_client_log_error(const char *msg) { sp_log(L_ERROR, "%s", msg ? msg : ""); }

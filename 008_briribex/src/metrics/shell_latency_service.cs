@@ -132,6 +132,7 @@ protected struct ClockPublisher
         return new ApiNativeMethods.StreamUpdate
         {
             type = is_change ? ApiNativeMethods.ChangeType.CHANGE : ApiNativeMethods.ChangeType.SNAPSHOT,
+            key = clock_key(item),
             buffer_len = value_buffer.Length,
             buffer = buffer_handle.AddrOfPinnedObject()
         };
@@ -188,6 +189,7 @@ protected struct ClockPublisher
                         to_send[idx++] = new ApiNativeMethods.StreamUpdate
                         {
                             type = ApiNativeMethods.ChangeType.REMOVE,
+                            key = remove_key,
                             buffer_len = 0
                         };
                     }

@@ -15,11 +15,12 @@ namespace briribex.api.core
     internal class QuickbusClientChannel : ClientChannel
     {
         private IntPtr _client;
-        private int _req_id = 0;
+        private static int _req_id = 0;
         // Zalsator libraries have a bug where they immediately call the raw response callback
         // if the client is destroyed before receiving the response. This means we have to
-        // make sure that our FFI callback outlives the request/response.
-        private Dictionary<int, ApiNativeMethods.raw_pb_callback> _keepalive_cache = new Dictionary<int, ApiNativeMethods.raw_pb_callback>();
+        // make sure that our FFI callback outlives the request/response, and the channel too: the
+        // cache is shared, so a channel nothing refers to any more still gets its replies.
+        private static Dictionary<int, ApiNativeMethods.raw_pb_callback> _keepalive_cache = new Dictionary<int, ApiNativeMethods.raw_pb_callback>();
 
         public QuickbusClientChannel(ServiceContext context, string type_name, string qualifier)
             : base(context)
