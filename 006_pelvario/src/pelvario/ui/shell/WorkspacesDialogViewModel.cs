@@ -129,8 +129,9 @@ namespace pelvario.ui.shell
                         if (result == BRIRIBEXMessageBoxButtons.Yes)
                         {
                             // An overwrite keeps the workspace's existing private or shared
-                            // visibility.
-                            _work_model.save_workspace(selected_workspace.Name, ispublic: selected_workspace.Definition.is_shared);
+                            // visibility; a shared name loses its moniker, which save_workspace
+                            // adds again.
+                            _work_model.save_workspace(selected_workspace.Name.Replace(WorkspacesModel.SHARED_MONIKER, string.Empty), ispublic: selected_workspace.Definition.is_shared);
 
                             _clear_error_state();
                         }
