@@ -138,7 +138,7 @@ namespace pelvario.spark
             {
                 if (!orders_grid.try_find_descendent_of_type(out DIYGridRowsPresenter rows)) return;
                 if (!r.include_children) { rows.UnselectAll(); return; }
-                foreach (var row in r.items) rows.SelectedItems.Add(row);
+                rows.select_rows(r.items);
             };
             vm.request_selection += select_rows;
             vm.SubscribeDisposed(Disposable.Create(() => vm.request_selection -= select_rows));

@@ -43,6 +43,11 @@ namespace pelvario.ui.controls
         public event GroupItemSelectionPivotEventHandler GroupItemSelectionPivot;
 
         /// <summary>
+        /// Selects exactly these rows, in one selection change.
+        /// </summary>
+        public void select_rows(IEnumerable rows) => SetSelectedItems(rows);
+
+        /// <summary>
         /// A click on a group header asks the listeners whether the group pivots the selection.
         /// </summary>
         protected override void OnPreviewMouseLeftButtonDown(System.Windows.Input.MouseButtonEventArgs e)
