@@ -31,7 +31,13 @@ namespace tests
             Assert.That(data.success && data.value.Accounts.Any(a => a.Name == "HOUSE"), data.error_message);
             var tick = admin.subscribei_admin_data().FirstAsync().Timeout(TimeSpan.FromSeconds(10)).ToTask().Result;
             Assert.That(tick.added.Single().Users.Select(u => u.Name), Is.EquivalentTo(new[] { "admin", "testuser" }));
+
+            // A subscription ended after its session's logout sends its unsubscribe on the disposed socket, which fails quietly.
+            var first = new System.Threading.Tasks.TaskCompletionSource();
+            var open = admin.subscribei_admin_data().Subscribe(_ => first.TrySetResult());
+            Assert.That(first.Task.Wait(10000));
             session.Dispose();
+            Assert.DoesNotThrow(open.Dispose);
         }
     }
 }

@@ -405,7 +405,10 @@ public override T locate<T>(string qualifier = "")
 	public Task send_message<T>(T msg, CancellationToken? ctok = null) where T : IMessage
 	{
 		var buffer = msg.ToByteArray();
-		return _client.SendAsync(new ArraySegment<byte>(buffer), WebSocketMessageType.Binary, true, ctok ?? CancellationToken.None);
+		// A socket disposed with this context fails the send through its task, as a closed one
+		// does, so an unsubscribe after a logout does not throw.
+		try { return _client.SendAsync(new ArraySegment<byte>(buffer), WebSocketMessageType.Binary, true, ctok ?? CancellationToken.None); }
+		catch (ObjectDisposedException e) { return Task.FromException(e); }
 	}
 		
 	protected override void _init()
