@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reactive.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using briribex.api;
 using briribex.api.orderman;
@@ -150,6 +151,30 @@ namespace pelvario.spark
             : this()
         {
             DataContext = vm;
+
+            // As in OrderBookView: the selection goes to the view model, current row first, and a
+            // header click to its sorting.
+            _grid.AddHandler(Selector.SelectionChangedEvent, new SelectionChangedEventHandler((s, e) =>
+            {
+                if (e.OriginalSource is DIYGridRowsPresenter rows)
+                {
+                    vm.current_row = rows.SelectedItem as OrderBookRowVM;
+                    vm.row_selection_changed(e);
+                }
+            }));
+            _grid.Sorting += (s, e) => (DataContext as IHandleGridSorting)?.on_sorting(s, e);
+
+            // The Check column's Select / Unselect All: OrderBookVM hands the box's state as the
+            // flag, so checked selects the given rows and unchecked clears the selection; either
+            // change reaches row_selection_changed above.
+            Action<(System.Collections.IEnumerable items, bool include_children)> select_rows = r =>
+            {
+                if (!_grid.try_find_descendent_of_type(out DIYGridRowsPresenter rows)) return;
+                if (!r.include_children) { rows.UnselectAll(); return; }
+                rows.select_rows(r.items);
+            };
+            vm.request_selection += select_rows;
+            vm.SubscribeDisposed(Disposable.Create(() => vm.request_selection -= select_rows));
         }
     }
 

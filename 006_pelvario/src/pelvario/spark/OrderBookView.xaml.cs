@@ -130,18 +130,6 @@ namespace pelvario.spark
                 }
             }));
             orders_grid.Sorting += (s, e) => (DataContext as IHandleGridSorting)?.on_sorting(s, e);
-
-            // The header's Select / Unselect All: OrderBookVM hands the box's state as the flag, so
-            // checked selects the given rows and unchecked clears the selection; either change
-            // reaches row_selection_changed above.
-            Action<(System.Collections.IEnumerable items, bool include_children)> select_rows = r =>
-            {
-                if (!orders_grid.try_find_descendent_of_type(out DIYGridRowsPresenter rows)) return;
-                if (!r.include_children) { rows.UnselectAll(); return; }
-                rows.select_rows(r.items);
-            };
-            vm.request_selection += select_rows;
-            vm.SubscribeDisposed(Disposable.Create(() => vm.request_selection -= select_rows));
                  
             // The ScrollViewer inside the grid's rows presenter exists only after the grid is
             // loaded, so this waits for Loaded first. If the presenter or ScrollViewer is not
