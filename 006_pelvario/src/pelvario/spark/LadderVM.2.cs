@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reactive.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using briribex.api;
 using briribex.api.orderman;
@@ -152,17 +151,7 @@ namespace pelvario.spark
         {
             DataContext = vm;
 
-            // As in OrderBookView: the selection goes to the view model, current row first, and a
-            // header click to its sorting.
-            _grid.AddHandler(Selector.SelectionChangedEvent, new SelectionChangedEventHandler((s, e) =>
-            {
-                if (e.OriginalSource is DIYGridRowsPresenter rows)
-                {
-                    vm.current_row = rows.SelectedItem as OrderBookRowVM;
-                    vm.row_selection_changed(e);
-                }
-            }));
-            _grid.Sorting += (s, e) => (DataContext as IHandleGridSorting)?.on_sorting(s, e);
+            OrderBookView.join_grid(_grid, vm);
 
             // The Check column's Select / Unselect All: OrderBookVM hands the box's state as the
             // flag, so checked selects the given rows and unchecked clears the selection; either

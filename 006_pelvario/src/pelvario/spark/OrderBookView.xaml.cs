@@ -119,17 +119,7 @@ namespace pelvario.spark
  
             DataContext = vm; 
 
-            // The grid's row selection goes to the view model, current row first, so the selection
-            // change (its event, the custom state) sees the new current row.
-            orders_grid.AddHandler(Selector.SelectionChangedEvent, new SelectionChangedEventHandler((s, e) =>
-            {
-                if (e.OriginalSource is DIYGridRowsPresenter rows)
-                {
-                    vm.current_row = rows.SelectedItem as OrderBookRowVM;
-                    vm.row_selection_changed(e);
-                }
-            }));
-            orders_grid.Sorting += (s, e) => (DataContext as IHandleGridSorting)?.on_sorting(s, e);
+            join_grid(orders_grid, vm);
                  
             // The ScrollViewer inside the grid's rows presenter exists only after the grid is
             // loaded, so this waits for Loaded first. If the presenter or ScrollViewer is not
@@ -259,6 +249,24 @@ namespace pelvario.spark
 
                                    return Disposable.Create(() => vm.selected_order_changed -= center_ladder_on_current_order);
                                }));
+        }
+
+        /// <summary>
+        /// The grid's row selection goes to the view model, current row first, so the selection
+        /// change (its event, the custom state) sees the new current row; a header click goes to
+        /// its sorting. The mini order book joins its grid the same way.
+        /// </summary>
+        internal static void join_grid(DIYGrid grid, OrderBookVM vm)
+        {
+            grid.AddHandler(Selector.SelectionChangedEvent, new SelectionChangedEventHandler((s, e) =>
+            {
+                if (e.OriginalSource is DIYGridRowsPresenter rows)
+                {
+                    vm.current_row = rows.SelectedItem as OrderBookRowVM;
+                    vm.row_selection_changed(e);
+                }
+            }));
+            grid.Sorting += vm.on_sorting;
         }
 
         /// <summary>
