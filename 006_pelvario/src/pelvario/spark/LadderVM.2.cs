@@ -153,14 +153,18 @@ namespace pelvario.spark
 
             OrderBookView.join_grid(_grid, vm);
 
-            // The Check column's Select / Unselect All: OrderBookVM hands the box's state as the
-            // flag, so checked selects the given rows and unchecked clears the selection; either
-            // change reaches row_selection_changed above.
+            // The view model asks for rows to be added to the grid's selection (flag true) or taken
+            // out of it: one row for its own Check cell, Update or Commit, every row for Select /
+            // Unselect All. The grid changes in one selection change, which reaches
+            // row_selection_changed above; a request the grid already matches (one that
+            // row_selection_changed itself made) changes nothing.
             Action<(System.Collections.IEnumerable items, bool include_children)> select_rows = r =>
             {
                 if (!_grid.try_find_descendent_of_type(out DIYGridRowsPresenter rows)) return;
-                if (!r.include_children) { rows.UnselectAll(); return; }
-                rows.select_rows(r.items);
+                var now  = rows.SelectedItems.Cast<object>().ToList();
+                var want = (r.include_children ? now.Union(r.items.Cast<object>()) : now.Except(r.items.Cast<object>())).ToList();
+                // want only adds to or only takes from now, so the same count is the same rows.
+                if (want.Count != now.Count) rows.select_rows(want);
             };
             vm.request_selection += select_rows;
             vm.SubscribeDisposed(Disposable.Create(() => vm.request_selection -= select_rows));

@@ -247,9 +247,12 @@ namespace pelvario.spark {
 
 
             // Rows are built from each pair, linked to parents by parent_key, keyed by order_key
-            // and sorted by the columns' current sort.
+            // and sorted by the columns' current sort. A row's own selection change (its Check
+            // cell, Update, Commit) asks the view to select or deselect that row in the grid.
             _row_collection = new OperableHierarchicalCollection<OrderBookRowVM, OrderSecurityRootPair, uint>(
-                pair => new OrderBookRowVM(this, pair, rows_are_initially_expanded, _ => { }),
+                pair => { OrderBookRowVM row = null;
+                          return row = new OrderBookRowVM(this, pair, rows_are_initially_expanded,
+                                                          selected => request_selection?.Invoke((new[] { row }, selected))); },
                 pair => pair.order.parent_key,
                 pair => pair.order.order_key,
                 _columns.get_sorting_data().comparer,

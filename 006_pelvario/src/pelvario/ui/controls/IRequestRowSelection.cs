@@ -6,7 +6,8 @@ namespace pelvario.ui.controls
     internal interface IRequestRowSelection
     {
         /// <summary>
-        /// include_children asks to select the children of the given items as well.
+        /// Asks the view to add the given items to its selection (include_children true) or to
+        /// take them out of it (false); the rest of the selection stays.
         /// </summary>
         event Action<(IEnumerable items, bool include_children)> request_selection;
     }
