@@ -52,8 +52,8 @@ namespace Alphanum {
                 return 0;
             }
 
-            int thisMarker = 0, thisNumericChunk = 0;
-            int thatMarker = 0, thatNumericChunk = 0;
+            int thisMarker = 0;
+            int thatMarker = 0;
 
             while ((thisMarker < s1.Length) || (thatMarker < s2.Length)) {
                 // When all runs so far are equal, the string that runs out first sorts first, so
@@ -92,18 +92,16 @@ namespace Alphanum {
                 int result = 0;
                 // If both chunks contain numeric characters, sort them numerically
                 if (char.IsDigit(thisChunk[0]) && char.IsDigit(thatChunk[0])) {
-                    // Convert.ToInt32 throws an OverflowException on digit runs above
-                    // int.MaxValue, so a run of eleven or more digits fails. Leading zeros are
+                    // Digit runs of any length compare by value: the shorter run is smaller,
+                    // equal lengths compare digit by digit. Leading zeros are
                     // dropped, so "007" equals "7".
-                    thisNumericChunk = Convert.ToInt32(thisChunk.ToString());
-                    thatNumericChunk = Convert.ToInt32(thatChunk.ToString());
+                    string thisDigits = thisChunk.ToString().TrimStart('0');
+                    string thatDigits = thatChunk.ToString().TrimStart('0');
 
-                    if (thisNumericChunk < thatNumericChunk) {
-                        result = -1;
-                    }
-
-                    if (thisNumericChunk > thatNumericChunk) {
-                        result = 1;
+                    if (thisDigits.Length != thatDigits.Length) {
+                        result = thisDigits.Length < thatDigits.Length ? -1 : 1;
+                    } else {
+                        result = Math.Sign(string.CompareOrdinal(thisDigits, thatDigits));
                     }
                 } else {
                     // Culture-sensitive string comparison for non-digit runs.
