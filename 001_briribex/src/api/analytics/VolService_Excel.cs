@@ -22,10 +22,10 @@ namespace briribex.api.analytics
     {
         private static readonly object _lock = new object();
         /// <summary>
-        /// Located on first use only. A failure inside the factory surfaces when Value is first
-        /// read, inside the caller's try block.
+        /// Located on first use. A failure inside the factory surfaces when Value is read, inside
+        /// the caller's try block, and is not kept: the next read locates again.
         /// </summary>
-        private static readonly Lazy<VolService> _service = new Lazy<VolService>(() => Locator.locate<VolService>(""));
+        private static readonly Lazy<VolService> _service = new Lazy<VolService>(() => Locator.locate<VolService>(""), System.Threading.LazyThreadSafetyMode.PublicationOnly);
 
         public void Dispose() { }
         [ExcelFunction(Category = "spark", Description = "Call BRIRIBEX Spark volservice API Method shift_vol with parameter briribex.api.analytics.VolShiftQuery")]
