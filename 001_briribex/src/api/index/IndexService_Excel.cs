@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Collections.Concurrent;
 using System.Reactive.Linq;
@@ -73,14 +74,14 @@ namespace briribex.api.index
                 wdel = (Func<OptimalT, bool>)del.Compile();
             }
 
-            Func<OptimalT, object> odel = null;
+            Func<IEnumerable<OptimalT>, IEnumerable<OptimalT>> odel = null;
             if(!string.IsNullOrEmpty(orderby_expression))
             {
-                // The sort key is typed as object, so the comparison happens on boxed values
-                // through the default comparer. Keys of mixed or non-comparable types fail when
-                // the sequence is enumerated, not here.
-                dynamic del = DynamicExpression.ParseLambda(typeof(OptimalT), typeof(object), orderby_expression);
-                odel = (Func<OptimalT, object>)del.Compile();
+                // The sort clause may list several comma-separated keys; a bad clause throws here,
+                // before any subscription is made. Keys of non-comparable types fail when the
+                // sequence is enumerated, not here.
+                Enumerable.Empty<OptimalT>().AsQueryable().OrderBy(orderby_expression);
+                odel = x => x.AsQueryable().OrderBy(orderby_expression);
             }
 
             // Each update replaces the whole displayed range with the filtered "all" collection.
@@ -91,7 +92,7 @@ namespace briribex.api.index
             {
                 // The sort runs on each snapshot, never across snapshots. Take(x.Count()) keeps
                 // every row, so a sorted result always has the same length as the filtered one.
-                obs = obs.Select(x=>x.OrderBy(odel).Take(x.Count()));
+                obs = obs.Select(x=>odel(x).Take(x.Count()));
             }
             // Formatting happens before the optional transpose, so with show_headers the header
             // row becomes the first column when display_vertically is true.
@@ -125,18 +126,18 @@ namespace briribex.api.index
                 wdel = (Func<RealizedDistribution, bool>)del.Compile();
             }
 
-            Func<RealizedDistribution, object> odel = null;
+            Func<IEnumerable<RealizedDistribution>, IEnumerable<RealizedDistribution>> odel = null;
             if(!string.IsNullOrEmpty(orderby_expression))
             {
-                dynamic del = DynamicExpression.ParseLambda(typeof(RealizedDistribution), typeof(object), orderby_expression);
-                odel = (Func<RealizedDistribution, object>)del.Compile();
+                Enumerable.Empty<RealizedDistribution>().AsQueryable().OrderBy(orderby_expression);
+                odel = x => x.AsQueryable().OrderBy(orderby_expression);
             }
 
             var obs = LocatorCache<IndexService>.locate_cached().subscribe_realized_distribution(subscription_qualifier).Select(x=>x.all.Where(xx=>wdel(xx)));
             if(odel != null)
             {
                 // Take(x.Count()) keeps every sorted row, so only the order changes.
-                obs = obs.Select(x=>x.OrderBy(odel).Take(x.Count()));
+                obs = obs.Select(x=>odel(x).Take(x.Count()));
             }
             return obs.Select(x=>new JsonFormatter(x).format(show_headers)).Select(x=>display_vertically ? x.transpose_keep_dimension() : x);
         }
@@ -168,18 +169,18 @@ namespace briribex.api.index
                 wdel = (Func<NoiseProcess, bool>)del.Compile();
             }
 
-            Func<NoiseProcess, object> odel = null;
+            Func<IEnumerable<NoiseProcess>, IEnumerable<NoiseProcess>> odel = null;
             if(!string.IsNullOrEmpty(orderby_expression))
             {
-                dynamic del = DynamicExpression.ParseLambda(typeof(NoiseProcess), typeof(object), orderby_expression);
-                odel = (Func<NoiseProcess, object>)del.Compile();
+                Enumerable.Empty<NoiseProcess>().AsQueryable().OrderBy(orderby_expression);
+                odel = x => x.AsQueryable().OrderBy(orderby_expression);
             }
 
             var obs = LocatorCache<IndexService>.locate_cached().subscribe_noise_process(subscription_qualifier).Select(x=>x.all.Where(xx=>wdel(xx)));
             if(odel != null)
             {
                 // Sorting is done per snapshot and keeps every row.
-                obs = obs.Select(x=>x.OrderBy(odel).Take(x.Count()));
+                obs = obs.Select(x=>odel(x).Take(x.Count()));
             }
             return obs.Select(x=>new JsonFormatter(x).format(show_headers)).Select(x=>display_vertically ? x.transpose_keep_dimension() : x);
         }
