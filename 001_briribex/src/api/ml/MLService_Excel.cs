@@ -51,12 +51,12 @@ namespace briribex.api.ml
                 wdel = (Func<FoundationalMLModel, bool>)w.Compile();
             }
             // Null means unsorted; rows keep the order the service delivers them in.
-            Func<FoundationalMLModel, object> odel = null;
+            Func<Generic.IEnumerable<FoundationalMLModel>, Generic.IEnumerable<FoundationalMLModel>> odel = null;
             if (!string.IsNullOrEmpty(orderby_expression))
             {
-                // Parsed with an object result type, so the expression is treated as one sort key.
-                var o = System.Linq.Dynamic.DynamicExpression.ParseLambda(typeof(FoundationalMLModel), typeof(object), orderby_expression);
-                odel = (Func<FoundationalMLModel, object>)o.Compile();
+                // The clause may list several comma-separated sort keys; a bad clause throws here too.
+                Enumerable.Empty<FoundationalMLModel>().AsQueryable().OrderBy(orderby_expression);
+                odel = x => x.AsQueryable().OrderBy(orderby_expression);
             }
 
             // The service is always located with an empty qualifier; subscription_qualifier
@@ -65,7 +65,7 @@ namespace briribex.api.ml
 
             // Take(x.Count()) keeps every row; Count re-runs the filter on the source, so the
             // filter runs twice per update when sorting.
-            if (odel != null) observable = observable.Select<Generic.IEnumerable<FoundationalMLModel>, Generic.IEnumerable<FoundationalMLModel>>(x => x.OrderBy(xx => odel(xx)).Take(x.Count()));
+            if (odel != null) observable = observable.Select<Generic.IEnumerable<FoundationalMLModel>, Generic.IEnumerable<FoundationalMLModel>>(x => odel(x).Take(x.Count()));
             // Formatting happens on every update, so each update redraws the whole range.
             return observable.Select(x => { var m = new JsonFormatter(x).format(show_headers); if (display_vertically) m = Utilities.transpose_keep_dimension ( m ); return m; });
         }
