@@ -173,7 +173,10 @@ namespace briribex.excel
           // This runs over every entry, including three-level ones, so the middle object is
           // created after its parent and is stored on the new parent. Nothing is created for
           // top-level primitives.
-          if (combined[i].Contains("."))
+          int dots = Regex.Matches(combined[i], @"\.").Count;
+          if (dots == 2)
+            superfields[i].set_value(superduperfields[i].get_value(el), Activator.CreateInstance(superfields[i].member_type()));
+          else if (dots == 1)
             superfields[i].set_value(el, Activator.CreateInstance(superfields[i].member_type()));
         }
 
@@ -379,7 +382,7 @@ namespace briribex.excel
 
         try
         {
-          _val = read_data(element_type, Convert.ChangeType(values[r], element_type));
+          _val = read_data(element_type, values[r]);
         }
         catch (FormatException) { /* ignored */ }
          
