@@ -32,13 +32,12 @@ namespace briribex.excel
             // The interop call fills this through ref, so it must start initialised.
             double total_cost = 0.0;
 
-            // bookprices.Length is passed as the count for both arrays, so booksizes must have at
-            // least as many cells as bookprices. Each size goes through Convert.ToInt32, which
-            // rounds to the nearest integer with ties to even (2.5 becomes 2) and throws on NaN or
-            // on values outside the int range.
+            // Each array is passed with its own length, so neither is read past its end. Each size
+            // goes through Convert.ToInt32, which rounds to the nearest integer with ties to even
+            // (2.5 becomes 2) and throws on NaN or on values outside the int range.
             var cost = briribex.analytics.AnalyticsInterop.liquidity_cost(qty, arrival_price,
                 bookprices.ToArray(), bookprices.Length, booksizes.Select(x => Convert.ToInt32(x)).ToArray(),
-                bookprices.Length, is_buy, reverse, ref total_cost);
+                booksizes.Length, is_buy, reverse, ref total_cost);
 
             return new double[] { cost, total_cost };
 
