@@ -57,9 +57,9 @@ namespace briribex.excel
                     if(string.IsNullOrEmpty(check))
                         continue;
 
-                    // Any text containing "nan", in any case, is read as NaN for floating fields
+                    // Text that is exactly "nan", in any case, is read as NaN for floating fields
                     // and is skipped for other types.
-                    if (check.ToLower().Contains("nan"))
+                    if (string.Equals(check, "nan", StringComparison.OrdinalIgnoreCase))
                     {
                         if (_fields[i].FieldType == typeof(double))
                             _fields[i].SetValue(r, double.NaN);
