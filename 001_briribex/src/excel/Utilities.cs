@@ -198,7 +198,7 @@ namespace briribex.excel
 
             if (!result)
             {
-                result = Enum.TryParse("SECURITY_TYPE" + sectype.ToUpper(), true, out st);
+                result = Enum.TryParse("SECURITY_TYPE_" + sectype.ToUpper(), true, out st);
             }
 
             return result;
