@@ -58,6 +58,8 @@ namespace briribex.excel
       _replay_driver?.Dispose();
 
       _replay_driver = null;
+      _handles.Clear();
+      _algos.Clear();
       _sink?.Dispose();
       _sink = null;
 
