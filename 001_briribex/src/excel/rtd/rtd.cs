@@ -25,6 +25,7 @@ namespace briribex.excel.rtd
         static readonly ConcurrentDictionary<string, object> data_store = new ConcurrentDictionary<string, object>();
         readonly Dictionary<int, IObservable<object>> _subs = new Dictionary<int, IObservable<object>>();
         readonly List<IDisposable> _disps = new List<IDisposable>();
+        readonly Dictionary<int, IDisposable> _topic_disps = new Dictionary<int, IDisposable>();
 
         public APIRTDServer() : base()
         {
@@ -44,6 +45,9 @@ namespace briribex.excel.rtd
 
         protected override void ServerTerminate()
         {
+            foreach (var d in _disps) d.Dispose();
+            _disps.Clear();
+            _topic_disps.Clear();
         }
 
         protected override ExcelRtdServer.Topic CreateTopic(int topicId, IList<string> topicInfo)
@@ -100,6 +104,7 @@ namespace briribex.excel.rtd
             });
 
             _disps.Add(disp);
+            _topic_disps[topic.TopicId] = disp;
 
 
             return ExcelErrorUtil.ToComError(ExcelError.ExcelErrorNA);
@@ -112,9 +117,16 @@ namespace briribex.excel.rtd
                 //clean up any subscriptions
                 var disp = o as IDisposable;
                 // The stored value is the stream itself. Only a stream that also implements
-                // IDisposable is disposed here. The Subscribe handle recorded in _disps is kept in
-                // that list.
+                // IDisposable is disposed here. The Subscribe handle recorded in _disps is
+                // disposed and removed from that list.
                 if (disp != null) disp.Dispose();
+                if (_topic_disps.TryGetValue(topic.TopicId, out IDisposable handle))
+                {
+                    handle.Dispose();
+                    _disps.Remove(handle);
+                    _topic_disps.Remove(topic.TopicId);
+                }
+                data_store.TryRemove(((TopicBase)topic).id.ToString(), out _);
                 _subs.Remove(topic.TopicId);
             }
         }
