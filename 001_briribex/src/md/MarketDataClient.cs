@@ -87,6 +87,8 @@ namespace briribex.md
     /// </summary>
     private IObservable<IEnumerable<T>> _subscribe<T>(Func<SecurityImmutable, bool> filter, TimeSpan? update_interval = null, IScheduler scheduler = null) where T : IMDData, IMDUpdate, new()
     {
+      return Observable.Defer(() =>
+      {
       var slots = new List<Slot<T>>();
       var data_size = 0;
       return timer_pump<IEnumerable<T>>(
@@ -115,6 +117,7 @@ namespace briribex.md
             }
           },
           update_interval, scheduler);
+      });
     }
 
     public IObservable<IEnumerable<IMDBook>> subscribe_book(IEnumerable<uint> ids, TimeSpan? update_interval = null, IScheduler scheduler = null) { return _subscribe<MDBook>(ids, update_interval, scheduler); }
@@ -128,6 +131,8 @@ namespace briribex.md
     private IObservable<IEnumerable<T>> _subscribe<T>(IEnumerable<uint> ids, TimeSpan? update_interval = null, IScheduler scheduler = null) where T : IMDData, IMDUpdate, new()
 
     {
+      return Observable.Defer(() =>
+      {
       var slots = ids.Where(ii => _data.TryGetValue(ii, out SecurityMD md)).Select(x => { _data.TryGetValue(x, out SecurityMD md); return new Slot<T>(md); }).ToList();
       return timer_pump<IEnumerable<T>>(
           (last_timer_tick, observer) =>
@@ -139,6 +144,7 @@ namespace briribex.md
             if (data_list.Count > 0) observer.OnNext(data_list);
           },
           update_interval, scheduler);
+      });
     }
 
     /// <summary>
