@@ -522,7 +522,7 @@ namespace briribex.analytics
 
 	public class TransitionMatrix : IDisposable
 	{
-		private readonly IntPtr _matrix;
+		private IntPtr _matrix;
 
 		/** constructor
 		 *  @param calc_window_size is the time interval for which the transition prob matrix will be calculated.
@@ -534,13 +534,16 @@ namespace briribex.analytics
 		}
 
 		/// <summary>
-		/// The native handle is freed on every call, so disposing twice frees it twice; there is no
-		/// finalizer.
+		/// The native handle is freed once and then cleared, so a second call does nothing; there is
+		/// no finalizer.
 		/// </summary>
 		public void Dispose()
 		{
 			if (_matrix != IntPtr.Zero)
+			{
 				AnalyticsInterop.delete_transition_matrix(_matrix);
+				_matrix = IntPtr.Zero;
+			}
 		}
 
 		public void update_matrix(Int64 best_bid_mantissa, int best_bid_exponent, Int64 best_ask_mantissa,
@@ -708,12 +711,15 @@ namespace briribex.analytics
 		{
 			_n = 0;
 			_m1 = _m2 = _m3 = _m4 = 0.0;
-			_min = _max = _total = 0.0;
+			_total = 0.0;
+			_min = double.MaxValue;
+			_max = double.MinValue;
+			_last = double.NaN;
 		}
 
 		/// <summary>
 		/// Feeds log returns of successive values; the first value only seeds _last, and clear()
-		/// does not reset it, so the next return still links to the previous series.
+		/// resets it, so the next series starts without linking to the previous one.
 		/// </summary>
 		public void add_return(double x)
 		{
