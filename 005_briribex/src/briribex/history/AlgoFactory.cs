@@ -51,7 +51,7 @@ namespace briribex.history
         /// <summary>
         /// The raw value is recorded even when no property of that exact, case-sensitive name
         /// exists. The branch order matters: JSON contains commas, so '{' must be tested before
-        /// ','.
+        /// the array branch.
         /// </summary>
         public virtual void set_param(string name, string val)
         {
@@ -67,7 +67,7 @@ namespace briribex.history
                     // a string.
                     prop.SetValue(this, val);
                 }
-                else if (val.Contains(','))
+                else if (prop.PropertyType.IsArray)
                 {
                     // Comma-separated values become an array of the property's element type. For
                     // example, "1,2,3" on an int[] property gives {1, 2, 3}.
