@@ -94,7 +94,7 @@ namespace briribex.history
 				sec_name = sec_name.Replace(":", ".");
 				sec_name = String.Format("{0}{1}", this._book_path, sec_name);
 
-				dl = new SecData(new FileStream(sec_name, FileMode.OpenOrCreate));
+				dl = new SecData(new FileStream(sec_name, FileMode.Create));
 				_book_stream_map.Add(final_book.Security, dl);
 			}
 			final_book.BookSeqNum = dl.n_updates;
