@@ -39,7 +39,7 @@ namespace briribex.history
             if (File.Exists(sourceFile) && Configuration.get<DeploymentType>().type == "dev")
             {
                 _log.info(" Data file does not exist. Creating directory, if not exist");
-                Directory.CreateDirectory(dataDirectory);
+                Directory.CreateDirectory(dataDirectory + "quarevia_logon/");
                 _log.info(" Copying file to data dir");
                 File.Copy(sourceFile, binDirectory);
                 _log.info(" Reading file from data dir");
