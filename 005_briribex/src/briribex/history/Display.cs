@@ -25,8 +25,8 @@ namespace briribex.history
 
         public TopBookMessage TopBook
         {
-            // A null Book gives null sides; an empty Bids or Asks list throws.
-            get => new TopBookMessage(){ Bid = _row.Book?.Bids[ 0 ], Ask = _row.Book?.Asks[ 0 ] };
+            // The stored TopBook is used when set; otherwise a null Book gives null sides and an empty Bids or Asks list throws.
+            get => _row.TopBook ?? new TopBookMessage(){ Bid = _row.Book?.Bids[ 0 ], Ask = _row.Book?.Asks[ 0 ] };
             // Setting replaces the whole book with one level per side and clears the stored
             // TopBook, so the getter reads from Book; Book must not be null.
             set
