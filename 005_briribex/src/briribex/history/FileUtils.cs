@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.IO.Compression;
@@ -46,7 +47,7 @@ namespace briribex.history {
                     for (var i = 0; i < max_length; i++) {
                         if (i < n) {
                             var p = qi.s_points[i];
-                            sb.Append($",{p.time},{p.size}");
+                            sb.Append(FormattableString.Invariant($",{p.time},{p.size}"));
                         }
                         else {
                             // Two empty cells keep later columns aligned with the header for
@@ -70,10 +71,10 @@ namespace briribex.history {
                 foreach(var bests_mbo_item in bests_mbo) {
                     // The column order here must match the header above and the token indexes in
                     // load_bests_mbo.
-                    var line = $"{bests_mbo_item.time:o},{bests_mbo_item.packet_time:o},{bests_mbo_item.ask_price},{bests_mbo_item.ask_exp},{bests_mbo_item.ask_order_count},{bests_mbo_item.ask_order_size_sum}," +
-                        $"{bests_mbo_item.ask_order_size_avg},{bests_mbo_item.ask_max_order_size},{bests_mbo_item.ask_first_bin_count},{bests_mbo_item.ask_histogram_variance},{bests_mbo_item.ask_float_price}," +
-                        $"{bests_mbo_item.bid_price},{bests_mbo_item.bid_exp},{bests_mbo_item.bid_order_count},{bests_mbo_item.bid_order_size_sum},{bests_mbo_item.bid_order_size_avg}," +
-                        $"{bests_mbo_item.bid_max_order_size},{bests_mbo_item.bid_first_bin_count},{bests_mbo_item.bid_histogram_variance},{bests_mbo_item.bid_float_price}";
+                    var line = FormattableString.Invariant($"{bests_mbo_item.time:o},{bests_mbo_item.packet_time:o},{bests_mbo_item.ask_price},{bests_mbo_item.ask_exp},{bests_mbo_item.ask_order_count},{bests_mbo_item.ask_order_size_sum},") +
+                        FormattableString.Invariant($"{bests_mbo_item.ask_order_size_avg},{bests_mbo_item.ask_max_order_size},{bests_mbo_item.ask_first_bin_count},{bests_mbo_item.ask_histogram_variance},{bests_mbo_item.ask_float_price},") +
+                        FormattableString.Invariant($"{bests_mbo_item.bid_price},{bests_mbo_item.bid_exp},{bests_mbo_item.bid_order_count},{bests_mbo_item.bid_order_size_sum},{bests_mbo_item.bid_order_size_avg},") +
+                        FormattableString.Invariant($"{bests_mbo_item.bid_max_order_size},{bests_mbo_item.bid_first_bin_count},{bests_mbo_item.bid_histogram_variance},{bests_mbo_item.bid_float_price}");
                     sr.WriteLine(line);
                 }
             }
@@ -82,7 +83,7 @@ namespace briribex.history {
 
         /// <summary>
         /// Reads the whole file into memory. Every row needs at least 20 comma-separated tokens, or
-        /// indexing throws. Numbers are parsed with the current culture, the same as they were
+        /// indexing throws. Doubles are parsed with the invariant culture, the same as they were
         /// formatted.
         /// </summary>
         public static List<BestsRowMbo> load_bests_mbo(string file_name) {
@@ -102,20 +103,20 @@ namespace briribex.history {
                         ask_exp = Int32.Parse(toks[3]),
                         ask_order_count = uint.Parse(toks[4]),
                         ask_order_size_sum = long.Parse(toks[5]),
-                        ask_order_size_avg = double.Parse(toks[6]),
+                        ask_order_size_avg = double.Parse(toks[6], CultureInfo.InvariantCulture),
                         ask_max_order_size = long.Parse(toks[7]),
                         ask_first_bin_count = Int32.Parse(toks[8]),
-                        ask_histogram_variance = double.Parse(toks[9]),
-                        ask_float_price = double.Parse(toks[10]),
+                        ask_histogram_variance = double.Parse(toks[9], CultureInfo.InvariantCulture),
+                        ask_float_price = double.Parse(toks[10], CultureInfo.InvariantCulture),
                         bid_price = long.Parse(toks[11]),
                         bid_exp = Int32.Parse(toks[12]),
                         bid_order_count = uint.Parse(toks[13]),
                         bid_order_size_sum = long.Parse(toks[14]),
-                        bid_order_size_avg = double.Parse(toks[15]),
+                        bid_order_size_avg = double.Parse(toks[15], CultureInfo.InvariantCulture),
                         bid_max_order_size = long.Parse(toks[16]),
                         bid_first_bin_count = Int32.Parse(toks[17]),
-                        bid_histogram_variance = double.Parse(toks[18]),
-                        bid_float_price = double.Parse(toks[19])
+                        bid_histogram_variance = double.Parse(toks[18], CultureInfo.InvariantCulture),
+                        bid_float_price = double.Parse(toks[19], CultureInfo.InvariantCulture)
                     };
                     rvs.Add(rv);
                 }
@@ -206,8 +207,8 @@ namespace briribex.history {
             using(var sr = new StreamWriter(file_name, false, Encoding.Default)) {
                 sr.WriteLine("time,packet_time,ask_mn,ask_exp,ask_price,ask_size,bid_mn,bid_exp,bid_price,bid_size");
                 foreach(var bests_mbp_item in bests_mbp) {
-                    var line = $"{bests_mbp_item.time:o},{bests_mbp_item.packet_time:o},{bests_mbp_item.ask_mn},{bests_mbp_item.ask_exp},{bests_mbp_item.ask_price},{bests_mbp_item.ask_size}," +
-                               $"{ bests_mbp_item.bid_mn},{ bests_mbp_item.bid_exp},{ bests_mbp_item.bid_price},{ bests_mbp_item.bid_size}";
+                    var line = FormattableString.Invariant($"{bests_mbp_item.time:o},{bests_mbp_item.packet_time:o},{bests_mbp_item.ask_mn},{bests_mbp_item.ask_exp},{bests_mbp_item.ask_price},{bests_mbp_item.ask_size},") +
+                               FormattableString.Invariant($"{ bests_mbp_item.bid_mn},{ bests_mbp_item.bid_exp},{ bests_mbp_item.bid_price},{ bests_mbp_item.bid_size}");
                     sr.WriteLine(line);
                 }
             }
@@ -229,11 +230,11 @@ namespace briribex.history {
                         packet_time =DateTime.Parse(toks[1]).ToUniversalTime(),
                         ask_mn = long.Parse(toks[2]),
                         ask_exp = Int32.Parse(toks[3]),
-                        ask_price = double.Parse(toks[4]),
+                        ask_price = double.Parse(toks[4], CultureInfo.InvariantCulture),
                         ask_size = uint.Parse(toks[5]),
                         bid_mn = long.Parse(toks[6]),
                         bid_exp = Int32.Parse(toks[7]),
-                        bid_price = double.Parse(toks[8]),
+                        bid_price = double.Parse(toks[8], CultureInfo.InvariantCulture),
                         bid_size = uint.Parse(toks[9])
                     };
                     rvs.Add(rv);
@@ -252,8 +253,8 @@ namespace briribex.history {
             using(var sr = new StreamWriter(file_name, false, Encoding.Default)) {
                 sr.WriteLine("level_num,s_time,e_time,prev_best,price,next_best,length,row_num");
                 foreach(var qi in quote_info) {
-                    var line = $"{qi.level_num},{qi.s_time:o},{qi.e_time:o},{qi.prev_best}," +
-                            $"{qi.price},{qi.next_best},{qi.length},{qi.row_num}";
+                    var line = FormattableString.Invariant($"{qi.level_num},{qi.s_time:o},{qi.e_time:o},{qi.prev_best},") +
+                            FormattableString.Invariant($"{qi.price},{qi.next_best},{qi.length},{qi.row_num}");
                     sr.WriteLine(line);
                 }
             }
@@ -275,9 +276,9 @@ namespace briribex.history {
                         level_num = int.Parse(toks[0]),
                         s_time = DateTime.Parse(toks[1]).ToUniversalTime(),
                         e_time = DateTime.Parse(toks[2]).ToUniversalTime(),
-                        prev_best = double.Parse(toks[3]),
-                        price = double.Parse(toks[4]),
-                        next_best = double.Parse(toks[5]),
+                        prev_best = double.Parse(toks[3], CultureInfo.InvariantCulture),
+                        price = double.Parse(toks[4], CultureInfo.InvariantCulture),
+                        next_best = double.Parse(toks[5], CultureInfo.InvariantCulture),
                         length = int.Parse(toks[6]),
                         row_num = int.Parse(toks[7])
                     };
@@ -308,7 +309,7 @@ namespace briribex.history {
                 sr.WriteLine(sbh);
                 foreach(var t in trades) {
                     var sb = new StringBuilder();
-                    var time_pack = $"{t.transact_time:o},{t.packet_time:o},{t.mantissa},{t.exponent},{t.price}";
+                    var time_pack = FormattableString.Invariant($"{t.transact_time:o},{t.packet_time:o},{t.mantissa},{t.exponent},{t.price}");
                     sb.Append(time_pack);
                     sb.Append($",{t.size},{t.aggressor_side}");
                     var j = 0;
@@ -341,7 +342,7 @@ namespace briribex.history {
                         packet_time =DateTime.Parse(toks[1]).ToUniversalTime(),
                         mantissa = long.Parse(toks[2]),
                         exponent = Int32.Parse(toks[3]) ,
-                        price = double.Parse(toks[4]),
+                        price = double.Parse(toks[4], CultureInfo.InvariantCulture),
                         size = uint.Parse(toks[5])
                     };
                     // A row whose aggressor_side text does not parse as an AggressorSide is
@@ -473,8 +474,8 @@ namespace briribex.history {
 
                 foreach (var hs in time_bars)
                 {
-                    var line = $"{++id},{hs.TimeStamp.ToDateTime():o},{hs.Open},{hs.High}," +
-                               $"{hs.Low},{hs.Close},{hs.Volume}";
+                    var line = FormattableString.Invariant($"{++id},{hs.TimeStamp.ToDateTime():o},{hs.Open},{hs.High},") +
+                               FormattableString.Invariant($"{hs.Low},{hs.Close},{hs.Volume}");
                     sr.WriteLine(line);
                 }
             }
@@ -517,8 +518,8 @@ namespace briribex.history {
 
                     // Columns 2 and 3 are open and high in the saved layout. The "price" is their
                     // midpoint, e.g. open 10 and high 12 give 11. Volume is column 6.
-                    var bid = double.Parse(toks[2]);
-                    var offer = double.Parse(toks[3]);
+                    var bid = double.Parse(toks[2], CultureInfo.InvariantCulture);
+                    var offer = double.Parse(toks[3], CultureInfo.InvariantCulture);
                     var vol_item = new VolumeItem
                     {
                         transact_time = transact_time,
@@ -686,9 +687,9 @@ namespace briribex.history {
                         if (min_diff > cur_probability) {
                             min_diff = cur_probability;
                         }
-                        sb_item.Append($",{matrix[i,j]:F2}");
+                        sb_item.Append(FormattableString.Invariant($",{matrix[i,j]:F2}"));
                     }
-                    sb_item.Append($",{max_diff - min_diff:F2}");
+                    sb_item.Append(FormattableString.Invariant($",{max_diff - min_diff:F2}"));
                     sw.WriteLine(sb_item);
                 }
             }
