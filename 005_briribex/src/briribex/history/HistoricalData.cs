@@ -115,7 +115,7 @@ namespace briribex.history
 
             foreach (var s in symbol_list)
             {
-                _contracts.Add(s, new List<string>());
+                _contracts[s] = new List<string>();
             }
 
 #if _VERBOSELOGS
@@ -133,7 +133,7 @@ namespace briribex.history
 
             lock (_sync_primitive)
             {
-                Monitor.Wait(_sync_primitive);
+                Monitor.Wait(_sync_primitive, wait_time);
             }
 
 #if _VERBOSELOGS
@@ -194,6 +194,11 @@ namespace briribex.history
             // Unsubscribe extra contract name(s)
             foreach (var kvp in _group_names)
             {
+                if (symbol_list.Contains(kvp.Value))
+                {
+                    continue;
+                }
+
                 var status = await _web_api_connection.subscribe_information(kvp.Value,true);
                 _requests.Add(status, 0);
             }
@@ -302,8 +307,9 @@ namespace briribex.history
                 Monitor.Wait(_sync_primitive);
             }
 
-            _current_time_bars.Reverse();
-            return _current_time_bars;
+            bars = new List<HistoryTimeBar>(_current_time_bars);
+            bars.Reverse();
+            return bars;
         }
 
         public async void get_time_and_sales(DateTime from_utc_time, DateTime? to_utc_time = null)
@@ -315,7 +321,7 @@ namespace briribex.history
 
             foreach (var contract in _contract_spec.Values)
             {
-                _time_and_sales_ready.Add(contract.contract_id, Status.Wait);
+                _time_and_sales_ready[contract.contract_id] = Status.Wait;
 
                 var request_id = await _web_api_connection.time_and_sales_request(contract.contract_id, from_utc_time, to_utc_time);
 
