@@ -225,25 +225,26 @@ namespace briribex.history
 					         data.security_desc().ToUpper() == request.SecurityDesc.ToUpper())
 					     {
 						     // A new slice starts only when a trade is more than DT past the
-						     // current slice's Begin. The first slice starts at Begin, and each
-						     // later one starts at the previous slice's End.
+						     // current slice's Begin. The first slice starts on the DT grid from
+						     // Begin, and each later one on the grid from the previous slice's End.
 						     if ((data.TransactTime - (curr?.Begin ?? new Timestamp())).greater(request.DT))
 						     {
 							     if (curr != null)
 							     {
 								    // End is set only when the slice is closed. The slice still
-								    // open when the stream ends is never added to tslices, so
-								    // trades after the last closed slice do not appear in the
-								    // result.
+								    // open when the stream ends is closed after the stream.
 								    curr.End = curr.Begin.add_seconds(request.DT.Seconds);
 
 							     	tslices.Add(Tuple.Create(curr, pricem, sizem, returnm));
 							     }
 
-							     // The next slice starts at the previous End, not at the trade
-							     // time. After a quiet gap, a single slice can be opened that
-							     // starts well before its first trade.
+							     // The next slice starts at the previous End, advanced by whole
+							     // DT steps until its range contains the trade.
 							     curr = new Slice { Begin = curr?.End?.Clone() ?? request.Begin.Clone() };
+							     while (request.DT.Seconds > 0 && (data.TransactTime - curr.Begin).greater(request.DT))
+							     {
+								     curr.Begin = curr.Begin.add_seconds(request.DT.Seconds);
+							     }
 
 							     pricem = new Moments();
 							     sizem = new Moments();
@@ -277,6 +278,12 @@ namespace briribex.history
 						     idx++;
 					     }
 				     });
+
+			if (curr != null)
+			{
+				curr.End = curr.Begin.add_seconds(request.DT.Seconds);
+				tslices.Add(Tuple.Create(curr, pricem, sizem, returnm));
+			}
 
 			foreach (var t in tslices)
 			{
