@@ -36,9 +36,17 @@ namespace briribex.history
 		public static Google.Protobuf.WellKnownTypes.Timestamp add_nanos(this Google.Protobuf.WellKnownTypes.Timestamp lhs, int nanos)
 		{
 			Google.Protobuf.WellKnownTypes.Timestamp ret = new Google.Protobuf.WellKnownTypes.Timestamp(lhs);
-			// Nanos is not carried into Seconds, so adding past one second leaves an out-of-range
-			// Timestamp.
-			ret.Nanos += nanos;
+			// Nanos is carried into Seconds, so the result stays within 0 to 999999999 nanos.
+			long total = (long)ret.Nanos + nanos;
+			long carry = total / 1000000000L;
+			long rem = total % 1000000000L;
+			if (rem < 0)
+			{
+				rem += 1000000000L;
+				carry -= 1;
+			}
+			ret.Seconds += carry;
+			ret.Nanos = (int)rem;
 			return ret;
 		}
 
@@ -64,7 +72,7 @@ namespace briribex.history
 
 		/// <summary>
 		/// Orders by seconds first and then nanos. This is correct only while Nanos stays within 0
-		/// to 999999999, which add_nanos does not keep normalised.
+		/// to 999999999, which add_nanos keeps normalised.
 		/// </summary>
 		public static int compare(this Google.Protobuf.WellKnownTypes.Timestamp lhs, Google.Protobuf.WellKnownTypes.Timestamp rhs)
 		{
