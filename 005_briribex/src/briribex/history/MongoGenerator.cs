@@ -205,10 +205,9 @@ namespace briribex.history
 
             hr.Orders.AddRange(orders);
 
-            // Top of book is filled only for price level 1; this assumes both sides have at least
-            // one level.
+            // Top of book is filled only for price level 1; an empty side leaves its level unset.
             if (entry.MdPriceLevel == 1)
-                hr.TopBook = new TopBookMessage { Bid = book.Bids[0], Ask = book.Asks[0] };
+                hr.TopBook = new TopBookMessage { Bid = book.Bids.FirstOrDefault(), Ask = book.Asks.FirstOrDefault() };
 
             // The full book is stored only once the quote event is complete, so partial books from
             // mid-event updates are not saved.
