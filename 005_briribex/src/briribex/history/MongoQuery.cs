@@ -100,7 +100,7 @@ namespace briribex.history
         public async Task<IEnumerable<H>> timeseries_cached<H>(IMongoCollection<H> collection, DateTime begin, DateTime end, bool use_sending_time=true) where H : IHasDateTimeStamp, Google.Protobuf.IMessage, new()
         {
             //Must resort to filename, nothing more specific
-            var _path = _cachedir.FullName + "/" + collection.CollectionNamespace.FullName.Replace(".","_") + "_" + begin.ToString("yyyyMMddTHHmmss") + "_" + end.ToString("yyyyMMddTHHmmss");
+            var _path = _cachedir.FullName + "/" + collection.CollectionNamespace.FullName.Replace(".","_") + "_" + begin.ToString("yyyyMMddTHHmmss") + "_" + end.ToString("yyyyMMddTHHmmss") + (use_sending_time ? "" : "_transact");
 
             // Read from disk, otherwise query and write to disk
             if (File.Exists(_path))
@@ -136,9 +136,7 @@ namespace briribex.history
 
         public static IMongoQueryable<T> order_by<T>(this IMongoQueryable<T> q, string orderby)
         {
-            var _orderbylambda = DynamicExpressionParser.ParseLambda<T, bool>(ParsingConfig.Default, false, orderby);
-
-            return q.OrderBy(_orderbylambda);
+            return (IMongoQueryable<T>)DynamicQueryableExtensions.OrderBy(q, orderby);
         }
 
         public static IQueryable<T> where<T>(this IQueryable<T> q, string where)
@@ -150,9 +148,7 @@ namespace briribex.history
 
         public static IQueryable<T> order_by<T>(this IQueryable<T> q, string orderby)
         {
-            var _orderbylambda = DynamicExpressionParser.ParseLambda<T, bool>(ParsingConfig.Default, false, orderby);
-
-            return q.OrderBy(_orderbylambda);
+            return DynamicQueryableExtensions.OrderBy(q, orderby);
         }
 
         public static DateTime to_datetime(this Google.Protobuf.WellKnownTypes.Timestamp ts)
