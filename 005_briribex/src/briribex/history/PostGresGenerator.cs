@@ -252,8 +252,8 @@ namespace briribex.history
 
 				if (_use_timescale)
 				{
-					var create = new NpgsqlCommand($"SELECT create_hypertable('{tname}', 'sending_time');");
-					_operations[security_desc].Enqueue(new Operation() { cmd = createcmd, commit_now = true });
+					var create = new NpgsqlCommand($"SELECT create_hypertable('{tname}', 'sending_time');", _sql);
+					_operations[security_desc].Enqueue(new Operation() { cmd = create, commit_now = true });
 				}
 			}
 		}
@@ -279,13 +279,11 @@ namespace briribex.history
 						int i = 0;
 						foreach (var ops in _operations.Values)
 						{
-							while (ops.TryDequeue(out var op))
+							while (i < 100 && ops.TryDequeue(out var op))
 							{
-								// The counter is incremented before the check. The command
-								// dequeued when the limit is reached has already left its queue
-								// when the loop breaks.
-								if (i++ >= 100)
-									break;
+								// The limit is checked before a command is dequeued, so no
+								// command leaves its queue once the limit is reached.
+								i++;
 
 								try
 								{
@@ -354,9 +352,10 @@ namespace briribex.history
 
 			// The JSON is built on a thread-pool task. The row is therefore enqueued later than
 			// the call, and not necessarily in message order.
+			var snapshot = book.Clone();
 			Task.Run(() =>
 			{
-				var bookstring = JsonFormatter.Default.Format(book);
+				var bookstring = JsonFormatter.Default.Format(snapshot);
 				var security_desc = entry.security_desc();
 				var quoted = quote_ident(tname);
 				var cmd = new NpgsqlCommand($@"INSERT INTO ""{quoted}"" (seqnum, transact_time, sending_time, security_desc, data_type, data ) 
@@ -375,11 +374,20 @@ namespace briribex.history
 		/// <summary>
 		/// Dispose cancels the queue, waits for its task to end, then closes the connection.
 		/// </summary>
-		public async void Dispose()
+		public void Dispose()
 		{
 			_cts.Cancel();
-			await _qtask;
-			_sql?.Close();
+			try
+			{
+				_qtask?.Wait();
+			}
+			catch (AggregateException ae) when (ae.InnerExceptions.All(e => e is OperationCanceledException))
+			{
+			}
+			finally
+			{
+				_sql?.Close();
+			}
 		}
 	}
 }
