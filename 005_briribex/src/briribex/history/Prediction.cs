@@ -194,6 +194,7 @@ namespace briribex.history
 									_asks_info.Count - 2]); // последняя позиция пред. итерации (перед последней)
 						int previous_last_lvl_type_int = (int)previous_last_lvl_type;
 						// обновляем правую матрицу
+						if (previous_last_lvl_type != LevelType.None && last_lvl_type != LevelType.None)
 						_t_matrix_ask[previous_last_lvl_type_int - 1, last_lvl_type_int - 1] +=
 							1.0 / (_state_vector_ask[previous_last_lvl_type_int - 1] * matrix_calc_window_size);
 
@@ -213,6 +214,7 @@ namespace briribex.history
 							int before_left_level_type_int = (int)before_left_level_type;
 
 							// обновляем соотвествующий элемент левой матрицы
+							if (before_left_level_type != LevelType.None)
 							_t_matrix_ask[left_lvl_type_int - 1, before_left_level_type_int - 1] -=
 								1.0 / (_state_vector_ask[left_lvl_type_int - 1] * matrix_calc_window_size);
 						}
@@ -230,6 +232,7 @@ namespace briribex.history
 						int lvl_type_int = (int)lvl_type;
 						int previous_lvl_type_int = (int)previous_lvl_type;
 
+						if (previous_lvl_type != LevelType.None && lvl_type != LevelType.None)
 						_t_matrix_bid[previous_lvl_type_int - 1, lvl_type_int - 1] +=
 							1.0 / (_state_vector_bid[previous_lvl_type_int - 1] * matrix_calc_window_size);
 						LevelType left_lvl_type =
@@ -245,6 +248,7 @@ namespace briribex.history
 							int left_lvl_type_before_int = (int)left_lvl_type_before;
 
 							// обновляем соотвествующий элемент левой матрицы
+							if (left_lvl_type_before != LevelType.None)
 							_t_matrix_bid[left_lvl_type_int - 1, left_lvl_type_before_int - 1] -=
 								1.0 / (_state_vector_bid[left_lvl_type_int - 1] * matrix_calc_window_size);
 						}
@@ -271,7 +275,8 @@ namespace briribex.history
 						// Each level in the window adds 1/window to its state's share. The left
 						// level leaving the window subtracts the same amount, so the shares keep
 						// summing to the fraction of real states in the window.
-						_state_vector_ask[lvl_type_int - 1] += 1.0 / matrix_calc_window_size;
+						if (lvl_type != LevelType.None)
+							_state_vector_ask[lvl_type_int - 1] += 1.0 / matrix_calc_window_size;
 
 						//	ображаем самую левую на 1/размерСкольз окна
 						//взял самый левый из матрицы
@@ -292,7 +297,8 @@ namespace briribex.history
 						//обновляем вектор состояний
 						var lvl_type = AnalyzeBests.get_lev_type(_bids_info[_bids_info.Count - 1]);
 						int lvl_type_int = (int)lvl_type;
-						_state_vector_bid[lvl_type_int - 1] += 1.0 / matrix_calc_window_size;
+						if (lvl_type != LevelType.None)
+							_state_vector_bid[lvl_type_int - 1] += 1.0 / matrix_calc_window_size;
 						LevelType left_lvl_type =
 							AnalyzeBests.get_lev_type(_bids_info[_bids_info.Count - (matrix_calc_window_size + 1)]);
 
