@@ -211,8 +211,8 @@ namespace briribex.history
             // example lengths 2 and 1 give a 4x2 matrix.
             var t_matrix = new int[ ( int )Math.Pow( 2.0, (double) backward_chain_length ), ( int )Math.Pow( 2.0, (double) forward_chain_length ) ];
 
-            // This returns an all-zero matrix when start_row + end_row exceeds the data length.
-            if( start_row + end_row > input_data.Count )
+            // This returns an all-zero matrix when end_row exceeds the data length.
+            if( end_row > input_data.Count )
             {
                 return t_matrix;
             }
