@@ -73,16 +73,15 @@ namespace briribex.history
             {
                 en[j] = datastream[j].GetEnumerator();
                 // Primes each enumerator with its first record. An empty feed leaves a null in
-                // readcache, which the comparer would dereference.
-                en[j].MoveNext();
-                readcache[j] = en[j].Current;
+                // readcache, and the merge loop is then skipped since no callback could be made.
+                readcache[j] = en[j].MoveNext() ? en[j].Current : null;
             }
 
             T[] valcache = new T[datastream.Length];
 
             var comparer = Comparer<T>.Create((x,y) => HistoricalExtensions.compare(x.SendingTime, y.SendingTime));
 
-            while (true)
+            while (readcache.All(x => x != null))
             {
                 // Picks the feed whose cached record has the earliest SendingTime, so records are
                 // emitted in global time order across all feeds.
@@ -190,7 +189,7 @@ namespace briribex.history
             string secdesc(briribex.api.orderman.Fill f)
             {
                 string desc = string.Empty;
-                desc_map.TryGetValue(f.SecurityKey, out desc);
+                if (!desc_map.TryGetValue(f.SecurityKey, out desc)) desc = string.Empty;
                 return desc;
             }
 
@@ -225,7 +224,7 @@ namespace briribex.history
                             // LastPrice) per share, scaled by the contract multiplier. Example:
                             // short 10 at 100, buy 4 at 98, cpp 1 gives 4 * 2 = 8 realized and
                             // leaves 6 short.
-                            var l_tradepnl = ory.fill.LastShares * (algopnl.avg_sell_price - ory.fill.LastPrice) * cpp;
+                            var l_tradepnl = Math.Min(ory.fill.LastShares, algopnl.total_short) * (algopnl.avg_sell_price - ory.fill.LastPrice) * cpp;
                             algopnl.realized_pnl += l_tradepnl;
 
                             if (l_tradepnl > 0) algopnl.winners++;
@@ -266,7 +265,7 @@ namespace briribex.history
                             // Closing a long: a sell while net long realizes (LastPrice -
                             // avg_buy_price) per share, times cpp. A zero result counts as a
                             // loser.
-                            var l_tradepnl = ory.fill.LastShares * (ory.fill.LastPrice - algopnl.avg_buy_price) * cpp;
+                            var l_tradepnl = Math.Min(ory.fill.LastShares, algopnl.total_long) * (ory.fill.LastPrice - algopnl.avg_buy_price) * cpp;
                             algopnl.realized_pnl += l_tradepnl;
 
                             if (l_tradepnl > 0) algopnl.winners++;
@@ -518,11 +517,19 @@ namespace briribex.history
             new MongoDB.Bson.Serialization.Serializers.DateTimeSerializer(DateTimeKind.Utc, MongoDB.Bson.BsonType.Document);
         public override Timestamp Deserialize(MongoDB.Bson.Serialization.BsonDeserializationContext context, MongoDB.Bson.Serialization.BsonDeserializationArgs args)
         {
-            return new Timestamp
+            context.Reader.ReadStartDocument();
+            var ts = new Timestamp
             {
                 Seconds = context.Reader.ReadInt64("Seconds"),
                 Nanos = context.Reader.ReadInt32("Nanos"),
             };
+            while (context.Reader.ReadBsonType() != MongoDB.Bson.BsonType.EndOfDocument)
+            {
+                context.Reader.SkipName();
+                context.Reader.SkipValue();
+            }
+            context.Reader.ReadEndDocument();
+            return ts;
         }
 
         public override void Serialize(MongoDB.Bson.Serialization.BsonSerializationContext context, MongoDB.Bson.Serialization.BsonSerializationArgs args, Timestamp val)
@@ -577,7 +584,7 @@ namespace briribex.history
                 case "DateTime":
                     serializationInfo = new MongoDB.Bson.Serialization.BsonSerializationInfo(
                         "DateTime",
-                        new MongoDB.Bson.Serialization.Serializers.DateTimeSerializer(DateTimeKind.Utc, MongoDB.Bson.BsonType.Document),
+                        new MongoDB.Bson.Serialization.Serializers.DateTimeSerializer(DateTimeKind.Utc, MongoDB.Bson.BsonType.DateTime),
                         typeof(DateTime));
                     return true;
                 default:
