@@ -172,7 +172,7 @@ namespace briribex.history
             var x0 = v_builder.Dense(1);
             var P0 = m_builder.DenseDiagonal(1, 1);
             var F = m_builder.DenseDiagonal(1, 1);
-            var H = m_builder.Dense(1, 1);
+            var H = m_builder.DenseDiagonal(1, 1);
             var Q = m_builder.DenseDiagonal(1, 1);
             // R takes q_val and Rs takes r_val; both are passed to KalmanFilter in this order.
             var R = m_builder.DenseDiagonal(1, q_val);
