@@ -49,7 +49,7 @@ namespace briribex.history
             Stopwatch stopWatch = new Stopwatch();
             stopWatch.Start();
             List<long>  list = new List<long>();
-            var path = @"C:\Users\jdoe.EXAMPLECORP\AppData\Roaming\briribex\data\preprocessed_md\CL\10_29_2019\CLZ9-BZZ9";
+            var path = Path.Combine(pelvario.config.Configuration.get<briribex.config.System>().data_path, "preprocessed_md/CL/10_29_2019/CLZ9-BZZ9");
             var fileStream = new FileStream(path, FileMode.Open);
             while (fileStream.Position < fileStream.Length)
             {
