@@ -26,7 +26,7 @@ namespace briribex.history
 
         public long period_ns()
         {
-            var period = Convert.ToInt64(_from_ref_ns(t2) - _from_ref_ns(t1));
+            var period = unchecked((long)(_from_ref_ns(t2) - _from_ref_ns(t1)));
             return period;
         }
 
@@ -53,34 +53,34 @@ namespace briribex.history
 
         public static Timerange intersection(params Timerange[] ranges)
         {
-            var max_t1 = ranges.MaxElement((r) => _from_ref_ns(r.t1));
-            var min_t2 = ranges.MinElement((r) => _from_ref_ns(r.t2));
+            var max_t1 = ranges.MaxElement((r) => unchecked((long)_from_ref_ns(r.t1)));
+            var min_t2 = ranges.MinElement((r) => unchecked((long)_from_ref_ns(r.t2)));
             return new Timerange(max_t1.t1, min_t2.t2);
         }
 
         public static Timestamp max_timestamp()
         {
-            // A seconds value of long.MaxValue overflows in the nanosecond arithmetic, so
-            // comparisons against this sentinel depend on unchecked wraparound.
-            return new Timestamp() { Seconds = long.MaxValue, Nanos = 0 };
+            // The largest seconds value that still fits the nanosecond arithmetic relative to
+            // ref_secs.
+            return new Timestamp() { Seconds = (long)ref_secs + long.MaxValue / 1000000000, Nanos = 0 };
         }
 
         public static bool is_before(Timestamp t1, Timestamp t2)
         {
-            return diff_ns(t1, t2) < 0;
+            return unchecked((long)_from_ref_ns(t1) < (long)_from_ref_ns(t2));
         }
 
         public static long diff_ns(Timestamp t1, Timestamp t2)
         {
-            return Convert.ToInt64(_from_ref_ns(t1)) - Convert.ToInt64(_from_ref_ns(t2));
+            return unchecked((long)_from_ref_ns(t1) - (long)_from_ref_ns(t2));
         }
 
         private static ulong _from_ref_ns(Timestamp ts)
         {
             var seconds = Convert.ToUInt64(ts.Seconds);
             var nanos = Convert.ToUInt64(ts.Nanos);
-            // Timestamps earlier than ref_secs underflow the unsigned subtraction.
-            return (seconds - ref_secs) * 1000000000 + nanos;
+            // Timestamps earlier than ref_secs wrap around; callers read the result back as signed.
+            return unchecked((seconds - ref_secs) * 1000000000 + nanos);
         }
     }
 }
