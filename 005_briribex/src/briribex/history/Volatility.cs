@@ -54,9 +54,9 @@ namespace briribex.history
             foreach( var ticks in data_stream )
             {
                 var time = ( DateTime )ticks.sending_time;
-                if( ticks.Book != null )
+                if( ticks.Book != null && ticks.Book.Asks.Any() && ticks.Book.Bids.Any() )
                 {
-                    // The top of book is level 0; an empty side would throw.
+                    // The top of book is level 0; snapshots with an empty side are skipped.
                     var ask_mantissa = ticks.Book.Asks[ 0 ].Mantissa;
                     var ask_exponent = ticks.Book.Asks[ 0 ].Exponent;
                     var bid_mantissa = ticks.Book.Bids[ 0 ].Mantissa;
@@ -327,8 +327,8 @@ namespace briribex.history
                 results.Add(time_bar);
                 time_bar = new TimeBar();
 
-                (bar_begin, bar_end) = get_bar_limits(point.time, bar_unit, units_qty, 1);
-                var shift = 1;
+                (bar_begin, bar_end) = get_bar_limits(point.time, bar_unit, units_qty, 0);
+                var shift = 0;
                 // Moves the window forward until it holds the point.
                 while (bar_end <= point.time)
                 {
