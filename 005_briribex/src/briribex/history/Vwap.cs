@@ -207,8 +207,8 @@ namespace briribex.history
                 if (v.transact_time.Date != current_date)
                 {
                     current_date = v.transact_time.Date;
-                    // A day is added only when the next date begins, so the last day is never in
-                    // the result.
+                    // A day is added when the next date begins; the last day is added after the
+                    // loop.
                     if ( daily_vol != null ) result.Add(daily_vol);
                     daily_vol = new VolumeItem { transact_time = current_date, volume = size };
                 }
@@ -217,6 +217,7 @@ namespace briribex.history
                     if ( daily_vol != null ) daily_vol.volume += size;
                 }
             }
+            if ( daily_vol != null ) result.Add(daily_vol);
             return result;
         }
 
@@ -261,9 +262,8 @@ namespace briribex.history
             double vol_numerator = 0;
             var vol_denominator = 0;
 
-            // FindIndex returns -1 when no row has exactly s_time, and the loop then reads from
-            // the wrong place or out of range.
-            var index = _volume_list.FindIndex(x => x.transact_time == s_time);
+            // The window starts at the first row at or after s_time.
+            var index = _volume_list.FindIndex(x => x.transact_time >= s_time);
             var i = 0;
             while (i < num_bins)
             {
@@ -294,7 +294,7 @@ namespace briribex.history
         {
             var volumes = new int[num_bins];
             var i = 0;
-            var index = _volume_list.FindIndex(x => x.transact_time == s_time);
+            var index = _volume_list.FindIndex(x => x.transact_time >= s_time);
             while (i < num_bins )
             {
                 if (_volume_list[index + i].volume == 0)
@@ -386,8 +386,8 @@ namespace briribex.history
             double sum_prod = 0;
             var sum_vol = 0;
 
-            // FindIndex gives -1 when start_time is missing from the list.
-            var index = _volume_list.FindIndex(x => x.transact_time == v_order.start_time);
+            // Replay starts at the first row at or after start_time.
+            var index = _volume_list.FindIndex(x => x.transact_time >= v_order.start_time);
 
             var primary_slices = this.primary_slices(v_order, avg_day_profile);
 
