@@ -52,6 +52,10 @@ namespace briribex.history
                 {
                     server_msg.login_report?.banners.ForEach(_ => _log.info("LOGIN: " + _.text));
                     server_msg.logoff_report?.banners.ForEach(_ => _log.info("LOGOFF: " + _.text));
+                    if (server_msg.logoff_report != null)
+                    {
+                        on_logoff?.Invoke(server_msg);
+                    }
 
                     if (server_msg.information_reports != null)
                     {
