@@ -21,6 +21,7 @@ namespace briribex {
     private readonly Dictionary<AlgoKey, AlgoDefinitionMetadata>                        _data               = new Dictionary<AlgoKey, AlgoDefinitionMetadata>();
     private readonly BehaviorSubject<IReadOnlyDictionary<AlgoKey, AlgoDefinitionMetadata>> _subject            = new BehaviorSubject<IReadOnlyDictionary<AlgoKey, AlgoDefinitionMetadata>>(new Dictionary<AlgoKey, AlgoDefinitionMetadata>());
     private readonly ObservableDemuxer<AlgoKey, AlgoDefinitionMetadata>                 _metadata_demuxer   = new ObservableDemuxer<AlgoKey, AlgoDefinitionMetadata>();
+    private readonly TaskCompletionSource<bool>                                         _loaded             = new TaskCompletionSource<bool>();
 
     const string _namespace = "algo_templates";
     const string _name      = "metadata";
@@ -40,6 +41,7 @@ namespace briribex {
     public IObservable<AlgoDefinitionMetadata> subscribe_metadata(AlgoKey definition) { return _metadata_demuxer.subscribe(definition); }
 
     public async Task update_metadata(AlgoKey definition, Func<AlgoDefinitionMetadata, AlgoDefinitionMetadata> update_meta_factory) {
+      await _loaded.Task;
       await Task.Run(() => _update_metadata(definition, update_meta_factory));
     }
 
@@ -72,16 +74,20 @@ namespace briribex {
     }
 
     async void IInitializable.initialize() {
-      var (success, persisted, _) = await _persist.try_get<AlgoDefinitionPersistedMetadata[]>(_namespace, _name);
+      try {
+        var (success, persisted, _) = await _persist.try_get<AlgoDefinitionPersistedMetadata[]>(_namespace, _name);
 
-      // If the load fails or returns null, existing data stays and nothing is broadcast. A
-      // successful load replaces any entries set earlier.
-      if (success && persisted != null) {
-        lock (_data) {
-          _data.Clear();
-          foreach (var p in persisted) _data[p.id.to_algo_key()] = p.to_definition_data();
-          _broadcast();
+        // If the load fails or returns null, the map stays empty and nothing is broadcast. Updates
+        // wait for this load, so none is set earlier and cleared by it.
+        if (success && persisted != null) {
+          lock (_data) {
+            _data.Clear();
+            foreach (var p in persisted) _data[p.id.to_algo_key()] = p.to_definition_data();
+            _broadcast();
+          }
         }
+      } finally {
+        _loaded.TrySetResult(true);
       }
     }
   }
