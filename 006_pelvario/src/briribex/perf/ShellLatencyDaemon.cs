@@ -33,6 +33,8 @@ namespace briribex.perf
 		/// </summary>
 		private Ping _pinger = new Ping();
 
+		private volatile bool _disposed;
+
 		[ImportingConstructor]
 		public ShellLatencyDaemon(ServiceContext sc, UserTuple user)
 		{
@@ -46,7 +48,7 @@ namespace briribex.perf
 				// starts. Tick reporting is still subscribed below.
 				_server_name = new Uri(sc.server_url).Host;
 				// This is async void, so the constructor returns without waiting and the loop runs
-				// for the rest of the process.
+				// until the daemon is disposed.
 				_forever_ping_host(_pinger);
 			}
 			catch
@@ -79,7 +81,7 @@ namespace briribex.perf
 			}
 		}
 
-		//Ping the server host forever
+		//Ping the server host until the daemon is disposed
 
 		private async void _forever_ping_host(Ping pinger)
 		{
@@ -90,12 +92,14 @@ namespace briribex.perf
 			// scheduled.
 			if (config.shell_ping_is_enabled && pinger != null)
 			{
-				while (true)
+				while (!_disposed)
 				{
 					try
 					{
 						// await backoff
 						await Task.Delay(workloop_milliseconds_interval);
+						if (_disposed)
+							break;
 
 						// send ping request
 						PingReply reply = await pinger.SendPingAsync(_server_name, config.timeout_milliseconds_threshold);
@@ -129,6 +133,10 @@ namespace briribex.perf
 							_current_missed_ping_count,
 							workloop_milliseconds_interval));
 					}
+					catch (ObjectDisposedException)
+					{
+						break;
+					}
 					catch (PingException ex)
 					{
 						// increases back off delay
@@ -144,6 +152,7 @@ namespace briribex.perf
 
 		public void Dispose()
 		{
+			_disposed = true;
 			Disposable.dispose(ref _subs);
 		}
 		
