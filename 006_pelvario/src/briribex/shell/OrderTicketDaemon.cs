@@ -61,7 +61,7 @@ namespace briribex.shell
 				bus.subscribe<(OrderDefinitionImmutable ct, double price, long size)> (SparkTags.ShowOrderTicketTag).OnDispatcher()
 				   .Subscribe(_show_order_ticket),
 				   
-				bus.subscribe<IImmutableSet<uint>> (SparkTags.ShowOrderTicketAutoLookupTag)
+				bus.subscribe<IImmutableSet<uint>> (SparkTags.ShowOrderTicketAutoLookupTag).OnDispatcher()
 				   .Subscribe(_show_order_tickets),
 
 				bus.subscribe<uint> (SparkTags.ShowModifyOrderTag).OnDispatcher()
