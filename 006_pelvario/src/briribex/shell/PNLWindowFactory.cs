@@ -255,7 +255,7 @@ namespace briribex.shell {
 
 			static bool _apply(ref PNLSettings settings, IEnumerable<PNLAnimationTriggerData> actual_triggers, IEnumerable<PNLAnimationTriggerData> default_triggers, Func<PNLSettings, PNLAnimationTriggerData[], PNLSettings> set_triggers) {
 				if (_apply(actual_triggers, default_triggers, out var result)) {
-					settings = set_triggers(settings, actual_triggers.Concat(result).ToArray());
+					settings = set_triggers(settings, result.ToArray());
 					return true;
 				}
 				return false;
