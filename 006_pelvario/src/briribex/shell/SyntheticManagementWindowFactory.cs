@@ -189,6 +189,8 @@ namespace briribex.shell
 
                         yield return qty_ratios;
 
+                        yield return n_legs;
+
                         yield return n_working_orders;
 
                         yield return security_key;
