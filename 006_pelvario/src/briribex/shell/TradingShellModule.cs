@@ -285,6 +285,7 @@ namespace briribex.shell
 
 			public IDisposable link( IPredicate<T> predicate, SoundNotification sound )
 			{
+				sound = sound ?? SoundNotification.empty;
 				lock( _lock ) {
 					// Copy-on-write: the map and each sound count are cloned, changed, then
 					// swapped in under the lock, so process_item can walk the current map without
@@ -294,9 +295,8 @@ namespace briribex.shell
 						predicate,
 						p => {
 							var sound_refs = new RefCountMap<SoundNotification>();
-							// Only the first link of a predicate stores SoundNotification.empty
-							// for a null sound; later links and the decrement on dispose pass the
-							// sound as given.
+							// A null sound is stored as SoundNotification.empty; every link and
+							// the decrement on dispose use that same key.
 							sound_refs.increment( sound ?? SoundNotification.empty );
 							return sound_refs;
 						},
@@ -432,8 +432,13 @@ namespace briribex.shell
 					// A key in both removed and added must already be in the history, or the
 					// indexer below throws.
 					if( data.added.ContainsKey( kv.Key ) ) {
-						_order_cache[ kv.Key ] = kv.Value;
-						_order_history[ kv.Key ].Add( new TimeStampedData<OrderSecurity>( kv.Value, time_stamp ) );
+						var value = data.added[ kv.Key ];
+						_order_cache[ kv.Key ] = value;
+						var history = _order_history[ kv.Key ];
+						history.Add( new TimeStampedData<OrderSecurity>( value, time_stamp ) );
+						if( history.Count >= _buffer_size ) {
+							history.RemoveAt( 0 );
+						}
 					} else {
 						_order_cache.Remove( kv.Key );
 						_order_history.Remove( kv.Key );
