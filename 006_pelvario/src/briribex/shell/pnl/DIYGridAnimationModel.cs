@@ -134,10 +134,11 @@ namespace briribex.shell.pnl
 			Log.assert(first.Key == TimeSpan.Zero, "");
 			var begin = timeline.GetEnumerator();
 
-			// Each frame's timestamp is given to Rx as that step's due time. A frame at
+			// Each frame's timestamp is an offset from the start of the replay. A frame at
 			// TimeSpan.MaxValue ends the replay and is never shown. The callbacks ignore their
 			// argument and read the shared enumerator.
-			Observable.Generate(begin, en => begin.MoveNext() && begin.Current.Key < TimeSpan.MaxValue, en => en, en => begin.Current.Value, en => begin.Current.Key)
+			var start = DateTimeOffset.UtcNow;
+			Observable.Generate(begin, en => begin.MoveNext() && begin.Current.Key < TimeSpan.MaxValue, en => en, en => begin.Current.Value, en => start + begin.Current.Key)
 				.ObserveOn(new DispatcherSynchronizationContext(Dispatcher.CurrentDispatcher, DispatcherPriority.ApplicationIdle))
 				.Subscribe(changes =>
 				{
