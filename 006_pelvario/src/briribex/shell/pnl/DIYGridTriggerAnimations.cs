@@ -102,14 +102,15 @@ namespace briribex.shell.pnl
 			/// </summary>
 			public IEnumerable<AnimationFrame<TColumn>> on_data(T value)
 			{
-				_first.on_data(value);
-				_second.on_data(value);
-				var first_en = _first.on_data(value).GetEnumerator();
-				var second_en = _second.on_data(value).GetEnumerator();
+				var first_frames = _first.on_data(value);
+				var second_frames = _second.on_data(value);
+				var first_en = first_frames.GetEnumerator();
+				var second_en = second_frames.GetEnumerator();
 				while (first_en.MoveNext())
 				{
 					if (!second_en.MoveNext())
 						goto remaining_first;
+					merge:
 					while (first_en.Current.timestamp < second_en.Current.timestamp)
 					{
 						yield return first_en.Current;
@@ -132,6 +133,8 @@ namespace briribex.shell.pnl
 						}
 						yield return new AnimationFrame<TColumn>(first_en.Current.timestamp, a);
 					}
+					else
+						goto merge;
 				}
 				// The first sequence is exhausted, so whatever is left of the second follows
 				// unchanged.
@@ -179,7 +182,7 @@ namespace briribex.shell.pnl
 
 			public IEnumerable<AnimationFrame<TColumn>> on_data(T value)
 			{
-				var frames = _trigger.on_data(value);
+				IEnumerable<AnimationFrame<TColumn>> frames = _trigger.on_data(value)?.ToList();
 				var indef = _get_indefinite(value);
 				if (indef != null && indef.Count > 0)
 				{
