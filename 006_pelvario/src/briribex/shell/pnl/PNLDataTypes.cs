@@ -276,12 +276,13 @@ namespace briribex.shell.pnl
 
         /// <summary>
         /// The order must carry the price it was added at, because the side data is looked up by
-        /// price. An order whose working quantity is now zero or less is left in place.
+        /// price. An order with no working quantity that is not stored at its price is skipped.
         /// </summary>
         public WorkingOrderData Remove(OrderRecordImmutable order)
         {
             var qty = order.working_quantity();
-            if (qty <= 0)
+            var side_data = order.side() == api.Side.Buy ? long_data : short_data;
+            if (qty <= 0 && !(side_data.data.TryGetValue(order.price(), out var orders) && orders.ContainsKey(order.Key)))
             {
                 return new WorkingOrderData(long_data, short_data);
             }
