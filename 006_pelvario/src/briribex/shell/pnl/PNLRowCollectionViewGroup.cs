@@ -355,6 +355,8 @@ namespace briribex.shell.pnl
                 }
                 inner.Dispose();
                 Disposable.dispose(ref group._dispose);
+                ((INotifyCollectionChanged)group._from.Items).CollectionChanged -= group._from_items_CollectionChanged;
+                while (group.ProtectedItems.Count > 0) group._remove_item(0, group.ProtectedItems[0]);
             } else {
                 var row = (PNLRowVM)item;
                 if (!_rows.TryPopValue(row.key, out var subscription)) {
