@@ -163,6 +163,12 @@ namespace briribex.shell.pnl
                             return;
                         }
                     }
+                    if (o is not null)
+                    {
+                        ++o._anchor_version;
+                        o._anchors_hook?.Dispose();
+                        o._anchors_hook = null;
+                    }
                 },
                 default(IEnumerable<Columns>));
 
