@@ -110,9 +110,9 @@ namespace briribex.shell.time_and_sales
         {
             // thread_init may run more than once, so earlier subscriptions, commands, model and VM
             // are released before new ones are made.
-            _dispose_resources();
+            _ensure_state(_vm != null);
 
-            _ensure_state();
+            _dispose_resources();
 
             // Saved grid settings are applied only when the state was not using the shared
             // defaults.
