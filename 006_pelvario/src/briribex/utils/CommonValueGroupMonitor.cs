@@ -199,8 +199,10 @@ namespace briribex.utils
                 
                 // A clear issued while deferred emptied the pending maps, so what remains was
                 // queued after it and applies to the emptied groups.
+                List<T> reset_old_values = null;
                 if(_reset_requested)
                 {
+                    reset_old_values = common_value_group?.Value.ToList();
                     _value_groups.Clear();
                     _reset_requested = false;
                 }
@@ -236,6 +238,14 @@ namespace briribex.utils
                 if(!EqualityComparer.null_check_equals(last_fired_common_key, common_value_group?.Key))
                 {
                     common_value_group_changed?.Invoke(common_value_group);
+                }
+                else if(last_fired_common_key != null && reset_old_values != null)
+                {
+                    var new_values = common_value_group.Value.Value;
+                    var new_set = new HashSet<T>(new_values, _value_comparer);
+                    var old_set = new HashSet<T>(reset_old_values, _value_comparer);
+                    common_values_changed?.Invoke((reset_old_values.Where(v => !new_set.Contains(v)).ToList(),
+                                                   new_values.Where(v => !old_set.Contains(v)).ToList()));
                 }
                 else if(last_fired_common_key != null)
                 {
