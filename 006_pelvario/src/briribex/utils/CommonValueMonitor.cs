@@ -82,6 +82,7 @@ namespace briribex.utils
                                              // The common value is unchanged, so the pending run
                                              // is dropped and plurality fires only if it moved.
                                              _update.cancel_pending_execution();
+                                             deferring.Dispose();
 
                                              if (plurality_changed != null)
                                              {
@@ -102,6 +103,7 @@ namespace briribex.utils
                                                  // Only the common value moved, so it fires alone
                                                  // without a repeated plurality event.
                                                  _update.cancel_pending_execution();
+                                                 deferring.Dispose();
                                                  common_value_changed?.Invoke(common_val1);
                                              }
                                              else
