@@ -22,7 +22,7 @@ namespace briribex.utils
             _DescriptorImpl<T>.value;
 
         /// <summary>
-        /// Several wire encodings share one CLR type: Int32, SInt32, Fixed32 and SFixed32 all give
+        /// Several wire encodings share one CLR type: Int32, SInt32 and SFixed32 all give
         /// int. Any field type not listed, such as Group, throws.
         /// </summary>
         public static Type get_field_type(FieldDescriptor field_descriptor) => field_descriptor.FieldType switch
@@ -31,8 +31,8 @@ namespace briribex.utils
             FieldType.Bytes     => typeof(ByteString),
             FieldType.Double    => typeof(double),
             FieldType.Float     => typeof(float),
-            FieldType.Fixed32   => typeof(int),
-            FieldType.Fixed64   => typeof(long),
+            FieldType.Fixed32   => typeof(uint),
+            FieldType.Fixed64   => typeof(ulong),
             FieldType.Int32     => typeof(int),
             FieldType.Int64     => typeof(long),
             FieldType.SFixed32  => typeof(int),
