@@ -66,6 +66,7 @@ namespace briribex.utils.proto
       readonly string _ns;
       readonly string _key;
       readonly IDictionaryServer<TKey, TValue> _server;
+      readonly Task _loading;
 
 
       public Server(
@@ -78,9 +79,9 @@ namespace briribex.utils.proto
         _ns = ns;
         _key = key;
         _server = server;
-        // Loading is not awaited. The constructor returns before stored values arrive, and when
-        // they do, they replace anything added in the meantime.
-        load_persited();
+        // Loading is not awaited. The constructor returns before stored values arrive, and
+        // operations wait for the load before changing the values.
+        _loading = load_persited();
       }
 
 
@@ -88,24 +89,28 @@ namespace briribex.utils.proto
 
       public async Task<UpdateResult<TKey>> add_or_update(TValue value)
       {
+        await _loading;
         return await _server.add_or_update(value);
       }
 
 
       public async Task<UpdateResult<TKey>> add_or_update(TKey key, Func<TKey, TValue> add_value_factory, Func<TKey, TValue, TValue> update_value_factory)
       {
+        await _loading;
         return await _server.add_or_update(key, add_value_factory, update_value_factory);
       }
 
 
       public async Task<UpdateResult<TKey>> remove(TKey id)
       {
+        await _loading;
         return await _server.remove(id);
       }
 
 
       public async Task<UpdateResult<TKey>> save_all(IEnumerable<TValue> values)
       {
+        await _loading;
         return await _server.save_all(values);
       }
 
@@ -118,6 +123,7 @@ namespace briribex.utils.proto
       public async Task persist()
       {
         // Stores the latest published snapshot as an array.
+        await _loading;
         var map = await _server.subscribe().FirstAsync();
         await _persist.set(_ns, _key, map.Values.ToArray());
       }
@@ -126,10 +132,17 @@ namespace briribex.utils.proto
       /// <summary>
       /// Replaces the collection with the stored array through save_all.
       /// </summary>
-      async void load_persited()
+      async Task load_persited()
       {
-        var map = await _persist.get<TValue[]>(_ns, _key);
-        await _server.save_all(map);
+        try
+        {
+          var map = await _persist.get<TValue[]>(_ns, _key);
+          await _server.save_all(map);
+        }
+        catch (Exception)
+        {
+          // Start with an empty collection when the stored values cannot be read.
+        }
       }
 
     }
