@@ -103,7 +103,8 @@ namespace briribex.view
                     ContextMenuItems = new ObservableCollection<SparkCommandVM>(commands.Select(c => new SparkCommandVM(c, bus)));
                     var view = new ListCollectionView(ContextMenuItems)
                     {
-                        Filter = item => (item as SparkCommandVM)?.show_in_context_menu ?? false
+                        Filter = item => (item as SparkCommandVM)?.show_in_context_menu ?? false,
+                        IsLiveFiltering = true
                     };
                     // Grouping uses the property named "group" on SparkCommandVM, looked up by
                     // name at run time. Renaming that property silently drops the grouping.
