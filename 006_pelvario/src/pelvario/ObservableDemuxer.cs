@@ -102,6 +102,7 @@ namespace pelvario
         {
             readonly Subject<TOutput> _subject = new Subject<TOutput>();
             readonly ObservableDemuxerBase<TKey, TInput, TOutput> _parent;
+            readonly object _gate = new object();
             bool _value_set;
             TOutput _last_value;
 
@@ -112,8 +113,12 @@ namespace pelvario
 
             public void push(TOutput val)
             {
-                _value_set = true;
-                _subject.OnNext(_last_value = val);
+                lock (_gate)
+                {
+                    _last_value = val;
+                    _value_set = true;
+                    _subject.OnNext(val);
+                }
             }
 
             public IDisposable Subscribe(IObserver<TOutput> observer)
@@ -121,11 +126,14 @@ namespace pelvario
                 // Before the first push a subscriber gets only future values. After that it first
                 // receives the replayed last value. The flag is needed because default(TOutput)
                 // may be a legitimate value.
-                var obs = _value_set
-                    ? _subject.StartWith(_parent.get_initial_value(_last_value))
-                    : (IObservable<TOutput>) _subject.AsObservable();
+                lock (_gate)
+                {
+                    var obs = _value_set
+                        ? _subject.StartWith(_parent.get_initial_value(_last_value))
+                        : (IObservable<TOutput>) _subject.AsObservable();
 
-                return obs.Subscribe(observer);
+                    return obs.Subscribe(observer);
+                }
             }
         }
     }
