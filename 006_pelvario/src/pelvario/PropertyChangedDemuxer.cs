@@ -133,6 +133,12 @@ namespace pelvario
             _check_disposed();
 
             IPropertyChannel channel;
+            if (string.IsNullOrEmpty(value.PropertyName))
+            {
+                foreach (var all in new List<IPropertyChannel>(_property_sources.Values))
+                    all.on_change();
+                return;
+            }
             if (_property_sources.TryGetValue(value.PropertyName, out channel))
                 channel.on_change();
         }
