@@ -101,10 +101,18 @@ namespace pelvario
                 getOrAdd(update_tables, added, (d, t) => d.added.Add(t));
             foreach (var removed in update.removed)
                 getOrAdd(update_tables, removed, (d, t) => d.removed.Add(t));
-            // Changes are filed under the group key of the new row, so a change that moves a row
-            // to another group goes only to the new group.
+            // Changes are filed under the group key of the new row. A change that moves a row
+            // to another group becomes a removal from the old group and an addition to the new one.
             foreach (var change in update.changes)
-                getOrAdd(update_tables, change.New, (d, t) => d.changes.Add(change));
+            {
+                if (_group_key(change.Old).Equals(_group_key(change.New)))
+                    getOrAdd(update_tables, change.New, (d, t) => d.changes.Add(change));
+                else
+                {
+                    getOrAdd(update_tables, change.Old, (d, t) => d.removed.Add(t));
+                    getOrAdd(update_tables, change.New, (d, t) => d.added.Add(t));
+                }
+            }
 
             // Only groups touched by this update are notified. Each gets one combined update built
             // from its previous state.
