@@ -226,7 +226,7 @@ namespace pelvario
             if (DoubleHelper.IsNaNOrInfinity(input))
                 return input;
             var tick_unit_frac = tick.tick_unit_frac();
-            input -= input % tick_unit_frac;
+            input -= (double)(new decimal(input) % tick.tick_unit_frac_dec());
             var output = input + tick_unit_frac * count;
             return _round_tick(tick_unit_frac, output);
         }
@@ -478,11 +478,11 @@ namespace pelvario
                 var integralPart = checked((int)Math.Floor(value));
                 var frac = value - integralPart;
                 var tick_unit_frac = tick.tick_unit / tick.tick_base;
-                // This counts the ticks in the fraction. Reaching the base means the fraction
-                // rounded up to a whole point: base 32, unit 1 and value 101.999 give 32 and print
-                // "102-00".
+                // This counts the ticks in the fraction. Ticks times unit reaching the base means
+                // the fraction rounded up to a whole point: base 32, unit 1 and value 101.999 give
+                // 32 and print "102-00".
                 var numeratorPart = checked((int)Math.Round(frac / tick_unit_frac));
-                if (numeratorPart == tick.tick_base) {
+                if (numeratorPart * tick.tick_unit == tick.tick_base) {
                     return hide_decimal_part
                                 ? checked(integralPart + 1).ToString()
                                 : string.Concat(checked(integralPart + 1).ToString(),
