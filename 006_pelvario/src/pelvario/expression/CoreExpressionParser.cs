@@ -109,7 +109,11 @@ namespace pelvario.expression
 				if(char.IsWhiteSpace(iter.Current))
 					continue;
 				else
-					yield return next_token(iter);
+				{
+					var token = next_token(iter);
+					if(token != null)
+						yield return token;
+				}
 			}
 		}
 		
@@ -149,7 +153,7 @@ namespace pelvario.expression
 			case '\'':
 				return lex_string(iter);
 			// '#' consumes the rest of the input. This and unrecognised chars return null;
-			// lex_paren and lex_list drop null tokens, lex yields them.
+			// lex, lex_paren and lex_list drop null tokens.
 			case '#': // comment
 				do{}while(iter.MoveNext());
 				break;
@@ -379,7 +383,7 @@ namespace pelvario.expression
 			{
 				// Scanned right to left so "!!a" nests: the inner Not takes a first, then the
 				// outer Not takes it.
-				if(reduction[i] is NotOperator)
+				if(reduction[i] is NotOperator && ((NotOperator)reduction[i]).Child == null)
 				{
 					((NotOperator)reduction[i]).Child = reduction[i+1];
 					reduction.RemoveAt(i+1);
