@@ -98,6 +98,7 @@ namespace pelvario.expression
 			if(!_getter_cache.TryGetValue(arg_type, out getters))
 			{
 				getters = (from p in arg_type.GetProperties()
+								   where p.GetMethod != null && !p.GetMethod.IsStatic && p.GetIndexParameters().Length == 0
 								   select new Getter{ 
 							           name=p.Name, 
 							           getter=compile_getter(p.GetMethod) }
