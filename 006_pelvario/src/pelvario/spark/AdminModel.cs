@@ -32,7 +32,7 @@ namespace pelvario.spark
                 // with no single matching account, or whose account is not present, are dropped.
                 return b.UserData.AccountPermissions.AccountPermissions
                     .Where(kv => (kv.Value.TradingPermission != null && kv.Value.TradingPermission.HasPermissions) ||
-                                 kv.Value.AdminPermission.HasPermissions)
+                                 (kv.Value.AdminPermission != null && kv.Value.AdminPermission.HasPermissions))
                     .Select(kv => ad.Accounts.Where(a => a.Id == kv.Key).TryGetSingle(out var c)
                         ? c
                         : default(BRIRIBEXAccountImmutable?))
