@@ -126,10 +126,10 @@ namespace pelvario.spark
 
             var options = _model.algo_model.ui_configuration;
             if (!options.can_modify_definition_values)
-                editing_permissions_mask ^= AlgoEditingPermissions.ValueAllMask;
+                editing_permissions_mask &= ~AlgoEditingPermissions.ValueAllMask;
 
             if (!options.can_modify_definition_structure)
-                editing_permissions_mask ^= AlgoEditingPermissions.StructureAllMask;
+                editing_permissions_mask &= ~AlgoEditingPermissions.StructureAllMask;
 
             _key = def_data.key;
 
