@@ -175,7 +175,7 @@ namespace pelvario.spark
 
         public JObject json_definition
         {
-            get { return _definition; }
+            get { assign_to(_definition); return _definition; }
         }
 
         public bool is_valid
