@@ -258,9 +258,9 @@ namespace pelvario.spark
           _child_change_subscription.Dispose();
         var old_algo = _algo;
         _algo = new_algo;
-        // subscribe_definition emits at once, so every selection also raises PropertyChanged for
-        // value.
-        _child_change_subscription = _algo.subscribe_definition().Subscribe(_=>_on_child_changed());
+        // subscribe_definition emits at once, so every non-null selection also raises
+        // PropertyChanged for value.
+        _child_change_subscription = _algo?.subscribe_definition().Subscribe(_=>_on_child_changed());
         // The constructor hooked this event to also raise PropertyChanged for selected_algo.
         selected_algo_changed?.Invoke(old_algo, new_algo);
       }
