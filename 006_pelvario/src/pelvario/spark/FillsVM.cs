@@ -58,7 +58,7 @@ namespace pelvario.spark
 
         public SimpleGridSettingsManager<Row> grid_settings_manager { get; }
         public GridSettings get_grid_save_state() =>
-            _settings_manager.instance_settings is null ? null : grid_settings_manager.create();
+            _settings_manager?.instance_settings is null ? null : grid_settings_manager.create();
 
         public FillsFilterStates get_filters() => _rows_manager.get_filters();
         public IEnumerable<SortingCriteria> get_sorting_criterion() => _rows_manager.get_sorting_criterion();
