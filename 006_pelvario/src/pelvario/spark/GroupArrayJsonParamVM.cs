@@ -45,7 +45,7 @@ namespace pelvario.spark
       var copy = new GroupArrayJsonParamVM(this, parent_path);
       foreach (var item in items)
       {
-        var child = item.clone($"{parent_path}/{id}/{items.Count}");
+        var child = item.clone($"{parent_path}/{id}/{copy.items.Count}");
         // push_item also appends each field to its column, which keeps items and columns the same
         // length.
         copy.push_item(child);
