@@ -762,7 +762,7 @@ namespace pelvario.spark
             _session_range_vis.Offset = _price_column.visual_tup.visual.Offset;
         }
 		/// <summary>
-		/// Widths for Order, Bid, Price, Ask and Volume are taken from their dependency properties.
+		/// Widths for Order, Bid, Price, Ask, Volume, Last and PIQ are taken from their dependency properties.
 		/// Any other column adds the adjustment to its current width, with a floor of
 		/// ColumnMinWidth (6). A null column is ignored; this happens, for example, while columns
 		/// is still empty before settings arrive.
@@ -789,6 +789,12 @@ namespace pelvario.spark
 					break;
 				case ColumnType.Volume:
 					width = VolumeColumnWidth;
+					break;
+				case ColumnType.Last:
+					width = LastColumnWidth;
+					break;
+				case ColumnType.PIQ:
+					width = PIQColumnWidth;
 					break;
 				default:
 					width = (uint)Math.Max(column.settings.width + adjustment, ColumnMinWidth);
@@ -993,11 +999,11 @@ namespace pelvario.spark
 			// Depth is read up to 10 levels, into the 10-element _bids and _asks arrays.
 			book_changed = _vm.md.get_depth(ref _prices_updated, ref _bids, ref _asks, 10);
             _mkt_break_lines.refresh();//NOTE: _last_origin_price will be updated at the end of this tick routine
-            // While _price_dirty is true, the short-circuit keeps _price_list from being read,
-            // which lets the first tick after connecting run before any price list exists.
+            // While _price_dirty is true or there is no price list, the short-circuit keeps
+            // _price_list from being read, so a tick can run before any price list exists.
             // Otherwise prices are rebuilt when the origin first becomes known, or when it reaches
             // the top or bottom row. A NaN origin fails both edge comparisons.
-            var should_refresh_prices = _price_dirty ||
+            var should_refresh_prices = _price_dirty || _price_list == null ||
                 (double.IsNaN(_last_origin_price) && !double.IsNaN(_mkt_break_lines.origin)) ||
                 _mkt_break_lines.origin >= _price_list[0] || _mkt_break_lines.origin <= _price_list[_price_list.Length - 1];
             if (!should_refresh_prices && _prices_out_of_range(out double low, out double high))
