@@ -53,16 +53,17 @@ namespace pelvario.spark
             if (target_datetime == null) target_datetime = DateTime.Now;
 
 
-            // tzi aware datetime.
-            var sod = new DateTimeOffset(DateTime.SpecifyKind(target_datetime.Value.Date.Add(new TimeSpan(sod_hh, sod_mm, 0)), DateTimeKind.Unspecified), central_tzi.BaseUtcOffset);
+            // Central wall-clock datetime.
+            var central_target = TimeZoneInfo.ConvertTime(target_datetime.Value, central_tzi);
+            var sod = DateTime.SpecifyKind(central_target.Date.Add(new TimeSpan(sod_hh, sod_mm, 0)), DateTimeKind.Unspecified);
             var tmp = sod;
 
             // if given datetime, is before start of day // roll back 1 more day.
-            if (tmp >= TimeZoneInfo.ConvertTime(target_datetime.Value, central_tzi))
+            if (tmp >= central_target)
                 tmp = sod.AddDays(-1);
 
             // Central wall-clock time becomes machine-local time.
-            var dt = TimeZoneInfo.ConvertTime(tmp.DateTime, central_tzi, TimeZoneInfo.Local);
+            var dt = TimeZoneInfo.ConvertTime(tmp, central_tzi, TimeZoneInfo.Local);
 
             return dtk == DateTimeKind.Utc ? dt.ToUniversalTime() : dt;
         }
