@@ -24,7 +24,7 @@ namespace pelvario.spark
         private readonly Property<SecurityImmutable> _security;
         public SecurityImmutable security { get { return _security.Value; } }
 
-        public double price { get; set; }
+        public double price { get; set; } = double.NaN;
 
         public CalculatorLogic size_calculator { get; }
 
