@@ -400,7 +400,7 @@ namespace pelvario.spark {
             var grid = grid_settings_manager.create(sortings);
 
             // The last argument is true when the settings manager has no instance settings.
-            var now = new OrderBookStartupData(filters, grid, show_right_panel, _raw_right_panel_width, fills_height, show_fills, _settings_manager.instance_settings == null) {
+            var now = new OrderBookStartupData(filters, grid, show_right_panel, _raw_right_panel_width, fills_height, show_fills, _settings_manager?.instance_settings == null) {
                 order_params_height = order_params_height,
                 show_ladder         = show_ladder,
                 show_order_params   = show_order_params,
@@ -442,6 +442,8 @@ namespace pelvario.spark {
 
             fills_height   = state.fills_height;
             ladder_height  = state.ladder_height;
+            order_params_height = state.order_params_height;
+            right_panel_width   = state.right_panel_width;
 
 
             var orderbook_settings = state.grid_settings_wrapper();
