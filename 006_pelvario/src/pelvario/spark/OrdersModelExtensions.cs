@@ -132,7 +132,7 @@ namespace pelvario.spark
         var addOnly = orders_model.on_security_orders(security_key)
                                   .AddRemoveOnly();
         // rod is changed in place and returned; only last_update is replaced each step.
-        return addOnly.Scan(new RootOrderData(), (rod, table) =>
+        return Observable.Defer(() => addOnly.Scan(new RootOrderData(), (rod, table) =>
                            {
                              // refresh_root_orders holds rows to withdraw from the root view and
                              // updated holds rows to publish. removed marks keys already handled
@@ -227,7 +227,7 @@ namespace pelvario.spark
                              rod.last_update = rod.last_update.update(refresh_root_orders, updated, o => o.Key);
                              return rod;
                            })
-                           .Select(r => r.last_update);
+                           .Select(r => r.last_update));
       }
     }
 
