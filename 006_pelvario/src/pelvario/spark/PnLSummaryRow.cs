@@ -331,7 +331,7 @@ namespace pelvario.spark
 		public bool Equals(PnLSummaryRow other)
 		{
 			return other != null && key.account == other.account && key.exchange == other.exchange && key.security == other.security && key.symbol == other.symbol &&					
-				day_long_quantity == other.day_long_quantity && day_short_quantity == other.day_short_quantity && raw_day_long_position.Equals(other.raw_day_long_position) && raw_day_short_position.Equals(other.raw_day_short_position) && total_pnl == other.total_pnl;
+				day_long_quantity == other.day_long_quantity && day_short_quantity == other.day_short_quantity && raw_day_long_position.Equals(other.raw_day_long_position) && raw_day_short_position.Equals(other.raw_day_short_position) && total_pnl.Equals(other.total_pnl);
 		}
 
 		/// <summary>
