@@ -206,7 +206,7 @@ namespace pelvario.spark
 					return;
 				}
 				if (target != null) {
-					var data = selected_profile.create().@with(name: name);
+					var data = selected_profile.create().@with(id: target.id, name: name);
 					target.commit(data);
 					selected_profile = target;
 					profile_service.add_or_update(data);
