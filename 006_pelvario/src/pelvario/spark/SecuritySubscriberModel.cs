@@ -80,10 +80,11 @@ namespace pelvario.spark
             this._subscribe_security_command = new DelegateCommand(
                 async _ =>
                 {
+                    var security = this._selected_security;
                     var request = new SubscribeRequest()
                     {
-                        Venue = this._selected_security.Venue,
-                        SecurityDesc = this._selected_security.SecurityDesc
+                        Venue = security.Venue,
+                        SecurityDesc = security.SecurityDesc
                     };
 
                     var result = await this._mds.subscribe_async(request);
@@ -96,7 +97,7 @@ namespace pelvario.spark
                         System.Windows.Forms.MessageBox.Show($"Security subscription request has failed, reason: {reason}");
                         return;
                     }
-                    this.info_message = $"Sucessfully subscribed to {this.selected_security.Venue.ToString().ToUpper()}:{this.selected_security.SecurityDesc} security.";
+                    this.info_message = $"Sucessfully subscribed to {security.Venue.ToString().ToUpper()}:{security.SecurityDesc} security.";
                 },
                 _ =>
                 {
