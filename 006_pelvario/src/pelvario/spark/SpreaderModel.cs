@@ -101,7 +101,7 @@ namespace pelvario.spark
         public Task<uint?> create_synthetic(briribex.api.SecurityImmutable synthetic)
         {
             if (synthetic.ContractCase != briribex.api.Security.ContractOneofCase.Synthetic)
-                return null;
+                return Task.FromResult<uint?>(null);
 
             // Key 0 counts as failure and yields a null key.
             return _error.safe_execute(() => _service.create_synthetic_async(synthetic),
