@@ -50,7 +50,7 @@ namespace pelvario.spark {
 			if (!in_tick_terms) {
 				return TickStore.get(spec).format(delta);
 			}
-			return TickStore.get(spec).format_without_decimal_part(delta / spec.ticksize(delta));
+			return TickStore.get(spec).format_without_decimal_part(delta / spec.ticksize(price));
         }
 
 		public static string format(this ContractSpecificationImmutable spec, double price) => TickStore.get(spec).format(price);
