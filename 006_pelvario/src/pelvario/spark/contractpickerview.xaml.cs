@@ -39,15 +39,6 @@ namespace pelvario.spark
 			set { SetValue(ShowDialogSkirtProperty, value); }
 		}
 
-		private void _add_criteria_button_Click(object sender, RoutedEventArgs e) {
-			var button = sender as Button;
-
-			if (button != null) {
-				if (button.Command.CanExecute(button.CommandParameter))
-					button.Command.Execute(button.CommandParameter);
-			}
-		}
-
 		public ContractPickerView() : this(null) {}
 
 		public ContractPickerView(ContractPickerModel context) {
@@ -77,7 +68,6 @@ namespace pelvario.spark
 			_symbols.SelectionChanged += symbols_changed;
 			_securities.SelectionChanged += securities_changed;
 			_criteria.SelectionChanged += criteria_changed;
-			_add_criteria_button.Click += _add_criteria_button_Click;
 		}
 
 		/// <summary>
