@@ -12,9 +12,9 @@ namespace pelvario.spark.filters {
       if (str == String.Empty)
         return null;
 
-      // Null or blank input gives null. Spaces in the pattern are ignored, so "a b" matches "ab";
+      // Null or blank input gives null. Spaces and '#' in the pattern match literally;
       // an invalid pattern throws.
-      return new Regex(str, RegexOptions.IgnoreCase | RegexOptions.IgnorePatternWhitespace);
+      return new Regex(str, RegexOptions.IgnoreCase);
     }
   }
 }
