@@ -23,7 +23,7 @@ namespace pelvario.spark {
 
 		public ICollectionView rows_view { get; }
 
-		public virtual TRow current_row { get; }
+		public virtual TRow current_row { get; set; }
 
 		public ObservableCollection<SecurityImmutable> selected_securities { get; }
 
@@ -88,7 +88,7 @@ namespace pelvario.spark {
 		protected SecurityGrid(IRXCollection<TRowModel> row_models, IEnumerable<SortingCriteria> sorting_criteria)
 			: base(row_models, sorting_criteria) => _current_row = backing<TRow>(nameof(current_row), null);
 
-		public new TRow current_row {
+		public override TRow current_row {
 			get => _current_row.Value;
 			// Assigning null falls back to the first selected row, or null if nothing is selected.
 			set => _current_row.Value = value ?? selected_rows.FirstOrDefault();
