@@ -64,6 +64,7 @@ namespace pelvario.spark.utilities
         {
             // Disposing the removed container ends its selection subscription for that column.
             _column_containers.PopDispose(column, c => c.column);
+            _selected_columns.Remove(column);
         }
 
         public bool is_selected
