@@ -142,7 +142,7 @@ namespace pelvario.ui
 			if (method == LightenMethod.Relative)
 				l += l * value / 100;
 			else
-				l += (value / 100);
+				l += value;
 
 			var rgb = to_rgb(hsl.Item1, hsl.Item2, l);
 			byte r = (byte)rgb.Item1;
@@ -154,7 +154,7 @@ namespace pelvario.ui
 		}
 		public BRIRIBEXColor darken(int value, LightenMethod method = LightenMethod.Relative)
 		{
-			return lighten(value * -1, LightenMethod.Relative);
+			return lighten(value * -1, method);
 		}
 		public static (byte, byte, byte) darken2(byte r, byte g, byte b, double darker = 0.75)
 		{
