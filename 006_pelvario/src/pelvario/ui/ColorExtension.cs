@@ -54,7 +54,7 @@ namespace pelvario.ui
             if (!(value is Color) && !(value is BRIRIBEXColor))
                 throw new ArgumentException(APIExtensions.fmt("ConvertTo value must be of type {0} or {1}", typeof(Color), typeof(BRIRIBEXColor)));
 
-            Color c = (Color)value;
+            object c = value;
             foreach(var col_kvp in DefinedColors.known_colors.Value)
             {
                 if (c.Equals(col_kvp.Item2))
