@@ -87,6 +87,10 @@ namespace pelvario.ui
 
             public void Dispose()
             {
+                _target.Loaded -= _loaded;
+                _master.Loaded -= _loaded;
+                _master.Unloaded -= _unloaded;
+                _target.Unloaded -= _unloaded;
                 Disposable.dispose(ref _scroll_hook);
             }
         }
@@ -121,6 +125,10 @@ namespace pelvario.ui
             {
                 var target = (System.Windows.Controls.DataGrid)d;
                 target.SetHorizontalScrollMasterDependency(new HorizontalScrollMasterLifeDependency(target, master));
+            }
+            else
+            {
+                ((System.Windows.Controls.DataGrid)d).SetHorizontalScrollMasterDependency(null);
             }
         }
 
@@ -409,7 +417,10 @@ namespace pelvario.ui
                 // Each column takes the direction of the sort description whose PropertyName
                 // equals its SortMemberPath.
                 foreach (var col in Target.Columns)
+                {
+                    col.SortDirection = null;
                     sort_descriptions.ApplyToFirst(sd => sd.PropertyName == col.SortMemberPath, sd => col.SortDirection = sd.Direction);
+                }
             }
 
             /// <summary>
