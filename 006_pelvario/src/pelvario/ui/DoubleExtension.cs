@@ -34,7 +34,7 @@ namespace pelvario.ui {
 		public override bool CanConvertFrom (ITypeDescriptorContext context, Type sourceType) => sourceType == typeof (string);
 		public override bool CanConvertTo (ITypeDescriptorContext context, Type destinationType) => destinationType == typeof (string);
 		public override object ConvertFrom (ITypeDescriptorContext context, CultureInfo culture, object value)
-			=> double.TryParse(value as string, out var res) ? res : double.NaN;
+			=> double.TryParse(value as string, NumberStyles.Float | NumberStyles.AllowThousands, culture ?? CultureInfo.InvariantCulture, out var res) ? res : double.NaN;
 		public override object ConvertTo (ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
 			=> value == null ? "NULL" : value.ToString();
 	}
