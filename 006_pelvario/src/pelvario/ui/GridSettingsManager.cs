@@ -215,7 +215,7 @@ namespace pelvario.ui
             try
             {
                 var settings = sd.general;
-                if (settings.columns != null)
+                if (settings != null && settings.columns != null)
                 {
                     var columns = settings.columns.ToList();
                     for (int i = 0; i < columns.Count; i++)
