@@ -50,6 +50,7 @@ namespace pelvario.ui {
 						_reentrancy_list.Add(args);
 						((IInputElement)e.OriginalSource).RaiseEvent(args);
 						_reentrancy_list.Remove(args);
+						if(args.Handled) e.Handled = true;
 						if(!args.Handled) {
 							// Forward only at an edge: Delta > 0 while at the top, or Delta <= 0
 							// while at or past the bottom.
