@@ -563,8 +563,8 @@ public class BRIRIBEXFontWeight
 
     public static implicit operator BRIRIBEXFontWeight(System.Drawing.FontStyle sd_font_style)
     {
-        // Equality, not a flag test. Bold | Italic gives weight 400, not 700.
-        return new BRIRIBEXFontWeight() { weight = sd_font_style == System.Drawing.FontStyle.Bold ? System.Windows.FontWeights.Bold.ToOpenTypeWeight() : System.Windows.FontWeights.Regular.ToOpenTypeWeight() };
+        // A flag test, so Bold | Italic gives weight 700.
+        return new BRIRIBEXFontWeight() { weight = sd_font_style.HasFlag(System.Drawing.FontStyle.Bold) ? System.Windows.FontWeights.Bold.ToOpenTypeWeight() : System.Windows.FontWeights.Regular.ToOpenTypeWeight() };
     }
 }
 
