@@ -171,7 +171,7 @@ namespace pelvario.ui
 
             if (_columns != null)
             {
-               var cs_dict = grid_settings.columns.ToDictionary(cs => id_normalized(cs.id));
+               var cs_dict = grid_settings.columns.GroupBy(cs => id_normalized(cs.id)).ToDictionary(g => g.Key, g => g.First());
                var c_dict  = _columns.ToDictionary(c => id_normalized(c.id));
                // Reordering is attempted only when the settings and the grid have the same number
                // of columns.
