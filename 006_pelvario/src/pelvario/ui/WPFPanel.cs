@@ -37,7 +37,7 @@ namespace pelvario.ui
             (int Width, int Height)? size_to_use = null;
             // The size is captured before RootVisual is set, so the panel adopts the child's
             // starting size and then passes it back through OnSizeChanged.
-            if (child is FrameworkElement fe)
+            if (child is FrameworkElement fe && !double.IsNaN(fe.Width) && !double.IsNaN(fe.Height))
             {
                 // Default the panel size to the child's original size
                 size_to_use = ((int)fe.Width, (int)fe.Height);
@@ -81,6 +81,7 @@ namespace pelvario.ui
                 {
                     // Refreshed on every show so the current monitor's scale is used.
                     _transform_from_device = source.CompositionTarget.TransformFromDevice;
+                    OnSizeChanged(EventArgs.Empty);
                 }
             }
         }
