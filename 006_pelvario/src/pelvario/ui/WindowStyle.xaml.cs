@@ -404,8 +404,8 @@ namespace pelvario.ui
                         // lParam carries the cursor's screen x in the low word and y in the high
                         // word. The short casts keep negative coordinates on monitors left of or
                         // above the primary one, e.g. a low word of 0xFF9C gives x = -100.
-                        short lo = (short)lparam.ToInt32();
-                        short hi = (short)((lparam.ToInt32() >> 16) & 0xffff);
+                        short lo = (short)lparam.ToInt64();
+                        short hi = (short)((lparam.ToInt64() >> 16) & 0xffff);
 
                         // Window rect rect in screen coords
                         NativeMethods.GetWindowRect(hwnd, out var windowRect);
