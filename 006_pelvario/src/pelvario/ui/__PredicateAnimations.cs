@@ -106,6 +106,7 @@ namespace pelvario.ui
 			// Groups expiring animations by duration, so one delayed action runs for each distinct
 			// duration.
 			var animation_clear_map = new SetMap<TimeSpan, AnimationDefinitionWrapper<TRow>>();
+			var timed_counted       = new HashSet<AnimationDefinitionWrapper<TRow>>();
 			foreach( var gs in _predicate_animation_map )
 			{
 				// Add returns false for a predicate that already fired. A predicate therefore
@@ -124,7 +125,7 @@ namespace pelvario.ui
 
 						// The same wrapper reached from several predicates is shown once. It is
 						// removed only when its last count is released.
-						if( _animation_ref_count.increment_adds_key( anim ) )
+						if( ( timer == null || timed_counted.Add( anim ) ) && _animation_ref_count.increment_adds_key( anim ) )
 						{
 							switch( anim.def.animation_type )
 							{
