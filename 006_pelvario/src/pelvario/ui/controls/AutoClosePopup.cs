@@ -32,8 +32,10 @@ namespace pelvario.ui.controls
         {
             MouseDown += OnMouseDown;
 
+            if (fe == null)
+                return;
+
             fe.MouseDown += OnMouseDown;
-            fe.PreviewMouseDown += OnMouseDown;
 
             // A child can ask to close the popup without a mouse press.
             if (fe is IRequestViewClose rvc)
