@@ -57,7 +57,7 @@ namespace pelvario.ui.controls
             _gcr.max_width  = MaxWidth;
             _gcr.min_height = MinHeight;
             _gcr.height     = Height;
-            _gcr.max_height = Height;
+            _gcr.max_height = MaxHeight;
 
             _gcr.padding          = Padding;
             _gcr.border_thickness = BorderThickness;
