@@ -244,7 +244,7 @@ public class ComboCheckBox : ComboBox
 					break;
 				// Reset does not list the old items, so every item's container is unticked.
 				case NotifyCollectionChangedAction.Reset:
-					foreach (var item in ItemsSource)
+					foreach (var item in ItemsSource ?? Items)
 						_set_is_selected(item, false);
 					break;
 			}
@@ -273,7 +273,7 @@ public class ComboCheckBox : ComboBox
 		using (self._selection_change()) {
 			var selected_items = self.SelectedItems;
 			if (is_all_selected.Value) {
-				foreach (var item in self.ItemsSource) {
+				foreach (var item in self.ItemsSource ?? self.Items) {
 					if (!selected_items.Contains(item))
 						selected_items.Add(item);
 				}
