@@ -362,9 +362,11 @@ namespace pelvario.ui.controls
             void _sync_model_with_ui()
             {
                 // Order matters: pushing the key runs the selection sync, which may set criteria
-                // from the key alone. Pushing the model's result criteria second lets them win.
+                // from the key alone. The model's result criteria are read before that and pushed
+                // second so they win.
+                var result_criteria = owner.Controller.model.result_criteria;
                 owner.set_current_if_changed(ContractPickerPopup.SelectedSecurityKeyProperty, owner.Controller.model.selected_security_key);
-                owner.set_current_if_changed(ContractPickerPopup.SelectedCriteriaProperty, owner.Controller.model.result_criteria);
+                owner.set_current_if_changed(ContractPickerPopup.SelectedCriteriaProperty, result_criteria);
             }
         }
 
