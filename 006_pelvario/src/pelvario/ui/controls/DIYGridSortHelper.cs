@@ -146,7 +146,7 @@ namespace pelvario.ui.controls {
 			// must be keyed by that type.
 			return _on_settings(
 				sort_settings.Select(sc => (sc.key, sc.dir ? ListSortDirection.Ascending : ListSortDirection.Descending)),
-				col => columns.First(c => ((DIYGrid.IKeyedColumn<TColKey>)c).key.Equals(col)),
+				col => columns.FirstOrDefault(c => ((DIYGrid.IKeyedColumn<TColKey>)c).key.Equals(col)),
 				ref active_comparers,
 				primary_key
 			);
@@ -188,6 +188,10 @@ namespace pelvario.ui.controls {
 				if ( active_comparers.Any(c => c.key.Equals(col.key)) ) {
 					if ( clear_current ) {
 						_reset_active_comparer(e.Column, ref active_comparers);
+					}
+					else {
+						var idx = active_comparers.FindIndex(c => c.key.Equals(col.key));
+						active_comparers[idx] = (e.Column, col.key, e.Column.SortDirection.Value);
 					}
 				}
 				else
