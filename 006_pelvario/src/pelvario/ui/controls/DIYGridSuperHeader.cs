@@ -9,6 +9,7 @@ namespace pelvario.ui.controls {
 			// Without a short header, the capitals of the full one are used, e.g. "Order Quantity"
 			// gives "OQ". The header must not be null in that case.
 			this.ShortHeader = shortheader ?? string.Join("", header.Where(char.IsUpper));
+			this.StyleName = style;
 		}
 
 		public int Width { get; private set; }
