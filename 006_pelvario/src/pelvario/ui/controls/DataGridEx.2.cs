@@ -121,6 +121,9 @@ namespace pelvario.ui.controls
 
 		protected override void OnRender(DrawingContext drawingContext)
 		{
+			if(_scroll_viewer == null || _col_header_presenter == null || _h_scroll == null || _v_scroll == null)
+				return;
+
 			// Frozen columns get no lines. Drawing starts after their visible widths, so frozen
 			// widths of 50 and 80 start x at 130.
 			double x = _grid
@@ -170,12 +173,21 @@ namespace pelvario.ui.controls
 
 		private void _columns_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
 		{
-			// Only Add and Remove change the hooks. Other actions just redraw.
+			// Only Add, Remove and Reset change the hooks. Other actions just redraw.
 			switch(e.Action)
 			{
 				case NotifyCollectionChangedAction.Add:
 				{
 					foreach(DataGridColumn col in e.NewItems)
+						_column_hooks.Add(col, get_col_hooks(col).ToList());
+					break;
+				}
+				case NotifyCollectionChangedAction.Reset:
+				{
+					foreach(var v in _column_hooks.Values)
+						v.dispose();
+					_column_hooks.Clear();
+					foreach(var col in _grid.Columns)
 						_column_hooks.Add(col, get_col_hooks(col).ToList());
 					break;
 				}
