@@ -412,7 +412,7 @@ namespace pelvario.ui.controls {
                 return;
             }
 
-            this.ClearValue(Selector.SelectedValueProperty);
+            this.SetValue(SelectedColumnIndexProperty, -1);
         }
 
         /// <summary>
@@ -471,7 +471,9 @@ namespace pelvario.ui.controls {
                                                 dg._update_dg_selected_rows_from_selected_units();
                                             }
 
-                                            dg.SelectedUnits.CollectionChanged += dg.SelectedUnits_CollectionChanged;
+                                            if (dg.SelectedUnits != null) {
+                                                dg.SelectedUnits.CollectionChanged += dg.SelectedUnits_CollectionChanged;
+                                            }
                                         }));
 
         /// <summary>
