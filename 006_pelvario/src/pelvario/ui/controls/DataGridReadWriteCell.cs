@@ -81,10 +81,11 @@ namespace pelvario.ui.controls
         public void on_update (ICellDataStore<TRow, TCol, string> update)
         {
             // The store is replaced even when the value is unchanged. The comparison is against
-            // the cached value, not the old store.
+            // the value shown before the store is replaced.
+            string old_value = value;
             _data = update;
             string new_value = update.read(_row, _col);
-            if (new_value != value)
+            if (new_value != old_value)
             {
                 _cache = new_value;
                 invalidate();
