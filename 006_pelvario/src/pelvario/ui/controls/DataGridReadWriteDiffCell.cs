@@ -7,7 +7,7 @@ namespace pelvario.ui.controls
 	/// <summary>
 	/// Cell that keeps a pending (candidate) and a committed value for one row and column, with
 	/// commands to revert, tick and replicate. Once set, the cached string is returned in place of
-	/// the candidate store's reading.
+	/// the candidate store's reading, until a new candidate store reads differently.
 	/// </summary>
 	public class DataGridReadWriteDiffCell<TRow, TCol> : DataGridCellBase<TRow, TCol>
 	{
@@ -68,6 +68,7 @@ namespace pelvario.ui.controls
 			// swapping in a store with the same value raises nothing.
 			if (updated(ref _candidate, candidate))
 			{
+				_value_cache = null;
 				RaisePropertyChanged("value", "is_committed");
 				revert_command.TryRaiseCanExecuteChanged();
 			}
