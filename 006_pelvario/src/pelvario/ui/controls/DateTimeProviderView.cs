@@ -61,6 +61,7 @@ namespace pelvario.ui.controls
                 {
                     _owner._update_gate.try_update(() => _owner.DateTimeProvider =
                         _owner.DateTimeProvider.with(value.result));
+                    RaisePropertyChanged(nameof(time_text_tuple));
                 }
             }
         }
