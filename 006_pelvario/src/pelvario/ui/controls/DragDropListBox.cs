@@ -64,8 +64,8 @@ namespace pelvario.ui.controls
         {
             var container = new DraggableListBoxItem();
             // Redraws the drag indicator as the pointer enters or leaves an item.
-            container.MouseEnter += (s, e) => _adorner.InvalidateVisual();
-            container.MouseLeave += (s, e) => _adorner.InvalidateVisual();
+            container.MouseEnter += (s, e) => _adorner?.InvalidateVisual();
+            container.MouseLeave += (s, e) => _adorner?.InvalidateVisual();
             return container;
         }
 
