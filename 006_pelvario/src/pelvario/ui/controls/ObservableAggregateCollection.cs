@@ -57,6 +57,7 @@ namespace pelvario.ui.controls
             {
                 Disposable.dispose(ref dispose);
                 source.CollectionChanged -= handler;
+                aggregator.Dispose();
             });
         }
 
