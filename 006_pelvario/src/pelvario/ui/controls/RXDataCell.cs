@@ -39,7 +39,17 @@ namespace pelvario.ui.controls
 		/// </summary>
 		private async void _persist_input(T input)
 		{
-			await persist_input(input);
+			try
+			{
+				await persist_input(input);
+			}
+			catch (Exception ex)
+			{
+				using (validation())
+				{
+					validation_assert(false, ex.Message, "input");
+				}
+			}
 			RaisePropertyChanged("input");
 		}
 		
