@@ -30,7 +30,7 @@ namespace pelvario.ui.controls
         public static object? GetGroupKey(DependencyObject d) => d.GetValue(GroupKeyProperty);
         public static void SetGroupKey(DependencyObject d, object? value) => d.SetValue(GroupKeyProperty, value);
         
-        public static readonly DependencyProperty GroupManagerMapProperty = DependencyProperty.Register(
+        public static readonly DependencyProperty GroupManagerMapProperty = DependencyProperty.RegisterAttached(
             "GroupManagerMap", typeof(RadioButtonGroupManagerMap), typeof(RadioButtonGroupManagerMap),
             new PropertyMetadata((DependencyObject d, DependencyPropertyChangedEventArgs e) =>
             {
@@ -260,7 +260,13 @@ namespace pelvario.ui.controls
             }
         }
         
-        private void _on_value_changed(object sender, RoutedEventArgs e) => _update_member_value((Member)sender);
+        private void _on_value_changed(object sender, RoutedEventArgs e)
+        {
+            var m = _find_member(sender);
+            if (m != null) _update_member_value(m);
+        }
+
+        private Member? _find_member(object el) => _members.FirstOrDefault(m => ReferenceEquals(m.el, el));
 
         public void leave(DependencyObject d) => leave(_members.FirstOrDefault(m => ReferenceEquals(m.el, d)));
         
@@ -291,7 +297,8 @@ namespace pelvario.ui.controls
         
         private void _member_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            _update_member_value((Member)sender);
+            var m = _find_member(sender);
+            if (m != null) _update_member_value(m);
         }
 
         
