@@ -245,7 +245,8 @@ namespace pelvario.ui.controls.color_picker
             new ColorPalette
             {
                 colors = named_colors.Select(nc => new NamedColor(nc.color, nc.name)).ToList(),
-                group = group
+                group = group,
+                can_user_edit = can_user_edit
             };
         
         #endregion
