@@ -206,7 +206,7 @@ namespace pelvario.ui.controls.color_picker {
                 Disposable.dispose(ref mouse_move_hook);
                 mouse_move_hook = _saturation_border.SubscribeMouseMove(
                     (object sender2, MouseEventArgs e2) => {
-                        _set_saturation_img(e2.GetPosition(this));
+                        _set_saturation_img(e2.GetPosition(_saturation_border));
                     });
             }
             _saturation_border.MouseDown += _saturation_mouse_down;
