@@ -164,9 +164,11 @@ namespace pelvario.ui {
       }
       
       void hide_show() {
-        if (insertion_adorner == null) {
-          // The adorner is created for the first target found. Until drag leave or drop detaches
-          // it, later calls only change its side.
+        if (target == null) {
+          drag_or_drop_on_window();
+        } else if (insertion_adorner == null) {
+          // The adorner is created for the first target found. Until drag leave, drop or a point
+          // over no item detaches it, later calls only change its side.
           insertion_adorner = new HorizontalInsertionAdorner(target, target_side);
         } else {
           insertion_adorner.Side = target_side;
@@ -321,7 +323,7 @@ namespace pelvario.ui {
         determine_drop_target(container, e);
         update_drag_adorner(container, e.GetPosition(container));
         update_insertion_adorner();
-        e.Effects = DragDropEffects.Move;
+        e.Effects = _target != null ? DragDropEffects.Move : DragDropEffects.None;
       }
     }
 
