@@ -66,6 +66,10 @@ namespace pelvario.ui.settings
 				border.enabled = true;
 				border.value.load_from(background_animation.pen);
 			}
+			else
+			{
+				border.enabled = false;
+			}
 		}
 
 		public void assign_to(TAnimation animation_def)
