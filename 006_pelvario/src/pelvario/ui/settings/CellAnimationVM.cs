@@ -72,6 +72,9 @@ namespace pelvario.ui.settings
                     case CellAnimation.AnimationTypeOneofCase.SymbolAnimation:
                         _selected_animation.set(_symbol_animation);
                         break;
+                    default:
+                        _selected_animation.set(null);
+                        break;
                 }
             }
         }
