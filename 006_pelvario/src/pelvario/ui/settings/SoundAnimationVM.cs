@@ -84,7 +84,7 @@ namespace pelvario.ui.settings
 			return PropertyWrapperVMUtils.create_selector_vm<SoundNotification, SoundNotification.SystemSound>
 				("SystemSound",
 				RXCollection.from_enumerable(EnumHelper.get_values<SoundNotification.SystemSound>()),
-				a => a.system_sound.Value,
+				a => a.system_sound.GetValueOrDefault(),
 				(a, s) => { a.system_sound = s; }
 				);
 		}
