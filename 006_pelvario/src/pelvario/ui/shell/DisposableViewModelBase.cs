@@ -174,7 +174,7 @@ namespace pelvario.ui.shell
       void IObserver<InlineUserProperty<TItem>?>.OnNext(InlineUserProperty<TItem>? iup)
       {
         // Each new desired item triggers a fresh auto-select attempt against the current items.
-        _desired_item = iup!;
+        _desired_item = iup ?? new InlineUserProperty<TItem>();
         _try_auto_select();
       }
 
