@@ -4,6 +4,7 @@ using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
+using System.Runtime.InteropServices;
 using briribex;
 using pelvario.ui.native;
 using pelvario.ui.utility;
@@ -63,16 +64,17 @@ namespace pelvario.ui.shell
         var memDC		= NativeMethods.CreateCompatibleDC(dc);
         var bitmap 		= NativeMethods.CreateCompatibleBitmap(dc,w,h);
 
-        NativeMethods.SelectObject(memDC, bitmap);
+        var old_bitmap = NativeMethods.SelectObject(memDC, bitmap);
         NativeMethods.SetStretchBltMode( dc, NativeMethods.STRETCH_HALFTONE);
         NativeMethods.StretchBlt(memDC, 0, 0, w, h, dc, (int)host_xy.X, (int)host_xy.Y, (int)framework.ActualWidth, (int)framework.ActualHeight, NativeMethods.TernaryRasterOperations.SRCCOPY);
 
         // The BitmapSource holds its own copy of the pixels, so the GDI bitmap is deleted right
         // after.
         var source 		= System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(bitmap, System.IntPtr.Zero, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+        NativeMethods.SelectObject(memDC, old_bitmap);
         NativeMethods.DeleteObject(bitmap);
         NativeMethods.ReleaseDC(System.IntPtr.Zero, dc);
-        NativeMethods.ReleaseDC(System.IntPtr.Zero, memDC);
+        DeleteDC(memDC);
         return source;
       }
       else if(document.Content is System.Windows.FrameworkElement)
@@ -88,6 +90,9 @@ namespace pelvario.ui.shell
         return Icons.Logo; // fallback to the application logo.
       }
     }
+
+    [DllImport("gdi32.dll")]
+    private static extern bool DeleteDC(System.IntPtr hdc);
 
     public void Dispose()
     {
