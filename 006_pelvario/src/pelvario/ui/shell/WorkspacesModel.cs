@@ -152,7 +152,14 @@ namespace pelvario.ui.shell
                 // hold the UI thread in one stretch.
                 var workspace = await get_workspace_async();
 
-                await _private.set(WorkspacesModel.WORKSPACE_NAMESPACE, ACTIVE_WORKSPACE_NAME, workspace);
+                try
+                {
+                    await _private.set(WorkspacesModel.WORKSPACE_NAMESPACE, ACTIVE_WORKSPACE_NAME, workspace);
+                }
+                catch (Exception e)
+                {
+                    Log.Ui.Error($"Periodic workspace save failed: {e.Message}");
+                }
 
                 await Task.Delay(interval);
             }
@@ -172,10 +179,16 @@ namespace pelvario.ui.shell
             _wm.clear();
 
             // in the off chance our upload fails save to PC
-            workspace_saving.Wait(TimeSpan.FromSeconds(10));
-            // The close handler blocks for up to 10 seconds. A save still pending after that is
-            // written to the local recovery file.
-            if (!workspace_saving.IsCompleted)
+            try
+            {
+                workspace_saving.Wait(TimeSpan.FromSeconds(10));
+            }
+            catch (AggregateException)
+            {
+            }
+            // The close handler blocks for up to 10 seconds. A save still pending after that, or
+            // one that failed, is written to the local recovery file.
+            if (workspace_saving.Status != TaskStatus.RanToCompletion)
             {
                 Log.Ui.Error("Failed to save workspace during UI shutdown");
                 save_workspace_locally(w);
