@@ -114,7 +114,7 @@ namespace pelvario.ui.spark
 
 
 		public static readonly IValueConverter EditPaneVisualStateConverter = ValueConverter.create(
-				(obj) => obj != null ? nameof(VisualStateNames.EditPane.Active) : nameof(VisualStateNames.EditPane.Inactive));
+				(obj) => obj != null ? VisualStateNames.EditPane.Active : VisualStateNames.EditPane.Inactive);
 
 		// Sets the keyboard focus on the name field
 		private void _on_request_focus_name(AlgoDefinitionVM target)
