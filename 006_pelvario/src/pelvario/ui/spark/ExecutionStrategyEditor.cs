@@ -473,6 +473,8 @@ namespace pelvario.ui.spark
                         return IntTemplate;
                     case Type t when t == typeof(uint):
                         return UIntTemplate;
+                    case Type t when t == typeof(long):
+                        return LongTemplate;
 
                     case Type t when t == typeof(MarketDataType):
                         return MarketDataTypeTemplate;
