@@ -272,7 +272,7 @@ namespace pelvario.ui.spark
 
             var old_siw =
                 e.OldValue
-                as ObservableAutoWrapper<SecurityItem, Security>;
+                as ObservableAutoWrapper<SecurityItem, SecurityImmutable>;
 
             if(old_siw != null)
             {
@@ -282,7 +282,7 @@ namespace pelvario.ui.spark
 
             var new_siw =
                 e.NewValue
-                as ObservableAutoWrapper<SecurityItem, Security>;
+                as ObservableAutoWrapper<SecurityItem, SecurityImmutable>;
 
             if(new_siw != null)
             {
