@@ -44,9 +44,12 @@ namespace pelvario.ui.spark.algo
 				}
 
 				// Loads the remembered value of the new case into both the measure and its own
-				// property. For None, nothing is loaded.
+				// property. For None, the measure's value is cleared.
 				switch (newval)
 				{
+					case QuantityOneofCase.None:
+						quantity_measure.ClearQuantity();
+						break;
 					case QuantityOneofCase.Absolute:
 						quantity_measure.Absolute = o._cached_absolute;
 						o.SetCurrentValue(AbsoluteProperty, o._cached_absolute);
