@@ -51,7 +51,7 @@ namespace pelvario.ui.spark {
 				Disposable.dispose(ref drag_op);
 			});
 
-			DragDropHelper
+			var drag_start_sub = DragDropHelper
 				.subscribe_drag_start(ic)
 				.Subscribe(pt => {
 					// Drag starts are ignored while a drag is already running.
@@ -179,9 +179,11 @@ namespace pelvario.ui.spark {
 							// before this call.
 							DragDrop.DoDragDrop(this, new DataObject(DataFormats.StringFormat, item),
 								DragDropEffects.Move);
+							Disposable.dispose(ref drag_op);
 						}
 					}
 				});
+			_pnl_anchor_items_drag_drop_behavior = new CompositeDisposable(_pnl_anchor_items_drag_drop_behavior, drag_start_sub);
 		}
 
 		/// <summary>
