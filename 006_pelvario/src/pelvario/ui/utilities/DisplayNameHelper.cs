@@ -49,7 +49,7 @@ namespace pelvario.ui.utilities
 		}
 
 
-		public static IValueConverter CamelCaseSpacesConverter = ValueConverter.create(obj=>_insert_spaces_to_camel_case(obj?.ToString()));
+		public static IValueConverter CamelCaseSpacesConverter = ValueConverter.create(obj=>_insert_spaces_to_camel_case(obj?.ToString() ?? string.Empty));
 		
 		/// <summary>
 		/// The starred default pattern always matches at index 0, possibly with an empty match, so
