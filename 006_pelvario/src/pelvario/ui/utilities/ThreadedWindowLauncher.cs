@@ -56,9 +56,15 @@ namespace pelvario.ui.utilities
                 if (Interlocked.Increment(ref dc.window_count) == 1)
                     _init_dispatcher(dc);
             }
-            else if (Interlocked.Exchange(ref _cache[thread_id], dc = new DispatcherContainer(thread_id)) == null)
+            else if (Interlocked.CompareExchange(ref _cache[thread_id], dc = new DispatcherContainer(thread_id), null) == null)
             {
                 _init_dispatcher(dc);
+            }
+            else
+            {
+                dc = _cache[thread_id];
+                if (Interlocked.Increment(ref dc.window_count) == 1)
+                    _init_dispatcher(dc);
             }
 
             // Returns before the window exists; the window is created later on the dispatcher
