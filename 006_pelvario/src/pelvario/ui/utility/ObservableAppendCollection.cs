@@ -52,7 +52,7 @@ namespace pelvario.ui.utility {
         public IReadOnlyObservableCollection<T> AsReadOnly() => this;
 
         protected override void MoveItem(int oldIndex, int newIndex) {
-            if ( (oldIndex < prefix && newIndex < prefix) || (oldIndex > Count - prefix && newIndex > Count - prefix)
+            if ( (oldIndex < prefix && newIndex < prefix) || (oldIndex >= Count - suffix && newIndex >= Count - suffix)
               || (applies_to_internal(oldIndex) && applies_to_internal(newIndex)))
                 base.MoveItem(oldIndex, newIndex);
             else throw new ArgumentException("Invalid move");
@@ -148,10 +148,12 @@ namespace pelvario.ui.utility {
             base.OnCollectionChanged(e);
 
             if (_inner != null)
-                if (applies_to_internal(e.NewStartingIndex) || applies_to_internal(e.OldStartingIndex))
+                if (applies_to_internal(e.NewStartingIndex)
+                 || applies_to_internal(e.OldStartingIndex, e.Action == NotifyCollectionChangedAction.Remove ? e.OldItems!.Count : 0))
                     sync_back();
         }
 
-        bool applies_to_internal(int index) { return index >= prefix && !(index > Count - prefix); }
+        // removed: items already taken out, so a removal's old index is checked against the count before it.
+        bool applies_to_internal(int index, int removed = 0) { return index >= prefix && index < Count + removed - suffix; }
     }
 }
