@@ -13,6 +13,9 @@ namespace pelvario.ui.utility
     /// </summary>
     public class ScreenCapture
     {
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteDC(System.IntPtr hdc);
+
         /// <summary>
         /// Accepts only the exact lowercase strings "jpeg" and "png". Any other value throws
         /// ArgumentException.
@@ -97,9 +100,9 @@ namespace pelvario.ui.utility
             BitmapSource bitmapSource = Imaging.CreateBitmapSourceFromHBitmap(
                 bmp_data, System.IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
 
-            native.NativeMethods.DeleteObject(bmp_data);
             native.NativeMethods.ReleaseDC(System.IntPtr.Zero, data_window);
-            native.NativeMethods.ReleaseDC(System.IntPtr.Zero, mem_dc);
+            DeleteDC(mem_dc);
+            native.NativeMethods.DeleteObject(bmp_data);
             return bitmapSource;
         }
 
@@ -122,9 +125,9 @@ namespace pelvario.ui.utility
             BitmapSource bitmapSource = Imaging.CreateBitmapSourceFromHBitmap(
                 bmp_data, System.IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
 
-            native.NativeMethods.DeleteObject(bmp_data);
             native.NativeMethods.ReleaseDC(System.IntPtr.Zero, data_window);
-            native.NativeMethods.ReleaseDC(System.IntPtr.Zero, mem_dc);
+            DeleteDC(mem_dc);
+            native.NativeMethods.DeleteObject(bmp_data);
             return bitmapSource;
         }
     }
