@@ -21,9 +21,9 @@ namespace pelvario.ui.utility
         public static bool is_window_open(Window window)
         {
             // A Normal window counts as open only while visible. A maximized or minimized window
-            // counts as open whatever its visibility.
-            return window != null && (window.WindowState == WindowState.Maximized
-                || window.WindowState == WindowState.Minimized
+            // counts as open whatever its visibility, until it has been closed.
+            return window != null && (((window.WindowState == WindowState.Maximized
+                || window.WindowState == WindowState.Minimized) && PresentationSource.FromVisual(window) != null)
                 || (window.WindowState == WindowState.Normal && window.IsVisible));
         }
 
