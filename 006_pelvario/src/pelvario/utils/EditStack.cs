@@ -78,7 +78,7 @@ namespace pelvario.utils
 
         public bool try_peek_redo(T current, out T result) {
             for (var i = pos; i < _log.Count; i++) {
-                if (!Equals(_log[i], current)) {
+                if (!_comparer.Equals(current, _log[i])) {
                     result = _log[i];
                     return true;
                 }
@@ -136,7 +136,7 @@ namespace pelvario.utils
 
         public bool try_peek_undo(T current, out T result) {
             for (var i = pos - 1; i >= 0; i--) {
-                if (!Equals(_log[i], current)) {
+                if (!_comparer.Equals(current, _log[i])) {
                     result = _log[i];
                     return true;
                 }
