@@ -51,7 +51,7 @@ namespace pelvario.utils {
 					// Only the release of the last request publishes, and only if a value was
 					// merged in the meantime.
 					if(--_n_buffer_reqs == 0 && _aggregator.is_merged) {
-						_subject.OnNext(_aggregator.result);
+						_subject.OnNext(_last_value = _aggregator.result);
 					}
 				}
 
