@@ -28,7 +28,7 @@ namespace pelvario.utils {
 						var agg_update = _owner._aggregator.to_table();
 						_owner._aggregator = null;
 						if(agg_update.changed.Any() || agg_update.added.Any() || agg_update.removed.Any())
-							_owner._subject.OnNext(agg_update);
+							_owner._subject.OnNext(_owner._last_update = agg_update);
 					}
 				}
 			}
@@ -91,7 +91,10 @@ namespace pelvario.utils {
 					_aggregator.merge_table(table, _key);
 					// The counter can be zero here only after a suspension is released. The
 					// aggregator is dropped so later updates publish directly.
-					if(_num_buffer_reqs == 0) { _aggregator = null; }
+					if(_num_buffer_reqs == 0) {
+						_subject.OnNext(_last_update = _aggregator.to_table());
+						_aggregator = null;
+					}
 				} else { _subject.OnNext(_last_update = table); }
 			}
 		}
