@@ -45,7 +45,7 @@ namespace pelvario.utils
 			where TResultKey:IEquatable<TResultKey> =>
 			Observable.Create<TableUpdate<TResult,TResultKey>>( o =>
 			{
-				// Shared by every subscriber of this call's observable, along with last.
+				// Created per subscription, along with last.
 				var key_map = new SetMap<TResultKey,TKey>();
 				// Each update is built on the previous output, starting from an empty table.
 				var last = TableUpdate<TResult,TResultKey>.mk_empty( result_key );
@@ -104,24 +104,24 @@ namespace pelvario.utils
 			} );
 
 		/// <summary>
-		/// The seed is created once per call, so every subscription to the result shares it and its
-		/// key map.
+		/// The seed is created once per subscription, so every subscription to the result has its
+		/// own key map.
 		/// </summary>
 		public static IObservable<ITableUpdateTransform<TResult,TResultKey>> with_respect_to<T,TKey,TResult,TResultKey>( this IObservable<ITableUpdateTransform<T,TKey>> source, Func<T,TResult> selector, Func<TResult,TResultKey> result_key, Func<T,TKey> key )
 			where TKey:IEquatable<TKey>
 			where TResultKey:IEquatable<TResultKey> =>
-			source.Scan(
+			Observable.Defer( () => source.Scan(
 				new PivotTableUpdateTransform<T,TKey,TResult,TResultKey>( selector, result_key, key ),
 				( pivot, table ) =>
-					pivot.update( table ) );
+					pivot.update( table ) ) );
 
 		public static IObservable<IIncrementalUpdate<TResult,TResultKey>> with_respect_to<T,TKey,TResult,TResultKey>( this IObservable<IIncrementalUpdate<T,TKey>> source, Func<T,TResult> selector, Func<TResult,TResultKey> result_key, Func<T,TKey> key )
 			where TKey:IEquatable<TKey>
 			where TResultKey:IEquatable<TResultKey> =>
-			source.Scan(
+			Observable.Defer( () => source.Scan(
 				new PivotIncrementalUpdate<T,TKey,TResult,TResultKey>( selector, result_key, key ),
 				( pivot, table ) =>
-					pivot.update( table ) );
+					pivot.update( table ) ) );
 
 		/// <summary>
 		/// Starts from an empty TableUpdateTransform; each update folds into the previous state.
