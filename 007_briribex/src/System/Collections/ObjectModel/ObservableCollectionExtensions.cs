@@ -114,6 +114,7 @@ namespace System.Collections.ObjectModel
          }
          catch
          {
+            throw;
          }
 		}
 
