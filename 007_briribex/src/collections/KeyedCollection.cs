@@ -26,7 +26,17 @@ namespace briribex.collections {
 
         public T this[int index] {
             get => _list[index];
-            set => _list[index] = value;
+            set {
+                var old_key = _key(_list[index]);
+                var new_key = _key(value);
+                if (_key_comparer.Equals(old_key, new_key))
+                    _dictionary[old_key] = value;
+                else {
+                    _dictionary.Add(new_key, value);
+                    _dictionary.Remove(old_key);
+                }
+                _list[index] = value;
+            }
         }
 
         public int Count => _list.Count;
@@ -133,7 +143,15 @@ namespace briribex.collections {
 
         T IDictionary<TKey, T>.this[TKey key] {
             get => _dictionary[key];
-            set => _dictionary[key] = value;
+            set {
+                _assert_key_match(key, value);
+                if (_dictionary.ContainsKey(key)) {
+                    _list[_assert_index(key)] = value;
+                    _dictionary[key] = value;
+                }
+                else
+                    Add(value);
+            }
         }
 
         public ICollection<TKey> Keys => _dictionary.Keys;
@@ -182,7 +200,11 @@ namespace briribex.collections {
         /// </summary>
         void ICollection<KeyValuePair<TKey, T>>.CopyTo(KeyValuePair<TKey, T>[] array, int arrayIndex) => _idict.CopyTo(array, arrayIndex);
 
-        bool ICollection<KeyValuePair<TKey, T>>.Remove(KeyValuePair<TKey, T> item) => _idict.Remove(item);
+        bool ICollection<KeyValuePair<TKey, T>>.Remove(KeyValuePair<TKey, T> item) {
+            if (!_idict.Contains(item))
+                return false;
+            return ((IDictionary<TKey, T>)this).Remove(item.Key);
+        }
 
         IEnumerator<KeyValuePair<TKey, T>> IEnumerable<KeyValuePair<TKey, T>>.GetEnumerator() => _idict.GetEnumerator();
         
