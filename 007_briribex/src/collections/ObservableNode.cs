@@ -116,6 +116,8 @@ namespace briribex.collections
 				// own value is never included unless its key was requested.
 				var state = ImmutableUpdate<TValue, TKey>.empty;
 				Dictionary<TKey, IDisposable> subscriptions;
+				// Last snapshot reported by each child branch, so a removed branch can be retracted.
+				var node_states = new Dictionary<TKey, ImmutableUpdate<TValue, TKey>>(children.Comparer);
 				
 				// We must "freeze" the dictionary when doing this, cause we it needs to extract all kv pairs.
 				lock (children)
@@ -138,9 +140,13 @@ namespace briribex.collections
 					subscriptions = null;
 				});
 
-				// Adding a child whose key is already tracked throws from Dictionary.Add.
+				// A child already taken from the initial snapshot is tracked; skip it.
 				void on_child_added(ObservableNode<TKey, TValue> node)
 				{
+					if (subscriptions.ContainsKey(node.key))
+					{
+						return;
+					}
 					subscriptions.Add(node.key, subscribe_to_node(node));
 				}
 
@@ -149,6 +155,11 @@ namespace briribex.collections
 					if (subscriptions.TryPopValue(node.key, out var subscription))
 					{
 						subscription.Dispose();
+						if (node_states.TryPopValue(node.key, out var removed_state) && removed_state.state.Any())
+						{
+							state = state.with_removed(removed_state.state);
+							observer.OnNext(state);
+						}
 					}
 					else
 					{
@@ -164,6 +175,7 @@ namespace briribex.collections
 					return node.subscribe_keys(keys).Subscribe(u =>
 					{
 						node_state = u;
+						node_states[node.key] = u;
 						if (u.has_changes)
 						{
 							state = state.with_update(u);
@@ -173,6 +185,7 @@ namespace briribex.collections
 					{
 						// On completion, every key this branch reported is removed from the
 						// combined state so stale rows do not linger.
+						node_states.Remove(node.key);
 						if (node_state.state.Any())
 						{
 							state = state.with_removed(node_state.state);
@@ -214,6 +227,11 @@ namespace briribex.collections
 
 			void on_child_added(ObservableNode<TKey, TValue> child)
 			{
+				// A child already taken from the initial snapshot is tracked; skip it.
+				if (subscriptions.ContainsKey(child.key))
+				{
+					return;
+				}
 				// The added child's whole subtree is pushed before subscribing to it; its own
 				// first snapshot then repeats those keys through with_update.
 				state = state.with_added(_enumerate_hierarchy(child));
