@@ -79,7 +79,16 @@ namespace briribex.collections
 		{
 			if (_index.TryPopValue(key, out var child))
 			{
-				// The node's subtree goes with it, but descendant keys stay in the index.
+				// The node's subtree goes with it, and descendant keys leave the index as well.
+				void unindex(ObservableNode<TKey, T> node)
+				{
+					foreach (var descendant in node.children.Values)
+					{
+						_index.Remove(descendant.key);
+						unindex(descendant);
+					}
+				}
+				unindex(child);
 				var removed = child.parent.remove_child(key);
 				if (!removed)
 				{
