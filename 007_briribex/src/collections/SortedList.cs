@@ -73,7 +73,7 @@ namespace briribex.collections {
         }
 
         public void RemoveAt( int index ) {
-            if ( index > _size )
+            if ( index >= _size )
                 throw new IndexOutOfRangeException();
             _size -= 1;
             Array.Copy( _items, index + 1, _items, index, _size - index );
