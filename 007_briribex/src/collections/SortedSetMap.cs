@@ -168,8 +168,8 @@ namespace briribex.collections {
         }
 
         private void _expand() {
-            var new_key_values = new InternalGroupSet[ _key_values.Length * 2 ];
-            Array.Copy( _key_values, new_key_values, _count );
+            var new_key_values = new InternalGroupSet[ Math.Max( _key_values.Length * 2, _count + 2 ) ];
+            Array.Copy( _key_values, new_key_values, _key_values.Length );
             _key_values = new_key_values;
         }
 
