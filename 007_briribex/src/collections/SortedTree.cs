@@ -14,7 +14,7 @@ namespace briribex.collections
         readonly Func<T, TKey> parent;
         /// <summary>
         /// Items whose parent key equals this value are roots; the short constructor uses
-        /// default(TKey), so with reference keys a null root key calls Equals on null and throws.
+        /// default(TKey).
         /// </summary>
         readonly TKey _root_id;
 
@@ -95,7 +95,7 @@ namespace briribex.collections
 
             pk = parent(item);
             // Parent check order is root key, then a known parent, then the nursery.
-            if (pk.Equals(_root_id))
+            if (EqualityComparer<TKey>.Default.Equals(pk, _root_id))
                 _tree.Add(node); // top of the list
             else
                 if (_index.TryGetValue(pk, out Node @in))
@@ -157,7 +157,7 @@ namespace briribex.collections
             _index.Remove(k);
 
             TKey pk = parent(@out.value);
-            if (pk.Equals(_root_id))
+            if (EqualityComparer<TKey>.Default.Equals(pk, _root_id))
                 _tree.Remove(@out);
             else
                 if (_index.TryGetValue(pk, out Node @in))
@@ -228,7 +228,7 @@ namespace briribex.collections
                 }
 
                 TKey pk = parent(item);
-                if (pk.Equals(_root_id))
+                if (EqualityComparer<TKey>.Default.Equals(pk, _root_id))
                     _tree.Add(node);
                 else
                     if (_index.TryGetValue(pk, out Node @in))
@@ -287,7 +287,7 @@ namespace briribex.collections
             Node new_parent;
             SortedList<Node> nursery;
 
-            if (pk.Equals(_root_id))
+            if (EqualityComparer<TKey>.Default.Equals(pk, _root_id))
             {
                 _assert_remove(_tree, node);
                 // Replacement may change order and parent but not id; if the id changes this
@@ -295,7 +295,7 @@ namespace briribex.collections
                 _assert_replace(ref node, replace_value);
 
                 new_pk = parent(node.value);
-                if (new_pk.Equals(pk)) // easy, doesn't change..
+                if (EqualityComparer<TKey>.Default.Equals(new_pk, pk)) // easy, doesn't change..
                 {
                     _tree.Add(node);
                     return;
@@ -308,7 +308,7 @@ namespace briribex.collections
                 _assert_replace(ref node, replace_value);
 
                 new_pk = parent(node.value);
-                if (new_pk.Equals(pk))
+                if (EqualityComparer<TKey>.Default.Equals(new_pk, pk))
                 {
                     new_parent.children.Add(node);
                     return;
@@ -325,7 +325,7 @@ namespace briribex.collections
                 _assert_replace(ref node, replace_value);
 
                 new_pk = parent(node.value);
-                if (new_pk.Equals(pk))
+                if (EqualityComparer<TKey>.Default.Equals(new_pk, pk))
                 {
                     nursery.Add(node);
                     _tree.Add(node);
@@ -340,7 +340,7 @@ namespace briribex.collections
                 throw new InvalidOperationException($"Unknown parent key '{pk}'.");
 
             //assume it's different now
-            if (new_pk.Equals(_root_id))
+            if (EqualityComparer<TKey>.Default.Equals(new_pk, _root_id))
             {
                 _tree.Add(node);
                 return;
@@ -401,7 +401,7 @@ namespace briribex.collections
         /// </summary>
         Node parentmost(T item)
         {
-            if (_index.TryGetValue(parent(item), out Node node))
+            if (parent(item) != null && _index.TryGetValue(parent(item), out Node node))
                 return parentmost(node.value);
 
             if (_index.TryGetValue(id(item), out node))
@@ -434,7 +434,7 @@ namespace briribex.collections
         {
             // A parent missing from the index ends the climb, so the top of a detached branch
             // counts as a root.
-            if (!_index.TryGetValue(parent(node.value), out Node n))
+            if (parent(node.value) == null || !_index.TryGetValue(parent(node.value), out Node n))
                 return node;
 
             return GetRootNode(n);
@@ -444,7 +444,7 @@ namespace briribex.collections
         {
             TKey pk = parent(item);
 
-            if (_index.TryGetValue(pk, out Node n))
+            if (pk != null && _index.TryGetValue(pk, out Node n))
                 return n;
 
             return null;
