@@ -142,12 +142,12 @@ namespace briribex.collections {
                           out var num_unmarked );
             // A proper superset needs some member left unmatched and nothing in other outside this
             // set.
-            return num_marked < Count && num_unmarked > 0;
+            return num_marked < Count && num_unmarked == 0;
         }
 
         /// <inheritdoc cref="ISet{T}.IsSubsetOf"/>
         public bool IsSubsetOf( IEnumerable< T > other ) {
-            _mark_common( other, out var num_marked );
+            _mark_common( other, out var num_marked, out _ );
             return num_marked == Count;
         }
 
@@ -156,8 +156,8 @@ namespace briribex.collections {
             _mark_common( other,
                           out var num_marked,
                           out var num_unmarked );
-            // Every item of other was found here, and repeats count as unmatched because of the
-            // mark check in the three-count overload.
+            // Every item of other was found here; repeats are not counted as unmatched by the
+            // three-count overload.
             return num_unmarked == 0;
         }
 
@@ -183,7 +183,7 @@ namespace briribex.collections {
             _mark_common( other,
                           out var num_marked,
                           out var num_unmarked );
-            // Equal sets: every member matched once and no extra or repeated items in other.
+            // Equal sets: every member matched and no extra items in other.
             return num_marked == Count && num_unmarked == 0;
         }
 
@@ -247,34 +247,19 @@ namespace briribex.collections {
             return markers;
         }
 
-        /// <summary>
-        /// Repeated items in other are counted each time, so num_marked can exceed the number of
-        /// distinct matches.
-        /// </summary>
-        private BitMarker _mark_common( IEnumerable< T > other, out int num_marked ) {
-            num_marked = 0;
-            var marker = new BitMarker( _stack.Count );
-            foreach ( var item in other ) {
-                if ( _find( item, out var index ) ) {
-                    marker.mark( index );
-                    num_marked++;
-                }
-            }
-
-            return marker;
-        }
-
         private BitMarker _mark_common( IEnumerable< T > other, out int num_marked, out int num_unmarked ) {
             num_marked = 0;
             num_unmarked = 0;
 
             var marker = new BitMarker( _stack.Count );
             foreach ( var item in other ) {
-                // An item already marked counts as unmarked, so each member contributes to
+                // An item already marked is not counted again, so each member contributes to
                 // num_marked at most once.
-                if ( _find( item, out var index ) && !marker.is_marked( index ) ) {
-                    marker.mark( index );
-                    num_marked++;
+                if ( _find( item, out var index ) ) {
+                    if ( !marker.is_marked( index ) ) {
+                        marker.mark( index );
+                        num_marked++;
+                    }
                 } else {
                     num_unmarked++;
                 }
