@@ -71,7 +71,7 @@ public static class Configuration
 
     public static bool try_initialize(out string error)
     {
-        // This resets the native side only. _state is left as it was.
+        // This resets the native side. _state is set to OK only when init succeeds.
         reset();
         try
         {
@@ -82,6 +82,7 @@ public static class Configuration
             return false;
         }
         error = string.Empty;
+        _state = State.OK;
         return true;
     }
 
