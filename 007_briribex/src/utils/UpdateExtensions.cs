@@ -144,7 +144,13 @@ namespace briribex.utils
                             }
                         }
                         else
+                        {
                             result = get_result(ch, ch_root);
+                            foreach (var c in to(ch_key))
+                            {
+                                b.add_or_update(key(c), get_result(c, ch_root));
+                            }
+                        }
                         b.add_or_update(ch_key, result);
                     }
                     foreach (var ad in input.added)
@@ -179,7 +185,13 @@ namespace briribex.utils
                                 }
                             }
                             else
+                            {
                                 result = get_result(ad, ad_root);
+                                foreach (var c in to(ad_key))
+                                {
+                                    b.add_or_update(key(c), get_result(c, ad_root));
+                                }
+                            }
                         }
                         b.add_or_update(ad_key, result);
                     }
@@ -283,6 +295,8 @@ namespace briribex.utils
                                 b.add_or_update(new KeyValuePair<TKey, TResult>(key(c), get_result_no_parent(c)));  
                         }
                     }
+                    foreach (var change in input.changes)
+                        parent_to_children.remove(parent_key(change.Old), change.Old);
                     foreach (var changed in input.changed)
                     {
                         var changed_key = key(changed);
