@@ -72,14 +72,19 @@ namespace briribex.api {
         /// multiplier or price, so zero or negative values pass through as given.
         /// </summary>
         public ContractLegImmutable with(Security security = null, double? quantity = null, Side? side = null, double? price_multiplier = null, double? price = null, double? leg_delta = null, MarketDataType? market_data_type = null) => 
-                new ContractLegImmutable(new ContractLeg {
+                new ContractLegImmutable(SetPrice(new ContractLeg {
                     Security = security ?? _impl.Security,
                     Quantity = quantity ?? _impl.Quantity,
                     Side = side ?? _impl.Side,
-                    PriceMultiplier = price_multiplier ?? _impl.PriceMultiplier,
-                    Price = price ?? _impl.Price,
                     LegDelta = leg_delta ?? _impl.LegDelta,
                     MarketDataType = market_data_type ?? _impl.MarketDataType
-                }, false);
+                }, price_multiplier, price), false);
+        private ContractLeg SetPrice(ContractLeg leg, double? price_multiplier, double? price) {
+            if (price.HasValue) leg.Price = price.Value;
+            else if (price_multiplier.HasValue) leg.PriceMultiplier = price_multiplier.Value;
+            else if (_impl.PriceCase == ContractLeg.PriceOneofCase.PriceMultiplier) leg.PriceMultiplier = _impl.PriceMultiplier;
+            else if (_impl.PriceCase == ContractLeg.PriceOneofCase.Price) leg.Price = _impl.Price;
+            return leg;
+        }
     }
 }
