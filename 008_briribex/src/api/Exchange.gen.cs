@@ -43,7 +43,7 @@ namespace briribex.api
 
         /// <summary>
         /// Takes the message as is when clone is false, so the wrapper holds the same instance as
-        /// the caller. Only the conversion and with() pass false.
+        /// the caller. Only with() passes false.
         /// </summary>
         private ICEExchangeDataImmutable(ICEExchangeData src, bool clone)
         {
@@ -61,14 +61,14 @@ namespace briribex.api
         }
 
         /// <summary>
-        /// Wraps without copying, so the result shares the caller's message. A null message gives a
+        /// Wraps a copy, so later changes to the caller's message do not reach it. A null message gives a
         /// null wrapper rather than throwing.
         /// </summary>
         public static implicit operator ICEExchangeDataImmutable?(ICEExchangeData other)
         {
             if (other == null)
                 return null;
-            return new ICEExchangeDataImmutable(other, false);
+            return new ICEExchangeDataImmutable(other, true);
         }
 
         /// <summary>
@@ -216,14 +216,14 @@ namespace briribex.api
         }
 
         /// <summary>
-        /// Wraps without copying, so the result shares the caller's message. A null message gives a
+        /// Wraps a copy, so later changes to the caller's message do not reach it. A null message gives a
         /// null wrapper.
         /// </summary>
         public static implicit operator QUAREVIAExchangeDataImmutable?(QUAREVIAExchangeData other)
         {
             if (other == null)
                 return null;
-            return new QUAREVIAExchangeDataImmutable(other, false);
+            return new QUAREVIAExchangeDataImmutable(other, true);
         }
 
         public override bool Equals(object other)
@@ -326,14 +326,14 @@ namespace briribex.api
         }
 
         /// <summary>
-        /// Wraps without copying, so the result shares the caller's message. A null message gives a
+        /// Wraps a copy, so later changes to the caller's message do not reach it. A null message gives a
         /// null wrapper.
         /// </summary>
         public static implicit operator GeneralExchangeDataImmutable?(GeneralExchangeData other)
         {
             if (other == null)
                 return null;
-            return new GeneralExchangeDataImmutable(other, false);
+            return new GeneralExchangeDataImmutable(other, true);
         }
 
         public override bool Equals(object other)
