@@ -21,6 +21,10 @@ namespace briribex.api
             // Index 1 is the part after the first ':'. Its space-separated tokens carry the tenor
             // and months for each spread type.
             string[] args = s.Glbx.SecurityDesc.Split(':');
+            if (args.Length < 2)
+            {
+                return false;
+            }
             string spreadCode = args[1].Substring(0, 2);
             switch (spreadCode)
             {
@@ -38,9 +42,9 @@ namespace briribex.api
                     string[] bsSecTokens = args[1].Split(' ');
 
                     string bsTenor = bsSecTokens[1].Substring(0, bsSecTokens[1].IndexOf("Y")).TrimStart('0');
-                    // Skips the two tenor digits so that the month code and year digit come first.
-                    string bsMonth1 = DateFormatter.Format(bsSecTokens[1].Substring(2));
-                    string bsMonth2 = DateFormatter.Format(bsSecTokens[2].Substring(2));
+                    // Skips the two tenor digits and the 'Y' so that the month code and year digit come first.
+                    string bsMonth1 = DateFormatter.Format(bsSecTokens[1].Substring(3));
+                    string bsMonth2 = DateFormatter.Format(bsSecTokens[2].Substring(3));
                     formatted_spread = string.Format("{0} {1} {2}yr {3}", s.Symbol, bsMonth1 + " - " + bsMonth2, bsTenor,
                         "Bundle Spread");
                     return true;
