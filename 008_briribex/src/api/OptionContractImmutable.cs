@@ -36,7 +36,7 @@ namespace briribex.api {
         /// HasValue.
         /// </summary>
         public static implicit operator OptionContractImmutable?(OptionContract other) =>
-            other != null ? new OptionContractImmutable(other, false) : (OptionContractImmutable?)null;
+            other != null ? new OptionContractImmutable(other, true) : (OptionContractImmutable?)null;
         public override bool Equals(object other)
             => other is OptionContractImmutable && Equals((OptionContractImmutable)other);
         public bool Equals(OptionContractImmutable other) => _impl.Equals(other._impl);
@@ -83,7 +83,7 @@ namespace briribex.api {
                     CallPut = call_put ?? _impl.CallPut,
                     ExpirationTime = expiration_time ?? _impl.ExpirationTime,
                     ExerciseStyle = exercise_style ?? _impl.ExerciseStyle,
-                    UnderlyingSecurity = underlying_security ?? _impl.UnderlyingSecurity
+                    UnderlyingSecurity = underlying_security?.Clone() ?? _impl.UnderlyingSecurity
                 }, false);
     }
 }
