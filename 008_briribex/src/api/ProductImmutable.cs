@@ -45,8 +45,8 @@ namespace briribex.api
       private ProductImmutable(Product src, bool clone)
       {
          if (src == null) throw new NullReferenceException("Product");
-         // Both callers in this struct pass false, skipping the copy that the public constructor
-         // always makes.
+         // Callers pass false only for messages held nowhere else, skipping the copy that the
+         // public constructor always makes.
          _impl = clone ? src.Clone() : src;
       }
 
@@ -61,7 +61,7 @@ namespace briribex.api
 
       /// <summary>
       /// Implicitly convert the generated mutable message type to the nullable immutable
-      /// instance type. The parameter is wrapped without taking a clone.
+      /// instance type. The parameter is cloned before being wrapped.
       /// </summary>
       /// <param name="other">The mutable message instance to convert to the nullable immutable type</param>
       public static implicit operator ProductImmutable?(Product other)
@@ -70,9 +70,8 @@ namespace briribex.api
          {
             return null;
          }
-         // No clone is taken, so the wrapper shares the caller's message and later changes to
-         // other show through it.
-         return new ProductImmutable(other, false);
+         // A clone is taken, so later changes to other do not show through the wrapper.
+         return new ProductImmutable(other, true);
       }
 
       public override bool Equals(object other)
