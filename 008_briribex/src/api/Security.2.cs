@@ -371,7 +371,7 @@ namespace briribex.api
         /// </summary>
         public SecurityImmutable with(bool? subscribable = null, uint? id = null, String symbol = null, String ppid = null, Venue? exchange = null, ContractSpecification contract_spec = null, Currency? currency = null, FutureContract future = null, OptionContract option = null, SpreadContract spread = null, SyntheticContract synthetic = null, FixedIncomeContract fixed_income = null, EquityContract equity = null, GLBXExchangeData glbx = null, CBOEExchangeData cboe = null, CBOECFEExchangeData cfe = null, ICEExchangeData ice = null, QUAREVIAExchangeData quarevia = null, GeneralExchangeData general = null)
         {
-            var msg = new Security();
+            var msg = this._impl.Clone();
             msg.Subscribable = subscribable ?? this._impl.Subscribable;
             msg.Id = id ?? this._impl.Id;
             msg.Symbol = symbol ?? this._impl.Symbol;
@@ -379,18 +379,18 @@ namespace briribex.api
             msg.Exchange = exchange ?? this._impl.Exchange;
             msg.ContractSpec = contract_spec ?? this._impl.ContractSpec;
             msg.Currency = currency ?? this._impl.Currency;
-            msg.Future = future ?? this._impl.Future;
-            msg.Option = option ?? this._impl.Option;
-            msg.Spread = spread ?? this._impl.Spread;
-            msg.Synthetic = synthetic ?? this._impl.Synthetic;
-            msg.FixedIncome = fixed_income ?? this._impl.FixedIncome;
-            msg.Equity = equity ?? this._impl.Equity;
-            msg.Glbx = glbx ?? this._impl.Glbx;
-            msg.Cboe = cboe ?? this._impl.Cboe;
-            msg.Cfe = cfe ?? this._impl.Cfe;
-            msg.Ice = ice ?? this._impl.Ice;
-            msg.Quarevia = quarevia ?? this._impl.Quarevia;
-            msg.General = general ?? this._impl.General;
+            if (future != null) msg.Future = future;
+            if (option != null) msg.Option = option;
+            if (spread != null) msg.Spread = spread;
+            if (synthetic != null) msg.Synthetic = synthetic;
+            if (fixed_income != null) msg.FixedIncome = fixed_income;
+            if (equity != null) msg.Equity = equity;
+            if (glbx != null) msg.Glbx = glbx;
+            if (cboe != null) msg.Cboe = cboe;
+            if (cfe != null) msg.Cfe = cfe;
+            if (ice != null) msg.Ice = ice;
+            if (quarevia != null) msg.Quarevia = quarevia;
+            if (general != null) msg.General = general;
             return new SecurityImmutable(msg, false);
         }
     }
