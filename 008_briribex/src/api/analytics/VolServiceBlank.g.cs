@@ -47,7 +47,7 @@ namespace briribex.api.analytics {
 						callback(result);
 					});
 				} catch(Exception ex) {
-					Result result = new Result { status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = ex.Message };
+					Result result = new Result { status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = ex.Message };
 					callback(result);
 				}
 				break;
@@ -64,7 +64,7 @@ namespace briribex.api.analytics {
 						callback(result);
 					});
 				} catch(Exception ex) {
-					Result result = new Result { status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = ex.Message };
+					Result result = new Result { status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = ex.Message };
 					callback(result);
 				}
 				break;
@@ -84,7 +84,7 @@ namespace briribex.api.analytics {
 						callback(result);
 					});
 				} catch(Exception ex) {
-					Result result = new Result { status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = ex.Message };
+					Result result = new Result { status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = ex.Message };
 					callback(result);
 				}
 				break;
@@ -101,7 +101,7 @@ namespace briribex.api.analytics {
 						callback(result);
 					});
 				} catch(Exception ex) {
-					Result result = new Result { status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = ex.Message };
+					Result result = new Result { status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = ex.Message };
 					callback(result);
 				}
 				break;
