@@ -151,7 +151,9 @@ namespace briribex.api.audit {
       src.Status = status ?? _impl.Status;
       src.RejectText = reject_text ?? _impl.RejectText;
       src.Trade = trade ?? _impl.Trade;
-      src.Adjustment = adjustment ?? _impl.Adjustment;
+      if (adjustment != null || trade == null && _impl.Adjustment != null) {
+        src.Adjustment = adjustment ?? _impl.Adjustment;
+      }
       return new TransactionImmutable(src, clone: false);
     } 
   }
