@@ -262,7 +262,9 @@ namespace briribex.api.core
 
 					last = update;
 					o.OnNext(update);
-				});
+				},
+				err => o.OnError(err),
+				() => o.OnCompleted());
 			});
 		}
 
@@ -291,7 +293,9 @@ namespace briribex.api.core
 
 					last = update;
 					o.OnNext(update);
-				});
+				},
+				err => o.OnError(err),
+				() => o.OnCompleted());
 			});
 		}
 
@@ -394,7 +398,9 @@ namespace briribex.api.core
 					{
 						o.OnNext(upd);
 					}
-				});
+				},
+				err => o.OnError(err),
+				() => o.OnCompleted());
 			});
 		}
 
