@@ -109,5 +109,33 @@ namespace tests
             Assert.AreEqual(2, books.Count);
             Assert.AreEqual((3200, 3200.25), (px(books[1].Book.Bids[0]), Math.Round(px(books[1].Book.Asks[0]), 9)));
         }
+
+        /// <summary>HistoricalDataService's 5-minute slices of one day of ES trades (the S3 stand-in): trades at 00:01 and
+        /// 00:02, then after a quiet gap at 00:16 and 00:17; the slice still open when the day ends is in the result too.</summary>
+        [Test]
+        public void TradingSlicesHoldTheirTrades()
+        {
+            using var s3 = new S3();
+            var day = new DateTime(2027, 1, 4, 0, 0, 0, DateTimeKind.Utc);
+            var file = new MemoryStream();
+            using (var gz = new GZipStream(file, CompressionLevel.Fastest, true))
+                foreach (var (minute, mantissa) in new[] { (1, 450000L), (2, 450050L), (16, 450100L), (17, 450150L) })
+                    new HistoryRow { TransactTime = Google.Protobuf.WellKnownTypes.Timestamp.FromDateTime(day.AddMinutes(minute)), SecurityDesc = "ESH7",
+                        Trade = new TradeMessage { Mantissa = mantissa, Exponent = -2, Size = 1, AggressorSide = AggressorSide.Buy } }.WriteDelimitedTo(gz);
+            new DataUploader(DataStreamer.bucket).upload_s3(new DataDownloader(TickParser.prefix, DataStreamer.bucket).key(day, CMEMics.Cme, "ES", SecurityType.Future), file).Wait();
+            var context = BusTests.node();
+            try
+            {
+                using var server = new HistoricalDataServiceServer(context);
+                var slices = server.get_trading_slices(new SlicesQuery { Exchange = Venue.Glbx, Symbol = "ES", SecurityType = SecurityType.Future, SecurityDesc = "ESH7",
+                    Begin = Google.Protobuf.WellKnownTypes.Timestamp.FromDateTime(day), End = Google.Protobuf.WellKnownTypes.Timestamp.FromDateTime(day.AddDays(1)),
+                    DT = Google.Protobuf.WellKnownTypes.Duration.FromTimeSpan(TimeSpan.FromMinutes(5)) }).Result.SliceVec;
+                Assert.AreEqual(new[] { (day, 2u), (day.AddMinutes(15), 2u) }, slices.Select(x => (x.Begin.ToDateTime(), x.Nsamples)).ToArray());
+            }
+            finally
+            {
+                briribex.api.core.ApiNativeMethods.api_destroy_quickbus(context.zalsator);
+            }
+        }
     }
 }
