@@ -64,7 +64,7 @@ namespace briribex.shell {
                 bus.subscribe<IReadOnlyDictionary<uint, SecurityMD>>(SparkTags.SecuritiesTag).Subscribe(
                     s => _securities = s
                 ),
-                bus.subscribe<IImmutableSet<uint>>(SparkTags.ShowLadderAutoLookupTag).Subscribe(
+                bus.subscribe<IImmutableSet<uint>>(SparkTags.ShowLadderAutoLookupTag).OnDispatcher().Subscribe(
                     _show_windows
                 ),
                 bus.subscribe<SecurityMD>(SparkTags.ShowLadderTag).OnDispatcher().Subscribe(
