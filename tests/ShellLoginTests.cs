@@ -39,5 +39,39 @@ namespace tests
             session.Dispose();
             Assert.DoesNotThrow(open.Dispose);
         }
+
+        [Test]
+        public void shell_common_value_monitors_report_the_changes_of_a_deferred_batch()
+        {
+            // The order book's and order params' selection monitor (internal to spark.dll): a batch that leaves the value as it was must not keep later updates deferred.
+            var type = Type.GetType("briribex.utils.CommonValueMonitor`1, spark", true).MakeGenericType(typeof(int));
+            var monitor = Activator.CreateInstance(type, true);
+            var fired = new System.Collections.Generic.List<int>();
+            type.GetEvent("common_value_changed").AddEventHandler(monitor, new Action<int>(fired.Add));
+            void call(string name, params object[] args) => type.GetMethod(name).Invoke(monitor, args);
+
+            call("add", 1);
+            ((IDisposable)type.GetMethod("defer_updates").Invoke(monitor, null)).Dispose();
+            call("add", 2);
+            call("remove", 1);
+            Assert.That(fired, Is.EqualTo(new[] { 1, 0, 2 }));
+
+            // The order params' algo monitor: a selection redone while deferred (clear, then add) reports what left and what came.
+            var group_type = Type.GetType("briribex.utils.CommonValueGroupMonitor`2, spark", true).MakeGenericType(typeof(string), typeof(string));
+            var group_monitor = Activator.CreateInstance(group_type, new Func<string, string>(v => "algo"));
+            var changes = new System.Collections.Generic.List<string>();
+            group_type.GetEvent("common_values_changed").AddEventHandler(group_monitor,
+                new Action<(System.Collections.Generic.IReadOnlyCollection<string>, System.Collections.Generic.IReadOnlyCollection<string>)>(c => changes.Add(string.Join(",", c.Item1) + "|" + string.Join(",", c.Item2))));
+            void group_call(string name, params object[] args) => group_type.GetMethod(name).Invoke(group_monitor, args);
+
+            group_call("add", "a");
+            group_call("add", "b");
+            var deferral = (IDisposable)group_type.GetMethod("deferr_updates").Invoke(group_monitor, null);
+            group_call("clear");
+            group_call("add", "a");
+            group_call("add", "c");
+            deferral.Dispose();
+            Assert.That(changes, Is.EqualTo(new[] { "|b", "b|c" }));
+        }
     }
 }
