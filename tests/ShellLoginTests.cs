@@ -7,6 +7,7 @@ using System.Reactive.Threading.Tasks;
 using briribex.api;
 using briribex.api.admin;
 using NUnit.Framework;
+using pelvario.expression;
 using pelvario.ui.shell;
 
 namespace tests
@@ -72,6 +73,27 @@ namespace tests
             group_call("add", "c");
             deferral.Dispose();
             Assert.That(changes, Is.EqualTo(new[] { "|b", "b|c" }));
+        }
+
+        [Test]
+        public void shell_prices_in_half_32nds_keep_their_point()
+        {
+            // TickFactors and TickExtensions are internal to spark.dll. Base 32, unit 0.5: half 32nds.
+            var spark = typeof(LoginModel).Assembly;
+            var half_32nds = Activator.CreateInstance(spark.GetType("pelvario.user.settings.TickFactors"), 32.0, 0.5);
+            var format = spark.GetType("pelvario.TickExtensions").GetMethod("format", new[] { half_32nds.GetType(), typeof(double) });
+            Assert.That(format.Invoke(null, new[] { half_32nds, 101.5 }), Is.EqualTo("101-16"));
+            Assert.That(format.Invoke(null, new[] { half_32nds, 101.999 }), Is.EqualTo("102-00"));
+        }
+
+        [Test]
+        public void shell_filter_expressions_take_a_negated_group_and_a_comment()
+        {
+            // The P&L colour rules are such expressions (PNLCellAppearance, PNLSettingsVM).
+            var row = new { a = false, b = true };
+            Assert.That(apply("(!a) and b", row));
+            Assert.That(apply("b # open rows", row));
+            static bool apply<T>(string e, T o) => CoreExpressionEvaluator<T>.try_create(e, out var ev) && ev.apply(o);
         }
     }
 }
