@@ -97,3 +97,21 @@ namespace tests
         }
     }
 }
+
+namespace tests
+{
+    public class ShellMarketScheduleTests
+    {
+        // The shell's trading day starts at 16:18 Central (MarketSchedule, internal to spark.dll), whatever the machine's zone.
+        [Test]
+        public void start_of_trading_day_is_the_latest_16_18_central()
+        {
+            var get = typeof(LoginModel).Assembly.GetType("pelvario.spark.MarketSchedule").GetMethod("get_start_of_trading_day");
+            DateTime sod(DateTime utc) => (DateTime)get.Invoke(null, new object[] { utc, DateTimeKind.Utc });
+
+            Assert.That(sod(new DateTime(2024, 7, 1, 21, 30, 0, DateTimeKind.Utc)), Is.EqualTo(new DateTime(2024, 7, 1, 21, 18, 0)));   // 16:30 CDT
+            Assert.That(sod(new DateTime(2024, 1, 2, 22, 30, 0, DateTimeKind.Utc)), Is.EqualTo(new DateTime(2024, 1, 2, 22, 18, 0)));   // 16:30 CST
+            Assert.That(sod(new DateTime(2024, 7, 1, 15, 0, 0, DateTimeKind.Utc)), Is.EqualTo(new DateTime(2024, 6, 30, 21, 18, 0)));   // 10:00 CDT
+        }
+    }
+}
