@@ -180,10 +180,9 @@ namespace pelvario.ui
                             kv.Value.store(immutable_settings);
                     }
 
-                // ToDictionary throws ArgumentException on ids equal after lowercasing, such as
-                // "Bid" and "bid". From OnNext this is caught and logged; from load_from it
-                // reaches the caller.
-                var settings_map = grid_settings.columns.ToDictionary(cs => normalize_id(cs.id), cs => cs);
+                // Ids equal after lowercasing, such as "Bid" and "bid", keep the first settings
+                // entry; the count check below then skips the reorder.
+                var settings_map = grid_settings.columns.GroupBy(cs => normalize_id(cs.id)).ToDictionary(g => g.Key, g => g.First());
                 var column_map = _columns.ToDictionary(c => normalize_id(c.id), c => c);
 
                 // Reorders the columns to follow the saved order only when every id is unique
