@@ -64,14 +64,14 @@ namespace pelvario.ui.controls
 
         public DragDropItemsControl()
         {
-            Loaded += (s, e) => AdornerLayer.GetAdornerLayer(this).Add(_adorner = new DragIndicatorAdorner<DraggableContentControl>(this));
+            Loaded += (s, e) => AdornerLayer.GetAdornerLayer(this)?.Add(_adorner = new DragIndicatorAdorner<DraggableContentControl>(this));
         }
 
         protected override DependencyObject GetContainerForItemOverride()
         {
             var container = new DraggableContentControl();
-            container.MouseEnter += (s, e) => _adorner.InvalidateVisual();
-            container.MouseLeave += (s, e) => _adorner.InvalidateVisual();
+            container.MouseEnter += (s, e) => _adorner?.InvalidateVisual();
+            container.MouseLeave += (s, e) => _adorner?.InvalidateVisual();
             return container;
         }
 
