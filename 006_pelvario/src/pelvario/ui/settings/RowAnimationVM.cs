@@ -54,10 +54,14 @@ namespace pelvario.ui.settings
 			set
 			{
 				_selected_animation_type.set(value);
-				// Any other type leaves selected_animation as it was.
+				// Any other type (None) selects no editor.
 				if (value == RowAnimation.AnimationTypeOneofCase.BackgroundAnimation)
 				{
 					_selected_animation.set(_background_animation);
+				}
+				else
+				{
+					_selected_animation.set(null);
 				}
 			}
 		}
