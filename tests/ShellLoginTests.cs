@@ -113,5 +113,23 @@ namespace tests
             Assert.That(sod(new DateTime(2024, 1, 2, 22, 30, 0, DateTimeKind.Utc)), Is.EqualTo(new DateTime(2024, 1, 2, 22, 18, 0)));   // 16:30 CST
             Assert.That(sod(new DateTime(2024, 7, 1, 15, 0, 0, DateTimeKind.Utc)), Is.EqualTo(new DateTime(2024, 6, 30, 21, 18, 0)));   // 10:00 CDT
         }
+
+        [Test]
+        public void append_collection_keeps_its_middle_in_step_with_the_inner_collection()
+        {
+            // The shell's ObservableAppendCollection (internal): the inner items between 3 front items and 1 back item.
+            var inner = new System.Collections.ObjectModel.ObservableCollection<int> { 1, 2, 3 };
+            var type = typeof(LoginModel).Assembly.GetType("pelvario.ui.utility.ObservableAppendCollection`1").MakeGenericType(typeof(int));
+            var all = (System.Collections.ObjectModel.ObservableCollection<int>)Activator.CreateInstance(type, inner, new[] { 10, 11, 12 }, new[] { 20 });
+            Assert.That(all, Is.EqualTo(new[] { 10, 11, 12, 1, 2, 3, 20 }));
+
+            inner.Move(1, 2);
+            Assert.That(all, Is.EqualTo(new[] { 10, 11, 12, 1, 3, 2, 20 }));
+            all.Move(3, 5);
+            Assert.That(inner, Is.EqualTo(new[] { 3, 2, 1 }));
+            all.Remove(1);
+            Assert.That(inner, Is.EqualTo(new[] { 3, 2 }));
+            Assert.Throws<ArgumentException>(() => all.Move(4, 5));
+        }
     }
 }
