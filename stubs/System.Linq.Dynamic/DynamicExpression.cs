@@ -13,8 +13,9 @@ namespace System.Linq.Dynamic
 
     public static class DynamicQueryable
     {
-        /// <summary>Sorts by a clause of comma-separated keys, each optionally followed by asc or desc.</summary>
-        public static IOrderedQueryable<T> OrderBy<T>(this IQueryable<T> source, string ordering, params object[] values) =>
+        /// <summary>Sorts by a clause of comma-separated keys, each optionally followed by asc or desc; the clause is parsed
+        /// here, so a bad one throws at once. Typed IQueryable&lt;T&gt; as the old library's.</summary>
+        public static IQueryable<T> OrderBy<T>(this IQueryable<T> source, string ordering, params object[] values) =>
             DynamicQueryableExtensions.OrderBy(source, ordering, values);
     }
 }
