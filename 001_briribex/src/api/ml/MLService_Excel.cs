@@ -85,17 +85,17 @@ namespace briribex.api.ml
                 var w = System.Linq.Dynamic.DynamicExpression.ParseLambda(typeof(FineTunedMLModel), typeof(bool), where_expression);
                 wdel = (Func<FineTunedMLModel, bool>)w.Compile();
             }
-            Func<FineTunedMLModel, object> odel = null;
+            Func<Generic.IEnumerable<FineTunedMLModel>, Generic.IEnumerable<FineTunedMLModel>> odel = null;
             if (!string.IsNullOrEmpty(orderby_expression))
             {
-                var o = System.Linq.Dynamic.DynamicExpression.ParseLambda(typeof(FineTunedMLModel), typeof(object), orderby_expression);
-                odel = (Func<FineTunedMLModel, object>)o.Compile();
+                Enumerable.Empty<FineTunedMLModel>().AsQueryable().OrderBy(orderby_expression);
+                odel = x => x.AsQueryable().OrderBy(orderby_expression);
             }
 
             // Filtering runs lazily when the formatter enumerates the rows.
             System.IObservable<System.Collections.Generic.IEnumerable<FineTunedMLModel>> observable = LocatorCache<MLService>.locate_cached("").subscribe_fine_tuned_model(subscription_qualifier).Select<Update<FineTunedMLModel, string>, Generic.IEnumerable<FineTunedMLModel>>(x => x.all.Where(xx=>wdel(xx)));
 
-            if (odel != null) observable = observable.Select<Generic.IEnumerable<FineTunedMLModel>, Generic.IEnumerable<FineTunedMLModel>>(x => x.OrderBy(xx => odel(xx)).Take(x.Count()));
+            if (odel != null) observable = observable.Select<Generic.IEnumerable<FineTunedMLModel>, Generic.IEnumerable<FineTunedMLModel>>(x => odel(x).Take(x.Count()));
             return observable.Select(x => { var m = new JsonFormatter(x).format(show_headers); if (display_vertically) m = Utilities.transpose_keep_dimension ( m ); return m; });
         }
 
@@ -115,17 +115,17 @@ namespace briribex.api.ml
                 var w = System.Linq.Dynamic.DynamicExpression.ParseLambda(typeof(FoundationalMLData), typeof(bool), where_expression);
                 wdel = (Func<FoundationalMLData, bool>)w.Compile();
             }
-            Func<FoundationalMLData, object> odel = null;
+            Func<Generic.IEnumerable<FoundationalMLData>, Generic.IEnumerable<FoundationalMLData>> odel = null;
             if (!string.IsNullOrEmpty(orderby_expression))
             {
-                var o = System.Linq.Dynamic.DynamicExpression.ParseLambda(typeof(FoundationalMLData), typeof(object), orderby_expression);
-                odel = (Func<FoundationalMLData, object>)o.Compile();
+                Enumerable.Empty<FoundationalMLData>().AsQueryable().OrderBy(orderby_expression);
+                odel = x => x.AsQueryable().OrderBy(orderby_expression);
             }
 
             System.IObservable<System.Collections.Generic.IEnumerable<FoundationalMLData>> observable = LocatorCache<MLService>.locate_cached("").subscribe_foundational_data(subscription_qualifier).Select<Update<FoundationalMLData, string>, Generic.IEnumerable<FoundationalMLData>>(x => x.all.Where(xx=>wdel(xx)));
 
             // Sorting is stable, so rows with equal keys keep the service's order.
-            if (odel != null) observable = observable.Select<Generic.IEnumerable<FoundationalMLData>, Generic.IEnumerable<FoundationalMLData>>(x => x.OrderBy(xx => odel(xx)).Take(x.Count()));
+            if (odel != null) observable = observable.Select<Generic.IEnumerable<FoundationalMLData>, Generic.IEnumerable<FoundationalMLData>>(x => odel(x).Take(x.Count()));
             return observable.Select(x => { var m = new JsonFormatter(x).format(show_headers); if (display_vertically) m = Utilities.transpose_keep_dimension ( m ); return m; });
         }
     }
