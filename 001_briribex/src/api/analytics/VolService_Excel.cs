@@ -144,13 +144,13 @@ namespace briribex.api.analytics
                 var ld = System.Linq.Dynamic.DynamicExpression.ParseLambda(typeof(StrikeVolCurve), typeof(bool), where_expression);
                 wdel = (Func<StrikeVolCurve, bool>)ld.Compile();
             }
-            Func<StrikeVolCurve, object> odel = null;
+            Func<System.Collections.Generic.IEnumerable<StrikeVolCurve>, System.Collections.Generic.IEnumerable<StrikeVolCurve>> odel = null;
             if (!string.IsNullOrEmpty(orderby_expression))
             {
-                // The key is typed as object, so any member type can be used. Values are boxed and
-                // compared through the default comparer at sort time.
-                var ld = System.Linq.Dynamic.DynamicExpression.ParseLambda(typeof(StrikeVolCurve), typeof(object), orderby_expression);
-                odel = (Func<StrikeVolCurve, object>)ld.Compile();
+                // The sort clause may list several comma-separated keys, each compared with its own
+                // type at sort time. A bad clause throws here, as a bad filter does.
+                Enumerable.Empty<StrikeVolCurve>().AsQueryable().OrderBy(orderby_expression);
+                odel = x => x.AsQueryable().OrderBy(orderby_expression);
             }
 
             // Each update replaces the whole table. The filter runs over the full "all" collection
@@ -159,9 +159,9 @@ namespace briribex.api.analytics
                         .Select(x => x.all.Where(xx => wdel(xx)));
             if (odel != null)
             {
-                // The sort key is evaluated per item on every update, and OrderBy is stable, so
+                // The sort keys are evaluated per item on every update, and OrderBy is stable, so
                 // items with equal keys keep the order the filter produced.
-                ret = ret.Select(x =>x.OrderBy(xx=>odel(xx)).Take(x.Count()) );
+                ret = ret.Select(x =>odel(x).Take(x.Count()) );
             }
             return ret.Select(x =>
                                 {
@@ -279,11 +279,11 @@ namespace briribex.api.analytics
                 var ld = System.Linq.Dynamic.DynamicExpression.ParseLambda(typeof(VolTermStructure), typeof(bool), where_expression);
                 wdel = (Func<VolTermStructure, bool>)ld.Compile();
             }
-            Func<VolTermStructure, object> odel = null;
+            Func<System.Collections.Generic.IEnumerable<VolTermStructure>, System.Collections.Generic.IEnumerable<VolTermStructure>> odel = null;
             if (!string.IsNullOrEmpty(orderby_expression))
             {
-                var ld = System.Linq.Dynamic.DynamicExpression.ParseLambda(typeof(VolTermStructure), typeof(object), orderby_expression);
-                odel = (Func<VolTermStructure, object>)ld.Compile();
+                Enumerable.Empty<VolTermStructure>().AsQueryable().OrderBy(orderby_expression);
+                odel = x => x.AsQueryable().OrderBy(orderby_expression);
             }
 
             // Each snapshot's "all" collection is filtered as a whole, so every emitted table
@@ -294,7 +294,7 @@ namespace briribex.api.analytics
             {
                 // The sort is applied per snapshot after filtering, so the row count matches the
                 // filtered count.
-                ret = ret.Select(x =>x.OrderBy(xx=>odel(xx)).Take(x.Count()) );
+                ret = ret.Select(x =>odel(x).Take(x.Count()) );
             }
             return ret.Select(x =>
                                 {
