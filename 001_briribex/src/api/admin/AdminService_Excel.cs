@@ -723,14 +723,13 @@ namespace briribex.api.admin
 			}
 
 			// A null odel means the update order is kept as it arrives.
-			Func<AdminData, object> odel = null;
+			Func<System.Collections.Generic.IEnumerable<AdminData>, System.Collections.Generic.IEnumerable<AdminData>> odel = null;
 			if (!string.IsNullOrEmpty(orderby_expression))
 			{
-				// The sort expression is parsed with result type object, so the key is compared
-				// through its runtime type. Mixed key types across rows can then fail when the
-				// comparison runs.
-				var oc = DynamicExpression.ParseLambda(typeof(AdminData), typeof(object), orderby_expression);
-				odel = (Func<AdminData, object>)oc.Compile();
+				// The sort clause may list several comma-separated keys, each compared with its own
+				// type. A bad clause throws here.
+				Enumerable.Empty<AdminData>().AsQueryable().OrderBy(orderby_expression);
+				odel = x => x.AsQueryable().OrderBy(orderby_expression);
 			}
 
 			// Each update's "all" collection is filtered. The filter runs before the sort, so only
@@ -741,7 +740,7 @@ namespace briribex.api.admin
 				// OrderBy is stable, so rows with equal keys keep their update order.
 				// Take(x.Count()) takes as many rows as the filtered set holds. For example, with
 				// 5 matching rows it takes 5.
-				update_observable = update_observable.Select(x => x.OrderBy(xx => odel(xx)).Take(x.Count()));
+				update_observable = update_observable.Select(x => odel(x).Take(x.Count()));
 			}
 			// Each update turns into a full 2-D array that replaces the previous one in the cell.
 			// The vertical option is applied after formatting.
@@ -1187,11 +1186,11 @@ namespace briribex.api.admin
 				wdel = (Func<MDEntitlementReportUnit, bool>)wc.Compile();
 			}
 
-			Func<MDEntitlementReportUnit, object> odel = null;
+			Func<System.Collections.Generic.IEnumerable<MDEntitlementReportUnit>, System.Collections.Generic.IEnumerable<MDEntitlementReportUnit>> odel = null;
 			if (!string.IsNullOrEmpty(orderby_expression))
 			{
-				var oc = DynamicExpression.ParseLambda(typeof(MDEntitlementReportUnit), typeof(object), orderby_expression);
-				odel = (Func<MDEntitlementReportUnit, object>)oc.Compile();
+				Enumerable.Empty<MDEntitlementReportUnit>().AsQueryable().OrderBy(orderby_expression);
+				odel = x => x.AsQueryable().OrderBy(orderby_expression);
 			}
 
 			// The filter is applied before the sort, as in observable_admin_data.
@@ -1199,7 +1198,7 @@ namespace briribex.api.admin
 			if (odel != null)
 			{
 				// The sort is stable, and the count taken equals the number of filtered rows.
-				update_observable = update_observable.Select(x => x.OrderBy(xx => odel(xx)).Take(x.Count()));
+				update_observable = update_observable.Select(x => odel(x).Take(x.Count()));
 			}
 			return update_observable.Select(x => { var data = new JsonFormatter(x).format(show_headers); if (display_vertically) { data = data.transpose_keep_dimension(); } return data; });
 		}
@@ -1231,11 +1230,11 @@ namespace briribex.api.admin
 				wdel = (Func<UserSymbolMDPermissionUnit, bool>)wc.Compile();
 			}
 
-			Func<UserSymbolMDPermissionUnit, object> odel = null;
+			Func<System.Collections.Generic.IEnumerable<UserSymbolMDPermissionUnit>, System.Collections.Generic.IEnumerable<UserSymbolMDPermissionUnit>> odel = null;
 			if (!string.IsNullOrEmpty(orderby_expression))
 			{
-				var oc = DynamicExpression.ParseLambda(typeof(UserSymbolMDPermissionUnit), typeof(object), orderby_expression);
-				odel = (Func<UserSymbolMDPermissionUnit, object>)oc.Compile();
+				Enumerable.Empty<UserSymbolMDPermissionUnit>().AsQueryable().OrderBy(orderby_expression);
+				odel = x => x.AsQueryable().OrderBy(orderby_expression);
 			}
 
 			// The filter is applied before the sort, as in the other subscriptions.
@@ -1243,7 +1242,7 @@ namespace briribex.api.admin
 			if (odel != null)
 			{
 				// The sort is stable, and the count taken equals the number of filtered rows.
-				update_observable = update_observable.Select(x => x.OrderBy(xx => odel(xx)).Take(x.Count()));
+				update_observable = update_observable.Select(x => odel(x).Take(x.Count()));
 			}
 			return update_observable.Select(x => { var data = new JsonFormatter(x).format(show_headers); if (display_vertically) { data = data.transpose_keep_dimension(); } return data; });
 		}
