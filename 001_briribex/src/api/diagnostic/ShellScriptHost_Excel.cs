@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Linq.Dynamic;
 using System.Reactive.Linq;
 using briribex.excel.extensions;
 
@@ -256,13 +257,13 @@ namespace briribex.api.diagnostic
 		        wdel = (System.Func<ScriptLines, bool>)w.Compile();
 		    }
 		
-		    System.Func<ScriptLines, object> odel = null;
+		    System.Func<System.Collections.Generic.IEnumerable<ScriptLines>, System.Collections.Generic.IEnumerable<ScriptLines>> odel = null;
 		    if (!string.IsNullOrEmpty(orderby_expression))
 		    {
-		        // The sort clause is parsed as a single object-valued expression. The result is
-		        // compared through the default comparer, so it must be IComparable.
-		        var o = System.Linq.Dynamic.DynamicExpression.ParseLambda(typeof(ScriptLines), typeof(object), orderby_expression, new object[0]);
-		        odel = (System.Func<ScriptLines, object>)o.Compile();
+		        // The sort clause may list several comma-separated keys. Each is compared through
+		        // the default comparer, so it must be IComparable.
+		        Enumerable.Empty<ScriptLines>().AsQueryable().OrderBy(orderby_expression);
+		        odel = x => x.AsQueryable().OrderBy(orderby_expression);
 		    }
 		
 			// Always subscribes on the default host; only the subscription qualifier varies
@@ -273,7 +274,7 @@ namespace briribex.api.diagnostic
 		    {      
 		        // Take(Count) keeps every sorted row, so nothing is dropped. Count enumerates the
 		        // filtered snapshot a second time.
-		        output = output.Select(x => x.OrderBy(xx => odel(xx)).Take(x.Count()));
+		        output = output.Select(x => odel(x).Take(x.Count()));
 		    }
 			
 		    // Formatting runs once per update, so each tick replaces the whole array in the cell.
