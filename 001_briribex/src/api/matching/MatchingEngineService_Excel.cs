@@ -5,6 +5,7 @@ using ExcelDna.Registration.Utils;
 using System;
 using System.Diagnostics;
 using System.Linq;
+using System.Linq.Dynamic;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
@@ -614,15 +615,14 @@ namespace briribex.api.matching
 				var wlambda = System.Linq.Dynamic.DynamicExpression.ParseLambda(typeof(briribex.api.matching.MatchingEngineDefinition), typeof(bool), where_expression );
 				wdel = (Func<briribex.api.matching.MatchingEngineDefinition, bool>) wlambda.Compile();
 			}
-			Func<briribex.api.matching.MatchingEngineDefinition, object> odel = null;
+			Func<System.Collections.Generic.IEnumerable<briribex.api.matching.MatchingEngineDefinition>, System.Collections.Generic.IEnumerable<briribex.api.matching.MatchingEngineDefinition>> odel = null;
 			if  (!String.IsNullOrEmpty(orderby_expression))
 			{
-				// The sort key is parsed as a single expression typed object, so "time,price" from
-				// the argument description is parsed as one expression rather than as two keys;
-				// when it is null or empty odel stays null and rows keep the order the service
-				// sends.
-				var olambda = System.Linq.Dynamic.DynamicExpression.ParseLambda(typeof(briribex.api.matching.MatchingEngineDefinition), typeof(object), orderby_expression );
-				odel = (Func<briribex.api.matching.MatchingEngineDefinition, object>) olambda.Compile();
+				// The sort clause may list several keys, as "time,price" from the argument
+				// description; when it is null or empty odel stays null and rows keep the order the
+				// service sends.
+				Enumerable.Empty<briribex.api.matching.MatchingEngineDefinition>().AsQueryable().OrderBy(orderby_expression);
+				odel = x => x.AsQueryable().OrderBy(orderby_expression);
 			}
 			// The service is always located with an empty qualifier here; subscription_qualifier
 			// is passed to subscribe_matching_engines instead, so it selects the stream and not
@@ -630,7 +630,7 @@ namespace briribex.api.matching
 			var result = LocatorCache< MatchingEngineService >.locate_cached("").subscribe_matching_engines(subscription_qualifier)
 				.Select(x => x.all.Where(xx => wdel(xx)));
 			if (odel != null)
-				result = result.Select(x => x.OrderBy(xx=>odel(xx)).Take(x.Count()));
+				result = result.Select(x => odel(x).Take(x.Count()));
 			// Formatting runs once per notification, so the result size can change from one update
 			// to the next.
 			return result.Select( x => {
@@ -986,18 +986,18 @@ namespace briribex.api.matching
 				var wlambda = System.Linq.Dynamic.DynamicExpression.ParseLambda(typeof(briribex.api.matching.BlockTradeExecutionResponse), typeof(bool), where_expression );
 				wdel = (Func<briribex.api.matching.BlockTradeExecutionResponse, bool>) wlambda.Compile();
 			}
-			Func<briribex.api.matching.BlockTradeExecutionResponse, object> odel = null;
+			Func<System.Collections.Generic.IEnumerable<briribex.api.matching.BlockTradeExecutionResponse>, System.Collections.Generic.IEnumerable<briribex.api.matching.BlockTradeExecutionResponse>> odel = null;
 			if  (!String.IsNullOrEmpty(orderby_expression))
 			{
-				var olambda = System.Linq.Dynamic.DynamicExpression.ParseLambda(typeof(briribex.api.matching.BlockTradeExecutionResponse), typeof(object), orderby_expression );
-				odel = (Func<briribex.api.matching.BlockTradeExecutionResponse, object>) olambda.Compile();
+				Enumerable.Empty<briribex.api.matching.BlockTradeExecutionResponse>().AsQueryable().OrderBy(orderby_expression);
+				odel = x => x.AsQueryable().OrderBy(orderby_expression);
 			}
 			// The empty qualifier is fixed for the service lookup; subscription_qualifier only
 			// chooses the block-trade stream.
 			var result = LocatorCache< MatchingEngineService >.locate_cached("").subscribe_block_trades(subscription_qualifier)
 				.Select(x => x.all.Where(xx => wdel(xx)));
 			if (odel != null)
-				result = result.Select(x => x.OrderBy(xx=>odel(xx)).Take(x.Count()));
+				result = result.Select(x => odel(x).Take(x.Count()));
 			return result.Select( x => {
 				var output = new JsonFormatter( x ).format(show_headers);
 				if (display_vertically)
