@@ -84,15 +84,11 @@ public class MarketDataService_Excel: IDisposable {
       wdel = (Func<ProductEntry, bool>) wexpr.Compile();
     }
     // A null sort delegate means no sort step is added, and rows keep the order the service
-    // delivered them in. The expression is parsed with an object result type, so a sort key such
-    // as a numeric field is boxed before being compared.
-    var odel = null as Func<ProductEntry, object>;
+    // delivered them in. The sort clause may list several comma-separated keys.
+    var odel = null as Func<System.Collections.Generic.IEnumerable<ProductEntry>, System.Collections.Generic.IEnumerable<ProductEntry>>;
     if(!String.IsNullOrEmpty(orderby_expression)) {
-      LambdaExpression oexpr = System.Linq.Dynamic.DynamicExpression.ParseLambda(
-        typeof(ProductEntry),
-        typeof(object),
-        orderby_expression);
-      odel = (Func<ProductEntry, object>) oexpr.Compile();
+      Enumerable.Empty<ProductEntry>().AsQueryable().OrderBy(orderby_expression);
+      odel = x => x.AsQueryable().OrderBy(orderby_expression);
     }
     // The stream always comes from the service cached under the empty qualifier.
     // subscription_qualifier is only passed to the subscribe call and does not choose a service
@@ -105,7 +101,7 @@ public class MarketDataService_Excel: IDisposable {
       // passed the where clause. Take(x.Count()) keeps every row, so the projection changes order
       // and not length. x is a lazy Where over the snapshot, so Count() walks it and runs the
       // filter delegate once more.
-      observable = observable.Select(x=>x.OrderBy(xx=>odel(xx)).Take(x.Count()));
+      observable = observable.Select(x=>odel(x).Take(x.Count()));
     }
     // Each emitted snapshot becomes a fresh cell table. Transposing happens last, so headers
     // produced by format move from the top row into the first column.
@@ -165,19 +161,16 @@ public class MarketDataService_Excel: IDisposable {
         where_expression);
       wdel = (Func<briribex.api.Security, bool>) wexpr.Compile();
     }
-    var odel = null as Func<briribex.api.Security, object>;
+    var odel = null as Func<System.Collections.Generic.IEnumerable<briribex.api.Security>, System.Collections.Generic.IEnumerable<briribex.api.Security>>;
     if(!String.IsNullOrEmpty(orderby_expression)) {
-      LambdaExpression oexpr = System.Linq.Dynamic.DynamicExpression.ParseLambda(
-        typeof(briribex.api.Security),
-        typeof(object),
-        orderby_expression);
-      odel = (Func<briribex.api.Security, object>) oexpr.Compile();
+      Enumerable.Empty<briribex.api.Security>().AsQueryable().OrderBy(orderby_expression);
+      odel = x => x.AsQueryable().OrderBy(orderby_expression);
     }
     var observable = briribex.api.LocatorCache<briribex.api.md.MarketDataService>.locate_cached("")
       .subscribe_securities(subscription_qualifier)
       .Select(x=>x.all.Where(xx=>wdel(xx)));
     if(odel != null) {
-      observable = observable.Select(x=>x.OrderBy(xx=>odel(xx)).Take(x.Count()));
+      observable = observable.Select(x=>odel(x).Take(x.Count()));
     }
     return observable.Select(x=> {
         object[,] r = new briribex.excel.rtd.JsonFormatter(x).format(show_headers);
@@ -615,19 +608,16 @@ public class MarketDataService_Excel: IDisposable {
         where_expression);
       wdel = (Func<BookEntry, bool>) wexpr.Compile();
     }
-    var odel = null as Func<BookEntry, object>;
+    var odel = null as Func<System.Collections.Generic.IEnumerable<BookEntry>, System.Collections.Generic.IEnumerable<BookEntry>>;
     if(!String.IsNullOrEmpty(orderby_expression)) {
-      LambdaExpression oexpr = System.Linq.Dynamic.DynamicExpression.ParseLambda(
-        typeof(BookEntry),
-        typeof(object),
-        orderby_expression);
-      odel = (Func<BookEntry, object>) oexpr.Compile();
+      Enumerable.Empty<BookEntry>().AsQueryable().OrderBy(orderby_expression);
+      odel = x => x.AsQueryable().OrderBy(orderby_expression);
     }
     var observable = briribex.api.LocatorCache<briribex.api.md.MarketDataService>.locate_cached("")
       .subscribe_books(subscription_qualifier)
       .Select(x=>x.all.Where(xx=>wdel(xx)));
     if(odel != null) {
-      observable = observable.Select(x=>x.OrderBy(xx=>odel(xx)).Take(x.Count()));
+      observable = observable.Select(x=>odel(x).Take(x.Count()));
     }
     return observable.Select(x=> {
         object[,] r = new briribex.excel.rtd.JsonFormatter(x).format(show_headers);
@@ -685,19 +675,16 @@ public class MarketDataService_Excel: IDisposable {
         where_expression);
       wdel = (Func<briribex.co2.TradeMessage, bool>) wexpr.Compile();
     }
-    var odel = null as Func<briribex.co2.TradeMessage, object>;
+    var odel = null as Func<System.Collections.Generic.IEnumerable<briribex.co2.TradeMessage>, System.Collections.Generic.IEnumerable<briribex.co2.TradeMessage>>;
     if(!String.IsNullOrEmpty(orderby_expression)) {
-      LambdaExpression oexpr = System.Linq.Dynamic.DynamicExpression.ParseLambda(
-        typeof(briribex.co2.TradeMessage),
-        typeof(object),
-        orderby_expression);
-      odel = (Func<briribex.co2.TradeMessage, object>) oexpr.Compile();
+      Enumerable.Empty<briribex.co2.TradeMessage>().AsQueryable().OrderBy(orderby_expression);
+      odel = x => x.AsQueryable().OrderBy(orderby_expression);
     }
     var observable = briribex.api.LocatorCache<briribex.api.md.MarketDataService>.locate_cached("")
       .subscribe_trades(subscription_qualifier)
       .Select(x=>x.all.Where(xx=>wdel(xx)));
     if(odel != null) {
-      observable = observable.Select(x=>x.OrderBy(xx=>odel(xx)).Take(x.Count()));
+      observable = observable.Select(x=>odel(x).Take(x.Count()));
     }
     return observable.Select(x=> {
         object[,] r = new briribex.excel.rtd.JsonFormatter(x).format(show_headers);
@@ -755,19 +742,16 @@ public class MarketDataService_Excel: IDisposable {
         where_expression);
       wdel = (Func<briribex.co2.QuoteRequestMessage, bool>) wexpr.Compile();
     }
-    var odel = null as Func<briribex.co2.QuoteRequestMessage, object>;
+    var odel = null as Func<System.Collections.Generic.IEnumerable<briribex.co2.QuoteRequestMessage>, System.Collections.Generic.IEnumerable<briribex.co2.QuoteRequestMessage>>;
     if(!String.IsNullOrEmpty(orderby_expression)) {
-      LambdaExpression oexpr = System.Linq.Dynamic.DynamicExpression.ParseLambda(
-        typeof(briribex.co2.QuoteRequestMessage),
-        typeof(object),
-        orderby_expression);
-      odel = (Func<briribex.co2.QuoteRequestMessage, object>) oexpr.Compile();
+      Enumerable.Empty<briribex.co2.QuoteRequestMessage>().AsQueryable().OrderBy(orderby_expression);
+      odel = x => x.AsQueryable().OrderBy(orderby_expression);
     }
     var observable = briribex.api.LocatorCache<briribex.api.md.MarketDataService>.locate_cached("")
       .subscribe_rfqs(subscription_qualifier)
       .Select(x=>x.all.Where(xx=>wdel(xx)));
     if(odel != null) {
-      observable = observable.Select(x=>x.OrderBy(xx=>odel(xx)).Take(x.Count()));
+      observable = observable.Select(x=>odel(x).Take(x.Count()));
     }
     return observable.Select(x=> {
         object[,] r = new briribex.excel.rtd.JsonFormatter(x).format(show_headers);
@@ -824,19 +808,16 @@ public class MarketDataService_Excel: IDisposable {
         where_expression);
       wdel = (Func<MiscEntry, bool>) wexpr.Compile();
     }
-    var odel = null as Func<MiscEntry, object>;
+    var odel = null as Func<System.Collections.Generic.IEnumerable<MiscEntry>, System.Collections.Generic.IEnumerable<MiscEntry>>;
     if(!String.IsNullOrEmpty(orderby_expression)) {
-      LambdaExpression oexpr = System.Linq.Dynamic.DynamicExpression.ParseLambda(
-        typeof(MiscEntry),
-        typeof(object),
-        orderby_expression);
-      odel = (Func<MiscEntry, object>) oexpr.Compile();
+      Enumerable.Empty<MiscEntry>().AsQueryable().OrderBy(orderby_expression);
+      odel = x => x.AsQueryable().OrderBy(orderby_expression);
     }
     var observable = briribex.api.LocatorCache<briribex.api.md.MarketDataService>.locate_cached("")
       .subscribe_misc(subscription_qualifier)
       .Select(x=>x.all.Where(xx=>wdel(xx)));
     if(odel != null) {
-      observable = observable.Select(x=>x.OrderBy(xx=>odel(xx)).Take(x.Count()));
+      observable = observable.Select(x=>odel(x).Take(x.Count()));
     }
     return observable.Select(x=> {
         object[,] r = new briribex.excel.rtd.JsonFormatter(x).format(show_headers);
