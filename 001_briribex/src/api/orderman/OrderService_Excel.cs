@@ -701,21 +701,21 @@ namespace briribex.api.orderman
 		        wdel = (Func<OrderRecord,bool>)wfunc.Compile();
 		    }
 		    
-		    Func<OrderRecord, object> odel = null;
+		    Func<IEnumerable<OrderRecord>, IEnumerable<OrderRecord>> odel = null;
 		    if (!String.IsNullOrEmpty(orderby_expression))
 		    {
-		        // The sort key is compiled against OrderRecord and returned as object. It is
+		        // The sort clause may list several comma-separated OrderRecord keys. It is
 		        // applied only when a sort clause is given; otherwise records keep their source
 		        // order.
-		        LambdaExpression ofunc = DynamicExpression.ParseLambda(typeof(OrderRecord), typeof(object), orderby_expression);
-		        odel = (Func<OrderRecord, object>)ofunc.Compile();
+		        Enumerable.Empty<OrderRecord>().AsQueryable().OrderBy(orderby_expression);
+		        odel = x => x.AsQueryable().OrderBy(orderby_expression);
 		    }
 		    
 			// Each update carries the full current set in x.all, so every emission re-filters and
 			// re-renders the whole table rather than applying a delta.
 			IObservable<IEnumerable<OrderRecord>> z = LocatorCache<OrderService>.locate_cached("").subscribe_orders(subscription_qualifier).Select(x => x.all.Where(xx => wdel(xx)));
 			if (odel != null)
-			    z = z.Select(x => x.OrderBy(xx => odel(xx)).Take(x.Count()));
+			    z = z.Select(x => odel(x).Take(x.Count()));
 
 			// Headers are shown by default for streams, unlike the request/response functions.
 			// display_vertically transposes each rendered snapshot.
@@ -739,17 +739,17 @@ namespace briribex.api.orderman
 		        wdel = (Func<Fill,bool>)wfunc.Compile();
 		    }
 		    
-		    Func<Fill, object> odel = null;
+		    Func<IEnumerable<Fill>, IEnumerable<Fill>> odel = null;
 		    if (!String.IsNullOrEmpty(orderby_expression))
 		    {
-		        LambdaExpression ofunc = DynamicExpression.ParseLambda(typeof(Fill), typeof(object), orderby_expression);
-		        odel = (Func<Fill, object>)ofunc.Compile();
+		        Enumerable.Empty<Fill>().AsQueryable().OrderBy(orderby_expression);
+		        odel = x => x.AsQueryable().OrderBy(orderby_expression);
 		    }
 		    
 			// Every emission is a full snapshot of fills, filtered and then optionally sorted.
 			IObservable<IEnumerable<Fill>> z = LocatorCache<OrderService>.locate_cached("").subscribe_fills(subscription_qualifier).Select(x => x.all.Where(xx => wdel(xx)));
 			if (odel != null)
-			    z = z.Select(x => x.OrderBy(xx => odel(xx)).Take(x.Count()));
+			    z = z.Select(x => odel(x).Take(x.Count()));
 
 			return z.Select(x => { var rtv = new JsonFormatter(x).format(show_headers); return display_vertically ? rtv.transpose_keep_dimension() : rtv; } );
 		}
@@ -771,18 +771,18 @@ namespace briribex.api.orderman
 		        wdel = (Func<BasePosition,bool>)wfunc.Compile();
 		    }
 		    
-		    Func<BasePosition, object> odel = null;
+		    Func<IEnumerable<BasePosition>, IEnumerable<BasePosition>> odel = null;
 		    if (!String.IsNullOrEmpty(orderby_expression))
 		    {
-		        LambdaExpression ofunc = DynamicExpression.ParseLambda(typeof(BasePosition), typeof(object), orderby_expression);
-		        odel = (Func<BasePosition, object>)ofunc.Compile();
+		        Enumerable.Empty<BasePosition>().AsQueryable().OrderBy(orderby_expression);
+		        odel = x => x.AsQueryable().OrderBy(orderby_expression);
 		    }
 		    
 			// Every emission is a full snapshot of base positions, filtered and then optionally
 			// sorted.
 			IObservable<IEnumerable<BasePosition>> z = LocatorCache<OrderService>.locate_cached("").subscribe_base_positions(subscription_qualifier).Select(x => x.all.Where(xx => wdel(xx)));
 			if (odel != null)
-			    z = z.Select(x => x.OrderBy(xx => odel(xx)).Take(x.Count()));
+			    z = z.Select(x => odel(x).Take(x.Count()));
 
 			return z.Select(x => { var rtv = new JsonFormatter(x).format(show_headers); return display_vertically ? rtv.transpose_keep_dimension() : rtv; } );
 		}
