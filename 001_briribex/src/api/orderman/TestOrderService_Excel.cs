@@ -56,11 +56,11 @@ namespace briribex.api.orderman
 
             // A null value means no sort was requested. The snapshot order is then kept as
             // delivered.
-            Func<OrderRecord, System.Object> odel = null;
+            Func<IEnumerable<OrderRecord>, IEnumerable<OrderRecord>> odel = null;
             if (!string.IsNullOrEmpty(orderby_expression))
             {
-                var o = DynamicExpression.ParseLambda(typeof(OrderRecord), typeof(object), orderby_expression);
-                odel = (Func<OrderRecord, System.Object>)o.Compile();
+                Enumerable.Empty<OrderRecord>().AsQueryable().OrderBy(orderby_expression);
+                odel = x => x.AsQueryable().OrderBy(orderby_expression);
             }
             // Each update replaces the whole table. The filter is applied to the full snapshot in
             // x.all, not to a delta, and it runs lazily, so it is evaluated again each time the
@@ -68,7 +68,7 @@ namespace briribex.api.orderman
             IObservable<IEnumerable<OrderRecord>> data = LocatorCache<TestOrderService>.locate_cached("").subscribe_test_orders_stream(subscription_qualifier).Select(x => x.all.Where(xx => wdel(xx)));
 
             if (odel != null)
-                data = data.Select(x => x.OrderBy(xx => odel(xx)).Take(x.Count()));
+                data = data.Select(x => odel(x).Take(x.Count()));
        
             return data.Select(x =>
             {
@@ -104,17 +104,17 @@ namespace briribex.api.orderman
                 wdel = (Func<Fill, System.Boolean>)w.Compile();
             }
 
-            Func<Fill, System.Object> odel = null;
+            Func<IEnumerable<Fill>, IEnumerable<Fill>> odel = null;
             if (!string.IsNullOrEmpty(orderby_expression))
             {
-                var o = DynamicExpression.ParseLambda(typeof(Fill), typeof(object), orderby_expression);
-                odel = (Func<Fill, System.Object>)o.Compile();
+                Enumerable.Empty<Fill>().AsQueryable().OrderBy(orderby_expression);
+                odel = x => x.AsQueryable().OrderBy(orderby_expression);
             }
             // Each fills update is filtered as a whole snapshot, just like the orders stream.
             IObservable<IEnumerable<Fill>> data = LocatorCache<TestOrderService>.locate_cached("").subscribe_test_fills_stream(subscription_qualifier).Select(x => x.all.Where(xx => wdel(xx)));
 
             if (odel != null)
-                data = data.Select(x => x.OrderBy(xx => odel(xx)).Take(x.Count()));
+                data = data.Select(x => odel(x).Take(x.Count()));
        
             return data.Select(x =>
             {
