@@ -292,17 +292,17 @@ namespace briribex.api.orderman.algo {
 			}
 
 			// This stays null when there is no sort clause, and then the incoming order is kept.
-			Func<AlgoDefinitionRecord, object> odel = null;
+			Func<IEnumerable<AlgoDefinitionRecord>, IEnumerable<AlgoDefinitionRecord>> odel = null;
 			if (!string.IsNullOrEmpty(orderby_expression)) {
-				var olambda = DynamicExpression.ParseLambda(typeof(briribex.api.orderman.algo.AlgoDefinitionRecord), typeof(object), orderby_expression);
-				odel = (Func<AlgoDefinitionRecord, object>) olambda.Compile();	
+				Enumerable.Empty<AlgoDefinitionRecord>().AsQueryable().OrderBy(orderby_expression);
+				odel = x => x.AsQueryable().OrderBy(orderby_expression);
 			}
 			
 			// The service is always located with the empty qualifier. `subscription_qualifier`
 			// only selects the stream. Each update uses the full `all` snapshot, filtered again.
 			IObservable<IEnumerable<AlgoDefinitionRecord>> ob = LocatorCache<AlgoDefinitionService>.locate_cached("").subscribe_algo_definitions(subscription_qualifier).Select(x => x.all.Where(xx => wdel(xx)));
 			if (odel != null)
-				ob = ob.Select(x => x.OrderBy(xx => odel(xx)).Take(x.Count()));
+				ob = ob.Select(x => odel(x).Take(x.Count()));
 			
 			// Every snapshot is rebuilt into a new cell array. Headers are on by default for
 			// feeds, unlike the request functions.
@@ -332,17 +332,17 @@ namespace briribex.api.orderman.algo {
 				wdel = (Func<AlgoOrderRecord, bool>) wlambda.Compile();	
 			}
 
-			Func<AlgoOrderRecord, object> odel = null;
+			Func<IEnumerable<AlgoOrderRecord>, IEnumerable<AlgoOrderRecord>> odel = null;
 			if (!string.IsNullOrEmpty(orderby_expression)) {
-				var olambda = DynamicExpression.ParseLambda(typeof(briribex.api.orderman.algo.AlgoOrderRecord), typeof(object), orderby_expression);
-				odel = (Func<AlgoOrderRecord, object>) olambda.Compile();	
+				Enumerable.Empty<AlgoOrderRecord>().AsQueryable().OrderBy(orderby_expression);
+				odel = x => x.AsQueryable().OrderBy(orderby_expression);
 			}
 			
 			// Orders come from the same empty-qualifier service as definitions. Only
 			// `subscription_qualifier` differs per subscription.
 			IObservable<IEnumerable<AlgoOrderRecord>> ob = LocatorCache<AlgoDefinitionService>.locate_cached("").subscribe_algo_orders(subscription_qualifier).Select(x => x.all.Where(xx => wdel(xx)));
 			if (odel != null)
-				ob = ob.Select(x => x.OrderBy(xx => odel(xx)).Take(x.Count()));
+				ob = ob.Select(x => odel(x).Take(x.Count()));
 			
 			return ob.Select(x => {
 					var obj_array = new briribex.excel.rtd.JsonFormatter(x).format(show_headers);
