@@ -662,14 +662,13 @@ namespace briribex.api.persistence
             }
             
             // Null means no sort, so records keep the order in which the snapshot delivers them.
-            Func<Record, object> odel = null;
+            Func<System.Collections.Generic.IEnumerable<Record>, System.Collections.Generic.IEnumerable<Record>> odel = null;
             if (!String.IsNullOrEmpty(orderby_expression))
             {
-                // The sort key is typed as object, so value-type members are boxed. OrderBy then
-                // compares keys with the default comparer, which means every key in a snapshot
-                // must be comparable with the others.
-                var orderbyLambda = DynamicExpression.ParseLambda(typeof(Record), typeof(object), orderby_expression);
-                odel = (Func<Record, object>)orderbyLambda.Compile();
+                // The sort clause may list several comma-separated keys. OrderBy compares each
+                // key with the default comparer of its type, so every key must be comparable.
+                Enumerable.Empty<Record>().AsQueryable().OrderBy(orderby_expression);
+                odel = x => x.AsQueryable().OrderBy(orderby_expression);
             }
 
             // The service is always located with an empty qualifier. subscription_qualifier is
@@ -679,9 +678,9 @@ namespace briribex.api.persistence
             
             if (odel != null)
             {
-                // The sort is ascending and stable. Take(x.Count()) keeps every filtered record,
-                // and computing the count enumerates the filtered sequence once more.
-                res = res.Select(x => x.OrderBy(xx => odel(xx)).Take(x.Count()));
+                // The sort is stable, ascending unless a key says desc. Take(x.Count()) keeps every
+                // filtered record, and computing the count enumerates the filtered sequence once more.
+                res = res.Select(x => odel(x).Take(x.Count()));
             }
 
             return res
