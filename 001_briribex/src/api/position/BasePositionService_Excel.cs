@@ -146,11 +146,11 @@ namespace briribex.api.position
 				var lambda = DynamicExpression.ParseLambda(typeof(Statement), typeof(bool), where_expression);
 				wdel = (Func<Statement, bool>)lambda.Compile();
 			}
-			Func<Statement, object> odel = null;
+			Func<System.Collections.Generic.IEnumerable<Statement>, System.Collections.Generic.IEnumerable<Statement>> odel = null;
 			if (!string.IsNullOrEmpty(orderby_expression))
 			{
-				var order_lambda = DynamicExpression.ParseLambda(typeof(Statement), typeof(object), orderby_expression);
-				odel = (Func<Statement, object>)order_lambda.Compile();
+				Enumerable.Empty<Statement>().AsQueryable().OrderBy(orderby_expression);
+				odel = x => x.AsQueryable().OrderBy(orderby_expression);
 			}
 			// Every update replaces the whole table: the filter runs over the full statement set,
 			// not only the rows that changed.
@@ -159,7 +159,7 @@ namespace briribex.api.position
 			{
 				// Re-sorted on every update; Take(x.Count()) keeps every filtered row, so the
 				// count only changes when the filter drops rows earlier.
-				rawobs = rawobs.Select(x => x.OrderBy(xx => odel(xx)).Take(x.Count()));
+				rawobs = rawobs.Select(x => odel(x).Take(x.Count()));
 			}
 			var fmtobs = rawobs.Select(x =>
 			{
