@@ -1,6 +1,7 @@
 #pragma warning disable CS1591
 using System;
 using System.Linq;
+using System.Linq.Dynamic;
 using System.Threading.Tasks;
 using System.Reactive.Linq;
 using ExcelDna.Integration;
@@ -629,11 +630,11 @@ namespace briribex.api.position
             }
             // Stays null when no sort is given, and then rows keep the order in which the service
             // sent them.
-            Func<MarginResult, object> odel = null;
+            Func<System.Collections.Generic.IEnumerable<MarginResult>, System.Collections.Generic.IEnumerable<MarginResult>> odel = null;
             if (!string.IsNullOrEmpty(orderby_expression))
             {
-                System.Linq.Expressions.LambdaExpression orderby_lambda = System.Linq.Dynamic.DynamicExpression.ParseLambda(typeof(MarginResult), typeof(object), orderby_expression);
-                odel = (Func<MarginResult, object>)orderby_lambda.Compile();
+                Enumerable.Empty<MarginResult>().AsQueryable().OrderBy(orderby_expression);
+                odel = x => x.AsQueryable().OrderBy(orderby_expression);
             }
             // The locator is always asked with an empty qualifier. The subscription qualifier is
             // passed to subscribe_margin_data instead, where it selects the stream.
@@ -642,7 +643,7 @@ namespace briribex.api.position
             // Taking Count() items after OrderBy keeps every row, so this step only reorders the
             // rows. For example, five filtered rows come out as five sorted rows.
             if (odel != null)
-                observable = observable.Select(x => (from xx in x.OrderBy(y => odel(y)).Take(x.Count()) select xx));
+                observable = observable.Select(x => (from xx in odel(x).Take(x.Count()) select xx));
 
             // Each update is formatted into a fresh table, and optionally transposed, so the cell
             // always shows the latest full snapshot.
@@ -685,11 +686,11 @@ namespace briribex.api.position
                 System.Linq.Expressions.LambdaExpression where_lambda = System.Linq.Dynamic.DynamicExpression.ParseLambda(typeof(ExcessLiquidityReport), typeof(bool), where_expression);
                 wdel = (Func<ExcessLiquidityReport, bool>)where_lambda.Compile();
             }
-            Func<ExcessLiquidityReport, object> odel = null;
+            Func<System.Collections.Generic.IEnumerable<ExcessLiquidityReport>, System.Collections.Generic.IEnumerable<ExcessLiquidityReport>> odel = null;
             if (!string.IsNullOrEmpty(orderby_expression))
             {
-                System.Linq.Expressions.LambdaExpression orderby_lambda = System.Linq.Dynamic.DynamicExpression.ParseLambda(typeof(ExcessLiquidityReport), typeof(object), orderby_expression);
-                odel = (Func<ExcessLiquidityReport, object>)orderby_lambda.Compile();
+                Enumerable.Empty<ExcessLiquidityReport>().AsQueryable().OrderBy(orderby_expression);
+                odel = x => x.AsQueryable().OrderBy(orderby_expression);
             }
             // The locator uses the empty qualifier. The subscription qualifier is handed to the
             // stream call.
@@ -697,7 +698,7 @@ namespace briribex.api.position
                 .Select(x => (from xx in x.all where wdel(xx) select xx));
             // Reorders without dropping rows, because the Take count equals the input size.
             if (odel != null)
-                observable = observable.Select(x => (from xx in x.OrderBy(y => odel(y)).Take(x.Count()) select xx));
+                observable = observable.Select(x => (from xx in odel(x).Take(x.Count()) select xx));
 
             // Each emitted snapshot becomes a complete table for the RTD cell.
             return observable.Select(x =>
