@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Linq.Dynamic;
 using System.Threading.Tasks;
 using System.Reactive.Linq;
 using System.Diagnostics;
@@ -638,16 +639,18 @@ namespace briribex.api.position
 
             // With no filter every row passes.
             System.Func<briribex.api.position.ManualFill, bool> wdel = x=> true;
-            System.Func<briribex.api.position.ManualFill, object> odel = null;
+            System.Func<System.Collections.Generic.IEnumerable<briribex.api.position.ManualFill>, System.Collections.Generic.IEnumerable<briribex.api.position.ManualFill>> odel = null;
 
             // Filter text is parsed against ManualFill's members when the topic starts. A bad
             // expression throws here, before anything is subscribed.
             if (!string.IsNullOrEmpty(where_expression))
                 wdel = (System.Func<briribex.api.position.ManualFill, bool>)(System.Linq.Dynamic.DynamicExpression.ParseLambda(typeof(briribex.api.position.ManualFill), typeof(bool), where_expression).Compile());
-            // The sort expression is parsed to one key, typed as object so any member type can be
-            // used.
+            // The sort clause may list several comma-separated keys; a bad clause throws here too.
             if (!string.IsNullOrEmpty(orderby_expression))
-                odel = (System.Func<briribex.api.position.ManualFill, object>)(System.Linq.Dynamic.DynamicExpression.ParseLambda(typeof(briribex.api.position.ManualFill), typeof(object), orderby_expression).Compile());
+            {
+                Enumerable.Empty<briribex.api.position.ManualFill>().AsQueryable().OrderBy(orderby_expression);
+                odel = x => x.AsQueryable().OrderBy(orderby_expression);
+            }
 
             // The service itself is always located with an empty qualifier. The subscription
             // qualifier only selects the stream.
@@ -658,7 +661,7 @@ namespace briribex.api.position
                 .Select(x=>x.all.Where(xx=>wdel(xx)));
             // Without a sort clause, rows keep the order the snapshot gives them.
             if (odel != null)
-                obs = obs.Select(x => x.OrderBy(xx => odel(xx)).Take(x.Count()));
+                obs = obs.Select(x => odel(x).Take(x.Count()));
 
             return obs.Select(x =>
                 {
@@ -712,14 +715,17 @@ namespace briribex.api.position
         {
 
             System.Func<briribex.api.position.PositionUnit, bool> wdel = x=> true;
-            System.Func<briribex.api.position.PositionUnit, object> odel = null;
+            System.Func<System.Collections.Generic.IEnumerable<briribex.api.position.PositionUnit>, System.Collections.Generic.IEnumerable<briribex.api.position.PositionUnit>> odel = null;
 
             // The filter is parsed against PositionUnit's members. A bad expression throws when
             // the topic starts.
             if (!string.IsNullOrEmpty(where_expression))
                 wdel = (System.Func<briribex.api.position.PositionUnit, bool>)(System.Linq.Dynamic.DynamicExpression.ParseLambda(typeof(briribex.api.position.PositionUnit), typeof(bool), where_expression).Compile());
             if (!string.IsNullOrEmpty(orderby_expression))
-                odel = (System.Func<briribex.api.position.PositionUnit, object>)(System.Linq.Dynamic.DynamicExpression.ParseLambda(typeof(briribex.api.position.PositionUnit), typeof(object), orderby_expression).Compile());
+            {
+                Enumerable.Empty<briribex.api.position.PositionUnit>().AsQueryable().OrderBy(orderby_expression);
+                odel = x => x.AsQueryable().OrderBy(orderby_expression);
+            }
 
             // The service is located with an empty qualifier. The subscription qualifier selects
             // the stream.
@@ -729,7 +735,7 @@ namespace briribex.api.position
 
                 .Select(x=>x.all.Where(xx=>wdel(xx)));
             if (odel != null)
-                obs = obs.Select(x => x.OrderBy(xx => odel(xx)).Take(x.Count()));
+                obs = obs.Select(x => odel(x).Take(x.Count()));
 
             return obs.Select(x =>
                 {
@@ -781,14 +787,17 @@ namespace briribex.api.position
         {
 
             System.Func<briribex.api.position.PNLUnit, bool> wdel = x=> true;
-            System.Func<briribex.api.position.PNLUnit, object> odel = null;
+            System.Func<System.Collections.Generic.IEnumerable<briribex.api.position.PNLUnit>, System.Collections.Generic.IEnumerable<briribex.api.position.PNLUnit>> odel = null;
 
             // The filter is parsed against PNLUnit's members. A bad expression throws when the
             // topic starts.
             if (!string.IsNullOrEmpty(where_expression))
                 wdel = (System.Func<briribex.api.position.PNLUnit, bool>)(System.Linq.Dynamic.DynamicExpression.ParseLambda(typeof(briribex.api.position.PNLUnit), typeof(bool), where_expression).Compile());
             if (!string.IsNullOrEmpty(orderby_expression))
-                odel = (System.Func<briribex.api.position.PNLUnit, object>)(System.Linq.Dynamic.DynamicExpression.ParseLambda(typeof(briribex.api.position.PNLUnit), typeof(object), orderby_expression).Compile());
+            {
+                Enumerable.Empty<briribex.api.position.PNLUnit>().AsQueryable().OrderBy(orderby_expression);
+                odel = x => x.AsQueryable().OrderBy(orderby_expression);
+            }
 
             // The service is located with an empty qualifier. The subscription qualifier selects
             // the stream.
@@ -798,7 +807,7 @@ namespace briribex.api.position
 
                 .Select(x=>x.all.Where(xx=>wdel(xx)));
             if (odel != null)
-                obs = obs.Select(x => x.OrderBy(xx => odel(xx)).Take(x.Count()));
+                obs = obs.Select(x => odel(x).Take(x.Count()));
 
             return obs.Select(x =>
                 {
@@ -850,14 +859,17 @@ namespace briribex.api.position
         {
 
             System.Func<briribex.api.position.AccountPNL, bool> wdel = x=> true;
-            System.Func<briribex.api.position.AccountPNL, object> odel = null;
+            System.Func<System.Collections.Generic.IEnumerable<briribex.api.position.AccountPNL>, System.Collections.Generic.IEnumerable<briribex.api.position.AccountPNL>> odel = null;
 
             // The filter is parsed against AccountPNL's members. A bad expression throws when the
             // topic starts.
             if (!string.IsNullOrEmpty(where_expression))
                 wdel = (System.Func<briribex.api.position.AccountPNL, bool>)(System.Linq.Dynamic.DynamicExpression.ParseLambda(typeof(briribex.api.position.AccountPNL), typeof(bool), where_expression).Compile());
             if (!string.IsNullOrEmpty(orderby_expression))
-                odel = (System.Func<briribex.api.position.AccountPNL, object>)(System.Linq.Dynamic.DynamicExpression.ParseLambda(typeof(briribex.api.position.AccountPNL), typeof(object), orderby_expression).Compile());
+            {
+                Enumerable.Empty<briribex.api.position.AccountPNL>().AsQueryable().OrderBy(orderby_expression);
+                odel = x => x.AsQueryable().OrderBy(orderby_expression);
+            }
 
             // The service is located with an empty qualifier. The subscription qualifier selects
             // the stream.
@@ -867,7 +879,7 @@ namespace briribex.api.position
 
                 .Select(x=>x.all.Where(xx=>wdel(xx)));
             if (odel != null)
-                obs = obs.Select(x => x.OrderBy(xx => odel(xx)).Take(x.Count()));
+                obs = obs.Select(x => odel(x).Take(x.Count()));
 
             return obs.Select(x =>
                 {
