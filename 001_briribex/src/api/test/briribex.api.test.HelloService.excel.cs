@@ -190,14 +190,14 @@ namespace briribex.api.test
 				wdel = (Func<HelloLog,Boolean>) expression.Compile();
 			}
 
-			Func<HelloLog,Object> odel = null;
+			Func<IEnumerable<HelloLog>, IEnumerable<HelloLog>> odel = null;
 
 			if( !String.IsNullOrEmpty(orderby_expression) )
 			{
-				// The sort key is typed as object, so fields of different types can be sorted on.
-				// All values returned by one key must still compare with each other at sort time.
-				var expression = DynamicExpression.ParseLambda(typeof(HelloLog), typeof(Object), orderby_expression);
-				odel = (Func<HelloLog,Object>) expression.Compile();
+				// The sort clause may list several comma-separated keys, fields of any comparable
+				// type. A bad clause throws here too.
+				Enumerable.Empty<HelloLog>().AsQueryable().OrderBy(orderby_expression);
+				odel = x => x.AsQueryable().OrderBy(orderby_expression);
 			}
 
 
@@ -210,7 +210,7 @@ namespace briribex.api.test
 			{
 				// Take(Count()) keeps every item, so it does not trim the result. Count()
 				// enumerates the filtered sequence one extra time.
-				stream = stream.Select( x => x.OrderBy( xx => odel(xx) ).Take( x.Count() ) );
+				stream = stream.Select( x => odel(x).Take( x.Count() ) );
 			}
 
 			return  stream.Select(x =>
