@@ -70,12 +70,11 @@ namespace briribex.md
 
       // Stays null when no sort clause is given, and then orders keep the sequence the service
       // delivered.
-      Func<OrderPIQ, object> odel = null;
+      Func<System.Collections.Generic.IEnumerable<OrderPIQ>, System.Collections.Generic.IEnumerable<OrderPIQ>> odel = null;
       if (!string.IsNullOrEmpty(orderby_expression))
       {
-        var expr = DynamicExpression.ParseLambda(typeof(OrderPIQ),
-          typeof(object), orderby_expression);
-        odel = (Func<OrderPIQ, object>)expr.Compile();
+        Enumerable.Empty<OrderPIQ>().AsQueryable().OrderBy(orderby_expression);
+        odel = x => x.AsQueryable().OrderBy(orderby_expression);
       }
 
       var observable = LocatorCache<MBOService>.locate_cached().subscribe_piq(subscription_qualifier)
@@ -85,7 +84,7 @@ namespace briribex.md
       {
         // Re-sorts each snapshot after filtering; Take(x.Count()) keeps every filtered row, so it
         // limits nothing and only forces the ordering into a new sequence.
-        observable = observable.Select(x => x.OrderBy(xx => odel(xx)).Take(x.Count()));
+        observable = observable.Select(x => odel(x).Take(x.Count()));
       }
 
       // Each update becomes a fresh table built from the filtered, sorted snapshot; transposing
