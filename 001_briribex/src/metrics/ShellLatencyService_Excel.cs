@@ -65,19 +65,19 @@ namespace briribex.metrics
                 LambdaExpression lambda = DynamicExpression.ParseLambda(typeof(Tick), typeof(bool), where_expression);
                 wdel = (System.Func<Tick, bool>)lambda.Compile();
             }
-            System.Func<Tick, object> odel = null;
+            System.Func<System.Collections.Generic.IEnumerable<Tick>, System.Collections.Generic.IEnumerable<Tick>> odel = null;
             if (!string.IsNullOrEmpty(orderby_expression))
             {
-                // The sort key is parsed as an object-typed lambda over Tick.
-                LambdaExpression lambda = DynamicExpression.ParseLambda(typeof(Tick), typeof(object), orderby_expression);
-                odel = (System.Func<Tick, object>)lambda.Compile();
+                // The sort clause may list several comma-separated keys over Tick.
+                Enumerable.Empty<Tick>().AsQueryable().OrderBy(orderby_expression);
+                odel = x => x.AsQueryable().OrderBy(orderby_expression);
             }
             // The stream always comes from the default service, located with an empty qualifier;
             // subscription_qualifier is passed only to subscribe_clock.
             var observable = briribex.api.LocatorCache<ShellLatencyService>.locate_cached("")
                 .subscribe_clock(subscription_qualifier).Select(x => x.all.Where(xx => wdel(xx)));
             if (odel != null)
-                observable = observable.Select(x => x.OrderBy(xx => odel(xx)).Take(x.Count()));
+                observable = observable.Select(x => odel(x).Take(x.Count()));
             // Each update is formatted on its own; when display_vertically is true the table is
             // transposed after the headers have been added.
             return observable.Select(x => {
