@@ -195,5 +195,13 @@ namespace tests
             // spark_api_call without its method name: no call is made, the cell shows #N/A
             Assert.AreEqual(new[] { "#N/A" }, excel("spark_api_call", "briribex.api.md.MarketDataService"));
         }
+
+        /// <summary>A sort clause of two keys, as the argument help's "time,price": the second key orders the rows the first ties.</summary>
+        [Test]
+        public void SortClauseOfTwoKeys()
+        {
+            var o = session(order(1, "ESM7", "BUY", "4510", 1), order(2, "ESH7", "BUY", "4500", 1), "spark_indexservice_subscribe_noise_process SecurityKey<3 Symbol,SecurityKey");
+            Assert.AreEqual(new[] { "ESH7", "ESM7" }, o.Where(l => l.EndsWith("\tES")).Select(l => l.Split('\t')[^3]));   // securityDesc securityKey symbol
+        }
     }
 }
