@@ -33,7 +33,7 @@ namespace briribex.history {
 						callback(result);
 					});
 				} catch(Exception ex) {
-					Result result = new Result { status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = ex.Message };
+					Result result = new Result { status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = ex.Message };
 					callback(result);
 				}
 				break;
@@ -53,7 +53,7 @@ namespace briribex.history {
 						callback(result);
 					});
 				} catch(Exception ex) {
-					Result result = new Result { status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = ex.Message };
+					Result result = new Result { status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = ex.Message };
 					callback(result);
 				}
 				break;
