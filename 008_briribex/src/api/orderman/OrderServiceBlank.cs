@@ -149,7 +149,7 @@ namespace briribex.api.orderman {
 						// Only an exception thrown synchronously by the subscribe call reaches
 						// here. It ends the stream with Last and carries the exception text.
 						Result r;
-						r = new Result() { status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = ex.Message};
+						r = new Result() { status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = ex.Message};
 						callback(r);
 					}
 					break;
@@ -183,7 +183,7 @@ namespace briribex.api.orderman {
 						// This catches a throw that happens before a Task is returned. A fault
 						// inside the returned Task is handled by the continuation instead.
 						Result r;
-						r = new Result() { status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = ex.Message};
+						r = new Result() { status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = ex.Message};
 						callback(r);
 					}
 					break;
@@ -208,7 +208,7 @@ namespace briribex.api.orderman {
 					}
 					catch (Exception ex) {
 						Result r;
-						r = new Result() { status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = ex.Message};
+						r = new Result() { status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = ex.Message};
 						callback(r);
 					}
 					break;
@@ -233,7 +233,7 @@ namespace briribex.api.orderman {
 					}
 					catch (Exception ex) {
 						Result r;
-						r = new Result() { status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = ex.Message};
+						r = new Result() { status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = ex.Message};
 						callback(r);
 					}
 					break;
@@ -258,7 +258,7 @@ namespace briribex.api.orderman {
 					}
 					catch (Exception ex) {
 						Result r;
-						r = new Result() { status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = ex.Message};
+						r = new Result() { status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = ex.Message};
 						callback(r);
 					}
 					break;
@@ -283,7 +283,7 @@ namespace briribex.api.orderman {
 					}
 					catch (Exception ex) {
 						Result r;
-						r = new Result() { status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = ex.Message};
+						r = new Result() { status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = ex.Message};
 						callback(r);
 					}
 					break;
@@ -308,7 +308,7 @@ namespace briribex.api.orderman {
 					}
 					catch (Exception ex) {
 						Result r;
-						r = new Result() { status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = ex.Message};
+						r = new Result() { status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = ex.Message};
 						callback(r);
 					}
 					break;
@@ -333,7 +333,7 @@ namespace briribex.api.orderman {
 					}
 					catch (Exception ex) {
 						Result r;
-						r = new Result() { status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = ex.Message};
+						r = new Result() { status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = ex.Message};
 						callback(r);
 					}
 					break;
@@ -358,7 +358,7 @@ namespace briribex.api.orderman {
 					}
 					catch (Exception ex) {
 						Result r;
-						r = new Result() { status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = ex.Message};
+						r = new Result() { status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = ex.Message};
 						callback(r);
 					}
 					break;
@@ -376,7 +376,7 @@ namespace briribex.api.orderman {
 					}
 					catch (Exception ex) {
 						Result r;
-						r = new Result() { status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = ex.Message};
+						r = new Result() { status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = ex.Message};
 						callback(r);
 					}
 					break;
@@ -394,7 +394,7 @@ namespace briribex.api.orderman {
 					}
 					catch (Exception ex) {
 						Result r;
-						r = new Result() { status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = ex.Message};
+						r = new Result() { status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = ex.Message};
 						callback(r);
 					}
 					break;
@@ -412,7 +412,7 @@ namespace briribex.api.orderman {
 					}
 					catch (Exception ex) {
 						Result r;
-						r = new Result() { status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = ex.Message};
+						r = new Result() { status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = ex.Message};
 						callback(r);
 					}
 					break;
