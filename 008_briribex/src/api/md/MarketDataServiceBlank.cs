@@ -140,10 +140,9 @@ namespace briribex.api.md {
 					}
 					catch (Exception ex)
 					{
-						// A throw from starting the subscription is reported with Success status
-						// and only error_msg set, so a caller that checks status alone will see a
-						// finished stream, not a failure.
-						Result result = new Result { status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = ex.Message };
+						// A throw from starting the subscription ends the stream with GenericError
+						// and the exception text in error_msg.
+						Result result = new Result { status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = ex.Message };
 						callback(result);
 					}
 					break;
@@ -166,7 +165,7 @@ namespace briribex.api.md {
 					}
 					catch (Exception ex)
 					{
-						Result result = new Result { status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = ex.Message };
+						Result result = new Result { status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = ex.Message };
 						callback(result);
 					}
 					break;
@@ -205,8 +204,8 @@ namespace briribex.api.md {
 					catch (Exception ex)
 					{
 						// Only a synchronous throw from get_products lands here, and like the
-						// streaming cases it is sent with Success status and an error_msg.
-						Result result = new Result { status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = ex.Message };
+						// streaming cases it is sent with GenericError status and an error_msg.
+						Result result = new Result { status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = ex.Message };
 						callback(result);
 					}
 					break;
@@ -236,7 +235,7 @@ namespace briribex.api.md {
 					}
 					catch (Exception ex)
 					{
-						Result result = new Result { status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = ex.Message };
+						Result result = new Result { status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = ex.Message };
 						callback(result);
 					}
 					break;
@@ -266,7 +265,7 @@ namespace briribex.api.md {
 					}
 					catch (Exception ex)
 					{
-						Result result = new Result { status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = ex.Message };
+						Result result = new Result { status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = ex.Message };
 						callback(result);
 					}
 					break;
@@ -296,7 +295,7 @@ namespace briribex.api.md {
 					}
 					catch (Exception ex)
 					{
-						Result result = new Result { status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = ex.Message };
+						Result result = new Result { status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = ex.Message };
 						callback(result);
 					}
 					break;
@@ -326,7 +325,7 @@ namespace briribex.api.md {
 					}
 					catch (Exception ex)
 					{
-						Result result = new Result { status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = ex.Message };
+						Result result = new Result { status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = ex.Message };
 						callback(result);
 					}
 					break;
@@ -349,7 +348,7 @@ namespace briribex.api.md {
 					}
 					catch (Exception ex)
 					{
-						Result result = new Result { status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = ex.Message };
+						Result result = new Result { status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = ex.Message };
 						callback(result);
 					}
 					break;
@@ -370,7 +369,7 @@ namespace briribex.api.md {
 					}
 					catch (Exception ex)
 					{
-						Result result = new Result { status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = ex.Message };
+						Result result = new Result { status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = ex.Message };
 						callback(result);
 					}
 					break;
@@ -391,7 +390,7 @@ namespace briribex.api.md {
 					}
 					catch (Exception ex)
 					{
-						Result result = new Result { status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = ex.Message };
+						Result result = new Result { status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = ex.Message };
 						callback(result);
 					}
 					break;
@@ -412,7 +411,7 @@ namespace briribex.api.md {
 					}
 					catch (Exception ex)
 					{
-						Result result = new Result { status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = ex.Message };
+						Result result = new Result { status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = ex.Message };
 						callback(result);
 					}
 					break;
@@ -442,7 +441,7 @@ namespace briribex.api.md {
 					}
 					catch (Exception ex)
 					{
-						Result result = new Result { status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = ex.Message };
+						Result result = new Result { status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = ex.Message };
 						callback(result);
 					}
 					break;
@@ -472,7 +471,7 @@ namespace briribex.api.md {
 					}
 					catch (Exception ex)
 					{
-						Result result = new Result { status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = ex.Message };
+						Result result = new Result { status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = ex.Message };
 						callback(result);
 					}
 					break;
