@@ -403,9 +403,9 @@ namespace briribex.api.gateway
             return _impl.RequestCase;
         } }
         /// <summary>
-        /// The oneof members are assigned in order, and each assignment clears the others, so only
-        /// the last non-null one survives. For example, passing call on a request holding a login
-        /// gives Login then Call, leaving only Call set.
+        /// The result starts as a copy of this request; each non-null argument is then assigned, and
+        /// a oneof member clears the others, so the last non-null one survives. For example, passing
+        /// call on a request holding a login leaves only Call set.
         /// </summary>
         public GatewayRequestImmutable with(
             global::briribex.api.gateway.GatewayLogin login = null,
@@ -414,16 +414,14 @@ namespace briribex.api.gateway
             global::briribex.api.gateway.GatewayUnsubscribe unsubscribe = null,
             pb::ByteString addendum = null)
         {
-            // Sub-messages are shared with the source or the caller, not cloned, so they must not
-            // be mutated after this call.
-            var r = new global::briribex.api.gateway.GatewayRequest
-            {
-                Login = login ?? _impl.Login,
-                Call = call ?? _impl.Call,
-                Subscribe = subscribe ?? _impl.Subscribe,
-                Unsubscribe = unsubscribe ?? _impl.Unsubscribe,
-                Addendum = addendum ?? _impl.Addendum
-            };
+            // Sub-messages passed in are shared with the caller, not cloned, so they must not be
+            // mutated after this call.
+            var r = _impl.Clone();
+            if (login != null) r.Login = login;
+            if (call != null) r.Call = call;
+            if (subscribe != null) r.Subscribe = subscribe;
+            if (unsubscribe != null) r.Unsubscribe = unsubscribe;
+            if (addendum != null) r.Addendum = addendum;
             return new global::briribex.api.gateway.GatewayRequestImmutable(r, false);
         }
     }
@@ -553,9 +551,9 @@ namespace briribex.api.gateway
             return _impl.ResponseCase;
         } }
         /// <summary>
-        /// As with the request, oneof members assigned later win: a call_result, tick or existing
-        /// value set after logon replaces it. Error and OriginalRequestId are kept unless
-        /// overridden.
+        /// As with the request, the result starts as a copy of this response and non-null arguments
+        /// are assigned in order, so a later oneof argument (call_result, tick, error) replaces an
+        /// earlier one. OriginalRequestId is kept unless overridden.
         /// </summary>
         public GatewayResponseImmutable with(
             global::briribex.api.gateway.GatewayLoginResult logon = null,
@@ -564,17 +562,12 @@ namespace briribex.api.gateway
             string error = null,
             int? original_request_id = null)
         {
-            var r = new global::briribex.api.gateway.GatewayResponse
-            {
-                // CallResult is assigned after Logon, so if _impl already holds CallResult, a new
-                // logon is replaced by that carried-over value only when call_result is non-null
-                // or present; the final case is whichever non-null member comes last.
-                Logon = logon ?? _impl.Logon,
-                CallResult = call_result ?? _impl.CallResult,
-                Tick = tick ?? _impl.Tick,
-                Error = error ?? _impl.Error,
-                OriginalRequestId = original_request_id ?? _impl.OriginalRequestId
-            };
+            var r = _impl.Clone();
+            if (logon != null) r.Logon = logon;
+            if (call_result != null) r.CallResult = call_result;
+            if (tick != null) r.Tick = tick;
+            if (error != null) r.Error = error;
+            if (original_request_id != null) r.OriginalRequestId = original_request_id.Value;
             return new global::briribex.api.gateway.GatewayResponseImmutable(r, false);
         }
     }
