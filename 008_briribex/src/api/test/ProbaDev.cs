@@ -268,14 +268,14 @@ namespace briribex.api.test {
 
     /// <summary>
     /// Null arguments keep the current values. Simple and Complex are assigned in that order, so if
-    /// both end up non-null, the later Complex assignment decides what QualifierCase reports.
+    /// both are passed, the later Complex assignment decides what QualifierCase reports.
     /// </summary>
     public QualifierArgumentImmutable with(string name = null, global::briribex.api.test.SimpleQualifier simple = null, global::briribex.api.test.ComplexQualifier complex = null) {
-      return new QualifierArgumentImmutable(new global::briribex.api.test.QualifierArgument {
-      Name = name ?? _impl.Name,
-      Simple = simple ?? _impl.Simple,
-      Complex = complex ?? _impl.Complex
-      }, false);
+      var msg = _impl.Clone();
+      if (name != null) msg.Name = name;
+      if (simple != null) msg.Simple = simple;
+      if (complex != null) msg.Complex = complex;
+      return new QualifierArgumentImmutable(msg, false);
     }
   }
 
