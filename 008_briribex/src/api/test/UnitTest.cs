@@ -544,10 +544,12 @@ namespace briribex.api.test {
       get { return _impl.ResultCase; }
     }
     public UnitTestResultImmutable with(string str = null, int? integer = default) {
-      // A null argument takes the value from this instance. For example, with(integer: 5) keeps
-      // Str and asks for Integer 5. The new message is built fresh, so wrapping it without a clone
-      // shares it with nobody.
-      var mut = new UnitTestResult(){Str = str ?? _impl.Str, Integer = integer.HasValue ? integer.GetValueOrDefault() : _impl.Integer};
+      // A null argument keeps the value of this instance; Str and Integer share a oneof, so a
+      // passed one replaces the other. The copy is shared with nobody, so it is wrapped without
+      // another clone.
+      var mut = _impl.Clone();
+      if (str != null) mut.Str = str;
+      if (integer.HasValue) mut.Integer = integer.Value;
       return new UnitTestResultImmutable(mut, clone: false);
     }
   }
