@@ -291,13 +291,13 @@ public readonly struct SignalImmutable : IImmutableMessage {
         /// through this method.
         /// </summary>
         public SignalImmutable with(Signal.Types.SignalType? type = null, double? as_double = null, string as_string = null, bool? as_bool = null, Duration as_duration = null, Timestamp as_timestamp = null) {
-            var result = new Signal();
-            result.Type = type ?? _impl.Type;
-            result.AsDouble = as_double ?? _impl.AsDouble;
-            result.AsString = as_string ?? _impl.AsString;
-            result.AsBool = as_bool ?? _impl.AsBool;
-            result.AsDuration = as_duration ?? _impl.AsDuration;
-            result.AsTimestamp = as_timestamp ?? _impl.AsTimestamp;
+            var result = _impl.Clone();
+            if (type != null) result.Type = type.Value;
+            if (as_double != null) result.AsDouble = as_double.Value;
+            if (as_string != null) result.AsString = as_string;
+            if (as_bool != null) result.AsBool = as_bool.Value;
+            if (as_duration != null) result.AsDuration = as_duration;
+            if (as_timestamp != null) result.AsTimestamp = as_timestamp;
             return new SignalImmutable(result, clone: false);
         }
     }
