@@ -112,14 +112,13 @@ namespace briribex.api.orderman {
         /// </summary>
         public DynamicOrderTypeDescriptorImmutable with(DynamicOrderPrimitiveDescriptor? primitive = null, DynamicOrderArrayDescriptor array = null, DynamicOrderStructDescriptor structure = null, DynamicOrderEnumeratedDescriptor enumerated = null)
         {
-            var res = new DynamicOrderTypeDescriptor();
-            // Primitive, Array, Structure and Enumerated share one oneof. Each assignment below
-            // replaces the case set by the one before it, and assigning a null message leaves no
-            // case selected, so the order of these lines decides which case the result holds.
-            res.Primitive = primitive ?? _impl.Primitive;
-            res.Array = array ?? _impl.Array;
-            res.Structure = structure ?? _impl.Structure;
-            res.Enumerated = enumerated ?? _impl.Enumerated;
+            var res = _impl.Clone();
+            // Primitive, Array, Structure and Enumerated share one oneof, so a passed member
+            // replaces the current one; if several are passed, the last of these lines wins.
+            if (primitive != null) res.Primitive = primitive.Value;
+            if (array != null) res.Array = array;
+            if (structure != null) res.Structure = structure;
+            if (enumerated != null) res.Enumerated = enumerated;
             return new DynamicOrderTypeDescriptorImmutable(res, false);
         }
     }
