@@ -63,10 +63,12 @@ namespace briribex.api.position {
     public briribex.api.position.GMI_ParseResult.ResultOneofCase ResultCase =>
         _impl.ResultCase;
 
-    public GMI_ParseResultImmutable with(string failure = null, briribex.api.position.Statement success = null) => new GMI_ParseResultImmutable(new briribex.api.position.GMI_ParseResult {
-      Failure = failure ?? _impl.Failure,
-      Success = success ?? _impl.Success,
-    }, clone: false);
+    public GMI_ParseResultImmutable with(string failure = null, briribex.api.position.Statement success = null) {
+      var result = _impl.Clone();
+      if (failure != null) result.Failure = failure;
+      if (success != null) result.Success = success;
+      return new GMI_ParseResultImmutable(result, clone: false);
+    }
   }
 
 } // namespace briribex.api.position
