@@ -88,10 +88,9 @@ namespace briribex.api.position {
       string failure = null, 
       briribex.api.position.CashBalanceBatch success = null)
     {
-      var clone = new Money_ParseResult {
-          Failure = failure ?? _impl.Failure,
-          Success = success ?? _impl.Success
-      };
+      var clone = _impl.Clone();
+      if (failure != null) clone.Failure = failure;
+      if (success != null) clone.Success = success;
       // The new message is referenced nowhere else, so it is wrapped without a second clone.
       return new Money_ParseResultImmutable(clone, clone:false);
     }
