@@ -138,7 +138,7 @@ namespace pelvario.spark {
 			}
 
 			var mid_ticksize = spec.ticksize(mid);
-			return mid - (mid % mid_ticksize);
+			return mid - (double)(new decimal(mid) % new decimal(mid_ticksize));
 		}
 
 
