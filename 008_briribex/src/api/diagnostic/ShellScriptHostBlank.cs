@@ -69,7 +69,7 @@ namespace briribex.api.diagnostic
 				}
 				catch(Exception err)
 				{
-					var result = new zalsator.Result{ status = zalsator.ErrorCode.Success, stream_status = zalsator.StreamStatus.Last, error_msg = err.Message};
+					var result = new zalsator.Result{ status = zalsator.ErrorCode.GenericError, stream_status = zalsator.StreamStatus.Last, error_msg = err.Message};
 					callback(result);
 				}
 				break;
@@ -94,7 +94,7 @@ namespace briribex.api.diagnostic
 				}
 				catch(Exception err)
 				{
-					var result = new zalsator.Result{ status = zalsator.ErrorCode.Success, stream_status = zalsator.StreamStatus.Last, error_msg = err.Message};
+					var result = new zalsator.Result{ status = zalsator.ErrorCode.GenericError, stream_status = zalsator.StreamStatus.Last, error_msg = err.Message};
 					callback(result);
 				}
 				break;
@@ -112,7 +112,7 @@ namespace briribex.api.diagnostic
 				}
 				catch(Exception err)
 				{
-					var result = new zalsator.Result{ status = zalsator.ErrorCode.Success, stream_status = zalsator.StreamStatus.Last, error_msg = err.Message};
+					var result = new zalsator.Result{ status = zalsator.ErrorCode.GenericError, stream_status = zalsator.StreamStatus.Last, error_msg = err.Message};
 					callback(result);
 				}
 				break;
