@@ -68,9 +68,9 @@ namespace briribex.api.index {
                     }
                     catch (Exception err) {
                         // A throw during subscribe ends the stream with Last and the exception
-                        // message, while status stays Success.
+                        // message, with status GenericError.
                         var result = new Result {
-                            status = ErrorCode.Success,
+                            status = ErrorCode.GenericError,
                             stream_status = StreamStatus.Last,
                             error_msg = err.Message
                         };
@@ -94,7 +94,7 @@ namespace briribex.api.index {
                     }
                     catch (Exception err) {
                         var result = new Result {
-                            status = ErrorCode.Success,
+                            status = ErrorCode.GenericError,
                             stream_status = StreamStatus.Last,
                             error_msg = err.Message
                         };
@@ -117,7 +117,7 @@ namespace briribex.api.index {
                     }
                     catch (Exception err) {
                         var result = new Result {
-                            status = ErrorCode.Success,
+                            status = ErrorCode.GenericError,
                             stream_status = StreamStatus.Last,
                             error_msg = err.Message
                         };
