@@ -41,7 +41,7 @@ namespace briribex.api.md {
                     }
                     catch (Exception err) {
                         var result = new Result {
-                            status = ErrorCode.Success,
+                            status = ErrorCode.GenericError,
                             stream_status = StreamStatus.Last,
                             error_msg = err.Message
                         };
@@ -64,7 +64,7 @@ namespace briribex.api.md {
                     }
                     catch (Exception err) {
                         var result = new Result {
-                            status = ErrorCode.Success,
+                            status = ErrorCode.GenericError,
                             stream_status = StreamStatus.Last,
                             error_msg = err.Message
                         };
