@@ -63,7 +63,7 @@ namespace briribex.api.md
 					catch(Exception e)
 					{
 						var response = new Result {
-							status = ErrorCode.Success,
+							status = ErrorCode.GenericError,
 							stream_status = StreamStatus.Last,
 							error_msg = e.Message
 						};
@@ -97,7 +97,7 @@ namespace briribex.api.md
 					catch(Exception e)
 					{
 						var response = new Result {
-							status = ErrorCode.Success,
+							status = ErrorCode.GenericError,
 							stream_status = StreamStatus.Last,
 							error_msg = e.Message
 						};
@@ -131,7 +131,7 @@ namespace briribex.api.md
 					catch(Exception e)
 					{
 						var response = new Result {
-							status = ErrorCode.Success,
+							status = ErrorCode.GenericError,
 							stream_status = StreamStatus.Last,
 							error_msg = e.Message
 						};
@@ -165,7 +165,7 @@ namespace briribex.api.md
 					catch(Exception e)
 					{
 						var response = new Result {
-							status = ErrorCode.Success,
+							status = ErrorCode.GenericError,
 							stream_status = StreamStatus.Last,
 							error_msg = e.Message
 						};
