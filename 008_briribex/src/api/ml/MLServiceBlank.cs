@@ -70,7 +70,7 @@ namespace briribex.api.ml
 				}
 				catch(Exception err)
 				{
-					var result = new zalsator.Result{ status = zalsator.ErrorCode.Success, stream_status = zalsator.StreamStatus.Last, error_msg = err.Message};
+					var result = new zalsator.Result{ status = zalsator.ErrorCode.GenericError, stream_status = zalsator.StreamStatus.Last, error_msg = err.Message};
 					callback(result);
 				}
 				break;
@@ -88,7 +88,7 @@ namespace briribex.api.ml
 				}
 				catch(Exception err)
 				{
-					var result = new zalsator.Result{ status = zalsator.ErrorCode.Success, stream_status = zalsator.StreamStatus.Last, error_msg = err.Message};
+					var result = new zalsator.Result{ status = zalsator.ErrorCode.GenericError, stream_status = zalsator.StreamStatus.Last, error_msg = err.Message};
 					callback(result);
 				}
 				break;
@@ -106,7 +106,7 @@ namespace briribex.api.ml
 				}
 				catch(Exception err)
 				{
-					var result = new zalsator.Result{ status = zalsator.ErrorCode.Success, stream_status = zalsator.StreamStatus.Last, error_msg = err.Message};
+					var result = new zalsator.Result{ status = zalsator.ErrorCode.GenericError, stream_status = zalsator.StreamStatus.Last, error_msg = err.Message};
 					callback(result);
 				}
 				break;
