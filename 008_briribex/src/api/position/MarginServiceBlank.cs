@@ -103,7 +103,7 @@ internal abstract class MarginServiceBlank : briribex.api.core.ServiceBase {
           });
         } catch (Exception e) {
           var exception_result = new briribex.zalsator.Result{
-            status = briribex.zalsator.ErrorCode.Success,
+            status = briribex.zalsator.ErrorCode.GenericError,
             stream_status = briribex.zalsator.StreamStatus.Last,
             error_msg = e.Message
           };
@@ -131,7 +131,7 @@ internal abstract class MarginServiceBlank : briribex.api.core.ServiceBase {
           });
         } catch (Exception e) {
           var exception_result = new briribex.zalsator.Result{
-            status = briribex.zalsator.ErrorCode.Success,
+            status = briribex.zalsator.ErrorCode.GenericError,
             stream_status = briribex.zalsator.StreamStatus.Last,
             error_msg = e.Message
           };
@@ -160,7 +160,7 @@ internal abstract class MarginServiceBlank : briribex.api.core.ServiceBase {
           });
         } catch (Exception e) {
           var exception_result = new briribex.zalsator.Result{
-            status = briribex.zalsator.ErrorCode.Success,
+            status = briribex.zalsator.ErrorCode.GenericError,
             stream_status = briribex.zalsator.StreamStatus.Last,
             error_msg = e.Message
           };
@@ -189,7 +189,7 @@ internal abstract class MarginServiceBlank : briribex.api.core.ServiceBase {
           });
         } catch (Exception e) {
           var exception_result = new briribex.zalsator.Result{
-            status = briribex.zalsator.ErrorCode.Success,
+            status = briribex.zalsator.ErrorCode.GenericError,
             stream_status = briribex.zalsator.StreamStatus.Last,
             error_msg = e.Message
           };
@@ -218,7 +218,7 @@ internal abstract class MarginServiceBlank : briribex.api.core.ServiceBase {
           });
         } catch (Exception e) {
           var exception_result = new briribex.zalsator.Result{
-            status = briribex.zalsator.ErrorCode.Success,
+            status = briribex.zalsator.ErrorCode.GenericError,
             stream_status = briribex.zalsator.StreamStatus.Last,
             error_msg = e.Message
           };
@@ -247,7 +247,7 @@ internal abstract class MarginServiceBlank : briribex.api.core.ServiceBase {
           });
         } catch (Exception e) {
           var exception_result = new briribex.zalsator.Result{
-            status = briribex.zalsator.ErrorCode.Success,
+            status = briribex.zalsator.ErrorCode.GenericError,
             stream_status = briribex.zalsator.StreamStatus.Last,
             error_msg = e.Message
           };
@@ -276,7 +276,7 @@ internal abstract class MarginServiceBlank : briribex.api.core.ServiceBase {
           });
         } catch (Exception e) {
           var exception_result = new briribex.zalsator.Result{
-            status = briribex.zalsator.ErrorCode.Success,
+            status = briribex.zalsator.ErrorCode.GenericError,
             stream_status = briribex.zalsator.StreamStatus.Last,
             error_msg = e.Message
           };
@@ -299,7 +299,7 @@ internal abstract class MarginServiceBlank : briribex.api.core.ServiceBase {
           });
         } catch (Exception e) {
           var exception_result = new briribex.zalsator.Result{
-            status = briribex.zalsator.ErrorCode.Success,
+            status = briribex.zalsator.ErrorCode.GenericError,
             stream_status = briribex.zalsator.StreamStatus.Last,
             error_msg = e.Message
           };
