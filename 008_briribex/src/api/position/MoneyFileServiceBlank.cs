@@ -41,7 +41,7 @@ internal abstract class MoneyFileServiceBlank : briribex.api.core.ServiceBase {
           });
         } catch (Exception e) {
           var exception_result = new briribex.zalsator.Result{
-            status = briribex.zalsator.ErrorCode.Success,
+            status = briribex.zalsator.ErrorCode.GenericError,
             stream_status = briribex.zalsator.StreamStatus.Last,
             error_msg = e.Message
           };
