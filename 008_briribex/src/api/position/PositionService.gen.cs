@@ -97,7 +97,7 @@ abstract class PositionServiceBlank : ServiceBase
                 }
                 catch (Exception e)
                 {
-                    Result result = new Result{status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = e.Message};
+                    Result result = new Result{status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = e.Message};
                     callback(result);
                 }
                 break;
@@ -127,7 +127,7 @@ abstract class PositionServiceBlank : ServiceBase
                 }
                 catch (Exception e)
                 {
-                    Result result = new Result{status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = e.Message};
+                    Result result = new Result{status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = e.Message};
                     callback(result);
                 }
                 break;
@@ -157,7 +157,7 @@ abstract class PositionServiceBlank : ServiceBase
                 }
                 catch (Exception e)
                 {
-                    Result result = new Result{status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = e.Message};
+                    Result result = new Result{status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = e.Message};
                     callback(result);
                 }
                 break;
@@ -187,7 +187,7 @@ abstract class PositionServiceBlank : ServiceBase
                 }
                 catch (Exception e)
                 {
-                    Result result = new Result{status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = e.Message};
+                    Result result = new Result{status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = e.Message};
                     callback(result);
                 }
                 break;
@@ -207,7 +207,7 @@ abstract class PositionServiceBlank : ServiceBase
                 }
                 catch (Exception e)
                 {
-                    Result result = new Result{status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = e.Message};
+                    Result result = new Result{status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = e.Message};
                     callback(result);
                 }
                 break;
@@ -227,7 +227,7 @@ abstract class PositionServiceBlank : ServiceBase
                 }
                 catch (Exception e)
                 {
-                    Result result = new Result{status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = e.Message};
+                    Result result = new Result{status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = e.Message};
                     callback(result);
                 }
                 break;
@@ -247,7 +247,7 @@ abstract class PositionServiceBlank : ServiceBase
                 }
                 catch (Exception e)
                 {
-                    Result result = new Result{status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = e.Message};
+                    Result result = new Result{status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = e.Message};
                     callback(result);
                 }
                 break;
@@ -267,7 +267,7 @@ abstract class PositionServiceBlank : ServiceBase
                 }
                 catch (Exception e)
                 {
-                    Result result = new Result{status = ErrorCode.Success, stream_status = StreamStatus.Last, error_msg = e.Message};
+                    Result result = new Result{status = ErrorCode.GenericError, stream_status = StreamStatus.Last, error_msg = e.Message};
                     callback(result);
                 }
                 break;
