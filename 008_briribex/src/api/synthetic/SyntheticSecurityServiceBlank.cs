@@ -54,7 +54,7 @@ namespace briribex.api.synthetic
 				}
 				catch(Exception err)
 				{
-					var result = new zalsator.Result{ status = zalsator.ErrorCode.Success, stream_status = zalsator.StreamStatus.Last, error_msg = err.Message};
+					var result = new zalsator.Result{ status = zalsator.ErrorCode.GenericError, stream_status = zalsator.StreamStatus.Last, error_msg = err.Message};
 					callback(result);
 				}
 				break;
