@@ -75,7 +75,7 @@ namespace briribex.md
                         {
                             var r = new Result()
                             {
-                                status = ErrorCode.Success,
+                                status = ErrorCode.GenericError,
                                 stream_status = StreamStatus.Last,
                                 error_msg = e.Message
                             };
@@ -116,7 +116,7 @@ namespace briribex.md
                         {
                             var r = new Result()
                             {
-                                status = ErrorCode.Success,
+                                status = ErrorCode.GenericError,
                                 stream_status = StreamStatus.Last,
                                 error_msg = e.Message
                             };
