@@ -51,7 +51,7 @@ namespace briribex.metrics
                 }
                 catch (Exception e)
                 {
-                    var result = new Result{ status=ErrorCode.Success, stream_status=StreamStatus.Last, error_msg = e.Message};
+                    var result = new Result{ status=ErrorCode.GenericError, stream_status=StreamStatus.Last, error_msg = e.Message};
                     callback(result);
                 }
                 break;
@@ -75,7 +75,7 @@ namespace briribex.metrics
                 }
                 catch (Exception e)
                 {
-                    var result = new Result{ status=ErrorCode.Success, stream_status=StreamStatus.Last, error_msg = e.Message};
+                    var result = new Result{ status=ErrorCode.GenericError, stream_status=StreamStatus.Last, error_msg = e.Message};
                     callback(result);
                 }
                 break;
@@ -99,7 +99,7 @@ namespace briribex.metrics
                 }
                 catch (Exception e)
                 {
-                    var result = new Result{ status=ErrorCode.Success, stream_status=StreamStatus.Last, error_msg = e.Message};
+                    var result = new Result{ status=ErrorCode.GenericError, stream_status=StreamStatus.Last, error_msg = e.Message};
                     callback(result);
                 }
                 break;
