@@ -45,7 +45,7 @@ namespace briribex.support
                 }
                 catch (Exception e)
                 {
-                    var result = new Result{ status=ErrorCode.Success, stream_status=StreamStatus.Last, error_msg = e.Message};
+                    var result = new Result{ status=ErrorCode.GenericError, stream_status=StreamStatus.Last, error_msg = e.Message};
                     callback(result);
                 }
                 break;
