@@ -98,11 +98,11 @@ namespace briribex.api.core
         {
             // Adds and removes are keyed so each key appears at most once. A later value for a key
             // overwrites an earlier one.
-            var pending_adds = added as KeyedValueSet<TKey, T> ?? new KeyedValueSet<TKey, T>(added, _key);
+            var pending_adds = new KeyedValueSet<TKey, T>(added, _key);
             var pending_changes = changed as ChangeDict<T, TKey> ?? new ChangeDict<T, TKey>(changes, _key);
 
-            //Don't new the dictionary if we cannot merge items anyway.
-            var pending_removes = removed as KeyedValueSet<TKey, T> ?? new KeyedValueSet<TKey, T>(removed, _key);
+            //Copied so this update's own sets are left as they are.
+            var pending_removes = new KeyedValueSet<TKey, T>(removed, _key);
 
             foreach (var item in next.added)
             {
