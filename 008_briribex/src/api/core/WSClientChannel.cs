@@ -280,9 +280,9 @@ namespace briribex.api.core
                         ServiceQualifier = _qualifier,
                     }
                 };
-                // Uses the subscribe call's 30 second token, so an unsubscribe issued after it
-                // expires is sent already cancelled.
-                _wscontext.send_message(unsub_req, cancel.Token);
+                // Sent without the subscribe call's 30 second token, so an unsubscribe issued
+                // after it expires still goes out.
+                _wscontext.send_message(unsub_req, CancellationToken.None);
 
                 _stream_callbacks.TryRemove(id, out var _);
             });
