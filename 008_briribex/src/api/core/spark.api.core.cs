@@ -129,7 +129,7 @@ namespace briribex.api.core
                     _logger.Trace("Stop listening stream " + _service_name + method.name);
                     // Removal is posted too, so it is ordered after the posted registration even
                     // if the observer disposes immediately.
-                    _zalsator.dispatcher.post(() =>
+                    _zalsator?.dispatcher.post(() =>
                     {
                         int idx = _streams.FindIndex(x => x.id == id);
                         if (idx >= 0)
