@@ -23,6 +23,7 @@ protected struct OutputPublisher
 		return new ApiNativeMethods.StreamUpdate
 		{
 			type = is_change ? ApiNativeMethods.ChangeType.PSET : ApiNativeMethods.ChangeType.INSERT,
+			key = AuthenticatedShellScriptHostBase.output_key(item),
 			buffer_len = buffer.Length,
 			buffer = pinned_buffer.AddrOfPinnedObject()
 		};
@@ -67,6 +68,7 @@ protected struct OutputPublisher
 					array[ idx++ ] = new ApiNativeMethods.StreamUpdate
 					{
 						type = ApiNativeMethods.ChangeType.REMOVE,
+						key = x,
 						buffer_len = 0
 					};
 				}
