@@ -62,14 +62,14 @@ namespace briribex.api.index {
 
     /// <summary>
     /// A null message becomes a null wrapper rather than an exception. A non-null one is wrapped
-    /// without a copy, so it shares state with the caller's message from then on.
+    /// as a copy, so later edits to the caller's message do not reach it.
     /// </summary>
     public static implicit operator OptimalTImmutable?(global::briribex.api.index.OptimalT other) {
       if (other == null) {
         return default(OptimalTImmutable?);
       }
       else {
-        return new OptimalTImmutable(other, false);
+        return new OptimalTImmutable(other, true);
       }
     }
 
