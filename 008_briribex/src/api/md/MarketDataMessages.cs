@@ -75,12 +75,12 @@ namespace briribex.api.md {
     }
   
     /// <summary>
-    /// No clone is made here, so the wrapper shares the instance passed in, and later changes to
-    /// that mutable message show through the wrapper. A null message converts to a null nullable
+    /// The instance passed in is cloned, so later changes to that mutable message do not show
+    /// through the wrapper. A null message converts to a null nullable
     /// rather than throwing.
     /// </summary>
     public static implicit operator QUAREVIAFungibleComodityResponseImmutable?(QUAREVIAFungibleComodityResponse other) {
-      return other == null ? (QUAREVIAFungibleComodityResponseImmutable?)null : new QUAREVIAFungibleComodityResponseImmutable(other, clone: false);
+      return other == null ? (QUAREVIAFungibleComodityResponseImmutable?)null : new QUAREVIAFungibleComodityResponseImmutable(other, clone: true);
     }
   
     public override bool Equals(object other) {
