@@ -41,7 +41,7 @@ namespace briribex.api.orderman {
       if (other == null) {
         return null;
       } else {
-        return new BasePositionImmutable(other, false);
+        return new BasePositionImmutable(other, true);
       }
     }
 
