@@ -608,17 +608,17 @@ namespace briribex.api.orderman {
     }
 
     public DynamicOrderParamImmutable with(int? as_int32 = null, uint? as_uint32 = null, double? as_double = null, string as_string = null, bool? as_bool = null, DynamicOrderArray as_array = null, DynamicOrderStruct as_struct = null, DynamicOrderEnumerated as_enumerated = null, briribex.spark.QuantityMeasure as_quantity = null, pelvario.spark.SecurityCriteria as_security_criteria = null) {
-      var result = new DynamicOrderParam();
-      result.AsInt32 = (as_int32 != null ? as_int32 : _impl.AsInt32).Value;
-      result.AsUint32 = (as_uint32 != null ? as_uint32 : _impl.AsUint32).Value;
-      result.AsDouble = (as_double != null ? as_double : _impl.AsDouble).Value;
-      result.AsString = as_string != null ? as_string : _impl.AsString;
-      result.AsBool = (as_bool != null ? as_bool : _impl.AsBool).Value;
-      result.AsArray = as_array != null ? as_array : _impl.AsArray;
-      result.AsStruct = as_struct != null ? as_struct : _impl.AsStruct;
-      result.AsEnumerated = as_enumerated != null ? as_enumerated : _impl.AsEnumerated;
-      result.AsQuantity = as_quantity != null ? as_quantity : _impl.AsQuantity;
-      result.AsSecurityCriteria = as_security_criteria != null ? as_security_criteria : _impl.AsSecurityCriteria;
+      var result = _impl.Clone();
+      if (as_int32 != null) result.AsInt32 = as_int32.Value;
+      if (as_uint32 != null) result.AsUint32 = as_uint32.Value;
+      if (as_double != null) result.AsDouble = as_double.Value;
+      if (as_string != null) result.AsString = as_string;
+      if (as_bool != null) result.AsBool = as_bool.Value;
+      if (as_array != null) result.AsArray = as_array;
+      if (as_struct != null) result.AsStruct = as_struct;
+      if (as_enumerated != null) result.AsEnumerated = as_enumerated;
+      if (as_quantity != null) result.AsQuantity = as_quantity;
+      if (as_security_criteria != null) result.AsSecurityCriteria = as_security_criteria;
       return new DynamicOrderParamImmutable(result, false);
     }
   }
