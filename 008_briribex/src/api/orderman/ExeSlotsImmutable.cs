@@ -36,7 +36,7 @@ namespace briribex.api.orderman
 		public static implicit operator ExeSlotsImmutable?(ExeSlots other)
 		{
             if(other == null) { return null; }
-			return new ExeSlotsImmutable(other, false);
+			return new ExeSlotsImmutable(other, true);
 		}
 
         public override bool Equals(object other)
