@@ -52,8 +52,8 @@ namespace briribex.api.orderman {
     public ExternalRoutingRecord CloneToMutable() { return _impl.Clone(); }
 
     /// <summary>
-    /// Null maps to a null wrapper. A non-null record is wrapped without cloning, so later changes
-    /// made through other still show in the result.
+    /// Null maps to a null wrapper. A non-null record is cloned, so later changes made through
+    /// other do not show in the result.
     /// </summary>
     public static implicit operator ExternalRoutingRecordImmutable?(
       ExternalRoutingRecord other
@@ -61,7 +61,7 @@ namespace briribex.api.orderman {
       if (other == null) {
         return null;
       }
-      return new ExternalRoutingRecordImmutable(other, false);
+      return new ExternalRoutingRecordImmutable(other, true);
     }
 
     public override bool Equals(object other) {
