@@ -41,7 +41,7 @@ namespace briribex.api.orderman {
       if (other == null) {
         return null;
       } else {
-        return new NativeOrderStateImmutable(other, false);
+        return new NativeOrderStateImmutable(other, true);
       }
     }
 
