@@ -56,7 +56,7 @@ public readonly struct DynamicOrderStructImmutable : IImmutableMessage {
     if (other == null) {
       return null;
     }
-    return new DynamicOrderStructImmutable(other, clone: false);
+    return new DynamicOrderStructImmutable(other, clone: true);
   }
 
   public override bool Equals(object other) {
@@ -166,7 +166,7 @@ public readonly struct DynamicOrderEnumeratedImmutable : IImmutableMessage {
     if (other == null) {
       return null;
     }
-    return new DynamicOrderEnumeratedImmutable(other, clone: false);
+    return new DynamicOrderEnumeratedImmutable(other, clone: true);
   }
 
   public override bool Equals(object other) {
@@ -254,7 +254,7 @@ public readonly struct DynamicOrderStateImmutable : IImmutableMessage {
     if (other == null) {
       return null;
     }
-    return new DynamicOrderStateImmutable(other, clone: false);
+    return new DynamicOrderStateImmutable(other, clone: true);
   }
 
   public override bool Equals(object other) {
