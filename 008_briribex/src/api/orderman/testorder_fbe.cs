@@ -91,6 +91,7 @@ namespace briribex.api.orderman
                 pinned_buffers.Add(handle);
                 return new ApiNativeMethods.StreamUpdate {
                     type = is_change ? ApiNativeMethods.ChangeType.UPSERT : ApiNativeMethods.ChangeType.INSERT,
+                    key = (int)test_orders_stream_key(item),
                     buffer_len = buffer.Length,
                     buffer = handle.AddrOfPinnedObject() };
             }
@@ -143,6 +144,7 @@ namespace briribex.api.orderman
                         {
                             updates[count++] = new ApiNativeMethods.StreamUpdate {
                                 type = ApiNativeMethods.ChangeType.REMOVE,
+                                key = (int)key,
                                 buffer_len = 0 };
                         }
                     }
