@@ -292,13 +292,13 @@ namespace briribex.api.persistence
             private int hash_key(string key)
             {
                 // The lock covers both the lookup and the counter increment, so two threads cannot
-                // give one key two ids. Copies of this struct share _keys but each keeps its own
-                // _next_key. Ids stay unique only while every call goes through the same copy.
+                // give one key two ids. Copies of this struct share _keys, and the next id is taken
+                // from the shared map's size, so ids stay unique whichever copy is called.
                 lock(_keys)
                 {
                     int temp;
                     if (_keys.TryGetValue(key, out temp)) return temp;
-                    ++_next_key;
+                    _next_key = _keys.Count + 1;
                     temp = _next_key;
                     _keys[key] = temp;
                     return temp;
