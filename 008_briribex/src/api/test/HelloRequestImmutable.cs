@@ -35,7 +35,7 @@ namespace briribex.api.test
     
         public static implicit operator HelloRequestImmutable?(HelloRequest other) =>
                 other == null ? (HelloRequestImmutable?) null
-                        : new HelloRequestImmutable(other, false);
+                        : new HelloRequestImmutable(other, true);
     
         public override bool Equals(object other) => other is HelloRequestImmutable && Equals((HelloRequestImmutable)other);
         public bool Equals(HelloRequestImmutable other) => _impl.Equals(other._impl);
