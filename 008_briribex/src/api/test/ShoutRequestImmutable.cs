@@ -35,7 +35,7 @@ namespace briribex.api.test
     
         public static implicit operator ShoutRequestImmutable?(ShoutRequest other) =>
                 other == null ? (ShoutRequestImmutable?) null
-                        : new ShoutRequestImmutable(other, false);
+                        : new ShoutRequestImmutable(other, true);
     
         /// <summary>
         /// Returns false for null or for a boxed wrapper of another message type.
