@@ -38,7 +38,7 @@ namespace briribex.api.test
     
         public static implicit operator ShoutResponseImmutable?(ShoutResponse other) =>
                 other == null ? (ShoutResponseImmutable?) null
-                        : new ShoutResponseImmutable(other, false);
+                        : new ShoutResponseImmutable(other, true);
     
         public override bool Equals(object other) => other is ShoutResponseImmutable && Equals((ShoutResponseImmutable)other);
         public bool Equals(ShoutResponseImmutable other) => _impl.Equals(other._impl);
