@@ -123,7 +123,7 @@ namespace briribex.co2 {
       impl.TradeEntryId = trade_entry_id ?? _impl.TradeEntryId;
       // A non-null order_ids replaces the whole list, and an empty one clears it. Null keeps the
       // current entries.
-      impl.OrderIds.AddRange(order_ids ?? _impl.OrderIds);
+      impl.OrderIds.AddRange(order_ids != null ? order_ids.Select(o => o?.Clone()) : _impl.OrderIds);
       return new TradeSummaryImmutable(impl, false);
     }
   }
