@@ -266,8 +266,8 @@ namespace briribex.history {
             mutable.MdEntry = md_entry ?? _impl.MdEntry;
             mutable.EntryIndex = entry_index ?? _impl.EntryIndex;
             mutable.Orders.AddRange(orders ?? _impl.Orders);
-            // The message is local to this method, so it is wrapped without another clone.
-            return new HistoryRowImmutable(mutable, clone: false);
+            // The message may hold the caller's sub-messages, so it is cloned when wrapped.
+            return new HistoryRowImmutable(mutable, clone: true);
         }
     }
 }
