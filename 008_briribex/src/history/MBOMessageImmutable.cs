@@ -170,8 +170,8 @@ namespace briribex.history {
             mutable.TransactTime = transact_time ?? _impl.TransactTime;
             mutable.MdEntry = md_entry ?? _impl.MdEntry;
             mutable.OrderEntry = order_entry ?? _impl.OrderEntry;
-            // The message is local to this method, so it is wrapped without another clone.
-            return new MBOMessageImmutable(mutable, clone: false);
+            // The message may hold the caller's sub-messages, so it is cloned when wrapped.
+            return new MBOMessageImmutable(mutable, clone: true);
         }
     }
 }
