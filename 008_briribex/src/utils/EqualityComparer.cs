@@ -35,7 +35,7 @@ namespace briribex.utils
             return Create<T>
                 (
                     (x, y) => key_comparer.Equals(key_selector(x), key_selector(y)),
-                    x => key_selector(x).GetHashCode()
+                    x => key_comparer.GetHashCode(key_selector(x))
                 );
         }
 
@@ -45,7 +45,8 @@ namespace briribex.utils
             EqualityComparer<TKey> eqc = EqualityComparer<TKey>.Default;
             // Two nulls are equal, and a null and a value are not. Otherwise the selected keys are
             // compared with the default comparer.
-            return Create<T?>((x, y) => x.HasValue ? (y.HasValue && eqc.Equals(key_selector(x.Value), key_selector(y.Value))) : !y.HasValue);
+            return Create<T?>((x, y) => x.HasValue ? (y.HasValue && eqc.Equals(key_selector(x.Value), key_selector(y.Value))) : !y.HasValue,
+                x => x.HasValue ? eqc.GetHashCode(key_selector(x.Value)) : 0);
         }
 
         ///<summary>Create nullable comparer where nullable equality is based on a given equality function.</summary>
