@@ -83,9 +83,8 @@ namespace briribex.zalsator.detail {
 		void unregister_service(IAgent agent, ServiceKey service) {
 			_dispatcher.post(() => {
 				Trace.TraceInformation("Unregistered service " + tolog(service));
-				// This fails every call routed to the agent, not only calls to the unregistered
-				// service.
-				var active_calls = _active_calls.Where(x => x.Value.dst == agent).Select(x => x.Key).ToList();
+				// This fails the calls routed to the agent for the unregistered service.
+				var active_calls = _active_calls.Where(x => x.Value.dst == agent && x.Value.service.Equals(service)).Select(x => x.Key).ToList();
 				foreach (var req_id in active_calls) {
 					var ac = _active_calls[req_id];
 					_active_calls.Remove(req_id);
@@ -188,7 +187,7 @@ namespace briribex.zalsator.detail {
 				_core = core;
 				_agent = agent;
 			}
-			public void Dispose() { _core.remove_session(this); }
+			public void Dispose() { _core._dispatcher.post(() => { _core.remove_session(this); }); }
 			public void register_service(ServiceDef service) { _core.register_service(_agent, service); }
 			public void unregister_service(ServiceKey service) { _core.unregister_service(_agent, service); }
 
