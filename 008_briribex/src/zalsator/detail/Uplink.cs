@@ -80,7 +80,11 @@ namespace briribex.zalsator.detail {
 				s2c = null;
 			}
 			// Everything touching _active_requests and the session runs on the dispatcher thread.
-			_qsession.dispatcher.post(() => { on_data_coro(s2c); });
+			var session = _qsession;
+			if (session == null) {
+				return;
+			}
+			session.dispatcher.post(() => { on_data_coro(s2c); });
 		}
 		/// <summary>
 		/// Disposing detaches the agent, so Core fails all calls routed here and removes the
@@ -91,6 +95,9 @@ namespace briribex.zalsator.detail {
 			_qsession = null;
 		}
 		void on_data_coro(ServerToClient s2c) {
+			if (_qsession == null) {
+				return;
+			}
 			if (s2c == null) {
 				Trace.TraceWarning(name +  ": failed to parse input message, disconnecting");
                 _conn.close(WebSocketCloseStatus.InvalidPayloadData, "bad input", false);
@@ -164,7 +171,12 @@ namespace briribex.zalsator.detail {
 				foreach (var value in msg.Values) {
 					// Values are parsed with the method's declared result type; a null parse turns
 					// the whole response into UnexpectedResponse with no values.
-					var m = ar.method.result.Parser.ParseFrom(value.Value);
+					IMessage m;
+					try {
+						m = ar.method.result.Parser.ParseFrom(value.Value);
+					} catch (InvalidProtocolBufferException) {
+						m = null;
+					}
 					if (m != null) {
 						y.values.Add(m);
 					} else {
