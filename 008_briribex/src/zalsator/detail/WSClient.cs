@@ -40,9 +40,12 @@ namespace briribex.zalsator.detail
         private async Task work()
         {
             // Whichever completes first decides: a stop before any connect() ends the loop and
-            // still sets _stopped below.
+            // still sets _stopped.
             if (await Task.WhenAny(_start.WaitAsync(), _stop.Task) == _stop.Task)
+            {
+                _stopped.SetResult(true);
                 return;
+            }
 
             // Zero means unlimited attempts; the check below only stops when limit is non-zero.
             var limit = _config.connection_attempts_limit;
@@ -231,7 +234,7 @@ namespace briribex.zalsator.detail
                             process_out_queue_task = process_out_queue(out_cancel.Token);
                     }
                 }
-                else
+                else if (handshake_timeout.Status == TaskStatus.RanToCompletion)
                 {
                     Trace.TraceWarning($"WsClient: handshake timed out");
                     _result = Result.HandshakeTimeout;
@@ -280,7 +283,14 @@ namespace briribex.zalsator.detail
                 {
                     if (receive_task.IsCompleted)
                         receive_task = receive();
-                    await receive_task;
+                    try
+                    {
+                        await receive_task;
+                    }
+                    catch (OperationCanceledException)
+                    {
+                        break;
+                    }
                 }
 
                 Trace.TraceInformation($"WsClient: closed");
