@@ -101,14 +101,16 @@ namespace briribex.zalsator.net {
 		
 		public ClientToServer.MsgOneofCase MsgCase => _impl.MsgCase;
 		
-		public ClientToServerImmutable with(  global::briribex.zalsator.net.Handshake handshake = default , global::briribex.zalsator.net.Request request = default , global::briribex.zalsator.net.Cancel cancel = default ) =>
-			new ClientToServerImmutable(
-				new ClientToServer {
-					Handshake = handshake == null ? _impl.Handshake : handshake,
-					Request = request == null ? _impl.Request : request,
-					Cancel = cancel == null ? _impl.Cancel : cancel,
-				},
-				clone: false);
+		public ClientToServerImmutable with(  global::briribex.zalsator.net.Handshake handshake = default , global::briribex.zalsator.net.Request request = default , global::briribex.zalsator.net.Cancel cancel = default ) {
+			var msg = new ClientToServer();
+			if (_impl.Handshake != null) msg.Handshake = _impl.Handshake;
+			if (_impl.Request != null) msg.Request = _impl.Request;
+			if (_impl.Cancel != null) msg.Cancel = _impl.Cancel;
+			if (handshake != null) msg.Handshake = handshake;
+			if (request != null) msg.Request = request;
+			if (cancel != null) msg.Cancel = cancel;
+			return new ClientToServerImmutable(msg, clone: false);
+		}
 		
 	}
 	public readonly partial struct ServerToClientImmutable : IImmutableMessage {
@@ -181,15 +183,18 @@ namespace briribex.zalsator.net {
 		
 		public ServerToClient.MsgOneofCase MsgCase => _impl.MsgCase;
 		
-		public ServerToClientImmutable with(  global::briribex.zalsator.net.HandshakeResult handshake_result = default , global::briribex.zalsator.net.ServiceKey advertise_service = default , global::briribex.zalsator.net.ServiceKey unadvertise_service = default , global::briribex.zalsator.net.Response response = default ) =>
-			new ServerToClientImmutable(
-				new ServerToClient {
-					HandshakeResult = handshake_result == null ? _impl.HandshakeResult : handshake_result,
-					AdvertiseService = advertise_service == null ? _impl.AdvertiseService : advertise_service,
-					UnadvertiseService = unadvertise_service == null ? _impl.UnadvertiseService : unadvertise_service,
-					Response = response == null ? _impl.Response : response,
-				},
-				clone: false);
+		public ServerToClientImmutable with(  global::briribex.zalsator.net.HandshakeResult handshake_result = default , global::briribex.zalsator.net.ServiceKey advertise_service = default , global::briribex.zalsator.net.ServiceKey unadvertise_service = default , global::briribex.zalsator.net.Response response = default ) {
+			var msg = new ServerToClient();
+			if (_impl.HandshakeResult != null) msg.HandshakeResult = _impl.HandshakeResult;
+			if (_impl.AdvertiseService != null) msg.AdvertiseService = _impl.AdvertiseService;
+			if (_impl.UnadvertiseService != null) msg.UnadvertiseService = _impl.UnadvertiseService;
+			if (_impl.Response != null) msg.Response = _impl.Response;
+			if (handshake_result != null) msg.HandshakeResult = handshake_result;
+			if (advertise_service != null) msg.AdvertiseService = advertise_service;
+			if (unadvertise_service != null) msg.UnadvertiseService = unadvertise_service;
+			if (response != null) msg.Response = response;
+			return new ServerToClientImmutable(msg, clone: false);
+		}
 		
 	}
 	public readonly partial struct HandshakeImmutable : IImmutableMessage {
