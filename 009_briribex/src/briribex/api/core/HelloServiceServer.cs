@@ -42,9 +42,10 @@ namespace briribex.api.core
             var response = await _shout.upper_async(new ShoutRequest { Msg = greeting });
             // The new entry's id is one past the previous one, and the previous id is passed in
             // the set alongside it.
-            _gpub.publish(
-                new List<HelloLog> { new HelloLog { Myid = (++id).ToString(), Message = response.value.MSG } },
-                new HashSet<string> { (id - 1).ToString() });
+            if(response.success)
+                _gpub.publish(
+                    new List<HelloLog> { new HelloLog { Myid = (++id).ToString(), Message = response.value.MSG } },
+                    new HashSet<string> { (id - 1).ToString() });
 
             if(response.success)
                 return new HelloResponse { Message = response.value.MSG };
