@@ -60,8 +60,9 @@ namespace briribex.test
             {
                 var context = await _listener.GetContextAsync();
                 // The request body must be a TestResult encoded with protobuf; the response is
-                // never written.
+                // closed without a body.
                 var result = TestResult.Parser.ParseFrom(context.Request.InputStream);
+                context.Response.Close();
 
                 print_result(result);
             }
@@ -90,9 +91,8 @@ namespace briribex.test
                 var request = new HttpRequestMessage(HttpMethod.Post, $"http://localhost:{port}/");
                 request.Content = new ByteArrayContent(result.ToByteArray());
 
-                // The send is not awaited and the client is disposed right after, so delivery is
-                // not confirmed to the caller.
-                client.SendAsync(request);
+                // The send completes before the client is disposed.
+                client.SendAsync(request).GetAwaiter().GetResult();
             }
         }
 
