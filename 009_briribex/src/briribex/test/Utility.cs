@@ -38,7 +38,7 @@ namespace briribex.test
 
                         // Covering a short gains when bought below the average sell: 10 at avg 101
                         // bought at 100 gives +10.
-                        double buy_pnl = fill.LastShares * (item.avg_sell_price - fill.LastPrice);
+                        double buy_pnl = Math.Min((double)fill.LastShares, (double)item.total_short) * (item.avg_sell_price - fill.LastPrice);
                         item.realized_pnl += buy_pnl;
                         if (buy_pnl > 0)
                             item.winners++;
@@ -77,7 +77,7 @@ namespace briribex.test
                         if (item.total_short != 0)
                             throw new InvalidOperationException();
 
-                        double sell_pnl = fill.LastShares * (fill.LastPrice - item.avg_buy_price);
+                        double sell_pnl = Math.Min((double)fill.LastShares, (double)item.total_long) * (fill.LastPrice - item.avg_buy_price);
                         item.realized_pnl += sell_pnl;
                         if (sell_pnl > 0)
                             item.winners++;
@@ -105,11 +105,8 @@ namespace briribex.test
                     total_sell_value += fill.LastShares * fill.LastPrice;
                 }
 
-                // After every fill the averages are reset to whole-session averages over all buys
-                // and sells, replacing the running averages above. Before any sell, total_sold is
-                // zero and the division gives NaN.
-                item.avg_buy_price = total_buy_value / item.total_bought;
-                item.avg_sell_price = total_sell_value / item.total_sold;
+                // After every fill the residual equity is valued at the running position averages
+                // kept above.
                 item.residual_equity = item.avg_sell_price * item.total_short - item.avg_buy_price * item.total_long;
 
             }
