@@ -15,7 +15,7 @@ namespace briribex.tests {
     /// <summary>
     /// Runs two orders ten minutes apart; only the second checks for ML timing in the child state.
     /// </summary>
-    [Test(Timeout = 240)]
+    [Test(Timeout = 240 + 600)]
     public async Task test_hedged_quoter_ai_buy() {
       //"HedgedQuoter_ai_[buy]"
       var active_range = 5u;
@@ -36,7 +36,7 @@ namespace briribex.tests {
       await test_hedged_quoter_order(quoter_leg_size, quoter_leg_side, aggres_leg_size, aggres_leg_side, quoter_next_inside_price - 3 * tickSize, true);
     }
 
-    [Test(Timeout = 240)]
+    [Test(Timeout = 240 + 600)]
     public async Task test_hedged_quoter_ai_sell() {
       //"HedgedQuoter_ai_[sell]"
       Side quoter_leg_side = Side.Sell;
