@@ -15,7 +15,7 @@ namespace briribex.tests {
     public HedgedVolaAIMifidLikeTests(Dictionary<string, string> param)
       : base("HedgedVolaAI", param) { }
 
-    [Test(Timeout = 240)]
+    [Test(Timeout = 240 + 600)]
     public async Task test_hedged_vola_ai_put_option_sell_leg() {
       uint option_leg_size = 40;
       uint underlying_leg_size = 2;
@@ -36,9 +36,9 @@ namespace briribex.tests {
     }
 
     /// <summary>
-    /// This test's timeout is 600, while the other one is 240, though both wait ten minutes.
+    /// This test's timeout allows 600 seconds beyond the ten-minute wait, while the other one allows 240.
     /// </summary>
-    [Test(Timeout = 600)]
+    [Test(Timeout = 600 + 600)]
     public async Task test_hedged_vola_ai_call_option_buy_leg() {
       uint option_leg_size = 30;
       uint underlying_leg_size = 2;
