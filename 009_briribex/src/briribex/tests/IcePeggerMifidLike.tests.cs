@@ -103,16 +103,17 @@ namespace briribex.tests
 					    OrderStatus.Completed, new TimeSpan(0, 1, 0));
 			    }
 
-			    // After the window, the parent is queried again as working; only if it is no
-			    // longer working are orders cancelled and the test returns without checking
+			    // After the window, an uncompleted parent is queried again as working; only if it
+			    // is no longer working are orders cancelled and the test fails without checking
 			    // children.
-			    if (DateTime.Now > startTime + timeout) {
+			    if (DateTime.Now > startTime + timeout && !icePeggerFinishedOrderList.Any()) {
 				    //just to avoid double cancel execution
 				    icePeggerWorkingOrderList = await OrderUtilities.getParentOrderRecord(_order_service, icePeggerOrderResponse.value.OrderKey,
 					    OrderStatus.Working);
 				    if (!icePeggerWorkingOrderList.Any()) {
 					    Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, testOrders),
 						    "Failed to cancel test orders.");
+					    Assert.IsTrue(icePeggerFinishedOrderList.Any(), "IcePegger order should have been 'completed'.");
 					    return;
 				    }
 			    }
