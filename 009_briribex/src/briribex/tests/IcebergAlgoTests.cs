@@ -141,7 +141,7 @@ namespace briribex.tests
 			var ib_child_orders = (await OrderUtilities.wait_for_filtered_orders(
 					_order_service,
 					rows => rows.Count(x => x.ParentKey == ib_order_result.value.OrderKey && x.HasState &&
-					                        x.State.Status == OrderStatus.Completed) == 10,
+					                        x.State.Status == OrderStatus.Completed) == 26,
 					rows => rows.Where(x => x.ParentKey == ib_order_result.value.OrderKey)))
 				.result ?? Enumerable.Empty<OrderRecordImmutable>();
 
