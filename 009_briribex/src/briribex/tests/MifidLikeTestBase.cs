@@ -111,6 +111,7 @@ namespace briribex.tests
                 rows => rows.Where(o => o.Key == tickOrderResponse.OrderKey),
                 TimeSpan.FromMinutes(1))).result)?.ToList() ?? new List<OrderRecordImmutable>();
             Assert.IsTrue(tickOrders.Count() == 1, $"Expected 1 order, got {tickOrders.Count()} orders.");
+            testOrders.Add(tickOrders.First());
             
             var timeout = new TimeSpan(0, 2, 0);
             var startTime = DateTime.Now;
@@ -128,6 +129,7 @@ namespace briribex.tests
             {
                 if (!tickOrderChilds.Any())
                 {
+                    await OrderUtilities.cancel_orders(_order_service, tickOrders);
                     return side == Side.Buy ? bidPrice - tickSize : askPrice + tickSize;
                 }
             }
