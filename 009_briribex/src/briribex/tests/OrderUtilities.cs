@@ -297,12 +297,12 @@ namespace briribex.tests
             Func<IEnumerable<OrderRecordImmutable>, bool> match = (existing_orders) =>
             {
                 var current = selector(existing_orders);
-                // Matches as soon as any one book order appears, so completeness is checked by the
-                // count assertion below rather than by the wait.
-                return current.Count() > 0;
+                // Matches only once every book order has appeared; the count assertion below
+                // still checks that each appears exactly once.
+                return current.Count() >= order_defs.Length;
             };
-            // Fixed 5 second pause so more of the book arrives before the first matching update is
-            // taken; otherwise a partial book could be returned.
+            // Fixed 5 second pause so more of the book arrives before the first update is
+            // examined.
             await Task.Delay(5000);
             var res = await wait_for_filtered_orders(order_service, match, selector, TimeSpan.FromSeconds(30));
             Assert.IsNotNull(res.result, "Book is incomplete");
