@@ -152,7 +152,7 @@ namespace briribex.tests {
                 tz_info = TimeZoneInfo.FindSystemTimeZoneById("America/Chicago");
             } catch (Exception) {
                 try {
-                    tz_info = TimeZoneInfo.FindSystemTimeZoneById("Central America Standard Time");
+                    tz_info = TimeZoneInfo.FindSystemTimeZoneById("Central Standard Time");
                 } catch (Exception) {
                     Console.WriteLine("Unknown time zone, results will not be stored.");
                     Log.Testing.error("Unknown time zone, results will not be stored.");
