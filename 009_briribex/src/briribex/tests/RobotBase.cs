@@ -135,9 +135,9 @@ namespace briribex.tests
 				List<string> sym_params = new List<string>();
 				foreach (string param in temp)
 				{
-					// Matching is a plain substring test on the serialized JSON, so a symbol whose
-					// name appears inside another symbol's parameters is also matched.
-					if (param.Contains(symbol.Key))
+					// Matching looks for the entry's own spark_symbol field with this exact value
+					// in the serialized JSON.
+					if (param.Contains("\"spark_symbol\":\"" + symbol.Key + "\""))
 					{
 						sym_params.Add(param);
 					}
