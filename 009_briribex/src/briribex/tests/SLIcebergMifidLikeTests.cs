@@ -137,7 +137,7 @@ namespace briribex.tests
 					);
 
 				//Confirming sum quantity
-				long quantityReceived = sliceFilledOrderList.Where(o => o.HasState).Sum(o => o.State.Quantity);
+				long quantityReceived = childOrderRecords.Where(o => o.HasState).Sum(o => o.State.Quantity);
 
 				Assert.IsTrue(quantityReceived == quantity,
 					$"Incorrect sum of child order quantities. {quantityReceived} expected {quantity}");
@@ -153,7 +153,7 @@ namespace briribex.tests
 				// config must define show_entire_parent_quantity, rand_max and rand_min.
 				if ((bool)algoDefinition["child"]["show_entire_parent_quantity"])
 				{
-					var badOrders = sliceFilledOrderList.Where(o => o.State.Quantity > (int)algoDefinition["child"]["show_quantity"]).ToList();
+					var badOrders = childOrderRecords.Where(o => o.State.Quantity > (int)algoDefinition["child"]["show_quantity"]).ToList();
 
 					Assert.IsTrue(
 						!badOrders.Any(),
@@ -165,7 +165,7 @@ namespace briribex.tests
 				// equals the quantity, so no order can exceed it.
 				if ((int)algoDefinition["child"]["child"]["rand_max"] > 0)
 				{
-					var maxBadOrders = sliceFilledOrderList.Where(o => o.State.Quantity > (int)algoDefinition["child"]["child"]["rand_max"]).ToList();
+					var maxBadOrders = childOrderRecords.Where(o => o.State.Quantity > (int)algoDefinition["child"]["child"]["rand_max"]).ToList();
 
 					Assert.IsTrue(
 						!maxBadOrders.Any(),
@@ -175,7 +175,7 @@ namespace briribex.tests
 
 				if ((int)algoDefinition["child"]["child"]["rand_min"] > 0)
 				{
-					var minBadOrders = sliceFilledOrderList.Where(o => o.State.Quantity < (int)algoDefinition["child"]["child"]["rand_min"]).ToList();
+					var minBadOrders = childOrderRecords.Where(o => o.State.Quantity < (int)algoDefinition["child"]["child"]["rand_min"]).ToList();
 
 					Assert.IsTrue(
 						!minBadOrders.Any(),
