@@ -210,14 +210,14 @@ namespace briribex.tests
 
                 var totalChildQty = scaleFilledChildsList.Where(o => o.HasState).Sum(o => o.State.Quantity);
 
-                // When the stop is on, the full leg total is still expected to be filled.
+                // When the stop is on, the stop may cut the ladder short, so only an upper bound applies.
                 if ((bool)algoDefinition["use_stop"])
                 {
                     var canceledChilds = await OrderUtilities.getChildOrderRecords(_order_service, scaleOrderResponse.value.OrderKey,
                         OrderStatus.Canceled, new System.TimeSpan(0, 1, 0));
                     Assert.IsTrue(canceledChilds.Count() >= 0, $"Canceled orders count must be greather or equal to 0." +
                         $"If UseStop is true and the market price reaches the stop price then Scale order working childs must be canceled");
-                    Assert.IsTrue(totalChildQty == sumOfChildOrderQuantities, $"Incorrect sum of child order quantities. {totalChildQty} expected {sumOfChildOrderQuantities}");
+                    Assert.IsTrue(totalChildQty <= sumOfChildOrderQuantities, $"Filled quantity({totalChildQty}) should be less or equal than legs sizes({sumOfChildOrderQuantities})");
 
                 }
                 // With early exit, the order may finish before both legs are filled, so only an
