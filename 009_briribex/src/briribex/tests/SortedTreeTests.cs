@@ -361,14 +361,26 @@ namespace briribex.tests {
             for (int i = 0; i < input.Count; ++i) {
                 var new_id = ids[i];
                 var new_pid = parent_ids[i];
-                // An order may not be its own parent. A clashing parent id is redrawn at random
-                // from the pool, which includes 0, until it differs.
-                while (new_pid == new_id) {
+                // An order may not be its own parent or ancestor. A clashing parent id is redrawn
+                // at random from the pool, which includes 0, until no cycle forms.
+                while (_creates_cycle(output, new_id, new_pid)) {
                     new_pid = parent_ids[rnd.Next(parent_ids.Count)];
                 }
                 output.Add(new Order(names[i], new_id, new_pid));
             }
             return output;
+        }
+
+        private static bool _creates_cycle(List<Order> output, int new_id, int new_pid) {
+            var p = new_pid;
+            while (p != Order.no_parent) {
+                if (p == new_id) return true;
+                var curr = p;
+                var parent = output.FirstOrDefault(o => o.id == curr);
+                if (parent == null) return false;
+                p = parent.parent_id;
+            }
+            return false;
         }
 
         private Func<Order, Order> _swap_name_del(char name) {
