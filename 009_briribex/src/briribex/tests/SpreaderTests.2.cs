@@ -257,11 +257,11 @@ namespace briribex.tests
 
             // now, let's place a hedging post post_hedge with a few ticks to cross
             var posttTicks = 3u;
-            // The hedge leg's post_hedge_params holds ticks_away_cross of 25 and a timeout taken
-            // from posttTicks (3). Only synthetic definitions built after this assignment carry
+            // The hedge leg's post_hedge_params holds ticks_away_cross taken from posttTicks (3)
+            // and a timeout of 25 seconds. Only synthetic definitions built after this assignment carry
             // it.
             get_hedge_leg(setupProduct.Item2.Item2)["post_hedge_params"] =
-                JObject.FromObject(new {post_hedge_params = new {ticks_away_cross = 25, timeout = posttTicks}});
+                JObject.FromObject(new {post_hedge_params = new {ticks_away_cross = posttTicks, timeout = new {seconds = 25u}}});
 
             var spreaderOrder2 = OrderDefinitionUtilities.create_spreader_order_def(setupProduct.Item2.Item1, Side.Buy,
                 setupProduct.Item2.Item2, _test_account, _test_user);
@@ -307,8 +307,8 @@ namespace briribex.tests
             Assert.IsTrue(bbo.Item1, "Ask is not working after modification.");
             var askOrder = bbo.Item2;
 
-            // Push the opposing ask 26 ticks above the hedge price, one tick past the 25-tick
-            // ticks_away_cross threshold set on the hedge leg, so the post-hedge rule is triggered
+            // Push the opposing ask 26 ticks above the hedge price, well past the posttTicks
+            // ticks_away_cross value set on the hedge leg, so the post-hedge rule is triggered
             // by the new distance.
             var newOppositePrice = hedgingPrice + 26 * TestUtils.ticksize(securities.Item1.ContractSpec, hedgingPrice);
             var modifyOppositeOrder = await OrderUtilities.modify_order(_order_service, askOrder.Value, newOppositePrice);
