@@ -62,11 +62,9 @@ namespace briribex.tests
 
             IMDService mds = md_service;
             var algo_active = new TaskCompletionSource<OrderRecordImmutable>();
-            // SetResult throws if a second "Algo Active" report arrives after the first one
-            // completed the source. The handler also matches reports from any order on this
-            // initiator, not only the one placed here.
-            initiator.OnExecutionReport.Where(e => e.TextMessage == "Algo Active")
-                .Subscribe(ex => algo_active.SetResult(OrderRecordMutable.From(ex.State).with(drs: ex.DRS, key: ex.OrderKey, parentKey: null)));
+            // Only the first "Algo Active" report for the order placed here completes the source.
+            initiator.OnExecutionReport.Where(e => e.TextMessage == "Algo Active" && e.OrderKey.OrderId == definition.Key.OrderId)
+                .Subscribe(ex => algo_active.TrySetResult(OrderRecordMutable.From(ex.State).with(drs: ex.DRS, key: ex.OrderKey, parentKey: null)));
 
             _log.info("Placing spreader test order");
             var preorderResponse = await initiator.Algo_order(definition, "1000");
@@ -217,8 +215,8 @@ Assert.IsTrue(orders.value.Where(o => o.HasState && o.State.Status == OrderStatu
 
             IMDService mds = md_service;
             var algo_active = new TaskCompletionSource<OrderRecordImmutable>();
-            initiator.OnExecutionReport.Where(e => e.TextMessage == "Algo Active")
-                .Subscribe(ex => algo_active.SetResult(OrderRecordMutable.From(ex.State).with(drs: ex.DRS, key: ex.OrderKey, parentKey: null)));
+            using var algo_active_subscription = initiator.OnExecutionReport.Where(e => e.TextMessage == "Algo Active" && e.OrderKey.OrderId == definition.Key.OrderId)
+                .Subscribe(ex => algo_active.TrySetResult(OrderRecordMutable.From(ex.State).with(drs: ex.DRS, key: ex.OrderKey, parentKey: null)));
             var preorderResponse = await initiator.Algo_order(definition, "1000");
 
             Assert.AreEqual(RequestStatus.Ok, preorderResponse.status);
