@@ -529,9 +529,9 @@ namespace briribex.tests
 			 
 			Assert.IsTrue(twap_order_rows_end.Count() == 1, "TWAP order should have been 'completed.'");
 
-			// The filled quantity must equal the six slices released within the minute.
-			Assert.IsTrue(twap_order_rows_end.First().State.FilledQuantity==6,
-				$"Unexpected filled qty {twap_order_rows_end.First().State.FilledQuantity}, should be 6");
+			// The six slices rest at the bid and nothing crosses them, so the filled quantity must be 0.
+			Assert.IsTrue(twap_order_rows_end.First().State.FilledQuantity==0,
+				$"Unexpected filled qty {twap_order_rows_end.First().State.FilledQuantity}, should be 0");
 					
 			Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, this.test_orders), "Failed to cancel test orders.");
 		}
