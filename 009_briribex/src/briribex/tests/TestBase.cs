@@ -104,7 +104,7 @@ namespace briribex.tests {
                 start_server = false;
             
             if (start_server) {
-                Log.assert(false, "run system tests on linux please");
+                Log.assert(Environment.OSVersion.Platform != PlatformID.Win32NT, "run system tests on linux please");
                 Log.assert(tg.TestType == TestType.System || tg.TestType == TestType.Robot,
                     "System tests should have a TestGroupAttribute with (TestType = System)");
                 
