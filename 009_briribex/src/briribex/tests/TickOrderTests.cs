@@ -48,12 +48,12 @@ namespace briribex.tests
             // Def.Algo holds the algo as a JSON string. It is parsed on every call from the row
             // filter below.
             var algoObject = JObject.Parse(def.Algo);
-            // A null is returned for any other "@type". The caller compares with ==, so such rows
-            // never match the expected threshold.
-            if ((string)algoObject["@type"] == "Lean")
+            // A null is returned when the algo has no opposite_size_raw. The caller compares with
+            // ==, so such rows never match the expected threshold.
+            if (algoObject["opposite_size_raw"] != null)
             {
-                // The value is cast to uint. A missing key or a non-numeric value throws rather
-                // than returning null.
+                // The value is cast to uint. A non-numeric value throws rather than returning
+                // null.
                 return (uint)algoObject["opposite_size_raw"];
             }
 
