@@ -53,14 +53,14 @@ namespace spark_test.System.Tsys.MarketData.OpenApi
 
             var bars = BarsFromExpression(quareviaExpression, sub, true);
             // Walks the parsed bars from last to first and inserts each at the front, so the
-            // newest bar ends at index 0. sub.Bars[0] is read here, so the list must already hold
-            // a bar unless the first one parsed has Index 0 or int.MinValue.
+            // newest bar ends at index 0. sub.Bars[0] is read here only when the list already
+            // holds a bar; into an empty list the bar is inserted directly.
             for (int i = bars.Count - 1; i >= 0; i--)
             {
                 var bar = bars[i];
                 // Only bars newer than the current head are added; bars with Index 0 or
                 // int.MinValue are always inserted because their index cannot be ordered.
-                if (bar.Index > sub.Bars[0].Index || bar.Index == 0 || bar.Index == int.MinValue)
+                if (sub.Bars.Count == 0 || bar.Index > sub.Bars[0].Index || bar.Index == 0 || bar.Index == int.MinValue)
                     sub.Bars.Insert(0, bars[i]);
             }
 
@@ -97,7 +97,7 @@ namespace spark_test.System.Tsys.MarketData.OpenApi
             var updatedBar = BarFromExpression(quareviaExpression[index_], sub, false);
 
             // A null parse or an unchanged bar fires nothing and skips the count check.
-            if (updatedBar == null || updatedBar.Equals(sub.Bars[index]))
+            if (updatedBar == null || index >= sub.Bars.Count || updatedBar.Equals(sub.Bars[index]))
                 return;
 
             CheckBarCount(sub, quareviaExpression.Count);
@@ -156,6 +156,7 @@ namespace spark_test.System.Tsys.MarketData.OpenApi
             var bars = new List<Bar>(quareviaExpression.Count);
 
             var aliases = quareviaExpression.OutputHeaders.Cast<string>().ToArray();
+            var lastBarIndex = sub.LastBarIndex;
             for (int idx = quareviaExpression.Count - 1; idx >= 0; idx--)
             {
                 var bar = BarFromExpression(quareviaExpression[idx], sub, countLastBarIndex);
@@ -164,11 +165,12 @@ namespace spark_test.System.Tsys.MarketData.OpenApi
 
                 bars.Add(bar);
 
-                // Each accepted bar's index becomes LastBarIndex, so after the loop it holds the
-                // index of the oldest accepted bar, and that value gates the next parse.
-                sub.LastBarIndex = bar.Index;
+                // Each accepted bar's index is recorded and stored in LastBarIndex after the loop,
+                // so it holds the index of the oldest accepted bar, and that value gates the next parse.
+                lastBarIndex = bar.Index;
             }
 
+            sub.LastBarIndex = lastBarIndex;
             return bars;
         }
 
