@@ -27,12 +27,12 @@ namespace spark_test.System.Tsys.OrderRouter.Common
 
         public IStrategyOrderBook AllocateStrategyOrderBook(string strategyName)
         {
-            // The check and insert are separate steps, so two threads adding a new strategy at
-            // once can each create a book and one replaces the other.
+            // The check and insert are separate steps; if two threads add a new strategy at once,
+            // only the first book stored is kept and both threads use it.
             if (!_orderBookByStrategy.TryGetValue(strategyName, out IStrategyOrderBook ret))
             {
                 ret = new StrategyOrderBook(_logger, strategyName);
-                _orderBookByStrategy[strategyName] = ret;
+                ret = _orderBookByStrategy.GetOrAdd(strategyName, ret);
             }
 
             return ret;
