@@ -250,15 +250,6 @@ namespace spark_test.System.Tsys.PositionService.Common {
                     double pl = (tr.exit.price - tr.entry.price) * tr.entry.size / _security.TickSize;
                     var entry_timestamp = TimeZoneInfo.ConvertTimeFromUtc(tr.entry.timestamp, _tz_info);
                     var exit_timestamp = TimeZoneInfo.ConvertTimeFromUtc(tr.exit.timestamp, _tz_info);
-                    var now = DateTime.Now;
-
-                    // adjust to daylight saving time
-                    if (_tz_info.IsDaylightSavingTime(now))
-                    {
-                        entry_timestamp = entry_timestamp.AddHours(1);
-                        exit_timestamp = exit_timestamp.AddHours(1);
-                    }
-
                     var line = $"{entry_timestamp:yyyy-MM-dd HH:mm:ss.fff},{exit_timestamp:yyyy-MM-dd HH:mm:ss.fff}," +
                                $"{tr.entry.price},{tr.exit.price}," +
                                $"{tr.entry.size}," +
