@@ -47,9 +47,12 @@ namespace spark_test.System.Tsys.PositionService.Spark
             Log.Testing.info("Getting account data from admin service.");
                
             var task = AdminUtilities.get_account_data(_admin_service, account_name);
-            // The wait is capped at 3000 ms, but reading Result blocks again until the task
-            // finishes, so the timeout doesn't limit the call.
-            task.Wait(3000);
+            // The wait is capped at 3000 ms; if the task hasn't finished by then, the account
+            // is treated as not found.
+            if (!task.Wait(3000))
+            {
+                return 0;
+            }
             var account_result = task.Result;
             if (account_result != null) // found
             {
