@@ -463,7 +463,7 @@ namespace spark_test.System.Tsys.Strategy.Impl
                     }
                         
                     // order update based on bar close event, will be processed if exit now
-                    while (_event_args.TryDequeue(out var event_args))
+                    while (tasks.All(t => t.IsCompleted) && _event_args.TryDequeue(out var event_args))
                     {
                         var task = process_on_order_changed(event_args);
                         tasks.Add(task);
@@ -481,7 +481,7 @@ namespace spark_test.System.Tsys.Strategy.Impl
                     }
                         
                     // order update based on bar close event, will be processed if exit now
-                    while (_event_args.TryDequeue(out var event_args))
+                    while (tasks.All(t => t.IsCompleted) && _event_args.TryDequeue(out var event_args))
                     {
                         var task = process_on_order_changed(event_args);
                         tasks.Add(task);
