@@ -41,13 +41,16 @@ namespace briribex
             // all_securities, so a security seen in an earlier update stays in the dictionary.
             // Keys are the display string, so two securities with the same ToString() collapse
             // into one entry.
-            mds.subscribei_securities().Subscribe(u =>
+            var stopped = false;
+            var sub = mds.subscribei_securities().Subscribe(u =>
             {
                 Console.WriteLine($"\nRead {u.all.Count()} securities.");
                 Dictionary<Venue, int> exchanges = new Dictionary<Venue, int>();
                 Dictionary<SecurityType, int> sectypes = new Dictionary<SecurityType, int>();
+                lock (all_securities)
                 foreach (var se in u.all)
                 {
+                    if (stopped) return;
                     all_securities[se.ToString()] = se;
                     var t = se.security_type();
                     // Counts start at 1 the first time a type is seen and go up by one after that.
@@ -65,11 +68,15 @@ namespace briribex
             do
             {
                 // This blocks the main thread while updates arrive on the subscription. The
-                // subscription is never disposed, so updates can keep writing into all_securities
-                // after ESC while the commands below read it.
+                // subscription is disposed after ESC, so the commands below read a settled
+                // all_securities.
                 cki = Console.ReadKey();
             } 
             while (cki.Key != ConsoleKey.Escape);
+            lock (all_securities)
+                stopped = true;
+            // Disposed outside the lock: it waits for a running callback, which may be waiting on the lock.
+            sub.Dispose();
 
             Console.WriteLine($"\nRead {all_securities.Count} securities.");
             // An empty snapshot gives no REPL at all and returns -1.
@@ -230,13 +237,16 @@ namespace briribex
             Console.WriteLine("\nReading products stream (press ESC to stop)...");
             // Keyed by ProductId, so a later update replaces an entry with the same id, and
             // products from earlier updates are kept.
-            mds.subscribei_products().Subscribe(p =>
+            var stopped = false;
+            var sub = mds.subscribei_products().Subscribe(p =>
             {
                 Console.WriteLine($"\nRead {p.all.Count()} products.");
                 Dictionary<Venue, int> exchanges = new Dictionary<Venue, int>();
                 Dictionary<SecurityType, int> sectypes = new Dictionary<SecurityType, int>();
+                lock (all_products)
                 foreach (var product in p.all)
                 {
+                    if (stopped) return;
                     var prod = product.Product;
                     all_products[product.ProductId] = prod;
                     var t = prod.Type;
@@ -256,6 +266,10 @@ namespace briribex
                 cki = Console.ReadKey();
             }
             while (cki.Key != ConsoleKey.Escape);
+            lock (all_products)
+                stopped = true;
+            // Disposed outside the lock: it waits for a running callback, which may be waiting on the lock.
+            sub.Dispose();
 
             Console.WriteLine($"\nRead {all_products.Count} products.");
             if (all_products.Count == 0)
