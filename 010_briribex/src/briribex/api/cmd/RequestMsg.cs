@@ -358,9 +358,11 @@ public readonly struct UdsTestImmutable
         Success = success ?? _impl.Success,
         User = user ?? _impl.User,
         Account = account ?? _impl.Account,
-        Combo = combo ?? _impl.Combo,
-        Covered = covered ?? _impl.Covered,
       };
+      if (covered != null) res.Covered = covered;
+      else if (combo != null) res.Combo = combo;
+      else if (_impl.Combo != null) res.Combo = _impl.Combo;
+      else if (_impl.Covered != null) res.Covered = _impl.Covered;
       return new UdsTestImmutable(res, false);
     }
 }
