@@ -93,6 +93,7 @@ namespace briribex.history {
           // Block until done (which is never unless user cancels)
           _quit.WaitOne();
         }
+        return 0;
       }
       
       // Rebuilds the arguments from the parsed options so help text can be generated; splitting on
