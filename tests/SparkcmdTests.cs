@@ -259,6 +259,28 @@ namespace tests
             Assert.That(output, Does.Contain("Total tests: 1.  Passed: 1."));
         }
 
+        /// <summary>A parent runner advertises its port in BRIRIBEX_UTEST_PORT; each result is posted to it as a protobuf TestResult.</summary>
+        [Test]
+        public void test_posts_its_results_to_the_advertised_port()
+        {
+            var port = Sparkd.free_ports(1)[0];
+            using var listener = new System.Net.HttpListener();
+            listener.Prefixes.Add($"http://localhost:{port}/");
+            listener.Start();
+            var post = listener.GetContextAsync().ContinueWith(t =>
+            {
+                var r = briribex.api.test.TestResult.Parser.ParseFrom(t.Result.Request.InputStream);
+                t.Result.Response.Close();
+                return r;
+            });
+            Environment.SetEnvironmentVariable("BRIRIBEX_UTEST_PORT", port.ToString());
+            string output;
+            try { output = run("test KeyedCollectionTests").output; }
+            finally { Environment.SetEnvironmentVariable("BRIRIBEX_UTEST_PORT", null); }
+            Assert.That(post.Wait(10000), output);
+            Assert.That((post.Result.TestName, post.Result.Status), Is.EqualTo(("KeyedCollectionTests.test_all", briribex.api.test.TestResult.Types.Step.Pass)));
+        }
+
         [Test]
         public void settingsmanager_lists_the_users_and_their_workspaces()
         {
