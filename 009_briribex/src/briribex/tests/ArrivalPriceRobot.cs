@@ -218,7 +218,7 @@ namespace briribex.tests
             {
                 try
                 {
-                    tz_info = TimeZoneInfo.FindSystemTimeZoneById("Central America Standard Time");
+                    tz_info = TimeZoneInfo.FindSystemTimeZoneById("Central Standard Time");
                 }
                 catch (Exception)
                 {
