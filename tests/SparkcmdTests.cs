@@ -252,6 +252,15 @@ namespace tests
         }
 
         [Test]
+        public void history_server_stops_on_sigint_with_success()
+        {
+            using var c = new Sparkcmd(s, "history --server");
+            c.wait_for("quickbus: linked");   // its Ctrl+C handler is set before the bus
+            Process.Start("kill", new[] { "-INT", c.pid.ToString() }).WaitForExit();
+            Assert.That(c.exit(), Is.EqualTo(0), c.output);
+        }
+
+        [Test]
         public void test_runs_a_group_of_spark_test()
         {
             var (code, output) = run("test KeyedCollectionTests");
