@@ -22,9 +22,9 @@ namespace quick.analytics
         private static double betaEnd = 708.396418532264064248;
         private static double eps = 2.220446049250313e-016;
 
-        public static double BachelierIV(bool isCall, double strike, double underlyingPrice, double timeToExpiration, double optionPrice, double intetestRate)
+        public static double BachelierIV(bool isCall, double strike, double underlyingPrice, double timeToExpiration, double optionPrice, double interestRate)
         {
-            optionPrice /= Math.Exp(-intetestRate*timeToExpiration);
+            optionPrice /= Math.Exp(-interestRate*timeToExpiration);
 
             double intrinsic = underlyingPrice - strike;
             // With the sign flipped, a put is solved as a call on the mirrored intrinsic.

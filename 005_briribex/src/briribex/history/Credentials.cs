@@ -24,14 +24,14 @@ namespace briribex.history
             _log.info($" Source file path: {sourceFile}");
             var dataDirectory = Configuration.get<briribex.config.System>().data_path;
             _log.info($" Data directory: {dataDirectory}");
-            var binDirectory = dataDirectory + "quarevia_logon/" + fileName;
-            _log.info($" Data directory file path: {binDirectory}");
+            var dataFile = dataDirectory + "quarevia_logon/" + fileName;
+            _log.info($" Data directory file path: {dataFile}");
 
             // A credentials file in the data directory takes precedence over everything else.
-            if (File.Exists(binDirectory))
+            if (File.Exists(dataFile))
             {
                 _log.info(" Data file exist, reading it");
-                read_from_file(binDirectory);
+                read_from_file(dataFile);
                 return;
             }
             // The bundled file is copied into the data directory only in dev deployments.
@@ -41,9 +41,9 @@ namespace briribex.history
                 _log.info(" Data file does not exist. Creating directory, if not exist");
                 Directory.CreateDirectory(dataDirectory + "quarevia_logon/");
                 _log.info(" Copying file to data dir");
-                File.Copy(sourceFile, binDirectory);
+                File.Copy(sourceFile, dataFile);
                 _log.info(" Reading file from data dir");
-                read_from_file(binDirectory);
+                read_from_file(dataFile);
                 return;
             }
 

@@ -52,8 +52,8 @@ namespace briribex.history
             asks_info = new List<LevelInfo>();
             bids_info = new List<LevelInfo>();
             _source_type = source_type;
-            var ska = file_name.IndexOf(".bz2", StringComparison.Ordinal);
-            _file_name = ska >= 0 ? file_name.Substring(0, ska) : file_name;
+            var bz2_index = file_name.IndexOf(".bz2", StringComparison.Ordinal);
+            _file_name = bz2_index >= 0 ? file_name.Substring(0, bz2_index) : file_name;
             bests_mbo = new List<BestsRowMbo>();
             bests_mbp = new List<BestsRowMbp>();
             trades = new List<TradeRow>();

@@ -672,7 +672,7 @@ namespace briribex.history
             return s == Side.Sell ? Side.Buy : Side.Sell;
         }
 
-        internal static Side opposide_side(AggressorSide agg)
+        internal static Side opposite_side(AggressorSide agg)
         {
             if (agg == AggressorSide.Buy) return Side.Sell;
             else if (agg == AggressorSide.Sell) return Side.Buy;

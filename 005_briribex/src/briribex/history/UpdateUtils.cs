@@ -47,12 +47,12 @@ namespace briribex.history
                         // The lookback depends on bar size: 7 days for minute bars, 17 for hourly
                         // and 35 for daily.
                         var _past_7 = DateTime.UtcNow.AddDays(-7);
-                        var _past_15 = DateTime.UtcNow.AddDays(-17);
-                        var _past_30 = DateTime.UtcNow.AddDays(-35);
+                        var _past_17 = DateTime.UtcNow.AddDays(-17);
+                        var _past_35 = DateTime.UtcNow.AddDays(-35);
 
                         var _from_timestamp = _past_7;
-                        if (b_unit == BarType.Hour) _from_timestamp = _past_15;
-                        if (b_unit == BarType.Day) _from_timestamp = _past_30;
+                        if (b_unit == BarType.Hour) _from_timestamp = _past_17;
+                        if (b_unit == BarType.Day) _from_timestamp = _past_35;
 
                         var _from = new DateTimeOffset(_from_timestamp).ToUnixTimeMilliseconds();
                         var _to = new DateTimeOffset(DateTime.UtcNow).ToUnixTimeMilliseconds();
