@@ -12,7 +12,7 @@ namespace briribex.utils
         public static string GetUniquePathWithDate(string path_root, string ext)
         {
             return FilePathHelper.GetUniquePath(
-                string.Format("{0}_{1:MM - dd - yyyy_hh - mm}", (object)path_root, (object)DateTime.Now),
+                string.Format("{0}_{1:MM - dd - yyyy_hh - mm}", path_root, DateTime.Now),
                 ext);
         }
 
@@ -22,7 +22,7 @@ namespace briribex.utils
             int num = 1;
             while (File.Exists(path2))
             {
-                path2 = string.Format("{0}({1}).{2}", (object)path_root, (object)num++, (object)ext);
+                path2 = string.Format("{0}({1}).{2}", path_root, num++, ext);
                 // Only (1) to (10) get checked; when (10) also exists, num reaches 12 and this
                 // throws.
                 if (num == 12)

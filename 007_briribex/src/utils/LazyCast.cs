@@ -18,7 +18,7 @@ namespace briribex.utils
         /// The cast runs on first read, so a bad cast throws then, not here; copies share one Lazy,
         /// so it runs once.
         /// </summary>
-        public LazyCast(object obj) => this._lazy = new Lazy<T>((Func<T>)(() => (T)obj));
+        public LazyCast(object obj) => this._lazy = new Lazy<T>(() => (T)obj);
 
         public T value => this._lazy.Value;
 
@@ -33,7 +33,7 @@ namespace briribex.utils
         /// Casts through object, so only boxing, unboxing and reference conversions apply, never
         /// user-defined ones.
         /// </summary>
-        public LazyCast(TSource obj) => this._lazy = new Lazy<T>((Func<T>)(() => (T)(object)obj));
+        public LazyCast(TSource obj) => this._lazy = new Lazy<T>(() => (T)(object)obj);
 
         public T value => this._lazy.Value;
 
