@@ -57,8 +57,7 @@ namespace briribex.fix
             string text = get_between(fixstring, field.ToString() + "=", "\x0001");
             if (!string.IsNullOrEmpty(text))
             {
-                var result = text.parse_timestamp();
-                return result;
+                return text.parse_timestamp();
             }
             return null;
         }

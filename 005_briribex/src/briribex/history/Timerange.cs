@@ -26,8 +26,7 @@ namespace briribex.history
 
         public long period_ns()
         {
-            var period = unchecked((long)(_from_ref_ns(t2) - _from_ref_ns(t1)));
-            return period;
+            return unchecked((long)(_from_ref_ns(t2) - _from_ref_ns(t1)));
         }
 
         public bool illformed()

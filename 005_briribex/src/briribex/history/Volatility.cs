@@ -91,15 +91,13 @@ namespace briribex.history
         public static IEnumerable<QuotePoint> load_quotes( string sec_def, string folder )
         {
             var filename = Configuration.get<briribex.config.System>().data_path + folder + "/" + sec_def + "_quotes.csv";
-            var quote_list = FileUtils.load_quote_list( filename );
-            return quote_list;
+            return FileUtils.load_quote_list( filename );
         }
 
         public static IEnumerable<TradePoint> load_trades( string sec_def, string folder )
         {
             var filename = Configuration.get<briribex.config.System>().data_path + folder + "/" + sec_def + "_trades.csv";
-            var trade_list = FileUtils.load_trade_list( filename );
-            return trade_list;
+            return FileUtils.load_trade_list( filename );
         }
 
         /// <summary>
@@ -271,8 +269,7 @@ namespace briribex.history
             // Only Hours and Minutes are used, so whole days in the difference are dropped.
             var minutes_diff = time_diff.Minutes;
             var hour_min = time_diff.Hours * 60 + minutes_diff;
-            var bin_num = hour_min / one_bin_length;
-            return bin_num;
+            return hour_min / one_bin_length;
         }
 
         public static double[] ticks_2_array( IEnumerable<VariancePoint> rv_list, int one_bin_length, DateTime day_start_time )
