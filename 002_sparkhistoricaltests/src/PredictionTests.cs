@@ -80,8 +80,8 @@ namespace spark_historical_tests
                 .run_over_mbp_payup();
 
             var counts = results_list.Count;
-            var buys_cout = results_list.Where(x => x.side == Side.Buy).ToList().Count;
-            var sells_cout = results_list.Where(x => x.side == Side.Sell).ToList().Count;
+            var buys_count = results_list.Where(x => x.side == Side.Buy).ToList().Count;
+            var sells_count = results_list.Where(x => x.side == Side.Sell).ToList().Count;
 
             var buy_correct = results_list.Where(v => v.correct).Where(x => x.side == Side.Buy).ToList();
             var sell_correct = results_list.Where(v => v.correct).Where(x => x.side == Side.Sell).ToList();
@@ -91,8 +91,8 @@ namespace spark_historical_tests
 
             // Accuracy is a percentage, for example 30 correct out of 40 buys gives 75. With no
             // buys, double division gives NaN rather than throwing.
-            var acc_buys = (double) c_b / (double) buys_cout * 100;
-            var acc_sells = (double) c_s / (double) sells_cout * 100;
+            var acc_buys = (double) c_b / (double) buys_count * 100;
+            var acc_sells = (double) c_s / (double) sells_count * 100;
 
             var histData = new List<Histogram>();
             histData.Add(new Histogram {x = buy_correct.Select(v => v.time_to_end_mls), name = "Buys time accuracy"});
@@ -103,8 +103,8 @@ namespace spark_historical_tests
             });
             var chart = Chart.Plot(histData);
             chart.WithTitle($"Times in ms to end of level. Lost%: {threshold}. " +
-                            $"[Total,correct,%] for buys: [{buys_cout},{c_b},{acc_buys}, " +
-                            $"for sells: [{sells_cout},{c_s},{acc_sells}].");
+                            $"[Total,correct,%] for buys: [{buys_count},{c_b},{acc_buys}, " +
+                            $"for sells: [{sells_count},{c_s},{acc_sells}].");
 
             chart.Show();
         }

@@ -66,8 +66,8 @@ namespace briribex.history
                             var end_time_bars_csv = check_for_bar_gaps(quarevia_symbol + "_" + b_unit, new_data, b_unit);
                             if (end_time_bars_csv.Count > 0)
                             {
-                                string file_name_begin_with_date = parse_timestamp(new_data[0]);
-                                string file_name_end_with_date = parse_timestamp(new_data[new_data.Count - 1]);
+                                string file_name_begin_with_date = format_date_stamp(new_data[0]);
+                                string file_name_end_with_date = format_date_stamp(new_data[new_data.Count - 1]);
 
                                 string _file_name = _directory_name + "/" + contract.Key + "/" + contract.Key + "_" +
                                                    quarevia_symbol + "_" + file_name_begin_with_date + "_" + file_name_end_with_date + ".csv";
@@ -122,7 +122,7 @@ namespace briribex.history
                                     ? end_time_bars_csv[end_time_bars_csv.Count - 1].TimeStamp.ToDateTimeOffset().ToUnixTimeMilliseconds()
                                     : new DateTimeOffset(current_end_date.AddDays(1), TimeSpan.Zero).ToUnixTimeMilliseconds();
 
-                                string final_time_stamp = parse_timestamp(new_file_time_stamp);
+                                string final_time_stamp = format_date_stamp(new_file_time_stamp);
 
                                 string end_date_stamp = time_stamps[3] == final_time_stamp ? time_stamps[3] : final_time_stamp;
 
