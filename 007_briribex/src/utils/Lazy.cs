@@ -11,7 +11,7 @@ namespace briribex.utils
 
         private static class _CreateDefault<T> where T : new()
         {
-            public static readonly Func<T> impl = (Func<T>)(() => new T());
+            public static readonly Func<T> impl = () => new T();
         }
     }
 }

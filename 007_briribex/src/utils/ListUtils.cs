@@ -14,13 +14,13 @@ namespace briribex.utils
             for (int index = 0; index < list.Count; ++index)
                 objArray[index] = list[index];
             objArray[list.Count] = value;
-            return (IReadOnlyList<T>)objArray;
+            return objArray;
         }
 
         /// <summary>
         /// Returns the same instance when value is already present.
         /// </summary>
-        public static IReadOnlyList<T> add_distinct<T>(IReadOnlyList<T> list, T value) => ListUtils.index_of<T>(list, value) >= 0 ? (IReadOnlyList<T>)list : ListUtils.add<T>(list, value);
+        public static IReadOnlyList<T> add_distinct<T>(IReadOnlyList<T> list, T value) => ListUtils.index_of<T>(list, value) >= 0 ? list : ListUtils.add<T>(list, value);
 
         /// <summary>
         /// Equals is called on value, so value must be non-null for reference types; returns the
@@ -30,7 +30,7 @@ namespace briribex.utils
         {
             for (int index = 0; index < list.Count; ++index)
             {
-                if (value.Equals((object)list[index]))
+                if (value.Equals(list[index]))
                     return index;
             }
             return -1;
@@ -42,7 +42,7 @@ namespace briribex.utils
         public static IReadOnlyList<T> remove<T>(IReadOnlyList<T> list, T value)
         {
             int index = ListUtils.index_of<T>(list, value);
-            return index >= 0 ? ListUtils.remove_at<T>(list, index) : (IReadOnlyList<T>)list;
+            return index >= 0 ? ListUtils.remove_at<T>(list, index) : list;
         }
 
         /// <summary>
@@ -55,7 +55,7 @@ namespace briribex.utils
                 objArray[index1] = list[index1];
             for (int index1 = index + 1; index1 < list.Count; ++index1)
                 objArray[index1 - 1] = list[index1];
-            return (IReadOnlyList<T>)objArray;
+            return objArray;
         }
 
         private static void _copy<T>(IReadOnlyList<T> source, int source_index, ref IList<T> target, int target_index, int length)

@@ -4,7 +4,7 @@ namespace briribex.utils
     {
         public static string EmptyIfNull(this string str) => str ?? "";
 
-        public static string NullIfEmpty(this string str) => str == "" ? (string)null : str;
+        public static string NullIfEmpty(this string str) => str == "" ? null : str;
 
         /// <summary>
         /// As an extension, this can be called on a null string without throwing.
