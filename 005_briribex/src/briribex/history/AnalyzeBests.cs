@@ -241,14 +241,14 @@ namespace briribex.history
 
             Log.assert(Enum.GetValues(typeof(LevelType)).Length == 5);
 
-            foreach (LevelType prew in Enum.GetValues(typeof(LevelType)))
+            foreach (LevelType prev in Enum.GetValues(typeof(LevelType)))
             {
-                if (prew == LevelType.None)
+                if (prev == LevelType.None)
                 {
                     continue;
                 }
 
-                int pos_prew = (int)prew;
+                int pos_prev = (int)prev;
 
                 foreach (LevelType curr in Enum.GetValues(typeof(LevelType)))
                 {
@@ -261,8 +261,8 @@ namespace briribex.history
 
                     if (curr_info_list != null)
                     {
-                        trans_m[pos_prew - 1, pos_curr - 1] =
-                            Probability.count_cond_prob(curr_info_list, 0, curr_info_list.Count, prew, curr);
+                        trans_m[pos_prev - 1, pos_curr - 1] =
+                            Probability.count_cond_prob(curr_info_list, 0, curr_info_list.Count, prev, curr);
                     }
                 }
             }
@@ -345,18 +345,18 @@ namespace briribex.history
             {
                 Dictionary<string, double> prev_dict = new Dictionary<string, double>();
 
-                int pos_prew = names_index[prev];
+                int pos_prev = names_index[prev];
 
                 foreach (string curr in names)
                 {
                     int pos_curr = names_index[curr];
 
-                    trans_m[pos_prew, pos_curr] =
+                    trans_m[pos_prev, pos_curr] =
                         Probability.count_multi_cond_prob(info, 0, info.Count, prev, curr, chain_length);
 
                     // Only the rounded value reaches the returned dictionary; trans_m keeps the
                     // full values but is not returned.
-                    prev_dict[curr] = Math.Round(trans_m[pos_prew, pos_curr], 2);
+                    prev_dict[curr] = Math.Round(trans_m[pos_prev, pos_curr], 2);
                 }
 
                 dict[prev] = prev_dict;
