@@ -150,13 +150,13 @@ public readonly struct SliceDistributionImmutable : briribex.api.IImmutableMessa
     get => _impl.End ?? throw new System.NullReferenceException("End");
   }
   public bool HasEnd => _impl.End != null;
-  public double VolumeTotal => (double)_impl.VolumeTotal;
-  public double VolumeMean => (double)_impl.VolumeMean;
-  public double VolumeVariance => (double)_impl.VolumeVariance;
-  public double PriceMean => (double)_impl.PriceMean;
-  public double PriceVariance => (double)_impl.PriceVariance;
-  public double ReturnMean => (double)_impl.ReturnMean;
-  public double ReturnVariance => (double)_impl.ReturnVariance;
+  public double VolumeTotal => _impl.VolumeTotal;
+  public double VolumeMean => _impl.VolumeMean;
+  public double VolumeVariance => _impl.VolumeVariance;
+  public double PriceMean => _impl.PriceMean;
+  public double PriceVariance => _impl.PriceVariance;
+  public double ReturnMean => _impl.ReturnMean;
+  public double ReturnVariance => _impl.ReturnVariance;
   /// <summary>
   /// Only null keeps a field. For example, with(volume_total: 0) sets VolumeTotal to 0 rather than
   /// keeping a current 1250.5. Begin and End cannot be unset through this method.
@@ -238,23 +238,23 @@ public readonly struct TradingDistributionImmutable : briribex.api.IImmutableMes
   /// <summary>Not-Equals operator.</summary>
   public static bool operator !=(TradingDistributionImmutable left, TradingDistributionImmutable right) => !(left == right);
 
-  public double VolumeTotal => (double)_impl.VolumeTotal;
-  public double VolumeMean => (double)_impl.VolumeMean;
-  public double VolumeVariance => (double)_impl.VolumeVariance;
-  public double VolumeSkewness => (double)_impl.VolumeSkewness;
-  public double PriceMean => (double)_impl.PriceMean;
-  public double PriceVariance => (double)_impl.PriceVariance;
-  public double PriceSkewness => (double)_impl.PriceSkewness;
-  public double ReturnMean => (double)_impl.ReturnMean;
-  public double ReturnVariance => (double)_impl.ReturnVariance;
-  public double ReturnSkewness => (double)_impl.ReturnSkewness;
+  public double VolumeTotal => _impl.VolumeTotal;
+  public double VolumeMean => _impl.VolumeMean;
+  public double VolumeVariance => _impl.VolumeVariance;
+  public double VolumeSkewness => _impl.VolumeSkewness;
+  public double PriceMean => _impl.PriceMean;
+  public double PriceVariance => _impl.PriceVariance;
+  public double PriceSkewness => _impl.PriceSkewness;
+  public double ReturnMean => _impl.ReturnMean;
+  public double ReturnVariance => _impl.ReturnVariance;
+  public double ReturnSkewness => _impl.ReturnSkewness;
   public Google.Protobuf.WellKnownTypes.Duration SliceDt {
     // An unset SliceDt throws; check HasSliceDt first.
     get => _impl.SliceDt ?? throw new System.NullReferenceException("SliceDt");
   }
   public bool HasSliceDt => _impl.SliceDt != null;
-  public double NormalizedDays => (double)_impl.NormalizedDays;
-  public double NumDays => (double)_impl.NumDays;
+  public double NormalizedDays => _impl.NormalizedDays;
+  public double NumDays => _impl.NumDays;
   /// <summary>
   /// This is deferred and shares elements the same way SliceVec does in SlicesImmutable.
   /// </summary>

@@ -231,7 +231,7 @@ public readonly struct QUAREVIAContractImmutable : IImmutableMessage
    */
   public uint ContractId => _impl.ContractId;
   public string ContractName => _impl.ContractName;
-  public double PriceScalar => (double)_impl.PriceScalar;
+  public double PriceScalar => _impl.PriceScalar;
 
   /**
    * With - Specialized copy constructor with modifiers to create a new implementation object

@@ -62,7 +62,7 @@ namespace briribex.api.orderman {
 
         public uint LegSize => _impl.LegSize;
 
-        public double LegPrice => (double)_impl.LegPrice;
+        public double LegPrice => _impl.LegPrice;
 
         public string LegExternalOrderId => _impl.LegExternalOrderId;
 

@@ -65,7 +65,7 @@ namespace briribex.api.orderman {
         [Pure]
         public static bool operator !=(UpdateImmutable left, UpdateImmutable right) => !(left == right);
         [Pure]
-        public double Price => (double)_impl.Price;
+        public double Price => _impl.Price;
         [Pure]
         public long Quantity => _impl.Quantity;
         [Pure]
@@ -255,7 +255,7 @@ public readonly struct SignalImmutable : IImmutableMessage {
         [Pure]
         public Signal.Types.SignalType Type => _impl.Type;
         [Pure]
-        public double AsDouble => (double)_impl.AsDouble;
+        public double AsDouble => _impl.AsDouble;
         [Pure]
         public string AsString => _impl.AsString;
         [Pure]

@@ -716,7 +716,7 @@ namespace briribex.api.orderman
 
         public bool HasNewOrder { get { return _impl.NewOrder != null; } }
 
-        public double Price { get { return (double)_impl.Price; } }
+        public double Price { get { return _impl.Price; } }
 
         public long Quantity { get { return _impl.Quantity; } }
 

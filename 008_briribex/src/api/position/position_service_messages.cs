@@ -93,7 +93,7 @@ namespace briribex.api.position {
 
     public bool HasPos => _impl.Pos != null;
 
-    public double CashValue => (double) _impl.CashValue;
+    public double CashValue => _impl.CashValue;
 
     public global::briribex.api.position.CppOverrideImmutable CppOverride {
       get {
@@ -107,13 +107,13 @@ namespace briribex.api.position {
 
     public bool HasCppOverride => _impl.CppOverride != null;
 
-    public double BidPrice => (double) _impl.BidPrice;
+    public double BidPrice => _impl.BidPrice;
 
-    public double AskPrice => (double) _impl.AskPrice;
+    public double AskPrice => _impl.AskPrice;
 
-    public double LastPrice => (double) _impl.LastPrice;
+    public double LastPrice => _impl.LastPrice;
 
-    public double SettlementPrice => (double) _impl.SettlementPrice;
+    public double SettlementPrice => _impl.SettlementPrice;
 
   /// <summary>
   /// Each argument left null keeps the current value, so with() cannot clear a field to null. Pos
@@ -194,7 +194,7 @@ namespace briribex.api.position {
 
     public string AccountName => _impl.AccountName;
 
-    public double DayPnl => (double) _impl.DayPnl;
+    public double DayPnl => _impl.DayPnl;
 
   /// <summary>
   /// Null arguments keep the current values, so with() cannot set a field to null.
@@ -278,7 +278,7 @@ namespace briribex.api.position {
 
     public long Quantity => _impl.Quantity;
 
-    public double Price => (double) _impl.Price;
+    public double Price => _impl.Price;
 
     public global::briribex.api.position.ManualFill.Types.FillType FillType => _impl.FillType;
 
