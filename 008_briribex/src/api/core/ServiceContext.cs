@@ -69,8 +69,7 @@ namespace briribex.api.core
             // qualify. First throws InvalidOperationException when T has none.
             var constructor = typeof(T).GetConstructors((System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance))
                 .First(ci => ci.GetParameters().SingleOrDefault()?.ParameterType == typeof(ClientChannel));
-            var api = (T)constructor.Invoke(new object[] { ch });
-            return api;
+            return (T)constructor.Invoke(new object[] { ch });
         }
 
         /// <summary>
