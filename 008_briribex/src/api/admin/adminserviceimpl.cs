@@ -71,12 +71,12 @@ _table = table;
         System.Collections.Generic.HashSet<int> removed = null,
         System.Collections.Generic.List<AdminData> changed = null
     ) {
-        var t0_count = (added != null) ? added.Count : 0;
-        var t1_count = (changed != null) ? changed.Count : 0;
-        var t2_count = (removed != null) ? removed.Count : 0;
-        var nativeAdded = new ApiNativeMethods.StreamUpdate[t0_count + t1_count + t2_count];
+        var n_add = (added != null) ? added.Count : 0;
+        var n_change = (changed != null) ? changed.Count : 0;
+        var n_remove = (removed != null) ? removed.Count : 0;
+        var updates = new ApiNativeMethods.StreamUpdate[n_add + n_change + n_remove];
         var nextPos = 0;
-        var pinned = new System.Collections.Generic.List<System.Runtime.InteropServices.GCHandle>(t0_count + t1_count);
+        var pinned = new System.Collections.Generic.List<System.Runtime.InteropServices.GCHandle>(n_add + n_change);
         try {
             if (added != null) {
                 foreach (var v in added) {
@@ -85,24 +85,24 @@ _table = table;
                     if (isChange) {
                         removed.Remove(key);
                     }
-                    nativeAdded[nextPos++] = pack(v, isChange, pinned);
+                    updates[nextPos++] = pack(v, isChange, pinned);
                 }
             }
             if (changed != null) {
                 foreach (var v in changed) {
-                    nativeAdded[nextPos++] = pack(v, true, pinned);
+                    updates[nextPos++] = pack(v, true, pinned);
                 }
             }
             if (removed != null) {
                 foreach (var v in removed) {
-                    nativeAdded[nextPos++] = new ApiNativeMethods.StreamUpdate {
+                    updates[nextPos++] = new ApiNativeMethods.StreamUpdate {
                         type = ApiNativeMethods.ChangeType.REMOVE,
                         key = v,
                         buffer_len = 0,
                     };
                 }
             }
-            ApiNativeMethods.api_server_update_table(_table, nativeAdded, nextPos);
+            ApiNativeMethods.api_server_update_table(_table, updates, nextPos);
         } finally {
             foreach (var u in pinned) {
                 u.Free();
@@ -163,12 +163,12 @@ _keys = new Dictionary<string, int>();
         System.Collections.Generic.HashSet<string> removed = null,
         System.Collections.Generic.List<MDEntitlementReportUnit> changed = null
     ) {
-        var t0_count = (added != null) ? added.Count : 0;
-        var t1_count = (changed != null) ? changed.Count : 0;
-        var t2_count = (removed != null) ? removed.Count : 0;
-        var nativeAdded = new ApiNativeMethods.StreamUpdate[t0_count + t1_count + t2_count];
+        var n_add = (added != null) ? added.Count : 0;
+        var n_change = (changed != null) ? changed.Count : 0;
+        var n_remove = (removed != null) ? removed.Count : 0;
+        var updates = new ApiNativeMethods.StreamUpdate[n_add + n_change + n_remove];
         var nextPos = 0;
-        var pinned = new System.Collections.Generic.List<System.Runtime.InteropServices.GCHandle>(t0_count + t1_count);
+        var pinned = new System.Collections.Generic.List<System.Runtime.InteropServices.GCHandle>(n_add + n_change);
         try {
             if (added != null) {
                 foreach (var v in added) {
@@ -177,24 +177,24 @@ _keys = new Dictionary<string, int>();
                     if (isChange) {
                         removed.Remove(key);
                     }
-                    nativeAdded[nextPos++] = pack(v, isChange, pinned);
+                    updates[nextPos++] = pack(v, isChange, pinned);
                 }
             }
             if (changed != null) {
                 foreach (var v in changed) {
-                    nativeAdded[nextPos++] = pack(v, true, pinned);
+                    updates[nextPos++] = pack(v, true, pinned);
                 }
             }
             if (removed != null) {
                 foreach (var v in removed) {
-                    nativeAdded[nextPos++] = new ApiNativeMethods.StreamUpdate {
+                    updates[nextPos++] = new ApiNativeMethods.StreamUpdate {
                         type = ApiNativeMethods.ChangeType.REMOVE,
                         key = hash_key(v),
                         buffer_len = 0,
                     };
                 }
             }
-            ApiNativeMethods.api_server_update_table(_table, nativeAdded, nextPos);
+            ApiNativeMethods.api_server_update_table(_table, updates, nextPos);
         } finally {
             foreach (var u in pinned) {
                 u.Free();
@@ -255,12 +255,12 @@ _keys = new Dictionary<string, int>();
         System.Collections.Generic.HashSet<string> removed = null,
         System.Collections.Generic.List<UserSymbolMDPermissionUnit> changed = null
     ) {
-        var t0_count = (added != null) ? added.Count : 0;
-        var t1_count = (changed != null) ? changed.Count : 0;
-        var t2_count = (removed != null) ? removed.Count : 0;
-        var nativeAdded = new ApiNativeMethods.StreamUpdate[t0_count + t1_count + t2_count];
+        var n_add = (added != null) ? added.Count : 0;
+        var n_change = (changed != null) ? changed.Count : 0;
+        var n_remove = (removed != null) ? removed.Count : 0;
+        var updates = new ApiNativeMethods.StreamUpdate[n_add + n_change + n_remove];
         var nextPos = 0;
-        var pinned = new System.Collections.Generic.List<System.Runtime.InteropServices.GCHandle>(t0_count + t1_count);
+        var pinned = new System.Collections.Generic.List<System.Runtime.InteropServices.GCHandle>(n_add + n_change);
         try {
             if (added != null) {
                 foreach (var v in added) {
@@ -269,24 +269,24 @@ _keys = new Dictionary<string, int>();
                     if (isChange) {
                         removed.Remove(key);
                     }
-                    nativeAdded[nextPos++] = pack(v, isChange, pinned);
+                    updates[nextPos++] = pack(v, isChange, pinned);
                 }
             }
             if (changed != null) {
                 foreach (var v in changed) {
-                    nativeAdded[nextPos++] = pack(v, true, pinned);
+                    updates[nextPos++] = pack(v, true, pinned);
                 }
             }
             if (removed != null) {
                 foreach (var v in removed) {
-                    nativeAdded[nextPos++] = new ApiNativeMethods.StreamUpdate {
+                    updates[nextPos++] = new ApiNativeMethods.StreamUpdate {
                         type = ApiNativeMethods.ChangeType.REMOVE,
                         key = hash_key(v),
                         buffer_len = 0,
                     };
                 }
             }
-            ApiNativeMethods.api_server_update_table(_table, nativeAdded, nextPos);
+            ApiNativeMethods.api_server_update_table(_table, updates, nextPos);
         } finally {
             foreach (var u in pinned) {
                 u.Free();

@@ -101,7 +101,7 @@ namespace briribex.api.core
             IObservable<RawUpdate<TOut>> observable = Observable.Create<RawUpdate<TOut>>(async observer =>
             {
                 IntPtr temp_subscription = IntPtr.Zero;
-                var keep_alive_tcs = new CancellationTokenSource();
+                var keep_alive_cts = new CancellationTokenSource();
 
                 void unsubscribe_temp()
                 {
@@ -115,7 +115,7 @@ namespace briribex.api.core
                 // the renewal are not inspected here.
                 async void keep_alive()
                 {
-                    while (!keep_alive_tcs.IsCancellationRequested)
+                    while (!keep_alive_cts.IsCancellationRequested)
                     {
                         await Task.Delay(60000);
                         await check_stream_access(method_id, qualifier);
@@ -179,7 +179,7 @@ namespace briribex.api.core
                 // subscription is idempotent through the wrapper.
                 return Disposable.Create(() =>
                 {
-                    keep_alive_tcs.Cancel();
+                    keep_alive_cts.Cancel();
                     disp.Dispose();
                 });
             });
