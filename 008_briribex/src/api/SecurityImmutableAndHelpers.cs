@@ -889,17 +889,17 @@ namespace briribex.api
                 if (x.security_type() == SecurityType.Future)
                 {
                     // Expiry is packed as YYYYMMDD. Example: 2024, 12, 20 gives 20241220.
-                    x_expiry = ((uint)x.Future.ExpirationYear * 10000) + ((uint)x.Future.ExpirationMonth * 100) +
-                               (uint)x.Future.ExpirationDay;
-                    y_expiry = ((uint)y.Future.ExpirationYear * 10000) + ((uint)y.Future.ExpirationMonth * 100) +
-                               (uint)y.Future.ExpirationDay;
+                    x_expiry = (x.Future.ExpirationYear * 10000) + (x.Future.ExpirationMonth * 100) +
+                               x.Future.ExpirationDay;
+                    y_expiry = (y.Future.ExpirationYear * 10000) + (y.Future.ExpirationMonth * 100) +
+                               y.Future.ExpirationDay;
                 }
                 else if (x.security_type() == SecurityType.Option)
                 {
-                    x_expiry = ((uint)x.Option.ExpirationYear * 10000) + ((uint)x.Option.ExpirationMonth * 100) +
-                               (uint)x.Option.ExpirationDay;
-                    y_expiry = ((uint)y.Option.ExpirationYear * 10000) + ((uint)y.Option.ExpirationMonth * 100) +
-                               (uint)y.Option.ExpirationDay;
+                    x_expiry = (x.Option.ExpirationYear * 10000) + (x.Option.ExpirationMonth * 100) +
+                               x.Option.ExpirationDay;
+                    y_expiry = (y.Option.ExpirationYear * 10000) + (y.Option.ExpirationMonth * 100) +
+                               y.Option.ExpirationDay;
                 }
 
                 // The uint subtraction wraps, but the int cast restores the correct sign for any

@@ -26,7 +26,7 @@ namespace briribex.api.gateway
 
         public void WriteTo(global::Google.Protobuf.CodedOutputStream output)
         {
-            _impl.WriteTo((global::Google.Protobuf.CodedOutputStream) output);
+            _impl.WriteTo(output);
         }
 
         /// <summary>
@@ -168,7 +168,7 @@ namespace briribex.api.gateway
 
         public void WriteTo(global::Google.Protobuf.CodedOutputStream output)
         {
-            _impl.WriteTo((global::Google.Protobuf.CodedOutputStream) output);
+            _impl.WriteTo(output);
         }
 
         public SubscriptionUpdateImmutable(global::briribex.api.gateway.SubscriptionUpdate src)
@@ -286,7 +286,7 @@ namespace briribex.api.gateway
 
         public void WriteTo(global::Google.Protobuf.CodedOutputStream output)
         {
-            _impl.WriteTo((global::Google.Protobuf.CodedOutputStream) output);
+            _impl.WriteTo(output);
         }
 
         public GatewayRequestImmutable(global::briribex.api.gateway.GatewayRequest src)
@@ -445,7 +445,7 @@ namespace briribex.api.gateway
 
         public void WriteTo(global::Google.Protobuf.CodedOutputStream output)
         {
-            _impl.WriteTo((global::Google.Protobuf.CodedOutputStream) output);
+            _impl.WriteTo(output);
         }
 
         public GatewayResponseImmutable(global::briribex.api.gateway.GatewayResponse src)

@@ -76,7 +76,7 @@ namespace briribex.api.orderman {
             msg.LegSecurityId = leg_security_id ?? _impl.LegSecurityId;
             msg.LegSide = leg_side ?? _impl.LegSide;
             msg.LegSize = leg_size ?? _impl.LegSize;
-            msg.LegPrice = (double?)leg_price ?? _impl.LegPrice;
+            msg.LegPrice = leg_price ?? _impl.LegPrice;
             msg.LegExternalOrderId = leg_external_order_id ?? _impl.LegExternalOrderId;
             return new LegDefinitionImmutable(msg, clone: false);
         }

@@ -236,7 +236,7 @@ namespace briribex.api.position {
 						? ApiNativeMethods.ChangeType.ADD_OR_CHANGE
 						: ApiNativeMethods.ChangeType.ADD,
 					key = manual_fills_key(item),
-					buffer_len = (int)serialized.Length,
+					buffer_len = serialized.Length,
 					buffer = buffer_handle.AddrOfPinnedObject()
 				};
 			}
@@ -319,7 +319,7 @@ namespace briribex.api.position {
 						? ApiNativeMethods.ChangeType.ADD_OR_CHANGE
 						: ApiNativeMethods.ChangeType.ADD,
 					key = position_data_key(item),
-					buffer_len = (int)serialized.Length,
+					buffer_len = serialized.Length,
 					buffer = buffer_handle.AddrOfPinnedObject()
 				};
 			}
@@ -388,7 +388,7 @@ namespace briribex.api.position {
 						? ApiNativeMethods.ChangeType.ADD_OR_CHANGE
 						: ApiNativeMethods.ChangeType.ADD,
 					key = pnl_data_key(item),
-					buffer_len = (int)serialized.Length,
+					buffer_len = serialized.Length,
 					buffer = buffer_handle.AddrOfPinnedObject()
 				};
 			}
@@ -457,7 +457,7 @@ namespace briribex.api.position {
 						? ApiNativeMethods.ChangeType.ADD_OR_CHANGE
 						: ApiNativeMethods.ChangeType.ADD,
 					key = (int)pnl_account_data_key(item),
-					buffer_len = (int)serialized.Length,
+					buffer_len = serialized.Length,
 					buffer = buffer_handle.AddrOfPinnedObject()
 				};
 			}
