@@ -18,11 +18,11 @@ namespace briribex.co2
 
         public int CalculateSize()
         {
-            return ((RdcmConversionParams)_impl).CalculateSize();
+            return _impl.CalculateSize();
         }
         public void WriteTo(Google.Protobuf.CodedOutputStream output)
         {
-            ((RdcmConversionParams)_impl).WriteTo(output);
+            _impl.WriteTo(output);
         }
 
         /// <summary>
@@ -53,7 +53,7 @@ namespace briribex.co2
         /// </summary>
         public RdcmConversionParams CloneToMutable()
         {
-            return ((RdcmConversionParams)_impl).Clone();
+            return _impl.Clone();
         }
 
         /// <summary>
@@ -80,7 +80,7 @@ namespace briribex.co2
         }
         public bool Equals(RdcmConversionParamsImmutable other)
         {
-            return ((RdcmConversionParams)_impl).Equals(other._impl);
+            return _impl.Equals(other._impl);
         }
         /// <summary>
         /// A null argument is never equal, even though this value exists.
@@ -91,7 +91,7 @@ namespace briribex.co2
             {
                 return false;
             }
-            return ((RdcmConversionParams)_impl).Equals(other.Value._impl);
+            return _impl.Equals(other.Value._impl);
         }
         /// <summary>
         /// This matches Equals because both depend on the wrapped message. A wrapper made by the
@@ -99,11 +99,11 @@ namespace briribex.co2
         /// </summary>
         public override int GetHashCode()
         {
-            return ((RdcmConversionParams)_impl).GetHashCode();
+            return _impl.GetHashCode();
         }
         public override string ToString()
         {
-            return ((RdcmConversionParams)_impl).ToString();
+            return _impl.ToString();
         }
         /// <summary>
         /// This goes through object.Equals, which boxes both sides and ends in Equals(object). The
@@ -174,11 +174,11 @@ namespace briribex.co2
 
         public int CalculateSize()
         {
-            return ((CoconutReplayHeader)_impl).CalculateSize();
+            return _impl.CalculateSize();
         }
         public void WriteTo(Google.Protobuf.CodedOutputStream output)
         {
-            ((CoconutReplayHeader)_impl).WriteTo(output);
+            _impl.WriteTo(output);
         }
 
         public CoconutReplayHeaderImmutable(CoconutReplayHeader src)
@@ -200,7 +200,7 @@ namespace briribex.co2
         }
         public CoconutReplayHeader CloneToMutable()
         {
-            return ((CoconutReplayHeader)_impl).Clone();
+            return _impl.Clone();
         }
 
         public static implicit operator CoconutReplayHeaderImmutable?(CoconutReplayHeader other)
@@ -218,7 +218,7 @@ namespace briribex.co2
         }
         public bool Equals(CoconutReplayHeaderImmutable other)
         {
-            return ((CoconutReplayHeader)_impl).Equals(other._impl);
+            return _impl.Equals(other._impl);
         }
         public bool Equals(CoconutReplayHeaderImmutable? other)
         {
@@ -226,15 +226,15 @@ namespace briribex.co2
             {
                 return false;
             }
-            return ((CoconutReplayHeader)_impl).Equals(other.Value._impl);
+            return _impl.Equals(other.Value._impl);
         }
         public override int GetHashCode()
         {
-            return ((CoconutReplayHeader)_impl).GetHashCode();
+            return _impl.GetHashCode();
         }
         public override string ToString()
         {
-            return ((CoconutReplayHeader)_impl).ToString();
+            return _impl.ToString();
         }
         public static bool operator ==(CoconutReplayHeaderImmutable left, CoconutReplayHeaderImmutable right)
         {
@@ -296,11 +296,11 @@ namespace briribex.co2
 
         public int CalculateSize()
         {
-            return ((IncrementalPacketCacheRecord)_impl).CalculateSize();
+            return _impl.CalculateSize();
         }
         public void WriteTo(Google.Protobuf.CodedOutputStream output)
         {
-            ((IncrementalPacketCacheRecord)_impl).WriteTo(output);
+            _impl.WriteTo(output);
         }
 
         public IncrementalPacketCacheRecordImmutable(IncrementalPacketCacheRecord src)
@@ -322,7 +322,7 @@ namespace briribex.co2
         }
         public IncrementalPacketCacheRecord CloneToMutable()
         {
-            return ((IncrementalPacketCacheRecord)_impl).Clone();
+            return _impl.Clone();
         }
 
         public static implicit operator IncrementalPacketCacheRecordImmutable?(IncrementalPacketCacheRecord other)
@@ -340,7 +340,7 @@ namespace briribex.co2
         }
         public bool Equals(IncrementalPacketCacheRecordImmutable other)
         {
-            return ((IncrementalPacketCacheRecord)_impl).Equals(other._impl);
+            return _impl.Equals(other._impl);
         }
         public bool Equals(IncrementalPacketCacheRecordImmutable? other)
         {
@@ -348,15 +348,15 @@ namespace briribex.co2
             {
                 return false;
             }
-            return ((IncrementalPacketCacheRecord)_impl).Equals(other.Value._impl);
+            return _impl.Equals(other.Value._impl);
         }
         public override int GetHashCode()
         {
-            return ((IncrementalPacketCacheRecord)_impl).GetHashCode();
+            return _impl.GetHashCode();
         }
         public override string ToString()
         {
-            return ((IncrementalPacketCacheRecord)_impl).ToString();
+            return _impl.ToString();
         }
         public static bool operator ==(IncrementalPacketCacheRecordImmutable left, IncrementalPacketCacheRecordImmutable right)
         {
@@ -409,11 +409,11 @@ namespace briribex.co2
 
         public int CalculateSize()
         {
-            return ((IncrementalSecurityUpdate)_impl).CalculateSize();
+            return _impl.CalculateSize();
         }
         public void WriteTo(Google.Protobuf.CodedOutputStream output)
         {
-            ((IncrementalSecurityUpdate)_impl).WriteTo(output);
+            _impl.WriteTo(output);
         }
 
         public IncrementalSecurityUpdateImmutable(IncrementalSecurityUpdate src)
@@ -435,7 +435,7 @@ namespace briribex.co2
         }
         public IncrementalSecurityUpdate CloneToMutable()
         {
-            return ((IncrementalSecurityUpdate)_impl).Clone();
+            return _impl.Clone();
         }
 
         public static implicit operator IncrementalSecurityUpdateImmutable?(IncrementalSecurityUpdate other)
@@ -453,7 +453,7 @@ namespace briribex.co2
         }
         public bool Equals(IncrementalSecurityUpdateImmutable other)
         {
-            return ((IncrementalSecurityUpdate)_impl).Equals(other._impl);
+            return _impl.Equals(other._impl);
         }
         public bool Equals(IncrementalSecurityUpdateImmutable? other)
         {
@@ -461,15 +461,15 @@ namespace briribex.co2
             {
                 return false;
             }
-            return ((IncrementalSecurityUpdate)_impl).Equals(other.Value._impl);
+            return _impl.Equals(other.Value._impl);
         }
         public override int GetHashCode()
         {
-            return ((IncrementalSecurityUpdate)_impl).GetHashCode();
+            return _impl.GetHashCode();
         }
         public override string ToString()
         {
-            return ((IncrementalSecurityUpdate)_impl).ToString();
+            return _impl.ToString();
         }
         public static bool operator ==(IncrementalSecurityUpdateImmutable left, IncrementalSecurityUpdateImmutable right)
         {

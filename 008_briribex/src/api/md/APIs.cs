@@ -54,7 +54,7 @@ namespace briribex.api.md {
     /// Returns a fresh deep copy each call, so editing the result never affects this wrapper or
     /// other copies.
     /// </summary>
-    public global::briribex.api.md.OHLCSRequest CloneToMutable() { return ((global::briribex.api.md.OHLCSRequest) _impl).Clone(); }
+    public global::briribex.api.md.OHLCSRequest CloneToMutable() { return _impl.Clone(); }
     /// <summary>
     /// Wraps without cloning, so the wrapper shares the passed message and any later change to it
     /// shows through. A null message converts to a null nullable wrapper instead of throwing.
@@ -85,7 +85,7 @@ namespace briribex.api.md {
     public static bool operator ==(global::briribex.api.md.OHLCSRequestImmutable left, global::briribex.api.md.OHLCSRequestImmutable right) { return object.Equals(left, right); }
     public static bool operator !=(global::briribex.api.md.OHLCSRequestImmutable left, global::briribex.api.md.OHLCSRequestImmutable right) { return !(left == right); }
     
-    public uint SecurityKey { get { return ((global::briribex.api.md.OHLCSRequest)_impl).SecurityKey; } }
+    public uint SecurityKey { get { return _impl.SecurityKey; } }
   
     /// <summary>
     /// Builds a new message. A null or omitted argument keeps the current value, so a field cannot
@@ -94,7 +94,7 @@ namespace briribex.api.md {
     /// </summary>
     public OHLCSRequestImmutable with(uint? security_key = default) {
       var msg = new global::briribex.api.md.OHLCSRequest();
-      msg.SecurityKey = security_key ?? ((global::briribex.api.md.OHLCSRequest)_impl).SecurityKey;
+      msg.SecurityKey = security_key ?? _impl.SecurityKey;
       return new global::briribex.api.md.OHLCSRequestImmutable(msg, false);
     }
   }
@@ -116,7 +116,7 @@ namespace briribex.api.md {
 
     public OHLCSImmutable(global::briribex.api.md.OHLCS src) { if (src is null) throw new System.NullReferenceException("OHLCS"); _impl = src.Clone(); }
     private OHLCSImmutable(global::briribex.api.md.OHLCS src, bool clone) { if (src is null) throw new System.NullReferenceException("OHLCS"); _impl = clone ? src.Clone() : src; }
-    public global::briribex.api.md.OHLCS CloneToMutable() { return ((global::briribex.api.md.OHLCS) _impl).Clone(); }
+    public global::briribex.api.md.OHLCS CloneToMutable() { return _impl.Clone(); }
     /// <summary>
     /// Also used by the Ohlcs accessor of the response wrapper, which therefore returns a wrapper
     /// sharing the response's nested message.
@@ -130,15 +130,15 @@ namespace briribex.api.md {
     public static bool operator ==(global::briribex.api.md.OHLCSImmutable left, global::briribex.api.md.OHLCSImmutable right) { return object.Equals(left, right); }
     public static bool operator !=(global::briribex.api.md.OHLCSImmutable left, global::briribex.api.md.OHLCSImmutable right) { return !(left == right); }
     
-    public double OpenPrice { get { return ((global::briribex.api.md.OHLCS)_impl).OpenPrice; } }
+    public double OpenPrice { get { return _impl.OpenPrice; } }
     
-    public double HighPrice { get { return ((global::briribex.api.md.OHLCS)_impl).HighPrice; } }
+    public double HighPrice { get { return _impl.HighPrice; } }
     
-    public double LowPrice { get { return ((global::briribex.api.md.OHLCS)_impl).LowPrice; } }
+    public double LowPrice { get { return _impl.LowPrice; } }
     
-    public double ClosePrice { get { return ((global::briribex.api.md.OHLCS)_impl).ClosePrice; } }
+    public double ClosePrice { get { return _impl.ClosePrice; } }
     
-    public double SettlementPrice { get { return ((global::briribex.api.md.OHLCS)_impl).SettlementPrice; } }
+    public double SettlementPrice { get { return _impl.SettlementPrice; } }
   
     /// <summary>
     /// Each price is taken from its argument when given, otherwise from this message. For example,
@@ -146,11 +146,11 @@ namespace briribex.api.md {
     /// </summary>
     public OHLCSImmutable with(double? open_price = default, double? high_price = default, double? low_price = default, double? close_price = default, double? settlement_price = default) {
       var msg = new global::briribex.api.md.OHLCS();
-      msg.OpenPrice = open_price ?? ((global::briribex.api.md.OHLCS)_impl).OpenPrice;
-      msg.HighPrice = high_price ?? ((global::briribex.api.md.OHLCS)_impl).HighPrice;
-      msg.LowPrice = low_price ?? ((global::briribex.api.md.OHLCS)_impl).LowPrice;
-      msg.ClosePrice = close_price ?? ((global::briribex.api.md.OHLCS)_impl).ClosePrice;
-      msg.SettlementPrice = settlement_price ?? ((global::briribex.api.md.OHLCS)_impl).SettlementPrice;
+      msg.OpenPrice = open_price ?? _impl.OpenPrice;
+      msg.HighPrice = high_price ?? _impl.HighPrice;
+      msg.LowPrice = low_price ?? _impl.LowPrice;
+      msg.ClosePrice = close_price ?? _impl.ClosePrice;
+      msg.SettlementPrice = settlement_price ?? _impl.SettlementPrice;
       return new global::briribex.api.md.OHLCSImmutable(msg, false);
     }
   }
@@ -172,7 +172,7 @@ namespace briribex.api.md {
 
     public OHLCSResponseImmutable(global::briribex.api.md.OHLCSResponse src) { if (src is null) throw new System.NullReferenceException("OHLCSResponse"); _impl = src.Clone(); }
     private OHLCSResponseImmutable(global::briribex.api.md.OHLCSResponse src, bool clone) { if (src is null) throw new System.NullReferenceException("OHLCSResponse"); _impl = clone ? src.Clone() : src; }
-    public global::briribex.api.md.OHLCSResponse CloneToMutable() { return ((global::briribex.api.md.OHLCSResponse) _impl).Clone(); }
+    public global::briribex.api.md.OHLCSResponse CloneToMutable() { return _impl.Clone(); }
     public static implicit operator OHLCSResponseImmutable?(global::briribex.api.md.OHLCSResponse other) { if (other is null) return null; return new global::briribex.api.md.OHLCSResponseImmutable(other, false); }
     public override bool Equals(object other) { return other is global::briribex.api.md.OHLCSResponseImmutable x && Equals(x); }
     public bool Equals(global::briribex.api.md.OHLCSResponseImmutable other) { return _impl.Equals(other._impl); }
@@ -182,21 +182,21 @@ namespace briribex.api.md {
     public static bool operator ==(global::briribex.api.md.OHLCSResponseImmutable left, global::briribex.api.md.OHLCSResponseImmutable right) { return object.Equals(left, right); }
     public static bool operator !=(global::briribex.api.md.OHLCSResponseImmutable left, global::briribex.api.md.OHLCSResponseImmutable right) { return !(left == right); }
     
-    public bool Success { get { return ((global::briribex.api.md.OHLCSResponse)_impl).Success; } }
+    public bool Success { get { return _impl.Success; } }
     
     /// <summary>
     /// Throws when the response carries no OHLCS message, so callers check HasOhlcs first. The
     /// returned wrapper shares the nested message instead of copying it.
     /// </summary>
-    public global::briribex.api.md.OHLCSImmutable Ohlcs { get { if (((global::briribex.api.md.OHLCSResponse)_impl).Ohlcs is null) throw new System.NullReferenceException("Ohlcs"); return (global::briribex.api.md.OHLCSImmutable)((global::briribex.api.md.OHLCSResponse)_impl).Ohlcs; } }
+    public global::briribex.api.md.OHLCSImmutable Ohlcs { get { if (_impl.Ohlcs is null) throw new System.NullReferenceException("Ohlcs"); return (global::briribex.api.md.OHLCSImmutable)_impl.Ohlcs; } }
     
     /// <summary>
     /// An absent nested message reads as false here. Open, high, low, close and settlement values
     /// are only reachable when this is true.
     /// </summary>
-    public bool HasOhlcs { get { return ((global::briribex.api.md.OHLCSResponse)_impl).Ohlcs != null; } }
+    public bool HasOhlcs { get { return _impl.Ohlcs != null; } }
     
-    public string ErrorMessage { get { return ((global::briribex.api.md.OHLCSResponse)_impl).ErrorMessage; } }
+    public string ErrorMessage { get { return _impl.ErrorMessage; } }
   
     /// <summary>
     /// The ohlcs argument is a mutable message, not a wrapper. It is stored by reference, so later
@@ -204,12 +204,12 @@ namespace briribex.api.md {
     /// </summary>
     public OHLCSResponseImmutable with(bool? success = default, global::briribex.api.md.OHLCS ohlcs = default, string error_message = default) {
       var msg = new global::briribex.api.md.OHLCSResponse();
-      msg.Success = success ?? ((global::briribex.api.md.OHLCSResponse)_impl).Success;
+      msg.Success = success ?? _impl.Success;
       // When no ohlcs is given, the new response points at the same nested instance as this one.
       // Null cannot clear the field here, because null means keep.
-      msg.Ohlcs = ohlcs ?? ((global::briribex.api.md.OHLCSResponse)_impl).Ohlcs;
+      msg.Ohlcs = ohlcs ?? _impl.Ohlcs;
       // Strings follow the same rule: null keeps the current text and an empty string replaces it.
-      msg.ErrorMessage = error_message ?? ((global::briribex.api.md.OHLCSResponse)_impl).ErrorMessage;
+      msg.ErrorMessage = error_message ?? _impl.ErrorMessage;
       return new global::briribex.api.md.OHLCSResponseImmutable(msg, false);
     }
   }
@@ -231,7 +231,7 @@ namespace briribex.api.md {
 
     public TradingDayImmutable(global::briribex.api.md.TradingDay src) { if (src is null) throw new System.NullReferenceException("TradingDay"); _impl = src.Clone(); }
     private TradingDayImmutable(global::briribex.api.md.TradingDay src, bool clone) { if (src is null) throw new System.NullReferenceException("TradingDay"); _impl = clone ? src.Clone() : src; }
-    public global::briribex.api.md.TradingDay CloneToMutable() { return ((global::briribex.api.md.TradingDay) _impl).Clone(); }
+    public global::briribex.api.md.TradingDay CloneToMutable() { return _impl.Clone(); }
     public static implicit operator TradingDayImmutable?(global::briribex.api.md.TradingDay other) { if (other is null) return null; return new global::briribex.api.md.TradingDayImmutable(other, false); }
     public override bool Equals(object other) { return other is global::briribex.api.md.TradingDayImmutable x && Equals(x); }
     public bool Equals(global::briribex.api.md.TradingDayImmutable other) { return _impl.Equals(other._impl); }
@@ -241,17 +241,17 @@ namespace briribex.api.md {
     public static bool operator ==(global::briribex.api.md.TradingDayImmutable left, global::briribex.api.md.TradingDayImmutable right) { return object.Equals(left, right); }
     public static bool operator !=(global::briribex.api.md.TradingDayImmutable left, global::briribex.api.md.TradingDayImmutable right) { return !(left == right); }
     
-    public ulong TradeDate { get { return ((global::briribex.api.md.TradingDay)_impl).TradeDate; } }
+    public ulong TradeDate { get { return _impl.TradeDate; } }
     
-    public ulong StartUtcTime { get { return ((global::briribex.api.md.TradingDay)_impl).StartUtcTime; } }
+    public ulong StartUtcTime { get { return _impl.StartUtcTime; } }
     
-    public ulong EndUtcTime { get { return ((global::briribex.api.md.TradingDay)_impl).EndUtcTime; } }
+    public ulong EndUtcTime { get { return _impl.EndUtcTime; } }
   
     public TradingDayImmutable with(ulong? trade_date = default, ulong? start_utc_time = default, ulong? end_utc_time = default) {
       var msg = new global::briribex.api.md.TradingDay();
-      msg.TradeDate = trade_date ?? ((global::briribex.api.md.TradingDay)_impl).TradeDate;
-      msg.StartUtcTime = start_utc_time ?? ((global::briribex.api.md.TradingDay)_impl).StartUtcTime;
-      msg.EndUtcTime = end_utc_time ?? ((global::briribex.api.md.TradingDay)_impl).EndUtcTime;
+      msg.TradeDate = trade_date ?? _impl.TradeDate;
+      msg.StartUtcTime = start_utc_time ?? _impl.StartUtcTime;
+      msg.EndUtcTime = end_utc_time ?? _impl.EndUtcTime;
       return new global::briribex.api.md.TradingDayImmutable(msg, false);
     }
   }
@@ -273,7 +273,7 @@ namespace briribex.api.md {
 
     public TradingDaysImmutable(global::briribex.api.md.TradingDays src) { if (src is null) throw new System.NullReferenceException("TradingDays"); _impl = src.Clone(); }
     private TradingDaysImmutable(global::briribex.api.md.TradingDays src, bool clone) { if (src is null) throw new System.NullReferenceException("TradingDays"); _impl = clone ? src.Clone() : src; }
-    public global::briribex.api.md.TradingDays CloneToMutable() { return ((global::briribex.api.md.TradingDays) _impl).Clone(); }
+    public global::briribex.api.md.TradingDays CloneToMutable() { return _impl.Clone(); }
     public static implicit operator TradingDaysImmutable?(global::briribex.api.md.TradingDays other) { if (other is null) return null; return new global::briribex.api.md.TradingDaysImmutable(other, false); }
     public override bool Equals(object other) { return other is global::briribex.api.md.TradingDaysImmutable x && Equals(x); }
     public bool Equals(global::briribex.api.md.TradingDaysImmutable other) { return _impl.Equals(other._impl); }
@@ -283,25 +283,25 @@ namespace briribex.api.md {
     public static bool operator ==(global::briribex.api.md.TradingDaysImmutable left, global::briribex.api.md.TradingDaysImmutable right) { return object.Equals(left, right); }
     public static bool operator !=(global::briribex.api.md.TradingDaysImmutable left, global::briribex.api.md.TradingDaysImmutable right) { return !(left == right); }
     
-    public string QuareviaInstrumentName { get { return ((global::briribex.api.md.TradingDays)_impl).QuareviaInstrumentName; } }
+    public string QuareviaInstrumentName { get { return _impl.QuareviaInstrumentName; } }
     
     /// <summary>
     /// Lazy projection over the live repeated field: it is re-evaluated on every enumeration, and
     /// each element is wrapped without copying.
     /// </summary>
-    public scg::IEnumerable<global::briribex.api.md.TradingDayImmutable> Days { get { return ((global::briribex.api.md.TradingDays)_impl).Days.Select(t => (global::briribex.api.md.TradingDayImmutable)t); } }
+    public scg::IEnumerable<global::briribex.api.md.TradingDayImmutable> Days { get { return _impl.Days.Select(t => (global::briribex.api.md.TradingDayImmutable)t); } }
     
-    public uint HistoryLimitOnLoad { get { return ((global::briribex.api.md.TradingDays)_impl).HistoryLimitOnLoad; } }
+    public uint HistoryLimitOnLoad { get { return _impl.HistoryLimitOnLoad; } }
   
     /// <summary>
     /// For days, only null keeps the current list. An empty sequence gives a message with no days.
     /// </summary>
     public TradingDaysImmutable with(string quarevia_instrument_name = default, scg::IEnumerable<global::briribex.api.md.TradingDay> days = default, uint? history_limit_on_load = default) {
-      var msg = new global::briribex.api.md.TradingDays() { QuareviaInstrumentName = quarevia_instrument_name ?? ((global::briribex.api.md.TradingDays)_impl).QuareviaInstrumentName };
+      var msg = new global::briribex.api.md.TradingDays() { QuareviaInstrumentName = quarevia_instrument_name ?? _impl.QuareviaInstrumentName };
       // AddRange adds the given TradingDay instances by reference. The new message shares them
       // with the caller, or with this wrapper when days is omitted.
-      msg.Days.AddRange(days ?? ((global::briribex.api.md.TradingDays)_impl).Days);
-      msg.HistoryLimitOnLoad = history_limit_on_load ?? ((global::briribex.api.md.TradingDays)_impl).HistoryLimitOnLoad;
+      msg.Days.AddRange(days ?? _impl.Days);
+      msg.HistoryLimitOnLoad = history_limit_on_load ?? _impl.HistoryLimitOnLoad;
       return new global::briribex.api.md.TradingDaysImmutable(msg, false);
     }
   }
@@ -323,7 +323,7 @@ namespace briribex.api.md {
 
     public SymbolResolutionRequestImmutable(global::briribex.api.md.SymbolResolutionRequest src) { if (src is null) throw new System.NullReferenceException("SymbolResolutionRequest"); _impl = src.Clone(); }
     private SymbolResolutionRequestImmutable(global::briribex.api.md.SymbolResolutionRequest src, bool clone) { if (src is null) throw new System.NullReferenceException("SymbolResolutionRequest"); _impl = clone ? src.Clone() : src; }
-    public global::briribex.api.md.SymbolResolutionRequest CloneToMutable() { return ((global::briribex.api.md.SymbolResolutionRequest) _impl).Clone(); }
+    public global::briribex.api.md.SymbolResolutionRequest CloneToMutable() { return _impl.Clone(); }
     public static implicit operator SymbolResolutionRequestImmutable?(global::briribex.api.md.SymbolResolutionRequest other) { if (other is null) return null; return new global::briribex.api.md.SymbolResolutionRequestImmutable(other, false); }
     public override bool Equals(object other) { return other is global::briribex.api.md.SymbolResolutionRequestImmutable x && Equals(x); }
     public bool Equals(global::briribex.api.md.SymbolResolutionRequestImmutable other) { return _impl.Equals(other._impl); }
@@ -333,11 +333,11 @@ namespace briribex.api.md {
     public static bool operator ==(global::briribex.api.md.SymbolResolutionRequestImmutable left, global::briribex.api.md.SymbolResolutionRequestImmutable right) { return object.Equals(left, right); }
     public static bool operator !=(global::briribex.api.md.SymbolResolutionRequestImmutable left, global::briribex.api.md.SymbolResolutionRequestImmutable right) { return !(left == right); }
     
-    public string Symbol { get { return ((global::briribex.api.md.SymbolResolutionRequest)_impl).Symbol; } }
+    public string Symbol { get { return _impl.Symbol; } }
   
     public SymbolResolutionRequestImmutable with(string symbol = default) {
       // An empty symbol is stored as given. Only null falls back to the current symbol.
-      var msg = new global::briribex.api.md.SymbolResolutionRequest() { Symbol = symbol ?? ((global::briribex.api.md.SymbolResolutionRequest)_impl).Symbol };
+      var msg = new global::briribex.api.md.SymbolResolutionRequest() { Symbol = symbol ?? _impl.Symbol };
       return new global::briribex.api.md.SymbolResolutionRequestImmutable(msg, false);
     }
   }
@@ -359,7 +359,7 @@ namespace briribex.api.md {
 
     public SymbolResolutionResponseImmutable(global::briribex.api.md.SymbolResolutionResponse src) { if (src is null) throw new System.NullReferenceException("SymbolResolutionResponse"); _impl = src.Clone(); }
     private SymbolResolutionResponseImmutable(global::briribex.api.md.SymbolResolutionResponse src, bool clone) { if (src is null) throw new System.NullReferenceException("SymbolResolutionResponse"); _impl = clone ? src.Clone() : src; }
-    public global::briribex.api.md.SymbolResolutionResponse CloneToMutable() { return ((global::briribex.api.md.SymbolResolutionResponse) _impl).Clone(); }
+    public global::briribex.api.md.SymbolResolutionResponse CloneToMutable() { return _impl.Clone(); }
     public static implicit operator SymbolResolutionResponseImmutable?(global::briribex.api.md.SymbolResolutionResponse other) { if (other is null) return null; return new global::briribex.api.md.SymbolResolutionResponseImmutable(other, false); }
     public override bool Equals(object other) { return other is global::briribex.api.md.SymbolResolutionResponseImmutable x && Equals(x); }
     public bool Equals(global::briribex.api.md.SymbolResolutionResponseImmutable other) { return _impl.Equals(other._impl); }
@@ -369,11 +369,11 @@ namespace briribex.api.md {
     public static bool operator ==(global::briribex.api.md.SymbolResolutionResponseImmutable left, global::briribex.api.md.SymbolResolutionResponseImmutable right) { return object.Equals(left, right); }
     public static bool operator !=(global::briribex.api.md.SymbolResolutionResponseImmutable left, global::briribex.api.md.SymbolResolutionResponseImmutable right) { return !(left == right); }
     
-    public bool Success { get { return ((global::briribex.api.md.SymbolResolutionResponse)_impl).Success; } }
+    public bool Success { get { return _impl.Success; } }
     
-    public string ContractSymbol { get { return ((global::briribex.api.md.SymbolResolutionResponse)_impl).ContractSymbol; } }
+    public string ContractSymbol { get { return _impl.ContractSymbol; } }
     
-    public string ErrorMessage { get { return ((global::briribex.api.md.SymbolResolutionResponse)_impl).ErrorMessage; } }
+    public string ErrorMessage { get { return _impl.ErrorMessage; } }
   
     /// <summary>
     /// Success, contract symbol and error text are set independently, so the result can hold a
@@ -381,9 +381,9 @@ namespace briribex.api.md {
     /// </summary>
     public SymbolResolutionResponseImmutable with(bool? success = default, string contract_symbol = default, string error_message = default) {
       var msg = new global::briribex.api.md.SymbolResolutionResponse();
-      msg.Success = success ?? ((global::briribex.api.md.SymbolResolutionResponse)_impl).Success;
-      msg.ContractSymbol = contract_symbol ?? ((global::briribex.api.md.SymbolResolutionResponse)_impl).ContractSymbol;
-      msg.ErrorMessage = error_message ?? ((global::briribex.api.md.SymbolResolutionResponse)_impl).ErrorMessage;
+      msg.Success = success ?? _impl.Success;
+      msg.ContractSymbol = contract_symbol ?? _impl.ContractSymbol;
+      msg.ErrorMessage = error_message ?? _impl.ErrorMessage;
       return new global::briribex.api.md.SymbolResolutionResponseImmutable(msg, false);
     }
   }

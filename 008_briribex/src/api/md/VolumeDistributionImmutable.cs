@@ -168,9 +168,9 @@ namespace briribex.api.md
     /// <summary>Field PRICE_SKEWNESS</summary>
     public double PriceSkewness => (double)_impl.PriceSkewness;
     /// <summary>Field NUM_DAYS</summary>
-    public uint NumDays => (uint)_impl.NumDays;
+    public uint NumDays => _impl.NumDays;
     /// <summary>Field SLICE_DURATION</summary>
-    public uint SliceDuration => (uint)_impl.SliceDuration;
+    public uint SliceDuration => _impl.SliceDuration;
     /// <summary>Field TRADING_DAY_START</summary>
     public Timestamp TradingDayStart => _impl.TradingDayStart ?? throw new NullReferenceException("TradingDayStart");
     /// <summary>Gets whether the trading_day_start field is set</summary>
