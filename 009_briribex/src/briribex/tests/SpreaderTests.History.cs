@@ -23,7 +23,7 @@ namespace briribex.tests
     /// Account, subaccount, validation and strategy values come from the configuration named here.
     /// </summary>
     [TestGroup(TestType = TestType.System, ConfigPath = "data_files/test_conf/SpreaderTests.conf")]
-    public class SpreaderTests : SystemTestBase
+    public partial class SpreaderTests : SystemTestBase
     {
         [Test]
         [Description("This test places a spreading algo, waits for the state to be active, confirms its existence within" +
