@@ -61,13 +61,13 @@ namespace briribex.tests
             // Keys are compared against the response key both with and without a cast to uint. The
             // predicate counts the working ask at askPrice, and the selector returns that order,
             // so Count() == 1 below means it reached the book at the expected price.
-            var filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == askOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, askPrice, tickSize)) == 1, r => r.Where(o => o.Key == (uint)askOrderResponse.value.OrderKey));
+            var filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == askOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, askPrice, tickSize)) == 1, r => r.Where(o => o.Key == askOrderResponse.value.OrderKey));
             var orders = filteredOrders.result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(orders.Count() == 1, "Ask order should have been 'working'");
             var askNewOrder = orders.First();
             test_orders.Add(askNewOrder);
 
-            filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == bidOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize)) == 1, r => r.Where(o => o.Key == (uint)bidOrderResponse.value.OrderKey));
+            filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == bidOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize)) == 1, r => r.Where(o => o.Key == bidOrderResponse.value.OrderKey));
             orders = filteredOrders.result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(orders.Count() == 1, "Bid order should have been 'working'");
             var bidNewOrder = orders.First();
@@ -88,7 +88,7 @@ namespace briribex.tests
             var rtwapOrderResponse = await OrderUtilities.send_order(_order_service, rtwapOrder, bidPrice - 0.5, 25);
             Assert.IsTrue(rtwapOrderResponse.success, "Failed to send rtwap order request.");
 
-            filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working) == 1, r => r.Where(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey));
+            filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working) == 1, r => r.Where(o => o.Key == rtwapOrderResponse.value.OrderKey));
             orders = filteredOrders.result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(orders.Count() == 1, "RTWAP order should have been 'working'");
             var newOrder = orders.First();
@@ -139,12 +139,12 @@ namespace briribex.tests
             Assert.IsTrue(offsetOrderGiveAwayResponse.success, "Failed to send order to cross rtwap.");
 
             // wait for the ask order to be filled.
-            Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == (uint)offsetOrderGiveAwayResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Completed && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize)) == 1, r => r.Where(o => o.Key == (uint)offsetOrderGiveAwayResponse.value.OrderKey))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Ask order should have been 'completed'");
+            Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == offsetOrderGiveAwayResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Completed && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize)) == 1, r => r.Where(o => o.Key == offsetOrderGiveAwayResponse.value.OrderKey))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Ask order should have been 'completed'");
             // This gives the parent time to see its last child fill before completion is checked.
             Thread.Sleep(2000);
 
             // check that the RTWAP order was completed.
-            Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Completed) == 1, r => r.Where(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Completed))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP order should have been 'completed.'");
+            Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Completed) == 1, r => r.Where(o => o.Key == rtwapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Completed))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP order should have been 'completed.'");
 
             // test_orders also holds orders that have already completed, and the call is still
             // expected to report success.
@@ -164,13 +164,13 @@ namespace briribex.tests
 
             Assert.IsTrue(bidOrderResponse.success && askOrderResponse.success, "failed to send order request.");
 
-            var filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == askOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, askPrice, tickSize)) == 1, r => r.Where(o => o.Key == (uint)askOrderResponse.value.OrderKey));
+            var filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == askOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, askPrice, tickSize)) == 1, r => r.Where(o => o.Key == askOrderResponse.value.OrderKey));
             var orders = filteredOrders.result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(orders.Count() == 1, "Ask order should have been 'working'");
             var askNewOrder = orders.First();
             test_orders.Add(askNewOrder);
 
-            filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == bidOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize)) == 1, r => r.Where(o => o.Key == (uint)bidOrderResponse.value.OrderKey));
+            filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == bidOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize)) == 1, r => r.Where(o => o.Key == bidOrderResponse.value.OrderKey));
             orders = filteredOrders.result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(orders.Count() == 1, "Bid order should have been 'working'");
             var bidNewOrder = orders.First();
@@ -197,7 +197,7 @@ namespace briribex.tests
             var rtwapOrderResponse = await OrderUtilities.send_order(_order_service, rtwapOrder, bidPrice - 0.5, 25);
             Assert.IsTrue(rtwapOrderResponse.success, "Failed to send rtwap order request.");
 
-            filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working) == 1, r => r.Where(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey));
+            filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working) == 1, r => r.Where(o => o.Key == rtwapOrderResponse.value.OrderKey));
             orders = filteredOrders.result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(orders.Count() == 1, "RTWAP order should have been 'working'");
             var newOrder = orders.First();
@@ -236,7 +236,7 @@ namespace briribex.tests
             Assert.IsTrue(totalQty == 25, $"Total qty differs from expected, actual {totalQty} expected: 25.");
 
             // check that the RTWAP order was completed.
-            Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Completed) == 1, r => r.Where(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Completed))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP order should have been 'completed.'");
+            Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Completed) == 1, r => r.Where(o => o.Key == rtwapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Completed))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP order should have been 'completed.'");
 
             Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, test_orders), "Failed to cancel test orders.");
         }
@@ -251,13 +251,13 @@ namespace briribex.tests
 
             Assert.IsTrue(bidOrderResponse.success && askOrderResponse.success, "failed to send order request.");
 
-            var filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == askOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, askPrice, tickSize)) == 1, r => r.Where(o => o.Key == (uint)askOrderResponse.value.OrderKey));
+            var filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == askOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, askPrice, tickSize)) == 1, r => r.Where(o => o.Key == askOrderResponse.value.OrderKey));
             var orders = filteredOrders.result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(orders.Count() == 1, "Ask order should have been 'working'");
             var askNewOrder = orders.First();
             test_orders.Add(askNewOrder);
 
-            filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == bidOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize)) == 1, r => r.Where(o => o.Key == (uint)bidOrderResponse.value.OrderKey));
+            filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == bidOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize)) == 1, r => r.Where(o => o.Key == bidOrderResponse.value.OrderKey));
             orders = filteredOrders.result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(orders.Count() == 1, "Bid order should have been 'working'");
             var bidNewOrder = orders.First();
@@ -272,7 +272,7 @@ namespace briribex.tests
             var rtwapOrderResponse = await OrderUtilities.send_order(_order_service, rtwapOrder, bidPrice - 0.5, 25);
             Assert.IsTrue(rtwapOrderResponse.success, "Failed to send rtwap order request.");
 
-            filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working) == 1, r => r.Where(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey));
+            filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working) == 1, r => r.Where(o => o.Key == rtwapOrderResponse.value.OrderKey));
             orders = filteredOrders.result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(orders.Count() == 1, "RTWAP order should have been 'working'");
             var rtwapOrderImmutable = orders.First();
@@ -307,7 +307,7 @@ namespace briribex.tests
             Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, new List<OrderRecordImmutable> { rtwapOrderImmutable }), "");
 
             // ensure the parent is cancelled
-            Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Canceled) == 1, r => r.Where(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Canceled))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP order should have been 'Canceled.'");
+            Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Canceled) == 1, r => r.Where(o => o.Key == rtwapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Canceled))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP order should have been 'Canceled.'");
 
             // ensure that all child order were cancelled.
             foreach (uint orderKey in prevChildIds)
@@ -333,13 +333,13 @@ namespace briribex.tests
 
             Assert.IsTrue(bidOrderResponse.success && askOrderResponse.success, "failed to send order request.");
 
-            var filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == askOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, askPrice, tickSize)) == 1, r => r.Where(o => o.Key == (uint)askOrderResponse.value.OrderKey));
+            var filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == askOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, askPrice, tickSize)) == 1, r => r.Where(o => o.Key == askOrderResponse.value.OrderKey));
             var orders = filteredOrders.result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(orders.Count() == 1, "Ask order should have been 'working'");
             var askNewOrder = orders.First();
             test_orders.Add(askNewOrder);
 
-            filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == bidOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize)) == 1, r => r.Where(o => o.Key == (uint)bidOrderResponse.value.OrderKey));
+            filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == bidOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize)) == 1, r => r.Where(o => o.Key == bidOrderResponse.value.OrderKey));
             orders = filteredOrders.result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(orders.Count() == 1, "Bid order should have been 'working'");
             var bidNewOrder = orders.First();
@@ -354,7 +354,7 @@ namespace briribex.tests
             var rtwapOrderResponse = await OrderUtilities.send_order(_order_service, rtwapOrder, bidPrice - 0.5, 25);
             Assert.IsTrue(rtwapOrderResponse.success, "Failed to send rtwap order request.");
 
-            filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working) == 1, r => r.Where(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey));
+            filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working) == 1, r => r.Where(o => o.Key == rtwapOrderResponse.value.OrderKey));
             var rtwapOrderImmutables = filteredOrders.result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(rtwapOrderImmutables.Count() == 1, "RTWAP order should have been 'working'");
             var rtwapOrderImmutable = rtwapOrderImmutables.First();
@@ -391,13 +391,13 @@ namespace briribex.tests
             Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == prevChildIds[0] && o.HasState && o.State.Status == OrderStatus.Canceled) == 1, r => r.Where(o => o.Key == prevChildIds[0] && o.State.Status == OrderStatus.Canceled))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP child order should have been 'cancelled.'");
 
             // Cancelling a single child must leave the parent working.
-            Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working) == 1, r => r.Where(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP order should have been 'working'");
+            Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working) == 1, r => r.Where(o => o.Key == rtwapOrderResponse.value.OrderKey))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP order should have been 'working'");
 
             // cancel the RTWAP (id returned).
             Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, rtwapOrderImmutables), "");
 
             // ensure the parent is cancelled
-            Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Canceled) == 1, r => r.Where(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Canceled))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP order should have been 'cancelled.'");
+            Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Canceled) == 1, r => r.Where(o => o.Key == rtwapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Canceled))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP order should have been 'cancelled.'");
 
             // ensure that all child order were cancelled.
             foreach (uint orderKey in prevChildIds)
@@ -425,13 +425,13 @@ namespace briribex.tests
 
             Assert.IsTrue(bidOrderResponse.success && askOrderResponse.success, "failed to send order request.");
 
-            var filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == askOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, askPrice, tickSize)) == 1, r => r.Where(o => o.Key == (uint)askOrderResponse.value.OrderKey));
+            var filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == askOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, askPrice, tickSize)) == 1, r => r.Where(o => o.Key == askOrderResponse.value.OrderKey));
             var orders = filteredOrders.result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(orders.Count() == 1, "Ask order should have been 'working'");
             var askNewOrder = orders.First();
             test_orders.Add(askNewOrder);
 
-            filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == bidOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize)) == 1, r => r.Where(o => o.Key == (uint)bidOrderResponse.value.OrderKey));
+            filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == bidOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, bidPrice, tickSize)) == 1, r => r.Where(o => o.Key == bidOrderResponse.value.OrderKey));
             orders = filteredOrders.result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(orders.Count() == 1, "Bid order should have been 'working'");
             var bidNewOrder = orders.First();
@@ -448,7 +448,7 @@ namespace briribex.tests
             var rtwapOrderResponse = await OrderUtilities.send_order(_order_service, rtwapOrder, askPrice + 0.5, 25);
             Assert.IsTrue(rtwapOrderResponse.success, "Failed to send rtwap order request.");
 
-            filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working) == 1, r => r.Where(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey));
+            filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working) == 1, r => r.Where(o => o.Key == rtwapOrderResponse.value.OrderKey));
             orders = filteredOrders.result ?? Enumerable.Empty<OrderRecordImmutable>();
             Assert.IsTrue(orders.Count() == 1, "RTWAP order should have been 'working'");
             var newOrder = orders.First();
@@ -489,13 +489,13 @@ namespace briribex.tests
             Assert.IsTrue(offsetOrderGiveAwayResponse.success, "Failed to send order to cross rtwap.");
 
             // wait for the bid order to be filled.
-            Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == (uint)offsetOrderGiveAwayResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Completed && TestUtils.test_price_equality(o.State.Price, askPrice, tickSize)) == 1, r => r.Where(o => o.Key == (uint)offsetOrderGiveAwayResponse.value.OrderKey))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Ask order should have been 'completed'");
+            Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == offsetOrderGiveAwayResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Completed && TestUtils.test_price_equality(o.State.Price, askPrice, tickSize)) == 1, r => r.Where(o => o.Key == offsetOrderGiveAwayResponse.value.OrderKey))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Ask order should have been 'completed'");
             // This gives the parent time to register its last child fill before completion is
             // checked.
             Thread.Sleep(2000);
 
             // check that the RTWAP order was completed.
-            Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Completed) == 1, r => r.Where(o => o.Key == (uint)rtwapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Completed))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP order should have been 'completed.'");
+            Assert.IsTrue(((await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == rtwapOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Completed) == 1, r => r.Where(o => o.Key == rtwapOrderResponse.value.OrderKey && o.State.Status == OrderStatus.Completed))).result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "RTWAP order should have been 'completed.'");
 
             // This cleanup runs after the sell parent has completed and still expects success.
             Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, test_orders), "Failed to cancel test orders.");

@@ -23,7 +23,7 @@ namespace briribex.tests {
             uint orderQty = 10;
             var security = await MarketDataUtilities.getSecurityWithNoMarket(_md_service, test_symbols.f,
                 SecurityType.Future);
-            var orderDef = OrderDefinitionUtilities.create_limit_order_def((uint)security.Value.Id,
+            var orderDef = OrderDefinitionUtilities.create_limit_order_def(security.Value.Id,
             Side.Buy, _test_account, _test_user);
 
             // stop order server - meaning that order won't get processed before we send it.
