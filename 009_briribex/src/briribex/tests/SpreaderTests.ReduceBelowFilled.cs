@@ -116,16 +116,16 @@ namespace briribex.tests
             //replace ask order, will cause a partial fill for spreader order as 2 qty orders has hit
             Assert.IsTrue(await OrderUtilities.cancel_orders(_order_service, new List<OrderRecordImmutable>(), askOrderResponse.value.OrderKey));
          
-            var x9 = await OrderUtilities.wait_for_filtered_orders(_order_service,
+            var canceled_ask_orders = await OrderUtilities.wait_for_filtered_orders(_order_service,
                 o => o.Count() == 1 && o.First().Status == OrderStatus.Canceled,
                 o => o.Where(od => od.OrderKey == askOrderResponse.value.OrderKey));
-            Assert.IsTrue((x9.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Ask order should be canceled.");
+            Assert.IsTrue((canceled_ask_orders.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Ask order should be canceled.");
 
             //should cancel child order ask order as well because of the cancellation
-            var x10 = await OrderUtilities.wait_for_filtered_orders(_order_service,
+            var canceled_child_orders = await OrderUtilities.wait_for_filtered_orders(_order_service,
                 o => o.Count() == 1 && o.First().Status == OrderStatus.Canceled,
                 o => o.Where(od => od.OrderKey == spreaderOrderResponse.value.ChildOrders.Last().OrderKey));
-            Assert.IsTrue((x10.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "spreader child order should be canceled.");
+            Assert.IsTrue((canceled_child_orders.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "spreader child order should be canceled.");
             
             //put ask order on again
             askOrderResponse = await OrderUtilities.send_order(_order_service, leg_1_def, 20.5, 20);
@@ -134,10 +134,10 @@ namespace briribex.tests
                 "Ask order is not working at expected price.");
 
             // Child should be working with no exposure
-            var x2 = await OrderUtilities.wait_for_filtered_orders(_order_service, 
+            var working_child_orders = await OrderUtilities.wait_for_filtered_orders(_order_service, 
                 o => o.Count() == 1 && o.First().Status == OrderStatus.Working,
                 o => o.Where(od => od.ParentOrderKey == spreaderOrderResponse.value.OrderKey));
-            Assert.IsTrue((x2.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "spreader child order should be working.");
+            Assert.IsTrue((working_child_orders.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "spreader child order should be working.");
             
             // Reduce the spreader quantity below its filled quantity, it should complete.
             var modify_response = await OrderUtilities.modify_order(_order_service, spreader_orders.First(), 1);
@@ -149,10 +149,10 @@ namespace briribex.tests
                 o => o.Count() == 1 && o.First().Quantity == 1,
                 o => o.Where(od => od.OrderKey == spreaderOrderResponse.value.OrderKey))).result ?? Enumerable.Empty<OrderRecordImmutable>();
             
-            var x4 = await OrderUtilities.wait_for_filtered_orders(_order_service,
+            var completed_spreader_orders = await OrderUtilities.wait_for_filtered_orders(_order_service,
                 o => o.Count() == 1 && o.First().Status == OrderStatus.Completed,
                 o => o.Where(od => od.OrderKey == spreaderOrderResponse.value.OrderKey));
-            Assert.IsTrue((x4.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Spreader should be completed.");
+            Assert.IsTrue((completed_spreader_orders.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Spreader should be completed.");
         }
     }
 }

@@ -257,7 +257,7 @@ namespace briribex.tests
             if (_param.ContainsKey("fileToStoreFillsData"))  // Store data for eval of completed level
             {
                 var fileToStoreData = _param["fileToStoreFillsData"];
-                var scomplFills = selected_fills.Select(x => new FormattedFill
+                var formatted_fills = selected_fills.Select(x => new FormattedFill
                 {
                     LastPrice = x.LastPrice,
                     LastShares = x.LastShares,
@@ -277,7 +277,7 @@ namespace briribex.tests
                     Quantity = vwap_orders[0].State.Quantity,
                     SecurityName = SecurityHelper.security_desc(security),
                     Side = vwap_orders[0].Def.Side.ToString(),
-                    FillsArray = JsonConvert.SerializeObject(scomplFills),
+                    FillsArray = JsonConvert.SerializeObject(formatted_fills),
                     QUAREVIASymbol = _param["quarevia_symbol"],
                     AlgoDiagnosticsString = !vwap_orders[0].State.HasCustomState ? null : vwap_orders[0].State.CustomState.ToString()
                 };
