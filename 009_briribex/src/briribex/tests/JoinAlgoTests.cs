@@ -63,8 +63,7 @@ namespace briribex.tests
             // order.
             if ((string)algo["@type"] == "Join")
             {
-                var qty = (uint)algo["join_threshold"]?["absolute"];
-                return qty;
+                return (uint)algo["join_threshold"]?["absolute"];
             }
 
             return null;

@@ -58,9 +58,7 @@ namespace briribex.tests
                 csv.Context.RegisterClassMap<M>();
                 // ToList reads all rows before the reader is disposed, since GetRecords is lazy
                 // and would fail after the using blocks close.
-                var records = csv.GetRecords<T>().ToList();
-
-                return records;
+                return csv.GetRecords<T>().ToList();
             }
         }
 

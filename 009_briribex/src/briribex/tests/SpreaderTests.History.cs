@@ -83,9 +83,7 @@ namespace briribex.tests
             {
                 var timeoutResult = await mds.Orderman.WithRedis().WaitForTimeout(db_liveness_timer, () =>
                 {
-                    var orders = mds.Orderman.Get_orders_by_definition(definition);
-
-                    return orders;
+                    return mds.Orderman.Get_orders_by_definition(definition);
                 }, TimeSpan.FromSeconds(40));
 
                 if (timeoutResult.TimedOut)
