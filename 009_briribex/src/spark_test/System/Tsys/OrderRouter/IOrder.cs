@@ -18,7 +18,7 @@ namespace spark_test.System.Tsys.OrderRouter
         /// <summary>
         /// -1 marks a size that was not set.
         /// </summary>
-        public long Size { get; set; } = -1;
+        public long Size { get; set; } = Constants.InvalidQty;
         public string ClientOrderId { get; set; } = string.Empty;
         public string StrategyName { get; set; } = string.Empty;
     }
@@ -27,7 +27,7 @@ namespace spark_test.System.Tsys.OrderRouter
     {
         public double LimitPrice { get; set; } = Double.NaN;
         public double StopPrice { get; set; } = Double.NaN;
-        public long Size { get; set; } = -1;
+        public long Size { get; set; } = Constants.InvalidQty;
     }
 
     public class ExecutionInfo
