@@ -101,7 +101,7 @@ namespace tests
             Assert.That(change.all.Count(), Is.EqualTo(2));
         }
 
-        /// <summary>Two linked processes (issue 5) and sparkd's answers to the project's clients (issue 8).</summary>
+        /// <summary>Two linked processes and sparkd's answers to the project's clients.</summary>
         [Test]
         public void linked_sparkd_logs_in_lists_securities_and_fills_crossing_orders()
         {
