@@ -516,18 +516,18 @@ namespace briribex.excel
         }
 
 
-        static Dictionary<string, Assembly> _ass = new Dictionary<string, Assembly>();
+        static Dictionary<string, Assembly> _assemblies = new Dictionary<string, Assembly>();
         public static string spark_load_assembly(string assembly_path)
         {
             Assembly a = null;
             // Loads are cached by the exact argument string, so repeated recalculation does not
             // reload the assembly. The dictionary is not synchronized.
-            if (!_ass.TryGetValue(assembly_path, out a))
+            if (!_assemblies.TryGetValue(assembly_path, out a))
             {
                 // Assembly.Load takes an assembly name and throws when it cannot be found, so the
                 // error branch below is reached only if a load returns null.
                 a = Assembly.Load(assembly_path);
-                _ass[assembly_path] = a;
+                _assemblies[assembly_path] = a;
             }
 
             return a != null ? "Assembly Loaded: " + assembly_path + " " + DateTime.Now.ToLongTimeString() : "ERROR: Couldn't load assembly " + assembly_path;

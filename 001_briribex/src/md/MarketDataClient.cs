@@ -70,10 +70,10 @@ namespace briribex.md
       }
     }
 
-    public void set_auth_token(AuthTokenImmutable? toke)
+    public void set_auth_token(AuthTokenImmutable? token)
     {
       // A null token leaves the current one unchanged.
-      if (toke != null) _subscription.set_token((AuthTokenImmutable)toke);
+      if (token != null) _subscription.set_token((AuthTokenImmutable)token);
     }
 
     public IObservable<IEnumerable<IMDBook>> subscribe_book(Func<SecurityImmutable, bool> filter, TimeSpan? update_interval = null, IScheduler scheduler = null) { return _subscribe<MDBook>(filter, update_interval, scheduler); }

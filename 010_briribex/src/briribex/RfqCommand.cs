@@ -102,7 +102,7 @@ namespace briribex
             }
 
             var sec       = sec_opt.Value;
-            var cride     = o.buy ? RequestForQuote.Types.Side.Buy : o.sell ? RequestForQuote.Types.Side.Sell : o.cross ? RequestForQuote.Types.Side.Cross : RequestForQuote.Types.Side.Undefined;
+            var side      = o.buy ? RequestForQuote.Types.Side.Buy : o.sell ? RequestForQuote.Types.Side.Sell : o.cross ? RequestForQuote.Types.Side.Cross : RequestForQuote.Types.Side.Undefined;
 
             Console.WriteLine("\nSending RFQ...");
             var request = new RequestForQuote
@@ -110,7 +110,7 @@ namespace briribex
                 AccountId     = userId,
                 SecurityKey   = sec.Id,
                 Size          = o.quantity,
-                Side          = cride,
+                Side          = side,
                 ManualOrderIndicator = o.is_robot ? ManualOrderIndicator.No : ManualOrderIndicator.Yes,
             };
             // Memo is set only when given, leaving the message field at its default otherwise.

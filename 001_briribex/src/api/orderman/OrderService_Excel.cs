@@ -316,8 +316,8 @@ namespace briribex.api.orderman
 
 				// service_qualifier picks a cached service instance. The synchronous variant
 				// always uses the default _service.
-				var todo = await LocatorCache<OrderService>.locate_cached(service_qualifier).wait_until_ready_async(request);
-				var response = todo.value;
+				var result = await LocatorCache<OrderService>.locate_cached(service_qualifier).wait_until_ready_async(request);
+				var response = result.value;
  				var rtv = new JsonFormatter(response).format(show_headers);
 
                 if (display_vertically)
@@ -416,8 +416,8 @@ namespace briribex.api.orderman
 					return $"Error in calling method get_registered_dynamic_order_types( briribex.api.VoidMessage ), input members are: {String.Join(",", members.Select(x => x.Name).ToArray())}";
 				}
 
-				var todo = await LocatorCache<OrderService>.locate_cached(service_qualifier).get_registered_dynamic_order_types_async(request);
-				var response = todo.value;
+				var result = await LocatorCache<OrderService>.locate_cached(service_qualifier).get_registered_dynamic_order_types_async(request);
+				var response = result.value;
  				var rtv = new JsonFormatter(response).format(show_headers);
 
                 if (display_vertically)
@@ -516,8 +516,8 @@ namespace briribex.api.orderman
 					return $"Error in calling method get_routes( briribex.api.VoidMessage ), input members are: {String.Join(",", members.Select(x => x.Name).ToArray())}";
 				}
 
-				var todo = await LocatorCache<OrderService>.locate_cached(service_qualifier).get_routes_async(request);
-				var response = todo.value;
+				var result = await LocatorCache<OrderService>.locate_cached(service_qualifier).get_routes_async(request);
+				var response = result.value;
  				var rtv = new JsonFormatter(response).format(show_headers);
 
                 if (display_vertically)
@@ -616,8 +616,8 @@ namespace briribex.api.orderman
 					return $"Error in calling method get_exe_slots( briribex.api.VoidMessage ), input members are: {String.Join(",", members.Select(x => x.Name).ToArray())}";
 				}
 
-				var todo = await LocatorCache<OrderService>.locate_cached(service_qualifier).get_exe_slots_async(request);
-				var response = todo.value;
+				var result = await LocatorCache<OrderService>.locate_cached(service_qualifier).get_exe_slots_async(request);
+				var response = result.value;
  				var rtv = new JsonFormatter(response).format(show_headers);
 
                 if (display_vertically)
