@@ -142,7 +142,7 @@ namespace briribex
 
             // Stopwatch ticks divided by 10 are reported as microseconds, which holds only at a 10
             // MHz tick rate. For example, 25,000 ticks is printed as 2500us.
-            long baseResponseTime = 10;
+            long ticks_per_microsecond = 10;
 
             foreach (var x1 in all_markets(ctx))
             {
@@ -150,34 +150,34 @@ namespace briribex
                 var tick = x1.security.ContractSpec.Tick;
                 if (x1.ask != null)
                 {
-                    var stk = x1.ask.Value.price();
+                    var best_ask = x1.ask.Value.price();
                     for (int i = 0; i < o.depth; ++i)
                     {
                         // Sells step up from the best ask, so i = 0 rests at the ask and later
                         // orders sit further from the market.
-                        var price = stk + tick * i;
+                        var price = best_ask + tick * i;
                         ConsoleEx.WriteLine($"Sell {o.quantity} at {price}", ConsoleColor.Red, ConsoleColor.Black);
                         var sw = new Stopwatch();
                         sw.Start();
                         var res = os.create_order(mkorder(x1.security.Id, price, o.quantity, Side.Sell));
                         sw.Stop();
-                        Log.Api.info($"Order {x1.security.security_desc()}: id {res.OrderKey} {res.ErrorCode} time {sw.ElapsedTicks / baseResponseTime}us");
+                        Log.Api.info($"Order {x1.security.security_desc()}: id {res.OrderKey} {res.ErrorCode} time {sw.ElapsedTicks / ticks_per_microsecond}us");
                         Thread.Sleep(o.sleep);
                     }
                 }
                 if (x1.bid != null)
                 {
-                    var stk = x1.bid.Value.price();
+                    var best_bid = x1.bid.Value.price();
                     for (int i = 0; i < o.depth; ++i)
                     {
                         // Buys step down from the best bid, so the orders never cross above it.
-                        var price = stk - tick * i;
+                        var price = best_bid - tick * i;
                         ConsoleEx.WriteLine($"Buy {o.quantity} at {price}", ConsoleColor.Blue, ConsoleColor.Black);
                         var sw = new Stopwatch();
                         sw.Start();
                         var res = os.create_order(mkorder(x1.security.Id, price, o.quantity, Side.Buy));
                         sw.Stop();
-                        Log.Api.info($"Order {x1.security.security_desc()}: id {res.OrderKey} {res.ErrorCode} time {sw.ElapsedTicks / baseResponseTime}us");
+                        Log.Api.info($"Order {x1.security.security_desc()}: id {res.OrderKey} {res.ErrorCode} time {sw.ElapsedTicks / ticks_per_microsecond}us");
                         Thread.Sleep(o.sleep);
                     }
                 }

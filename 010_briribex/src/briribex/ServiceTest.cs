@@ -200,7 +200,7 @@ namespace briribex
                 UInt64 sequence = 0;
 
 
-                Int64 numTests = 10;
+                Int64 ticks_per_microsecond = 10;
                 while (true)
                 {
                     // A new stopwatch per ping times just that round trip.
@@ -209,9 +209,9 @@ namespace briribex
                     var response = latency.ping(new BufferMessage { Sequence = ++sequence, });
                     sw.Stop();
 
-                    // The microsecond figure divides raw ticks by numTests; it is a microsecond
+                    // The microsecond figure divides raw ticks by ticks_per_microsecond; it is a microsecond
                     // count only if the Stopwatch frequency is 10 MHz.
-                    Console.WriteLine($"{response.Sequence} - {sw.ElapsedMilliseconds}ms -- {sw.ElapsedTicks / numTests} us");
+                    Console.WriteLine($"{response.Sequence} - {sw.ElapsedMilliseconds}ms -- {sw.ElapsedTicks / ticks_per_microsecond} us");
 
                     
                     // One ping per second, until the process is stopped.
