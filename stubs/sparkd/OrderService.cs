@@ -59,7 +59,7 @@ namespace sparkd
             _store.request_quote(request.SecurityKey, new QuoteRequestMessage
             {
                 Key = request.SecurityKey, Time = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() * 1000000, RequestId = id,
-                Size = request.Size, Side = (QuoteRequestMessage.Types.Side)(request.Side == RequestForQuote.Types.Side.Cross ? 99 : (int)request.Side), Tradable = true,
+                Size = request.Size, Side = (QuoteRequestMessage.Types.Side)(request.Side == RequestForQuote.Types.Side.Cross ? (int)QuoteRequestMessage.Types.Side.Cross : (int)request.Side), Tradable = true,
             });
             return Task.FromResult(new RFQResponse { Success = true, ExchangeQuoteId = id });
         }

@@ -15,7 +15,7 @@ namespace briribex
     /// <summary>
     /// Side 0 is not a named side here and means both books are printed.
     /// </summary>
-    [Option('s', "side", Default = (briribex.api.Side)0)]
+    [Option('s', "side", Default = briribex.api.Side.Undefined)]
     public briribex.api.Side side { get; set; }
   }
 
@@ -43,7 +43,7 @@ namespace briribex
         double pl = 0;
         ConsoleColor o_cc = Console.ForegroundColor;
 
-        if (side == api.Side.Sell || side == (api.Side)0)
+        if (side == api.Side.Sell || side == api.Side.Undefined)
         {
           Console.ForegroundColor = ConsoleColor.Red;
           // Asks are printed in the reverse of the service's order, followed by the bids.
@@ -57,7 +57,7 @@ namespace briribex
             Console.WriteLine(op);
           }
         }
-        if (side == api.Side.Buy || side == (api.Side)0)
+        if (side == api.Side.Buy || side == api.Side.Undefined)
         {
           Console.ForegroundColor = ConsoleColor.Blue;
           foreach (var op in view.Bid)
