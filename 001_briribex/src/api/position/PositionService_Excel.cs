@@ -76,7 +76,7 @@ namespace briribex.api.position
                         }
                         else if (parameters[0, 0] is string s)
                         {
-                            request = excel.APIDispatch.generate_imessage(typeof(briribex.api.position.ManualFillBatch), (string)s, false);
+                            request = excel.APIDispatch.generate_imessage(typeof(briribex.api.position.ManualFillBatch), s, false);
                         }
                     }
 
@@ -86,7 +86,7 @@ namespace briribex.api.position
                     if (request == null)
                     {
                         var s = excel.rtd.JsonFormatter.format_json(typeof(briribex.api.position.ManualFillBatch), parameters);
-                        request = excel.APIDispatch.generate_imessage(typeof(briribex.api.position.ManualFillBatch), (string)s, false);
+                        request = excel.APIDispatch.generate_imessage(typeof(briribex.api.position.ManualFillBatch), s, false);
                     }
                     // This cast sits inside the parse try, so a message of the wrong type is
                     // reported as an input error too.
@@ -155,14 +155,14 @@ namespace briribex.api.position
                     }
                     else if (parameters[0, 0] is string s)
                     {
-                        request = excel.APIDispatch.generate_imessage(typeof(briribex.api.position.ManualFillBatch), (string)s, false);
+                        request = excel.APIDispatch.generate_imessage(typeof(briribex.api.position.ManualFillBatch), s, false);
                     }
                 }
 
                 if (request == null)
                 {
                     var s = excel.rtd.JsonFormatter.format_json(typeof(briribex.api.position.ManualFillBatch), parameters);
-                    request = excel.APIDispatch.generate_imessage(typeof(briribex.api.position.ManualFillBatch), (string)s, false); 
+                    request = excel.APIDispatch.generate_imessage(typeof(briribex.api.position.ManualFillBatch), s, false); 
                 }
 
               
@@ -228,7 +228,7 @@ namespace briribex.api.position
                         }
                         else if (parameters[0, 0] is string s)
                         {
-                            request = excel.APIDispatch.generate_imessage(typeof(briribex.api.position.ManualFillBatch), (string)s, false);
+                            request = excel.APIDispatch.generate_imessage(typeof(briribex.api.position.ManualFillBatch), s, false);
                         }
                     }
 
@@ -237,7 +237,7 @@ namespace briribex.api.position
                     if (request == null)
                     {
                         var s = excel.rtd.JsonFormatter.format_json(typeof(briribex.api.position.ManualFillBatch), parameters);
-                        request = excel.APIDispatch.generate_imessage(typeof(briribex.api.position.ManualFillBatch), (string)s, false);
+                        request = excel.APIDispatch.generate_imessage(typeof(briribex.api.position.ManualFillBatch), s, false);
                     }
                     typed_parameters = (briribex.api.position.ManualFillBatch)(request);
                 }
@@ -293,14 +293,14 @@ namespace briribex.api.position
                     }
                     else if (parameters[0, 0] is string s)
                     {
-                        request = excel.APIDispatch.generate_imessage(typeof(briribex.api.position.ManualFillBatch), (string)s, false);
+                        request = excel.APIDispatch.generate_imessage(typeof(briribex.api.position.ManualFillBatch), s, false);
                     }
                 }
 
                 if (request == null)
                 {
                     var s = excel.rtd.JsonFormatter.format_json(typeof(briribex.api.position.ManualFillBatch), parameters);
-                    request = excel.APIDispatch.generate_imessage(typeof(briribex.api.position.ManualFillBatch), (string)s, false); 
+                    request = excel.APIDispatch.generate_imessage(typeof(briribex.api.position.ManualFillBatch), s, false); 
                 }
 
               
@@ -362,14 +362,14 @@ namespace briribex.api.position
                         }
                         else if (parameters[0, 0] is string s)
                         {
-                            request = excel.APIDispatch.generate_imessage(typeof(briribex.api.position.ManualFillBatch), (string)s, false);
+                            request = excel.APIDispatch.generate_imessage(typeof(briribex.api.position.ManualFillBatch), s, false);
                         }
                     }
 
                     if (request == null)
                     {
                         var s = excel.rtd.JsonFormatter.format_json(typeof(briribex.api.position.ManualFillBatch), parameters);
-                        request = excel.APIDispatch.generate_imessage(typeof(briribex.api.position.ManualFillBatch), (string)s, false);
+                        request = excel.APIDispatch.generate_imessage(typeof(briribex.api.position.ManualFillBatch), s, false);
                     }
                     typed_parameters = (briribex.api.position.ManualFillBatch)(request);
                 }
@@ -425,14 +425,14 @@ namespace briribex.api.position
                     }
                     else if (parameters[0, 0] is string s)
                     {
-                        request = excel.APIDispatch.generate_imessage(typeof(briribex.api.position.ManualFillBatch), (string)s, false);
+                        request = excel.APIDispatch.generate_imessage(typeof(briribex.api.position.ManualFillBatch), s, false);
                     }
                 }
 
                 if (request == null)
                 {
                     var s = excel.rtd.JsonFormatter.format_json(typeof(briribex.api.position.ManualFillBatch), parameters);
-                    request = excel.APIDispatch.generate_imessage(typeof(briribex.api.position.ManualFillBatch), (string)s, false); 
+                    request = excel.APIDispatch.generate_imessage(typeof(briribex.api.position.ManualFillBatch), s, false); 
                 }
 
               
@@ -496,14 +496,14 @@ namespace briribex.api.position
                         }
                         else if (parameters[0, 0] is string s)
                         {
-                            request = excel.APIDispatch.generate_imessage(typeof(briribex.api.position.SecurityParametersBatchOp), (string)s, false);
+                            request = excel.APIDispatch.generate_imessage(typeof(briribex.api.position.SecurityParametersBatchOp), s, false);
                         }
                     }
 
                     if (request == null)
                     {
                         var s = excel.rtd.JsonFormatter.format_json(typeof(briribex.api.position.SecurityParametersBatchOp), parameters);
-                        request = excel.APIDispatch.generate_imessage(typeof(briribex.api.position.SecurityParametersBatchOp), (string)s, false);
+                        request = excel.APIDispatch.generate_imessage(typeof(briribex.api.position.SecurityParametersBatchOp), s, false);
                     }
                     typed_parameters = (briribex.api.position.SecurityParametersBatchOp)(request);
                 }
@@ -560,14 +560,14 @@ namespace briribex.api.position
                     }
                     else if (parameters[0, 0] is string s)
                     {
-                        request = excel.APIDispatch.generate_imessage(typeof(briribex.api.position.SecurityParametersBatchOp), (string)s, false);
+                        request = excel.APIDispatch.generate_imessage(typeof(briribex.api.position.SecurityParametersBatchOp), s, false);
                     }
                 }
 
                 if (request == null)
                 {
                     var s = excel.rtd.JsonFormatter.format_json(typeof(briribex.api.position.SecurityParametersBatchOp), parameters);
-                    request = excel.APIDispatch.generate_imessage(typeof(briribex.api.position.SecurityParametersBatchOp), (string)s, false); 
+                    request = excel.APIDispatch.generate_imessage(typeof(briribex.api.position.SecurityParametersBatchOp), s, false); 
                 }
 
               
