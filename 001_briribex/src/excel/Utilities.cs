@@ -459,8 +459,7 @@ namespace briribex.excel
         public static object[,] spark_read_stringified_array(object array, string typename)
         {
             var rdata = DataParser.read_data(find_full_type_in_all_assemblies(typename), array);
-            var sdata = DataParser.scatter_data(rdata);
-            return sdata;
+            return DataParser.scatter_data(rdata);
         }
 
         public static object[,] spark_read_double_array(object array)
@@ -469,16 +468,14 @@ namespace briribex.excel
             var sdata = DataParser.scatter_data(rdata, verticalArray: false);
             // The parsed values are scattered as one row and then turned into a single column for
             // the sheet.
-            var tdata = transpose(sdata);
-            return tdata;
+            return transpose(sdata);
         }
 
         public static object[,] spark_read_string_array(object array)
         {
             var rdata = DataParser.read_data(typeof(string[]), array);
             var sdata = DataParser.scatter_data(rdata, verticalArray: false);
-            var tdata = transpose(sdata);
-            return tdata;
+            return transpose(sdata);
         }
 
 

@@ -302,8 +302,7 @@ namespace briribex.excel.rtd
         {
 
             var result = parse_dictionary(range);
-            var s = Newtonsoft.Json.JsonConvert.SerializeObject(result);
-            return s;
+            return Newtonsoft.Json.JsonConvert.SerializeObject(result);
         }
 
         public static object parse_json_object(Type type, object[,] range)
