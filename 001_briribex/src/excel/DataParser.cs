@@ -148,9 +148,9 @@ namespace briribex.excel
 
       // The sheet is column-major: the first dimension indexes header rows and the second indexes
       // records, so a 3x4 range with headers in column 0 yields 3 records from columns 1 to 3.
-      var num_something_columns = data.GetLength(1) - (match_row_count ? 1 : 0);
+      var num_record_columns = data.GetLength(1) - (match_row_count ? 1 : 0);
 
-      Array ret = Array.CreateInstance(element_type, num_something_columns);
+      Array ret = Array.CreateInstance(element_type, num_record_columns);
 
       // One element is built per data column. For a non-array target only the first record is
       // returned, or null if the range holds headers alone.
