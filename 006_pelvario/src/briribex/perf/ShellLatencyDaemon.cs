@@ -125,7 +125,7 @@ namespace briribex.perf
 						_current_missed_ping_count++;
 						// Example with a 1000 ms interval and a 60000 ms maximum: the third miss
 						// waits 4000 ms plus up to 30000 ms of jitter.
-						workloop_milliseconds_interval = btr(_current_missed_ping_count, 
+						workloop_milliseconds_interval = next_backoff_milliseconds(_current_missed_ping_count, 
 							config.workloop_milliseconds_interval, 
 							config.maximum_backoff_milliseconds);
 						Log.Ui.Warn(string.Format("Ping was not successful. Ping response: {0}. Missed ping count: {1}. Backing off for {2} milliseconds.",
@@ -141,7 +141,7 @@ namespace briribex.perf
 					{
 						// increases back off delay
 						_current_missed_ping_count++;
-						workloop_milliseconds_interval = btr(_current_missed_ping_count,
+						workloop_milliseconds_interval = next_backoff_milliseconds(_current_missed_ping_count,
 							config.workloop_milliseconds_interval,
 							config.maximum_backoff_milliseconds);
 						Log.Ui.Error($"Ping exception. {ex}\nBacking off for {workloop_milliseconds_interval} milliseconds.");
@@ -161,7 +161,7 @@ namespace briribex.perf
 		/// max_delay plus that jitter. The exponent stops growing at 31. If the multiplication
 		/// overflows, the cap is returned instead.
 		/// </summary>
-		internal static int btr(int retry_num, int min_interval, int max_delay)
+		internal static int next_backoff_milliseconds(int retry_num, int min_interval, int max_delay)
 		{
 			var rnd = new Random().Next(max_delay / 2);
 			var expbackoff = (int)Math.Pow(2, Math.Min(retry_num, 32) - 1);

@@ -248,11 +248,11 @@ namespace briribex.spark
 
   public class SparkCommandCommand : SparkCommand
   {
-    public SparkCommandCommand(string title, System.Windows.Media.ImageSource icon, System.Windows.Input.ICommand a,
+    public SparkCommandCommand(string title, System.Windows.Media.ImageSource icon, System.Windows.Input.ICommand cmd,
                                System.Windows.Input.KeyGesture key_gesture = null) :
         base(title, icon, true, true, key_gesture)
     {
-      _a = a;
+      _cmd = cmd;
     }
 
     /// <summary>
@@ -263,13 +263,13 @@ namespace briribex.spark
     {
       add
       {
-        _a.CanExecuteChanged += value;
+        _cmd.CanExecuteChanged += value;
         base.CanExecuteChanged += value;
       }
 
       remove
       {
-        _a.CanExecuteChanged -= value;
+        _cmd.CanExecuteChanged -= value;
         base.CanExecuteChanged -= value;
       }
     }
@@ -277,15 +277,15 @@ namespace briribex.spark
     public override void execute(api.IBus bus)
     {
       // The bus is ignored; the wrapped command runs with a null parameter.
-      _a.Execute(null);
+      _cmd.Execute(null);
     }
 
     public override bool canExecute()
     {
-      return _a?.CanExecute(null) ?? base.canExecute();
+      return _cmd?.CanExecute(null) ?? base.canExecute();
     }
 
-    private readonly System.Windows.Input.ICommand _a;
+    private readonly System.Windows.Input.ICommand _cmd;
   }
 
   // Custom Command to bind serveral subscriptions together:

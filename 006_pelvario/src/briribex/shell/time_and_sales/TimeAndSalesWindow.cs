@@ -251,7 +251,7 @@ namespace briribex.shell.time_and_sales
             // One bus subscription source feeds both the criteria setter and the model below.
             var security_criteria_src = _bus.subscribe<SecurityCriteria>(update_securities_cmd.tag);
 
-            var subsription_subscriptions = new List<IDisposable>
+            var subscriptions = new List<IDisposable>
             {
                 security_criteria_src.Subscribe(sc => _security_criteria = sc),
                 Disposable.Create(() => _vm.request_show_ladder -= _show_ladder)
@@ -267,9 +267,9 @@ namespace briribex.shell.time_and_sales
                                                return security_criteria_src.Subscribe(o);
                                            }));
             // Trades are moved onto the dispatcher before they reach the VM.
-            subsription_subscriptions.Add(_model.trades.OnDispatcher().Subscribe(_vm.on_new_trades));
+            subscriptions.Add(_model.trades.OnDispatcher().Subscribe(_vm.on_new_trades));
 
-            _subscriptions = Disposable.Create(subsription_subscriptions.ToArray());
+            _subscriptions = Disposable.Create(subscriptions.ToArray());
 
             // The view survives repeated thread_init calls. Only its DataContext is switched to
             // the new VM.
