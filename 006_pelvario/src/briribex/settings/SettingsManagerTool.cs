@@ -34,16 +34,16 @@ namespace briribex.settings
 				// Windows are counted per owner module. Replace strips every "briribex.shell."
 				// occurrence, not only a leading one.
 				var grouped = w.value.windows.GroupBy (ws => ws.owner).Select (grouping => new { key = grouping.Key.Replace ("briribex.shell.", ""), window_count = grouping.Count () });
-				var ouput = "";
+				var output = "";
 				foreach(var o in grouped)
 				{ 
-					ouput += string.Format ("{0}\t{1} - {2}", Environment.NewLine, o.window_count, o.key);
+					output += string.Format ("{0}\t{1} - {2}", Environment.NewLine, o.window_count, o.key);
 				}
 				ConsoleEx.Write (w.key ?? "", ConsoleColor.Yellow);
 				ConsoleEx.WriteLine (
 					string.Format (" - {0} windows - {1} named windows - {2}", w.value.windows?.Count, 
 					               w.value.named_windows?.Count, 
-					               ouput), 
+					               output), 
 					ConsoleColor.Gray);
 			}
 

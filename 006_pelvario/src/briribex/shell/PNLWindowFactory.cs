@@ -274,9 +274,9 @@ namespace briribex.shell {
 				foreach (var kv in actual_triggers_immdic) {
 					if (default_triggers_dic.TryGetValue(kv.Key, out var def)) {
 						var actual_by_col = kv.Value.animations.ToDictionaryCrushed(a => a.column);
-						var defaut_by_col = def.animations.ToDictionaryCrushed(a => a.column);
+						var default_by_col = def.animations.ToDictionaryCrushed(a => a.column);
 
-						actual_by_col.Difference(defaut_by_col, out var only_in_left, out var only_in_right, out var different_in_common);
+						actual_by_col.Difference(default_by_col, out var only_in_left, out var only_in_right, out var different_in_common);
 
 						// Animations for columns found only in the default map go first, followed
 						// by every existing animation, so the existing ones end up after the new

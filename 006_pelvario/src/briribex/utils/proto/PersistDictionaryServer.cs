@@ -81,7 +81,7 @@ namespace briribex.utils.proto
         _server = server;
         // Loading is not awaited. The constructor returns before stored values arrive, and
         // operations wait for the load before changing the values.
-        _loading = load_persited();
+        _loading = load_persisted();
       }
 
 
@@ -132,7 +132,7 @@ namespace briribex.utils.proto
       /// <summary>
       /// Replaces the collection with the stored array through save_all.
       /// </summary>
-      async Task load_persited()
+      async Task load_persisted()
       {
         try
         {
