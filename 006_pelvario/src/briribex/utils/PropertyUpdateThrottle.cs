@@ -48,8 +48,7 @@ namespace briribex.utils
                     // value before the interval and the latest one.
                     var prev = _last_fired;
                     _last_fired = _value;
-                    var tmp_change = changed;
-                    tmp_change?.Invoke       (prev, _value);
+                    changed?.Invoke (prev, _value);
                     _dirty = false;
                     // Changes that arrive during this wait only set _dirty, and the loop then
                     // reports them together in one notice.
