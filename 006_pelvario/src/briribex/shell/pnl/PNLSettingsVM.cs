@@ -274,7 +274,7 @@ namespace briribex.shell.pnl
             _sync_anchors.execute();
         }
 
-        private AnchorItemVM bug(PNLView.Columns k) {
+        private AnchorItemVM _get_anchor_item(PNLView.Columns k) {
             return _anchor_cache[k];
         }
     }
