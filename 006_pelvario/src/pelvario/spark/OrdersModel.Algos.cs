@@ -12,8 +12,8 @@ using pelvario.spark.utilities;
 namespace pelvario.spark
 {
     // More of OrdersModel (OrdersModel.cs): the algo order types and saved algo definitions
-    // (AlgoDefinitionService through IAlgoStudioModel); the synthetics in OrdersModel.4.cs, the
-    // P&L rows in OrdersModel.5.cs.
+    // (AlgoDefinitionService through IAlgoStudioModel); the synthetics in OrdersModel.Synthetics.cs, the
+    // P&L rows in OrdersModel.PnL.cs.
     partial class OrdersModel
     {
         /// <summary>
