@@ -68,30 +68,30 @@ namespace pelvario
 			/// Returns the pair (before, after) when the filled quantity grew, and null otherwise.
 			/// Only outright orders that pass the security test can match.
 			/// </summary>
-			public (OrderSecurity, OrderSecurity)? get_filled_order_args(OrderSecurity ort) 
+			public (OrderSecurity, OrderSecurity)? get_filled_order_args(OrderSecurity order) 
 			{
-				if (ort.is_outright() && OrderEventPredicateHelper.check_security_predicate(ort, _security_predicate)) {
-					var odo = _data_cache.get_previous_order_state(ort.order.Key);
+				if (order.is_outright() && OrderEventPredicateHelper.check_security_predicate(order, _security_predicate)) {
+					var previous = _data_cache.get_previous_order_state(order.order.Key);
 
-					if (odo != null) {
-						var orq = ort.order.filled();
-						var oro = odo?.order.filled();
+					if (previous != null) {
+						var filled = order.order.filled();
+						var previous_filled = previous?.order.filled();
 						// Fires only if the previous fill is known and smaller. For example, 100
 						// then 250 fires, and 250 then 250 does not.
-						if (orq > oro && oro != null) {
-							return (odo.Value, ort);
+						if (filled > previous_filled && previous_filled != null) {
+							return (previous.Value, order);
 						}
 					}
 					else if (!_data_cache.is_first_order_update &&
-					    ort.order.filled() > 0) {
+					    order.order.filled() > 0) {
 						// The state is cloned so the current record stays untouched. The synthetic
 						// "before" has zero filled, so a first sighting at 300 filled reports 0 to
 						// 300.
-						var state = ort.order.State.CloneToMutable();
+						var state = order.order.State.CloneToMutable();
 						state.FilledQuantity = 0;
 						return ( 
-							new OrderSecurity(ort.security, ort.order.with(state: state), ort.piq), 
-							ort
+							new OrderSecurity(order.security, order.order.with(state: state), order.piq), 
+							order
 						);
 					}
 				}

@@ -25,7 +25,7 @@ static class OrderRecordTuplePredicateVMFactory
         {
             {
                 OrderRecordTuplePredicate.PredicateTypeOneofCase.SentEvent,
-                    bws<
+                    wrap_event_oneof<
                         OrderSentEventPredicate,
                         OrderSentEventPredicate.PredicateTypeOneofCase
                     >(
@@ -37,7 +37,7 @@ static class OrderRecordTuplePredicateVMFactory
             },
             {
                 OrderRecordTuplePredicate.PredicateTypeOneofCase.FilledEvent,
-                    bws<
+                    wrap_event_oneof<
                         OrderFilledEventPredicate,
                         OrderFilledEventPredicate.PredicateTypeOneofCase
                     >(
@@ -49,7 +49,7 @@ static class OrderRecordTuplePredicateVMFactory
             },
             {
                 OrderRecordTuplePredicate.PredicateTypeOneofCase.CompletedEvent,
-                    bws<
+                    wrap_event_oneof<
                         OrderCompletedEventPredicate,
                         OrderCompletedEventPredicate.PredicateTypeOneofCase
                     >(
@@ -61,7 +61,7 @@ static class OrderRecordTuplePredicateVMFactory
             },
             {
                 OrderRecordTuplePredicate.PredicateTypeOneofCase.CanceledEvent,
-                    bws<
+                    wrap_event_oneof<
                         OrderCanceledEventPredicate,
                         OrderCanceledEventPredicate.PredicateTypeOneofCase
                     >(
@@ -77,7 +77,7 @@ static class OrderRecordTuplePredicateVMFactory
     /// <summary>
     /// Callers must pass a child type with a parameterless constructor and a value-type case enum.
     /// </summary>
-    internal static ITemplatedPropertyWrapperVM<OrderRecordTuplePredicate> bws<
+    internal static ITemplatedPropertyWrapperVM<OrderRecordTuplePredicate> wrap_event_oneof<
         TChildPredicate, TChildPredicateOneof
     >(
         Func<OrderRecordTuplePredicate, TChildPredicate> get,

@@ -36,13 +36,13 @@ internal class ArrayJsonParamVM : AlgoParamVM<JArray>, IJsonParamVM
         while (_items.Count < size)
         {
             // last child serves as the structural template for new fields...
-            var prt = _items.Count == 0;
+            var from_template = _items.Count == 0;
             // The first element is built from the template and reset to defaults. Later ones clone
             // the current last element, values included. E.g. parent_path "p", id "x", third item
             // gets path "p/x/2".
-            var item = (prt ? _templ_item : _items[_items.Count - 1]).clone($"{parent_path}/{id}/{_items.Count}");
+            var item = (from_template ? _templ_item : _items[_items.Count - 1]).clone($"{parent_path}/{id}/{_items.Count}");
             item.index = _items.Count;
-            if (prt == true)
+            if (from_template == true)
                 item.make_default();
 
             push_item(item);

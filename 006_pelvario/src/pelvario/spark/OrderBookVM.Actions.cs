@@ -145,13 +145,13 @@ namespace pelvario.spark
       return OrderRecordTuplePredicate.PredicateTypeOneofCase.None;
     }
 
-    IEnumerable<OrderBookRowVM> cip (OrderBookRowVM r)
+    IEnumerable<OrderBookRowVM> _row_and_descendants (OrderBookRowVM r)
     {
       // The row comes first, followed by its descendants.
       return new[] { r }.Concat (_row_collection.get_descendent_rows (r.order_key));
     }
 
-    IDisposable ciq (IObserver<OrderSecurityAlgo?> o)
+    IDisposable _observe_current_row_algo (IObserver<OrderSecurityAlgo?> o)
     {
       var last_fired = default (OrderSecurityAlgo?);
       Action on_orders_changed = () =>

@@ -19,7 +19,7 @@ namespace pelvario.spark
 
         OrderSecurityAlgo? _get_algo(uint order_key) => _model.get_order_algo(order_key);
 
-        IObservable<OrderSecurityAlgo?> _subscribe_single_selected_order() => Observable.Create<OrderSecurityAlgo?>(o => ciq(o));
+        IObservable<OrderSecurityAlgo?> _subscribe_single_selected_order() => Observable.Create<OrderSecurityAlgo?>(o => _observe_current_row_algo(o));
 
         /// <summary>
         /// New and changed orders get their rows (detachable as the last can-detach table says);
@@ -131,7 +131,7 @@ namespace pelvario.spark
             if (show_ladder) ladder_vm.set_orders(_current_tree_keys());
         }
 
-        uint[] _current_tree_keys() => current_row == null ? Array.Empty<uint>() : cip(current_row).Select(r => r.order_key).ToArray();
+        uint[] _current_tree_keys() => current_row == null ? Array.Empty<uint>() : _row_and_descendants(current_row).Select(r => r.order_key).ToArray();
 
         FillsVM _mk_fills_vm()
         {

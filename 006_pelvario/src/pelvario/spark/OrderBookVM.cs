@@ -100,7 +100,7 @@ namespace pelvario.spark {
             get { return selected_rows.Select(r => r.order); }
         }
         public IEnumerable<OrderBookRowVM> selected_hierarchical_rows {
-            get { return selected_rows.SelectMany(cip); }
+            get { return selected_rows.SelectMany(_row_and_descendants); }
         }
 
         public OrderBookGridSettingsManager grid_settings_manager { get; }

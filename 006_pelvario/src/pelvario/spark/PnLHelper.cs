@@ -20,7 +20,7 @@ namespace pelvario.spark
 		/// Unknown symbols give NaN, and that NaN carries through every P&amp;L that uses this
 		/// multiplier.
 		/// </summary>
-		internal static double cmb(string symbol)
+		internal static double symbol_cpp(string symbol)
 		{
 			if (cpp_dict.TryGetValue(symbol, out var cpp))
 			{
@@ -37,12 +37,12 @@ namespace pelvario.spark
 		{
 			if( s.security_type() == SecurityType.Spread )
 			{
-				var l = s.Spread.Legs.Select( leg => cmb( leg.Security.Symbol ) ).Distinct();
+				var l = s.Spread.Legs.Select( leg => symbol_cpp( leg.Security.Symbol ) ).Distinct();
 				return l.Count() >= 2 ?
 					double.NaN :
 					l.First();
 			}
-			else return cmb( s.Symbol );
+			else return symbol_cpp( s.Symbol );
 		}
 
 		/// <summary>
