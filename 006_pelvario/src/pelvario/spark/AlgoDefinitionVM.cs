@@ -755,8 +755,7 @@ namespace pelvario.spark
         {
             // Rebuilt from create_algo_def on every call, so it reflects the root's current JSON
             // and the key and name at that moment.
-            var value = new Snapshot(create_algo_def(), abbreviation, custom_badge_color.get_nullable(), selected_format);
-            return value;
+            return new Snapshot(create_algo_def(), abbreviation, custom_badge_color.get_nullable(), selected_format);
         }
 
         private struct SnapshotTemplateEqualityComparer : IEqualityComparer<Snapshot>

@@ -92,7 +92,7 @@ namespace pelvario.spark
             /// </summary>
             public FilterStates create_filter_states()
             {
-                var filter_state = new FilterStates
+                return new FilterStates
                 {
                     order_key_regex = order_key_column.filter.get_state(),
                     parent_key_regex = parent_key_column.filter.get_state(),
@@ -118,8 +118,6 @@ namespace pelvario.spark
                     symbols = symbol_column.filter.get_state(),
                     piq = piq_column.filter.get_state(),
                 };
-
-                return filter_state;
             }
 
             /// <summary>
@@ -236,9 +234,7 @@ namespace pelvario.spark
                     active_comparers = _active_comparers;
                 }
 
-                var order_by = new OrderBookSortingData(active_comparers);
-                
-                return order_by;
+                return new OrderBookSortingData(active_comparers);
             }
 
 

@@ -400,7 +400,7 @@ namespace pelvario.spark {
             var grid = grid_settings_manager.create(sortings);
 
             // The last argument is true when the settings manager has no instance settings.
-            var now = new OrderBookStartupData(filters, grid, show_right_panel, _raw_right_panel_width, fills_height, show_fills, _settings_manager?.instance_settings == null) {
+            return new OrderBookStartupData(filters, grid, show_right_panel, _raw_right_panel_width, fills_height, show_fills, _settings_manager?.instance_settings == null) {
                 order_params_height = order_params_height,
                 show_ladder         = show_ladder,
                 show_order_params   = show_order_params,
@@ -408,9 +408,6 @@ namespace pelvario.spark {
                 fills_settings      = _get_fills_settings(fills_vm.value),
                 right_panel         = { mode = right_panel_view_mode, tab = _right_panel.last_selected }
             };
-
-
-            return now;
         }
         public void load_from(OrderBookStartupData state) {
             if (state == null) return;

@@ -87,10 +87,9 @@ namespace pelvario.spark
     /// </summary>
     public static IObservable<bool> security_has_working_orders(this OrdersModel orders_model, uint security_key)
     {
-      var o = orders_model.on_security_orders(security_key)
+      return orders_model.on_security_orders(security_key)
                           .Select(t => t.state.Any(kv => OrderUtils.is_active(kv.Value)))
                           .StartWith(false);
-      return o;
     }
 
     public static IObservable<double>

@@ -134,9 +134,7 @@ namespace pelvario.spark.utilities
 
         public IEnumerable<TimeInForce> default_time_in_forces(SecurityImmutable security, string order_type, bool is_child = false)
         {
-            IEnumerable<TimeInForce> tifs = default_time_in_forces(security, is_child);
-
-            return tifs;
+            return default_time_in_forces(security, is_child);
         }
 
         public OrderDefinitionImmutable order(SecurityImmutable security)
