@@ -254,7 +254,7 @@ namespace pelvario.spark
     {
       // Waits up to 3 s for a snapshot holding the key. Item2 must be true and the key present;
       // otherwise null.
-      var result = await orders_model.on_orders.FirstAsyncTask(t => t.state.ContainsKey(order_key), TimeSpan.FromSeconds(3));
+      var result = await orders_model.on_orders.FirstAsyncTask(t => t.state.ContainsKey(order_key), SparkUtils.DefaultTimeOut);
       if (result.Item2 && result.Item1.state.TryGetValue(order_key, out var o))
       {
         return o.Item2;

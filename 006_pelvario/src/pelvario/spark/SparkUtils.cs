@@ -137,7 +137,7 @@ namespace pelvario.spark
         public static async Task<(SecurityMD, bool)> get_security_md_async(Func<IReadOnlyDictionary<uint, SecurityMD>> get_map, uint security_key)
         {
             // Polls every 0.1 s for up to 10 tries rather than using DefaultTimeOut.
-            return await get_security_md_async(get_map, security_key, TimeSpan.FromSeconds(0.1), 10);
+            return await get_security_md_async(get_map, security_key, DefaultPollInterval, 10);
         }
 
         public static async Task<(SecurityMD, bool)> get_security_md_async(Func<IReadOnlyDictionary<uint, SecurityMD>> get_map, uint security_key, TimeSpan poll_interval, int max_tries)
