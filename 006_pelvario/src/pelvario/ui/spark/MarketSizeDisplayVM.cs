@@ -104,10 +104,10 @@ namespace pelvario.ui.spark
 
         public MarketSizeDisplay create()
         {
-            var ifmt = selected_format?.value;
+            var normal = selected_format?.value;
             // Without the alternate choice, the implied layout equals the normal one.
-            var ifmt_piprsnt = can_choose_alternate_implied_format ? selected_alternate_implied_format?.value : ifmt;
-            return new MarketSizeDisplay(ifmt, ifmt_piprsnt);
+            var implied_present = can_choose_alternate_implied_format ? selected_alternate_implied_format?.value : normal;
+            return new MarketSizeDisplay(normal, implied_present);
         }
 
         public void load_from(MarketSizeDisplay msd)

@@ -5,6 +5,6 @@ namespace pelvario.ui.utility {
         /// <summary>
         ///     Makes the collection hold the emitted sequence, changing only what differs.
         /// </summary>
-        void cep(IEnumerable<T> items) => this.sync_with(items);
+        void on_next(IEnumerable<T> items) => this.sync_with(items);
     }
 }

@@ -10,8 +10,8 @@ namespace pelvario.ui.utility {
         IDisposable? _dispose;
 
         public BeholderCollection(IObservable<IEnumerable<T>> o) {
-            // The subscription lives until Dispose. Each emitted sequence goes to cep.
-            _dispose = o.Subscribe(cep);
+            // The subscription lives until Dispose. Each emitted sequence goes to on_next.
+            _dispose = o.Subscribe(on_next);
         }
 
         public void Dispose() {
