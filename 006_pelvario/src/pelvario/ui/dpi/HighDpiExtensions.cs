@@ -60,8 +60,7 @@ namespace pelvario.ui.dpi
           var children = c.Controls;
           if(children.Count > 0)
           {
-            IEnumerable<IDisposable> chd_stretched_images = AdjustControlsThroughDPI(children);
-            _stretched_images.AddRange(chd_stretched_images);
+            _stretched_images.AddRange(AdjustControlsThroughDPI(children));
           }
         }
       }

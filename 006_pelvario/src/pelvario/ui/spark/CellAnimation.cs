@@ -76,11 +76,10 @@ namespace pelvario.ui.spark {
 		}
 
 		public IEnumerable<CellAnimation> to_generic() {
-			var colhash = column;
 			foreach (var a in animations) {
 				// A new brush for each animation on every call, so no brush is shared between
 				// yielded items.
-				yield return new CellAnimation(colhash, a.type, new SolidColorBrush(a.color));
+				yield return new CellAnimation(column, a.type, new SolidColorBrush(a.color));
 			}
 		}
 
