@@ -42,12 +42,12 @@ namespace pelvario.ui
     {
         public DPIDoubleExtension() : base()
         {
-            this.RoundingUnit = (Double)dpi.HighDpiExtensions.dpi_ratio;
+            this.RoundingUnit = dpi.HighDpiExtensions.dpi_ratio;
         }
 
         public DPIDoubleExtension(Double value) : base(value)
         {
-            this.RoundingUnit = (Double)dpi.HighDpiExtensions.dpi_ratio;
+            this.RoundingUnit = dpi.HighDpiExtensions.dpi_ratio;
         }
     }
 }
