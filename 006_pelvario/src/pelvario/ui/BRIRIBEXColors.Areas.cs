@@ -77,11 +77,11 @@ namespace pelvario.ui
             private static readonly Brush _bid_brush = bid;
             private static readonly Brush _ask_brush = ask;
             /// <summary>
-            /// 84 is the same value as BRIRIBEXColors._one_third_opacity_strength (84 / 255 ≈
+            /// BRIRIBEXColors._one_third_opacity_strength is 84 (84 / 255 ≈
             /// 0.33).
             /// </summary>
-            private static readonly Brush _semi_transparent_bid_brush = new BRIRIBEXColor(84, bid);
-            private static readonly Brush _semi_transparent_ask_brush = new BRIRIBEXColor(84, ask);
+            private static readonly Brush _semi_transparent_bid_brush = new BRIRIBEXColor(_one_third_opacity_strength, bid);
+            private static readonly Brush _semi_transparent_ask_brush = new BRIRIBEXColor(_one_third_opacity_strength, ask);
 
             public static Brush bid_brush { get { return _bid_brush; } }
             public static Brush ask_brush { get { return _ask_brush; } }

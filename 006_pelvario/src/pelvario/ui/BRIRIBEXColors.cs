@@ -6,8 +6,8 @@ namespace pelvario.ui
     public static partial class BRIRIBEXColors
     {
         /// <summary>
-        /// 84 of 255 is about 0.33. MarketData's semi-transparent brushes pass the same 84 as a
-        /// literal.
+        /// 84 of 255 is about 0.33. MarketData's semi-transparent brushes pass it as their
+        /// alpha.
         /// </summary>
         private const byte _one_third_opacity_strength = 84;
 
