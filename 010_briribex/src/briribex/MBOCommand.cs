@@ -13,7 +13,7 @@ namespace briribex
     public uint key { get; set; }
 
     /// <summary>
-    /// Side 0 is not a named side here and means both books are printed.
+    /// Side Undefined (0) is neither Buy nor Sell and means both books are printed.
     /// </summary>
     [Option('s', "side", Default = briribex.api.Side.Undefined)]
     public briribex.api.Side side { get; set; }
