@@ -58,8 +58,7 @@ namespace briribex.tests
 
             Assert.IsTrue(bidOrderResponse.success && askOrderResponse.success, "failed to send order request.");
 
-            // Keys are compared against the response key both with and without a cast to uint. The
-            // predicate counts the working ask at askPrice, and the selector returns that order,
+            // The predicate counts the working ask at askPrice, and the selector returns that order,
             // so Count() == 1 below means it reached the book at the expected price.
             var filteredOrders = await OrderUtilities.wait_for_filtered_orders(_order_service, r => r.Count(o => o.Key == askOrderResponse.value.OrderKey && o.HasState && o.State.Status == OrderStatus.Working && TestUtils.test_price_equality(o.State.Price, askPrice, tickSize)) == 1, r => r.Where(o => o.Key == askOrderResponse.value.OrderKey));
             var orders = filteredOrders.result ?? Enumerable.Empty<OrderRecordImmutable>();
