@@ -137,5 +137,19 @@ namespace tests
                 briribex.api.core.ApiNativeMethods.api_destroy_quickbus(context.zalsator);
             }
         }
+
+        /// <summary>A co2 recording (an empty header, then length-prefixed MDReplies) that ends within its opening snapshot
+        /// still names its contract.</summary>
+        [Test]
+        public void NearestSecurityOfASnapshotOnlyRecording()
+        {
+            var u = new ChannelUpdate { Key = 7, Security = new Security { Symbol = "ES", Glbx = new GLBXExchangeData { SecurityDesc = "ESU0" } } };
+            using (var s = File.Create(dir + "snapshot.co2"))
+            {
+                s.Write(BitConverter.GetBytes(0), 0, 4);
+                write(s, new MDReply { Channels = { new ChannelReply { Channel = new SecurityChannel { Symbol = "ES" }, Snapshot = new ChannelSnapshot { Snapshots = { u } } } } });
+            }
+            Assert.AreEqual("ESU0", Co2DataStream.get_nearest_security("snapshot.co2", "^ES..$"));
+        }
     }
 }

@@ -93,7 +93,7 @@ namespace briribex.history
                     // each data entry now is: int32 length, followed by <length> bytes
                     int length;
                     try { length = reader.ReadInt32(); }
-                    catch (EndOfStreamException) { return null; }
+                    catch (EndOfStreamException) { break; }
                     byte[] buf = reader.ReadBytes(length);
                     //
                     // parse the data into an co2.MDReply object
