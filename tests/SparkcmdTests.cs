@@ -309,12 +309,16 @@ namespace tests
             File.WriteAllText(conf, File.ReadAllText(s.client_conf) + $"\n[briribex.config.System]\ndata_path 8 = \"{dir}/bridge/\"\n"
                 + "[briribex.config.system_symbols.SymbolLists]\nlist 1 = { key 1 = \"GLBX_All\" symbol 2 = \"ZN\" }\n");
             using var c = new Sparkcmd(s, "apidatabridge -n user -p pass", conf: conf);
-            // the minute bar of the ZNH7 trade, in the file of ZN's vendor symbol ZNH7 (its log goes to <data_path>/logging/log)
-            var bars = Path.Combine(dir, "bridge", "WebAPI", "ZNH7");
-            string text = "";
-            for (var until = DateTime.UtcNow.AddSeconds(20); !text.EndsWith("\n") && DateTime.UtcNow < until; Thread.Sleep(200))
-                foreach (var f in Directory.Exists(bars) ? Directory.GetFiles(bars, "ZNH7_ZNH7_*.csv") : new string[0]) text = File.ReadAllText(f);
-            Assert.That(text, Does.StartWith("110.5 110.5 110.5 110.5 3 "));
+            // the minute, hour and day bars of the ZNH7 trade, each in its bar size's file of ZN's vendor symbol ZNH7 (its log
+            // goes to <data_path>/logging/log)
+            foreach (var size in new[] { "Min", "Hour", "Day" })
+            {
+                var bars = Path.Combine(dir, "bridge", "WebAPI", "ZNH7", size);
+                string text = "";
+                for (var until = DateTime.UtcNow.AddSeconds(20); !text.EndsWith("\n") && DateTime.UtcNow < until; Thread.Sleep(200))
+                    foreach (var f in Directory.Exists(bars) ? Directory.GetFiles(bars, "ZNH7_ZNH7_*.csv") : new string[0]) text = File.ReadAllText(f);
+                Assert.That(text, Does.StartWith("110.5 110.5 110.5 110.5 3 "), size);
+            }
             Process.Start("kill", new[] { "-INT", c.pid.ToString() }).WaitForExit();
             Assert.That(c.exit(), Is.EqualTo(0));
             Assert.That(File.ReadAllText(Path.Combine(dir, "bridge", "logging", "log")), Does.Contain("Web Api data bridge stopped"));

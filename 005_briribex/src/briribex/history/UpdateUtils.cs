@@ -42,7 +42,7 @@ namespace briribex.history
                 {
                     foreach (var quarevia_symbol in contract.Value)
                     {
-                        var current_time_bars_csv = get_file_name(contract.Key, quarevia_symbol);
+                        var current_time_bars_csv = get_file_name(contract.Key, quarevia_symbol, b_unit);
 
                         // The lookback depends on bar size: 7 days for minute bars, 17 for hourly
                         // and 35 for daily.
@@ -60,7 +60,7 @@ namespace briribex.history
                         List<HistoryTimeBar> new_data = await ApiUtils.time_bar_all_requests(quarevia_symbol, b_unit, _from, _to);
 
                         // An empty name means no file exists for this symbol yet, so a new file is
-                        // created in its symbol's folder, where get_file_name looks.
+                        // created in its symbol's folder for this bar size, where get_file_name looks.
                         if (string.IsNullOrEmpty(current_time_bars_csv))
                         {
                             var end_time_bars_csv = check_for_bar_gaps(quarevia_symbol + "_" + b_unit, new_data, b_unit);
@@ -69,7 +69,7 @@ namespace briribex.history
                                 string file_name_begin_with_date = format_date_stamp(new_data[0]);
                                 string file_name_end_with_date = format_date_stamp(new_data[new_data.Count - 1]);
 
-                                string _file_name = _directory_name + "/" + contract.Key + "/" + contract.Key + "_" +
+                                string _file_name = _directory_name + "/" + contract.Key + "/" + b_unit + "/" + contract.Key + "_" +
                                                    quarevia_symbol + "_" + file_name_begin_with_date + "_" + file_name_end_with_date + ".csv";
 
                                 HistoricalData.write_csv(_file_name, end_time_bars_csv);
@@ -148,11 +148,11 @@ namespace briribex.history
         /// Returns the single CSV whose name contains the symbol, deletes all but one when several
         /// match, and returns an empty string when none match.
         /// </summary>
-        private string get_file_name(string base_symbol, string quarevia_symbol)
+        private string get_file_name(string base_symbol, string quarevia_symbol, BarType bar_unit)
         {
             string file_name = "";
             var total_files = new List<string>();
-            var folder_name = _directory_name + "/" + base_symbol;
+            var folder_name = _directory_name + "/" + base_symbol + "/" + bar_unit;
             if (Directory.Exists(folder_name))
             {
                 var directory = new DirectoryInfo(folder_name);
