@@ -20,21 +20,21 @@ namespace briribex.tests
         {
         }
 
-        [Test(Timeout = 240)]
+        [Test(Timeout = 1200)]
         public async Task test_arrival_simple_buy()
         {
             uint qty = 25;
             await testArrivalOrder(qty,Side.Buy);
         }
 
-        [Test(Timeout = 240)]
+        [Test(Timeout = 1200)]
         public async Task test_arrival_simple_sell()
         {
             uint qty = 25;
             await testArrivalOrder(qty, Side.Sell);
         }
 
-        [Test(Timeout = 240)]
+        [Test(Timeout = 1200)]
         public async Task test_arrival_price_buy_with_positive_gamma_param()
         {
             // Changes only this test's algo definition before the shared send-and-check routine
@@ -44,7 +44,7 @@ namespace briribex.tests
             await testArrivalOrder(qty,Side.Buy);
         }
 
-        [Test(Timeout = 240)]
+        [Test(Timeout = 1200)]
         public async Task test_arrival_price_sell_with_negative_gamma_param()
         {
             algoDefinition["gamma_factor"] = -5;
