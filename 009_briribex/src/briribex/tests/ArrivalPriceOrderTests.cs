@@ -103,10 +103,10 @@ namespace briribex.tests
             var childOrder = await OrderUtilities.wait_for_filtered_orders(
                 _order_service,
                 rows => rows.Count(o => o.ParentKey != 0 && 
-                                        o.State.DisplayStatus != OrderState.Types.DisplayStatus.Hidden && o.HasState &&
+                                        o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Hidden &&
                                         (o.State.Status == OrderStatus.Working || o.State.Status == OrderStatus.Completed)) >= 1,
                 rows => rows.Where(o => o.ParentKey != 0 && 
-                                        o.State.DisplayStatus != OrderState.Types.DisplayStatus.Hidden && o.HasState &&
+                                        o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Hidden &&
                                         (o.State.Status == OrderStatus.Working || o.State.Status == OrderStatus.Completed)));
             Assert.IsTrue((childOrder.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() > 0, "Arrival didn't send any childs for 25s.");
 
@@ -166,10 +166,10 @@ namespace briribex.tests
             var childOrder = await OrderUtilities.wait_for_filtered_orders(
                  _order_service,
                  rows => rows.Count(o => o.ParentKey != 0 && 
-                                         o.State.DisplayStatus != OrderState.Types.DisplayStatus.Hidden && o.HasState &&
+                                         o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Hidden &&
                                          (o.State.Status == OrderStatus.Working || o.State.Status == OrderStatus.Completed)) >= 1,
                  rows => rows.Where(o => o.ParentKey != 0 && 
-                                         o.State.DisplayStatus != OrderState.Types.DisplayStatus.Hidden && o.HasState &&
+                                         o.HasState && o.State.DisplayStatus != OrderState.Types.DisplayStatus.Hidden &&
                                          (o.State.Status == OrderStatus.Working || o.State.Status == OrderStatus.Completed)));
             
             Assert.IsTrue((childOrder.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() > 0, "Arrival didn't send any childs for 25s.");
