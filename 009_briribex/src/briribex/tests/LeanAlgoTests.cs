@@ -233,7 +233,7 @@ namespace briribex.tests
 
             // The tolerance here is the tick size at the order's own price, not initial_tick. This
             // keeps the match valid if the tick size depends on price.
-            ask_order_to_modify = test_orders.First(o => o.Def.Side == Side.Sell && TestUtils.test_price_equality(o.State.Price, initial_ask_price_1, TestUtils.ticksize(securityImmutable.Value.ContractSpec, o.State.Price)));
+            ask_order_to_modify = test_orders.First(o => o.Def.Side == Side.Sell && TestUtils.test_price_equality(o.State.Price, initial_ask_price_2 + initial_tick, TestUtils.ticksize(securityImmutable.Value.ContractSpec, o.State.Price)));
             ask_order_response = await OrderUtilities.modify_order(_order_service, ask_order_to_modify, initial_cross_threshold - 1);
 
             filtered_rows_result = await OrderUtilities.wait_for_filtered_orders(_order_service,
