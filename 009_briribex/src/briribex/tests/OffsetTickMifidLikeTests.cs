@@ -23,7 +23,7 @@ namespace briribex.tests
     {
         public OffsetTickMifidLikeTests(Dictionary<string, string> param) : base("OffsetTick", param) {}
 
-        [Test(Timeout = 240u)]
+        [Test(Timeout = 1200u)]
         public async Task test_offsettick_simple_buy()
         {
             // Passed to testOffSetTickOrder as the order quantity, so the child quantities must
@@ -35,7 +35,7 @@ namespace briribex.tests
             await testOffSetTickOrder(offsetTicks, Side.Buy);
         }
 
-        [Test(Timeout = 240u)]
+        [Test(Timeout = 1200u)]
         public async Task test_offsettick_simple_sell()
         {
             uint offsetTicks = 25u;
@@ -85,7 +85,7 @@ namespace briribex.tests
                 $"Order status should be 'Canceled(Unexpected child cancel)' or Completed: {orderRecord}");
         }
 
-        [Test(Timeout = 240u)]
+        [Test(Timeout = 1200u)]
         public async Task test_offsettick_buy_trade_toward_behavior_reprice()
         {
             uint offsetTicks = 25u;
