@@ -149,9 +149,9 @@ namespace briribex.tests
 
         private async Task<(bool success, OrderRecordImmutable? order)> verify_order_status(uint order_key, OrderStatus expected_status)
         {
-            // This matches on key only, so it returns whichever record for the key arrives first.
-            // That record may not be in the expected status yet.
-            var order = await get_order(ordi => ordi.Key == order_key);
+            // The status is part of the filter, so this waits for the record to reach that status,
+            // not for the first record found.
+            var order = await get_order(ordi => ordi.Key == order_key && ordi.State.Status == expected_status);
             return (success: order.HasValue && order.Value.State.Status == expected_status, order: order);
         }
 
