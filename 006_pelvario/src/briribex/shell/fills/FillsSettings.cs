@@ -29,6 +29,7 @@ namespace briribex.shell.fills {
             // ToString form.
             pb.add_regex(fs.fill_key,       ft => ft.fill_key.ToString());
             pb.add_regex(fs.order_key,      ft => ft.order_key().ToString());
+            pb.add_regex(fs.security_key,   ft => ft.security?.Id.ToString());
             pb.add_discrete_values(fs.user, ft => ft.user());
             pb.add_discrete_values(fs.account, ft => ft.account);
             pb.add_discrete_values(fs.exchange, ft => ft.exchange());
