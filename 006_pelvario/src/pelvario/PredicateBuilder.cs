@@ -29,11 +29,11 @@ namespace pelvario
         }
 
         public static IPredicate<T> less_than<T>(T value) {
-            return greater_than<T>(value).negate();
+            return greater_than_or_equal_to<T>(value).negate();
         }
 
         public static IPredicate<T> less_than_or_equal_to<T>(T value) {
-            return greater_than_or_equal_to<T>(value).negate();
+            return greater_than<T>(value).negate();
         }
 
         /// <summary>
