@@ -1,6 +1,8 @@
-// The shell's (006) pieces that run without WPF: its order predicates.
+// The shell's (006) pieces that run without WPF: its order predicates and ladder settings.
+using Google.Protobuf;
 using NUnit.Framework;
 using pelvario;
+using LadderColumnSettings = pelvario.ui.LadderColumnSettings;
 
 namespace tests
 {
@@ -16,6 +18,14 @@ namespace tests
             var outside = PredicateBuilder.outside_range(10u, 20u);
             Assert.That((outside.trigger(9), outside.trigger(10), outside.trigger(20), outside.trigger(21)), Is.EqualTo((true, false, false, true)));
             Assert.That((PredicateBuilder.less_than_or_equal_to(10).trigger(10), PredicateBuilder.less_than_or_equal_to(10).trigger(11)), Is.EqualTo((true, false)));
+        }
+
+        [Test]
+        public void shell_ladder_column_keeps_its_hidden_state_through_bytes()
+        {
+            var column = new LadderColumnSettings { Show = false };
+            Assert.That(LadderColumnSettings.Parser.ParseFrom(column.ToByteArray()).Show, Is.False);
+            Assert.That(LadderColumnSettings.Parser.ParseFrom(new LadderColumnSettings().ToByteArray()).Show, Is.True);
         }
     }
 }

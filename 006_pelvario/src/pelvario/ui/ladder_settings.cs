@@ -53,8 +53,9 @@ namespace pelvario.ui
 
         /// <summary>
         /// Every new column starts shown and 50 wide. This includes columns made by the parser, by
-        /// Clone and by MergeFrom. False and 0 are never written, so a column read back from bytes
-        /// has Show true unless the input carries an explicit false. A Width of 0 reads back as 50.
+        /// Clone and by MergeFrom. Show is written only when false and Width only when not 0, so a
+        /// column read back from bytes has Show true unless the input carries an explicit false. A
+        /// Width of 0 reads back as 50.
         /// </summary>
         partial void OnConstruction() {
             Show = true;
@@ -180,9 +181,9 @@ namespace pelvario.ui
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         public void WriteTo(pb::CodedOutputStream output) {
-            // Tag 8 is field 1 as a varint (1 * 8 + 0). False and zero scalars are skipped, so
-            // they take no bytes.
-            if (Show != false) {
+            // Tag 8 is field 1 as a varint (1 * 8 + 0). A true Show (every column's start) and a
+            // zero Width are skipped, so they take no bytes.
+            if (Show != true) {
                 output.WriteRawTag(8);
                 output.WriteBool(Show);
             }
@@ -214,7 +215,7 @@ namespace pelvario.ui
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         public int CalculateSize() {
             int size = 0;
-            if (Show != false) {
+            if (Show != true) {
                 // One tag byte plus one byte for the bool varint.
                 size += 1 + 1;
             }
