@@ -303,6 +303,41 @@ namespace tests
         }
 
         [Test]
+        public void shell_settings_subscriptions_report_on_the_subscribers_context()
+        {
+            // the shell's settings store (UserUISettings), subscribed from a thread without a context and from one with a context
+            var ctx = BusTests.node(s.port);
+            var settings = new UserUISettings(3, ctx.locate<PersistenceService>("settings"));
+            var ws = new WorkspaceDefinition { windows = new List<WindowState>() };
+            var plain = new System.Threading.Tasks.TaskCompletionSource<string>();
+            using (settings.subscribe<WorkspaceDefinition>("workspace", "^noon$", r => { foreach (var x in r) plain.TrySetResult(x.key); }))
+            {
+                settings.set("workspace", "noon", ws).Wait();
+                Assert.That(plain.Task.Wait(10000) && plain.Task.Result == "noon");
+            }
+            var ui = new PostingContext();
+            var on_ui = new System.Threading.Tasks.TaskCompletionSource<bool>();
+            SynchronizationContext.SetSynchronizationContext(ui);
+            try
+            {
+                using (settings.subscribe<WorkspaceDefinition>("workspace", "^dusk$", r => { if (r.Any()) on_ui.TrySetResult(SynchronizationContext.Current == ui); }))
+                {
+                    settings.set("workspace", "dusk", ws).Wait();
+                    Assert.That(on_ui.Task.Wait(10000) && on_ui.Task.Result);
+                }
+            }
+            finally { SynchronizationContext.SetSynchronizationContext(null); }
+            briribex.api.core.ApiNativeMethods.api_destroy_quickbus(ctx.zalsator);
+        }
+
+        /// <summary>A UI thread's context in short: what is posted to it runs with it as the current context.</summary>
+        sealed class PostingContext : SynchronizationContext
+        {
+            public override void Post(SendOrPostCallback d, object state) =>
+                ThreadPool.QueueUserWorkItem(_ => { SetSynchronizationContext(this); d(state); });
+        }
+
+        [Test]
         public void apidatabridge_writes_the_time_bars_until_sigint()
         {
             var conf = Path.Combine(dir, "bridge.conf");

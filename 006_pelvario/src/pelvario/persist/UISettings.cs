@@ -153,11 +153,13 @@ namespace pelvario.persist
             // The pattern is a regular expression. Without anchors it matches any key that merely
             // contains it.
             var re = new Regex(pattern);
+            // Updates are delivered on the subscriber's context, when it has one.
+            var context = System.Threading.SynchronizationContext.Current;
             // The namespace is the subscription's qualifier.
-            return _persist.subscribe_ns(uns(ns)).Select(update => update.added
+            var updates = _persist.subscribe_ns(uns(ns)).Select(update => update.added
                 .Where(item => re.IsMatch(item.Key))
-                .Select(item => new PersistResult<T> { user = user(), ns = ns, key = item.Key, value = deserialize<T>(item.Value) }))
-            .SubscribeOn(System.Threading.SynchronizationContext.Current);
+                .Select(item => new PersistResult<T> { user = user(), ns = ns, key = item.Key, value = deserialize<T>(item.Value) }));
+            return context == null ? updates : updates.ObserveOn(context);
         }
 
         public void Dispose()
