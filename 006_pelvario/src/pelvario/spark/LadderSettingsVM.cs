@@ -682,7 +682,7 @@ namespace pelvario.spark {
                                     }
                                 });
                     }, 
-                    connect_existing_items : false
+                    connect_existing_items : true
                 );
             }
 
