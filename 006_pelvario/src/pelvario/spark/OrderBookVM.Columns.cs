@@ -706,7 +706,7 @@ namespace pelvario.spark
 				// second click on the button closes the popup.
 				button.Click += (s, e) =>
 				{
-					popup.Child = _make_content();
+					popup.Child = _make_content(popup);
 					popup.IsOpen = !popup.IsOpen;
 				};
 

@@ -36,7 +36,7 @@ namespace pelvario.spark
  #region Custom row templates
 		public partial class UpdateColumn : FrameworkElementColumnBase<OrderBookGridView.ColumnKeys>
 		{
-			FrameworkElement _make_content()
+			FrameworkElement _make_content(Popup popup)
 			{
 				// The editor's DataContext is the order_mod_vm of the nearest enclosing Popup's
 				// DataContext, so this view only binds when hosted inside a Popup. The algo root
@@ -52,8 +52,6 @@ namespace pelvario.spark
 					.bind_propertyvalue(AlgoEditorGridView.SelectedAlgoRootProperty, WPFHelper.join_binding_paths("algo_vm", "algo_root"))
 					.bind_propertyvalue(AlgoEditorGridView.AlgoParamsProperty, "algo_params")
 					.bind_propertyvalue(AlgoEditorGridView.IsReadOnlyProperty, "read_only");
-
-				var popup = null as Popup;
 
 				// The first style found wins. If none is found, the derived styles below are built
 				// with no base style.
