@@ -307,9 +307,8 @@ namespace pelvario.spark
         var working_quantity = order_record.working_quantity();
         if (working_quantity > 0)
         {
-          // The check is against working quantity: working 5 and size 5 returns true with no
-          // request.
-          if (working_quantity == size)
+          // size is the new total quantity: the same total counts as success and sends nothing.
+          if (order_record.State.Quantity == size)
           {
             return true;
           }
