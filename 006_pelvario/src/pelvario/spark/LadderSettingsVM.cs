@@ -684,6 +684,12 @@ namespace pelvario.spark {
                     }, 
                     connect_existing_items : true
                 );
+                // Slots whose algos resolve at once can match every key before the hook is
+                // stored above.
+                if(sticky_algos.Count == 0 &&
+                   auto_revert_algos.Count == 0) {
+                       Disposable.dispose(ref _algo_data_hook);
+                }
             }
 
             /// <summary>
