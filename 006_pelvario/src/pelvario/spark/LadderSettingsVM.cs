@@ -239,14 +239,20 @@ namespace pelvario.spark {
                                         AlgoCollectionHelper.update_persisted_definitions(
                                             _algo_definitions,
                                             update,
-                                            data => AlgoDefinitionVM.create(
+                                            data => {
+                                                var result = AlgoDefinitionVM.create(
                                                         _model,
                                                         data,
                                                         is_synthetic ?
                                                             AlgoFormats.Spreader :
                                                             AlgoFormats.Exchange,
                                                         AlgoEditingPermissions.All
-                                                    )
+                                                    );
+                                                if (is_synthetic) {
+                                                    result.set_legs_number(security.Synthetic.Legs.Count());
+                                                }
+                                                return result;
+                                            }
                                         );
 
                                         _try_select_desired_algo();
