@@ -370,7 +370,7 @@ namespace pelvario.ui
     public static readonly DependencyProperty AutoFocusTargetProviderProperty =
         DependencyProperty.RegisterAttached(
             "AutoFocusTargetProvider",
-            typeof(bool),
+            typeof(IAutoFocusTargetProvider),
             typeof(Behavior),
             new PropertyMetadata(OnAutoFocusTargetProviderChanged));
     static readonly DependencyPropertyKey AutoFocusTargetProviderLifeDependencyPropertyKey =
@@ -429,8 +429,8 @@ namespace pelvario.ui
       }
     }
 
-    public static bool GetAutoFocusTargetProvider (DependencyObject d) => (bool)d.GetValue(AutoFocusTargetProviderProperty);
-    public static void SetAutoFocusTargetProvider (DependencyObject d, bool value) => d.SetValue(AutoFocusTargetProviderProperty, value);
+    public static IAutoFocusTargetProvider GetAutoFocusTargetProvider (DependencyObject d) => (IAutoFocusTargetProvider)d.GetValue(AutoFocusTargetProviderProperty);
+    public static void SetAutoFocusTargetProvider (DependencyObject d, IAutoFocusTargetProvider value) => d.SetValue(AutoFocusTargetProviderProperty, value);
     public static FrameworkElementLifeDependency GetAutoFocusTargetProviderLifeDependency (DependencyObject d) => 
       d.GetValue(AutoFocusTargetProviderLifeDependencyProperty) as FrameworkElementLifeDependency;
     public static void SetAutoFocusTargetProviderLifeDependency (DependencyObject d, FrameworkElementLifeDependency value) => 
