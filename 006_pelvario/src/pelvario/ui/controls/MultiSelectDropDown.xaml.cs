@@ -230,7 +230,7 @@ namespace pelvario.ui.controls {
 		}
 
 		private void update_selected_items_string() {
-			// Empty gives None and a full count gives All; otherwise items are joined, so [a, b]
+			// Empty gives None and all of Items selected gives All; otherwise items are joined, so [a, b]
 			// with "•" gives "a•b".
 			if(this.SelectedItems.Count == 0) {
 				this.SelectedItemsString = this.None;
@@ -288,9 +288,9 @@ namespace pelvario.ui.controls {
 		}
 
 		private bool all_selected() {
-			// Only counts are compared, so this assumes SelectedItems holds distinct items that
-			// are all in Items.
-			return this.SelectedItems.Count == this.Items.Count;
+			// Every item in Items must be selected; selected items that Items no longer holds
+			// are kept but not counted, and an empty Items is never all selected.
+			return this.Items.Count > 0 && this.Items.Cast<object>().All(this.SelectedItems.Contains);
 		}
 
 		private IDisposable suspend_is_all_selected() {
