@@ -75,12 +75,12 @@ namespace briribex.tests
             //hedging trades (lift offer, hit bid) for one and two volume respectively
             var resp = await OrderUtilities.send_order(_order_service, leg_2_def, 19.8, 1);
             Assert.IsTrue(resp.success, "Failed to send order");
-            var complete_hedging_orders = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                o => o.Count() == 1 && o.First().Status == OrderStatus.Completed,
+            var working_spreader_orders = await OrderUtilities.wait_for_filtered_orders(_order_service,
+                o => o.Count() == 1 && o.First().Status == OrderStatus.Working && o.First().FilledQuantity == 1,
                 o => o.Where(od => od.OrderKey == spreaderOrderResponse.value.OrderKey));
             // `result` is null when the wait times out. Coalescing it to empty turns a timeout
             // into a failed count check instead of a null reference.
-            Assert.IsTrue((complete_hedging_orders.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Order should be completed.");
+            Assert.IsTrue((working_spreader_orders.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Spreader should be working with 1 lot filled.");
             var complete_hedging_orders_2 = await OrderUtilities.wait_for_filtered_orders(_order_service,
                 o => o.Count() == 1 && o.First().Status == OrderStatus.Completed,
                 o => o.Where(od => od.OrderKey == resp.value.OrderKey));
