@@ -90,10 +90,10 @@ namespace briribex.tests
             // the spreader.
             resp = await OrderUtilities.send_order(_order_service, leg_1_def, 20.2, 2);
             Assert.IsTrue(resp.success, "Failed to send order");
-            var complete_hedging_orders_3 = await OrderUtilities.wait_for_filtered_orders(_order_service,
-                o => o.Count() == 1 && o.First().Status == OrderStatus.Completed,
+            var working_spreader_orders_2 = await OrderUtilities.wait_for_filtered_orders(_order_service,
+                o => o.Count() == 1 && o.First().Status == OrderStatus.Working && o.First().FilledQuantity == 3,
                 o => o.Where(od => od.OrderKey == spreaderOrderResponse.value.OrderKey));
-            Assert.IsTrue((complete_hedging_orders_3.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Order should be completed.");
+            Assert.IsTrue((working_spreader_orders_2.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Spreader should be working with 3 lots filled.");
             var complete_hedging_orders_4 = await OrderUtilities.wait_for_filtered_orders(_order_service,
                 o => o.Count() == 1 && o.First().Status == OrderStatus.Completed,
                 o => o.Where(od => od.OrderKey == askOrderResponse.value.OrderKey));
