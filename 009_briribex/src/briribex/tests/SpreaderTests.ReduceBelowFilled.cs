@@ -96,7 +96,7 @@ namespace briribex.tests
             Assert.IsTrue((working_spreader_orders_2.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Spreader should be working with 3 lots filled.");
             var complete_hedging_orders_4 = await OrderUtilities.wait_for_filtered_orders(_order_service,
                 o => o.Count() == 1 && o.First().Status == OrderStatus.Completed,
-                o => o.Where(od => od.OrderKey == askOrderResponse.value.OrderKey));
+                o => o.Where(od => od.OrderKey == resp.value.OrderKey));
             Assert.IsTrue((complete_hedging_orders_4.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Hedging should be completed.");
 
             // 5 - 3 = 2 lots left unfilled, so exactly one working child should quote 2. A second
