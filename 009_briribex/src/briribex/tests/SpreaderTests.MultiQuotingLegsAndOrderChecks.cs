@@ -119,9 +119,10 @@ namespace briribex.tests
             askOrderResponse = await OrderUtilities.send_order(_order_service, askOrderDef, 20.5, 20);
             Assert.IsTrue(askOrderResponse.success, "Failed to send ask order request.");
             Assert.IsTrue(await verify_order_price(askOrderResponse.value.OrderKey, 20.5), "Ask order is not working at expected price.");
-            bool child_working_rows(IEnumerable<OrderRecordImmutable> rows) => rows.Count(o => o.HasState ? o.State.Status == OrderStatus.Working && o.ParentKey == spreaderOrderResponse.value.OrderKey : false) >= 1;
-            bool child_working(OrderRecordImmutable o) => o.HasState ? o.State.Status == OrderStatus.Working && o.ParentKey == spreaderOrderResponse.value.OrderKey : false;
-            // Exactly one child is expected to be working again after the ask is restored.
+            bool child_working_rows(IEnumerable<OrderRecordImmutable> rows) => rows.Count(o => o.HasState ? o.State.Status == OrderStatus.Working && o.ParentKey == spreaderOrderResponse.value.OrderKey && o.Def.SecurityKey == securities.Item2.Id : false) >= 1;
+            bool child_working(OrderRecordImmutable o) => o.HasState ? o.State.Status == OrderStatus.Working && o.ParentKey == spreaderOrderResponse.value.OrderKey && o.Def.SecurityKey == securities.Item2.Id : false;
+            // Exactly one offer child on leg 2 is expected to be working again after the ask is
+            // restored; the bid child on leg 1 kept working throughout.
             Assert.IsTrue((await OrderUtilities.wait_for_filtered_orders(_order_service, child_working_rows, ord => ord.Where(child_working))).result.or_empty().Count() == 1, "spreader child order should be working.");
 
 
