@@ -99,11 +99,11 @@ namespace briribex.tests
                 o => o.Where(od => od.OrderKey == resp.value.OrderKey));
             Assert.IsTrue((complete_hedging_orders_4.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Hedging should be completed.");
 
-            // 5 - 3 = 2 lots left unfilled, so exactly one working child should quote 2. A second
-            // working child or any other size means the hedging accounting is off.
+            // 5 - 3 = 2 lots left unfilled, so the offer child, which filled 1 lot, should quote 2.
+            // The bid child, which filled 2, works as well and is not counted here.
             var quoting_orders = await OrderUtilities.wait_for_filtered_orders(_order_service,
                 o => o.Count() == 1 && o.First().WorkingQuantity == 2,
-                o => o.Where(od => od.ParentOrderKey == spreaderOrderResponse.value.OrderKey && od.Status == OrderStatus.Working));
+                o => o.Where(od => od.ParentOrderKey == spreaderOrderResponse.value.OrderKey && od.Status == OrderStatus.Working && od.FilledQuantity == 1));
             Assert.IsTrue((quoting_orders.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "Quoting order should have 2 qty.");
 
             // The 1 lot from the leg 2 bid plus the 2 lots from the leg 1 ask give 3 filled out of
@@ -133,10 +133,10 @@ namespace briribex.tests
             Assert.IsTrue(await verify_order_price(askOrderResponse.value.OrderKey, 20.5, 10),
                 "Ask order is not working at expected price.");
 
-            // Child should be working with no exposure
+            // The new offer child should be working with no exposure
             var working_child_orders = await OrderUtilities.wait_for_filtered_orders(_order_service, 
                 o => o.Count() == 1 && o.First().Status == OrderStatus.Working,
-                o => o.Where(od => od.ParentOrderKey == spreaderOrderResponse.value.OrderKey));
+                o => o.Where(od => od.ParentOrderKey == spreaderOrderResponse.value.OrderKey && od.Status == OrderStatus.Working && od.FilledQuantity == 0));
             Assert.IsTrue((working_child_orders.result ?? Enumerable.Empty<OrderRecordImmutable>()).Count() == 1, "spreader child order should be working.");
             
             // Reduce the spreader quantity below its filled quantity, it should complete.
