@@ -94,9 +94,9 @@ namespace briribex.tests
             var record_orders_con_ts = DateTime.UtcNow;
 
             var orders_confirmed = await mds.Orderman.WithRedis().WaitForTimeout(mds.Orderman.WithRedis().Now.Trim(TimeSpan.FromSeconds(1)), () =>
-                Task.Run(() =>
+                Task.Run(async () =>
                 {
-                    var rows = orders;
+                    var rows = orders = await mds.Orderman.Get_orders_by_definition(definition);
                     // Success means either the history carries a known TWSErrorCodes value, or
                     // some child of the placed order is in Insubmission with quantity 3 and one
                     // unit filled. The error branch lets the wait end early so the checks after it
