@@ -277,7 +277,7 @@ namespace spark_test.System.Tsys.PositionService.Common {
             long short_pos = 0;
             foreach (var entry in _short_entries)
             {
-                short_ote += (entry.price - bar.Close) * entry.size / _security.TickSize;
+                short_ote += (bar.Close - entry.price) * entry.size / _security.TickSize;
                 short_pos += entry.size;
             }
 
