@@ -5,6 +5,7 @@ using briribex.api.orderman;
 using static briribex.Log;
 using briribex.tests;
 using OrderUtilities = briribex.tests.OrderUtilities;
+using pelvario;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -28,6 +29,11 @@ namespace spark_test.System.Tsys.OrderRouter.Spark
         /// place until the order reaches a final status.
         /// </summary>
         private readonly Dictionary<uint, uint> _working_orders = new Dictionary<uint, uint>(); // (OrderKey, RequestId)
+        /// <summary>
+        /// The order table of the latest update, so place can raise an update that came before its
+        /// key was recorded.
+        /// </summary>
+        private IEnumerable<OrderRecordImmutable> _last_orders = Enumerable.Empty<OrderRecordImmutable>();
         public event EventHandler<OrderEventArgs> order_changed;
 
         public TsysOrder((string, uint) user, string tsys_name)
@@ -74,6 +80,10 @@ namespace spark_test.System.Tsys.OrderRouter.Spark
                 // _working_orders takes the same lock.
                 _orders_sub = _order_service.subscribei_orders().Subscribe(update =>
                 {
+                    lock (_working_orders)
+                    {
+                        _last_orders = update.all;
+                    }
                     foreach (var order in update.all)
                     {
                         // Stays 0 when the key is unknown, so updates for orders this instance did
@@ -126,11 +136,19 @@ namespace spark_test.System.Tsys.OrderRouter.Spark
             var place_result = await OrderUtilities.send_order(_order_service, order_def, price, size);
             if (place_result.success)
             {
+                OrderRecordImmutable? early_order;
                 lock (_working_orders)
                 {
                     // A repeated order key overwrites the earlier request id.
                     _working_orders[place_result.value.OrderKey] = request_id;
+                    // An update that came before the key was recorded was dropped by the callback,
+                    // so it is raised here, and a final one ends the entry at once.
+                    early_order = _last_orders.Where(o => o.Key == place_result.value.OrderKey).TryFirst();
+                    if (early_order?.HasState == true && early_order.Value.State.Status is OrderStatus.Canceled or OrderStatus.Completed or OrderStatus.RejectedBySpark)
+                        _working_orders.Remove(place_result.value.OrderKey);
                 }
+                if (early_order.HasValue)
+                    order_changed?.Invoke(this, new OrderEventArgs() { order = early_order.Value, request_id = request_id });
             }
 
             return place_result;
