@@ -5,6 +5,7 @@ using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
 using System.Reactive.Linq;
+using System.Reactive.Subjects;
 using System.Reactive.Threading.Tasks;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
@@ -127,6 +128,27 @@ namespace tests
                 Assert.That(both.Select(f => (f.LastPrice, f.LastShares)), Is.All.EqualTo((4500.25, 2.0)));
             }
             finally { ApiNativeMethods.api_destroy_quickbus(remote.zalsator); }
+        }
+    }
+
+    /// <summary>The 008 table and security helpers, on plain values.</summary>
+    public class ApiHelperTests
+    {
+        [Test]
+        public void left_join_follows_a_row_whose_join_key_changed()
+        {
+            var left = new Subject<TableUpdate<(string id, string jk), string>>();
+            var right = new Subject<TableUpdate<(string jk, int v), string>>();
+            TableUpdate<(string id, int v), string> joined = null;
+            using var sub = left.LeftJoin(right, l => l.id, r => r.jk, l => l.jk, (l, lk, r, rk) => (id: l.id, v: r.v), (l, lk, rk) => (id: l.id, v: 0), o => o.id)
+                .Subscribe(u => joined = u);
+            var r0 = TableUpdate<(string jk, int v), string>.update(TableUpdate<(string jk, int v), string>.empty, new[] { ("A", 1), ("B", 2) }, new Change<(string, int)>[0], new (string, int)[0], r => r.jk);
+            right.OnNext(r0);
+            var l0 = TableUpdate<(string id, string jk), string>.update(TableUpdate<(string id, string jk), string>.empty, new[] { ("L1", "A") }, new Change<(string, string)>[0], new (string, string)[0], l => l.id);
+            left.OnNext(l0);
+            left.OnNext(TableUpdate<(string id, string jk), string>.update(l0, new (string, string)[0], new[] { new Change<(string, string)>(("L1", "A"), ("L1", "B")) }, new (string, string)[0], l => l.id));
+            right.OnNext(TableUpdate<(string jk, int v), string>.update(r0, new (string, int)[0], new[] { new Change<(string, int)>(("A", 1), ("A", 10)) }, new (string, int)[0], r => r.jk));
+            Assert.That(joined.state["L1"].v, Is.EqualTo(2));
         }
     }
 }

@@ -249,7 +249,9 @@ namespace briribex.api.core
                     // Right-side updates use it to find the output rows they affect. The same
                     // dictionary instance is mutated and passed on in the state.
                     var right_lk = state.Item2;
-                    foreach (var removed in new_left.removed)
+                    // The old side of a change is taken out too, so a row whose join key changed
+                    // leaves its previous join key's entry.
+                    foreach (var removed in new_left.removed.Concat(new_left.changes.Old()))
                     {
                         var lk = left_key(removed);
                         new_output.remove(lk);
@@ -265,8 +267,8 @@ namespace briribex.api.core
                         }
                     }
                         
-                    // A changed left row is re-indexed under its current join key. Its previous
-                    // join key is not taken out of the index here.
+                    // A changed left row is re-indexed under its current join key, its previous
+                    // one having been taken out above.
                     foreach (var added in new_left.added.Concat(new_left.changed))
                     {
                         var lk = left_key(added);
