@@ -134,6 +134,21 @@ namespace tests
     /// <summary>The 008 table and security helpers, on plain values.</summary>
     public class ApiHelperTests
     {
+        static readonly Change<string>[] no_changes = new Change<string>[0];
+
+        [Test]
+        public void buffered_table_updates_carry_every_row_of_their_window()
+        {
+            var source = new Subject<TableUpdate<string, string>>();
+            var windows = new BlockingCollection<TableUpdate<string, string>>();
+            using var sub = source.BufferTable(TimeSpan.FromMilliseconds(500)).Subscribe(windows.Add);
+            var a = TableUpdate<string, string>.update(TableUpdate<string, string>.empty, new[] { "a" }, no_changes, new string[0], v => v);
+            source.OnNext(a);
+            source.OnNext(TableUpdate<string, string>.update(a, new[] { "b" }, no_changes, new string[0], v => v));
+            Assert.That(windows.TryTake(out var window, 5000));
+            Assert.That(window.added, Is.EquivalentTo(new[] { "a", "b" }));
+        }
+
         [Test]
         public void left_join_follows_a_row_whose_join_key_changed()
         {

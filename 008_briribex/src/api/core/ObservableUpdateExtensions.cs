@@ -306,15 +306,15 @@ namespace briribex.api.core
 			where TKey : IEquatable<TKey>
 		{
 			// Empty windows are dropped, so nothing is emitted for quiet intervals. Each window's
-			// updates are folded into the running table in arrival order, so one output can stand
-			// for many inputs.
+			// updates are merged onto the running table in arrival order, so one output stands for
+			// many inputs and carries their net added, changed and removed rows.
 			return source
 				.Buffer(throttle)
 				.Where(updates => updates.Count > 0)
 				.Scan(TableUpdate<T, TKey>.empty,
-					(table, updates) => updates.Aggregate(table,
-						(agg, t) => TableUpdate<T, TKey>.update(agg, t.added, t.changes, t.removed, t.key_extractor)
-					)
+					(table, updates) => updates.Aggregate(new TableUpdate<T, TKey>(table.state, new T[0], new Change<T>[0], new T[0], updates.Last().key_extractor).to_builder(),
+						(agg, t) => { agg.merge_table(t, t.key_extractor); return agg; }
+					).to_table()
 				);
 		}
 
