@@ -165,5 +165,16 @@ namespace tests
             right.OnNext(TableUpdate<(string jk, int v), string>.update(r0, new (string, int)[0], new[] { new Change<(string, int)>(("A", 1), ("A", 10)) }, new (string, int)[0], r => r.jk));
             Assert.That(joined.state["L1"].v, Is.EqualTo(2));
         }
+
+        [Test]
+        public void a_spread_with_an_option_leg_is_named_from_its_legs()
+        {
+            var future = new Security { Id = 900001, Symbol = "ES", Glbx = new GLBXExchangeData { SecurityDesc = "ESH7" }, Future = new FutureContract { ExpirationYear = 2017, ExpirationMonth = 3, ExpirationDay = 17 } };
+            var option = new Security { Id = 900002, Symbol = "ES", Glbx = new GLBXExchangeData { SecurityDesc = "ESH7 C4500" }, Option = new OptionContract { ExpirationYear = 2017, ExpirationMonth = 3, ExpirationDay = 17 } };
+            var spread = new Security { Id = 900003, Spread = new SpreadContract { Legs = {
+                new ContractLeg { Security = future, Side = Side.Buy, Quantity = 1, PriceMultiplier = 1 },
+                new ContractLeg { Security = option, Side = Side.Sell, Quantity = 1, PriceMultiplier = -1 } } } };
+            Assert.That(SecurityFormatter.format(spread), Is.EqualTo("ESH7-ESH7 C4500"));
+        }
     }
 }

@@ -633,8 +633,12 @@ namespace briribex.api
                 {
                     case Security.ContractOneofCase.Future:
                     case Security.ContractOneofCase.Option:
+                        // An option leg has no future; it carries the option's expiry in its place.
                         yield return new FutureLeg(leg.Security.Exchange, leg.Security.Symbol, leg.Security.security_desc(),
-                                                   leg.Security.Future, qty * leg.SignedQuantity(),
+                                                   leg.Security.HasFuture ? leg.Security.Future : new FutureContractImmutable(new FutureContract {
+                                                       ExpirationYear = leg.Security.Option.ExpirationYear, ExpirationMonth = leg.Security.Option.ExpirationMonth,
+                                                       ExpirationDay = leg.Security.Option.ExpirationDay, ExpirationTime = leg.Security.Option.ExpirationTime }),
+                                                   qty * leg.SignedQuantity(),
                                                    price_multiplier * leg.PriceMultiplier);
                         break;
                     case Security.ContractOneofCase.Spread:
