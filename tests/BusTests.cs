@@ -8,6 +8,7 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Reactive.Threading.Tasks;
 using System.Runtime.CompilerServices;
+using System.Threading;
 using System.Threading.Tasks;
 using briribex.api;
 using briribex.api.core;
@@ -128,6 +129,20 @@ namespace tests
                 Assert.That(both.Select(f => (f.LastPrice, f.LastShares)), Is.All.EqualTo((4500.25, 2.0)));
             }
             finally { ApiNativeMethods.api_destroy_quickbus(remote.zalsator); }
+        }
+
+        /// <summary>Through the gateway, an access check that finds no server is asked again only once the stream shows life.</summary>
+        [Test]
+        public void gateway_subscription_without_a_server_does_not_ask_again_at_once()
+        {
+            using var s = new Sparkd();
+            using var gateway = new WSServiceContext("127.0.0.1", (uint)s.gateway_port);
+            int messages = 0;
+            gateway.on_message_received += _ => Interlocked.Increment(ref messages);
+            using var sub = gateway.locate<HelloService>("elsewhere").subscribe_greetings().Subscribe(_ => { });
+            Assert.That(SpinWait.SpinUntil(() => messages > 0, 10000), s.output);
+            Thread.Sleep(1000);
+            Assert.That(messages, Is.EqualTo(1));
         }
     }
 

@@ -138,12 +138,19 @@ namespace briribex.api.core
         {
             IObservable<RawUpdate<TOut>> observable = Observable.Create<RawUpdate<TOut>>(async observer =>
             {
-                // Retries the access check until it succeeds, with no delay or limit between
-                // attempts.
+                // Retries the access check until it succeeds. As in QuickbusClientChannel, a failed
+                // check is retried once a temporary subscription gets any one update, so a gateway
+                // or server that is down is not asked again at once.
                 Result<StreamAccessResponse> res;
                 do
                 {
                     res = await check_stream_access(method_id, qualifier);
+                    if (!res.success)
+                    {
+                        var tcs = new TaskCompletionSource<bool>();
+                        using (send_subscription(method_id, method, qualifier, (changes, change_count, unused) => tcs.TrySetResult(true)))
+                            await tcs.Task;
+                    }
                 }
                 while (!res.success);
 
