@@ -151,5 +151,14 @@ namespace tests
             }
             Assert.AreEqual("ESU0", Co2DataStream.get_nearest_security("snapshot.co2", "^ES..$"));
         }
+
+        /// <summary>A stream from a minimum time after the opening snapshot still knows its contract from that snapshot:
+        /// the two later records' books.</summary>
+        [Test]
+        public void StreamFromAMinimumTimeAfterTheSnapshot()
+        {
+            var rows = new Co2DataStream("^ESU0$", SecurityType.Unset, t0.AddSeconds(5)).ToList();
+            Assert.AreEqual(new[] { t0.AddSeconds(10), t0.AddMilliseconds(10001) }, rows.Select(r => r.sending_time).ToArray());
+        }
     }
 }

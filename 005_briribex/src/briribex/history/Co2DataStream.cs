@@ -180,9 +180,10 @@ namespace briribex.history
                         var symbol = channel.Channel.Symbol;
                         var type = channel.Channel.Type;
 
-                        // Filtered channels still count as read: a skipped snapshot channel does
-                        // not end the snapshot phase, and its securities never reach the caches.
-                        if ((_type != SecurityType.Unset && type != _type) || tstamp < _min_time)
+                        // Channels of another type still count as read: a skipped snapshot channel
+                        // does not end the snapshot phase, and its securities never reach the caches.
+                        // Channels before the minimum time still fill the caches but yield no rows.
+                        if (_type != SecurityType.Unset && type != _type)
                             continue;
 
                         // we always use either the snapshot or the updates, if there is no snapshot since the last one
@@ -225,7 +226,7 @@ namespace briribex.history
                             // that text.
                             desc = (di >= 0) ? desc.Substring(di) : "Warning. Check security definition.";
 
-                            if (!Regex.IsMatch(desc, _security_desc)) // typically a simple comparison
+                            if (tstamp < _min_time || !Regex.IsMatch(desc, _security_desc)) // typically a simple comparison
                                 continue;
 
                             // A book row is produced only when at least one side has levels; an
