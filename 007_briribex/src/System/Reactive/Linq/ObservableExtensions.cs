@@ -69,13 +69,15 @@ namespace System.Reactive.Linq
 				.FirstAsync();
 		}
 
-		public static IObservable<T> FromAction<T>(Action<T> event_source)
+		public static IObservable<T> FromAction<T>(ref Action<T> event_source)
 		{
-			// The delegate is captured by value, so += and -= change only the local parameter copy
-			// and never the caller's delegate.
+			// The caller's delegate is given one forwarder to the subscribers' handlers, so raising
+			// it reaches every current subscriber.
+			Action<T> handlers = null;
+			event_source += value => handlers?.Invoke(value);
 			return Observable.FromEvent<Action<T>, T>(
-				cb => event_source += cb,
-				cb => event_source -= cb
+				cb => handlers += cb,
+				cb => handlers -= cb
 			);
 		}
 
