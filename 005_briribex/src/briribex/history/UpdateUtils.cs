@@ -271,13 +271,11 @@ namespace briribex.history
             switch (bar_unit)
             {
                 case BarType.Min:
-                    // Only the component of the span is used, not its total, so minute gaps of an
-                    // hour or more and hourly gaps of a day or more are measured wrongly.
-                    time_interval = span => span.Minutes;
+                    time_interval = span => (int)span.TotalMinutes;
                     add_periods = (t, p) => t.AddMinutes(p);
                     break;
                 case BarType.Hour:
-                    time_interval = span => span.Hours;
+                    time_interval = span => (int)span.TotalHours;
                     add_periods = (t, p) => t.AddHours(p);
                     break;
                 case BarType.Day:
