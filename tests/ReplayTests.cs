@@ -138,6 +138,17 @@ namespace tests
             }
         }
 
+        /// <summary>Chains of up/down moves from an initial state take their transitions from the matrix; a one-move chain
+        /// holds no initial state.</summary>
+        [Test]
+        public void MarkovChainsFromAnInitialState()
+        {
+            var m = new double[4, 4];
+            (m[1, 0], m[1, 2]) = (0.25, 0.75);
+            Assert.That(Probability.multi_step_chain(m, 3, LevelType.DownUp), Is.EqualTo(new Dictionary<string, double> { ["DUD"] = 0.25, ["DUU"] = 0.75 }));
+            Assert.That(Probability.multi_step_chain(m, 1, LevelType.DownUp), Is.Empty);
+        }
+
         /// <summary>A co2 recording (an empty header, then length-prefixed MDReplies) that ends within its opening snapshot
         /// still names its contract.</summary>
         [Test]

@@ -63,9 +63,10 @@ namespace briribex.history
 
     /// <summary>
     /// Moves of a best level: before it, then after it (UpDown: up, then down). None is 0 and the
-    /// others 1 to 4, as the transition matrices index them.
+    /// others 1 to 4, as the transition matrices index them. UD, DU, UU and DD are the same values,
+    /// named as Probability's up/down chains spell them.
     /// </summary>
-    public enum LevelType { None = 0, UpDown = 1, DownUp = 2, UpUp = 3, DownDown = 4 }
+    public enum LevelType { None = 0, UpDown = 1, DownUp = 2, UpUp = 3, DownDown = 4, UD = UpDown, DU = DownUp, UU = UpUp, DD = DownDown }
 
     public enum SourceType { Mbo, Mbp, Trd }
 

@@ -163,9 +163,9 @@ namespace briribex.history
 
             if (initial_state != LevelType.None)
             {
-                // The first two letters of each chain must name a LevelType member; Enum.Parse
-                // throws otherwise.
-                chains = chains.Where( x => (LevelType) Enum.Parse( typeof( LevelType ), x.Substring( 0, 2 ) )
+                // The first two letters of each chain name its LevelType; a one-letter chain
+                // holds no initial state.
+                chains = chains.Where( x => x.Length > 1 && (LevelType) Enum.Parse( typeof( LevelType ), x.Substring( 0, 2 ) )
                                             == initial_state );
             }
 
