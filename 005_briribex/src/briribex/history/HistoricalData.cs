@@ -312,7 +312,7 @@ namespace briribex.history
             return bars;
         }
 
-        public async void get_time_and_sales(DateTime from_utc_time, DateTime? to_utc_time = null)
+        public async Task get_time_and_sales(DateTime from_utc_time, DateTime? to_utc_time = null)
         {
             if (!logged_in)
             {
