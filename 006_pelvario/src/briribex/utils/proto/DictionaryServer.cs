@@ -172,11 +172,14 @@ namespace briribex.utils.proto
           lock (_map) {
             // The whole collection is replaced, not merged.
             _map.Clear();
+            // New ids are chosen against the ids that the values carry as well as those given so far.
+            var ids = new Dictionary<TKey, T>();
+            foreach (var v in values) ids[_get_id(v)] = v;
             foreach (var v in values) {
               var key = _get_id(v);
               if (key.Equals(_new_value_id)) {
-                // New ids are chosen against only the entries added so far in this loop.
-                key = _get_new_id(_map);
+                key = _get_new_id(ids);
+                ids.Add(key, v);
                 _map.Add(key, _set_id(v, key));
               }
               else {
