@@ -411,11 +411,10 @@ namespace pelvario
             }
 
             /// <summary>
-            /// Only the first eight elements enumerated feed the hash, which keeps hashing large
-            /// sets cheap.
+            /// Every element feeds the hash in any order, so sets that are equal hash alike.
             /// </summary>
             public override int GetHashCode() {
-                return EqualityComparer.auto_phase(_set.Take(8));
+                return _set.Aggregate(_set.Count, (hash, item) => hash ^ (item?.GetHashCode() ?? 0));
             }
 
             public override string ToString() {
@@ -499,6 +498,14 @@ namespace pelvario
 
             public bool Equals(AnonymousTrigger<T> other) {
                 return other != null && _trigger.Equals(other._trigger);
+            }
+
+            public override bool Equals(object obj) {
+                return Equals(obj as AnonymousTrigger<T>);
+            }
+
+            public override int GetHashCode() {
+                return _trigger.GetHashCode();
             }
 
             public bool trigger(T value) {
