@@ -89,12 +89,17 @@ namespace pelvario.ui.controls {
 		public MultiSelectDropDown() : base() {
 			// Item containers only exist once the control is loaded, so the check states are
 			// synced again on Loaded.
-			Loaded += (_, __) => update_selected_items();
+			Loaded += (_, __) => {
+				using(suspend_is_all_selected()) {
+					update_selected_items();
+				}
+			};
 			ObservableCollection<object> selected_items = new ObservableCollection<object>();
 			SetCurrentValue(SelectedItemsProperty, selected_items);
 		}
 
 		public override void OnApplyTemplate() {
+			base.OnApplyTemplate();
 			_header = this.GetTemplateChild("PART_header") as TextBlock;
 			_set_header_text();
 		}
