@@ -82,5 +82,7 @@ namespace pelvario.spark
 				});
 			}
 		}
+
+		protected override void Dispose(bool disposing) => Disposable.dispose(ref _md_poll);
 	}
 }
