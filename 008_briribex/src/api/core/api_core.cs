@@ -348,6 +348,7 @@ using System;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading.Tasks;
 using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Net.WebSockets;
 using System.IO;
@@ -370,7 +371,7 @@ public class WSServiceContext : ServiceContext
 
         private readonly ClientWebSocket _client = new ClientWebSocket();
 	private readonly CancellationTokenSource _receive_cts = new CancellationTokenSource();
-	private readonly Dictionary<string, WSClientChannel> _channels = new Dictionary<string, WSClientChannel>();
+	private readonly ConcurrentDictionary<string, WSClientChannel> _channels = new ConcurrentDictionary<string, WSClientChannel>();
 
 	private Task _dispatch_task;
 		
