@@ -81,6 +81,7 @@ namespace briribex.zalsator.detail
                     if (client.State == WebSocketState.Open)
                     {
                         Trace.TraceInformation($"WsClient: Connected to {_config.url} on attempt {attempt}");
+                        attempt = 0; // the limit counts the failures after the last connection
 
                         var conn = new Connection(client, _config, _core, _connected);
                         // Returns when this link ends; _connected is completed inside by the
